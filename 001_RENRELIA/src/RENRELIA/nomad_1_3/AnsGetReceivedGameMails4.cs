@@ -1,0 +1,118 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using RENRELIA.XDR;
+using RENRELIA.XDR.Translator;
+
+namespace RENRELIA.nomad_1_3
+{
+	// 메시지 정보를 표현하는 클래스입니다.
+	public sealed class AnsGetReceivedGameMails4 : IMessage 
+	{
+		// 메시지 ID 입니다.
+		public const int nMsgID = 73847210;
+		
+		/// <summary>
+		/// When true, the ID is left out of size, write and read, for nesting inside another
+		/// message.
+		/// </summary>
+		private bool bSubMessageFlag;
+		
+		// 메시지 필드
+		public AnsHeader header = new AnsHeader();
+		public System.Collections.Generic.List<Mail> mailList = new System.Collections.Generic.List<Mail>();
+		public int totalCount;
+		
+		public  AnsGetReceivedGameMails4()
+		{
+			this.bSubMessageFlag = false;
+		}
+		
+		public override int GetID()
+		{
+			return nMsgID;
+		}
+		
+		public override string GetName()
+		{
+			return "AnsGetReceivedGameMails4";
+		}
+		
+		/// <summary>
+		/// Must equal the bytes Save writes, or the reader loses its place.
+		/// </summary>
+		public override int GetLength()
+		{
+			int _n = 0;
+			
+			if( this.bSubMessageFlag == false )
+			{
+				_n = _n + Serializer.GetIntLength( nMsgID );
+			}
+			_n = _n + Serializer.GetMessageLength( header );
+			// The 4 bytes are the mail count; two mails of 20 bytes each give a list part of 4 +
+			// 40 = 44 bytes.
+			_n = _n + 4;
+			foreach( var elem in mailList )
+			{
+				_n = _n + Serializer.GetMessageLength( elem );
+			}
+			_n = _n + Serializer.GetIntLength( totalCount );
+			return _n;
+		}
+		
+		/// <summary>
+		/// Wire order is optional ID, header, count, mails, then totalCount, matching Load.
+		/// </summary>
+		public override void Save( BinaryWriter stream )
+		{
+			if( this.bSubMessageFlag == false )
+			{
+				stream.Write( IPAddress.HostToNetworkOrder( nMsgID ) );
+			}
+			Serializer.SaveMessage( stream, header );
+			stream.Write( IPAddress.HostToNetworkOrder( mailList.Count ) );
+			foreach( var elem in mailList )
+			{
+				Serializer.SaveMessage( stream, elem );
+			}
+			Serializer.SaveInt( stream, totalCount );
+		}
+		
+		public override void Load( BinaryReader stream )
+		{
+			if( this.bSubMessageFlag == false )
+			{
+				int _msgid = IPAddress.NetworkToHostOrder( stream.ReadInt32() );
+				// A wrong ID throws before any field is read.
+				if(_msgid != AnsGetReceivedGameMails4.nMsgID) throw new XDRException( "AnsGetReceivedGameMails4.Load() - Invalid message identifier" );
+			}
+			Serializer.LoadMessage( stream, header );
+			{
+				// Cleared first so a reused object does not keep mails from an earlier Load.
+				mailList.Clear();
+				// A zero or negative count from the stream reads no mails.
+				int _n3 = IPAddress.NetworkToHostOrder( stream.ReadInt32() );
+				Mail elem;
+				for( int _i4 = 0; _i4 < _n3; _i4++ )
+				{
+					elem = new Mail();
+					Serializer.LoadMessage( stream, elem );
+					mailList.Add( elem );
+				}
+			}
+			totalCount = Serializer.LoadInt( stream );
+		}
+		
+		public override void SetSubMessageFlag( bool bSubMessageFlag )
+		{
+			this.bSubMessageFlag = bSubMessageFlag;
+		}
+		
+		public override bool GetSubMessageFlag()
+		{
+			return this.bSubMessageFlag;
+		}
+	}
+}

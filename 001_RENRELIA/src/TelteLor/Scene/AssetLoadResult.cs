@@ -1,0 +1,17 @@
+using System;
+using UnityEngine;
+
+namespace TelteLor.Scene
+{
+
+
+	public class AssetLoadResult
+	{
+		public UnityEngine.Object obj_result;
+
+		public AssetLoadResult ()
+		{
+		}
+	}
+
+}

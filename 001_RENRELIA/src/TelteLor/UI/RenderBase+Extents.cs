@@ -1,0 +1,9 @@
+using UnityEngine;
+using TelteLor.Scene;
+
+namespace TelteLor.UI
+{
+    public partial class RenderBase : MonoBehaviour
+	{
+	}
+}

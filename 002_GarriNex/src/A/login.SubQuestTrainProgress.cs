@@ -1,0 +1,26 @@
+using A;
+using System;
+using System.Collections.Generic;
+
+namespace A
+{
+    public sealed class SubQuestTrainProgress : adq
+    {
+        /// <summary>
+        /// These counts are short, not int as in SubQuestMissionProgress, so values above 32767
+        /// cannot be held.
+        /// </summary>
+        public short sub_quest_train_cleared_count;
+        public short sub_quest_train_recieved_count;
+        public byte sub_quest_train_sweep_goods;
+        public int sub_quest_train_sweep_free_count;
+        public int sub_quest_train_sweep_cost;
+        public int sub_quest_train_sweep_amp;
+        public DateTime sub_quest_train_midnight;
+        /// <summary>
+        /// Keyed by short, the same type as SubTrainQuest.slot_index.
+        /// </summary>
+        public Dictionary<short, GarriNex.SandBox.SubTrainQuest> train_quest = new Dictionary<short, GarriNex.SandBox.SubTrainQuest>();
+    } // end of class SubQuestTrainProgress
+
+} // end of namespace A

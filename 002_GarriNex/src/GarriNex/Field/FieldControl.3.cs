@@ -1,0 +1,641 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+using A;
+using TelteLor;
+using TelteLor.MiniJSON;
+
+using GarriNex;
+using GarriNex.Effect;
+using GarriNex.Popup;
+using GarriNex.SandBox;
+
+namespace GarriNex.Field
+{
+    public partial class FieldControl : MonoBehaviour
+    {
+        /*----------------------------------------------------------------------------*/
+        //!	FieldControl de initial setting
+        /*----------------------------------------------------------------------------*/
+        // 開始
+        // 必要なものをすべて含める
+        IEnumerator Start()
+        {
+            Debug.Log("fieldcontrol : start");
+
+            A.ahb.kxx().sws().kbu(UIProcessTip.nothing);
+
+            // Only in the editor, and only when svf() returns null, a dev login runs first so the
+            // field can start without the normal game flow.
+            if (UnityEngine.Application.isEditor == true)
+            {
+                if (this.game_user.svf() == null)
+                {
+                    yield return StartCoroutine(this.LoginForDev());
+
+                    // If the dev login did not reach its end, an alert is shown and Start stops
+                    // without setting up the field.
+                    if (this.login_for_dev_result == false)
+                    {
+                        UI_Popup.Spawn_CommonAlert("fail to login for dev !");
+                        yield break;
+                    }
+                }
+            }
+
+            // stv() is tried first; a non-null result makes this a raid battle, otherwise kcs()
+            // supplies the context below.
+            this.battle_context = this.game_user.stv();
+
+            this.send_ready_raid_monster = false;
+            // First moment a ready signal may be sent, e.g. Time.time 3 with an interval of 10
+            // gives 13.
+            this.send_ready_next_time = Time.time + this.send_ready_interval_time;
+
+            if (this.battle_context != null)
+            {
+				this.raid_monster = true;
+
+				// Copies three slots: slot n of htt and htu takes its values from jpl(1, n + 1). A
+				// slot whose jpl result is null keeps its previous values.
+				for (int setter = 0; setter < 3; ++setter)
+				{
+                    if (this.battle_context.jpl(1, (setter + 1)) != null && this.battle_context.jpl(1, (setter + 1)) != null)
+                    {
+                        this.bd.htt[setter] = (sec_int)this.battle_context.jpl(1, (setter + 1)).ibd();
+                        this.bd.htu[setter] = (sec_int)this.battle_context.jpl(1, (setter + 1)).get___n4a64a107f0cb32536e5bce6c();
+
+					}
+				}
+
+
+				// The mode is forced to Raid here so later checks on jnk, such as in
+				// SendBattleStart, take the raid path.
+				this.battle_context.jnk = A.aga.Raid;
+				this.raid_sended_deal_damage = false;
+            }
+            else
+            {
+                this.raid_monster = false;
+                this.battle_context = this.game_user.kcs();
+            }
+
+            // Neither source gave a context, so nothing is set up.
+            if (this.battle_context == null)
+            {
+                yield break;
+            }
+
+
+            // Only PVP, Replay_PVP and FriendBattle may run without map data; any other mode with
+            // a null jnn stops here.
+            if (this.battle_context.jnk != A.aga.PVP
+                && this.battle_context.jnk != A.aga.Replay_PVP
+                && this.battle_context.jnk != A.aga.FriendBattle
+                && this.battle_context.jnn == null)
+            {
+                yield break;
+            }
+
+            // ref_map_data can be null for the three PVP-style modes.
+            this.ref_map_data = this.battle_context.jnn;
+            this.battle_context.jqf(0);
+
+            // battle_mode_index is 3 for raid, 1 for challenge or its replay, and 0 for everything
+            // else.
+            if (this.raid_monster)
+            {
+                this.battle_mode_index = 3;
+            }
+            else if (this.battle_context.jnk == A.aga.Challenge ||
+                this.battle_context.jnk == A.aga.Replay_Challenge)
+            {
+                this.battle_mode_index = 1;
+            }
+            else
+            {
+                this.battle_mode_index = 0;
+            }
+
+            // Counters start from zero before the field is prepared.
+            this.cur_sequence_index = 0;
+            this.battle_turn_count = 0;
+            this.battle_turn_all_count = 0;
+
+            this.remain_event_turn = 0;
+
+            this.Start_PrepareField();
+        }
+
+
+        //--------------------------------------------------
+        //	戦闘開始をサーバーへ通知
+        //--------------------------------------------------
+        IEnumerator SendBattleStart()
+        {
+            JsonDic result = new JsonDic();
+            // battle_info always comes from kcs(), even in a raid where battle_context came from
+            // stv().
+            A.agc battle_info = this.game_user.kcs().jod;
+
+            // Each mode uses its own server call, but every call writes its outcome into result
+            // under "result".
+            switch (this.battle_context.jnk)
+            {
+                case A.aga.Challenge:
+                    yield return A.ahb.kxx().lab(result);
+                    A.axa.sgz(600, 0, 0);
+                    break;
+                case A.aga.Raid:
+                    yield return A.ahb.kxx().kyl(A.aga.Raid, battle_info.jnd, battle_info.jne, battle_info.jnf, battle_info.jng, result);
+                    break;
+                default:
+                    yield return A.ahb.kxx().kyi(battle_info.jnc, battle_info.jnd, battle_info.jne, battle_info.jnf, battle_info.jng, result);
+                    break;
+            }
+
+            // Any reply other than "ok" is shown to the player as it stands, and the battle UI and
+            // first round are never started.
+            if (result.GetString("result") != "ok")
+            {
+                UI_Popup.Spawn_CommonAlert(result.GetString("result"));
+                yield break;
+            }
+
+            UI_SelectSkill.instance.Show(true);
+            UI_FieldCondition.instance.Show();
+            FieldCamera.instance.SetScrollEnable(true);
+
+            // PVP goes straight into a round for cur_pc; other modes move on to the next sequence.
+            if (this.battle_context.jnk == A.aga.PVP)
+            {
+                UI_FieldCondition_OpponentPC.instance_opponent_pc.Show();
+                this.Start_RoundBegin(this.cur_pc);
+            }
+            else
+            {
+                this.Start_PrepareNextSequence();
+            }
+
+            FieldUI_Tracker.UpdateNow(FieldCamera.instance.camera, FieldCamera.instance.transform);
+
+            // Fixed at three slots: guardians past the third are skipped, and missing slots stay
+            // null.
+            A.agw[] guardian_infos = new A.agw[3];
+            for (int i = 0; i < this.guardians.Length; i++)
+            {
+                if (i < guardian_infos.Length)
+                {
+                    guardian_infos[i] = this.guardians[i].GetGuardianInfo();
+                }
+            }
+
+            // Six slots filled from qvf with 1, 2, 3, 5, 8 and 9, in that order; the record gets
+            // them in this order.
+            A.agq[] islands = new A.agq[6];
+            A.atj user = A.ahb.kxx().sws().svf();
+            islands[0] = user.tgp().qvf(1);
+            islands[1] = user.tgp().qvf(2);
+            islands[2] = user.tgp().qvf(3);
+            islands[3] = user.tgp().qvf(5);
+            islands[4] = user.tgp().qvf(8);
+            islands[5] = user.tgp().qvf(9);
+
+            // Two slots; a slot with no equipped skill stays null.
+            A.auz[] active_skills = new A.auz[2];
+            A.auz[] equipped_skills = user.__n2f0fd1e89b8de1d57292742e();
+            for (int i = 0; i < equipped_skills.Length; i++)
+            {
+                active_skills[i] = equipped_skills[i];
+            }
+
+            // One entry per monster across every squad, in the order the dictionary yields them.
+            List<A.aup.auq> monster_infos = new List<A.aup.auq>();
+            foreach (Squad squad in this.monsters.Values)
+            {
+                foreach (FieldMonster monster in squad.monsters)
+                {
+                    monster_infos.Add(monster.GetBattleMonsterInfo().sqf());
+                }
+            }
+
+            // Challenge records use challenge.ryw() in place of the map and carry no monster list;
+            // other modes pass GetRefMap() and monster_infos.
+            if (this.battle_context.jnk == A.aga.Challenge)
+            {
+                A.awl challenge = A.ahb.kxx().sws().suf();
+                A.afj record = A.aew.iyd(challenge.ryw(), guardian_infos, islands, active_skills);
+                A.afk.srp().jiw(this.game_user, record);
+            }
+            else
+            {
+                A.afj record = A.aew.iyd(this.GetRefMap(), guardian_infos, islands, active_skills, monster_infos);
+                A.afk.srp().jiw(this.game_user, record);
+            }
+        }
+
+
+        //--------------------------------------------------
+        //	PVP開始をサーバーへ通知
+        //--------------------------------------------------
+        IEnumerator Start_PresentPVP()
+        {
+            JsonDic result = new JsonDic();
+            A.agc battle_info = this.game_user.kcs().jod;
+            A.aga mode = this.battle_context.jnk;
+
+            // Only PVP talks to the server, and FriendBattle writes its own "ok". Any other mode
+            // never sets result.
+            if (mode == A.aga.PVP)
+            {
+                A.agw[] guardian_infos = new A.agw[3];
+                for (int i = 0; i < this.guardians.Length; i++)
+                {
+                    if (i < guardian_infos.Length)
+                    {
+                        guardian_infos[i] = this.guardians[i].GetGuardianInfo();
+                    }
+                }
+
+                A.agq[] islands = new A.agq[6];
+                A.atj user = A.ahb.kxx().sws().svf();
+                islands[0] = user.tgp().qvf(1);
+                islands[1] = user.tgp().qvf(2);
+                islands[2] = user.tgp().qvf(3);
+                islands[3] = user.tgp().qvf(5);
+                islands[4] = user.tgp().qvf(8);
+                islands[5] = user.tgp().qvf(9);
+
+                A.auz[] active_skills = new A.auz[2];
+                A.auz[] equipped_skills = user.__n2f0fd1e89b8de1d57292742e();
+                for (int i = 0; i < equipped_skills.Length; i++)
+                {
+                    active_skills[i] = equipped_skills[i];
+                }
+
+                yield return A.ahb.kxx().lct(battle_info.jne, battle_info.jnf, result);
+
+                // jnh is used when present; jni only when jnh is null. If both are null no record
+                // is written.
+                if (battle_info.jnh != null)
+                {
+                    A.afj record = A.aew.iye(guardian_infos, islands, active_skills, battle_info.jnh.list_guardian.ToArray());
+                    A.afk.srp().jiw(this.game_user, record);
+                }
+                else if (battle_info.jni != null)
+                {
+                    A.afj record = A.aew.iye(guardian_infos, islands, active_skills, battle_info.jni.sec.ToArray());
+                    A.afk.srp().jiw(this.game_user, record);
+                }
+
+                // These events fire before the result check below, whatever lct reported.
+                GarriNexEvent.OnPvpStarted_GuardianUsage((int)(A.aws.scx().sbw), guardian_infos);
+                GarriNexEvent.OnPvpStarted_ActiveSkillUsage((int)(A.aws.scx().sbw), active_skills);
+                A.axa.sgz(700, 0, 0);
+            }
+            else if (mode == A.aga.FriendBattle)
+            {
+                result.Add("result", "ok");
+            }
+
+            if (result.GetString("result") != "ok")
+            {
+                UI_Popup.Spawn_CommonAlert(result.GetString("result"));
+                yield break;
+            }
+
+            this.Start_PresentPVP_My();
+        }
+
+
+        //--------------------------------------------------
+        //	エディタ実行時の開発用ログイン
+        //--------------------------------------------------
+        IEnumerator LoginForDev()
+        {
+            // Set false up front so every early yield break leaves it false; only reaching the end
+            // sets it true.
+            this.login_for_dev_result = false;
+
+            JsonDic result = new JsonDic();
+
+            if (UnityEngine.Application.isEditor == true)
+            {
+                A.ahb.kxx().kya("10.0.1.51:8080");
+            }
+
+            // The uid is built from the device identifier, so each editor machine logs in as its
+            // own user.
+            string uid = "UnityEditor:" + SystemInfo.deviceUniqueIdentifier;
+            string platform = "unityeditor";
+
+            yield return A.ahb.kxx().kye(uid, platform, "RENRELIA_UID", 0, result);
+            if (result.GetString("result") != "ok")
+            {
+                yield break;
+            }
+
+            A.ahb.ahf no_callback = null;
+
+            // result is shared between calls; clearing it keeps an earlier "ok" from passing for a
+            // reply that set nothing.
+            result.Clear();
+            yield return A.ahb.kxx().kye(result, no_callback, false, false);
+            if (result.GetString("result") != "ok")
+            {
+                yield break;
+            }
+
+            result.Clear();
+            yield return A.ahb.kxx().kym(result);
+            // Besides "ok", "created" also counts as success here.
+            if (result.GetString("result") != "ok" && result.GetString("result") != "created")
+            {
+                yield break;
+            }
+
+            result.Clear();
+            yield return A.ahb.kxx().kyg(result);
+            if (result.GetString("result") != "ok")
+            {
+                yield break;
+            }
+
+            result.Clear();
+            // The reply of kyq is not checked.
+            yield return A.ahb.kxx().kyq(result);
+
+            result.Clear();
+            yield return A.ahb.kxx().szh(result);
+            if (result.GetString("result") != "ok" && result.GetString("result") != "created")
+            {
+                yield break;
+            }
+
+            result.Clear();
+            yield return A.ahb.kxx().lbv(result);
+            // "no data" also counts as success here.
+            if (result.GetString("result") != "ok" && result.GetString("result") != "no data")
+            {
+                yield break;
+            }
+
+            result.Clear();
+            yield return A.ahb.kxx().kzn(result);
+            if (result.GetString("result") != "ok")
+            {
+                yield break;
+            }
+
+            result.Clear();
+            yield return A.ahb.kxx().lby(result);
+            if (result.GetString("result") != "ok" && result.GetString("result") != "created")
+            {
+                yield break;
+            }
+
+            A.agv user_data = A.ahb.kxx().sws();
+            // The login ends without success when the account has no character.
+            if (user_data.kbt().Count == 0)
+            {
+                Debug.LogError("you don't have any character");
+                yield break;
+            }
+
+            result.Clear();
+            // The reply of kyk is not checked.
+            yield return A.ahb.kxx().kyk(result, no_callback);
+
+            result.Clear();
+            yield return A.ahb.kxx().kzp(result);
+
+            // The guardian is built from guardian_level and guardian_enchanted_level and
+            // registered before kzp's reply is checked, so it stays even if that reply fails.
+            A.agh.agi guardian = new A.agh.agi();
+            guardian.kfr(800001, this.guardian_level, this.guardian_enchanted_level);
+            A.awd.rxb.rxc(guardian);
+
+            if (result.GetString("result") != "ok")
+            {
+                yield break;
+            }
+            result.Clear();
+
+            this.login_for_dev_result = true;
+        }
+
+
+        //----------------------------------------------------------------------
+        //!	戦闘開始前のため
+        //----------------------------------------------------------------------
+        IEnumerator PrepareBattle()
+        {
+            this.field_battle_object_manager.ibr();
+
+            this.game_user.kbt().ift();
+
+            //スクロールの初期位置を一つ前の地点に
+            if (this.battle_context.jnk == A.aga.Replay_PVP || this.battle_context.jnk == A.aga.Replay_Challenge)
+            {
+                // Replays swap in the object manager stored in the context, after ibr() has
+                // already run on the current one.
+                this.field_battle_object_manager = this.battle_context.jpe;
+            }
+
+            if (this.battle_context.jnk == A.aga.PVP || this.battle_context.jnk == A.aga.Replay_PVP || this.battle_context.jnk == A.aga.FriendBattle)
+            {
+                this.InitPVPData();
+            }
+
+            this.WarmUpUI();
+
+            UI_Damage.WarmUp();
+
+            // SetupNpc is started without waiting, so it runs alongside the setup steps that
+            // follow.
+            if (this.GetBattleMode() == A.aga.Replay_PVP)
+            {
+                StartCoroutine(this.SetupNpc());
+                yield return StartCoroutine(this.SetupPC_Replay("PREPARE_BATTLE_PVP_STEP_1"));
+                yield return StartCoroutine(this.SetupGuardians_Replay("PREPARE_BATTLE_PVP_STEP_2"));
+                yield return StartCoroutine(this.SetupOpponent_PC_Replay("PREPARE_BATTLE_PVP_STEP_3"));
+                yield return StartCoroutine(this.SetupOpponent_Guardians_Replay("PREPARE_BATTLE_PVP_STEP_4"));
+            }
+            else if (this.GetBattleMode() == A.aga.PVP || this.GetBattleMode() == A.aga.FriendBattle)
+            {
+                StartCoroutine(this.SetupNpc());
+                yield return StartCoroutine(this.SetupPC("PREPARE_BATTLE_PVP_STEP_1"));
+                yield return StartCoroutine(this.SetupGuardians("PREPARE_BATTLE_PVP_STEP_2"));
+                yield return StartCoroutine(this.SetupOpponent_PC("PREPARE_BATTLE_PVP_STEP_3"));
+                yield return StartCoroutine(this.SetupOpponent_Guardians("PREPARE_BATTLE_PVP_STEP_4"));
+            }
+            else
+            {
+                // A challenge replay has no friend step, so its labels skip STEP_3.
+                if (this.GetBattleMode() == A.aga.Replay_Challenge)
+                {
+                    yield return StartCoroutine(this.SetupPC_Replay("PREPARE_BATTLE_NORMAL_STEP_1"));
+                    yield return StartCoroutine(this.SetupGuardians_Replay("PREPARE_BATTLE_NORMAL_STEP_2"));
+                    yield return StartCoroutine(this.SetupMonsters("PREPARE_BATTLE_NORMAL_STEP_4"));
+                }
+                else
+                {
+                    yield return StartCoroutine(this.SetupPC("PREPARE_BATTLE_NORMAL_STEP_1"));
+                    yield return StartCoroutine(this.SetupFriendPC("PREPARE_BATTLE_NORMAL_STEP_2"));
+                    yield return StartCoroutine(this.SetupGuardians("PREPARE_BATTLE_NORMAL_STEP_3"));
+                    yield return StartCoroutine(this.SetupMonsters("PREPARE_BATTLE_NORMAL_STEP_4"));
+                }
+            }
+
+            yield return StartCoroutine(this.PostSetup());
+
+            // Runs after every setup step, so assets dropped during setup are released before the
+            // battle.
+            yield return Resources.UnloadUnusedAssets();
+
+            if (this.friend_pc != null || this.friend_guardian != null)
+            {
+                A.axa.sgz(802, 0, 0);
+            }
+
+            // PVP-style modes move on at once; others wait for the time Start_Open returns, or 0.1
+            // s without an EnterToField.
+            if (this.battle_context.jnk == A.aga.PVP || this.battle_context.jnk == A.aga.Replay_PVP || this.battle_context.jnk == A.aga.FriendBattle)
+            {
+                this.step_end_time = Time.time;
+            }
+            else
+            {
+                if (EnterToField.instance != null)
+                {
+                    this.step_end_time = Time.time + EnterToField.instance.Start_Open();
+                }
+                else
+                {
+                    this.step_end_time = Time.time + 0.1f;
+                }
+            }
+
+
+
+            UI_BattleSkillInfo.instance.Show();
+            UI_SelectBattleEnv.instance.Show();
+
+            yield return null;
+        }
+
+
+        //--------------------------------------------------
+        //	戦場のスポーン演出するためのやつ
+        //--------------------------------------------------
+        IEnumerator SpawnBattleUnits()
+        {
+            this.cur_pc.Start_SpawnGuardian();
+
+            switch (battle_context.jnk)
+            {
+                case A.aga.PVP:
+                case A.aga.Replay_PVP:
+                case A.aga.FriendBattle:
+                    pvp_opponent_pc.Start_SpawnGuardian();
+                    // Three pairs of slots, each side's guardian spawned together, 0.4 s apart:
+                    // three pairs take 1.2 s even when slots are empty.
+                    for (int unit_i = 0; unit_i < 3; unit_i++)
+                    {
+                        FieldGuardian source = null;
+                        FieldGuardian target = null;
+
+                        if (unit_i < guardians.Length)
+                        {
+                            source = guardians[unit_i];
+                        }
+                        if (unit_i < pvp_opponent_guardians.Length)
+                        {
+                            target = pvp_opponent_guardians[unit_i];
+                        }
+
+                        if (source != null)
+                        {	//対象が生きてたら誕生さぁせたるねい
+                            source.gameObject.SetActive(true);
+
+                            var effect_object = (GameObject)GameObject.Instantiate(this.guardian_spawn_effect.gameObject);
+
+                            effect_object.gameObject.SetActive(true);
+                            effect_object.transform.position = source.transform.position;
+                            effect_object.transform.rotation = Quaternion.Euler(0, -90, 0);
+
+                            Effect_BasicParam effect_basic_param = effect_object.GetComponent<Effect_BasicParam>();
+                            // Each effect is destroyed after its own animation length.
+                            effect_basic_param.SetDestroyTime(Time.time + effect_basic_param.animation_length);
+                        }
+                        if (target != null)
+                        {	//対象が生きてたら誕生さぁせたるねい
+                            target.gameObject.SetActive(true);
+
+                            var effect_object = (GameObject)GameObject.Instantiate(this.guardian_spawn_effect.gameObject);
+
+                            effect_object.gameObject.SetActive(true);
+                            effect_object.transform.position = target.transform.position;
+                            effect_object.transform.rotation = Quaternion.Euler(0, -90, 0);
+
+                            Effect_BasicParam effect_basic_param = effect_object.GetComponent<Effect_BasicParam>();
+                            effect_basic_param.SetDestroyTime(Time.time + effect_basic_param.animation_length);
+                        }
+                        yield return new WaitForSeconds(0.4f);
+                    }
+                    break;
+                default:
+                    // One guardian every 0.4 s, so four guardians take 1.6 s.
+                    foreach (var unit in guardians)
+                    {
+                        unit.gameObject.SetActive(true);
+
+                        var effect_object = (GameObject)GameObject.Instantiate(this.guardian_spawn_effect.gameObject);
+
+                        effect_object.gameObject.SetActive(true);
+                        effect_object.transform.position = unit.transform.position;
+                        effect_object.transform.rotation = Quaternion.Euler(0, -90, 0);
+
+                        Effect_BasicParam effect_basic_param = effect_object.GetComponent<Effect_BasicParam>();
+                        effect_basic_param.SetDestroyTime(Time.time + effect_basic_param.animation_length);
+
+                        yield return new WaitForSeconds(0.4f);
+                    }
+                    break;
+            }
+
+            // One second after the last spawn before the next step.
+            this.step_end_time = Time.time + 1.0f;
+        }
+
+        //--------------------------------------------------
+        //	キャラクターの行動開始　you guys move ->
+        //--------------------------------------------------
+        IEnumerator StartMonsterAttack(FieldMonster[] ms)
+        {
+            // Monsters attack one at a time, 0.5 s apart, all at cur_pc with the current turn
+            // count: four monsters take 2 s.
+            foreach (var item in ms)
+            {
+                item.Start_Attack(this.cur_pc, battle_turn_count);
+                if (UI_BattleSkillInfo.IsCreated())
+                {
+                    // Skill info is shown only when sqh() is non-null.
+                    if (item.GetBattleMonsterInfo().sqh() != null)
+                    {
+                        UI_BattleSkillInfo.instance.ShowMonsterSkillInfo(item, FieldControl.instance.GetPC(), item.GetBattleMonsterInfo().sqh().hxt, item.GetCurrentAttackResult());
+                    }
+                }
+
+                yield return new WaitForSeconds(0.5f);
+            }
+
+            this.step_end_time = Time.time + 0.1f;
+        }
+    }
+}
+
+
+
+// End of File

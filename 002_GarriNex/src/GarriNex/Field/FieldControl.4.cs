@@ -1,0 +1,425 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using TelteLor.Scene;
+using TelteLor.UI;
+
+namespace GarriNex.Field {
+    public partial class FieldControl : MonoBehaviour {
+
+        private IEnumerator SetupPC(string text_id) {
+	        if (EnterToField.instance != null) { EnterToField.instance.SetText(MultiLangTable.GetString(text_id)); }
+	        A.atj pc_data = A.ahb.kxx().sws().svf();
+	        if (pc_data != null) {
+		        int slot_set_id = 1;
+		        // PVP and FriendBattle use slot set 5. The same id goes to both qzk and
+		        // CreateModel, so change them together. RefreshCharacterData passes 5 again for
+		        // PVP.
+		        if (this.GetBattleMode() == A.aga.PVP || this.GetBattleMode() == A.aga.FriendBattle) {
+			        slot_set_id = 5;
+			        pc_data.qzk(5, this.battle_context.jnv);
+		        } else {
+			        pc_data.__n7cb7c4547cf2653590d7a9ac();
+		        }
+		        AssetLoadResult load_result;
+		        load_result = new AssetLoadResult();
+		        // CreateModel is awaited so load_result is filled before it is read. A null result
+		        // leaves cur_pc and main_pc untouched and registers nothing.
+		        yield return StartCoroutine(FieldPC.CreateModel(pc_data, this.pc_pos, Vector3.zero, load_result, slot_set_id));
+		        if (load_result.obj_result != null) {
+			        GameObject pc_obj;
+			        pc_obj = (GameObject)load_result.obj_result;
+			        this.cur_pc = pc_obj.GetComponent<FieldPC>();
+			        this.main_pc = this.cur_pc;
+			        pc_data.qzk(this.cur_pc);
+			        FieldCamera.instance.SetPC(this.cur_pc);
+			        pc_data.iba("A");
+			        pc_data.iba(1);
+			        pc_data.ibc(1);
+			        // The player unit is registered under side "A" with ibc 1. The friend unit
+			        // uses 2 and the PVP friend unit uses 3 on side "B".
+			        this.field_battle_object_manager.ibr(pc_data.ibb(), pc_data);
+			        yield return null;
+		        }
+	        }
+        }
+
+        private IEnumerator SetupFriend(string text_id) {
+	        A.atj friend_data = this.battle_context.jno;
+	        if (friend_data != null) {
+		        if (EnterToField.instance != null) {
+			        EnterToField.instance.SetText(MultiLangTable.GetString(text_id));
+		        }
+		        friend_data.__n7cb7c4547cf2653590d7a9ac();
+		        AssetLoadResult load_result;
+		        load_result = new AssetLoadResult();
+		        yield return StartCoroutine(FieldPC.CreateModel(friend_data, this.pc_pos_for_friend, Vector3.zero, load_result, 1));
+		        if (load_result.obj_result != null) {
+			        GameObject friend_obj;
+			        friend_obj = (GameObject)load_result.obj_result;
+			        this.friend_pc = friend_obj.GetComponent<FieldPC>();
+			        friend_data.qzk(this.friend_pc);
+			        friend_data.iba("A");
+			        friend_data.iba(1);
+			        friend_data.ibc(2);
+			        this.field_battle_object_manager.ibr(friend_data.ibb(), friend_data);
+			        yield return null;
+		        }
+	        }
+        }
+
+        private IEnumerator SetupPVPOpponentPC(string text_id) {
+	        A.acw opponent = this.battle_context.jpd.igy();
+	        A.atj opponent_data = this.battle_context.jpd.igy().igg();
+	        if (EnterToField.instance != null) {
+		        EnterToField.instance.SetText(MultiLangTable.GetString(text_id));
+	        }
+	        // Unlike the other unit setups, this one does not call iba, ibc or ibr on the
+	        // opponent.
+	        opponent_data.qzk(1, opponent.igg().ToArray());
+	        AssetLoadResult load_result;
+	        load_result = new AssetLoadResult();
+	        yield return StartCoroutine(FieldPC.CreateModel(opponent_data, this.pc_pos_for_pvp_opponent, Vector3.zero, load_result, 1));
+	        if (load_result.obj_result != null) {
+		        GameObject opponent_obj;
+		        opponent_obj = (GameObject)load_result.obj_result;
+		        Vector3 scale;
+		        scale = opponent_obj.transform.localScale;
+		        // Negating the x scale mirrors the model horizontally for the opposing side.
+		        opponent_obj.transform.localScale = new Vector3(-scale.x, scale.y, scale.z);
+		        this.pvp_opponent_pc = opponent_obj.GetComponent<FieldPC>();
+		        opponent_data.qzk(this.pvp_opponent_pc);
+		        yield return null;
+	        }
+        }
+
+        private IEnumerator SetupPVPFriendPC(string text_id) {
+	        A.atj pvp_friend_data = this.battle_context.jnt;
+	        if (pvp_friend_data != null) {
+		        if (EnterToField.instance != null) {
+			        EnterToField.instance.SetText(MultiLangTable.GetString(text_id));
+		        }
+		        int slot_set_id = 1;
+		        // The PVP friend's slot set comes from jnh's defense slot set if present, else
+		        // from tfp(), else it defaults to 1. RefreshCharacterData repeats this choice and
+		        // must stay in step.
+		        if (this.battle_context.jod.jnh != null) {
+			        slot_set_id = (int)this.battle_context.jod.jnh.cur_defense_slot_set_id;
+		        } else if (this.battle_context.jod.jni != null) {
+			        slot_set_id = pvp_friend_data.tgx().tfp();
+		        }
+		        pvp_friend_data.qzk(slot_set_id, this.battle_context.jnu);
+		        AssetLoadResult load_result;
+		        load_result = new AssetLoadResult();
+		        yield return StartCoroutine(FieldPC.CreateModel(pvp_friend_data, this.pc_pos_for_pvp_opponent, Vector3.zero, load_result, slot_set_id));
+		        if (load_result.obj_result != null) {
+			        GameObject pvp_friend_obj;
+			        pvp_friend_obj = (GameObject)load_result.obj_result;
+			        Vector3 scale;
+			        scale = pvp_friend_obj.transform.localScale;
+			        pvp_friend_obj.transform.localScale = new Vector3(-scale.x, scale.y, scale.z);
+			        // This overwrites the same pvp_opponent_pc field that SetupPVPOpponentPC sets,
+			        // so whichever runs last owns it.
+			        this.pvp_opponent_pc = pvp_friend_obj.GetComponent<FieldPC>();
+			        pvp_friend_data.qzk(this.pvp_opponent_pc);
+			        pvp_friend_data.iba("B");
+			        pvp_friend_data.iba(1);
+			        pvp_friend_data.ibc(3);
+			        this.field_battle_object_manager.ibr(pvp_friend_data.ibb(), pvp_friend_data);
+			        yield return null;
+		        }
+	        }
+        }
+
+        private IEnumerator SetupGuardians(string text_id) {
+	        A.acw player = this.battle_context.jpd.igx();
+	        A.agw[] deck_guardians = player.igg().ToArray();
+	        // This keeps the full deck array, nulls and entries past the third included, not just
+	        // the guardians that loaded.
+	        this.current_deck_guardians = deck_guardians;
+	        List<FieldGuardian> guardian_list = new List<FieldGuardian>();
+	        // At most three deck guardians are loaded, and any beyond the third are skipped. The
+	        // progress text still shows the full deck length as the total.
+	        for (int i = 0; i < 3; i++) {
+		        if (i < deck_guardians.Length && deck_guardians[i] != null) {
+			        if (EnterToField.instance != null) {
+				        // The progress text is formatted with a 1-based position and the deck
+				        // length, e.g. "2" of "3".
+				        EnterToField.instance.SetText(MultiLangTable.GetString(text_id, new object [] {(i + 1), deck_guardians.Length}));
+			        }
+			        A.agw guardian_data;
+			        guardian_data = deck_guardians[i];
+			        guardian_data.__n7cb7c4547cf2653590d7a9ac();
+			        guardian_data.kfq(player.igg());
+			        AssetLoadResult load_result;
+			        load_result = new AssetLoadResult();
+			        yield return StartCoroutine(FieldGuardian.CreateGuardian(guardian_data, load_result));
+			        if (load_result.obj_result != null) {
+				        FieldGuardian guardian;
+				        guardian = ((GameObject)load_result.obj_result).GetComponent<FieldGuardian>();
+				        guardian.diff_from_pc = this.guardian_diff_poses[i];
+				        guardian.Spawn(this.pc_pos.position + Vector3.zero + guardian.diff_from_pc, i);
+				        guardian_list.Add(guardian);
+				        guardian_data.kfq(guardian);
+			        }
+		        }
+	        }
+	        // Every guardian ends setup inactive, and nothing in this method re-enables it.
+	        this.guardians = guardian_list.ToArray();
+	        FieldGuardian[] all_guardians = this.guardians;
+	        int index = 0, count = all_guardians.Length;
+	        for (; index < count; index++) {
+	           FieldGuardian current = all_guardians[index];
+		        current.gameObject.SetActive(false);
+	        }
+	        yield return null;
+	    }
+
+        private IEnumerator SetupPVPGuardians(string text_id) {
+	        this.friend_guardian = null;
+	        List<FieldGuardian> guardian_list = new List<FieldGuardian>();
+	        int index = 0;
+	        A.agw[] deck_guardians;
+	        if (this.GetBattleMode() == A.aga.PVP) {
+		        // This uses main_pc, so SetupPC must have finished with a loaded model first. PVP
+		        // reads slot set 5, matching the slot set SetupPC used in PVP.
+		        deck_guardians = A.awd.rxb.rxc(this.main_pc.char_data.tgx().qxd(5).ToArray());
+		    } else if (this.GetBattleMode() == A.aga.FriendBattle) {
+		        deck_guardians = A.awd.rxb.rxc(this.main_pc.char_data.tgx().qxf().ToArray());
+		    } else {
+		        deck_guardians = A.awd.rxb.rxc(this.main_pc.char_data.tgx().qxf().ToArray());
+    	    }
+    	    // Serials start at 4 because ibc ids 1 to 3 already belong to the player, the friend
+    	    // and the PVP friend units.
+    	    int object_serial = 4;
+    	    this.current_deck_guardians = deck_guardians;
+    	    foreach (A.agw guardian_data in deck_guardians) {
+    	        if (guardian_data != null) {
+    		        if (EnterToField.instance != null) {
+    			        EnterToField.instance.SetText(MultiLangTable.GetString(text_id, new object [] {(index + 1), deck_guardians.Length}));
+    		        }
+    		        guardian_data.__n7cb7c4547cf2653590d7a9ac();
+    		        guardian_data.kfq(A.ahb.kxx().sws().svf());
+    		        AssetLoadResult load_result;
+    		        load_result = new AssetLoadResult();
+    		        yield return StartCoroutine(FieldGuardian.CreateGuardian(guardian_data, load_result));
+    		        if (load_result.obj_result != null) {
+    			        FieldGuardian guardian;
+    			        guardian = ((GameObject)load_result.obj_result).GetComponent<FieldGuardian>();
+    			        // The offset follows the deck slot, null entries included.
+    			        // guardian_diff_poses needs an entry per slot, and entry 3 is also used
+    			        // for the friend guardian below.
+    			        guardian.diff_from_pc = this.guardian_diff_poses[index];
+    			        guardian.Spawn(this.pc_pos.position + Vector3.zero + guardian.diff_from_pc, index);
+    			        guardian_list.Add(guardian);
+    			        guardian_data.kfq(guardian);
+    			        guardian_data.iba("A");
+    			        guardian_data.iba(1);
+    			        // Serials count only guardians that loaded, so the registered ids stay
+    			        // consecutive (104, 105, 106) even if a slot is null or fails to load. The
+    			        // offset index still advances for every slot.
+    			        guardian_data.ibc(100 + object_serial++);
+    			        this.field_battle_object_manager.ibr(guardian_data.ibb(), guardian_data);
+    		        }
+    	        }
+    	        index++;
+    	    }
+    	    this.friend_guardian = null;
+    	    A.agw friend_guardian_data;
+    	    friend_guardian_data = A.awd.rxb.rxd();
+    	    if (friend_guardian_data != null) {
+    		    // jnp is given the friend guardian only when jno is null. Otherwise jnp is used as
+    		    // it stands.
+    		    if (this.battle_context.jno == null) {
+    			    if (this.battle_context.jnp.tgx().tfs() == null) {
+    				    this.battle_context.jnp.tgx().qxc(4, friend_guardian_data.kfc());
+    			    }
+    			    this.battle_context.jnp.qzk(new A.agw[]{friend_guardian_data});
+    		    }
+    		    friend_guardian_data.__n7cb7c4547cf2653590d7a9ac();
+    		    friend_guardian_data.kfq(this.battle_context.jnp);
+    		    AssetLoadResult friend_load_result;
+    		    friend_load_result = new AssetLoadResult();
+    		    yield return StartCoroutine(FieldGuardian.CreateGuardian(friend_guardian_data, friend_load_result));
+    		    object_serial = 7;
+    		    if (friend_load_result.obj_result != null) {
+    			    FieldGuardian guardian;
+    			    guardian = ((GameObject)friend_load_result.obj_result).GetComponent<FieldGuardian>();
+    			    // The friend guardian takes offset slot 3 but spawns with index 0.
+    			    guardian.diff_from_pc = this.guardian_diff_poses[3];
+    			    guardian.Spawn(this.pc_pos.position + Vector3.zero + guardian.diff_from_pc, 0);
+    			    guardian_list.Add(guardian);
+    			    friend_guardian_data.kfq(guardian);
+    			    friend_guardian_data.iba("A");
+    			    friend_guardian_data.iba(1);
+    			    // The friend guardian always gets 207 (200 + 7). The serial is reset to 7 just
+    			    // before this, so it never follows on from the deck guardians.
+    			    friend_guardian_data.ibc(200 + object_serial++);
+    			    this.field_battle_object_manager.ibr(friend_guardian_data.ibb(), friend_guardian_data);
+    			    this.friend_guardian = guardian;
+    		    }
+    	    }
+    	    // The friend guardian, if loaded, is last in guardians and is also held in
+    	    // friend_guardian.
+    	    this.guardians = guardian_list.ToArray();
+     	    FieldGuardian[] all_guardians = this.guardians;
+    	    int guardian_index = 0, count = all_guardians.Length;
+    	    for (; guardian_index < count; guardian_index++) {
+    	       FieldGuardian current = all_guardians[guardian_index];
+    		    current.gameObject.SetActive(false);
+    	    }
+    	    yield return null;
+        }
+
+	    private IEnumerator SetupPVPOpponentGuardians(string text_id) {
+		    A.acw opponent = this.battle_context.jpd.igy();
+            List<FieldGuardian> guardian_list = new List<FieldGuardian>();
+            A.agw[] deck_guardians = opponent.igg().ToArray();
+		    for (int i = 0; i < 3; i++) {
+			    if (i < deck_guardians.Length && deck_guardians[i] != null) {
+				    if (EnterToField.instance != null) {
+					    EnterToField.instance.SetText(MultiLangTable.GetString(text_id, new object [] {(i + 1), deck_guardians.Length}));
+				    }
+				    A.agw guardian_data;
+				    guardian_data = deck_guardians[i];
+				    guardian_data.__n7cb7c4547cf2653590d7a9ac();
+				    guardian_data.kfq(opponent.igg());
+				    AssetLoadResult load_result;
+				    load_result = new AssetLoadResult();
+				    yield return StartCoroutine(FieldGuardian.CreateGuardian(guardian_data, load_result));
+				    if (load_result.obj_result != null) {
+					    FieldGuardian guardian;
+					    guardian = ((GameObject)load_result.obj_result).GetComponent<FieldGuardian>();
+					    guardian.diff_from_pc = this.pvp_opponent_guardian_diff_poses[i];
+					    guardian.Spawn(this.pc_pos_for_pvp_opponent.position + Vector3.zero + guardian.diff_from_pc, i);
+					    // Rotation and mirroring are applied after Spawn, and only to
+					    // opponent-side guardians.
+					    guardian.transform.localRotation = Quaternion.Euler(0, 90, 0);
+					    Vector3 scale;
+					    scale = guardian.transform.localScale;
+					    guardian.transform.localScale = new Vector3(-scale.x, scale.y, scale.z);
+					    guardian_list.Add(guardian);
+					    guardian_data.kfq(guardian);
+				    }
+			    }
+		    }
+		    this.pvp_opponent_guardians = guardian_list.ToArray();
+		    FieldGuardian[] all_guardians = this.pvp_opponent_guardians;
+		    int index = 0, count = all_guardians.Length;
+		    for (; index < count; index++) {
+			    FieldGuardian current = all_guardians[index];
+			    current.gameObject.SetActive(false);
+		    }
+		    yield return null;
+	    }
+
+	    private IEnumerator SetupPVPFriendGuardians(string text_id) {
+            List<FieldGuardian> guardian_list = new List<FieldGuardian>();
+		    A.agw[] deck_guardians = this.battle_context.jnu;
+   	        // A null jnu loads nothing and leaves pvp_opponent_guardians empty.
+   	        if (deck_guardians != null) {
+   	            int object_serial = 4;
+   	            int index = 0;
+    	        foreach (A.agw guardian_data in deck_guardians) {
+			        if (guardian_data != null) {
+				        if (EnterToField.instance != null) {
+					        EnterToField.instance.SetText(MultiLangTable.GetString(text_id, new object [] {(index + 1), deck_guardians.Length}));
+				        }
+				        guardian_data.__n7cb7c4547cf2653590d7a9ac();
+				        // This reads pvp_opponent_pc, so SetupPVPFriendPC must have run and loaded
+				        // its model first. Otherwise this dereferences null.
+				        guardian_data.kfq(this.pvp_opponent_pc.char_data);
+				        Debug.LogWarning("SetupGuardians() - guardian_uid : " + guardian_data.kfc());
+				        AssetLoadResult load_result;
+				        load_result = new AssetLoadResult();
+				        yield return StartCoroutine(FieldGuardian.CreateGuardian(guardian_data, load_result));
+				        if (load_result.obj_result != null) {
+					        FieldGuardian guardian;
+					        guardian = ((GameObject)load_result.obj_result).GetComponent<FieldGuardian>();
+					        guardian.diff_from_pc = this.pvp_opponent_guardian_diff_poses[index];
+					        guardian.Spawn(this.pc_pos_for_pvp_opponent.position + Vector3.zero + guardian.diff_from_pc, index);
+					        guardian.transform.localRotation = Quaternion.Euler(0, 90, 0);
+					        Vector3 scale;
+					        scale = guardian.transform.localScale;
+					        guardian.transform.localScale = new Vector3(-scale.x, scale.y, scale.z);
+					        guardian_list.Add(guardian);
+					        guardian_data.kfq(guardian);
+					        guardian_data.iba("B");
+					        guardian_data.iba(1);
+					        // Opponent-side guardians are numbered 304, 305, ... in load order.
+					        // The player's guardians use 104+, the friend guardian uses 207, and
+					        // the units use 1, 2 and 3, so every number passed to ibc stays
+					        // distinct.
+					        guardian_data.ibc(300 + object_serial++);
+					        this.field_battle_object_manager.ibr(guardian_data.ibb(), guardian_data);
+				        }
+			        }
+			        index++;
+		        }
+	        }
+		    this.pvp_opponent_guardians = guardian_list.ToArray();
+		    FieldGuardian[] all_guardians = this.pvp_opponent_guardians;
+		    int guardian_index = 0, count = all_guardians.Length;
+		    for (; guardian_index < count; guardian_index++) {
+			    FieldGuardian current = all_guardians[guardian_index];
+			    current.gameObject.SetActive(false);
+		    }
+		    yield return null;
+	    }
+
+        /// <summary>
+        /// Each mode refreshes only the units it uses. Replays read both sides from jpd, and every
+        /// other mode null-checks its data before refreshing.
+        /// </summary>
+        private IEnumerator RefreshCharacterData() {
+	        if (this.GetBattleMode() == A.aga.Replay_PVP) {
+		        A.atj player_data = this.battle_context.jpd.igx().igg();
+		        A.atj opponent_data = this.battle_context.jpd.igy().igg();
+		        player_data.__n1f18d650d205d71d934c3646();
+		        opponent_data.__n1f18d650d205d71d934c3646();
+	        } else if (this.GetBattleMode() == A.aga.Replay_Challenge) {
+		        A.atj player_data = this.battle_context.jpd.igx().igg();
+		        player_data.__n1f18d650d205d71d934c3646();
+	        } else if (this.GetBattleMode() == A.aga.PVP) {
+		        A.atj pc_data = A.ahb.kxx().sws().svf();
+		        if (pc_data != null) {
+			        // This slot set must match the 5 that SetupPC uses in PVP.
+			        pc_data.__n1f18d650d205d71d934c3646(5);
+		        }
+		        A.atj pvp_friend_data = this.battle_context.jnt;
+		        if (pvp_friend_data != null) {
+			        if (this.battle_context.jod.jnh != null) {
+				        pvp_friend_data.__n1f18d650d205d71d934c3646((int)this.battle_context.jod.jnh.cur_defense_slot_set_id);
+			        } else if (this.battle_context.jod.jni != null) {
+				        pvp_friend_data.__n1f18d650d205d71d934c3646(pvp_friend_data.tgx().tfp());
+			        }
+		        }
+	        } else if (this.GetBattleMode() == A.aga.FriendBattle) {
+		        A.atj pc_data = A.ahb.kxx().sws().svf();
+		        if (pc_data != null) {
+			        pc_data.__n1f18d650d205d71d934c3646();
+		        }
+		        A.atj pvp_friend_data = this.battle_context.jnt;
+		        if (pvp_friend_data != null) {
+			        pvp_friend_data.__n1f18d650d205d71d934c3646();
+		        }
+	        } else {
+		        A.atj pc_data = A.ahb.kxx().sws().svf();
+		        if (pc_data != null) {
+			        pc_data.__n1f18d650d205d71d934c3646();
+		        }
+		        A.atj friend_data = this.battle_context.jno;
+		        if (friend_data != null) {
+			        friend_data.__n1f18d650d205d71d934c3646();
+		        }
+		        A.atj pvp_friend_data = this.battle_context.jnt;
+		        if (pvp_friend_data != null) {
+			        pvp_friend_data.__n1f18d650d205d71d934c3646();
+		        }
+	        }
+	        // This yields once so callers can run it as a coroutine step like the setup methods.
+	        yield return null;
+        }
+
+    }
+}
