@@ -4,6 +4,7 @@ using System.Net;
 using System.Collections.Generic;
 using ByteBuffer = System.IO.MemoryStream;
 using RENRELIA.XDR;
+using Translator = RENRELIA.XDR.Translator;
 
 namespace RENRELIA.nomad_1_3
 {

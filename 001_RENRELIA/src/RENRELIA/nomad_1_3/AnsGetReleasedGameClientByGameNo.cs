@@ -5,8 +5,6 @@ using System.Net;
 
 using RENRELIA.XDR;
 using RENRELIA.XDR.Translator;
-using RENRELIA.BR;
-using RENRELIA.BR.SPConstMap;
 
 namespace RENRELIA.nomad_1_3
 {

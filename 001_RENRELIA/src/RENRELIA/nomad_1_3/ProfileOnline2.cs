@@ -2,6 +2,7 @@ using System.IO;
 using System.Net;
 using ByteBuffer = System.IO.MemoryStream;
 using RENRELIA.XDR;
+using Translator = RENRELIA.XDR.Translator;
 
 namespace RENRELIA.nomad_1_3
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using RENRELIA.XDR;
+using Translator = RENRELIA.XDR.Translator;
 
 namespace RENRELIA.nomad_1_3
 {

@@ -1,6 +1,7 @@
 using System.IO;
 using System.Net;
 using RENRELIA.XDR;
+using Translator = RENRELIA.XDR.Translator;
 
 namespace RENRELIA.nomad_1_3
 {

@@ -1,7 +1,6 @@
 using System.IO;
 using System.Net;
 using RENRELIA.XDR;
-using RENRELIA.XDR.Inline;
 using RENRELIA.XDR.Translator;
 
 namespace RENRELIA.nomad_1_3

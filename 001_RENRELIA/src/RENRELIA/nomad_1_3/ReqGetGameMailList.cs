@@ -3,7 +3,6 @@ using System.IO;
 using System.Net;
 using System.Collections.Generic;
 using RENRELIA.XDR;
-using RENRELIA.XDR.Inline;
 using RENRELIA.XDR.Translator;
 
 namespace RENRELIA.nomad_1_3

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using EVDANO.Renrelia.Tpl;
 
 namespace EVDANO.Renrelia
 {

@@ -1,0 +1,88 @@
+using System.IO;
+using System.Net;
+
+using RENRELIA.XDR;
+using RENRELIA.XDR.Translator;
+
+namespace RENRELIA.nomad_1_3
+{
+    /// <summary>
+    /// The third-party account token of a Toast device mapping request.
+    /// </summary>
+    public sealed class ToastLoginReqOAuthData : IMessage
+    {
+		public const int nMsgID = 18980634;
+
+		private bool bSubMessageFlag;
+
+		public string accessToken;
+		public string accessTokenSecret;
+
+        public ToastLoginReqOAuthData()
+        {
+            bSubMessageFlag = false;
+        }
+
+        public override int GetID()
+        {
+            return nMsgID;
+        }
+
+        public override string GetName()
+        {
+            return "ToastLoginReqOAuthData";
+        }
+
+        public override int GetLength()
+        {
+            int DataLength = 0;
+
+            if( bSubMessageFlag == false )
+            {
+                DataLength += Serializer.GetIntLength(nMsgID);
+            }
+
+            DataLength += Serializer.GetStringLength(accessToken, "utf-8");
+            DataLength += Serializer.GetStringLength(accessTokenSecret, "utf-8");
+
+            return DataLength;
+        }
+
+        public override void Save(BinaryWriter stream)
+        {
+            if (bSubMessageFlag == false)
+            {
+                stream.Write(IPAddress.HostToNetworkOrder(nMsgID));
+            }
+
+            Serializer.SaveString(stream, accessToken, "utf-8");
+            Serializer.SaveString(stream, accessTokenSecret, "utf-8");
+        }
+
+		public override void Load ( BinaryReader stream )
+		{
+			if( bSubMessageFlag == false )
+			{
+				int msgID = System.Net.IPAddress.NetworkToHostOrder( stream.ReadInt32() );
+
+				if( msgID != nMsgID )
+				{
+					throw new XDRException( "ToastLoginReqOAuthData.Load() - Invalid message identifier" );
+				}
+			}
+
+			accessToken = Serializer.LoadString( stream, "utf-8" );
+			accessTokenSecret = Serializer.LoadString( stream, "utf-8" );
+		}
+
+		public override void SetSubMessageFlag ( bool bSubMessageFlag )
+		{
+			this.bSubMessageFlag = bSubMessageFlag;
+        }
+
+        public override bool GetSubMessageFlag()
+		{
+            return bSubMessageFlag;
+		}
+    }
+}
