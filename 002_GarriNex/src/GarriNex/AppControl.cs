@@ -1,0 +1,40 @@
+using UnityEngine;
+
+namespace GarriNex
+{
+	/// <summary>
+	/// 앱 관제자. 부트 씬에 놓이는 싱글턴 MonoBehaviour입니다. 
+	/// </summary>
+	public class AppControl : MonoBehaviour
+	{
+		/// <summary>
+		/// Set by Awake; null until the boot object (or PrepareSingleton) has made one.
+		/// </summary>
+		public static AppControl instance;
+
+		void Awake()
+		{
+			// The boot object lives for the whole process; a second one (a scene that holds its
+			// own copy) gives way to the first.
+			if (instance != null && instance != this)
+			{
+				Destroy(gameObject);
+				return;
+			}
+			instance = this;
+			DontDestroyOnLoad(gameObject);
+		}
+
+		/// <summary>
+		/// Makes the app object when a scene starts without the boot scene before it.
+		/// </summary>
+		public static void PrepareSingleton()
+		{
+			if (null == instance)
+			{
+				GameObject go = new GameObject("AppControl");
+				go.AddComponent<AppControl>();
+			}
+		}
+	}
+}

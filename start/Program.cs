@@ -1,0 +1,83 @@
+// The host's part of the game: builds the boot scene, runs the player loop, and takes typed lines
+// as the device's touch screen: tap <object path>, wait <seconds>, screen, quit.
+using System;
+using System.Globalization;
+using EVDANO.Renrelia;
+using GarriNex;
+using UnityEngine;
+
+static class Program
+{
+    static void Main()
+    {
+        Boot.BuildScene();
+        Engine.Step(10);
+        Console.WriteLine("ready: tap <object path> | wait <seconds> | screen | quit");
+        string line;
+        while ((line = Console.ReadLine()) != null && !Application.quitRequested)
+        {
+            string[] words = line.Trim().Split(new[] { ' ' }, 2);
+            string arg = words.Length > 1 ? words[1].Trim() : "";
+            switch (words[0])
+            {
+                case "": break;
+                case "quit": return;
+                case "wait":
+                    float seconds = float.Parse(arg, CultureInfo.InvariantCulture);
+                    float until = Time.time + seconds;
+                    Engine.RunUntil(() => Time.time >= until);
+                    break;
+                case "tap": Tap(arg); break;
+                case "screen": Screen(); break;
+                default: Console.WriteLine("unknown: " + line); break;
+            }
+        }
+    }
+
+    /// <summary>A touch on the object: down on one frame, up on the next.</summary>
+    static void Tap(string path)
+    {
+        GameObject go = GameObject.Find(path);
+        if (go == null)
+        {
+            Console.WriteLine("no active object " + path);
+            return;
+        }
+        Vector3 p = go.transform.position;
+        Input.InjectTouches(new Touch { position = p, phase = TouchPhase.Began, tapCount = 1 });
+        Input.InjectTouches(new Touch { position = p, phase = TouchPhase.Ended, tapCount = 1 });
+        Engine.Step(3);
+    }
+
+    static void Screen()
+    {
+        foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>())
+            if (go.transform.parent == null) Print(go.transform, 0);
+    }
+
+    static void Print(Transform t, int depth)
+    {
+        if (!t.gameObject.activeSelf) return;
+        Console.WriteLine(new string(' ', depth * 2) + t.name);
+        foreach (Transform child in t) Print(child, depth + 1);
+    }
+}
+
+/// <summary>The objects the first scene holds, with their inspector values.</summary>
+public static class Boot
+{
+    public static void BuildScene()
+    {
+        GameObject plugin = new GameObject("RENRELIAUnityPlugin");
+        plugin.SetActive(false);
+        RENRELIAUnityPluginController controller = plugin.AddComponent<RENRELIAUnityPluginController>();
+        controller.gameNo = 5337;
+        controller.launchingZone = RENRELIALaunchingZoneType.REAL_KR;
+        controller.gameId = "GARRINEX";
+        controller.gameVersion = "1.0.0";
+        controller.logLevel = LogLevelType.INFO;
+        plugin.SetActive(true);
+
+        new GameObject("AppControl").AddComponent<AppControl>();
+    }
+}
