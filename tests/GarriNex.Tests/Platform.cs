@@ -1,0 +1,55 @@
+using System;
+using EVDANO.Renrelia;
+using RenreliaPlugin;
+using UnityEngine;
+
+namespace GarriNex.Tests
+{
+    /// <summary>The boot scene's SDK part on a fresh engine and platform, as the game starts it.</summary>
+    public static class Sdk
+    {
+        static bool installed;
+
+        /// <summary>Fresh engine and platform state, the plugin controller in the scene, the SDK made.</summary>
+        public static void Boot()
+        {
+            Engine.Reset();
+            if (!installed) Platform.Install(); else Platform.Reset();
+            installed = true;
+            CoreImpl core = CoreImpl.Instance;
+            core.IsLoggedIn = false;
+            core.MemberNo = 0;
+            core.Ticket = null;
+            GameObject go = new GameObject("RENRELIAUnityPlugin");
+            go.SetActive(false);
+            RENRELIAUnityPluginController c = go.AddComponent<RENRELIAUnityPluginController>();
+            c.gameNo = 5337;
+            c.gameId = "GARRINEX";
+            c.launchingZone = RENRELIALaunchingZoneType.REAL_KR;
+            go.SetActive(true);
+            RENRELIACore.CreateInstance();
+        }
+
+        /// <summary>Signs in (auto login as the device's member) and waits for the answer.</summary>
+        public static long Login()
+        {
+            LoginCB cb = new LoginCB();
+            RENRELIACore.GetInstance().Login(false, cb);
+            Wait(() => cb.result != null);
+            return RENRELIACore.GetInstance().GetMemberNo();
+        }
+
+        /// <summary>Runs the player loop until the condition holds; fails the test if it never does.</summary>
+        public static void Wait(Func<bool> condition)
+        {
+            if (!Engine.RunUntil(condition, 600)) throw new TimeoutException("no answer from the platform");
+        }
+
+        public class LoginCB : RENRELIACore.RENRELIALoginCB
+        {
+            public RENRELIAResult result;
+            public bool playable;
+            public void OnLogin(RENRELIAResult result, bool isPlayable) { this.result = result; playable = isPlayable; }
+        }
+    }
+}
