@@ -10,7 +10,9 @@ static class Program
 {
     static void Main()
     {
+        RenreliaPlugin.Platform.Install();
         Boot.BuildScene();
+        Engine.RunUntil(() => AppControl.instance.IsPlatformLoginSuccess(), 600);
         Engine.Step(10);
         Console.WriteLine("ready: tap <object path> | wait <seconds> | screen | quit");
         string line;

@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 namespace GarriNex
@@ -23,6 +24,24 @@ namespace GarriNex
 			}
 			instance = this;
 			DontDestroyOnLoad(gameObject);
+			gameObject.AddComponent<RENRELIAControl>();
+		}
+
+		/// <summary>
+		/// Boot: platform init and login.
+		/// </summary>
+		IEnumerator Start()
+		{
+			yield return StartCoroutine(RENRELIAControl.instance.InitAndLogin());
+			if (IsPlatformLoginSuccess())
+			{
+				Debug.Log("Platform login : member " + RENRELIACore.GetInstance().GetMemberNo() + " (" + RENRELIACore.GetInstance().GetLoginType() + ")");
+			}
+		}
+
+		public bool IsPlatformLoginSuccess()
+		{
+			return RENRELIAControl.instance != null && RENRELIAControl.instance.IsLoginSuccess();
 		}
 
 		/// <summary>
