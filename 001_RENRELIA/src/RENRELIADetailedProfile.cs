@@ -232,11 +232,11 @@ public class RENRELIADetailedProfile : IDisposable {
     }
 
     private int renreliaGetPunishmentCount(int detailedProfileNum, int type) {
-        return androidClass.CallStatic<int> ("renreliaGetPunishmentCount", new object[] { detailedProfileNum });
+        return androidClass.CallStatic<int> ("renreliaGetPunishmentCount", new object[] { detailedProfileNum, type });
     }
 
     private string renreliaGetPunishmentEndDate(int detailedProfileNum, int type) {
-        return androidClass.CallStatic<string> ("renreliaGetPunishmentEndDate", new object[] { detailedProfileNum });
+        return androidClass.CallStatic<string> ("renreliaGetPunishmentEndDate", new object[] { detailedProfileNum, type });
     }
 
     private string renreliaGetPlayedGameNoList(int detailedProfileNum) {
