@@ -41,10 +41,18 @@ namespace GarriNex.Tests
             return RENRELIACore.GetInstance().GetMemberNo();
         }
 
-        /// <summary>Runs the player loop until the condition holds; fails the test if it never does.</summary>
+        /// <summary>
+        /// Runs the player loop until the condition holds, giving work on other threads (downloads,
+        /// servers) up to ten seconds; fails the test if it never holds.
+        /// </summary>
         public static void Wait(Func<bool> condition)
         {
-            if (!Engine.RunUntil(condition, 600)) throw new TimeoutException("no answer from the platform");
+            System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+            while (!Engine.RunUntil(condition, 60))
+            {
+                if (clock.ElapsedMilliseconds > 10000) throw new TimeoutException("no answer");
+                System.Threading.Thread.Sleep(2);
+            }
         }
 
         public class LoginCB : RENRELIACore.RENRELIALoginCB

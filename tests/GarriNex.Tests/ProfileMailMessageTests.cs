@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using EVDANO.Renrelia;
 using RenreliaPlugin;
 using UnityEngine;
@@ -130,17 +128,11 @@ namespace GarriNex.Tests
             File.Delete(png);
         }
 
-        /// <summary>The download runs on a worker thread, so this waits in real time too.</summary>
         static (RENRELIAResult result, Texture2D texture) LoadMyProfileImage(RENRELIAMyProfile my)
         {
             (RENRELIAResult, Texture2D) answer = (null, null);
             my.LoadMyProfileImage((r, t) => answer = (r, t));
-            Stopwatch clock = Stopwatch.StartNew();
-            while (!Engine.RunUntil(() => answer.Item1 != null, 10))
-            {
-                if (clock.Elapsed > TimeSpan.FromSeconds(10)) throw new TimeoutException("no profile image");
-                Thread.Sleep(5);
-            }
+            Sdk.Wait(() => answer.Item1 != null);
             return answer;
         }
 
