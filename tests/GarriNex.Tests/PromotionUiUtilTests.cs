@@ -238,6 +238,9 @@ namespace GarriNex.Tests
             Assert.True(RENRELIAUiLauncher.GetInstance().Launch(RENRELIAUiFactory.GetUiUri(UiAction.PROFILE_MYPROFILE_AGREEMENT_USECONTACTS)));
             Assert.Empty(Ask<List<RENRELIAAddressBookPersonalInfo>>(() => RENRELIAUtil.QueryAddressBookInfos(this)));
             Assert.Equal(3, result.GetCode());
+            Platform.S.LoggedIn.ContactsAgreed = true;
+            List<RENRELIAAddressBookPersonalInfo> contacts = Ask<List<RENRELIAAddressBookPersonalInfo>>(() => RENRELIAUtil.QueryAddressBookInfos(this));
+            Assert.Equal(Platform.S.DeviceContacts[0].Value, contacts[0].GetPhoneNo());
         }
 
         [Fact]

@@ -135,21 +135,41 @@ namespace EVDANO.Renrelia {
       return ReadData (ref source, type);
     }
 
-    /// <summary>Data objects are filled member by member, by the member's name.</summary>
+    /// <summary>
+    /// Data objects are filled member by member, by the member's name: a constructor parameter,
+    /// a property or a field.
+    /// </summary>
     static object ReadData (ref string source, Type type) {
       int count = Util.StringBuilder.GetIntValue (ref source);
       if (count < 0) return null;
-      object data = Activator.CreateInstance (type);
+      ConstructorInfo ctor = type.GetConstructors () [0];
+      foreach (ConstructorInfo c in type.GetConstructors ()) {
+        if (c.GetParameters ().Length > ctor.GetParameters ().Length) ctor = c;
+      }
+      ParameterInfo[] parameters = ctor.GetParameters ();
+      object[] args = new object[parameters.Length];
+      List<KeyValuePair<MemberInfo, object>> members = new List<KeyValuePair<MemberInfo, object>> ();
       for (int i = 0; i < count; i++) {
         string name = Util.StringBuilder.GetStringValue (ref source);
+        ParameterInfo parameter = Array.Find (parameters, p => p.Name == name);
         PropertyInfo property = type.GetProperty (name);
         FieldInfo field = type.GetField (name);
-        if (property != null) {
-          property.SetValue (data, Read (ref source, property.PropertyType), null);
+        if (parameter != null) {
+          args [parameter.Position] = Read (ref source, parameter.ParameterType);
+        } else if (property != null) {
+          members.Add (new KeyValuePair<MemberInfo, object> (property, Read (ref source, property.PropertyType)));
         } else if (field != null) {
-          field.SetValue (data, Read (ref source, field.FieldType));
+          members.Add (new KeyValuePair<MemberInfo, object> (field, Read (ref source, field.FieldType)));
         } else {
           throw new ArgumentException (string.Format ("{0} has no member {1}", type.Name, name));
+        }
+      }
+      object data = ctor.Invoke (args);
+      foreach (KeyValuePair<MemberInfo, object> member in members) {
+        if (member.Key is PropertyInfo) {
+          ((PropertyInfo)member.Key).SetValue (data, member.Value, null);
+        } else {
+          ((FieldInfo)member.Key).SetValue (data, member.Value);
         }
       }
       return data;
