@@ -23,19 +23,9 @@ namespace RenreliaPlugin
 
     public partial class State
     {
-        /// <summary>The game numbers each member has played.</summary>
-        public readonly Dictionary<long, HashSet<int>> PlayedGames = SeedPlayedGames();
         /// <summary>Each IDP account's friends on that provider, by IDP id.</summary>
         public readonly Dictionary<string, List<IdpFriend>> IdpFriends = SeedIdpFriends();
         public readonly List<Invite> Invites = new List<Invite>();
-
-        static Dictionary<long, HashSet<int>> SeedPlayedGames()
-        {
-            Dictionary<long, HashSet<int>> played = new Dictionary<long, HashSet<int>>();
-            foreach (JsonProperty p in Platform.Seed("Social.json").GetProperty("playedGames").EnumerateObject())
-                played[long.Parse(p.Name)] = new HashSet<int>(p.Value.EnumerateArray().Select(g => g.GetInt32()));
-            return played;
-        }
 
         static Dictionary<string, List<IdpFriend>> SeedIdpFriends()
         {
@@ -48,7 +38,7 @@ namespace RenreliaPlugin
             return friends;
         }
 
-        public bool Played(long memberNo, int gameNo) { return PlayedGames.TryGetValue(memberNo, out HashSet<int> g) && g.Contains(gameNo); }
+        public bool Played(long memberNo, int gameNo) { Member m = Profiled(memberNo); return m != null && m.PlayedGameNos.Contains(gameNo); }
 
         /// <summary>IDP id → member no for the ids of members signed in with a provider (loginType 0: any but guest).</summary>
         public Dictionary<string, long> MemberNosOfIdpIds(string[] idpIds, int loginType)

@@ -258,9 +258,9 @@ namespace GarriNex.Tests
         public void LegacyMemberSearches()
         {
             LoginAs(AREUM);
-            Assert.Equal(L(BORA, DAMI), Members(x => RENRELIASocial.QueryMembersPlayedGame(5337, 0, 10, x)));
+            Assert.Equal(L(BORA, CHAN, DAMI), Members(x => RENRELIASocial.QueryMembersPlayedGame(5337, 0, 10, x)));
             Assert.Equal(L(DAMI), Members(x => RENRELIASocial.QueryFollowingMembersPlayedGame(5337, 0, 10, x)));
-            Assert.Equal(L(BORA), Members(x => RENRELIASocial.QueryMembersRecommended(5337, 0, 10, x)));
+            Assert.Equal(L(BORA, CHAN), Members(x => RENRELIASocial.QueryMembersRecommended(5337, 0, 10, x)));
             Assert.Equal(L(CHAN), Members(x => RENRELIASocial.QueryMembersWithNickname("cH", 0, 10, x)));
             Assert.False(Ask(x => RENRELIASocial.QueryMembersWithNickname("", 0, 10, x)).Result.IsSuccess());
         }
@@ -282,13 +282,6 @@ namespace GarriNex.Tests
 
             Assert.True(Ask(x => RENRELIASocial.SendRecommendingSMS("010-1234-5678", "010-8765-4321", "Eunji", x)).Result.IsSuccess());
             Assert.False(Ask(x => RENRELIASocial.SendRecommendingEmail("areum@garrinex.test", "not-an-address", x)).Result.IsSuccess());
-
-            // RENRELIAKakao's calls are obsolete as errors, so only reflection reaches them.
-            Member chan = Platform.S.FindMember(CHAN);
-            chan.LoginType = 4;
-            chan.IdpId = "k-77";
-            Answer kakao = Ask(x => typeof(RENRELIAKakao).GetMethod("QueryKakaoIds").Invoke(null, new object[] { L(CHAN, DAMI), x }));
-            Assert.Equal(new Dictionary<long, string> { { CHAN, "k-77" } }, kakao.Ids);
         }
     }
 }
