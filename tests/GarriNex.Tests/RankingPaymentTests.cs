@@ -206,7 +206,7 @@ namespace GarriNex.Tests
             Assert.Equal(("garrinex.starter", "inapp", "₩5,500", "KRW", "5500000000"), (g.mProductId, g.mType, g.mPrice, g.mCurrencyCode, g.mPriceAmountMicro));
         }
 
-        [Fact(Skip = "RENRELIACallbackManager can't make RENRELIAItemInfo (no parameterless constructor, private fields); see the report")]
+        [Fact]
         public void ItemDeliveryHandsOverPaidItemsUntilFinished()
         {
             long me = Sdk.Login();
