@@ -12,6 +12,8 @@ namespace UnityEngine
         string objName = "";
         internal bool destroyed;
 
+        public HideFlags hideFlags;
+
         public virtual string name { get { return objName; } set { objName = value ?? ""; } }
 
         public int GetInstanceID() { return id; }

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using TelteLor.Util;
 using GarriNex.SandBox;
 using GarriNex.MainUI;
 using GarriNex.Popup;

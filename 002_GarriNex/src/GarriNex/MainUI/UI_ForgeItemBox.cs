@@ -5,7 +5,6 @@ using UnityEngine;
 using TelteLor;
 using TelteLor.UI;
 using TelteLor.MiniJSON;
-using TelteLor.AssetBundle;
 using GarriNex.Field;
 using GarriNex.Effect;
 using GarriNex.SandBox;

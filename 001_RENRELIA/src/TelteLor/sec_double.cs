@@ -1,0 +1,33 @@
+namespace TelteLor
+{
+	/// <summary>
+	/// A secure value: the records and the login tables keep their values in these. It is set by
+	/// an explicit cast from the plain value and read back as that value.
+	/// </summary>
+	public struct sec_double
+	{
+		double value;
+
+		public static explicit operator sec_double(double v)
+		{
+			sec_double s;
+			s.value = v;
+			return s;
+		}
+
+		public static implicit operator double(sec_double s)
+		{
+			return s.value;
+		}
+
+		public override string ToString()
+		{
+			return value.ToString();
+		}
+
+		public string ToString(string format)
+		{
+			return value.ToString(format);
+		}
+	}
+}
