@@ -1,5 +1,6 @@
 using System.Collections;
 using UnityEngine;
+using GarriNex.SandBox;
 
 namespace GarriNex
 {
@@ -28,7 +29,7 @@ namespace GarriNex
 		}
 
 		/// <summary>
-		/// Boot: platform init and login.
+		/// Boot: platform init and login, then the data tables.
 		/// </summary>
 		IEnumerator Start()
 		{
@@ -36,7 +37,15 @@ namespace GarriNex
 			if (IsPlatformLoginSuccess())
 			{
 				Debug.Log("Platform login : member " + RENRELIACore.GetInstance().GetMemberNo() + " (" + RENRELIACore.GetInstance().GetLoginType() + ")");
+				LoadRefData();
 			}
+		}
+
+		void LoadRefData()
+		{
+			RefData ref_data = RefData.GetInstance();
+			ref_data.LoadAll();
+			Debug.Log("Data tables : " + ref_data.GetTableCount() + " tables, " + ref_data.GetRowCount() + " rows");
 		}
 
 		public bool IsPlatformLoginSuccess()

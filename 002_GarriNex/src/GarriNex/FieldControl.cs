@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using GarriNex;
 using GarriNex.MainUI;
 using GarriNex.SandBox;
-using GarriNex.SandBox.RefMap;
+using static GarriNex.SandBox.RefMap;
 using TelteLor;
 using TelteLor.Audio;
 using TelteLor.Scene;

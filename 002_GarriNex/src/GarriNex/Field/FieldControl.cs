@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using GarriNex.SandBox;
-using GarriNex.SandBox.RefMap;
+using static GarriNex.SandBox.RefMap;
 using TelteLor;
 using GarriNex.Gimmick;
 using GarriNex.MainUI;

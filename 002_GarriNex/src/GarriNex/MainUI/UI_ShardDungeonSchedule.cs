@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System;
 using UnityEngine;
 using TelteLor.UI;
-using GarriNex.SandBox.RefMap;
 using TelteLor;
 using TelteLor.Scene;
 

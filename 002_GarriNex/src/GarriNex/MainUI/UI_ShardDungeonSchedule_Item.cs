@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using TelteLor;
 using TelteLor.UI;
-using GarriNex.SandBox.RefMap;
+using static GarriNex.SandBox.RefMap;
 using A;
 using GarriNex.SandBox;
 using GarriNex;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using ModelData = A.adq;
 using TelteLor.MiniJSON;
 
 namespace GarriNex.SandBox

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using ModelData = A.adq;
 
 namespace GarriNex.SandBox
 {
