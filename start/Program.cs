@@ -1,4 +1,4 @@
-// The host's part of the game: builds the boot scene, runs the player loop, and takes typed lines
+// The host's part of the game: starts the game server stand-in, builds the boot scene, runs the player loop, and takes typed lines
 // as the device's touch screen: tap <object path>, wait <seconds>, screen, quit.
 using System;
 using System.Globalization;
@@ -11,8 +11,24 @@ static class Program
     static void Main()
     {
         RenreliaPlugin.Platform.Install();
+        GameServer.Server server = GameServer.Server.Start();
+        RenreliaPlugin.Platform.S.ServerAddressOverrides["GAMESVR"] = server.Address;
+        Console.WriteLine("game server stand-in on " + server.Address);
         Boot.BuildScene();
         Engine.RunUntil(() => AppControl.instance.IsPlatformLoginSuccess(), 600);
+        // The game server answers on its own threads: the loop runs on in real time until the login ends.
+        System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+        while (!AppControl.instance.IsServerLoginSuccess() && clock.Elapsed.TotalSeconds < 30)
+        {
+            Engine.Step();
+            System.Threading.Thread.Sleep(1);
+        }
+        A.agv user = A.ahb.kxx().sws();
+        if (AppControl.instance.IsServerLoginSuccess())
+            Console.WriteLine("game server: account " + user.account_id + ":" + user.account_type + ", user " + user.user_uid
+                + ", character " + user.svf().qzo() + " (level " + user.svf().qza() + ", energy " + user.svf().energy + "), gold " + user.kbv() + ", cash " + user.cash);
+        else
+            Console.WriteLine("game server: login failed");
         Engine.Step(10);
         Console.WriteLine("ready: tap <object path> | wait <seconds> | screen | quit");
         string line;

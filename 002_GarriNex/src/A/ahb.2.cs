@@ -2,12 +2,10 @@ using TelteLor;
 using GarriNex.SNS;
 using GarriNex.SandBox;
 using TelteLor.MiniJSON;
-using GarriNexServiceProvider;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 namespace A
 {
 	public sealed partial class ahb : MonoBehaviour
@@ -146,7 +144,7 @@ namespace A
 				kxx().sws().kbt().jso().jsd(response.GetArray("account_list"));
 				if (kxx().sws().kbt().jso().jsa.Count > 0)
 				{
-					kxx().sws().kbt().jso().jsc();
+					kxx().sws().kbt().jso().jsa.Clear();
 				}
 			}
 			result.CopyFrom(response);

@@ -5,14 +5,523 @@ using System.Diagnostics;
 using TelteLor;
 using TelteLor.MiniJSON;
 using UnityEngine;
-using UnityEngine.UI;
 using GarriNex.SandBox;
 using Debug = UnityEngine.Debug;
+using aga = A.OfflineGameMode;
 
 namespace A {
 	public sealed partial class ahb : MonoBehaviour {
+		/// <summary>
+		/// Called with the answer of a request that takes one.
+		/// </summary>
+		public delegate void ahf(JsonDic recv_info);
+
+		private static ahb instance;
+
+		// 세션
+		public agv kxm = new agv();
+
+		// 친구 정보
+		public IngameFriendStore kxn = new IngameFriendStore();
+
+		/// <summary>
+		/// "host:port" of the game server, set by kya.
+		/// </summary>
+		private string server_address;
+
+		/// <summary>
+		/// Given by the login request; every later request carries it.
+		/// </summary>
+		private string session_key;
+
+		/// <summary>
+		/// The one client, on an object of its own that lives for the whole process; made on the
+		/// first call.
+		/// </summary>
+		public static ahb kxx()
+		{
+			if (instance == null)
+			{
+				GameObject go = new GameObject("ahb");
+				DontDestroyOnLoad(go);
+				instance = go.AddComponent<ahb>();
+			}
+			return instance;
+		}
+
+		public agv sws()
+		{
+			return this.kxm;
+		}
+
+		// 서버 주소 (host:port)
+		public void kya(string address)
+		{
+			this.server_address = address;
+		}
+
+		/// <summary>
+		/// Posts the request as JSON to http://address/req_name and, by the time the yielding
+		/// routine resumes, has copied the answer into recv. A call that fails puts the error in
+		/// "result".
+		/// </summary>
+		public IEnumerator kye(string req_name, JsonDic send, JsonDic recv)
+		{
+			Dictionary<string, string> headers = new Dictionary<string, string>();
+			headers["Content-Type"] = "application/json";
+			if (this.session_key != null)
+			{
+				headers["Session"] = this.session_key;
+			}
+			WWW www = new WWW("http://" + this.server_address + "/" + req_name, System.Text.Encoding.UTF8.GetBytes(send.ConvertToString()), headers);
+			yield return www;
+
+			JsonDic answer = null;
+			if (string.IsNullOrEmpty(www.error))
+			{
+				answer = Json.Deserialize(www.text) as JsonDic;
+			}
+			if (answer == null)
+			{
+				recv["result"] = string.IsNullOrEmpty(www.error) ? "invalid answer : " + req_name : www.error;
+				yield break;
+			}
+			recv.CopyFrom(answer);
+		}
+
+		// 에러 보고
+		public void kyf(string result)
+		{
+			Debug.LogError("game server : " + result);
+		}
+
+		/// <summary>
+		/// Logs in as the account (id and type); later requests act for it.
+		/// </summary>
+		public IEnumerator kye(string account_id, string account_type, string id_type, int market_type, JsonDic arg_recv_info)
+		{
+			JsonDic send_msg = new JsonDic();
+			JsonDic recv_info = new JsonDic();
+
+			send_msg.Add("account_id", account_id);
+			send_msg.Add("account_type", account_type);
+			send_msg.Add("id_type", id_type);
+			send_msg.Add("market_type", market_type);
+
+			this.session_key = null;
+			yield return this.kye("login_req", send_msg, recv_info);
+
+			if ("ok" == recv_info.GetString("result"))
+			{
+				this.session_key = recv_info.GetString("session_key");
+				this.kxm.account_id = account_id;
+				this.kxm.account_type = account_type;
+			}
+
+			arg_recv_info.CopyFrom(recv_info);
+		}
+
+		/// <summary>
+		/// Server time and the patches applied on the server.
+		/// </summary>
+		public IEnumerator kye(JsonDic arg_recv_info, ahf arg_callback, bool arg_reconnect, bool arg_background)
+		{
+			JsonDic send_msg = new JsonDic();
+			JsonDic recv_info = new JsonDic();
+
+			send_msg.Add("reconnect", arg_reconnect);
+			send_msg.Add("background", arg_background);
+
+			yield return this.kye("load_server_info_req", send_msg, recv_info);
+
+			if ("ok" == recv_info.GetString("result"))
+			{
+				this.kxm.server_time = DateTime.Parse(recv_info.GetString("server_time"));
+				VersionConfig.LoadVersionConfig(recv_info.GetDic("version_config"));
+			}
+
+			arg_recv_info.CopyFrom(recv_info);
+			if (arg_callback != null)
+			{
+				arg_callback(arg_recv_info);
+			}
+		}
+
+		/// <summary>
+		/// The user's account and totals; "created" when the server made the user just now.
+		/// </summary>
+		public IEnumerator kym(JsonDic arg_recv_info)
+		{
+			JsonDic send_msg = new JsonDic();
+			JsonDic recv_info = new JsonDic();
+
+			yield return this.kye("load_user_req", send_msg, recv_info);
+
+			string result = recv_info.GetString("result");
+			if ("ok" == result || "created" == result)
+			{
+				JsonDic user = recv_info.GetDic("_user");
+				this.kxm.user_uid = user.GetInt("user_uid");
+				this.kxm.nickname = user.GetString("nickname");
+				this.kxm.kcr(recv_info.GetDic("_user_game"));
+				foreach (JsonDic boost_info in recv_info.GetArray("_user_boost"))
+				{
+					axv boost = new axv();
+					boost.smo = boost_info.GetDouble("ratio");
+					if ("exp" == boost_info.GetString("type"))
+					{
+						this.kxm.sum().exp_boost = boost;
+					}
+					else if ("gold" == boost_info.GetString("type"))
+					{
+						this.kxm.sum().gold_boost = boost;
+					}
+				}
+			}
+
+			arg_recv_info.CopyFrom(recv_info);
+		}
+
+		// 업적
+		public IEnumerator kyg(JsonDic arg_recv_info)
+		{
+			JsonDic send_msg = new JsonDic();
+			JsonDic recv_info = new JsonDic();
+
+			yield return this.kye("load_user_achievement_req", send_msg, recv_info);
+
+			if ("ok" == recv_info.GetString("result"))
+			{
+				this.kxm.kdd(recv_info.GetArray("_user_achievement"));
+			}
+
+			arg_recv_info.CopyFrom(recv_info);
+		}
+
+		// 챌린지 모드 정보
+		public IEnumerator kyq(JsonDic arg_recv_info)
+		{
+			JsonDic send_msg = new JsonDic();
+			JsonDic recv_info = new JsonDic();
+
+			yield return this.kye("load_user_new_challenge_mode_req", send_msg, recv_info);
+
+			if ("ok" == recv_info.GetString("result"))
+			{
+				this.kxm.kcs(recv_info.GetDic("_user_new_challenge_mode"), recv_info.GetDic("challenge_info"));
+			}
+
+			arg_recv_info.CopyFrom(recv_info);
+		}
+
+		/// <summary>
+		/// The user's in-game friend slots and invitation count; "created" when the server set
+		/// them up just now.
+		/// </summary>
+		public IEnumerator szh(JsonDic arg_recv_info)
+		{
+			JsonDic send_msg = new JsonDic();
+			JsonDic recv_info = new JsonDic();
+
+			yield return this.kye("load_user_ingame_friend_req", send_msg, recv_info);
+
+			string result = recv_info.GetString("result");
+			if ("ok" == result || "created" == result)
+			{
+				this.kxm.kbt().jsn(recv_info.GetInt("max_friend_count"));
+				this.kxm.kbt().jsp(recv_info.GetInt("invitation_count"));
+			}
+
+			arg_recv_info.CopyFrom(recv_info);
+		}
+
+		/// <summary>
+		/// The user's VIP record; "no data" when the user has none.
+		/// </summary>
+		public IEnumerator lbv(JsonDic arg_recv_info)
+		{
+			JsonDic send_msg = new JsonDic();
+			JsonDic recv_info = new JsonDic();
+
+			yield return this.kye("load_user_vip_req", send_msg, recv_info);
+
+			if ("ok" == recv_info.GetString("result"))
+			{
+				this.kxm.kdl(recv_info.GetDic("user_vip"));
+			}
+
+			arg_recv_info.CopyFrom(recv_info);
+		}
+
+		// 서브 퀘스트
+		public IEnumerator kzn(JsonDic arg_recv_info)
+		{
+			JsonDic send_msg = new JsonDic();
+			JsonDic recv_info = new JsonDic();
+
+			yield return this.kye("load_user_sub_quest_req", send_msg, recv_info);
+
+			if ("ok" == recv_info.GetString("result"))
+			{
+				this.kxm.sus().slv(recv_info.GetArray("_user_sub_quest_mission"));
+				this.kxm.sut().sml(recv_info.GetArray("_user_sub_train_quest"));
+			}
+
+			arg_recv_info.CopyFrom(recv_info);
+		}
+
+		/// <summary>
+		/// The user's characters; "created" when the server made the first one just now.
+		/// </summary>
+		public IEnumerator lby(JsonDic arg_recv_info)
+		{
+			JsonDic send_msg = new JsonDic();
+			JsonDic recv_info = new JsonDic();
+
+			yield return this.kye("load_user_pc_req", send_msg, recv_info);
+
+			string result = recv_info.GetString("result");
+			if ("ok" == result || "created" == result)
+			{
+				this.kxm.pcs.Clear();
+				foreach (JsonDic pc in recv_info.GetArray("_pc"))
+				{
+					this.kxm.pcs.Add(new atj(pc));
+				}
+			}
+
+			arg_recv_info.CopyFrom(recv_info);
+		}
+
+		// 가디언
+		public IEnumerator kyk(JsonDic arg_recv_info, ahf arg_callback)
+		{
+			JsonDic send_msg = new JsonDic();
+			JsonDic recv_info = new JsonDic();
+
+			yield return this.kye("load_user_guardian_req", send_msg, recv_info);
+
+			if ("ok" == recv_info.GetString("result"))
+			{
+				this.kxm.guardians = recv_info.GetArray("_guardians");
+				this.kxm.guardian_slots = recv_info.GetArray("_user_guardian_slot");
+			}
+
+			arg_recv_info.CopyFrom(recv_info);
+			if (arg_callback != null)
+			{
+				arg_callback(arg_recv_info);
+			}
+		}
+
+		// 마지막으로 플레이한 캐릭터
+		public IEnumerator kzp(JsonDic result)
+		{
+			alm routine = new alm();
+			routine.owner = this;
+			routine.result = result;
+			routine.resultParam = result;
+			return routine;
+		}
+
+		public IEnumerator StartChallengeStep1(int challenge_mode_ref_id, JsonDic result)
+		{
+			ala routine = new ala();
+			routine.mxq = this;
+			routine.mxj = challenge_mode_ref_id;
+			routine.mxo = challenge_mode_ref_id;
+			routine.mxl = result;
+			routine.mxp = result;
+			return routine;
+		}
+
+		public IEnumerator StartChallengeStep2(JsonDic result)
+		{
+			StartChallengeStep2Routine routine = new StartChallengeStep2Routine();
+			routine.owner = this;
+			routine.result = result;
+			routine.resultParam = result;
+			return routine;
+		}
+
+		// 챌린지 전투 시작
+		public IEnumerator lab(JsonDic result)
+		{
+			StartChallengeStep2V1Routine routine = new StartChallengeStep2V1Routine();
+			routine.owner = this;
+			routine.result = result;
+			routine.resultParam = result;
+			return routine;
+		}
+
+		public IEnumerator FinishChallengeBattle(int battle_score, int boss_level, JsonDic result)
+		{
+			FinishChallengeBattleRoutine routine = new FinishChallengeBattleRoutine();
+			routine.owner = this;
+			routine.battleScore = battle_score;
+			routine.battleScoreParam = battle_score;
+			routine.bossLevel = boss_level;
+			routine.bossLevelParam = boss_level;
+			routine.result = result;
+			routine.resultParam = result;
+			return routine;
+		}
+
+		public IEnumerator FinishChallengeBattleV1(int battle_score, int boss_level, JsonDic result)
+		{
+			FinishChallengeBattleV1Routine routine = new FinishChallengeBattleV1Routine();
+			routine.owner = this;
+			routine.battleScore = battle_score;
+			routine.battleScoreParam = battle_score;
+			routine.bossLevel = boss_level;
+			routine.bossLevelParam = boss_level;
+			routine.result = result;
+			routine.resultParam = result;
+			return routine;
+		}
+
+		public IEnumerator RechargeChallengeCount(JsonDic result)
+		{
+			RechargeChallengeCountRoutine routine = new RechargeChallengeCountRoutine();
+			routine.owner = this;
+			routine.result = result;
+			routine.resultParam = result;
+			return routine;
+		}
+
+		public IEnumerator RechargeChallengeCountV1(JsonDic result)
+		{
+			RechargeChallengeCountV1Routine routine = new RechargeChallengeCountV1Routine();
+			routine.owner = this;
+			routine.result = result;
+			routine.resultParam = result;
+			return routine;
+		}
+
+		public IEnumerator GetChallengeRanking(int challenge_mode_ref_id, int page, JsonDic result)
+		{
+			GetChallengeRankingRoutine routine = new GetChallengeRankingRoutine();
+			routine.owner = this;
+			routine.challengeModeRefId = challenge_mode_ref_id;
+			routine.challengeModeRefIdParam = challenge_mode_ref_id;
+			routine.page = page;
+			routine.pageParam = page;
+			routine.result = result;
+			routine.resultParam = result;
+			return routine;
+		}
+
+		public IEnumerator CheckWeeklyReward(JsonDic result)
+		{
+			CheckWeeklyRewardRoutine routine = new CheckWeeklyRewardRoutine();
+			routine.owner = this;
+			routine.result = result;
+			routine.resultParam = result;
+			return routine;
+		}
+
+		public IEnumerator GetWeeklyReward(JsonDic result)
+		{
+			GetWeeklyRewardRoutine routine = new GetWeeklyRewardRoutine();
+			routine.owner = this;
+			routine.result = result;
+			routine.resultParam = result;
+			return routine;
+		}
+
+		public IEnumerator StartEventBattle(int map_ref_id, int team_type, string team_member_account_id, string team_member_account_type, int team_member_uid, aga team_data, JsonDic result)
+		{
+			StartEventBattleRoutine routine = new StartEventBattleRoutine();
+			routine.owner = this;
+			routine.mapRefId = map_ref_id;
+			routine.mapRefIdParam = map_ref_id;
+			routine.teamType = team_type;
+			routine.teamTypeParam = team_type;
+			routine.teamMemberAccountId = team_member_account_id;
+			routine.teamMemberAccountIdParam = team_member_account_id;
+			routine.teamMemberAccountType = team_member_account_type;
+			routine.teamMemberAccountTypeParam = team_member_account_type;
+			routine.teamMemberUid = team_member_uid;
+			routine.teamMemberUidParam = team_member_uid;
+			routine.teamData = team_data;
+			routine.teamDataParam = team_data;
+			routine.result = result;
+			routine.resultParam = result;
+			return routine;
+		}
+
+		public IEnumerator FinishEventBattle(JsonDic result)
+		{
+			FinishEventBattleRoutine routine = new FinishEventBattleRoutine();
+			routine.owner = this;
+			routine.result = result;
+			routine.resultParam = result;
+			return routine;
+		}
+
+		// 친구 캐릭터 정보
+		public IEnumerator tbg(string friend_account_id, string friend_account_type, JsonDic result)
+		{
+			return this.load_friend_info_player_characters_req(friend_account_id, friend_account_type, result);
+		}
+
+		// 초대한 친구의 리더 가디언
+		public IEnumerator tbf(string friend_account_id, string friend_account_type, JsonDic result)
+		{
+			return this.load_friend_info_guardian_leader_req(friend_account_id, friend_account_type, result);
+		}
+
+		// 휴면 친구 초대 목록
+		public IEnumerator tbc(JsonDic result)
+		{
+			return this.load_dormancy_friend_invitation_list_req(result);
+		}
+
 		private sealed partial class ala : IEnumerator, IDisposable, IEnumerator<object>
 		{
+			internal JsonDic mxh;
+
+			internal JsonDic mxi;
+
+			internal int mxj;
+
+			internal JsonDic mxk;
+
+			internal JsonDic mxl;
+
+			internal int mxm;
+
+			internal object mxn;
+
+			internal int mxo;
+
+			internal JsonDic mxp;
+
+			internal ahb mxq;
+
+			object IEnumerator<object>.Current
+			{
+				[DebuggerHidden]
+				get
+				{
+					return this.mxn;
+				}
+			}
+
+			object IEnumerator.Current
+			{
+				[DebuggerHidden]
+				get
+				{
+					return this.mxn;
+				}
+			}
+
+			[DebuggerHidden]
+			public ala()
+			{
+			}
+
 			/// <summary>
 			/// Two-step routine: the first call sends the request and yields, and the second reads
 			/// the response. The state is set to -1 before the switch, so any call after the end or
@@ -354,7 +863,7 @@ namespace A {
 						// always sends it.
 						if (VersionConfig.IsPatchApplied("challenge_mode_battle_record"))
 						{
-							this.request.Add("battle_record", this.owner.kxm.kbt().ifq());
+							this.request.Add("battle_record", this.owner.kxm.kcs().jpd.ifq());
 						}
 						this.current = this.owner.kye("new_challenge_mode_battle_finished_req", this.request, this.response);
 						this.state = 1;
@@ -378,8 +887,8 @@ namespace A {
 							this.bestScoreCash = this.response.GetInt("cash_to_best_score");
 							this.bestScoreFriendshipPoint = this.response.GetInt("friendship_point_to_best_score");
 							this.owner.kxm.kbw(this.owner.kxm.kbv() + this.bestScoreGold);
-							this.owner.kxm.kbu(this.owner.kxm.kbt() + this.bestScoreCash);
-							this.owner.kxm.kbw(this.owner.kxm.kbv() + this.bestScoreFriendshipPoint);
+							this.owner.kxm.kbu(this.owner.kxm.cash + this.bestScoreCash);
+							this.owner.kxm.friendship_point += this.bestScoreFriendshipPoint;
 							this.bestScoreRewardItems = this.response.GetArray("reward_items_to_best_score");
 							this.character.raj(this.bestScoreRewardItems);
 						}
@@ -492,7 +1001,7 @@ namespace A {
 					{
 						this.request.Add("battle_score", this.battleScore);
 						this.request.Add("boss_level", this.bossLevel);
-						this.request.Add("battle_record", this.owner.kxm.kbt().ifq());
+						this.request.Add("battle_record", this.owner.kxm.kcs().jpd.ifq());
 						this.current = this.owner.kye("new_challenge_mode_battle_finished_v1_req", this.request, this.response);
 						this.state = 1;
 						result = true;
@@ -511,8 +1020,8 @@ namespace A {
 							this.bestScoreCash = this.response.GetInt("cash_to_best_score");
 							this.bestScoreFriendshipPoint = this.response.GetInt("friendship_point_to_best_score");
 							this.owner.kxm.kbw(this.owner.kxm.kbv() + this.bestScoreGold);
-							this.owner.kxm.kbu(this.owner.kxm.kbt() + this.bestScoreCash);
-							this.owner.kxm.kbw(this.owner.kxm.kbv() + this.bestScoreFriendshipPoint);
+							this.owner.kxm.kbu(this.owner.kxm.cash + this.bestScoreCash);
+							this.owner.kxm.friendship_point += this.bestScoreFriendshipPoint;
 							this.bestScoreRewardItems = this.response.GetArray("reward_items_to_best_score");
 							this.character.raj(this.bestScoreRewardItems);
 						}
@@ -1084,7 +1593,7 @@ namespace A {
 						this.teamInfo = this.response.GetDic("team_info");
 						// Friendship points are written through the shared ahb instance from kxx
 						// rather than through owner.kxm.
-						ahb.kxx().sws().kbw(this.response.GetInt("friendship_point"));
+						ahb.kxx().sws().friendship_point = this.response.GetInt("friendship_point");
 						this.character.qzt(this.energyInfo.GetInt("energy"));
 						// DateTime.Parse throws on a missing or malformed time string, which would
 						// end the routine before result is copied.
@@ -1239,7 +1748,7 @@ namespace A {
 						this.previousStat2 = this.character.tgn().rmh;
 						this.previousStat3 = this.character.tgn().rmi;
 						this.previousStat4 = this.character.tgn().rmn;
-						this.previousCash = this.owner.kxm.kbt();
+						this.previousCash = this.owner.kxm.cash;
 						// This is read at the same point as previousGold, so both gold deltas
 						// passed to kcr are equal here.
 						this.goldAtStart = this.owner.kxm.kbv();
@@ -1329,6 +1838,48 @@ namespace A {
 			[DebuggerHidden]
 			public alm()
 			{
+			}
+
+			/// <summary>
+			/// Asks which character the user played last and makes it the current one.
+			/// </summary>
+			public bool MoveNext()
+			{
+				bool result;
+				uint num = (uint)this.state;
+				this.state = -1;
+				switch (num)
+				{
+				case 0u:
+					this.request = new JsonDic();
+					this.response = new JsonDic();
+					this.current = this.owner.kye("load_user_last_pc_req", this.request, this.response);
+					this.state = 1;
+					result = true;
+					return result;
+				case 1u:
+					if (this.response.GetString("result") == "ok")
+					{
+						this.owner.kxm.cur_pc_uid = this.response.GetInt("pc_uid");
+					}
+					this.result.CopyFrom(this.response);
+					this.state = -1;
+					break;
+				}
+				result = false;
+				return result;
+			}
+
+			[DebuggerHidden]
+			public void Dispose()
+			{
+				this.state = -1;
+			}
+
+			[DebuggerHidden]
+			public void Reset()
+			{
+				throw new NotSupportedException();
 			}
 		}
 	}

@@ -1,5 +1,6 @@
 using System.Collections;
 using UnityEngine;
+using TelteLor.MiniJSON;
 
 namespace GarriNex
 {
@@ -36,12 +37,77 @@ namespace GarriNex
 			if (IsPlatformLoginSuccess())
 			{
 				Debug.Log("Platform login : member " + RENRELIACore.GetInstance().GetMemberNo() + " (" + RENRELIACore.GetInstance().GetLoginType() + ")");
+				yield return StartCoroutine(LoginGameServer());
 			}
 		}
 
 		public bool IsPlatformLoginSuccess()
 		{
 			return RENRELIAControl.instance != null && RENRELIAControl.instance.IsLoginSuccess();
+		}
+
+		/// <summary>
+		/// Set when the game server login chain reached its end with a character.
+		/// </summary>
+		private bool server_login_result;
+
+		public bool IsServerLoginSuccess()
+		{
+			return server_login_result;
+		}
+
+		/// <summary>
+		/// The game server login, as the editor's dev login sends it, as the platform member, at the
+		/// game server address the platform gives.
+		/// </summary>
+		IEnumerator LoginGameServer()
+		{
+			server_login_result = false;
+			A.ahb server = A.ahb.kxx();
+			server.kya(RENRELIACore.GetInstance().GetServiceProperties().GetServerAddress(RENRELIAServiceProperties.RENRELIAServerName.RENRELIA_SERVERNAME_GAMESVR));
+
+			JsonDic result = new JsonDic();
+			yield return server.kye(RENRELIACore.GetInstance().GetMemberNo().ToString(), "android", "RENRELIA_UID", 0, result);
+			if (result.GetString("result") != "ok")
+			{
+				server.kyf(result.GetString("result"));
+				yield break;
+			}
+
+			// Each step's accepted answers are those the dev login accepts.
+			IEnumerator[] steps = { server.kye(result, null, false, false), server.kym(result), server.kyg(result), server.kyq(result), server.szh(result), server.lbv(result), server.kzn(result), server.lby(result) };
+			string[][] accepted = { new[] { "ok" }, new[] { "ok", "created" }, new[] { "ok" }, null, new[] { "ok", "created" }, new[] { "ok", "no data" }, new[] { "ok" }, new[] { "ok", "created" } };
+			for (int i = 0; i < steps.Length; i++)
+			{
+				result.Clear();
+				yield return steps[i];
+				if (accepted[i] != null && System.Array.IndexOf(accepted[i], result.GetString("result")) < 0)
+				{
+					server.kyf(result.GetString("result"));
+					yield break;
+				}
+			}
+
+			A.agv user_data = server.sws();
+			if (user_data.pcs.Count == 0)
+			{
+				Debug.LogError("you don't have any character");
+				yield break;
+			}
+
+			result.Clear();
+			yield return server.kyk(result, null);
+
+			result.Clear();
+			yield return server.kzp(result);
+			if (result.GetString("result") != "ok")
+			{
+				server.kyf(result.GetString("result"));
+				yield break;
+			}
+
+			server_login_result = true;
+			Debug.Log("Game server login : account " + user_data.account_id + ":" + user_data.account_type + " (user " + user_data.user_uid + "), character " + user_data.svf().qzo() + " level " + user_data.svf().qza());
 		}
 
 		/// <summary>

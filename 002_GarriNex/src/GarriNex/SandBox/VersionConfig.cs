@@ -1,5 +1,3 @@
-using TelteLor.Net;
-
 namespace GarriNex.SandBox
 {
     public class VersionConfig

@@ -1,0 +1,20 @@
+using System.Collections.Generic;
+
+namespace A
+{
+	/// <summary>
+	/// A battle's record (ass.jpd): the entries the battle adds, in order.
+	/// </summary>
+	public sealed class BattleRecord
+	{
+		public List<object> entries = new List<object>();
+
+		/// <summary>
+		/// The record as it is sent: the list of entries.
+		/// </summary>
+		public List<object> ifq()
+		{
+			return this.entries;
+		}
+	}
+}

@@ -1,0 +1,57 @@
+using System.Collections.Generic;
+using TelteLor.MiniJSON;
+
+namespace A
+{
+	/// <summary>
+	/// One list of in-game friend accounts (friends, recommended, invitations), each an id and
+	/// type pair. Pairs that came without their data wait in jsa until it is loaded.
+	/// </summary>
+	public sealed class IngameFriendList
+	{
+		/// <summary>
+		/// Pairs whose data is still to load: account id to account type.
+		/// </summary>
+		public Dictionary<string, string> jsa = new Dictionary<string, string>();
+
+		public List<KeyValuePair<string, string>> accounts = new List<KeyValuePair<string, string>>();
+
+		// 추가
+		public void jse(string account_id, string account_type)
+		{
+			KeyValuePair<string, string> pair = new KeyValuePair<string, string>(account_id, account_type);
+			if (this.accounts.Contains(pair) == false)
+			{
+				this.accounts.Add(pair);
+			}
+		}
+
+		// 삭제
+		public void jsf(string account_id, string account_type)
+		{
+			this.accounts.Remove(new KeyValuePair<string, string>(account_id, account_type));
+			this.jsa.Remove(account_id);
+		}
+
+		public void jsc()
+		{
+			this.accounts.Clear();
+			this.jsa.Clear();
+		}
+
+		/// <summary>
+		/// Adds every account of an account_list (account_id, account_type) and marks its data as
+		/// still to load.
+		/// </summary>
+		public void jsd(List<object> account_list)
+		{
+			foreach (JsonDic account in account_list)
+			{
+				string account_id = account.GetString("account_id");
+				string account_type = account.GetString("account_type");
+				this.jse(account_id, account_type);
+				this.jsa[account_id] = account_type;
+			}
+		}
+	}
+}

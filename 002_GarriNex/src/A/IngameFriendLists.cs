@@ -1,0 +1,50 @@
+namespace A
+{
+	/// <summary>
+	/// The user's in-game friend lists and counts (agv.kbt()).
+	/// </summary>
+	public sealed class IngameFriendLists
+	{
+		private IngameFriendList friends = new IngameFriendList();
+		private IngameFriendList recommended = new IngameFriendList();
+		private IngameFriendList invitations = new IngameFriendList();
+		private IngameFriendList sent_invitations = new IngameFriendList();
+
+		public int invitation_count;
+		public int max_friend_count;
+
+		// 친구
+		public IngameFriendList jss()
+		{
+			return this.friends;
+		}
+
+		// 추천 친구
+		public IngameFriendList jso()
+		{
+			return this.recommended;
+		}
+
+		// 받은 초대
+		public IngameFriendList jsq()
+		{
+			return this.invitations;
+		}
+
+		// 보낸 초대
+		public IngameFriendList jsr()
+		{
+			return this.sent_invitations;
+		}
+
+		public void jsp(int invitation_count)
+		{
+			this.invitation_count = invitation_count;
+		}
+
+		public void jsn(int max_friend_count)
+		{
+			this.max_friend_count = max_friend_count;
+		}
+	}
+}

@@ -1,0 +1,234 @@
+using System;
+using System.Collections.Generic;
+using TelteLor.MiniJSON;
+
+namespace A
+{
+	/// <summary>
+	/// The logged-in user's session: account, totals, characters and the server data the
+	/// requests of ahb answer with. ahb holds the one instance (kxm, sws()).
+	/// </summary>
+	public sealed class agv
+	{
+		public string account_id;
+		public string account_type;
+		public int user_uid;
+		public string nickname;
+
+		public int gold;
+		public long cash;
+		public long friendship_point;
+
+		/// <summary>
+		/// The account's characters, in the order the server lists them.
+		/// </summary>
+		public List<atj> pcs = new List<atj>();
+
+		/// <summary>
+		/// svf() gives the character with this uid.
+		/// </summary>
+		public int cur_pc_uid;
+
+		public DateTime server_time;
+
+		/// <summary>
+		/// Achievements by ref_id; kdd replaces the entries it is given and keeps the others.
+		/// </summary>
+		public Dictionary<int, JsonDic> achievements = new Dictionary<int, JsonDic>();
+
+		public JsonDic challenge_mode;
+		public JsonDic challenge_info;
+		public JsonDic rankers;
+		public JsonDic vip;
+		public List<object> dormancy_invitations;
+
+		/// <summary>
+		/// Energy cool times by friend "id:type".
+		/// </summary>
+		public Dictionary<string, JsonDic> friend_cool_times = new Dictionary<string, JsonDic>();
+
+		public List<object> field_battle_info;
+		public List<object> field_monster_info;
+		public JsonDic team_info;
+
+		public List<object> guardians;
+		public List<object> guardian_slots;
+		public List<object> cleared_battles;
+
+		/// <summary>
+		/// The last battle's before and after values, as kcr got them, for the result screen.
+		/// </summary>
+		public JsonDic battle_result;
+
+		private IngameFriendLists friends = new IngameFriendLists();
+		private ass battle_context = new ass();
+		private axs sub_quest_mission = new axs();
+		private SubTrainQuestList sub_quest_train = new SubTrainQuestList();
+		private ChallengeRanking challenge_ranking = new ChallengeRanking();
+		private BoostInfo boost = new BoostInfo();
+
+		// 현재 캐릭터
+		public atj svf()
+		{
+			return this.pcs.Find(pc => pc.pc_uid == this.cur_pc_uid);
+		}
+
+		// 인게임 친구 목록
+		public IngameFriendLists kbt()
+		{
+			return this.friends;
+		}
+
+		public void kbu(long cash)
+		{
+			this.cash = cash;
+		}
+
+		public int kbv()
+		{
+			return this.gold;
+		}
+
+		public void kbw(long gold)
+		{
+			this.gold = (int)gold;
+		}
+
+		// 전투 정보
+		public ass kcs()
+		{
+			return this.battle_context;
+		}
+
+		/// <summary>
+		/// Challenge mode counts; challenge info too when it is given.
+		/// </summary>
+		public void kcs(JsonDic user_new_challenge_mode, JsonDic challenge_info)
+		{
+			this.challenge_mode = user_new_challenge_mode;
+			if (challenge_info != null)
+			{
+				this.kdf(challenge_info);
+			}
+		}
+
+		/// <summary>
+		/// The account's totals from a _user_game record. Null leaves them as they are.
+		/// </summary>
+		public void kcr(JsonDic user_game)
+		{
+			if (user_game == null)
+			{
+				return;
+			}
+			this.gold = user_game.GetInt("gold");
+			this.cash = user_game.GetLong("cash");
+			this.friendship_point = user_game.GetLong("friendship_point");
+		}
+
+		/// <summary>
+		/// A finished battle: keeps the cleared battles and guardians the server sent, and the
+		/// before and after values for the result screen.
+		/// </summary>
+		public void kcr(List<object> cleared_battles, List<object> dropped_items, List<object> reward_items, long gold_gained, long exp_before, long exp_after, short level_before, short level_after, int stat1_before, int stat1_after, int stat2_before, int stat2_after, int stat3_before, int stat3_after, int stat4_before, int stat4_after, long cash_before, long gold_gained_in_battle, List<object> guardian_slots, List<object> guardians)
+		{
+			this.cleared_battles = cleared_battles;
+			if (guardian_slots != null)
+			{
+				this.guardian_slots = guardian_slots;
+			}
+			if (guardians != null)
+			{
+				this.guardians = guardians;
+			}
+
+			JsonDic result = new JsonDic();
+			result["dropped_items"] = dropped_items;
+			result["reward_items"] = reward_items;
+			result["gold_gained"] = gold_gained;
+			result["exp_before"] = exp_before;
+			result["exp_after"] = exp_after;
+			result["level_before"] = level_before;
+			result["level_after"] = level_after;
+			result["stats_before"] = new List<object> { stat1_before, stat2_before, stat3_before, stat4_before };
+			result["stats_after"] = new List<object> { stat1_after, stat2_after, stat3_after, stat4_after };
+			result["cash_before"] = cash_before;
+			result["gold_gained_in_battle"] = gold_gained_in_battle;
+			this.battle_result = result;
+		}
+
+		/// <summary>
+		/// Friends' energy cool times: entries of friend_account_id, friend_account_type,
+		/// friend_user_uid and cooltime_until.
+		/// </summary>
+		public void kcx(List<object> friend_infos)
+		{
+			foreach (JsonDic info in friend_infos)
+			{
+				string key = string.Format("{0}:{1}", info.GetString("friend_account_id"), info.GetString("friend_account_type"));
+				this.friend_cool_times[key] = info;
+			}
+		}
+
+		public void kcx(List<object> field_battle_info, List<object> field_monster_info, JsonDic team_info)
+		{
+			this.field_battle_info = field_battle_info;
+			this.field_monster_info = field_monster_info;
+			this.team_info = team_info;
+		}
+
+		// 업적
+		public void kdd(List<object> user_achievements)
+		{
+			if (user_achievements == null)
+			{
+				return;
+			}
+			foreach (JsonDic achievement in user_achievements)
+			{
+				this.achievements[achievement.GetInt("ref_id")] = achievement;
+			}
+		}
+
+		public void kdf(JsonDic challenge_info)
+		{
+			this.challenge_info = challenge_info;
+		}
+
+		public void kdg(JsonDic rankers)
+		{
+			this.rankers = rankers;
+		}
+
+		public void kdl(JsonDic user_vip)
+		{
+			this.vip = user_vip;
+		}
+
+		// 휴면 친구 초대 목록
+		public void kdr(List<object> invitation_list)
+		{
+			this.dormancy_invitations = invitation_list;
+		}
+
+		public axs sus()
+		{
+			return this.sub_quest_mission;
+		}
+
+		public SubTrainQuestList sut()
+		{
+			return this.sub_quest_train;
+		}
+
+		public ChallengeRanking sug()
+		{
+			return this.challenge_ranking;
+		}
+
+		public BoostInfo sum()
+		{
+			return this.boost;
+		}
+	}
+}

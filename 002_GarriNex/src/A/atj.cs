@@ -1,0 +1,164 @@
+using System;
+using System.Collections.Generic;
+using TelteLor.MiniJSON;
+
+namespace A
+{
+	/// <summary>
+	/// A player character, the user's own or a friend's, as a _pc record of the server gives it.
+	/// </summary>
+	public sealed class atj
+	{
+		public int pc_uid;
+		public int class_type;
+		public short level;
+		public long exp;
+		public int hp;
+		public int energy;
+		public DateTime last_energy_charged_time;
+		public int rp;
+		public DateTime last_rp_charged_time;
+		public int passive_skill_point;
+
+		// 친구 캐릭터
+		public bool energy_sendable = true;
+		public DateTime last_energy_sent_time;
+		public int last_map_ref_id_normal;
+		public int last_map_ref_id_train;
+
+		public List<object> items = new List<object>();
+		public List<object> equip_slots = new List<object>();
+		public List<object> skill_active = new List<object>();
+		public List<object> skill_selected = new List<object>();
+
+		private PcStats stats = new PcStats();
+
+		public atj()
+		{
+		}
+
+		public atj(JsonDic pc)
+		{
+			this.pc_uid = pc.GetInt("pc_uid");
+			this.class_type = pc.GetInt("class_type");
+			this.level = (short)pc.GetInt("level");
+			this.exp = pc.GetLong("exp");
+			this.hp = pc.GetInt("hp");
+			this.energy = pc.GetInt("energy");
+			this.rp = pc.GetInt("rp");
+			this.passive_skill_point = pc.GetInt("passive_skill_point");
+			string time = pc.GetString("last_energy_charged_time");
+			if (time != null)
+			{
+				this.last_energy_charged_time = DateTime.Parse(time);
+			}
+			time = pc.GetString("last_rp_charged_time");
+			if (time != null)
+			{
+				this.last_rp_charged_time = DateTime.Parse(time);
+			}
+			this.stats.rmt = pc.GetInt("attack");
+			this.stats.rmh = pc.GetInt("defense");
+			this.stats.rmi = pc.GetInt("max_hp");
+			this.stats.rmn = pc.GetInt("critical");
+		}
+
+		public int qzo()
+		{
+			return this.pc_uid;
+		}
+
+		public short qza()
+		{
+			return this.level;
+		}
+
+		public void qzb(short level)
+		{
+			this.level = level;
+		}
+
+		public void qzb(bool energy_sendable)
+		{
+			this.energy_sendable = energy_sendable;
+		}
+
+		public void qzb(DateTime last_energy_sent_time)
+		{
+			this.last_energy_sent_time = last_energy_sent_time;
+		}
+
+		public long qzc()
+		{
+			return this.exp;
+		}
+
+		public void qzd(long exp)
+		{
+			this.exp = exp;
+		}
+
+		public void qzd(DateTime last_energy_charged_time)
+		{
+			this.last_energy_charged_time = last_energy_charged_time;
+		}
+
+		public void qzt(int energy)
+		{
+			this.energy = energy;
+		}
+
+		public void qzv(int rp)
+		{
+			this.rp = rp;
+		}
+
+		public void qzf(DateTime last_rp_charged_time)
+		{
+			this.last_rp_charged_time = last_rp_charged_time;
+		}
+
+		public void qzf(int last_map_ref_id_normal)
+		{
+			this.last_map_ref_id_normal = last_map_ref_id_normal;
+		}
+
+		public void qzh(int last_map_ref_id_train)
+		{
+			this.last_map_ref_id_train = last_map_ref_id_train;
+		}
+
+		public void qzr(int passive_skill_point)
+		{
+			this.passive_skill_point = passive_skill_point;
+		}
+
+		public void ibe(int hp)
+		{
+			this.hp = hp;
+		}
+
+		// 보상 아이템
+		public void raj(List<object> reward_items)
+		{
+			if (reward_items != null)
+			{
+				this.items.AddRange(reward_items);
+			}
+		}
+
+		// 드랍 아이템
+		public void raf(List<object> dropped_items)
+		{
+			if (dropped_items != null)
+			{
+				this.items.AddRange(dropped_items);
+			}
+		}
+
+		public PcStats tgn()
+		{
+			return this.stats;
+		}
+	}
+}

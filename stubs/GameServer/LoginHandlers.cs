@@ -1,0 +1,125 @@
+// Stand-in for the game's server: the login chain (login, server info, user, achievements,
+// challenge mode, friend slots, VIP, sub quests, characters, guardians, last character).
+using System;
+using System.Linq;
+using System.Text.Json.Nodes;
+
+namespace GameServer
+{
+    /// <summary>One public method per request name; each answers from the state and the request.</summary>
+    public sealed partial class Handlers
+    {
+        readonly State s;
+
+        public Handlers(State state) { s = state; }
+
+        public JsonObject login_req(Call c)
+        {
+            string key = c.Str("account_id") + ":" + c.Str("account_type");
+            if (c.Str("id_type") != "RENRELIA_UID") throw new Fail("unknown id type");
+            c.Int("market_type");
+            if (c.Str("account_id").Length == 0) throw new Fail("invalid account id");
+            string session = Guid.NewGuid().ToString("N");
+            s.Sessions[session] = key;
+            return new JsonObject { ["session_key"] = session, ["server_time"] = State.Time(s.Now) };
+        }
+
+        public JsonObject load_server_info_req(Call c)
+        {
+            string key = c.Key;
+            c.Bool("reconnect");
+            c.Bool("background");
+            return new JsonObject
+            {
+                ["server_time"] = State.Time(s.Now),
+                ["version_config"] = new JsonObject { ["patch_list"] = s.PatchList.DeepClone() }
+            };
+        }
+
+        public JsonObject load_user_req(Call c)
+        {
+            string result = "ok";
+            if (!s.Accounts.TryGetValue(c.Key, out Account me))
+            {
+                me = s.NewAccount(c.Key);
+                result = "created";
+            }
+            me.LastLogin = s.Now;
+            return new JsonObject
+            {
+                ["result"] = result,
+                ["_user"] = new JsonObject { ["account_id"] = me.Id, ["account_type"] = me.Type, ["user_uid"] = me.UserUid, ["nickname"] = me.Nickname },
+                ["_user_game"] = me.UserGame(),
+                ["_user_boost"] = me.Boosts.DeepClone()
+            };
+        }
+
+        public JsonObject load_user_achievement_req(Call c)
+        {
+            Account me = c.Me;
+            JsonArray list = new JsonArray();
+            foreach (int id in s.Achievements.Keys) list.Add(me.AchievementJson(s, id));
+            return new JsonObject { ["_user_achievement"] = list };
+        }
+
+        public JsonObject load_user_new_challenge_mode_req(Call c)
+        {
+            Account me = c.Me;
+            return new JsonObject { ["_user_new_challenge_mode"] = ChallengeJson(me), ["challenge_info"] = ChallengeJson(me) };
+        }
+
+        public JsonObject load_user_ingame_friend_req(Call c)
+        {
+            Account me = c.Me;
+            string result = "ok";
+            if (!me.FriendDataCreated)
+            {
+                me.FriendDataCreated = true;
+                result = "created";
+            }
+            return new JsonObject { ["result"] = result, ["max_friend_count"] = me.MaxFriendCount, ["invitation_count"] = me.InvitationsReceived.Count };
+        }
+
+        public JsonObject load_user_vip_req(Call c)
+        {
+            Account me = c.Me;
+            if (me.Vip == null) return new JsonObject { ["result"] = "no data" };
+            return new JsonObject { ["user_vip"] = me.Vip.DeepClone() };
+        }
+
+        public JsonObject load_user_sub_quest_req(Call c)
+        {
+            Account me = c.Me;
+            return new JsonObject { ["_user_sub_quest_mission"] = me.SubQuestMission.DeepClone(), ["_user_sub_train_quest"] = me.SubTrainQuest.DeepClone() };
+        }
+
+        public JsonObject load_user_pc_req(Call c)
+        {
+            Account me = c.Me;
+            string result = "ok";
+            if (me.Pcs.Count == 0)
+            {
+                JsonObject first = s.Rules["first_pc"].DeepClone().AsObject();
+                first["pc_uid"] = 1;
+                me.AddPc(s, first);
+                me.LastPlayedPc = 1;
+                result = "created";
+            }
+            return new JsonObject { ["result"] = result, ["_pc"] = me.PcList(s) };
+        }
+
+        public JsonObject load_user_guardian_req(Call c)
+        {
+            Account me = c.Me;
+            return new JsonObject { ["_guardians"] = me.Guardians.DeepClone(), ["_user_guardian_slot"] = me.GuardianSlots.DeepClone() };
+        }
+
+        public JsonObject load_user_last_pc_req(Call c)
+        {
+            Account me = c.Me;
+            if (me.Pcs.Count == 0) throw new Fail("no character");
+            int uid = me.Pcs.Any(p => p.Uid == me.LastPlayedPc) ? me.LastPlayedPc : me.Pcs[0].Uid;
+            return new JsonObject { ["pc_uid"] = uid };
+        }
+    }
+}

@@ -1,0 +1,407 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Reflection;
+using A;
+using RenreliaPlugin;
+using TelteLor.MiniJSON;
+using UnityEngine;
+using Xunit;
+
+namespace GarriNex.Tests
+{
+    /// <summary>The game server client's routines on the player loop against the server stand-in.</summary>
+    public class ServerTests : IDisposable
+    {
+        const string Areum = "4100000101", Bora = "4100000102", Chan = "4100000103", Dami = "4100000104", Eunji = "4100000105";
+        readonly GameServer.Server server;
+        readonly ahb client;
+
+        public ServerTests()
+        {
+            Sdk.Boot();
+            server = GameServer.Server.Start();
+            client = ahb.kxx();
+            client.kya(server.Address);
+        }
+
+        public void Dispose() { server.Dispose(); }
+
+        agv Me { get { return client.sws(); } }
+        GameServer.Account Account(string id) { return server.State.Accounts[id + ":android"]; }
+
+        /// <summary>Runs the loop in real time (the server answers on its own threads) until the condition holds.</summary>
+        static void Wait(Func<bool> condition)
+        {
+            Stopwatch clock = Stopwatch.StartNew();
+            while (!condition())
+            {
+                if (clock.Elapsed.TotalSeconds > 10) throw new TimeoutException();
+                Engine.Step();
+                System.Threading.Thread.Sleep(1);
+            }
+        }
+
+        static IEnumerator Then(IEnumerator routine, Action done)
+        {
+            yield return routine;
+            done();
+        }
+
+        /// <summary>Starts the routine as a coroutine of the client and waits for its end; its result.</summary>
+        JsonDic Run(Func<JsonDic, IEnumerator> routine)
+        {
+            JsonDic result = new JsonDic();
+            bool done = false;
+            client.StartCoroutine(Then(routine(result), () => done = true));
+            Wait(() => done);
+            return result;
+        }
+
+        /// <summary>One of ahb's private friend routines (ahb.2.cs), with the result last.</summary>
+        JsonDic Friend(string routine, params object[] args)
+        {
+            MethodInfo m = typeof(ahb).GetMethod(routine, BindingFlags.Instance | BindingFlags.NonPublic);
+            return Run(r => (IEnumerator)m.Invoke(client, new List<object>(args) { r }.ToArray()));
+        }
+
+        /// <summary>The login chain's requests, each answer checked, as this account.</summary>
+        void Login(string id, params string[] expected)
+        {
+            Func<JsonDic, IEnumerator>[] steps =
+            {
+                r => client.kye(id, "android", "RENRELIA_UID", 0, r), r => client.kye(r, null, false, false), client.kym, client.kyg, client.kyq,
+                client.szh, client.lbv, client.kzn, client.lby, r => client.kyk(r, null), client.kzp
+            };
+            for (int i = 0; i < steps.Length; i++)
+            {
+                string result = Run(steps[i]).GetString("result");
+                if (expected.Length > i) Assert.Equal(expected[i], result);
+                else Assert.Contains(result, i == 6 ? new[] { "ok", "no data" } : new[] { "ok" });
+            }
+        }
+
+        [Fact]
+        public void BootLogsInToTheGameServerAsThePlatformMember()
+        {
+            Platform.S.DeviceMemberNo = 4100000101L;
+            Platform.S.ServerAddressOverrides["GAMESVR"] = server.Address;
+            new GameObject("AppControl").AddComponent<AppControl>();
+            Wait(() => AppControl.instance.IsServerLoginSuccess());
+
+            Assert.Equal(Areum, Me.account_id);
+            Assert.Equal(1001, Me.user_uid);
+            Assert.Equal(1000, Me.kbv());
+            Assert.Equal(100, Me.cash);
+            Assert.Equal(5, Me.svf().qza());
+            Assert.Equal(1.5, Me.sum().tlw().smo);
+            Assert.Equal(1, Me.vip.GetInt("vip_level"));
+            Assert.Equal(20, Me.kbt().max_friend_count);
+            Assert.Equal(1, Me.kbt().invitation_count);
+            Assert.True(GarriNex.SandBox.VersionConfig.IsPatchApplied("sub_quest_v2"));
+        }
+
+        [Fact]
+        public void ANewAccountIsCreatedWithItsFirstCharacterThenFound()
+        {
+            Login("new-player", "ok", "ok", "created", "ok", "ok", "created", "no data", "ok", "created");
+            Assert.Equal(500, Me.kbv());
+            Assert.Equal(1, Me.svf().qza());
+            Assert.Null(Me.vip);
+            Login("new-player");
+            Assert.Single(Me.pcs);
+        }
+
+        [Fact]
+        public void ChallengeStartTakesACountAndLoadsTheBattleData()
+        {
+            Login(Areum);
+            Assert.Equal("ok", Run(r => client.StartChallengeStep1(1, r)).GetString("result"));
+            Assert.Equal(2, Me.challenge_info.GetInt("count"));
+            Assert.Equal("ok", Run(client.StartChallengeStep2).GetString("result"));
+            Assert.Equal(1, Me.achievements[2].GetInt("progress"));
+            Assert.Equal(9001, Me.sut().train_quest[1].GetInt("train_ref_id"));
+            Assert.Equal("no such challenge mode", Run(r => client.StartChallengeStep1(9, r)).GetString("result"));
+        }
+
+        [Fact]
+        public void ChallengeFinishBelowTheBestScoreGivesGoldOnly()
+        {
+            Login(Areum);
+            Assert.Equal("challenge not started", Run(r => client.FinishChallengeBattle(3000, 2, r)).GetString("result"));
+            Run(r => client.StartChallengeStep1(1, r));
+            Run(client.lab);
+            JsonDic r1 = Run(r => client.FinishChallengeBattle(3000, 2, r));
+            Assert.False(r1.GetBool("grade_updated"));
+            Assert.Equal(1050, Me.kbv());
+            Assert.Equal(100, Me.cash);
+            Assert.Equal(4000, Account(Areum).BestScore);
+        }
+
+        [Fact]
+        public void ChallengeFinishWithANewGradeAddsEachRewardToItsOwnTotal()
+        {
+            Login(Areum);
+            Run(r => client.StartChallengeStep1(1, r));
+            Me.kcs().jpd.entries.Add(new JsonDic { ["turn"] = 1.0 });
+            JsonDic r1 = Run(r => client.FinishChallengeBattleV1(12000, 2, r));
+            Assert.True(r1.GetBool("grade_updated"));
+            Assert.Equal(1000 + 140 + 200, Me.kbv());
+            Assert.Equal(120, Me.cash);
+            Assert.Equal(32, Me.friendship_point);
+            Assert.Single(Me.svf().items);
+            Assert.Single(Account(Areum).BestRecord);
+        }
+
+        [Fact]
+        public void RechargeRefillsTheCountForCashOnceItIsUsed()
+        {
+            Login(Areum);
+            Run(r => client.StartChallengeStep1(1, r));
+            Assert.Equal("ok", Run(client.RechargeChallengeCountV1).GetString("result"));
+            Assert.Equal(5, Me.challenge_mode.GetInt("count"));
+            Assert.Equal(90, Me.cash);
+            Assert.Equal("challenge count is full", Run(client.RechargeChallengeCount).GetString("result"));
+            Assert.Equal(90, Me.cash);
+        }
+
+        [Fact]
+        public void RankingPagesAreStoredOnlyWhenServed()
+        {
+            Login(Areum);
+            Run(r => client.GetChallengeRanking(1, 2, r));
+            Assert.Equal(2, Me.sug().page);
+            List<object> list = Me.rankers.GetArray("list");
+            Assert.Equal(new object[] { Areum, Eunji }, list.ConvertAll(x => (object)((JsonDic)x).GetString("account_id")));
+            Assert.Equal(3, Me.rankers.GetInt("my_rank"));
+            Assert.Equal("invalid page", Run(r => client.GetChallengeRanking(1, 3, r)).GetString("result"));
+            Assert.Equal(2, Me.sug().page);
+        }
+
+        [Fact]
+        public void WeeklyRewardFollowsTheRankOnce()
+        {
+            Login(Areum);
+            JsonDic check = Run(client.CheckWeeklyReward);
+            Assert.Equal(30, check.GetInt("reward_cash"));
+            Assert.Equal("ok", Run(client.GetWeeklyReward).GetString("result"));
+            Assert.Equal(130, Me.cash);
+            Assert.Equal("already received", Run(client.GetWeeklyReward).GetString("result"));
+            Assert.Equal(130, Me.cash);
+        }
+
+        [Fact]
+        public void EventBattleStartSpendsEnergyAndRewardsAFriendInTheTeam()
+        {
+            Login(Areum);
+            JsonDic r1 = Run(r => client.StartEventBattle(12001, 1, Bora, "android", 1, OfflineGameMode.Event, r));
+            Assert.Equal("ok", r1.GetString("result"));
+            Assert.Equal(15, Me.svf().energy);
+            Assert.Equal(4, Me.svf().rp);
+            Assert.Equal(25, Me.friendship_point);
+            Assert.Equal(1000, Me.kbv());
+            Assert.Equal(OfflineGameMode.Event, Me.kcs().jnk);
+            Assert.Equal(2, Me.field_monster_info.Count);
+            Assert.Equal("not friend", Run(r => client.StartEventBattle(12001, 1, Chan, "android", 1, OfflineGameMode.Event, r)).GetString("result"));
+        }
+
+        [Fact]
+        public void EventBattleNeedsEnoughEnergy()
+        {
+            Login(Areum);
+            Assert.Equal("not enough energy", Run(r => client.StartEventBattle(12002, 0, "", "", 0, OfflineGameMode.Event, r)).GetString("result"));
+            Assert.Equal(20, Me.svf().energy);
+            Assert.Equal(20, Account(Areum).Pcs[0]["energy"]);
+        }
+
+        [Fact]
+        public void EventBattleFinishAppliesTheServersTotalsAndLevels()
+        {
+            Login(Areum);
+            Assert.Equal("battle not started", Run(client.FinishEventBattle).GetString("result"));
+            Run(r => client.StartEventBattle(12001, 0, "", "", 0, OfflineGameMode.Event, r));
+            Assert.Equal("ok", Run(client.FinishEventBattle).GetString("result"));
+            atj pc = Me.svf();
+            Assert.Equal(1100, Me.kbv());
+            Assert.Equal(6, pc.qza());
+            Assert.Equal(4200 + 1200 - 5000, pc.qzc());
+            Assert.Equal(3, pc.passive_skill_point);
+            Assert.Equal(200, pc.hp);
+            Assert.Equal(3001.0, ((JsonDic)Assert.Single(pc.items))["item_ref_id"]);
+            Assert.Equal(100L, Me.battle_result["gold_gained"]);
+            Assert.Equal((short)6, Me.battle_result["level_after"]);
+            Assert.Equal(1, Me.achievements[1].GetInt("progress"));
+        }
+
+        [Fact]
+        public void FriendListsLoadTheAccountsAndTheirData()
+        {
+            Login(Areum);
+            Assert.Equal("ok", Friend("LoadIngameFriendList").GetString("result"));
+            Assert.Equal(2, Me.kbt().jss().accounts.Count);
+            Assert.Empty(Me.kbt().jss().jsa);
+            Assert.Equal(7, client.kxn.ssr(Bora + ":android").qza());
+
+            Friend("LoadIngameFriendOnce", Bora, "android");
+            Assert.Equal(2, client.kxn.guardians[Bora + ":android"].Count);
+            Assert.Equal("not friend", Friend("LoadIngameFriendOnce", Eunji, "android").GetString("result"));
+
+            Friend("LoadIngameFriendInvitationList");
+            Assert.Equal(Chan, Me.kbt().jsq().accounts[0].Key);
+            Assert.Equal(1, Me.kbt().invitation_count);
+            Assert.NotNull(Me.dormancy_invitations);
+            Friend("LoadIngameFriendInvitationListOnce");
+            Assert.Equal(4, client.kxn.ssr(Chan + ":android").qza());
+        }
+
+        [Fact]
+        public void RecommendationsKeepTheListTheyLoaded()
+        {
+            Login(Areum);
+            Friend("GetRecommendFriendList");
+            Assert.Equal(Eunji, Me.kbt().jso().accounts[0].Key);
+            Assert.Single(Me.kbt().jso().accounts);
+            Assert.Empty(Me.kbt().jso().jsa);
+            Friend("GetRecommendFriendListOnce");
+            Assert.Single(Me.kbt().jso().accounts);
+            Assert.Equal(9, client.kxn.ssr(Eunji + ":android").qza());
+        }
+
+        [Fact]
+        public void InvitingMovesARecommendationToTheSentList()
+        {
+            Login(Areum);
+            Friend("GetRecommendFriendList");
+            Assert.Equal("ok", Friend("InviteIngameFriend", Eunji, "android").GetString("result"));
+            Assert.Equal(Eunji, Me.kbt().jsr().accounts[0].Key);
+            Assert.Empty(Me.kbt().jso().accounts);
+            Assert.Contains(Areum + ":android", Account(Eunji).InvitationsReceived);
+            Assert.Equal("already invited", Friend("InviteIngameFriend", Eunji, "android").GetString("result"));
+            Assert.Equal("already friend", Friend("InviteIngameFriend", Bora, "android").GetString("result"));
+        }
+
+        [Fact]
+        public void AcceptingAnInvitationMakesFriendsOnBothSides()
+        {
+            Login(Areum);
+            Friend("LoadIngameFriendInvitationList");
+            Assert.Equal("ok", Friend("AcceptIngameFriendInvitation", Chan, "android").GetString("result"));
+            Assert.Empty(Me.kbt().jsq().accounts);
+            Assert.Contains(new KeyValuePair<string, string>(Chan, "android"), Me.kbt().jss().accounts);
+            Assert.Contains(Areum + ":android", Account(Chan).Friends);
+            Assert.Equal("no such invitation", Friend("AcceptIngameFriendInvitation", Chan, "android").GetString("result"));
+        }
+
+        [Fact]
+        public void RejectingAndDeletingDropTheAccount()
+        {
+            Login(Areum);
+            Friend("LoadIngameFriendList");
+            Friend("LoadIngameFriendInvitationList");
+            Assert.Equal("ok", Friend("RejectIngameFriendInvitation", Chan, "android").GetString("result"));
+            Assert.Empty(Me.kbt().jsq().accounts);
+            Assert.Empty(Account(Chan).InvitationsSent);
+            Assert.Equal("ok", Friend("DeleteIngameFriend", Dami, "android").GetString("result"));
+            Assert.Single(Me.kbt().jss().accounts);
+            Assert.DoesNotContain(Areum + ":android", Account(Dami).Friends);
+            Assert.Equal("not friend", Friend("DeleteIngameFriend", Dami, "android").GetString("result"));
+        }
+
+        [Fact]
+        public void SendingEnergyStartsACoolTimeThatCashResets()
+        {
+            Login(Areum);
+            Friend("LoadIngameFriendList");
+            Assert.Equal("ok", Friend("SendEnergyToIngameFriend", Bora, "android").GetString("result"));
+            atj bora = client.kxn.ssr(Bora + ":android");
+            Assert.False(bora.energy_sendable);
+            Assert.NotEqual(default(DateTime), bora.last_energy_sent_time);
+            Assert.Equal(11, Account(Bora).Pcs[0]["energy"]);
+            Assert.Equal(30, Account(Areum).FriendshipPoint);
+            Assert.Equal(1, Me.achievements[3].GetInt("progress"));
+            Assert.Equal("cool time", Friend("SendEnergyToIngameFriend", Bora, "android").GetString("result"));
+
+            Assert.Equal("ok", Run(r => client.reset_ingame_friend_cool_time_req(Bora, "android", r)).GetString("result"));
+            Assert.Equal(95, Me.cash);
+            Assert.Equal(1002.0, Me.friend_cool_times[Bora + ":android"]["friend_user_uid"]);
+            Assert.Equal("ok", Friend("SendEnergyToIngameFriend", Bora, "android").GetString("result"));
+            Assert.Equal("no cool time", Run(r => client.reset_ingame_friend_cool_time_req(Dami, "android", r)).GetString("result"));
+        }
+
+        [Fact]
+        public void FriendSlotsExtendForCashUpToTheLimit()
+        {
+            Login(Areum);
+            Run(client.extend_slot_of_user_ingame_friend_req);
+            Assert.Equal("ok", Run(client.extend_slot_of_user_ingame_friend_req).GetString("result"));
+            Assert.Equal(30, Me.kbt().max_friend_count);
+            Assert.Equal(60, Me.cash);
+            Assert.Equal("max friend slot", Run(client.extend_slot_of_user_ingame_friend_req).GetString("result"));
+            Assert.Equal(60, Me.cash);
+        }
+
+        [Fact]
+        public void FriendInfoRequestsFillTheFriendStore()
+        {
+            Login(Areum);
+            JsonDic untouched = new JsonDic { ["result"] = "before" };
+            bool done = false;
+            client.StartCoroutine(Then(client.load_existing_friend_info_once_req(new List<string>(), 0, untouched), () => done = true));
+            Wait(() => done);
+            Assert.Equal("before", untouched.GetString("result"));
+
+            Run(r => client.load_existing_friend_info_once_req(new List<string> { Bora + ":android", Eunji + ":android" }, 1, r));
+            Assert.Equal(9, client.kxn.ssr(Eunji + ":android").qza());
+            Run(r => client.load_friend_info_equip_req(Bora, "android", 1, r));
+            Assert.Single(client.kxn.ssr(Bora + ":android").equip_slots);
+            Run(r => client.load_friend_info_skill_active_req(Bora, "android", 1, r));
+            Assert.Single(client.kxn.ssr(Bora + ":android").skill_selected);
+            Run(r => client.load_friend_info_guardian_leader_req(Bora, "android", r));
+            Assert.Single(client.kxn.guardians[Bora + ":android"]);
+            Run(r => client.get_last_stage_info_of_ingame_friend_req(Bora, "android", r));
+            Assert.Equal(12002, client.kxn.ssr(Bora + ":android").last_map_ref_id_normal);
+            Assert.Equal(13001, client.kxn.ssr(Bora + ":android").last_map_ref_id_train);
+            Assert.Equal("no such pc", Run(r => client.load_friend_info_equip_req(Bora, "android", 9, r)).GetString("result"));
+        }
+
+        [Fact]
+        public void DormancyInvitationPaysOnceTheFriendCameBack()
+        {
+            Login(Areum);
+            Assert.Equal("not dormant", Run(r => client.invite_dormancy_friend_req(Bora, "android", r)).GetString("result"));
+            Assert.Equal("ok", Run(r => client.invite_dormancy_friend_req(Dami, "android", r)).GetString("result"));
+            Assert.Equal("not accepted", Run(r => client.get_dormancy_friend_invitation_event_send_reward_req(Dami, "android", r)).GetString("result"));
+
+            Login(Dami);
+            Assert.Equal("ok", Run(client.accept_dormancy_friend_invitation_event_req).GetString("result"));
+            Assert.Equal("no invitation", Run(client.accept_dormancy_friend_invitation_event_req).GetString("result"));
+
+            Login(Areum);
+            Run(client.load_dormancy_friend_invitation_list_req);
+            Assert.True(((JsonDic)Me.dormancy_invitations[0]).GetBool("accepted"));
+            Assert.Equal("ok", Run(r => client.get_dormancy_friend_invitation_event_send_reward_req(Dami, "android", r)).GetString("result"));
+            Assert.Equal(130, Me.cash);
+            Assert.Equal("already received", Run(r => client.get_dormancy_friend_invitation_event_send_reward_req(Dami, "android", r)).GetString("result"));
+        }
+
+        [Fact]
+        public void FriendInvitationEventIsAcceptedOnce()
+        {
+            Login(Areum);
+            Assert.Equal("ok", Run(r => client.accept_friend_invitation_event_req(Bora, "android", r)).GetString("result"));
+            Assert.Equal(1, Account(Bora).EventInviteCount);
+            Assert.Equal("already accepted", Run(r => client.accept_friend_invitation_event_req(Chan, "android", r)).GetString("result"));
+        }
+
+        [Fact]
+        public void ATransportFailureReachesResult()
+        {
+            Login(Areum);
+            server.Dispose();
+            JsonDic r1 = Run(client.CheckWeeklyReward);
+            Assert.False(string.IsNullOrEmpty(r1.GetString("result")));
+            Assert.NotEqual("ok", r1.GetString("result"));
+        }
+    }
+}
