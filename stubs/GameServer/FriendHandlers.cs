@@ -252,21 +252,21 @@ namespace GameServer
 
         public JsonObject load_friend_info_player_characters_req(Call c)
         {
-            string key = c.Key;
+            _ = c.Key;
             Account friend = c.Friend();
             return new JsonObject { ["friend_info"] = new JsonObject { ["_pc"] = friend.PcList(s), ["additional_info"] = friend.AdditionalInfo(s) } };
         }
 
         public JsonObject load_friend_info_equip_req(Call c)
         {
-            string key = c.Key;
+            _ = c.Key;
             Pc pc = c.Friend().FindPc(c.Int("friend_pc_uid"));
             return new JsonObject { ["_pc_equipslot"] = pc.Data["equip_slots"].DeepClone(), ["_items"] = pc.Data["items"].DeepClone() };
         }
 
         public JsonObject load_friend_info_skill_active_req(Call c)
         {
-            string key = c.Key;
+            _ = c.Key;
             Pc pc = c.Friend().FindPc(c.Int("friend_pc_uid"));
             return new JsonObject { ["_pc_skill_active"] = pc.Data["skill_active"].DeepClone(), ["_pc_skill_selected"] = pc.Data["skill_selected"].DeepClone() };
         }
@@ -274,7 +274,7 @@ namespace GameServer
         /// <summary>The guardians set in the friend's first slot (the leader slot).</summary>
         public JsonObject load_friend_info_guardian_leader_req(Call c)
         {
-            string key = c.Key;
+            _ = c.Key;
             Account friend = c.Friend();
             JsonArray leaders = new JsonArray();
             foreach (JsonNode slot in friend.GuardianSlots)

@@ -26,7 +26,7 @@ namespace GameServer
 
         public JsonObject load_server_info_req(Call c)
         {
-            string key = c.Key;
+            _ = c.Key;
             c.Bool("reconnect");
             c.Bool("background");
             return new JsonObject

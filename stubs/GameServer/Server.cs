@@ -104,6 +104,10 @@ namespace GameServer
                 {
                     return new JsonObject { ["result"] = f.Message };
                 }
+                catch (TargetInvocationException e)
+                {
+                    return new JsonObject { ["result"] = "server error : " + e.InnerException.Message };
+                }
                 catch (Fail f)
                 {
                     return new JsonObject { ["result"] = f.Message };

@@ -5,7 +5,5 @@ namespace GarriNex.SNS
 	/// </summary>
 	public class SNSFriend
 	{
-		public string account_id;
-		public string nickname;
 	}
 }
