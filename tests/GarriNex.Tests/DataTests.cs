@@ -242,7 +242,7 @@ namespace GarriNex.Tests
             Assert.True(VersionConfig.IsPatchApplied("sub_quest_v2"));
             Assert.True(VersionConfig.IsPatchApplied("challenge_mode_ranking"));
             Assert.False(VersionConfig.IsPatchApplied("Sub_Quest_V2"));
-            Assert.False(VersionConfig.IsPatchApplied("challenge_mode_battle_record"));
+            Assert.False(VersionConfig.IsPatchApplied("patch_never_listed"));
         }
 
         [Fact]

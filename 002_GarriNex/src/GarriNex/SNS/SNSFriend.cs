@@ -1,0 +1,9 @@
+namespace GarriNex.SNS
+{
+	/// <summary>
+	/// An SNS friend who plays the game (SNSFriends).
+	/// </summary>
+	public class SNSFriend
+	{
+	}
+}
