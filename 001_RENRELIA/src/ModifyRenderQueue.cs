@@ -5,18 +5,6 @@ using TelteLor.UI;
 // 3D 오브젝트 렌더큐 변경
 public class ModifyRenderQueue : MonoBehaviour
 {
-	/// <summary>
-	/// Values are Unity render queue numbers; the chosen tag plus queue_offset becomes the final
-	/// queue, e.g. Transparent with offset 10 gives 3010.
-	/// </summary>
-	public enum QueueTag
-	{
-		Background	= 1000,
-		Geometry	= 2000,
-		Transparent	= 3000,
-		Overay		= 4000,
-	}
-
 	public QueueTag			queue_base	= QueueTag.Geometry;
 	public int				queue_offset= 0;
 	public bool				children	= true;

@@ -21,6 +21,13 @@ namespace UnityEngine
 
         public override string name { get { return owner.name; } set { owner.name = value; } }
 
+        public Renderer renderer { get { return GetComponent<Renderer>(); } }
+        public Collider collider { get { return GetComponent<Collider>(); } }
+        public Animation animation { get { return GetComponent<Animation>(); } }
+        public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
+        public Camera camera { get { return GetComponent<Camera>(); } }
+        public AudioSource audio { get { return GetComponent<AudioSource>(); } }
+
         public T GetComponent<T>()
         {
             foreach (Component c in owner.components)

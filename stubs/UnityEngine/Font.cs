@@ -19,8 +19,9 @@ namespace UnityEngine
 
     /// <summary>
     /// Every glyph is a box: half the size wide for Latin and symbols, the full size for wider scripts
-    /// (Hangul, kana, CJK); it reaches 0.8 of the size above the baseline and 0.2 below. Its atlas
-    /// cell is fixed by its code. Control characters are not in the font.
+    /// (Hangul, kana, CJK); it reaches 0.8 of the size above the baseline and 0.2 below (vert runs
+    /// from the top, its height negative, as the engine gives it). Its atlas cell is fixed by its
+    /// code. Control characters are not in the font.
     /// </summary>
     public sealed class Font : Object
     {
@@ -61,7 +62,7 @@ namespace UnityEngine
             info.size = size;
             info.style = style;
             info.width = w;
-            info.vert = new Rect(0f, -0.2f * size, w, size);
+            info.vert = new Rect(0f, 0.8f * size, w, -size);
             info.uv = new Rect(ch % 64 * cell, ch / 64 % 64 * cell, cell, cell);
             return true;
         }

@@ -34,6 +34,12 @@ namespace UnityEngine
         }
 
         public Transform transform { get { return tr; } }
+        public Renderer renderer { get { return tr.renderer; } }
+        public Collider collider { get { return tr.collider; } }
+        public Animation animation { get { return tr.animation; } }
+        public ParticleSystem particleSystem { get { return tr.particleSystem; } }
+        public Camera camera { get { return tr.camera; } }
+        public AudioSource audio { get { return tr.audio; } }
         public GameObject gameObject { get { return this; } }
 
         public bool activeSelf { get { return activeSelfValue; } }
@@ -87,8 +93,12 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
+        /// <summary>Adds the components the type requires (RequireComponent) first, when missing.</summary>
         public Component AddComponent(Type type)
         {
+            foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
+                foreach (Type t in r.types)
+                    if (GetComponent(t) == null) AddComponent(t);
             Component c = (Component)Activator.CreateInstance(type, true);
             c.Attach(this);
             if (c is Behaviour b && activeInHierarchy) b.OnBecameActive();

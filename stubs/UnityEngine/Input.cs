@@ -16,6 +16,12 @@ namespace UnityEngine
         public int tapCount { get; set; }
     }
 
+    public struct AccelerationEvent
+    {
+        public Vector3 acceleration { get; set; }
+        public float deltaTime { get; set; }
+    }
+
     public static class Input
     {
         static readonly Queue<Touch[]> pending = new Queue<Touch[]>();
@@ -62,5 +68,6 @@ namespace UnityEngine
         public static bool GetKeyUp(KeyCode key) { return false; }
         public static bool GetKey(KeyCode key) { return keysDown.Contains(key); }
         public static Vector3 acceleration { get { return new Vector3(0f, 0f, -1f); } }
+        public static AccelerationEvent[] accelerationEvents { get { return new AccelerationEvent[0]; } }
     }
 }

@@ -206,6 +206,7 @@ namespace UnityEngine
         public static Color blue { get { return new Color(0, 0, 1, 1); } }
         public static Color yellow { get { return new Color(1, 0.92f, 0.016f, 1); } }
         public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1); } }
+        public static Color magenta { get { return new Color(1, 0, 1, 1); } }
         public static Color grey { get { return gray; } }
         public static Color operator *(Color a, Color b) { return new Color(a.r * b.r, a.g * b.g, a.b * b.b, a.a * b.a); }
         public static Color operator *(Color a, float d) { return new Color(a.r * d, a.g * d, a.b * d, a.a * d); }
@@ -242,6 +243,45 @@ namespace UnityEngine
         public Vector2 center { get { return new Vector2(x + width / 2, y + height / 2); } }
         public bool Contains(Vector2 p) { return p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax; }
         public bool Contains(Vector3 p) { return Contains((Vector2)p); }
+    }
+
+    public struct Bounds
+    {
+        public Vector3 center, size;
+        public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
+        public Vector3 extents { get { return size * 0.5f; } set { size = value * 2f; } }
+        public Vector3 min { get { return center - extents; } }
+        public Vector3 max { get { return center + extents; } }
+        public bool Contains(Vector3 p) { Vector3 a = min, b = max; return p.x >= a.x && p.x <= b.x && p.y >= a.y && p.y <= b.y && p.z >= a.z && p.z <= b.z; }
+
+        public void Encapsulate(Vector3 p)
+        {
+            Vector3 a = Vector3.Min(min, p), b = Vector3.Max(max, p);
+            center = (a + b) * 0.5f;
+            size = b - a;
+        }
+
+        /// <summary>Slab test; the distance is in units of the ray's direction.</summary>
+        public bool IntersectRay(Ray ray, out float distance)
+        {
+            float near = float.NegativeInfinity, far = float.PositiveInfinity;
+            Vector3 a = min, b = max;
+            distance = 0f;
+            for (int i = 0; i < 3; i++)
+            {
+                if (Math.Abs(ray.direction[i]) < 1e-9f)
+                {
+                    if (ray.origin[i] < a[i] || ray.origin[i] > b[i]) return false;
+                    continue;
+                }
+                float t1 = (a[i] - ray.origin[i]) / ray.direction[i], t2 = (b[i] - ray.origin[i]) / ray.direction[i];
+                near = Math.Max(near, Math.Min(t1, t2));
+                far = Math.Min(far, Math.Max(t1, t2));
+            }
+            if (near > far || far < 0f) return false;
+            distance = Math.Max(near, 0f);
+            return true;
+        }
     }
 
     public static class Mathf

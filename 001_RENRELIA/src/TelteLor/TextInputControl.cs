@@ -22,6 +22,13 @@ namespace TelteLor
 
 			private Transform tr;
 
+			private bool focus = false;
+
+			/// <summary>
+			/// Changes whenever typed text is copied into the label.
+			/// </summary>
+			public int LabelRevision { get; private set; }
+
 			private void Awake()
 			{
 				tl = GetComponent<TextLabel>();
@@ -125,7 +132,13 @@ namespace TelteLor
 					if (tl.GetClipState() == ClipState.Invisible) return;
 				}
 
+				GUI.SetNextControlName(name);
 				text = GUI.TextField(CalcScreenRect(), text, input_style);
+				if (focus)
+				{
+					GUI.FocusControl(name);
+					focus = false;
+				}
 				// Trimmed comparison means whitespace-only edits never reach the label; input
 				// longer than max_length is cut before it is copied.
 				if (text.Trim() != tl.text.Trim())
@@ -135,12 +148,21 @@ namespace TelteLor
 						text = text.Substring(0, max_length);
 					}
 					tl.SetText(text);
+					LabelRevision++;
 				}
 			}
 
 			public void SetText(string t)
 			{
 				text = t;
+			}
+
+			/// <summary>
+			/// Gives the field the keyboard focus when it is next drawn.
+			/// </summary>
+			public void SetFocus()
+			{
+				focus = true;
 			}
 
 			/// <summary>

@@ -120,13 +120,13 @@ namespace TelteLor.Scene
                     string full_path = AssetBundleCache.instance.GetCacheRoot() + "/" + A.j.nn(AssetManager.GetInstance().MakeAssetName(type, hash_index));
                     if (!is_slow_unzip)
                     {
-                        using (Ionic.Zip.ZipFile zip = Ionic.Zip.ZipFile.Read(down.bytes)) //zip is 50%
+                        using (Ionic.Zip.ZipFile zip = Ionic.Zip.ZipFile.Read(new MemoryStream(down.bytes))) //zip is 50%
                         {
                             foreach (Ionic.Zip.ZipEntry ze in zip.Entries)
                             {
                                 using (FileStream sw = new FileStream(full_path, FileMode.Create, FileAccess.Write, FileShare.None))
                                 {
-                                    A.j.ec(ze, ze.Password, 1024 * 128, sw, new A.n(dr));
+                                    A.j.ec(ze, null, 1024 * 128, sw, new A.n(dr));
                                 }
 
                                 byte[] data;
@@ -164,7 +164,7 @@ namespace TelteLor.Scene
                                 ZipEntry de;
                                 while ((de = uc.GetNextEntry()) != null)
                                 {
-                                    A.j.ec(de, uc.Password, 1024 * 128, sw, new A.n(dr));
+                                    A.j.ec(uc, uc.Password, 1024 * 128, sw, new A.n(dr));
                                 }
                             }
                         }
@@ -227,11 +227,11 @@ namespace TelteLor.Scene
                     string full_path = AssetBundleCache.instance.GetCacheRoot() + "/" + A.j.nn(AssetManager.GetInstance().MakeAssetName(type, hash_index));
                     using (FileStream sw = new FileStream(full_path, FileMode.Create, FileAccess.Write, FileShare.None))
                     {
-                        using (Ionic.Zip.ZipFile zip = Ionic.Zip.ZipFile.Read(down.bytes))
+                        using (Ionic.Zip.ZipFile zip = Ionic.Zip.ZipFile.Read(new MemoryStream(down.bytes)))
                         {
                             foreach (Ionic.Zip.ZipEntry ze in zip.Entries)
                             {
-                                A.j.ec(ze, ze.Password, 1024*128, sw, new A.n(dr));
+                                A.j.ec(ze, null, 1024*128, sw, new A.n(dr));
                             }
                         }
 

@@ -23,6 +23,12 @@ namespace TelteLor.Scene
 
         public static string patch_version = "5";
 
+        //! 에셋 다운로드 서버 루트 (설정값)
+        /*!
+         기본값은 이 기기의 로컬 폴더 (file://).
+        */
+        public static string download_root = "file://" + Application.persistentDataPath + "/asset_server/AOS100";
+
         //! hash 계산에 사용될 상수값
         /*!
          상수 값이 변경되면, 에셋 압축 파일의 파일 명이 변경되기 때문에
@@ -120,6 +126,16 @@ namespace TelteLor.Scene
             return download_url + "/" + path;
         }
 
+        //! AssetBundle 파일의 Download URL 조합
+        /*!
+         \param type AssetType
+         \param hash_index hash index
+        */
+        public string MakeAssetUrl(AssetType type, int hash_index)
+        {
+            return MakeURL("asset_bundles/" + MakeAssetName(type, hash_index));
+        }
+
         //! Asset File Download URL 설정
         /*!
          Asset Downloading 시 사용 할 URL 설정 (URL은 HTTP를 사용함).
@@ -162,7 +178,7 @@ namespace TelteLor.Scene
                 DontDestroyOnLoad(instance.gameObject);
 
                 string download_url = string.Empty;
-                download_url = "http://10.0.1.51:8080/sample/AOS100";
+                download_url = download_root;
 
                 instance.SetDownloadUrl(download_url);
 
@@ -373,6 +389,13 @@ namespace TelteLor.Scene
             //! Reset result
             r.obj_result = null;
 
+            //! 번들 종류가 아닌 AssetType은 Resources에서 로딩
+            if ((int)asset_type >= is_divided.Length)
+            {
+                r.obj_result = Resources.Load(name, t);
+                return;
+            }
+
 
             //! Allow shortened names
             if (name.Contains("/"))
@@ -497,7 +520,7 @@ namespace TelteLor.Scene
             total_asset_count = 0;
 
         //! AssetType별로 AssetBundle들을 검사 함
-        foreach (AssetType t in System.Enum.GetValues(typeof(AssetType)))
+        for (AssetType t = AssetType.cutscene; t <= AssetType.etc; t++)
             {
             
             //! 해당 AssetType에 대한 개수를 구함
@@ -509,7 +532,7 @@ namespace TelteLor.Scene
 
 
             //! AssetType별로 AssetBundle들을 검사 함
-        foreach (AssetType t in System.Enum.GetValues(typeof(AssetType)))
+        for (AssetType t = AssetType.cutscene; t <= AssetType.etc; t++)
             {
                 yield return Check_n_Load(t, false);
                 if (single_check_n_load_result == false)
@@ -532,7 +555,7 @@ namespace TelteLor.Scene
             total_asset_count = 0;
 
         //! AssetType별로 AssetBundle들을 검사 함
-        foreach (AssetType t in System.Enum.GetValues(typeof(AssetType)))
+        for (AssetType t = AssetType.cutscene; t <= AssetType.etc; t++)
             {
 
             //! 해당 AssetType에 대한 개수를 구함
@@ -543,7 +566,7 @@ namespace TelteLor.Scene
             }
 
             //! AssetType별로 AssetBundle들을 검사 함
-        foreach (AssetType t in System.Enum.GetValues(typeof(AssetType)))
+        for (AssetType t = AssetType.cutscene; t <= AssetType.etc; t++)
             {
                 yield return Check_n_Load(t, is_slow_unzip);
                 if (single_check_n_load_result == false)
@@ -574,7 +597,7 @@ namespace TelteLor.Scene
             yield return StartCoroutine(Load_VersionTable());
 
         //! AssetType별로 AssetBundle들을 검사 함
-            foreach (AssetType t in System.Enum.GetValues(typeof(AssetType)))
+            for (AssetType t = AssetType.cutscene; t <= AssetType.etc; t++)
             {
 
             //! 해당 AssetType에 대한 개수를 구함

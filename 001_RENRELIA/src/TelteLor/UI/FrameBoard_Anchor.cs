@@ -22,6 +22,15 @@ namespace TelteLor.UI
 		void Start () {
 
 		}
+
+		/// <summary>
+		/// Follows another board from the next LateUpdate on.
+		/// </summary>
+		public void SetTarget(FrameBoard board)
+		{
+			target = board;
+			target_tr = null;
+		}
 		void Update () {
 			
 		}

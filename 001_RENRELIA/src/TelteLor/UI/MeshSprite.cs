@@ -818,6 +818,11 @@ namespace TelteLor.UI
 			clipper = c;
 		}
 
+		public ClipState GetLastClipState()
+		{
+			return last_clip_state;
+		}
+
 		public override void SetParentClipper(Clipper c)
 		{
 			clipper_parent = c;

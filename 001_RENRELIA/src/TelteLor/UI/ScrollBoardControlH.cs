@@ -145,7 +145,7 @@ namespace TelteLor.UI
 			this.rearrange = true;
 		}
 
-		public void RearrangeNow()
+		public virtual void RearrangeNow()
 		{
 			if ( this.items == null )
 				return;

@@ -1,7 +1,5 @@
 using UnityEngine;
 using Linq=System.Linq;
-using TelteLor.Extensions;
-using UnityEngine.Rendering;
 using TelteLor.UI;
 
 namespace TelteLor.UI
@@ -27,6 +25,14 @@ namespace TelteLor.UI
 		{
 			Default,
 			Fixed,
+			// The names the game uses: Normal eases as Default, the others move at Fixed's
+			// constant rate.
+			Normal = Default,
+			Linear = Fixed,
+			Direct = Fixed,
+			Blending = Fixed,
+			UpOnly = Fixed,
+			DO_NOTHING = Fixed,
 		};
 		public UpdateType update_type=UpdateType.Default;
 		public float min_abs_value=0.001f;

@@ -845,6 +845,62 @@ namespace TelteLor.UI
         }
 
 
+        /// <summary>
+        /// The line of msg that starts at idx, wrapped to max_line_width as MakeLetters wraps plain
+        /// text: at a newline, else at the last space, else before the glyph that overflows. idx
+        /// moves to the next line's start, or to -1 after the last line.
+        /// </summary>
+        public string BuildLineString(ref int idx, string msg)
+        {
+            int start = idx;
+            int last_space = -1;
+            float x = 0;
+
+            FontManager.FontData fd = FontManager.GetFontData(font);
+            if (fd.AppendChars(font_size, msg))
+            {
+                fd.BuildTexture(font_size);
+            }
+
+            for (int i = start; i < msg.Length; ++i)
+            {
+                char ch = msg[i];
+                if (ch == '\n')
+                {
+                    idx = i + 1;
+                    return msg.Substring(start, i - start);
+                }
+
+                if (ch == ' ')
+                {
+                    last_space = i;
+                }
+
+                CharacterInfo info;
+                if (font.GetCharacterInfo(ch, out info, font_size) == false)
+                {
+                    continue;
+                }
+
+                if (max_line_width > 0 && x + info.width > max_line_width && i > start)
+                {
+                    if (last_space > start)
+                    {
+                        idx = last_space + 1;
+                        return msg.Substring(start, last_space - start);
+                    }
+                    idx = i;
+                    return msg.Substring(start, i - start);
+                }
+
+                x += info.width;
+            }
+
+            idx = -1;
+            return msg.Substring(start);
+        }
+
+
         bool reserve_set_text_ellipsis = false;
         public void Reserve_SetTextEllipsis()
         {

@@ -227,7 +227,7 @@ namespace GarriNex.MainUI
             // This layer stays raised for the whole popup. OnBtnOK lowers the layer once more than
             // it raises it, which releases this one.
             InputModule.LayerUp();
-            SetInputLayer(transform, InputModule.layer);
+            BaseControl.SetInputLayer(transform, InputModule.layer);
 
             StartCoroutine(_RequestMissionComplete());
         }

@@ -106,7 +106,7 @@ namespace GarriNex.MainUI
 				return;
 
 			render_queue_script.children = true;
-			render_queue_script.queue_base = ModifyRenderQueue.QueueTag.TRANSPARENT;
+			render_queue_script.queue_base = TelteLor.UI.QueueTag.Transparent;
 			render_queue_script.queue_offset = model_render_queue_offset;
 			render_queue_script.Reset();
 		}

@@ -431,11 +431,11 @@ namespace GarriNex.Popup
 				// for slots on either half.
 				if(tooltip_root.transform.localPosition.x > 0)
 				{
-					tooltip_root.SetHAlign(FrameBoard.HAlign.RIGHT, true);
+					tooltip_root.SetHAlign(FrameBoard.HAlign.Right, true);
 				}
 				else
 				{
-					tooltip_root.SetHAlign(FrameBoard.HAlign.LEFT, true);
+					tooltip_root.SetHAlign(FrameBoard.HAlign.Left, true);
 				}
 			}
 			
