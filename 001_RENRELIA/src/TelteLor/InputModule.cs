@@ -58,8 +58,8 @@ namespace TelteLor
 		}
 
 		/// <summary>
-		/// bounds use top-left-origin coordinates, but the returned TouchData holds the raw
-		/// bottom-left position. Platforms other than those listed always get null.
+		/// bounds and the returned TouchData use top-left-origin coordinates. Platforms other than
+		/// those listed always get null.
 		/// </summary>
 		public static TouchData TouchNow(Rect bounds)
 		{

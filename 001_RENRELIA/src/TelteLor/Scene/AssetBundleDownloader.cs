@@ -135,7 +135,7 @@ namespace TelteLor.Scene
 						int length = networkStream.Read (buffer, 0, buffer.Length);
 						read_size += length;
 						fs.Write (buffer, 0, length);
-						this.download_result.percent = read_size * 100 / body_size;
+						this.download_result.percent = (int)((long)read_size * 100 / body_size);
 					} else {
 						can_not_read = true;
 					}
@@ -327,7 +327,7 @@ namespace TelteLor.Scene
 
 				var result = source.Read (buffer, 0, buffer.Length);
 				total_read += result;
-				download_result.percent = 100 * total_read / size;
+				download_result.percent = (int)(100L * total_read / size);
 
 				if (result > 0) {
 					destination.Write (buffer, 0, result);

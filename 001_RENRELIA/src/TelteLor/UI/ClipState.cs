@@ -1,13 +1,14 @@
 namespace TelteLor.UI
 {
 	/// <summary>
-	/// Where a rectangle lies against a clipper.
+	/// Where a rectangle lies against a clipper. Entire is the default, so a letter no clipper
+	/// has touched counts as wholly visible.
 	/// </summary>
 	public enum ClipState
 	{
-		Invisible,
-		Partial,
 		Entire,
+		Partial,
+		Invisible,
 
 		// The other names the callers give the same states.
 		Full = Entire,

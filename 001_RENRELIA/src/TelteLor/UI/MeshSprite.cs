@@ -176,10 +176,8 @@ namespace TelteLor.UI
 			if(texture == null)
 				return;
 			
-			// The offset is multiplied by the texture size in pixels, so this needs a texture and
-			// returns early without one.
-			uv_pos.x = offset_x * texture.width;
-			uv_pos.y = offset_y * texture.height;
+			uv_pos.x = offset_x;
+			uv_pos.y = offset_y;
 			rebuild_sprite = true;
 		}
 		public void SetUVSize(float size_x, float size_y)
@@ -504,6 +502,12 @@ namespace TelteLor.UI
 			v_end_clipped = v_end;
 			uv_begin_clipped = uv_begin;
 			uv_end_clipped = uv_end;
+
+			if(clipper == null)
+			{
+				ClipParentSprite();
+				return;
+			}
 
 			ClipState ret = clipper.ClipRect(tr, ref v_begin_clipped, ref v_end_clipped, ref uv_begin_clipped, ref uv_end_clipped);
 

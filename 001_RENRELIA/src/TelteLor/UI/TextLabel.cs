@@ -362,9 +362,13 @@ namespace TelteLor.UI
             // letters did not change.
             if (tr.hasChanged)
             {
-                if (clipper != null || clipper_parent != null)
+                if (clipper != null)
                 {
                     ClipLetters();
+                }
+                else if (clipper_parent != null)
+                {
+                    ClipParentLetters();
                 }
 
                 tr.hasChanged = false;
@@ -472,6 +476,7 @@ namespace TelteLor.UI
                             {
                                 last_x = 0;
                                 x = 0;
+                                last_space = 0;
                                 continue;
                             }
 
@@ -646,6 +651,7 @@ namespace TelteLor.UI
                         if (ch == '\n')
                         {
                             x = 0;
+                            last_space = 0;
                             continue;
                         }
 
@@ -1360,9 +1366,10 @@ namespace TelteLor.UI
                     return;
                 }
 
-                // Per-letter parent clipping runs only when the clipper's box reaches past the
-                // parent's box on x; otherwise the first clipper's result is kept as is.
-                if (clipper.GetComponent<BoxCollider>().bounds.max.x > clipper_parent.GetComponent<BoxCollider>().bounds.max.x ||
+                // Per-letter parent clipping runs when there is no first clipper, or when its box
+                // reaches past the parent's box on x; otherwise the first clipper's result is kept.
+                if (clipper == null ||
+                    clipper.GetComponent<BoxCollider>().bounds.max.x > clipper_parent.GetComponent<BoxCollider>().bounds.max.x ||
                     clipper.GetComponent<BoxCollider>().bounds.min.x < clipper_parent.GetComponent<BoxCollider>().bounds.min.x)
                 {
                     foreach (LetterMesh lm in letters)
@@ -1578,10 +1585,6 @@ namespace TelteLor.UI
 
                             tb = new TextBlock();
                             tb.color = palettes[color]; ;
-
-                            // Skips the colour digit; the loop's ++i then moves past it, so the
-                            // digit is never drawn.
-                            ++i;
                         }
                         else
                         {
