@@ -100,7 +100,7 @@ namespace TelteLor.Scene
             }
         }
 
-        public float CrossFadeQueued(string name,float fade_length, UnityEngine.Object event_param)
+        public float CrossFadeQueued(string name,float fade_length, UnityEngine.Object event_param = null)
         {
             Init();
 
