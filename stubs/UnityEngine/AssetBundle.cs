@@ -8,9 +8,9 @@ using System.Text;
 namespace UnityEngine
 {
     /// <summary>
-    /// A plain bundle: the line "PlainBundle", then per asset a line "name kind length" and that many
-    /// bytes. Kinds: text (a TextAsset), texture (a Texture2D from PNG bytes), audio (an AudioClip).
-    /// Bytes after the last asset are ignored.
+    /// A plain bundle: the line "PlainBundle count", then per asset a line "name kind length" and
+    /// that many bytes. Kinds: text (a TextAsset), texture (a Texture2D from PNG bytes), audio (an
+    /// AudioClip). Bytes after the last asset are ignored.
     /// </summary>
     public sealed class AssetBundle : Object
     {
@@ -25,12 +25,13 @@ namespace UnityEngine
         public static AssetBundle CreateFromMemoryImmediate(byte[] data)
         {
             int at = 0;
-            if (ReadLine(data, ref at) != "PlainBundle") return null;
+            string[] first = ReadLine(data, ref at).Split(' ');
+            if (first.Length != 2 || first[0] != "PlainBundle" || !int.TryParse(first[1], out int count)) return null;
             AssetBundle bundle = new AssetBundle();
-            while (at < data.Length)
+            for (int n = 0; n < count; n++)
             {
                 string[] head = ReadLine(data, ref at).Split(' ');
-                if (head.Length != 3 || !int.TryParse(head[2], out int length) || at + length > data.Length) break;
+                if (head.Length != 3 || !int.TryParse(head[2], out int length) || at + length > data.Length) return null;
                 byte[] bytes = new byte[length];
                 Array.Copy(data, at, bytes, 0, length);
                 at += length;

@@ -100,6 +100,7 @@ namespace UnityEngine
                 foreach (Type t in r.types)
                     if (GetComponent(t) == null) AddComponent(t);
             Component c = (Component)Activator.CreateInstance(type, true);
+            if (c is MonoBehaviour) Serialized.FillDefaults(c, 0);
             c.Attach(this);
             if (c is Behaviour b && activeInHierarchy) b.OnBecameActive();
             return c;

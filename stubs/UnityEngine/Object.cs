@@ -107,6 +107,32 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>
+    /// The serializer's defaults for a new script: its serialized fields (public or [SerializeField])
+    /// hold "" for a string, an empty array or list, and a new instance of a [Serializable] class.
+    /// </summary>
+    static class Serialized
+    {
+        public static void FillDefaults(object o, int depth)
+        {
+            for (Type t = o.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (f.IsInitOnly || f.IsNotSerialized || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || f.GetValue(o) != null) continue;
+                    Type ft = f.FieldType;
+                    if (ft == typeof(string)) f.SetValue(o, "");
+                    else if (ft.IsArray && ft.GetArrayRank() == 1) f.SetValue(o, Array.CreateInstance(ft.GetElementType(), 0));
+                    else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(o, Activator.CreateInstance(ft));
+                    else if (depth < 7 && ft.IsClass && ft.IsSerializable && !typeof(Object).IsAssignableFrom(ft) && !typeof(Delegate).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null)
+                    {
+                        object v = Activator.CreateInstance(ft);
+                        FillDefaults(v, depth + 1);
+                        f.SetValue(o, v);
+                    }
+                }
+        }
+    }
+
     /// <summary>Deep copy of an object tree; references inside the tree are pointed at the copies.</summary>
     static class Cloner
     {

@@ -44,7 +44,7 @@ namespace UnityEngine
                 Vector3 ps = p != null ? p.lossyScale : Vector3.one;
                 localScl = new Vector3(Div(ws.x, ps.x), Div(ws.y, ps.y), Div(ws.z, ps.z));
             }
-            hasChanged = true;
+            MarkChanged();
             bool nowActive = gameObject.activeInHierarchy;
             if (!wasActive && nowActive) gameObject.Activate();
             else if (wasActive && !nowActive) gameObject.Deactivate();
@@ -109,9 +109,17 @@ namespace UnityEngine
 
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
-        public Vector3 localPosition { get { return localPos; } set { localPos = value; hasChanged = true; } }
-        public Quaternion localRotation { get { return localRot; } set { localRot = value; hasChanged = true; } }
-        public Vector3 localScale { get { return localScl; } set { localScl = value; hasChanged = true; } }
+        public Vector3 localPosition { get { return localPos; } set { localPos = value; MarkChanged(); } }
+        public Quaternion localRotation { get { return localRot; } set { localRot = value; MarkChanged(); } }
+        public Vector3 localScale { get { return localScl; } set { localScl = value; MarkChanged(); } }
+
+        /// <summary>A move of this transform moves every child too.</summary>
+        void MarkChanged()
+        {
+            hasChanged = true;
+            foreach (Transform c in children) c.MarkChanged();
+        }
+
         public Vector3 localEulerAngles { get { return localRot.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 
         public Vector3 position
