@@ -66,6 +66,19 @@ namespace GarriNex.Tests
             Engine.Step(steps + 3);
         }
 
+        /// <summary>Runs the player loop until the condition holds, giving file and socket work real time.</summary>
+        public static bool Until(System.Func<bool> condition, int milliseconds = 10000)
+        {
+            System.Diagnostics.Stopwatch w = System.Diagnostics.Stopwatch.StartNew();
+            while (!condition())
+            {
+                if (w.ElapsedMilliseconds > milliseconds) return false;
+                Engine.Step();
+                System.Threading.Thread.Sleep(1);
+            }
+            return true;
+        }
+
         /// <summary>The label's letters read back from its mesh: each glyph's atlas cell is its code.</summary>
         public static string Letters(TextLabel l)
         {

@@ -88,7 +88,7 @@ namespace TelteLor.Scene
             {
                 version_table.Remove(key);
             }
-            version_table.Add(key, version);
+            version_table.Add(key, (double)version);
             SaveVersionTable(version_table);
         }
 
