@@ -1,9 +1,11 @@
 // The host's part of the game: builds the boot scene, runs the player loop, and takes typed lines
-// as the device's touch screen: tap <object path>, wait <seconds>, screen, quit.
+// as the device's touch screen: tap <object path>, wait <seconds>, screen (the active objects, with
+// their labels' texts), quit.
 using System;
 using System.Globalization;
 using EVDANO.Renrelia;
 using GarriNex;
+using TelteLor.UI;
 using UnityEngine;
 
 static class Program
@@ -45,7 +47,10 @@ static class Program
             Console.WriteLine("no active object " + path);
             return;
         }
-        Vector3 p = go.transform.position;
+        // Through the main camera onto the object's collider, as a finger lands on it.
+        Collider col = go.GetComponent<Collider>();
+        Vector3 p = col != null ? col.bounds.center : go.transform.position;
+        if (Camera.main != null) p = Camera.main.WorldToScreenPoint(p);
         Input.InjectTouches(new Touch { position = p, phase = TouchPhase.Began, tapCount = 1 });
         Input.InjectTouches(new Touch { position = p, phase = TouchPhase.Ended, tapCount = 1 });
         Engine.Step(3);
@@ -60,7 +65,8 @@ static class Program
     static void Print(Transform t, int depth)
     {
         if (!t.gameObject.activeSelf) return;
-        Console.WriteLine(new string(' ', depth * 2) + t.name);
+        TextLabel label = t.GetComponent<TextLabel>();
+        Console.WriteLine(new string(' ', depth * 2) + t.name + (label != null && label.enabled ? " \"" + label.text + "\"" : ""));
         foreach (Transform child in t) Print(child, depth + 1);
     }
 }

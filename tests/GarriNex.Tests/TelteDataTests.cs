@@ -46,10 +46,17 @@ namespace GarriNex.Tests
             Font org = new Font("Default");
             Assert.Same(org, MultiLangTable.RenewFont(org));
 
+            TextLabel label = Ui.Label("title");
+            label.gameObject.AddComponent<MultiLangTextLabel>().text_id = "BATTLE_RESULT_WIN";
+            Engine.Step(2);
+            Assert.Equal("승리", label.text);
+
             int rev = MultiLangTable.revision_id;
             try
             {
                 t.SetLanguage(MultiLangType.ENGLISH);
+                Engine.Step(2);
+                Assert.Equal("Victory", Ui.Letters(label));
                 Assert.Equal(rev + 1, MultiLangTable.revision_id);
                 Assert.Equal("Battle 2/5", MultiLangTable.GetString("BATTLE_UI_BATTLE_COUNT", 2, 5));
                 Assert.Equal("en", t.GetLanguageCode());
