@@ -362,9 +362,13 @@ namespace TelteLor.UI
             // letters did not change.
             if (tr.hasChanged)
             {
-                if (clipper != null || clipper_parent != null)
+                if (clipper != null)
                 {
                     ClipLetters();
+                }
+                else if (clipper_parent != null)
+                {
+                    ClipParentLetters();
                 }
 
                 tr.hasChanged = false;
@@ -472,6 +476,7 @@ namespace TelteLor.UI
                             {
                                 last_x = 0;
                                 x = 0;
+                                last_space = 0;
                                 continue;
                             }
 
@@ -646,6 +651,7 @@ namespace TelteLor.UI
                         if (ch == '\n')
                         {
                             x = 0;
+                            last_space = 0;
                             continue;
                         }
 
@@ -842,6 +848,62 @@ namespace TelteLor.UI
             // The font calls back when its atlas is rebuilt, bumping the shared revision so every
             // label rebuilds its letters with fresh UVs.
             font.textureRebuildCallback = FontTextureRebuildCallback;
+        }
+
+
+        /// <summary>
+        /// The line of msg that starts at idx, wrapped to max_line_width as MakeLetters wraps plain
+        /// text: at a newline, else at the last space, else before the glyph that overflows. idx
+        /// moves to the next line's start, or to -1 after the last line.
+        /// </summary>
+        public string BuildLineString(ref int idx, string msg)
+        {
+            int start = idx;
+            int last_space = -1;
+            float x = 0;
+
+            FontManager.FontData fd = FontManager.GetFontData(font);
+            if (fd.AppendChars(font_size, msg))
+            {
+                fd.BuildTexture(font_size);
+            }
+
+            for (int i = start; i < msg.Length; ++i)
+            {
+                char ch = msg[i];
+                if (ch == '\n')
+                {
+                    idx = i + 1;
+                    return msg.Substring(start, i - start);
+                }
+
+                if (ch == ' ')
+                {
+                    last_space = i;
+                }
+
+                CharacterInfo info;
+                if (font.GetCharacterInfo(ch, out info, font_size) == false)
+                {
+                    continue;
+                }
+
+                if (max_line_width > 0 && x + info.width > max_line_width && i > start)
+                {
+                    if (last_space > start)
+                    {
+                        idx = last_space + 1;
+                        return msg.Substring(start, last_space - start);
+                    }
+                    idx = i;
+                    return msg.Substring(start, i - start);
+                }
+
+                x += info.width;
+            }
+
+            idx = -1;
+            return msg.Substring(start);
         }
 
 
@@ -1304,9 +1366,10 @@ namespace TelteLor.UI
                     return;
                 }
 
-                // Per-letter parent clipping runs only when the clipper's box reaches past the
-                // parent's box on x; otherwise the first clipper's result is kept as is.
-                if (clipper.GetComponent<BoxCollider>().bounds.max.x > clipper_parent.GetComponent<BoxCollider>().bounds.max.x ||
+                // Per-letter parent clipping runs when there is no first clipper, or when its box
+                // reaches past the parent's box on x; otherwise the first clipper's result is kept.
+                if (clipper == null ||
+                    clipper.GetComponent<BoxCollider>().bounds.max.x > clipper_parent.GetComponent<BoxCollider>().bounds.max.x ||
                     clipper.GetComponent<BoxCollider>().bounds.min.x < clipper_parent.GetComponent<BoxCollider>().bounds.min.x)
                 {
                     foreach (LetterMesh lm in letters)
@@ -1522,10 +1585,6 @@ namespace TelteLor.UI
 
                             tb = new TextBlock();
                             tb.color = palettes[color]; ;
-
-                            // Skips the colour digit; the loop's ++i then moves past it, so the
-                            // digit is never drawn.
-                            ++i;
                         }
                         else
                         {
