@@ -51,7 +51,6 @@ namespace UnityEngine
         internal static readonly System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
         internal static float levelLoadTime;
         static readonly List<GameObject> objects = new List<GameObject>();
-        static readonly HashSet<GameObject> inScene = new HashSet<GameObject>();
         static readonly List<Behaviour> behaviours = new List<Behaviour>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<KeyValuePair<Object, float>> destroys = new List<KeyValuePair<Object, float>>();
@@ -93,7 +92,6 @@ namespace UnityEngine
         {
             foreach (GameObject go in objects.ToArray()) DestroyNow(go);
             objects.Clear();
-            inScene.Clear();
             behaviours.Clear();
             coroutines.Clear();
             destroys.Clear();
@@ -166,13 +164,16 @@ namespace UnityEngine
 
         internal static void Register(GameObject go, bool tree)
         {
-            if (go.transform.parent == null) inScene.Add(go);
             if (tree)
-                foreach (Transform t in go.GetComponentsInChildren<Transform>(true)) objects.Add(t.gameObject);
-            else objects.Add(go);
+                foreach (Transform t in go.GetComponentsInChildren<Transform>(true)) Register(t.gameObject, false);
+            else
+            {
+                go.inScene = true;
+                objects.Add(go);
+            }
         }
 
-        internal static bool IsRegistered(GameObject root) { return inScene.Contains(root) || objects.Contains(root); }
+        internal static bool IsRegistered(GameObject root) { return root.inScene; }
 
         internal static IEnumerable<GameObject> Objects()
         {
@@ -195,7 +196,7 @@ namespace UnityEngine
                 if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
                 go.destroyed = true;
                 objects.Remove(go);
-                inScene.Remove(go);
+                go.inScene = false;
             }
             else if (obj is Component c)
             {

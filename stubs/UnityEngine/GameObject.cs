@@ -11,6 +11,8 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool activeSelfValue = true;
         internal bool keepOnLoad;
+        /// <summary>Part of the running scene (not a template loaded from Resources).</summary>
+        internal bool inScene;
         Transform tr;
 
         public string tag = "Untagged";
