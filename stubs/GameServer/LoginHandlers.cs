@@ -1,5 +1,6 @@
 // Stand-in for the game's server: the login chain (login, server info, user, achievements,
-// challenge mode, friend slots, VIP, sub quests, characters, guardians, last character).
+// challenge mode, friend slots, VIP, sub quests, characters, guardians, last character), and the
+// sub quest mission progress.
 using System;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -91,6 +92,40 @@ namespace GameServer
         {
             Account me = c.Me;
             return new JsonObject { ["_user_sub_quest_mission"] = me.SubQuestMission.DeepClone(), ["_user_sub_train_quest"] = me.SubTrainQuest.DeepClone() };
+        }
+
+        /// <summary>
+        /// The sub quest mission counts (cleared, reward received), the sweep rule, the next reset
+        /// (server midnight) and the missions of the mission type asked.
+        /// </summary>
+        public JsonObject load_user_sub_quest_mission_progress_req(Call c)
+        {
+            Account me = c.Me;
+            int type = c.Int("type");
+            JsonObject sweep = s.Rules["sub_quest_mission_sweep"].AsObject();
+            JsonArray missions = new JsonArray();
+            int cleared = 0, received = 0;
+            foreach (JsonNode m in me.SubQuestMission)
+            {
+                if ((int)m["current_count"] >= (int)m["goal_count"]) cleared++;
+                if (((int?)m["recieved_reward"] ?? 0) == 1) received++;
+                if (((int?)m["mission_type"] ?? 0) == type) missions.Add(m.DeepClone());
+            }
+            return new JsonObject
+            {
+                ["_user_sub_quest_mission_progress"] = new JsonObject
+                {
+                    ["sub_quest_mission_cleared_count"] = cleared,
+                    ["sub_quest_mission_recieved_count"] = received,
+                    ["sub_quest_mission_sweep_free_count"] = sweep["free_count"].DeepClone(),
+                    ["sub_quest_mission_sweep_goods"] = sweep["goods"].DeepClone(),
+                    ["sub_quest_mission_sweep_cost"] = sweep["cost"].DeepClone(),
+                    ["sub_quest_mission_sweep_amp"] = sweep["amp"].DeepClone(),
+                    ["sub_quest_mission_sweep_max_count"] = sweep["max_count"].DeepClone(),
+                    ["sub_quest_mission_midnight"] = State.Time(s.Now.Date.AddDays(1))
+                },
+                ["_user_sub_quest_mission"] = missions
+            };
         }
 
         public JsonObject load_user_pc_req(Call c)

@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
+using System.Text;
 using GarriNex.SandBox;
 using TelteLor.MiniJSON;
 using UnityEngine;
@@ -243,6 +245,63 @@ namespace GarriNex.Tests
             Assert.True(VersionConfig.IsPatchApplied("challenge_mode_ranking"));
             Assert.False(VersionConfig.IsPatchApplied("Sub_Quest_V2"));
             Assert.False(VersionConfig.IsPatchApplied("patch_never_listed"));
+        }
+
+        /// <summary>A mercenary slot as the server sends it, the snapshot base64 of zlib-compressed JSON ("" for none).</summary>
+        static JsonDic Slot(string snapshot)
+        {
+            string data = "";
+            if (snapshot.Length > 0)
+            {
+                MemoryStream ms = new MemoryStream();
+                using (ZLibStream z = new ZLibStream(ms, CompressionLevel.Optimal, true)) z.Write(Encoding.UTF8.GetBytes(snapshot));
+                data = Convert.ToBase64String(ms.ToArray());
+            }
+            return new JsonDic { ["slot_id"] = 2.0, ["npc_ref_id"] = 31.0, ["is_victory"] = 1.0, ["opponent_level"] = 25.0, ["snapshot_data"] = data };
+        }
+
+        [Fact]
+        public void MercenaryOpponentRebuildsFromItsCompressedSnapshotAndKeepsOrClearsIt()
+        {
+            MercenaryOpponent mo = new MercenaryOpponent();
+            mo.Parse(Slot("{\"pc\": {\"pc_uid\": 3, \"class_type\": 2, \"level\": 12, \"attack\": 90}, \"equips\": [{\"slot\": 1, \"item_uid\": 31}]," +
+                " \"items\": [{\"item_uid\": 31, \"item_ref_id\": 4002}], \"skill_active\": [{\"skill_ref_id\": 200002, \"level\": 1}]," +
+                " \"skill_selected\": [{\"slot_set_id\": 1, \"slot\": 2, \"skill_ref_id\": 200002}, {\"slot_set_id\": 5, \"slot\": 1, \"skill_ref_id\": 200003}]," +
+                " \"guardians\": [{\"guardian_uid\": 41, \"ref_id\": 800002, \"level\": 5}, {\"guardian_uid\": 0}]}"));
+            Assert.Equal(new object[] { (short)2, 31, (byte)1, (short)25, 1 }, new object[] { mo.slot_id, mo.npc_ref_id, mo.is_victory, mo.opponent_level, mo.revision });
+            Assert.Equal(12, mo.pc_data.qza());
+            Assert.Equal(90, mo.pc_data.tgn().rmt);
+            Assert.Single(mo.pc_data.items);
+            Assert.Equal(41L, mo.guardians[0].Uid);
+            Assert.Null(mo.guardians[1]);
+            Assert.Equal(new[] { 200002 }, mo.skills.Select(k => k.ref_id));
+
+            A.atj pc = mo.pc_data;
+            mo.Parse(Slot(""));
+            Assert.Same(pc, mo.pc_data);
+            Assert.Equal(2, mo.revision);
+
+            mo.Parse(Slot("[1, 2]"));
+            Assert.Null(mo.pc_data);
+            Assert.Null(mo.guardians);
+            Assert.Equal(3, mo.revision);
+        }
+
+        [Fact]
+        public void UsedGuardiansAreKeptByUidUpdateAddsAndParseReplaces()
+        {
+            MercenaryUsedGuardian used = new MercenaryUsedGuardian();
+            used.Update((List<object>)Json.Deserialize("[{\"guardian_uid\": 41}, {\"guardian_uid\": 42}, {\"guardian_uid\": 41}]"));
+            used.Update((List<object>)Json.Deserialize("[{\"guardian_uid\": 43}]"));
+            Assert.Equal(3, used.set_used_guardian_uid.Count);
+            A.agw g = new A.agw();
+            g.Parse((JsonDic)Json.Deserialize("{\"guardian_uid\": 42, \"ref_id\": 800002, \"level\": 5, \"enchant\": 1}"));
+            Assert.True(used.IsUsedGuardian(g));
+
+            used.Parse((List<object>)Json.Deserialize("[{\"guardian_uid\": 43}]"));
+            Assert.False(used.IsUsedGuardian(g));
+            Assert.True(used.IsUsedGuardian(43L));
+            Assert.Equal(4, used.revision);
         }
 
         [Fact]

@@ -114,6 +114,23 @@ namespace GarriNex.Tests
         }
 
         [Fact]
+        public void SubQuestProgressLoadsItsCountsAndTheMissionsOfItsType()
+        {
+            Login(Areum);
+            SubQuestMissionProgress progress = Me.sus();
+            Assert.Equal(2001, progress.slot[1].target_ref_id);
+            progress.slot.Clear();
+            MethodInfo loop = typeof(SubQuestMissionProgress).GetMethod("loop", BindingFlags.Instance | BindingFlags.NonPublic);
+            bool done = false;
+            client.StartCoroutine(Then((IEnumerator)loop.Invoke(progress, new object[] { 2 }), () => done = true));
+            Wait(() => done);
+            Assert.Equal(new short[] { 2 }, progress.slot.Keys);
+            Assert.Equal((byte)1, progress.slot[2].recieved_reward);
+            Assert.Equal(new[] { 1, 1, 10 }, new[] { progress.sub_quest_mission_cleared_count, progress.sub_quest_mission_recieved_count, progress.sub_quest_mission_sweep_cost });
+            Assert.True(progress.sub_quest_mission_midnight > Me.server_time);
+        }
+
+        [Fact]
         public void ChallengeStartTakesACountAndLoadsTheBattleData()
         {
             Login(Areum);
@@ -121,7 +138,7 @@ namespace GarriNex.Tests
             Assert.Equal(2, Me.challenge_info.GetInt("count"));
             Assert.Equal("ok", Run(client.StartChallengeStep2).GetString("result"));
             Assert.Equal(1, Me.achievements[2].GetInt("progress"));
-            Assert.Equal(9001, Me.sut().train_quest[1].GetInt("train_ref_id"));
+            Assert.Equal(9001, Me.sut().train_quest[1].train_ref_id);
             Assert.Equal("no such challenge mode", Run(r => client.StartChallengeStep1(9, r)).GetString("result"));
         }
 

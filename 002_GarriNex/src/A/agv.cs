@@ -62,8 +62,8 @@ namespace A
 
 		private IngameFriendLists friends = new IngameFriendLists();
 		private ass battle_context = new ass();
-		private axs sub_quest_mission = new axs();
-		private SubTrainQuestList sub_quest_train = new SubTrainQuestList();
+		private SubQuestMissionProgress sub_quest_mission = new SubQuestMissionProgress();
+		private SubQuestTrainProgress sub_quest_train = new SubQuestTrainProgress();
 		private ChallengeRanking challenge_ranking = new ChallengeRanking();
 		private BoostInfo boost = new BoostInfo();
 
@@ -211,12 +211,12 @@ namespace A
 			this.dormancy_invitations = invitation_list;
 		}
 
-		public axs sus()
+		public SubQuestMissionProgress sus()
 		{
 			return this.sub_quest_mission;
 		}
 
-		public SubTrainQuestList sut()
+		public SubQuestTrainProgress sut()
 		{
 			return this.sub_quest_train;
 		}

@@ -210,8 +210,8 @@ namespace A
                         }
                         else
                         {
-                            axs flowQuestManager = kxx().sws().sus();
-                            foreach (KeyValuePair<short, SubQuestMission> kvp in flowQuestManager.sls)
+                            SubQuestMissionProgress flowQuestManager = kxx().sws().sus();
+                            foreach (KeyValuePair<short, SubQuestMission> kvp in flowQuestManager.slot)
                             {
                                 flowQuestManager.slu(rec.ref_id, kvp.Value.target_ref_id);
                             }

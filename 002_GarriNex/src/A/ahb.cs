@@ -271,6 +271,27 @@ namespace A {
 		}
 
 		/// <summary>
+		/// The sub quest mission progress and the missions of that mission type.
+		/// </summary>
+		public IEnumerator kyn(int type, JsonDic arg_recv_info)
+		{
+			JsonDic send_msg = new JsonDic();
+			JsonDic recv_info = new JsonDic();
+
+			send_msg.Add("type", type);
+
+			yield return this.kye("load_user_sub_quest_mission_progress_req", send_msg, recv_info);
+
+			if ("ok" == recv_info.GetString("result"))
+			{
+				this.kxm.sus().Parse(recv_info.GetDic("_user_sub_quest_mission_progress"));
+				this.kxm.sus().slv(recv_info.GetArray("_user_sub_quest_mission"));
+			}
+
+			arg_recv_info.CopyFrom(recv_info);
+		}
+
+		/// <summary>
 		/// The user's characters; "created" when the server made the first one just now.
 		/// </summary>
 		public IEnumerator lby(JsonDic arg_recv_info)

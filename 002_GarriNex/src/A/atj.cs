@@ -7,7 +7,7 @@ namespace A
 	/// <summary>
 	/// A player character, the user's own or a friend's, as a _pc record of the server gives it.
 	/// </summary>
-	public sealed class atj
+	public sealed class atj : acm
 	{
 		public int pc_uid;
 		public int class_type;
@@ -38,6 +38,14 @@ namespace A
 		}
 
 		public atj(JsonDic pc)
+		{
+			this.Parse(pc);
+		}
+
+		/// <summary>
+		/// The character's values from a _pc record (the snapshot's "pc" too).
+		/// </summary>
+		public void Parse(JsonDic pc)
 		{
 			this.pc_uid = pc.GetInt("pc_uid");
 			this.class_type = pc.GetInt("class_type");
@@ -159,6 +167,30 @@ namespace A
 		public PcStats tgn()
 		{
 			return this.stats;
+		}
+
+		// 장비와 아이템
+		public void ParseItems(List<object> equip_slots, List<object> items)
+		{
+			this.equip_slots = equip_slots;
+			this.items = items;
+		}
+
+		// 엑티브 스킬
+		public void ParseActiveSkills(List<object> skill_active)
+		{
+			this.skill_active = skill_active;
+		}
+
+		// 선택 스킬
+		public void ParseSelectedSkills(List<object> skill_selected)
+		{
+			this.skill_selected = skill_selected;
+		}
+
+		public ath GetSkillSlotData()
+		{
+			return new ath(this.skill_selected);
 		}
 	}
 }

@@ -21,6 +21,24 @@ namespace A
         /// Keyed by short, the same type as SubTrainQuest.slot_index.
         /// </summary>
         public Dictionary<short, GarriNex.SandBox.SubTrainQuest> train_quest = new Dictionary<short, GarriNex.SandBox.SubTrainQuest>();
+
+        /// <summary>
+        /// Replaces the slots the server sent; a null list changes nothing.
+        /// </summary>
+        public void sml(List<object> user_sub_train_quest)
+        {
+            if (user_sub_train_quest == null)
+            {
+                return;
+            }
+            foreach (TelteLor.MiniJSON.JsonDic _data in user_sub_train_quest)
+            {
+                GarriNex.SandBox.SubTrainQuest quest = new GarriNex.SandBox.SubTrainQuest();
+                quest.Parse(_data);
+                this.train_quest[quest.slot_index] = quest;
+            }
+            this.revision += 1;
+        }
     } // end of class SubQuestTrainProgress
 
 } // end of namespace A

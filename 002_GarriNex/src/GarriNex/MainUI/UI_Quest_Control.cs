@@ -158,7 +158,7 @@ namespace GarriNex.MainUI
 						if(api_sub_reward_result.GetString("result") == "ok")
 						{
 							UI_QuestProcess.instance.DeleteConfirm(complete_kind_id);
-							A.axs sssr = A.ahb.kxx().sws().sus();
+							A.SubQuestMissionProgress sssr = A.ahb.kxx().sws().sus();
 							// The second reward request runs only when sln is 0 and sll has
 							// reached slm. Otherwise only the first request's result applies and
 							// no popup is shown.

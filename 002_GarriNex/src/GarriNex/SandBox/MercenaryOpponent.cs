@@ -1,6 +1,10 @@
 using System.Collections.Generic;
 using UnityEngine;
 using ModelData = A.adq;
+using PcData = A.atj;
+using GuardianData = A.agw;
+using SkillData = A.auz;
+using SkillSlotData = A.ath;
 
 namespace GarriNex.SandBox
 {
@@ -81,7 +85,7 @@ namespace GarriNex.SandBox
                 string text_s = System.Text.Encoding.UTF8.GetString(unzip_bytes);
 
                 TelteLor.MiniJSON.JsonDic json_obj = TelteLor.MiniJSON.Json.Deserialize(text_s) as TelteLor.MiniJSON.JsonDic;
-                UnityEngine.Debug.LogWarning(json_obj.ConvertToString());
+                UnityEngine.Debug.LogWarning(text_s);
 
                 // A payload that does not deserialize to a JsonDic arrives here as null and clears
                 // pc_data and guardians.

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using ModelData = A.adq;
+using GuardianData = A.agw;
 
 namespace GarriNex.SandBox
 {

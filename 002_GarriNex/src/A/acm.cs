@@ -1,0 +1,9 @@
+namespace A
+{
+	/// <summary>
+	/// What takes part in a battle (BattleLoginData.login_data); a character is one (atj).
+	/// </summary>
+	public class acm
+	{
+	}
+}

@@ -1,0 +1,21 @@
+namespace A
+{
+	/// <summary>
+	/// A skill: its ref id and the guardian it belongs to, null for a character's skill.
+	/// </summary>
+	public sealed class auz
+	{
+		public agw owner;
+		public int ref_id;
+
+		public auz(agw owner)
+		{
+			this.owner = owner;
+		}
+
+		public void SetRefId(int ref_id)
+		{
+			this.ref_id = ref_id;
+		}
+	}
+}
