@@ -137,7 +137,7 @@ namespace GarriNex.Tests
             Assert.False(Call(() => stage.QueryScoresByScope(Scope.RENRELIA_RANKINGSCOPE_ALL, Period.RENRELIA_RANKINGPERIOD_DAILY, 0, 10, this)).IsSuccess());
             Assert.False(Call(() => stage.QueryScoresAroundMemberNo(me, Period.RENRELIA_RANKINGPERIOD_MONTHLY, 1, 1, this)).IsSuccess());
             Assert.False(Call(() => RENRELIARanking.ReportRankingScore(10, 7, "", this)).IsSuccess());
-            Assert.Empty(Platform.S.ScoreReports.Where(r => r.MemberNo == me));
+            Assert.DoesNotContain(Platform.S.ScoreReports, r => r.MemberNo == me);
             Assert.Throws<NullReferenceException>(() => RENRELIARanking.QueryScores(me, Game, null, this));
         }
 
