@@ -16,26 +16,19 @@ namespace RenreliaPlugin
     {
         public const string Package = "com.evlerel.renrelia.unity.";
 
-        /// <summary>All of the platform's state; Reset makes a fresh one from the seed files.</summary>
+        /// <summary>All of the platform's state; Install makes a fresh one from the seed files.</summary>
         public static State S { get; private set; } = new State();
 
-        /// <summary>Registers every Java class of the plugin with the engine's Java registry.</summary>
+        /// <summary>
+        /// Fresh state from the seed files, and every Java class of the plugin registered with the
+        /// engine's Java registry.
+        /// </summary>
         public static void Install()
         {
             S = new State();
             foreach (Type t in typeof(Platform).Assembly.GetTypes())
                 if (t.Name.StartsWith("RenreliaUnity") && !t.IsAbstract)
                     AndroidJava.Register(Package + t.Name, Activator.CreateInstance(t));
-        }
-
-        /// <summary>
-        /// Fresh service state from the seed files. The plugin process itself stays initialised, as
-        /// the SDK initialises it once per process.
-        /// </summary>
-        public static void Reset()
-        {
-            State old = S;
-            S = new State { ObjectName = old.ObjectName, GameNo = old.GameNo, GameId = old.GameId, GameVersion = old.GameVersion, Initialized = old.Initialized };
         }
 
         /// <summary>A seed file beside this code (copied next to the program).</summary>

@@ -8,14 +8,11 @@ namespace GarriNex.Tests
     /// <summary>The boot scene's SDK part on a fresh engine and platform, as the game starts it.</summary>
     public static class Sdk
     {
-        static bool installed;
-
         /// <summary>Fresh engine and platform state, the plugin controller in the scene, the SDK made.</summary>
         public static void Boot()
         {
             Engine.Reset();
-            if (!installed) Platform.Install(); else Platform.Reset();
-            installed = true;
+            Platform.Install();
             CoreImpl core = CoreImpl.Instance;
             core.IsLoggedIn = false;
             core.MemberNo = 0;
