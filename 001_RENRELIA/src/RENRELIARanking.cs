@@ -192,7 +192,7 @@ public class RENRELIARanking : IDisposable
 		}
 		RENRELIALog.Debug (string.Format ("Report ranking score. Score : {0}, Factor : {1}", score, factor));
 		int handle = RENRELIACallbackHandler.RegisterCallback (callback);
-		renreliaReportRankingScore (5337, (int)score, factor, extraData, handle);
+		renreliaReportRankingScore (5337, score, factor, extraData, handle);
 	}
 
 	public void QueryScoresByScope (RENRELIARankingScope scope, RENRELIARankingPeriod period, int index, int count, RENRELIAQueryScoresByScopeCB callback)

@@ -192,7 +192,10 @@ namespace UnityEngine
             {
                 if (go.activeInHierarchy) go.Deactivate();
                 foreach (Transform child in go.transform.children.ToArray()) DestroyNow(child.gameObject);
-                foreach (Component c in go.components.ToArray()) DestroyComponent(c);
+                // Every component's OnDestroy runs while the others are still there; they go after.
+                Component[] all = go.components.ToArray();
+                foreach (Component c in all) DestroyComponent(c, false);
+                foreach (Component c in all) c.destroyed = true;
                 if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
                 go.destroyed = true;
                 objects.Remove(go);
@@ -208,7 +211,7 @@ namespace UnityEngine
             else obj.destroyed = true;
         }
 
-        static void DestroyComponent(Component c)
+        static void DestroyComponent(Component c, bool mark = true)
         {
             if (c.destroyed) return;
             if (c is MonoBehaviour mb)
@@ -217,7 +220,7 @@ namespace UnityEngine
                 CancelInvoke(mb, null);
                 if (mb.awoken) Guard(() => Messages.Invoke(mb, "OnDestroy", null));
             }
-            c.destroyed = true;
+            if (mark) c.destroyed = true;
         }
 
         /// <summary>Runs the routine up to its first yield, as the engine does, then on the loop.</summary>

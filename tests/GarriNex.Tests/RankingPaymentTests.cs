@@ -100,14 +100,13 @@ namespace GarriNex.Tests
             long me = Sdk.Login();
             Call(() => RENRELIARanking.LoadRanking(Game, 1, this));
             RENRELIARanking stage = ranking;
-            // The SDK truncates the score to a whole number before it reaches the platform.
-            Assert.True(Call(() => RENRELIARanking.ReportRankingScore(15500.9, 1, null, this)).IsSuccess());
+            Assert.True(Call(() => RENRELIARanking.ReportRankingScore(15500.75, 1, null, this)).IsSuccess());
 
             Assert.True(Call(() => stage.QueryScoresByScope(Scope.RENRELIA_RANKINGSCOPE_ALL, Period.RENRELIA_RANKINGPERIOD_DAILY, 1, 10, this)).IsSuccess());
             Assert.Equal(new[] { Bora, me, Areum }, scores.Select(s => s.GetMemberNo()));
             Assert.Equal(new[] { 1, 2, 3 }, scores.Select(s => s.GetGrade()));
             Assert.Equal(new[] { 2, 0, -1 }, scores.Select(s => s.GetChangeGrade()));
-            Assert.Equal((me, 15500.0, 2), (myScore.GetMemberNo(), myScore.GetScore(), myScore.GetGrade()));
+            Assert.Equal((me, 15500.75, 2), (myScore.GetMemberNo(), myScore.GetScore(), myScore.GetGrade()));
 
             Call(() => stage.QueryPreviousScoresByScope(Scope.RENRELIA_RANKINGSCOPE_ALL, Period.RENRELIA_RANKINGPERIOD_DAILY, 2, 5, this));
             Assert.Equal(new[] { Areum, Bora }, scores.Select(s => s.GetMemberNo()));

@@ -45,6 +45,31 @@ namespace GarriNex.Tests
         }
 
         [Fact]
+        public void DestroyingALabelOrSpriteReleasesItsMeshWithoutAnError()
+        {
+            var errors = new System.Collections.Generic.List<string>();
+            Application.LogCallback log = (text, trace, type) => { if (type != LogType.Log) errors.Add(text); };
+            Application.logMessageReceived += log;
+            try
+            {
+                TextLabel l = Ui.Label("label");
+                l.SetText("ab");
+                MeshSprite s = Ui.Add<MeshSprite>("sprite");
+                s.shader = Shader.Find("DSCommon/UI/Basic");
+                s.SetTexture(new Texture2D(64, 64));
+                s.color = Color.red; // a tinted sprite builds its own mesh, not the shared quad
+                Engine.Step();
+                Mesh labelMesh = l.GetComponent<MeshFilter>().sharedMesh, spriteMesh = s.GetComponent<MeshFilter>().sharedMesh;
+                Object.Destroy(l.gameObject);
+                Object.Destroy(s.gameObject);
+                Engine.Step();
+                Assert.Empty(errors);
+                Assert.True(labelMesh == null && spriteMesh == null);
+            }
+            finally { Application.logMessageReceived -= log; }
+        }
+
+        [Fact]
         public void SpriteAndBoardAreClippedByAClipperOrAParentClipper()
         {
             Clipper clip = Ui.Add<Clipper>("clip");
