@@ -1,6 +1,7 @@
 // The host's part of the game: starts the game server stand-in, builds the boot scene, runs the
-// player loop, and takes typed lines as the device's touch screen: tap <object path>, wait <seconds>,
-// screen (the active objects, with their labels' texts), quit.
+// player loop, and takes typed lines as the device's touch screen and keyboard: tap <object path>,
+// wait <seconds>, type <text> (then Enter), type-cancel, screen (the active objects, with their
+// labels' texts), quit.
 using System;
 using System.Globalization;
 using EVDANO.Renrelia;
@@ -32,7 +33,7 @@ static class Program
         else
             Console.WriteLine("game server: login failed");
         Engine.Step(10);
-        Console.WriteLine("ready: tap <object path> | wait <seconds> | screen | quit");
+        Console.WriteLine("ready: tap <object path> | wait <seconds> | type <text> | type-cancel | screen | quit");
         string line;
         while ((line = Console.ReadLine()) != null && !Application.quitRequested)
         {
@@ -48,6 +49,8 @@ static class Program
                     Engine.RunUntil(() => Time.time >= until);
                     break;
                 case "tap": Tap(arg); break;
+                case "type": Type(arg, KeyCode.Return); break;
+                case "type-cancel": Type("", KeyCode.Escape); break;
                 case "screen": Screen(); break;
                 default: Console.WriteLine("unknown: " + line); break;
             }
@@ -69,6 +72,14 @@ static class Program
         if (Camera.main != null) p = Camera.main.WorldToScreenPoint(p);
         Input.InjectTouches(new Touch { position = p, phase = TouchPhase.Began, tapCount = 1 });
         Input.InjectTouches(new Touch { position = p, phase = TouchPhase.Ended, tapCount = 1 });
+        Engine.Step(3);
+    }
+
+    /// <summary>Text typed on the device's keyboard (the open touch keyboard, else the focused field), then the key.</summary>
+    static void Type(string text, KeyCode key)
+    {
+        Input.InjectText(text);
+        Input.InjectKeyDown(key);
         Engine.Step(3);
     }
 

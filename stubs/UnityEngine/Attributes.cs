@@ -1,5 +1,4 @@
-// Stand-in for the engine (UnityEngine): script attributes, and the editor's immediate-mode GUI and
-// gizmos, which draw nothing.
+// Stand-in for the engine (UnityEngine): script attributes, and the editor's gizmos, which draw nothing.
 using System;
 
 namespace UnityEngine
@@ -19,16 +18,6 @@ namespace UnityEngine
 
     [AttributeUsage(AttributeTargets.Method)]
     public sealed class ContextMenu : Attribute { public ContextMenu(string itemName) { } }
-
-    public class GUIStyle { }
-
-    public static class GUI
-    {
-        /// <summary>No keyboard: the field keeps its text.</summary>
-        public static string TextField(Rect position, string text, GUIStyle style) { return text; }
-        public static void SetNextControlName(string name) { }
-        public static void FocusControl(string name) { }
-    }
 
     public static class Gizmos
     {

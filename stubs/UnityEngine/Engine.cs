@@ -44,7 +44,7 @@ namespace UnityEngine
 
     /// <summary>
     /// The player loop. Each frame: messages that outside stand-ins posted, Start of new behaviours,
-    /// Update, resumed coroutines, LateUpdate, end-of-frame coroutines, then the destroys due.
+    /// Update, resumed coroutines, LateUpdate, OnGUI, end-of-frame coroutines, then the destroys due.
     /// </summary>
     public static class Engine
     {
@@ -138,6 +138,8 @@ namespace UnityEngine
                 if (!c.done && !c.endOfFrame && c.frame != Time.frameCount && (c.waiting == null || !c.waiting())) Resume(c);
             foreach (Behaviour b in behaviours.ToArray())
                 if (b.started && Live(b)) Guard(() => Messages.Invoke(b, "LateUpdate", null));
+            foreach (Behaviour b in behaviours.ToArray())
+                if (b.started && Live(b)) Guard(() => Messages.Invoke(b, "OnGUI", null));
             foreach (Coroutine c in coroutines.ToArray())
                 if (!c.done && c.endOfFrame) { c.endOfFrame = false; Resume(c); }
             coroutines.RemoveAll(c => c.done);

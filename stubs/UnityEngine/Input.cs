@@ -1,4 +1,4 @@
-// Stand-in for the engine (UnityEngine): touches and keys, injected by the host or a test.
+// Stand-in for the engine (UnityEngine): touches, keys and typed text, injected by the host or a test.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -28,17 +28,34 @@ namespace UnityEngine
         static readonly HashSet<KeyCode> pendingKeys = new HashSet<KeyCode>();
         static Touch[] current = new Touch[0];
         static HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
+        static string pendingText = "";
 
         /// <summary>Queues the touches of one frame; each queued set is seen on one later frame.</summary>
         public static void InjectTouches(params Touch[] touches) { pending.Enqueue(touches); }
 
         public static void InjectKeyDown(KeyCode key) { pendingKeys.Add(key); }
 
+        /// <summary>Characters typed on the device's keyboard, seen on the next frame.</summary>
+        public static void InjectText(string text) { pendingText += text; }
+
+        /// <summary>
+        /// Typed characters go to the open touch keyboard, which also takes Return (done) and Escape
+        /// (the back key: cancelled); with none open they go to the focused GUI text field.
+        /// </summary>
         internal static void BeginFrame()
         {
             current = pending.Count > 0 ? pending.Dequeue() : new Touch[0];
             keysDown = new HashSet<KeyCode>(pendingKeys);
             pendingKeys.Clear();
+            TouchScreenKeyboard kb = TouchScreenKeyboard.open;
+            GUI.BeginFrame(kb == null ? pendingText : "");
+            if (kb != null)
+            {
+                kb.text += pendingText;
+                if (keysDown.Remove(KeyCode.Escape)) kb.Close(true);
+                else if (keysDown.Remove(KeyCode.Return)) kb.Close(false);
+            }
+            pendingText = "";
         }
 
         internal static void Reset()
@@ -47,6 +64,9 @@ namespace UnityEngine
             pendingKeys.Clear();
             current = new Touch[0];
             keysDown.Clear();
+            pendingText = "";
+            TouchScreenKeyboard.open = null;
+            GUI.Reset();
         }
 
         public static int touchCount { get { return current.Length; } }

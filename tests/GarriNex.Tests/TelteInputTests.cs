@@ -21,7 +21,7 @@ namespace GarriNex.Tests
         public void Build(ScrollBoardItem[] rows) { items = rows; PostBuildItemList(); }
     }
 
-    /// <summary>TelteLor's touch controls driven by injected touches.</summary>
+    /// <summary>TelteLor's touch controls and text field driven by injected touches and typing.</summary>
     public class TelteInputTests
     {
         public TelteInputTests() { Engine.Reset(); Ui.Camera(); InputModule.layer = 0; }
@@ -117,6 +117,60 @@ namespace GarriNex.Tests
             Engine.RunUntil(() => screen.calls.Count > 2, 60);
             Assert.Equal("faded out", screen.calls[2]);
             Assert.False(AlphaFader.ApplyBackButton(), "the stack is empty again");
+        }
+
+        static TextInputControl Field(string text, int max_length)
+        {
+            TextLabel l = Ui.Label("input_name");
+            l.SetText(text);
+            TextInputControl input = l.gameObject.AddComponent<TextInputControl>();
+            input.max_length = max_length;
+            Engine.Step();
+            return input;
+        }
+
+        static void Type(string text, params KeyCode[] keys)
+        {
+            Input.InjectText(text);
+            foreach (KeyCode k in keys) Input.InjectKeyDown(k);
+            Engine.Step();
+        }
+
+        [Fact]
+        public void FocusedTextFieldTakesTheTypedTextIntoItsLabelCutToMaxLength()
+        {
+            TextInputControl input = Field("Gar", 6);
+            TextLabel label = input.GetComponent<TextLabel>();
+            Type("x");
+            Assert.Equal("Gar", label.text);
+
+            input.SetFocus();
+            Engine.Step();
+            Type("ri");
+            Assert.Equal("Garri", label.text);
+            Type("Nex");
+            Assert.Equal("GarriN", input.GetText());
+            Assert.Equal("GarriN", label.text);
+        }
+
+        [Fact]
+        public void OpenTouchKeyboardTakesTheTypingUntilEnterOrTheBackKey()
+        {
+            TextInputControl input = Field("Gar", 255);
+            input.SetFocus();
+            Engine.Step();
+            TouchScreenKeyboard kb = TouchScreenKeyboard.Open("Gar");
+            Type("ri", KeyCode.Return);
+            Assert.True(kb.done);
+            Assert.False(kb.active);
+            Assert.Equal("Garri", kb.text);
+            Assert.Equal("Gar", input.GetText());
+
+            kb = TouchScreenKeyboard.Open("");
+            Type("Nex", KeyCode.Escape);
+            Assert.True(kb.wasCanceled);
+            Assert.False(kb.done);
+            Assert.False(Input.GetKeyDown(KeyCode.Escape), "the keyboard takes the back key");
         }
     }
 }
