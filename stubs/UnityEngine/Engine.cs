@@ -92,6 +92,7 @@ namespace UnityEngine
         {
             foreach (GameObject go in objects.ToArray()) DestroyNow(go);
             objects.Clear();
+            View.Clear();
             behaviours.Clear();
             coroutines.Clear();
             destroys.Clear();

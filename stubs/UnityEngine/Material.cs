@@ -31,6 +31,9 @@ namespace UnityEngine
         public Vector2 mainTextureOffset = Vector2.zero;
         public Vector2 mainTextureScale = Vector2.one;
 
+        /// <summary>A blank placeholder (art with no file).</summary>
+        Material() { }
+
         public Material(Shader shader) { this.shader = shader; }
 
         public Material(Material source)

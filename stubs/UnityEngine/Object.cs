@@ -115,21 +115,28 @@ namespace UnityEngine
     {
         public static void FillDefaults(object o, int depth)
         {
-            for (Type t = o.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
-                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            foreach (FieldInfo f in Fields(o.GetType()))
+            {
+                if (f.GetValue(o) != null) continue;
+                Type ft = f.FieldType;
+                if (ft == typeof(string)) f.SetValue(o, "");
+                else if (ft.IsArray && ft.GetArrayRank() == 1) f.SetValue(o, Array.CreateInstance(ft.GetElementType(), 0));
+                else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(o, Activator.CreateInstance(ft));
+                else if (depth < 7 && ft.IsClass && ft.IsSerializable && !typeof(Object).IsAssignableFrom(ft) && !typeof(Delegate).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null)
                 {
-                    if (f.IsInitOnly || f.IsNotSerialized || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || f.GetValue(o) != null) continue;
-                    Type ft = f.FieldType;
-                    if (ft == typeof(string)) f.SetValue(o, "");
-                    else if (ft.IsArray && ft.GetArrayRank() == 1) f.SetValue(o, Array.CreateInstance(ft.GetElementType(), 0));
-                    else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(o, Activator.CreateInstance(ft));
-                    else if (depth < 7 && ft.IsClass && ft.IsSerializable && !typeof(Object).IsAssignableFrom(ft) && !typeof(Delegate).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null)
-                    {
-                        object v = Activator.CreateInstance(ft);
-                        FillDefaults(v, depth + 1);
-                        f.SetValue(o, v);
-                    }
+                    object v = Activator.CreateInstance(ft);
+                    FillDefaults(v, depth + 1);
+                    f.SetValue(o, v);
                 }
+            }
+        }
+
+        /// <summary>The serialized fields (public non-readonly without [NonSerialized], or [SerializeField]), the script's and its base scripts'.</summary>
+        public static IEnumerable<FieldInfo> Fields(Type type)
+        {
+            for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (!f.IsInitOnly && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField), false))) yield return f;
         }
     }
 

@@ -47,17 +47,19 @@ namespace UnityEngine
         public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
 
         /// <summary>
-        /// A text or data file comes back as a TextAsset. Art has no files: a path with none gives a
-        /// blank placeholder of the asked type.
+        /// A text or data file comes back as a TextAsset. A GameObject (or a path with a .prefab file) is
+        /// the view built from that file (View). Art has no files: a path with none gives a blank
+        /// placeholder of the asked type.
         /// </summary>
         public static Object Load(string path, Type type)
         {
+            if (type == typeof(GameObject) || type == typeof(Object) && View.File(path) != null) return View.Load(path);
             string file = FindFile(path);
             Object asset = null;
             if (file != null && (type == typeof(Object) || type == typeof(TextAsset)))
                 asset = new TextAsset(File.ReadAllBytes(file));
             else if (file == null && type != typeof(Object) && type != typeof(TextAsset) && !typeof(Component).IsAssignableFrom(type)
-                     && type != typeof(GameObject) && !type.IsAbstract)
+                     && !type.IsAbstract)
                 asset = (Object)Activator.CreateInstance(type, true);
             if (asset != null) asset.name = Path.GetFileName(path);
             return asset;
