@@ -48,7 +48,7 @@ namespace UnityEngine
 
         /// <summary>
         /// A text or data file comes back as a TextAsset. Art has no files: a path with none gives a
-        /// blank placeholder of the asked type.
+        /// blank placeholder of the asked type (a GameObject: blank and inactive).
         /// </summary>
         public static Object Load(string path, Type type)
         {
@@ -59,6 +59,13 @@ namespace UnityEngine
             else if (file == null && type != typeof(Object) && type != typeof(TextAsset) && !typeof(Component).IsAssignableFrom(type)
                      && type != typeof(GameObject) && !type.IsAbstract)
                 asset = (Object)Activator.CreateInstance(type, true);
+            else if (file == null && type == typeof(GameObject))
+            {
+                // An effect or a model with no file: a blank inactive object stands for the prefab.
+                GameObject placeholder = new GameObject();
+                placeholder.SetActive(false);
+                asset = placeholder;
+            }
             if (asset != null) asset.name = Path.GetFileName(path);
             return asset;
         }

@@ -136,7 +136,7 @@ namespace TelteLor.Scene
 			// 비어 있으면 새로 생성..
 			if (child == null)
 			{
-				yield return StartCoroutine(_CreateNew(filename, asset_type, sr));
+				yield return AssetManager.GetInstance().StartCoroutine(_CreateNew(filename, asset_type, sr));
 			}
 			else
 			{
