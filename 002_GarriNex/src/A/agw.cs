@@ -27,5 +27,13 @@ namespace A
 			this.level = guardian.GetInt("level");
 			this.enchant = guardian.GetInt("enchant");
 		}
+
+		/// <summary>
+		/// The guardian's name: the game text of its ref id.
+		/// </summary>
+		public string GetName()
+		{
+			return GarriNex.SandBox.RefGameText.GetName(this.ref_id);
+		}
 	}
 }

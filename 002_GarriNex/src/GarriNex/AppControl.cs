@@ -56,6 +56,40 @@ namespace GarriNex
 		}
 
 		/// <summary>
+		/// The store the game is sold through, from the market code the platform is set up with.
+		/// </summary>
+		public MarketType GetMarketType()
+		{
+			switch(EVDANO.Renrelia.RENRELIAConfiguration.MarketCode)
+			{
+			case "GOOGLE":
+				return MarketType.PlayGoogle;
+			case "APPLE":
+				return MarketType.AppStore;
+			case "TSTORE":
+				return MarketType.TStore;
+			}
+			return MarketType.None;
+		}
+
+		/// <summary>
+		/// The global build launches in the Japanese or American zone; the Korean build in the
+		/// Korean ones.
+		/// </summary>
+		public bool IsGlobalVersion()
+		{
+			switch(EVDANO.Renrelia.RENRELIAConfiguration.LaunchingZone)
+			{
+			case EVDANO.Renrelia.RENRELIALaunchingZoneType.ALPHA_JP:
+			case EVDANO.Renrelia.RENRELIALaunchingZoneType.ALPHA_US:
+			case EVDANO.Renrelia.RENRELIALaunchingZoneType.REAL_JP:
+			case EVDANO.Renrelia.RENRELIALaunchingZoneType.REAL_US:
+				return true;
+			}
+			return false;
+		}
+
+		/// <summary>
 		/// Set when the game server login chain reached its end with a character.
 		/// </summary>
 		private bool server_login_result;

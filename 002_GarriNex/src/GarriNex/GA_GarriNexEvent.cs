@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using GuardianInfo = A.agw;
 
 namespace GarriNex
 {
@@ -303,7 +304,7 @@ namespace GarriNex
 				eventName = string.Format("Economy:Gold:Earn:PostBox:{0}", name);
 				break;
 			case ContentsType.SoldRune:
-				eventName = string.Format("Economy:Gold:Earn:Sold:Rune{0}", name);
+				eventName = string.Format("Economy:Gold:Earn:Sold:Rune:{0}", name);
 				break;
 			}
 			GA.API.Design.NewEvent(eventName, (float)gold_count);

@@ -1,4 +1,5 @@
 using UnityEngine;
+using DelayStart = TelteLor.Scene.DelayStartAnimation;
 
 /* 
  * need params: 
