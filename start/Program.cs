@@ -1,7 +1,7 @@
 // The host's part of the game: starts the game server stand-in, builds the boot scene, runs the
 // player loop, and takes typed lines as the device's touch screen and keyboard: tap <object path>,
-// wait <seconds>, type <text> (then Enter), type-cancel, screen (the active objects, with their
-// labels' texts), quit.
+// drag <object path> <dx> (a finger from the object moved dx pixels sideways), wait <seconds>,
+// type <text> (then Enter), type-cancel, screen (the active objects, with their labels' texts), quit.
 using System;
 using System.Globalization;
 using EVDANO.Renrelia;
@@ -11,9 +11,12 @@ using UnityEngine;
 
 static class Program
 {
-    static void Main()
+    static void Main(string[] args)
     {
         RenreliaPlugin.Platform.Install();
+        // The platform member the device is signed in as: the seed's first, or --member <no>.
+        int member = Array.IndexOf(args, "--member");
+        RenreliaPlugin.Platform.S.DeviceMemberNo = member >= 0 ? long.Parse(args[member + 1]) : 4100000101L;
         GameServer.Server server = GameServer.Server.Start();
         RenreliaPlugin.Platform.S.ServerAddressOverrides["GAMESVR"] = server.Address;
         Console.WriteLine("game server stand-in on " + server.Address);
@@ -29,11 +32,11 @@ static class Program
         A.agv user = A.ahb.kxx().sws();
         if (AppControl.instance.IsServerLoginSuccess())
             Console.WriteLine("game server: account " + user.account_id + ":" + user.account_type + ", user " + user.user_uid
-                + ", character " + user.svf().qzo() + " (level " + user.svf().qza() + ", energy " + user.svf().energy + "), gold " + user.kbv() + ", cash " + user.cash);
+                + (user.svf() != null ? ", character " + user.svf().qzo() + " (level " + user.svf().qza() + ", energy " + user.svf().energy + ")" : ", no character") + ", gold " + user.kbv() + ", cash " + user.cash);
         else
             Console.WriteLine("game server: login failed");
         Engine.Step(10);
-        Console.WriteLine("ready: tap <object path> | wait <seconds> | type <text> | type-cancel | screen | quit");
+        Console.WriteLine("ready: tap <object path> | drag <object path> <dx> | wait <seconds> | type <text> | type-cancel | screen | quit");
         string line;
         while ((line = Console.ReadLine()) != null && !Application.quitRequested)
         {
@@ -46,9 +49,18 @@ static class Program
                 case "wait":
                     float seconds = float.Parse(arg, CultureInfo.InvariantCulture);
                     float until = Time.time + seconds;
-                    Engine.RunUntil(() => Time.time >= until);
+                    // Frame by frame with a breath between, so the servers' answers (their own threads) come in.
+                    while (Time.time < until)
+                    {
+                        Engine.Step();
+                        System.Threading.Thread.Sleep(1);
+                    }
                     break;
-                case "tap": Tap(arg); break;
+                case "tap": Tap(arg, 0f); break;
+                case "drag":
+                    int cut = arg.LastIndexOf(' ');
+                    Tap(arg.Substring(0, cut), float.Parse(arg.Substring(cut + 1), CultureInfo.InvariantCulture));
+                    break;
                 case "type": Type(arg, KeyCode.Return); break;
                 case "type-cancel": Type("", KeyCode.Escape); break;
                 case "screen": Screen(); break;
@@ -57,8 +69,8 @@ static class Program
         }
     }
 
-    /// <summary>A touch on the object: down on one frame, up on the next.</summary>
-    static void Tap(string path)
+    /// <summary>A touch on the object: down on one frame, up on the next, dx pixels to the side.</summary>
+    static void Tap(string path, float dx)
     {
         GameObject go = GameObject.Find(path);
         if (go == null)
@@ -71,7 +83,7 @@ static class Program
         Vector3 p = col != null ? col.bounds.center : go.transform.position;
         if (Camera.main != null) p = Camera.main.WorldToScreenPoint(p);
         Input.InjectTouches(new Touch { position = p, phase = TouchPhase.Began, tapCount = 1 });
-        Input.InjectTouches(new Touch { position = p, phase = TouchPhase.Ended, tapCount = 1 });
+        Input.InjectTouches(new Touch { position = p + new Vector3(dx, 0f), phase = TouchPhase.Ended, tapCount = 1 });
         Engine.Step(3);
     }
 

@@ -128,19 +128,10 @@ namespace GameServer
             };
         }
 
+        /// <summary>The account's characters; none until create_pc_req makes the first.</summary>
         public JsonObject load_user_pc_req(Call c)
         {
-            Account me = c.Me;
-            string result = "ok";
-            if (me.Pcs.Count == 0)
-            {
-                JsonObject first = s.Rules["first_pc"].DeepClone().AsObject();
-                first["pc_uid"] = 1;
-                me.AddPc(s, first);
-                me.LastPlayedPc = 1;
-                result = "created";
-            }
-            return new JsonObject { ["result"] = result, ["_pc"] = me.PcList(s) };
+            return new JsonObject { ["_pc"] = c.Me.PcList(s) };
         }
 
         public JsonObject load_user_guardian_req(Call c)

@@ -149,6 +149,11 @@ namespace GameServer
         public int EventInviteCount;
         /// <summary>Dormancy invitations sent: accepted and reward_received flags.</summary>
         public Dictionary<string, JsonObject> DormancySent = new Dictionary<string, JsonObject>();
+        public string Settings;
+        public bool WelcomePackageReceived;
+        public int AttendanceDay, EventAttendanceDay;
+        public DateTime LastAttendance, LastEventAttendance;
+        public List<JsonObject> ClientLogs = new List<JsonObject>();
         public List<string> DormancyReceived = new List<string>();
 
         public Account(State s, JsonObject a)

@@ -10,7 +10,9 @@ namespace UnityEngine
     /// <summary>
     /// A view file is JSON: "components" (type names, full or a unique short name) added to the root in
     /// order, "arrays" (field name: length), "children" (field name, or "field[i]": an entry of the same
-    /// shape) and "active" (default true). Each serialized field of a script left empty is filled: a
+    /// shape; null leaves the field empty), "position" ([x, y, z], local) and "active" (default true).
+    /// Each serialized field of a script left empty, but for clippers, is filled: a font field by the
+    /// default font, a
     /// component field by its child entry, else by the object's or an ancestor's component of that type
     /// (not for Transform), else by a child named after the field holding one; a GameObject field by a
     /// child; arrays of objects by children "field[i]", arrays of art by blank placeholders. An object
@@ -69,6 +71,8 @@ namespace UnityEngine
             GameObject go = new GameObject(name, false);
             go.transform.SetParent(parent, false);
             if (entry.TryGetProperty("active", out JsonElement active)) go.activeSelfValue = active.GetBoolean();
+            if (entry.TryGetProperty("position", out JsonElement pos))
+                go.transform.localPosition = new Vector3(pos[0].GetSingle(), pos[1].GetSingle(), pos[2].GetSingle());
             if (entry.TryGetProperty("components", out JsonElement names))
                 foreach (JsonElement n in names.EnumerateArray())
                 {
@@ -89,10 +93,17 @@ namespace UnityEngine
             {
                 Type ft = f.FieldType, et = ft.IsArray && ft.GetArrayRank() == 1 ? ft.GetElementType() : null;
                 object v = f.GetValue(c);
-                if (IsPart(ft))
+                if (ft == typeof(Font))
+                {
+                    // Every label of a view is drawn in a font: the default one unless the script has its own.
+                    if (v == null) f.SetValue(c, new Font("Default"));
+                }
+                else if (IsPart(ft))
                 {
                     if (v != null) continue;
                     bool given = Child(entry, f.Name, out JsonElement child);
+                    // A clipper, and a field the file gives as null, are links a view makes only on purpose.
+                    if (given ? child.ValueKind == JsonValueKind.Null : ft.Name == "Clipper") continue;
                     Component owner = given || ft == typeof(GameObject) || ft == typeof(Transform) ? null : Ancestor(tr, ft);
                     if (owner != null) f.SetValue(c, owner);
                     else if (depth < MaxDepth) f.SetValue(c, Part(Build(f.Name, child, tr, ft, depth + 1), ft));

@@ -103,14 +103,19 @@ namespace GarriNex.Tests
         }
 
         [Fact]
-        public void ANewAccountIsCreatedWithItsFirstCharacterThenFound()
+        public void ANewAccountHasNoCharacterUntilItCreatesOneThenFindsIt()
         {
-            Login("new-player", "ok", "ok", "created", "ok", "ok", "created", "no data", "ok", "created");
+            Login("new-player", "ok", "ok", "created", "ok", "ok", "created", "no data", "ok", "ok", "ok", "no character");
             Assert.Equal(500, Me.kbv());
-            Assert.Equal(1, Me.svf().qza());
+            Assert.Empty(Me.pcs);
             Assert.Null(Me.vip);
+            Assert.Equal("invalid name", Run(r => GarriNex.Net.User_Manager.instance.req_create_pc_guardian("N", 1, 0, r)).GetString("result"));
+            Assert.Equal("ok", Run(r => GarriNex.Net.User_Manager.instance.req_create_pc_guardian(" Nari ", 2, 800001, r)).GetString("result"));
+            Assert.Equal(("Nari", 2, 1), (Me.nickname, Me.svf().class_type, (int)Me.svf().qza()));
+            Assert.Equal("already has a character", Run(r => GarriNex.Net.User_Manager.instance.req_create_pc_guardian("Nari", 1, 0, r)).GetString("result"));
             Login("new-player");
             Assert.Single(Me.pcs);
+            Assert.Single(Me.guardians);
         }
 
         [Fact]

@@ -20,6 +20,11 @@ namespace A
 		public long friendship_point;
 
 		/// <summary>
+		/// The day of the daily attendance the last reward was for; 0 before any.
+		/// </summary>
+		public int attendance_day;
+
+		/// <summary>
 		/// The account's characters, in the order the server lists them.
 		/// </summary>
 		public List<atj> pcs = new List<atj>();

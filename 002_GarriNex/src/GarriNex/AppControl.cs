@@ -8,7 +8,7 @@ namespace GarriNex
 	/// <summary>
 	/// 앱 관제자. 부트 씬에 놓이는 싱글턴 MonoBehaviour입니다. 
 	/// </summary>
-	public class AppControl : MonoBehaviour
+	public class AppControl : MonoBehaviour, RENRELIAMemberDataStorage.RENRELIASaveMemberDataCB
 	{
 		/// <summary>
 		/// Set by Awake; null until the boot object (or PrepareSingleton) has made one.
@@ -131,26 +131,42 @@ namespace GarriNex
 				}
 			}
 
+			// An account with no character yet logs in without one; the main scene opens character
+			// creation.
 			A.agv user_data = server.sws();
-			if (user_data.pcs.Count == 0)
+			if (user_data.pcs.Count > 0)
 			{
-				Debug.LogError("you don't have any character");
-				yield break;
-			}
+				result.Clear();
+				yield return server.kyk(result, null);
 
-			result.Clear();
-			yield return server.kyk(result, null);
-
-			result.Clear();
-			yield return server.kzp(result);
-			if (result.GetString("result") != "ok")
-			{
-				server.kyf(result.GetString("result"));
-				yield break;
+				result.Clear();
+				yield return server.kzp(result);
+				if (result.GetString("result") != "ok")
+				{
+					server.kyf(result.GetString("result"));
+					yield break;
+				}
 			}
 
 			server_login_result = true;
-			Debug.Log("Game server login : account " + user_data.account_id + ":" + user_data.account_type + " (user " + user_data.user_uid + "), character " + user_data.svf().qzo() + " level " + user_data.svf().qza());
+			Debug.Log("Game server login : account " + user_data.account_id + ":" + user_data.account_type + " (user " + user_data.user_uid + "), " + (user_data.svf() != null ? "character " + user_data.svf().qzo() + " level " + user_data.svf().qza() : "no character"));
+			EnterToMain.Spawn(null, 0, SceneChangeHint.MoveToMain_Login);
+		}
+
+		/// <summary>
+		/// Keeps the user's game info (nickname, class, level) in the platform's member data.
+		/// </summary>
+		public void set_user_info(GarriNex.Net.SetUserInfoPayload data)
+		{
+			RENRELIAMemberDataStorage.SaveMemberData(data.ToDictionary(), this);
+		}
+
+		public void OnMemberDataSave(RENRELIAResult result)
+		{
+			if (!result.IsSuccess())
+			{
+				Debug.LogError("member data save failed : " + result);
+			}
 		}
 
 		/// <summary>

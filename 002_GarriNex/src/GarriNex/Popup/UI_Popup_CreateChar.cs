@@ -3,9 +3,7 @@ using System.Collections;
 using TelteLor;
 using TelteLor.UI;
 using TelteLor.MiniJSON;
-using CurveExtended;
 using GarriNex.Net;
-using GarriNex.Res;
 using GarriNex.MainUI;
 
 namespace GarriNex.Popup {

@@ -1,0 +1,315 @@
+using System.Collections;
+using UnityEngine;
+using TelteLor;
+
+namespace GarriNex.MainUI
+{
+	/// <summary>
+	/// The town: its sections side by side, section_width apart, in SectionPos order. A
+	/// horizontal drag swipes the camera to the next or previous section; a tap on a section's
+	/// building enters that section's step.
+	/// </summary>
+	public class BgManager : MonoBehaviour
+	{
+		public static BgManager instance;
+
+		public enum Step
+		{
+			Swipe,
+			Transition,
+			Quest,
+			Enchant,
+			Guardian,
+			Challenge,
+			Pvp,
+			Training,
+		}
+
+		public Transform[] sections;
+
+		// 건물 (각 구역의 입구)
+		public BoxCollider col_quest;
+		public BoxCollider col_enchant;
+		public BoxCollider col_guardian;
+		public BoxCollider col_new_challenge;
+		public BoxCollider col_pvp;
+		public BoxCollider col_training;
+
+		public float section_width = 20f;
+		public float move_duration = 0.3f;
+
+		Step step = Step.Swipe;
+		SectionPos cur_section = SectionPos.Square;
+		TouchData touch_down;
+		float move_from_x;
+		float move_start_time = -1f;
+
+		void Awake()
+		{
+			instance = this;
+			for (int i = 0; i < sections.Length; i++)
+			{
+				sections[i].localPosition = new Vector3(i * section_width, 0f, 0f);
+			}
+			BoxCollider[] buildings = { col_quest, col_enchant, col_guardian, col_new_challenge, col_pvp, col_training };
+			SectionPos[] places = { SectionPos.Square, SectionPos.Blacksmith, SectionPos.Dock, SectionPos.Sky, SectionPos.Pub, SectionPos.House };
+			for (int i = 0; i < buildings.Length; i++)
+			{
+				buildings[i].transform.SetParent(sections[(int)places[i]], false);
+				buildings[i].size = new Vector3(4f, 4f, 1f);
+			}
+		}
+
+		public Step GetStep()
+		{
+			return step;
+		}
+
+		public Transform GetSection(SectionPos pos)
+		{
+			return sections[(int)pos];
+		}
+
+		public SectionPos GetSwipeSectionPos()
+		{
+			return cur_section;
+		}
+
+		float SectionX(SectionPos pos)
+		{
+			return (int)pos * section_width;
+		}
+
+		/// <summary>
+		/// Puts the camera on the section at once.
+		/// </summary>
+		public void ForceSwipe(SectionPos pos)
+		{
+			cur_section = pos;
+			move_start_time = -1f;
+			SetCameraX(SectionX(pos));
+		}
+
+		/// <summary>
+		/// Moves the camera to the section over move_duration.
+		/// </summary>
+		public void MoveToTarget(SectionPos pos)
+		{
+			cur_section = pos;
+			move_from_x = Camera.main.transform.position.x;
+			move_start_time = Time.time;
+		}
+
+		public void MoveToCurrentSwipe()
+		{
+			MoveToTarget(cur_section);
+		}
+
+		void SetCameraX(float x)
+		{
+			Vector3 p = Camera.main.transform.position;
+			Camera.main.transform.position = new Vector3(x, p.y, p.z);
+		}
+
+		void Update()
+		{
+			if (move_start_time >= 0f)
+			{
+				float t = Mathf.Clamp01((Time.time - move_start_time) / move_duration);
+				SetCameraX(Mathf.Lerp(move_from_x, SectionX(cur_section), t));
+				if (t >= 1f)
+				{
+					move_start_time = -1f;
+				}
+			}
+			if (step != Step.Swipe)
+			{
+				return;
+			}
+
+			TouchData td = InputModule.SingleTouchDown();
+			if (td != null)
+			{
+				touch_down = td;
+			}
+			td = InputModule.SingleTouchUp();
+			if (td == null || touch_down == null)
+			{
+				return;
+			}
+			float dx = td.pos.x - touch_down.pos.x;
+			touch_down = null;
+			// A drag of an eighth of the screen's width swipes; a shorter one is a tap.
+			if (Mathf.Abs(dx) >= Screen.width / 8f)
+			{
+				int next = (int)cur_section + (dx < 0f ? 1 : -1);
+				if (next >= 0 && next < sections.Length)
+				{
+					MoveToTarget((SectionPos)next);
+				}
+				return;
+			}
+			// Buttons take the touches on the screens above the town.
+			if (InputModule.layer != 0)
+			{
+				return;
+			}
+			Collider col = InputModule.HitCollider(td.pos);
+			if (col == null || !col.enabled)
+			{
+				return;
+			}
+			if (col == col_quest)
+			{
+				Start_Quest();
+			}
+			else if (col == col_enchant)
+			{
+				MoveToEnchant();
+			}
+			else if (col == col_guardian)
+			{
+				EnterSection(SectionPos.Dock, Step.Guardian);
+			}
+			else if (col == col_new_challenge)
+			{
+				EnterSection(SectionPos.Sky, Step.Challenge);
+			}
+			else if (col == col_pvp)
+			{
+				EnterSection(SectionPos.Pub, Step.Pvp);
+			}
+			else if (col == col_training)
+			{
+				EnterSection(SectionPos.House, Step.Training);
+			}
+		}
+
+		/// <summary>
+		/// The section's step: the camera on its section, the HUD's bottom hidden.
+		/// </summary>
+		void EnterSection(SectionPos pos, Step section_step)
+		{
+			MoveToTarget(pos);
+			step = section_step;
+			HideMainHud_Bottom();
+		}
+
+		/// <summary>
+		/// Back to swiping the town, with the whole HUD.
+		/// </summary>
+		void EndSection()
+		{
+			step = Step.Swipe;
+			ShowMainHud();
+		}
+
+		public void Start_Transition(Step next)
+		{
+			step = Step.Transition;
+			StartCoroutine(_Transition(next));
+		}
+
+		IEnumerator _Transition(Step next)
+		{
+			yield return new WaitForSeconds(move_duration);
+			if (next == Step.Swipe)
+			{
+				EndSection();
+			}
+			else
+			{
+				step = next;
+			}
+		}
+
+		public void Start_Quest()
+		{
+			EnterSection(SectionPos.Square, Step.Quest);
+		}
+
+		public void End_Quest()
+		{
+			EndSection();
+		}
+
+		public void MoveToEnchant()
+		{
+			EnterSection(SectionPos.Blacksmith, Step.Enchant);
+		}
+
+		public void EndEnchant()
+		{
+			EndSection();
+		}
+
+		public void EndPvp()
+		{
+			EndSection();
+		}
+
+		public void StartTrainingCharacter(int character_type, bool start)
+		{
+			EnterSection(SectionPos.House, Step.Training);
+		}
+
+		public void End_Training()
+		{
+			EndSection();
+		}
+
+		/// <summary>
+		/// After the camera reaches the Dock, the guardian step.
+		/// </summary>
+		public void MoveToGuardianDelay(long guardian_uid, int tab)
+		{
+			MoveToTarget(SectionPos.Dock);
+			StartCoroutine(_AfterMove(Step.Guardian));
+		}
+
+		/// <summary>
+		/// After the camera reaches the Blacksmith, the enchant step.
+		/// </summary>
+		public void MoveToEnchantDelay(long item_uid)
+		{
+			MoveToTarget(SectionPos.Blacksmith);
+			StartCoroutine(_AfterMove(Step.Enchant));
+		}
+
+		IEnumerator _AfterMove(Step next)
+		{
+			yield return new WaitForSeconds(move_duration);
+			EnterSection(cur_section, next);
+		}
+
+		public void ShowBackground(bool show)
+		{
+			foreach (Transform section in sections)
+			{
+				section.gameObject.SetActive(show);
+			}
+		}
+
+		public static void ShowMainHud()
+		{
+			UI_MoneyInfo.instance.Show();
+			ShowMainHud_Bottom();
+		}
+
+		public static void HideMainHud()
+		{
+			UI_MoneyInfo.instance.Hide();
+			HideMainHud_Bottom();
+		}
+
+		public static void ShowMainHud_Bottom()
+		{
+			UI_MenuShortCut.instance.Show();
+		}
+
+		public static void HideMainHud_Bottom()
+		{
+			UI_MenuShortCut.instance.Hide();
+		}
+	}
+}

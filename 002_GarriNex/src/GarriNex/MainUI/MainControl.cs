@@ -1,0 +1,128 @@
+using System.Collections;
+using UnityEngine;
+using TelteLor.Audio;
+using TelteLor.MiniJSON;
+
+namespace GarriNex.MainUI
+{
+	/// <summary>
+	/// The main scene's control: the camera the screens attach to, the town and the HUD, and the
+	/// selected character's model. A session with no character opens character creation first.
+	/// </summary>
+	public class MainControl : MonoBehaviour
+	{
+		public static MainControl instance;
+
+		/// <summary>
+		/// What the next scene change releases: this object, the camera (with every screen attached
+		/// to it) and the town.
+		/// </summary>
+		public GameObject[] first_pass_release_objects;
+
+		/// <summary>
+		/// The key the client logs of this main scene visit carry.
+		/// </summary>
+		public string ks;
+
+		Camera main_camera;
+		PCModel char_model;
+		GameObject leader_guardian_model;
+
+		void Awake()
+		{
+			instance = this;
+			ks = System.Guid.NewGuid().ToString("N");
+
+			GameObject cam = new GameObject("MainCamera");
+			cam.tag = "MainCamera";
+			cam.transform.position = new Vector3(0f, 0f, -10f);
+			main_camera = cam.AddComponent<Camera>();
+			main_camera.orthographic = true;
+			main_camera.orthographicSize = 5f;
+			cam.AddComponent<MainUI_AttachData>();
+			first_pass_release_objects = new GameObject[] { gameObject, cam };
+		}
+
+		void Start()
+		{
+			SceneChangeHint hint = SceneChanger.base_instance != null ? SceneChanger.base_instance.hint : SceneChangeHint.None;
+			if (A.ahb.kxx().sws().svf() == null)
+			{
+				UI_CreateChar.instance.Show();
+				return;
+			}
+			Start_Main(hint);
+		}
+
+		/// <summary>
+		/// The town on the section the hint names (the Pub after a pub battle, else the Square),
+		/// the HUD, and the selected character's model.
+		/// </summary>
+		public void Start_Main(SceneChangeHint hint)
+		{
+			if (BgManager.instance == null)
+			{
+				GameObject town = (GameObject)Instantiate(Resources.Load("ui/BgManager", typeof(GameObject)));
+				town.name = "BgManager";
+				first_pass_release_objects = new GameObject[] { first_pass_release_objects[0], first_pass_release_objects[1], town };
+			}
+			BgManager.instance.ForceSwipe(hint == SceneChangeHint.MoveToMain_Pub ? SectionPos.Pub : SectionPos.Square);
+
+			if (char_model == null)
+			{
+				char_model = new GameObject("PC").AddComponent<PCModel>();
+				char_model.transform.SetParent(BgManager.instance.transform, false);
+			}
+			char_model.char_data = A.ahb.kxx().sws().svf();
+			char_model.Start_Stand();
+
+			UI_MoneyInfo.instance.Show();
+			UI_MenuShortCut.instance.Show();
+			BgManager.ShowMainHud();
+			PlayMainBGM();
+		}
+
+		public PCModel GetCharModel()
+		{
+			return char_model;
+		}
+
+		public void PlayMainBGM()
+		{
+			BGMModule.Play(Resources.Load<AudioClip>("audio_bgm/bgm_main"), true);
+		}
+
+		/// <summary>
+		/// Places the model of the guardian in the first slot on the Dock, in place of the one
+		/// there before.
+		/// </summary>
+		public void PrepareLeaderGuardianModel()
+		{
+			if (leader_guardian_model != null)
+			{
+				Destroy(leader_guardian_model);
+			}
+			A.agv user = A.ahb.kxx().sws();
+			if (user.guardian_slots == null || user.guardians == null)
+			{
+				return;
+			}
+			foreach (JsonDic slot in user.guardian_slots)
+			{
+				if (slot.GetInt("slot") != 1)
+				{
+					continue;
+				}
+				foreach (JsonDic guardian in user.guardians)
+				{
+					if (guardian.GetLong("guardian_uid") == slot.GetLong("guardian_uid"))
+					{
+						leader_guardian_model = (GameObject)Instantiate(Resources.Load("model/guardian_" + guardian.GetInt("ref_id"), typeof(GameObject)));
+						leader_guardian_model.SetActive(true);
+						leader_guardian_model.transform.SetParent(BgManager.instance.GetSection(SectionPos.Dock), false);
+					}
+				}
+			}
+		}
+	}
+}

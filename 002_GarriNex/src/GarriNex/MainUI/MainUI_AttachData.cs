@@ -1,0 +1,34 @@
+using UnityEngine;
+
+namespace GarriNex.MainUI
+{
+	/// <summary>
+	/// On the main camera: the screens are put under it, so they stay in view while the camera
+	/// moves over the town.
+	/// </summary>
+	public class MainUI_AttachData : MonoBehaviour
+	{
+		static MainUI_AttachData instance;
+
+		/// <summary>
+		/// How far in front of the camera the screens stand.
+		/// </summary>
+		public float ui_distance = 5f;
+
+		void Awake()
+		{
+			instance = this;
+		}
+
+		public static void AttachToCamera(Component panel)
+		{
+			if (instance == null)
+			{
+				return;
+			}
+			Vector3 local = panel.transform.localPosition;
+			panel.transform.SetParent(instance.transform, false);
+			panel.transform.localPosition = new Vector3(local.x, local.y, instance.ui_distance);
+		}
+	}
+}

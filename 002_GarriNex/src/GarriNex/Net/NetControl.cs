@@ -1,0 +1,61 @@
+using System.Collections;
+using TelteLor.MiniJSON;
+
+namespace GarriNex.Net
+{
+	/// <summary>
+	/// The user's settings and the login rewards (welcome package, daily and event attendance),
+	/// on the one game server client A.ahb. A reward's totals come back in _user_game.
+	/// </summary>
+	public class NetControl
+	{
+		private static NetControl _instance;
+		public static NetControl instance
+		{
+			get
+			{
+				if (_instance == null)
+				{
+					_instance = new NetControl();
+				}
+				return _instance;
+			}
+		}
+
+		public IEnumerator req_ReqMyInfo(string settings, JsonDic result)
+		{
+			JsonDic send = new JsonDic();
+			send.Add("settings", settings);
+			yield return A.ahb.kxx().kye("set_user_settings_req", send, result);
+		}
+
+		public IEnumerator req_ReqWelcomePackageReward(JsonDic result)
+		{
+			return Reward("get_welcome_package_reward_req", result);
+		}
+
+		public IEnumerator req_ReqDailyAttendanceReward(JsonDic result)
+		{
+			return Reward("get_daily_attendance_reward_req", result);
+		}
+
+		public IEnumerator req_ReqDailyEventAttendanceReward(JsonDic result)
+		{
+			return Reward("get_daily_event_attendance_reward_req", result);
+		}
+
+		IEnumerator Reward(string req_name, JsonDic result)
+		{
+			yield return A.ahb.kxx().kye(req_name, new JsonDic(), result);
+			if (result.GetString("result") == "ok")
+			{
+				A.agv user = A.ahb.kxx().sws();
+				user.kcr(result.GetDic("_user_game"));
+				if (result.ContainsKey("attendance_day"))
+				{
+					user.attendance_day = result.GetInt("attendance_day");
+				}
+			}
+		}
+	}
+}

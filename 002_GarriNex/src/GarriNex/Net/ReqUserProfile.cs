@@ -1,0 +1,18 @@
+namespace GarriNex.Net
+{
+	/// <summary>
+	/// The user's profile as the session holds it.
+	/// </summary>
+	public class ReqUserProfile
+	{
+		public SetUserInfoPayload Create_SetUserInfoPayload()
+		{
+			A.agv user = A.ahb.kxx().sws();
+			SetUserInfoPayload payload = new SetUserInfoPayload();
+			payload.nickname = user.nickname;
+			payload.class_type = user.svf().class_type;
+			payload.level = user.svf().qza();
+			return payload;
+		}
+	}
+}

@@ -1,0 +1,165 @@
+using UnityEngine;
+using TelteLor;
+using TelteLor.UI;
+
+namespace GarriNex.Popup
+{
+	/// <summary>
+	/// The common message popup: a title, a message, and an OK button or yes and no buttons.
+	/// One window serves every Spawn_*; it takes the top input layer while it is open.
+	/// </summary>
+	public class UI_Popup : PopupPanel
+	{
+		private static UI_Popup _instance;
+		public static UI_Popup instance
+		{
+			get
+			{
+				if (_instance == null)
+				{
+					GameObject obj = (GameObject)Instantiate(Resources.Load("ui/UI_Popup", typeof(GameObject)));
+					obj.name = "UI_Popup";
+					_instance = obj.GetComponent<UI_Popup>();
+					MainUI.MainUI_AttachData.AttachToCamera(_instance);
+					_instance.InitSingleton();
+				}
+				return _instance;
+			}
+		}
+
+		public TextLabel txt_title;
+		public TextLabel txt_message;
+		public ButtonControl btn_ok;
+		public ButtonControl btn_yes;
+		public ButtonControl btn_no;
+
+		/// <summary>
+		/// Set while the popup asks whether to leave the field.
+		/// </summary>
+		public bool leave_field_popup;
+
+		GameObject callback_object;
+		string callback_method;
+
+		void InitSingleton()
+		{
+			gameObject.SetActive(false);
+			btn_ok.SetCallback(gameObject, "OnBtnOK");
+			btn_yes.SetCallback(gameObject, "OnBtnYes");
+			btn_no.SetCallback(gameObject, "OnBtnNo");
+		}
+
+		void Open(string title, string message, bool yes_no)
+		{
+			leave_field_popup = false;
+			callback_object = null;
+			callback_method = null;
+			txt_title.SetText(title);
+			txt_message.SetText(message);
+			btn_ok.gameObject.SetActive(!yes_no);
+			btn_yes.gameObject.SetActive(yes_no);
+			btn_no.gameObject.SetActive(yes_no);
+			if (!gameObject.activeSelf)
+			{
+				InputModule.LayerUp();
+			}
+			BaseControl.SetInputLayer(transform, InputModule.layer);
+			gameObject.SetActive(true);
+			FadeIn();
+		}
+
+		void Close()
+		{
+			InputModule.LayerDown();
+			FadeOut();
+		}
+
+		void OnFadeEnd(bool is_fade_out)
+		{
+			if (is_fade_out)
+			{
+				gameObject.SetActive(false);
+			}
+		}
+
+		void OnBtnOK(ButtonControl b)
+		{
+			Close();
+		}
+
+		void OnBtnYes(ButtonControl b)
+		{
+			Answer(true);
+		}
+
+		void OnBtnNo(ButtonControl b)
+		{
+			Answer(false);
+		}
+
+		/// <summary>
+		/// Closes, then tells the asker the answer (its method gets true for yes).
+		/// </summary>
+		void Answer(bool yes)
+		{
+			GameObject target = callback_object;
+			string method = callback_method;
+			Close();
+			if (target != null)
+			{
+				target.SendMessage(method, yes);
+			}
+		}
+
+		public static void Spawn_CommonAlert(string message)
+		{
+			instance.Open(MultiLangTable.GetString("POPUP_TITLE_ALERT"), message, false);
+		}
+
+		public static void Spawn_CommonConfirm(string message)
+		{
+			instance.Open(MultiLangTable.GetString("POPUP_TITLE_CONFIRM"), message, false);
+		}
+
+		/// <summary>
+		/// Asks yes or no; the answer goes to target's method as a bool.
+		/// </summary>
+		public static void Spawn_CommonCallbackConfirm(GameObject target, string method, string title, string message)
+		{
+			instance.Open(title, message, true);
+			instance.callback_object = target;
+			instance.callback_method = method;
+		}
+
+		/// <summary>
+		/// A request the server refused: the text for its result ("ERROR_" + result), or the
+		/// result itself in the common error text when the table has none.
+		/// </summary>
+		public static void Spawn_CommonSendReqError(string result)
+		{
+			string key = "ERROR_" + result;
+			string message = MultiLangTable.HasString(key) ? MultiLangTable.GetString(key) : MultiLangTable.GetString("POPUP_SEND_REQ_ERROR", result);
+			instance.Open(MultiLangTable.GetString("POPUP_TITLE_ALERT"), message, false);
+		}
+
+		public static void Spawn_InternalError(string result)
+		{
+			instance.Open(MultiLangTable.GetString("POPUP_TITLE_ALERT"), MultiLangTable.GetString("POPUP_INTERNAL_ERROR", result), false);
+		}
+
+		public static void Spawn_NotEnoughEnergy()
+		{
+			Spawn_CommonAlert(MultiLangTable.GetString("POPUP_ENERGY_SHORT_DESCRIPTION"));
+		}
+
+		public static void Spawn_MustSelectRewardItem()
+		{
+			Spawn_CommonAlert(MultiLangTable.GetString("POPUP_MUST_SELECT_REWARD_ITEM"));
+		}
+
+		public static void Spawn_BattleExitLocked_Tutorial()
+		{
+			Spawn_CommonAlert(MultiLangTable.GetString("POPUP_BATTLE_EXIT_LOCKED_TUTORIAL"));
+		}
+	}
+}
