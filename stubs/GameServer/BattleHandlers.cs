@@ -277,6 +277,7 @@ namespace GameServer
             me.ClearCounts.TryGetValue(me.EventMap, out int clears);
             me.ClearCounts[me.EventMap] = clears + 1;
             int mapRef = me.EventMap;
+            me.BattleQuestProgress(map, dropped);
             me.EventMap = me.EventPc = 0;
             pc.Recharge(s);
 

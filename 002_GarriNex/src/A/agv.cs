@@ -235,5 +235,13 @@ namespace A
 		{
 			return this.boost;
 		}
+
+		// 메인 퀘스트
+		private axa quest_main = new axa();
+
+		public axa tlo()
+		{
+			return this.quest_main;
+		}
 	}
 }

@@ -1,0 +1,58 @@
+using System.Collections.Generic;
+using TelteLor.MiniJSON;
+using GarriNex.SandBox;
+
+namespace A
+{
+	/// <summary>
+	/// The user's main quests by quest ref id, as the server last gave them; the session holds
+	/// it.
+	/// </summary>
+	public sealed class axa : adq
+	{
+		public Dictionary<int, atk> quests = new Dictionary<int, atk>();
+
+		public static axa sgz()
+		{
+			return ahb.kxx().sws().tlo();
+		}
+
+		/// <summary>
+		/// Null for a quest the user does not have.
+		/// </summary>
+		public atk tlp(int quest_ref_id)
+		{
+			atk quest = null;
+			this.quests.TryGetValue(quest_ref_id, out quest);
+			return quest;
+		}
+
+		/// <summary>
+		/// Each record of _user_quest_main updates its quest, made on first sight from the table.
+		/// </summary>
+		public void Parse(List<object> user_quest_main)
+		{
+			if (user_quest_main == null)
+			{
+				return;
+			}
+			foreach (JsonDic data in user_quest_main)
+			{
+				int quest_ref_id = data.GetInt("quest_ref_id");
+				atk quest = this.tlp(quest_ref_id);
+				if (quest == null)
+				{
+					RefQuestMain.RefQuestMain_Record record = RefQuestMain.GetInstance().Get(quest_ref_id);
+					if (record == null)
+					{
+						continue;
+					}
+					quest = new atk(record);
+					this.quests[quest_ref_id] = quest;
+				}
+				quest.Parse(data);
+			}
+			this.revision += 1;
+		}
+	}
+}

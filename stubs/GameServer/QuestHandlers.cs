@@ -1,0 +1,166 @@
+// Stand-in for the game's server: main quests (accept, progress, clear with rewards) and sub quest
+// missions (accept, progress, reward).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.Json.Nodes;
+
+namespace GameServer
+{
+    public sealed partial class Account
+    {
+        /// <summary>Main quests by quest ref id: accepted, cleared, goal counts.</summary>
+        public Dictionary<int, JsonObject> QuestMain = new Dictionary<int, JsonObject>();
+
+        /// <summary>
+        /// Counts n for every goal of that mission type on that map and target (target 0: any) of
+        /// the accepted main quests and sub quest missions, up to the goal.
+        /// </summary>
+        public void QuestProgress(short missionType, int map, int target, int n)
+        {
+            foreach (JsonObject q in QuestMain.Values)
+            {
+                if ((int)q["accepted"] == 0 || (int)q["cleared"] == 1) continue;
+                JsonArray subs = q["subs"].AsArray(), counts = q["sub_counts"].AsArray();
+                for (int i = 0; i < subs.Count; i++)
+                    if (Matches(subs[i], missionType, map, target))
+                        counts[i] = Math.Min((int)counts[i] + n, (int)subs[i]["goal_count"]);
+            }
+            foreach (JsonNode m in SubQuestMission)
+                if (((int?)m["accepted"] ?? 0) == 1 && Matches(m, missionType, map, target))
+                    m["current_count"] = Math.Min((int)m["current_count"] + n, (int)m["goal_count"]);
+        }
+
+        /// <summary>A cleared battle on the map: each monster (1), each dropped item (2) and the map itself (3).</summary>
+        public void BattleQuestProgress(JsonObject map, JsonArray dropped)
+        {
+            int id = (int)map["map_ref_id"];
+            foreach (JsonNode m in map["monsters"].AsArray()) QuestProgress(1, id, (int)m["monster_ref_id"], 1);
+            foreach (JsonNode d in dropped) QuestProgress(2, id, (int)d["item_ref_id"], (int)d["count"]);
+            QuestProgress(3, id, 0, 1);
+        }
+
+        static bool Matches(JsonNode goal, short missionType, int map, int target)
+        {
+            int t = (int?)goal["target_ref_id"] ?? 0;
+            return (int)goal["mission_type"] == missionType && ((int?)goal["map_ref_id"] ?? 0) == map && (t == 0 || t == target);
+        }
+    }
+
+    public sealed partial class Handlers
+    {
+        /// <summary>The quest table in order; a quest is open once every quest before it is cleared.</summary>
+        JsonArray Quests { get { return s.Rules["quest_main"].AsArray(); } }
+
+        JsonObject QuestState(Account me, JsonNode quest)
+        {
+            int id = (int)quest["quest_ref_id"];
+            if (!me.QuestMain.TryGetValue(id, out JsonObject q))
+            {
+                JsonArray counts = new JsonArray();
+                foreach (JsonNode _ in quest["subs"].AsArray()) counts.Add(0);
+                q = me.QuestMain[id] = new JsonObject { ["quest_ref_id"] = id, ["accepted"] = 0, ["cleared"] = 0, ["subs"] = quest["subs"].DeepClone(), ["sub_counts"] = counts };
+            }
+            return q;
+        }
+
+        /// <summary>The cleared quests and the first open one.</summary>
+        JsonArray QuestList(Account me)
+        {
+            JsonArray list = new JsonArray();
+            foreach (JsonNode quest in Quests)
+            {
+                JsonObject q = QuestState(me, quest);
+                list.Add(new JsonObject { ["quest_ref_id"] = q["quest_ref_id"].DeepClone(), ["accepted"] = q["accepted"].DeepClone(), ["cleared"] = q["cleared"].DeepClone(), ["sub_counts"] = q["sub_counts"].DeepClone() });
+                if ((int)q["cleared"] == 0) break;
+            }
+            return list;
+        }
+
+        JsonObject OpenQuest(Account me, int id)
+        {
+            foreach (JsonNode quest in Quests)
+            {
+                JsonObject q = QuestState(me, quest);
+                if ((int)q["cleared"] == 1) continue;
+                if ((int)quest["quest_ref_id"] != id) throw new Fail("quest locked");
+                return q;
+            }
+            throw new Fail("quest locked");
+        }
+
+        /// <summary>Gold (10), gem (30), potion item (50) or friendship points (70), the item to the current character.</summary>
+        void Pay(Account me, int type, int refId, int count, JsonArray items)
+        {
+            switch (type)
+            {
+                case 10: me.Gold += count; break;
+                case 30: me.Cash += count; break;
+                case 70: me.FriendshipPoint += count; break;
+                case 50:
+                    JsonObject item = new JsonObject { ["item_uid"] = s.NewItemUid(), ["item_ref_id"] = refId, ["count"] = count };
+                    me.FindPc(me.LastPlayedPc).Data["items"].AsArray().Add(item.DeepClone());
+                    items.Add(item);
+                    break;
+            }
+        }
+
+        public JsonObject load_user_quest_main_req(Call c)
+        {
+            return new JsonObject { ["_user_quest_main"] = QuestList(c.Me) };
+        }
+
+        public JsonObject accept_quest_main_req(Call c)
+        {
+            Account me = c.Me;
+            JsonObject q = OpenQuest(me, c.Int("quest_ref_id"));
+            if ((int)q["accepted"] == 1) throw new Fail("already accepted");
+            q["accepted"] = 1;
+            return new JsonObject { ["_user_quest_main"] = QuestList(me) };
+        }
+
+        /// <summary>An accepted quest with every goal reached pays its rewards and opens the next.</summary>
+        public JsonObject clear_quest_main_req(Call c)
+        {
+            Account me = c.Me;
+            int id = c.Int("quest_ref_id");
+            JsonObject q = OpenQuest(me, id);
+            JsonArray subs = q["subs"].AsArray(), counts = q["sub_counts"].AsArray();
+            if ((int)q["accepted"] == 0 || Enumerable.Range(0, subs.Count).Any(i => (int)counts[i] < (int)subs[i]["goal_count"])) throw new Fail("not completed");
+            q["cleared"] = 1;
+            JsonArray items = new JsonArray();
+            foreach (JsonNode r in Quests.First(x => (int)x["quest_ref_id"] == id)["rewards"].AsArray())
+                Pay(me, (int)r["reward_type"], (int?)r["reward_ref_id"] ?? 0, (int)r["reward_count"], items);
+            return new JsonObject { ["_user_game"] = me.UserGame(), ["reward_items"] = items, ["_user_quest_main"] = QuestList(me) };
+        }
+
+        JsonNode SubMission(Account me, int slot)
+        {
+            JsonNode m = me.SubQuestMission.FirstOrDefault(x => (int)x["slot_index"] == slot);
+            if (m == null) throw new Fail("no such slot");
+            return m;
+        }
+
+        public JsonObject accept_sub_quest_mission_req(Call c)
+        {
+            Account me = c.Me;
+            JsonNode m = SubMission(me, c.Int("slot_index"));
+            if (((int?)m["accepted"] ?? 0) == 1) throw new Fail("already accepted");
+            m["accepted"] = 1;
+            return new JsonObject { ["_user_sub_quest_mission"] = me.SubQuestMission.DeepClone() };
+        }
+
+        /// <summary>The slot's reward once its goal is reached, once.</summary>
+        public JsonObject get_sub_quest_mission_reward_req(Call c)
+        {
+            Account me = c.Me;
+            JsonNode m = SubMission(me, c.Int("slot_index"));
+            if (((int?)m["recieved_reward"] ?? 0) == 1) throw new Fail("already received");
+            if (((int?)m["accepted"] ?? 0) == 0 || (int)m["current_count"] < (int)m["goal_count"]) throw new Fail("not completed");
+            m["recieved_reward"] = 1;
+            JsonArray items = new JsonArray();
+            Pay(me, (int?)m["reward_type"] ?? 0, (int?)m["reward_ref_id"] ?? 0, (int?)m["reward_value"] ?? 0, items);
+            return new JsonObject { ["_user_game"] = me.UserGame(), ["reward_items"] = items, ["_user_sub_quest_mission"] = me.SubQuestMission.DeepClone() };
+        }
+    }
+}

@@ -1,0 +1,109 @@
+using System;
+using System.Collections;
+using System.Diagnostics;
+using A;
+using RenreliaPlugin;
+using TelteLor.MiniJSON;
+using UnityEngine;
+using Xunit;
+
+namespace GarriNex.Tests
+{
+    /// <summary>The client's routines (ahb) run on the player loop against the server stand-in, after the game's own boot.</summary>
+    public static class Net
+    {
+        public static void Wait(Func<bool> condition)
+        {
+            Stopwatch clock = Stopwatch.StartNew();
+            while (!condition())
+            {
+                if (clock.Elapsed.TotalSeconds > 10) throw new TimeoutException();
+                Engine.Step();
+                System.Threading.Thread.Sleep(1);
+            }
+        }
+
+        static IEnumerator Then(IEnumerator routine, Action done)
+        {
+            yield return routine;
+            done();
+        }
+
+        public static JsonDic Run(Func<JsonDic, IEnumerator> routine)
+        {
+            JsonDic result = new JsonDic();
+            bool done = false;
+            ahb.kxx().StartCoroutine(Then(routine(result), () => done = true));
+            Wait(() => done);
+            return result;
+        }
+
+        public static string Result(Func<JsonDic, IEnumerator> routine) { return Run(routine).GetString("result"); }
+
+        /// <summary>Boots the game as the platform member through the server login.</summary>
+        public static void Boot(GameServer.Server server, long memberNo)
+        {
+            Sdk.Boot();
+            Platform.S.DeviceMemberNo = memberNo;
+            Platform.S.ServerAddressOverrides["GAMESVR"] = server.Address;
+            new GameObject("AppControl").AddComponent<AppControl>();
+            Wait(() => AppControl.instance.IsServerLoginSuccess());
+        }
+
+        /// <summary>An event battle on the map, started and finished.</summary>
+        public static void Battle(int map)
+        {
+            Assert.Equal("ok", Result(r => ahb.kxx().StartEventBattle(map, 0, "", "", 0, OfflineGameMode.Event, r)));
+            Assert.Equal("ok", Result(ahb.kxx().FinishEventBattle));
+        }
+    }
+
+    public class QuestTests : IDisposable
+    {
+        readonly GameServer.Server server = GameServer.Server.Start();
+        ahb client { get { return ahb.kxx(); } }
+        agv Me { get { return client.sws(); } }
+
+        public QuestTests() { Net.Boot(server, 4100000101L); }
+
+        public void Dispose() { server.Dispose(); }
+
+        [Fact]
+        public void AMainQuestIsAcceptedProgressedByABattleAndRewarded()
+        {
+            atk quest = axa.sgz().tlp(1);
+            Assert.False(quest.rao());
+            Assert.Equal("quest locked", Net.Result(r => client.kyf(2, r)));
+            Assert.Equal("ok", Net.Result(r => client.kyf(1, r)));
+            Assert.True(quest.rao() && !quest.rap());
+            Assert.Equal("not completed", Net.Result(r => client.kzb(1, 0, r)));
+
+            Net.Battle(12001);
+            Net.Result(client.load_user_quest_main_req);
+            Assert.True(quest.rap());
+            int gold = Me.kbv();
+            Assert.Equal("ok", Net.Result(r => client.kzb(1, 0, r)));
+            Assert.Equal((gold + 100, 105L), (Me.kbv(), Me.cash));
+            Assert.False(axa.sgz().tlp(2).rao());
+            Assert.Equal("quest locked", Net.Result(r => client.kyf(1, r)));
+        }
+
+        [Fact]
+        public void ASubQuestMissionPaysItsRewardOnlyOnceItsGoalIsReached()
+        {
+            short slot = 1;
+            Assert.Equal("not completed", Net.Result(r => client.kyl(slot, r)));
+            Assert.Equal("ok", Net.Result(r => client.kyk(slot, r)));
+            Net.Battle(12001);
+            Assert.Equal("not completed", Net.Result(r => client.kyl(slot, r)));
+            Net.Battle(12001);
+            Net.Result(client.kzn);
+            Assert.Equal(2, Me.sus().slot[slot].current_count);
+            int gold = Me.kbv();
+            Assert.Equal("ok", Net.Result(r => client.kyl(slot, r)));
+            Assert.Equal(gold + 50, Me.kbv());
+            Assert.Equal(1, Me.sus().slot[slot].recieved_reward);
+            Assert.Equal("already received", Net.Result(r => client.kyl(slot, r)));
+        }
+    }
+}
