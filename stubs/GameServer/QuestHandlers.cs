@@ -1,5 +1,5 @@
-// Stand-in for the game's server: main quests (accept, progress, clear with rewards) and sub quest
-// missions (accept, progress, reward).
+// Stand-in for the game's server: main quests (accept, progress, clear with rewards), sub quest
+// missions (accept, progress, reward) and the characters' skills (learn, reset).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -161,6 +161,50 @@ namespace GameServer
             JsonArray items = new JsonArray();
             Pay(me, (int?)m["reward_type"] ?? 0, (int?)m["reward_ref_id"] ?? 0, (int?)m["reward_value"] ?? 0, items);
             return new JsonObject { ["_user_game"] = me.UserGame(), ["reward_items"] = items, ["_user_sub_quest_mission"] = me.SubQuestMission.DeepClone() };
+        }
+
+        JsonObject SkillAnswer(Pc pc)
+        {
+            return new JsonObject { ["_pc_skill_active"] = pc.Data["skill_active"].DeepClone(), ["passive_skill_point"] = pc["passive_skill_point"] };
+        }
+
+        /// <summary>
+        /// A level more of a skill of the character's class for a skill point, once the points put
+        /// into its skills reach the skill's learnable_picked_point.
+        /// </summary>
+        public JsonObject learn_skill_active_req(Call c)
+        {
+            Pc pc = c.Me.FindPc(c.Int("pc_uid"));
+            int id = c.Int("skill_ref_id");
+            JsonNode skill = s.Rules["skills"].AsArray().FirstOrDefault(k => (int)k["ref_id"] == id && (int)k["assoc_class"] == pc["class_type"]);
+            if (skill == null) throw new Fail("no such skill");
+            JsonArray learned = pc.Data["skill_active"].AsArray();
+            JsonNode mine = learned.FirstOrDefault(k => (int)k["skill_ref_id"] == id);
+            int level = mine == null ? 0 : (int)mine["level"];
+            if (level >= (int)skill["max_level"]) throw new Fail("max level");
+            if (learned.Sum(k => (int)k["level"]) < (int)skill["learnable_picked_point"]) throw new Fail("skill locked");
+            if (pc["passive_skill_point"] < 1) throw new Fail("not enough skill point");
+            if (mine == null) learned.Add(new JsonObject { ["skill_ref_id"] = id, ["level"] = 1 });
+            else mine["level"] = level + 1;
+            pc["passive_skill_point"] -= 1;
+            return SkillAnswer(pc);
+        }
+
+        /// <summary>Every point put into the character's skills back, for skill_reset_cash.</summary>
+        public JsonObject reset_skill_active_req(Call c)
+        {
+            Account me = c.Me;
+            Pc pc = me.FindPc(c.Int("pc_uid"));
+            JsonArray learned = pc.Data["skill_active"].AsArray();
+            int used = learned.Sum(k => (int)k["level"]);
+            if (used == 0) throw new Fail("nothing to reset");
+            if (me.Cash < s.Rule("skill_reset_cash")) throw new Fail("not enough cash");
+            me.Cash -= s.Rule("skill_reset_cash");
+            pc["passive_skill_point"] += used;
+            learned.Clear();
+            JsonObject answer = SkillAnswer(pc);
+            answer["cash"] = me.Cash;
+            return answer;
         }
     }
 }

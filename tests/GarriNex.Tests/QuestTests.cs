@@ -107,3 +107,32 @@ namespace GarriNex.Tests
         }
     }
 }
+
+namespace GarriNex.Tests
+{
+    public class SkillTests : IDisposable
+    {
+        readonly GameServer.Server server = GameServer.Server.Start();
+
+        public SkillTests() { Net.Boot(server, 4100000101L); }
+
+        public void Dispose() { server.Dispose(); }
+
+        [Fact]
+        public void ASkillIsLearnedWithAPointOnceUnlockedAndTheResetGivesThePointsBack()
+        {
+            A.ahb client = A.ahb.kxx();
+            A.atj pc = client.sws().svf();
+            Assert.Equal((2, 2), (pc.skill_point, pc.active_skills.used_point));
+            Assert.Equal("skill locked", Net.Result(r => client.learn_skill_active_req(1, 100004, r)));
+            Assert.Equal("ok", Net.Result(r => client.learn_skill_active_req(1, 100002, r)));
+            Assert.Equal("ok", Net.Result(r => client.learn_skill_active_req(1, 100004, r)));
+            Assert.Equal(1, System.Array.Find(pc.active_skills.GetVisibleSkillList(true), k => k.ref_id == 100004).GetLevel());
+            Assert.Equal((0, 4), (pc.GetRemainSkillPoint(), pc.GetSkillPointInfo().GetPickedPoint()));
+            Assert.Equal("not enough skill point", Net.Result(r => client.learn_skill_active_req(1, 100002, r)));
+
+            Assert.Equal("ok", Net.Result(r => client.reset_skill_active_req(1, r)));
+            Assert.Equal((4, 0, 90L), (pc.skill_point, pc.active_skills.used_point, client.sws().cash));
+        }
+    }
+}

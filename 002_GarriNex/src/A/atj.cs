@@ -69,6 +69,11 @@ namespace A
 			this.stats.rmh = pc.GetInt("defense");
 			this.stats.rmi = pc.GetInt("max_hp");
 			this.stats.rmn = pc.GetInt("critical");
+			// 스킬 목록이 온 기록만
+			if (pc.ContainsKey("skill_active"))
+			{
+				this.ParseActiveSkills(pc.GetArray("skill_active"));
+			}
 		}
 
 		public int qzo()
@@ -191,6 +196,44 @@ namespace A
 		public ath GetSkillSlotData()
 		{
 			return new ath(this.skill_selected);
+		}
+
+		// 스킬 (skill_active 목록에서 만든다)
+		private skill_active active_skill_set = new skill_active();
+		private List<object> active_skill_source;
+
+		public skill_active active_skills
+		{
+			get
+			{
+				if (this.active_skill_source != this.skill_active)
+				{
+					this.active_skill_source = this.skill_active;
+					this.active_skill_set.Setup(this.class_type, this.skill_active);
+				}
+				return this.active_skill_set;
+			}
+		}
+
+		public byte character_type
+		{
+			get { return (byte)this.class_type; }
+		}
+
+		// 남은 스킬 포인트
+		public int skill_point
+		{
+			get { return this.passive_skill_point; }
+		}
+
+		public int GetRemainSkillPoint()
+		{
+			return this.passive_skill_point;
+		}
+
+		public skill_active GetSkillPointInfo()
+		{
+			return this.active_skills;
 		}
 	}
 }

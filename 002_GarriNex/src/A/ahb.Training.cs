@@ -1,0 +1,63 @@
+using System.Collections;
+using TelteLor.MiniJSON;
+using UnityEngine;
+
+namespace A {
+	public sealed partial class ahb : MonoBehaviour {
+		/// <summary>
+		/// One more level of the character's skill for one skill point; the server answers with
+		/// the character's skills and remaining points.
+		/// </summary>
+		public IEnumerator learn_skill_active_req(int pc_uid, int skill_ref_id, JsonDic arg_recv_info)
+		{
+			JsonDic send_msg = new JsonDic();
+			JsonDic recv_info = new JsonDic();
+
+			send_msg.Add("pc_uid", pc_uid);
+			send_msg.Add("skill_ref_id", skill_ref_id);
+
+			yield return this.kye("learn_skill_active_req", send_msg, recv_info);
+
+			if ("ok" == recv_info.GetString("result"))
+			{
+				this.ApplyPcSkills(pc_uid, recv_info);
+			}
+
+			arg_recv_info.CopyFrom(recv_info);
+		}
+
+		/// <summary>
+		/// Every skill point the character put into its skills back, for cash.
+		/// </summary>
+		public IEnumerator reset_skill_active_req(int pc_uid, JsonDic arg_recv_info)
+		{
+			JsonDic send_msg = new JsonDic();
+			JsonDic recv_info = new JsonDic();
+
+			send_msg.Add("pc_uid", pc_uid);
+
+			yield return this.kye("reset_skill_active_req", send_msg, recv_info);
+
+			if ("ok" == recv_info.GetString("result"))
+			{
+				this.kxm.kbu(recv_info.GetLong("cash"));
+				this.ApplyPcSkills(pc_uid, recv_info);
+			}
+
+			arg_recv_info.CopyFrom(recv_info);
+		}
+
+		// 캐릭터 스킬과 포인트 반영
+		private void ApplyPcSkills(int pc_uid, JsonDic recv_info)
+		{
+			foreach (atj pc in this.kxm.pcs)
+			{
+				if (pc.qzo() == pc_uid)
+				{
+					pc.ParseActiveSkills(recv_info.GetArray("_pc_skill_active"));
+					pc.qzr(recv_info.GetInt("passive_skill_point"));
+				}
+			}
+		}
+	}
+}
