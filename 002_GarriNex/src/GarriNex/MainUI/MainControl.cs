@@ -80,6 +80,9 @@ namespace GarriNex.MainUI
 			UI_MenuShortCut.instance.Show();
 			BgManager.ShowMainHud();
 			PlayMainBGM();
+
+			// 튜토리얼 (씬 전환이 시작하는 부분)
+			UI_Tutorial.instance.StartTutorial(hint);
 		}
 
 		public PCModel GetCharModel()

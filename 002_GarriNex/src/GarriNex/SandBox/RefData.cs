@@ -47,6 +47,7 @@ namespace GarriNex.SandBox
 			new KeyValuePair<string, Type>("ref_skill_active", typeof(RefSkillActive)),
 			new KeyValuePair<string, Type>("ref_skill_active_exclusive_sub", typeof(RefSkillActiveExclusiveSub)),
 			new KeyValuePair<string, Type>("ref_skill_active_select", typeof(RefSkillActiveSelect)),
+			new KeyValuePair<string, Type>("ref_tutorial", typeof(RefTutorial)),
 		};
 
 		Dictionary<string, RefDataTable> tables = new Dictionary<string, RefDataTable>();
