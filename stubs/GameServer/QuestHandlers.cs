@@ -1,5 +1,6 @@
 // Stand-in for the game's server: main quests (accept, progress, clear with rewards), sub quest
-// missions (accept, progress, reward) and the characters' skills (learn, reset).
+// missions (accept, progress, reward), the characters' skills (learn, reset) and the guardian
+// expedition (regions, send, instant finish, rewards with guardian exp).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -9,6 +10,10 @@ namespace GameServer
 {
     public sealed partial class Account
     {
+        /// <summary>The last expedition region opened (0: none) and the missions sent: state, end_time, guardian_uids.</summary>
+        public int ExpeditionRegion;
+        public Dictionary<int, JsonObject> ExpeditionMissions = new Dictionary<int, JsonObject>();
+
         /// <summary>Main quests by quest ref id: accepted, cleared, goal counts.</summary>
         public Dictionary<int, JsonObject> QuestMain = new Dictionary<int, JsonObject>();
 
@@ -204,6 +209,137 @@ namespace GameServer
             learned.Clear();
             JsonObject answer = SkillAnswer(pc);
             answer["cash"] = me.Cash;
+            return answer;
+        }
+
+        JsonObject Expedition { get { return s.Rules["expedition"].AsObject(); } }
+
+        /// <summary>The highest region whose open_level the account's level reaches.</summary>
+        int OpenableRegion(Account me)
+        {
+            return Expedition["regions"].AsArray().Where(r => (int)r["open_level"] <= me.MainLevel).Select(r => (int)r["region_index"]).DefaultIfEmpty(0).Max();
+        }
+
+        /// <summary>The mission's state (1 ready, 2 running, 3 ended) with its end time and guardians.</summary>
+        JsonObject MissionState(Account me, JsonNode mission)
+        {
+            int id = (int)mission["mission_ref_id"];
+            JsonObject m = new JsonObject { ["mission_ref_id"] = id, ["region_index"] = mission["region_index"].DeepClone(), ["occupation_ref_id"] = 0, ["state"] = 1, ["end_time"] = "", ["guardian_uids"] = new JsonArray() };
+            if (me.ExpeditionMissions.TryGetValue(id, out JsonObject sent))
+            {
+                m["state"] = s.Now >= DateTime.Parse((string)sent["end_time"]) ? 3 : 2;
+                m["end_time"] = sent["end_time"].DeepClone();
+                m["guardian_uids"] = sent["guardian_uids"].DeepClone();
+            }
+            return m;
+        }
+
+        /// <summary>The missions of the opened regions, or only the ones sent.</summary>
+        JsonObject ExpeditionJson(Account me, bool sentOnly)
+        {
+            JsonArray missions = new JsonArray();
+            foreach (JsonNode mission in Expedition["missions"].AsArray())
+                if ((int)mission["region_index"] <= me.ExpeditionRegion && (!sentOnly || me.ExpeditionMissions.ContainsKey((int)mission["mission_ref_id"])))
+                    missions.Add(MissionState(me, mission));
+            return new JsonObject { ["opened_region"] = me.ExpeditionRegion, ["openable_region"] = OpenableRegion(me), ["missions"] = missions };
+        }
+
+        JsonObject ExpeditionAnswer(Account me) { return new JsonObject { ["_user_expedition"] = ExpeditionJson(me, false) }; }
+
+        JsonNode ExpeditionMission(Account me, int id)
+        {
+            JsonNode mission = Expedition["missions"].AsArray().FirstOrDefault(m => (int)m["mission_ref_id"] == id);
+            if (mission == null) throw new Fail("no such mission");
+            if ((int)mission["region_index"] > me.ExpeditionRegion) throw new Fail("region locked");
+            return mission;
+        }
+
+        public JsonObject load_user_expedition_req(Call c) { return ExpeditionAnswer(c.Me); }
+
+        public JsonObject view_my_expedition_missions_req(Call c) { return new JsonObject { ["_user_expedition"] = ExpeditionJson(c.Me, true) }; }
+
+        /// <summary>Only the region after the last opened one, once the level reaches it, for its gold.</summary>
+        public JsonObject open_expedition_region_req(Call c)
+        {
+            Account me = c.Me;
+            int index = c.Int("region_index");
+            if (index != me.ExpeditionRegion + 1 || index > OpenableRegion(me)) throw new Fail("region locked");
+            int gold = (int)Expedition["regions"].AsArray().First(r => (int)r["region_index"] == index)["open_gold"];
+            if (me.Gold < gold) throw new Fail("not enough gold");
+            me.Gold -= gold;
+            me.ExpeditionRegion = index;
+            JsonObject answer = ExpeditionAnswer(me);
+            answer["_user_game"] = me.UserGame();
+            return answer;
+        }
+
+        /// <summary>The mission's number of the account's guardians, none already out, for mission_time minutes.</summary>
+        public JsonObject send_expedition_req(Call c)
+        {
+            Account me = c.Me;
+            int id = c.Int("mission_ref_id");
+            JsonNode mission = ExpeditionMission(me, id);
+            if (me.ExpeditionMissions.ContainsKey(id)) throw new Fail("mission busy");
+            JsonArray uids = c.Arr("guardian_uids");
+            if (uids.Count != (int)mission["guardian_count"]) throw new Fail("wrong guardian count");
+            foreach (JsonNode uid in uids)
+            {
+                if (!me.Guardians.Any(g => (long)g["guardian_uid"] == (long)uid)) throw new Fail("no such guardian");
+                if (me.ExpeditionMissions.Values.Any(m => m["guardian_uids"].AsArray().Any(u => (long)u == (long)uid))) throw new Fail("guardian busy");
+            }
+            me.ExpeditionMissions[id] = new JsonObject { ["end_time"] = State.Time(s.Now.AddMinutes((int)mission["mission_time"])), ["guardian_uids"] = uids.DeepClone() };
+            return ExpeditionAnswer(me);
+        }
+
+        /// <summary>A running mission ends now for instant_finish_cash per started 10 minutes left.</summary>
+        public JsonObject finish_expedition_instant_req(Call c)
+        {
+            Account me = c.Me;
+            int id = c.Int("mission_ref_id");
+            ExpeditionMission(me, id);
+            if (!me.ExpeditionMissions.TryGetValue(id, out JsonObject sent) || s.Now >= DateTime.Parse((string)sent["end_time"])) throw new Fail("not running");
+            int cost = (int)Math.Ceiling((DateTime.Parse((string)sent["end_time"]) - s.Now).TotalMinutes / 10) * (int)Expedition["instant_finish_cash"];
+            if (me.Cash < cost) throw new Fail("not enough cash");
+            me.Cash -= cost;
+            sent["end_time"] = State.Time(s.Now);
+            JsonObject answer = ExpeditionAnswer(me);
+            answer["_user_game"] = me.UserGame();
+            return answer;
+        }
+
+        /// <summary>
+        /// An ended mission pays its rewards (1 gold, 2 cash, 3 item) and its guardian_exp to each
+        /// guardian sent, a level for each level * guardian_exp_per_level; the mission is ready again.
+        /// </summary>
+        public JsonObject complete_expedition_req(Call c)
+        {
+            Account me = c.Me;
+            int id = c.Int("mission_ref_id");
+            JsonNode mission = ExpeditionMission(me, id);
+            if (!me.ExpeditionMissions.TryGetValue(id, out JsonObject sent) || s.Now < DateTime.Parse((string)sent["end_time"])) throw new Fail("not finished");
+            me.ExpeditionMissions.Remove(id);
+            JsonArray items = new JsonArray();
+            foreach (JsonNode r in mission["rewards"].AsArray())
+                Pay(me, new[] { 0, 10, 30, 50 }[(int)r["type"]], (int)r["ref_id"], (int)r["amount"], items);
+            JsonArray changed = new JsonArray();
+            foreach (JsonNode uid in sent["guardian_uids"].AsArray())
+            {
+                JsonNode g = me.Guardians.First(x => (long)x["guardian_uid"] == (long)uid);
+                int before = (int)g["level"], exp = ((int?)g["exp"] ?? 0) + (int)mission["guardian_exp"];
+                while (exp >= (int)g["level"] * (int)Expedition["guardian_exp_per_level"])
+                {
+                    exp -= (int)g["level"] * (int)Expedition["guardian_exp_per_level"];
+                    g["level"] = (int)g["level"] + 1;
+                }
+                g["exp"] = exp;
+                changed.Add(new JsonObject { ["guardian_uid"] = uid.DeepClone(), ["level_before"] = before, ["level"] = g["level"].DeepClone(), ["exp"] = exp });
+            }
+            JsonObject answer = ExpeditionAnswer(me);
+            answer["rewards"] = mission["rewards"].DeepClone();
+            answer["guardians"] = changed;
+            answer["reward_items"] = items;
+            answer["_guardians"] = me.Guardians.DeepClone();
+            answer["_user_game"] = me.UserGame();
             return answer;
         }
     }

@@ -239,9 +239,23 @@ namespace A
 		// 메인 퀘스트
 		private axa quest_main = new axa();
 
-		public axa tlo()
+		public axa GetQuestMain()
 		{
 			return this.quest_main;
+		}
+
+		// 수호영웅 원정
+		private avw expedition = new avw();
+		private awb guardian_jobs = new awb();
+
+		public avw GetExpedition()
+		{
+			return this.expedition;
+		}
+
+		public awb GetGuardianJobs()
+		{
+			return this.guardian_jobs;
 		}
 	}
 }

@@ -14,7 +14,7 @@ namespace A {
 
 			if ("ok" == recv_info.GetString("result"))
 			{
-				this.kxm.tlo().Parse(recv_info.GetArray("_user_quest_main"));
+				this.kxm.GetQuestMain().Parse(recv_info.GetArray("_user_quest_main"));
 			}
 
 			arg_recv_info.CopyFrom(recv_info);
@@ -32,7 +32,7 @@ namespace A {
 
 			if ("ok" == recv_info.GetString("result"))
 			{
-				this.kxm.tlo().Parse(recv_info.GetArray("_user_quest_main"));
+				this.kxm.GetQuestMain().Parse(recv_info.GetArray("_user_quest_main"));
 			}
 
 			arg_recv_info.CopyFrom(recv_info);
@@ -57,7 +57,7 @@ namespace A {
 			{
 				this.kxm.kcr(recv_info.GetDic("_user_game"));
 				this.kxm.svf().raj(recv_info.GetArray("reward_items"));
-				this.kxm.tlo().Parse(recv_info.GetArray("_user_quest_main"));
+				this.kxm.GetQuestMain().Parse(recv_info.GetArray("_user_quest_main"));
 			}
 
 			arg_recv_info.CopyFrom(recv_info);

@@ -14,7 +14,7 @@ namespace A
 
 		public static axa sgz()
 		{
-			return ahb.kxx().sws().tlo();
+			return ahb.kxx().sws().GetQuestMain();
 		}
 
 		/// <summary>

@@ -1,0 +1,57 @@
+using System.Collections.Generic;
+
+namespace A
+{
+	/// <summary>
+	/// What the user's guardians are out doing (training sip: the kind of job, e.g. the
+	/// expedition, and the job's ref id), as the last expedition record gave it.
+	/// </summary>
+	public sealed class awb
+	{
+		// 훈련 종류
+		public const int SIP_EXPEDITION = 1;
+
+		public sealed class awc
+		{
+			public long rwu;		// guardian uid
+			public int sip;
+			public int ref_id;
+		}
+
+		private List<awc> jobs = new List<awc>();
+
+		public static awb rwr()
+		{
+			return ahb.kxx().sws().GetGuardianJobs();
+		}
+
+		public void Setup(List<avw.avx> missions)
+		{
+			this.jobs.Clear();
+			foreach (avw.avx mission in missions)
+			{
+				foreach (long uid in mission.guardian_uids)
+				{
+					awc job = new awc();
+					job.rwu = uid;
+					job.sip = SIP_EXPEDITION;
+					job.ref_id = mission.rvz;
+					this.jobs.Add(job);
+				}
+			}
+		}
+
+		/// <summary>
+		/// The guardian's job, null when it has none.
+		/// </summary>
+		public awc rws(long guardian_uid)
+		{
+			return this.jobs.Find(j => j.rwu == guardian_uid);
+		}
+
+		public List<awc> rws(int sip, int ref_id)
+		{
+			return this.jobs.FindAll(j => j.sip == sip && j.ref_id == ref_id);
+		}
+	}
+}
