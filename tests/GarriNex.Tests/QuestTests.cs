@@ -119,7 +119,7 @@ namespace GarriNex.Tests
         public void Dispose() { server.Dispose(); }
 
         [Fact]
-        public void ASkillIsLearnedWithAPointOnceUnlockedAndTheResetGivesThePointsBack()
+        public void ASkillIsLearnedWithAPointOnceUnlockedAndTheResetPopupGivesThePointsBack()
         {
             A.ahb client = A.ahb.kxx();
             A.atj pc = client.sws().svf();
@@ -131,8 +131,11 @@ namespace GarriNex.Tests
             Assert.Equal((0, 4), (pc.GetRemainSkillPoint(), pc.GetSkillPointInfo().GetPickedPoint()));
             Assert.Equal("not enough skill point", Net.Result(r => client.learn_skill_active_req(1, 100002, r)));
 
-            Assert.Equal("ok", Net.Result(r => client.reset_skill_active_req(1, r)));
-            Assert.Equal((4, 0, 90L), (pc.skill_point, pc.active_skills.used_point, client.sws().cash));
+            GarriNex.Popup.UI_Popup_ResetSkill.Spawn_ResetSkillPoint(pc.active_skills.used_point);
+            Engine.Step(10);
+            Ui.Tap(GarriNex.Popup.UI_Popup_ResetSkill.instance.btn_ok.transform.position);
+            Net.Wait(() => pc.skill_point == 4);
+            Assert.Equal((0, 90L), (pc.active_skills.used_point, client.sws().cash));
         }
     }
 }

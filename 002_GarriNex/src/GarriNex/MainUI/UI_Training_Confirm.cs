@@ -1,0 +1,55 @@
+using System.Collections;
+using UnityEngine;
+using TelteLor.UI;
+using TelteLor.MiniJSON;
+
+namespace GarriNex.MainUI
+{
+	/// <summary>
+	/// The skill book's question before a skill point goes into a skill: the skill and the level
+	/// it reaches. Yes learns it on the server; the board redraws from the skill's revision.
+	/// </summary>
+	public class UI_Training_Confirm : MonoBehaviour
+	{
+		public TextLabel txt_name;
+		public TextLabel txt_level;
+		public ButtonControl btn_ok;
+		public ButtonControl btn_cancel;
+
+		A.skill_active_data skill;
+
+		void Awake()
+		{
+			btn_ok.SetCallback(gameObject, "OnBtnOK");
+			btn_cancel.SetCallback(gameObject, "OnBtnCancel");
+		}
+
+		public void Setup(A.skill_active_data s)
+		{
+			skill = s;
+			txt_name.SetText(s.GetName());
+			txt_level.SetText(string.Format(MultiLangTable.GetString("SKILL_LEVEL_TEXT"), s.GetLevel() + 1, s.ref_data.max_level));
+		}
+
+		public void Show()
+		{
+			gameObject.SetActive(true);
+		}
+
+		IEnumerator OnBtnOK(ButtonControl b)
+		{
+			gameObject.SetActive(false);
+			JsonDic result = new JsonDic();
+			yield return A.ahb.kxx().learn_skill_active_req(A.ahb.kxx().sws().svf().qzo(), skill.GetSkillId(), result);
+			if (result.GetString("result") != "ok")
+			{
+				GarriNex.Popup.UI_Popup.Spawn_CommonSendReqError(result.GetString("result"));
+			}
+		}
+
+		void OnBtnCancel(ButtonControl b)
+		{
+			gameObject.SetActive(false);
+		}
+	}
+}
