@@ -244,6 +244,40 @@ namespace A
 			return this.quest_main;
 		}
 
+		// 지금 보고 있는 화면 (팁)
+		private GarriNex.SandBox.UIProcessTip process_tip = GarriNex.SandBox.UIProcessTip.nothing;
+
+		public void kbu(GarriNex.SandBox.UIProcessTip tip)
+		{
+			this.process_tip = tip;
+		}
+
+		public void SetProcessTip(GarriNex.SandBox.UIProcessTip tip)
+		{
+			this.process_tip = tip;
+		}
+
+		public GarriNex.SandBox.UIProcessTip GetUIProcessTip()
+		{
+			return this.process_tip;
+		}
+
+		/// <summary>
+		/// Contents that open with the current character's level (the level each needs).
+		/// </summary>
+		public enum MoonSlot
+		{
+			SkillPointReset,
+		}
+
+		private static readonly Dictionary<MoonSlot, int> moon_slot_levels = new Dictionary<MoonSlot, int> { { MoonSlot.SkillPointReset, 5 } };
+
+		public static bool IsOpenMoonSlot(MoonSlot slot)
+		{
+			atj pc = ahb.kxx().sws().svf();
+			return pc != null && pc.qza() >= moon_slot_levels[slot];
+		}
+
 		// 수호영웅 원정
 		private avw expedition = new avw();
 		private awb guardian_jobs = new awb();

@@ -47,6 +47,40 @@ namespace A {
 			arg_recv_info.CopyFrom(recv_info);
 		}
 
+		// 플레이어 정보 동기화 간격 (초)
+		private const float PLAYER_SYNC_SECONDS = 60f;
+		private float last_player_sync = -PLAYER_SYNC_SECONDS;
+
+		/// <summary>
+		/// When the characters held are older than the sync interval, reads them again from the
+		/// server into the same character objects.
+		/// </summary>
+		public IEnumerator HasPlayerExistedForDuration(agv user_data)
+		{
+			if (Time.time - this.last_player_sync < PLAYER_SYNC_SECONDS)
+			{
+				yield break;
+			}
+			this.last_player_sync = Time.time;
+
+			JsonDic recv_info = new JsonDic();
+			yield return this.kye("load_user_pc_req", new JsonDic(), recv_info);
+
+			if ("ok" == recv_info.GetString("result"))
+			{
+				foreach (JsonDic data in recv_info.GetArray("_pc"))
+				{
+					foreach (atj pc in user_data.pcs)
+					{
+						if (pc.qzo() == data.GetInt("pc_uid"))
+						{
+							pc.Parse(data);
+						}
+					}
+				}
+			}
+		}
+
 		// 캐릭터 스킬과 포인트 반영
 		private void ApplyPcSkills(int pc_uid, JsonDic recv_info)
 		{

@@ -235,5 +235,23 @@ namespace A
 		{
 			return this.active_skills;
 		}
+
+		public skill_active GetSkillTrainings()
+		{
+			return this.active_skills;
+		}
+
+		public skill_active GetPassiveSkills()
+		{
+			return this.active_skills;
+		}
+
+		/// <summary>
+		/// Changes with the character's skills and its skill points.
+		/// </summary>
+		public int revision
+		{
+			get { return this.active_skills.revision * 1000 + this.passive_skill_point; }
+		}
 	}
 }

@@ -97,6 +97,14 @@ namespace A
 			return list.ToArray();
 		}
 
+		/// <summary>
+		/// The skill's training under way; skills are learned at once here, so none is.
+		/// </summary>
+		public training_dummy FindTraining(int skill_id)
+		{
+			return null;
+		}
+
 		// 투자한 포인트
 		public int GetPickedPoint()
 		{

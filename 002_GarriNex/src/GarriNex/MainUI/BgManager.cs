@@ -253,6 +253,11 @@ namespace GarriNex.MainUI
 			EnterSection(SectionPos.House, Step.Training);
 		}
 
+		public void StartTrainingCharacterIdle(int character_type, bool start)
+		{
+			EnterSection(SectionPos.House, Step.Training);
+		}
+
 		public void End_Training()
 		{
 			EndSection();

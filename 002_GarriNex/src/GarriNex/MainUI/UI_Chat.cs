@@ -24,5 +24,11 @@ namespace GarriNex.MainUI
 		{
 			chat_name = A.ahb.kxx().sws().nickname;
 		}
+
+		// 채팅창 숨기기
+		public void HideChatWnd()
+		{
+			gameObject.SetActive(false);
+		}
 	}
 }

@@ -44,9 +44,9 @@ namespace GarriNex.MainUI
 		public float							board_base_y;
 		public float							line_size_y;
 
-		private Model.CharacterData				cur_character				= null;
-		private Model.SkillActive				skill_active				= null;
-		private Model.SkillTraining				skill_training_dummy		= null;
+		private A.atj				cur_character				= null;
+		private A.skill_active_data				skill_active				= null;
+		private A.training_dummy				skill_training_dummy		= null;
 		/// <summary>
 		/// Setup resets both to -1 so the next RefreshData treats the skill and its training as
 		/// changed.
@@ -86,7 +86,7 @@ namespace GarriNex.MainUI
 		/// <summary>
 		/// Returns early, keeping the previous skill, when the character model has no char_data.
 		/// </summary>
-		public void Setup(Model.SkillActive s)
+		public void Setup(A.skill_active_data s)
 		{
 			cur_character = MainControl.instance.GetCharModel().char_data;
 			if (cur_character == null)

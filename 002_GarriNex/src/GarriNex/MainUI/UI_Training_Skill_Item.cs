@@ -29,11 +29,11 @@ namespace GarriNex.MainUI
 		/// </summary>
 		private Vector3						or_scale;
 		private bool						locked						= false;
-		private Model.SkillActive			pc_skill					= null;
+		private A.skill_active_data			pc_skill					= null;
 		private int							revision_id					= 0;
 		private bool						registered_check			= false;
 
-		public Model.SkillActive GetSkillActive()
+		public A.skill_active_data GetSkillActive()
 		{
 			return pc_skill;
 		}
@@ -66,9 +66,9 @@ namespace GarriNex.MainUI
 			return locked;
 		}
 
-		public void Setup(Model.SkillActive ps)
+		public void Setup(A.skill_active_data ps)
 		{
-			Model.CharacterData	cur_character	= MainControl.instance.GetCharModel().char_data;
+			A.atj	cur_character	= MainControl.instance.GetCharModel().char_data;
 
 			icon.gameObject.SetActive(true);
 			pc_skill				= ps;

@@ -22,8 +22,8 @@ namespace GarriNex.MainUI
 		/// touch down.
 		/// </summary>
 		protected UI_Training_Talent_Item			down_item					= null;
-		private Model.CharacterData					cur_character				= null;
-		private Model.PassiveSkills					cur_passive					= null;
+		private A.atj					cur_character				= null;
+		private A.skill_active					cur_passive					= null;
 		private int									revision_id					= -1;
 		private int									char_revision_id			= -1;
 		private int									select_item_revision_id		= -1;

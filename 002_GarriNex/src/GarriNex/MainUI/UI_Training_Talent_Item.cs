@@ -28,9 +28,9 @@ namespace GarriNex.MainUI
 		public Texture						frame_lock;
 		private Vector3						or_scale;
 		private bool						locked						= false;
-		private Model.PassiveSkill			pc_skill					= null;
+		private A.skill_active_data			pc_skill					= null;
 
-		public Model.PassiveSkill GetSkill()
+		public A.skill_active_data GetSkill()
 		{
 			return pc_skill;
 		}
@@ -52,7 +52,7 @@ namespace GarriNex.MainUI
 			RefreshData();
 		}
 
-		public void Setup(Model.PassiveSkill ps)
+		public void Setup(A.skill_active_data ps)
 		{
 			pc_skill = ps;
 			RefreshData();

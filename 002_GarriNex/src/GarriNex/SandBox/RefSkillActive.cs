@@ -14,6 +14,7 @@ namespace GarriNex.SandBox {
             public short attack_lead_turn;
             public short cooltime_turn;
             public short max_level;
+            public int time_to_learn;
             public string icon;
             public string res_obj;
             
