@@ -78,9 +78,18 @@ namespace GarriNex.Tests
             Assert.True(quest.rao() && !quest.rap());
             Assert.Equal("not completed", Net.Result(r => client.kzb(1, 0, r)));
 
+            Engine.Step(2);
+            GarriNex.MainUI.UI_QuestProcess process = GarriNex.MainUI.UI_QuestProcess.instance;
+            Assert.Equal("고블린 토벌 0/1", process.txt_process.text);
+            Assert.False(process.btn_open.gameObject.activeSelf);
+
             Net.Battle(12001);
             Net.Result(client.load_user_quest_main_req);
             Assert.True(quest.rap());
+            Engine.Step(2);
+            Assert.Equal("고블린 토벌 1/1", process.txt_process.text);
+            Ui.Tap(process.btn_open.transform.position);
+            Assert.Equal(GarriNex.MainUI.BgManager.Step.Quest, GarriNex.MainUI.BgManager.instance.GetStep());
             int gold = Me.kbv();
             Assert.Equal("ok", Net.Result(r => client.kzb(1, 0, r)));
             Assert.Equal((gold + 100, 105L), (Me.kbv(), Me.cash));

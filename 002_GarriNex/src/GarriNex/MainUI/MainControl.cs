@@ -81,6 +81,9 @@ namespace GarriNex.MainUI
 			BgManager.ShowMainHud();
 			PlayMainBGM();
 
+			// 퀘스트 진행
+			UI_QuestProcess.instance.Check_n_Show();
+
 			// 튜토리얼 (씬 전환이 시작하는 부분)
 			UI_Tutorial.instance.StartTutorial(hint);
 		}
