@@ -17,6 +17,9 @@ namespace GameServer
         /// <summary>Main quests by quest ref id: accepted, cleared, goal counts.</summary>
         public Dictionary<int, JsonObject> QuestMain = new Dictionary<int, JsonObject>();
 
+        /// <summary>Whether the reward for rewarding enough sub quest missions is taken.</summary>
+        public bool SubMissionCompleteReceived;
+
         /// <summary>
         /// Counts n for every goal of that mission type on that map and target (target 0: any) of
         /// the accepted main quests and sub quest missions, up to the goal.
@@ -165,7 +168,29 @@ namespace GameServer
             m["recieved_reward"] = 1;
             JsonArray items = new JsonArray();
             Pay(me, (int?)m["reward_type"] ?? 0, (int?)m["reward_ref_id"] ?? 0, (int?)m["reward_value"] ?? 0, items);
-            return new JsonObject { ["_user_game"] = me.UserGame(), ["reward_items"] = items, ["_user_sub_quest_mission"] = me.SubQuestMission.DeepClone() };
+            return new JsonObject { ["_user_game"] = me.UserGame(), ["reward_items"] = items, ["_user_sub_quest_mission"] = me.SubQuestMission.DeepClone(), ["_user_sub_quest_mission_complete"] = SubMissionComplete(me) };
+        }
+
+        /// <summary>The missions rewarded, how many the complete reward takes, whether it is taken, and the reward.</summary>
+        JsonObject SubMissionComplete(Account me)
+        {
+            JsonObject complete = s.Rules["sub_quest_mission_complete"].DeepClone().AsObject();
+            complete["recieved_count"] = me.SubQuestMission.Count(m => ((int?)m["recieved_reward"] ?? 0) == 1);
+            complete["received"] = me.SubMissionCompleteReceived ? 1 : 0;
+            return complete;
+        }
+
+        /// <summary>Once goal_count missions are rewarded, their complete reward, once.</summary>
+        public JsonObject get_sub_quest_mission_complete_reward_req(Call c)
+        {
+            Account me = c.Me;
+            JsonObject complete = SubMissionComplete(me);
+            if (me.SubMissionCompleteReceived) throw new Fail("already received");
+            if ((int)complete["recieved_count"] < (int)complete["goal_count"]) throw new Fail("not completed");
+            me.SubMissionCompleteReceived = true;
+            JsonArray items = new JsonArray();
+            Pay(me, (int)complete["reward_type"], (int)complete["reward_ref_id"], (int)complete["reward_value"], items);
+            return new JsonObject { ["_user_game"] = me.UserGame(), ["reward_items"] = items, ["_user_sub_quest_mission_complete"] = SubMissionComplete(me) };
         }
 
         JsonObject SkillAnswer(Pc pc)

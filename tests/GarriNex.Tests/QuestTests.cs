@@ -98,9 +98,10 @@ namespace GarriNex.Tests
         }
 
         [Fact]
-        public void ASubQuestMissionPaysItsRewardOnlyOnceItsGoalIsReached()
+        public void ASubQuestMissionPaysItsRewardOnlyOnceItsGoalIsReachedAndEnoughPayTheCompleteReward()
         {
             short slot = 1;
+            Assert.Equal("not completed", Net.Result(client.tcp));
             Assert.Equal("not completed", Net.Result(r => client.kyl(slot, r)));
             Assert.Equal("ok", Net.Result(r => client.kyk(slot, r)));
             Net.Battle(12001);
@@ -113,6 +114,11 @@ namespace GarriNex.Tests
             Assert.Equal(gold + 50, Me.kbv());
             Assert.Equal(1, Me.sus().slot[slot].recieved_reward);
             Assert.Equal("already received", Net.Result(r => client.kyl(slot, r)));
+
+            Assert.Equal((2, 2), (Me.sus().sll, Me.sus().slm));
+            Assert.Equal("ok", Net.Result(client.tcp));
+            Assert.Equal((1, 110L), (Me.sus().sln, Me.cash));
+            Assert.Equal("already received", Net.Result(client.tcp));
         }
     }
 }

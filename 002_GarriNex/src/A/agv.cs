@@ -221,6 +221,12 @@ namespace A
 			return this.sub_quest_mission;
 		}
 
+		// 서브 미션 퀘스트 (sus()와 같은 진행)
+		public SubQuestMissionProgress suu()
+		{
+			return this.sub_quest_mission;
+		}
+
 		public SubQuestTrainProgress sut()
 		{
 			return this.sub_quest_train;

@@ -98,9 +98,36 @@ namespace A {
 				this.kxm.kcr(recv_info.GetDic("_user_game"));
 				this.kxm.svf().raj(recv_info.GetArray("reward_items"));
 				this.kxm.sus().slv(recv_info.GetArray("_user_sub_quest_mission"));
+				this.kxm.sus().ParseComplete(recv_info.GetDic("_user_sub_quest_mission_complete"));
 			}
 
 			arg_recv_info.CopyFrom(recv_info);
+		}
+
+		/// <summary>
+		/// The reward for rewarding enough sub quest missions, once they are.
+		/// </summary>
+		public IEnumerator tcp(JsonDic arg_recv_info)
+		{
+			JsonDic send_msg = new JsonDic();
+			JsonDic recv_info = new JsonDic();
+
+			yield return this.kye("get_sub_quest_mission_complete_reward_req", send_msg, recv_info);
+
+			if ("ok" == recv_info.GetString("result"))
+			{
+				this.kxm.kcr(recv_info.GetDic("_user_game"));
+				this.kxm.svf().raj(recv_info.GetArray("reward_items"));
+				this.kxm.sus().ParseComplete(recv_info.GetDic("_user_sub_quest_mission_complete"));
+			}
+
+			arg_recv_info.CopyFrom(recv_info);
+		}
+
+		// 서브 미션 퀘스트 완료 보상 (SubMissionQuest)
+		public IEnumerator lde(JsonDic arg_recv_info)
+		{
+			yield return this.tcp(arg_recv_info);
 		}
 
 		// 서브 퀘스트 미션 수락 (SubMissionQuest)

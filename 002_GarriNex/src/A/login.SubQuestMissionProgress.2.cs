@@ -1,0 +1,50 @@
+using System;
+
+namespace A
+{
+    /// <summary>
+    /// The reward for rewarding enough sub quest missions of the day: how many are rewarded
+    /// (sll/sku), how many it takes (slm/skv), whether it is taken (sln/skw) and what it is: type
+    /// (slo/skx), ref id (slp/sky) and amount (slq/skz), under both names the callers use.
+    /// </summary>
+    public sealed partial class SubQuestMissionProgress : adq
+    {
+        public int complete_goal_count;
+        public int complete_reward_received;
+        public int complete_reward_type;
+        public int complete_reward_ref_id;
+        public int complete_reward_value;
+
+        /// <summary>
+        /// A _user_sub_quest_mission_complete record.
+        /// </summary>
+        public void ParseComplete(TelteLor.MiniJSON.JsonDic _data)
+        {
+            if (_data == null)
+            {
+                return;
+            }
+            this.sub_quest_mission_recieved_count = _data.GetInt("recieved_count");
+            this.complete_goal_count = _data.GetInt("goal_count");
+            this.complete_reward_received = _data.GetInt("received");
+            this.complete_reward_type = _data.GetInt("reward_type");
+            this.complete_reward_ref_id = _data.GetInt("reward_ref_id");
+            this.complete_reward_value = _data.GetInt("reward_value");
+            this.revision += 1;
+        }
+
+        public int sll { get { return this.sub_quest_mission_recieved_count; } }
+        public int slm { get { return this.complete_goal_count; } }
+        public int sln { get { return this.complete_reward_received; } }
+        public int slo { get { return this.complete_reward_type; } }
+        public int slp { get { return this.complete_reward_ref_id; } }
+        public int slq { get { return this.complete_reward_value; } }
+
+        public int sku { get { return this.sll; } }
+        public int skv { get { return this.slm; } }
+        public int skw { get { return this.sln; } }
+        public int skx { get { return this.slo; } }
+        public int sky { get { return this.slp; } }
+        public int skz { get { return this.slq; } }
+    }
+}
