@@ -127,7 +127,10 @@ namespace GameServer
             return new JsonObject { ["_user_quest_main"] = QuestList(me) };
         }
 
-        /// <summary>An accepted quest with every goal reached pays its rewards and opens the next.</summary>
+        /// <summary>
+        /// An accepted quest with every goal reached pays its rewards (of those to choose from,
+        /// is_select, only the chosen row) and opens the next.
+        /// </summary>
         public JsonObject clear_quest_main_req(Call c)
         {
             Account me = c.Me;
@@ -135,10 +138,15 @@ namespace GameServer
             JsonObject q = OpenQuest(me, id);
             JsonArray subs = q["subs"].AsArray(), counts = q["sub_counts"].AsArray();
             if ((int)q["accepted"] == 0 || Enumerable.Range(0, subs.Count).Any(i => (int)counts[i] < (int)subs[i]["goal_count"])) throw new Fail("not completed");
+            JsonArray rewards = Quests.First(x => (int)x["quest_ref_id"] == id)["rewards"].AsArray();
+            int chosen = c.Int("reward_selected_ref_id");
+            bool choose = rewards.Any(r => ((int?)r["is_select"] ?? 0) == 1);
+            if (choose && !rewards.Any(r => ((int?)r["is_select"] ?? 0) == 1 && (int)r["ref_id"] == chosen)) throw new Fail("must select reward");
             q["cleared"] = 1;
             JsonArray items = new JsonArray();
-            foreach (JsonNode r in Quests.First(x => (int)x["quest_ref_id"] == id)["rewards"].AsArray())
-                Pay(me, (int)r["reward_type"], (int?)r["reward_ref_id"] ?? 0, (int)r["reward_count"], items);
+            foreach (JsonNode r in rewards)
+                if (((int?)r["is_select"] ?? 0) == 0 || (int)r["ref_id"] == chosen)
+                    Pay(me, (int)r["reward_type"], (int?)r["reward_ref_id"] ?? 0, (int)r["reward_count"], items);
             return new JsonObject { ["_user_game"] = me.UserGame(), ["reward_items"] = items, ["_user_quest_main"] = QuestList(me) };
         }
 

@@ -4,7 +4,6 @@ namespace GarriNex.MainUI
 	using A;
 	using UnityEngine;
 	using SandBox;
-	using Field;
 	using Popup;
 	using TelteLor;
 	using TelteLor.UI;
@@ -54,7 +53,7 @@ namespace GarriNex.MainUI
 			}
 			// With the quest process tip already active, skip the icon tip and wait straight for
 			// the info panel.
-			if (ahb.kxx().sws().kbt() == UIProcessTip.open_quest)
+			if (ahb.kxx().sws().GetUIProcessTip() == UIProcessTip.open_quest)
 			{
 				this.step = 1;
 				return;

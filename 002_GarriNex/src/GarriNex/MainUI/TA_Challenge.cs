@@ -1,6 +1,6 @@
 namespace GarriNex.MainUI
 {
-	using GarriNex.SandBox.RefTutorial;
+	using static GarriNex.SandBox.RefTutorial;
 	using A;
 	using TelteLor;
 	using GarriNex.SandBox;

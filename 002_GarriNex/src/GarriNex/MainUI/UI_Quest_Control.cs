@@ -388,7 +388,7 @@ namespace GarriNex.MainUI
 						if(api_sub_reward_result.GetString("result") == "ok")
 						{
 							UI_QuestProcess.instance.DeleteConfirm(complete_kind_id);
-							A.axq smsr = A.ahb.kxx().sws().suu();
+							A.SubQuestMissionProgress smsr = A.ahb.kxx().sws().suu();
 							if(smsr.skw == 0 && smsr.sku >= smsr.skv)
 							{
 								UI_MoneyInfo.instance.coin.Lock();

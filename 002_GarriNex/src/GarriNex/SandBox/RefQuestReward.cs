@@ -4,7 +4,8 @@ namespace GarriNex.SandBox
 {
 	/// <summary>
 	/// The rewards of the main quests: reward_type (10 gold, 30 gem, 50 potion, 70 friendship
-	/// point) with its ref id and count, several rows per quest.
+	/// point) with its ref id and count, several rows per quest; of the rows to choose from
+	/// (is_select) the user takes one.
 	/// </summary>
 	public class RefQuestReward : RefDataTable
 	{
@@ -54,6 +55,7 @@ namespace GarriNex.SandBox
 			public int		reward_type;
 			public int		reward_ref_id;
 			public int		reward_count;
+			public int		is_select;		// 1: one of the rewards to choose from
 		}
 	}
 }

@@ -1,0 +1,36 @@
+using System.Collections.Generic;
+
+namespace A
+{
+	/// <summary>
+	/// Which contents are open to the user: each opens when the current character reaches its
+	/// level.
+	/// </summary>
+	public sealed class avr
+	{
+		public enum avs
+		{
+			m3_quest,
+			REFORGE_SELECTION,
+		}
+
+		private static avr instance;
+		private static readonly Dictionary<avs, int> open_levels = new Dictionary<avs, int> { { avs.m3_quest, 1 }, { avs.REFORGE_SELECTION, 10 } };
+
+		public static avr rtd()
+		{
+			if (instance == null)
+			{
+				instance = new avr();
+			}
+			return instance;
+		}
+
+		// 열린 콘텐츠인가
+		public bool rte(avs contents)
+		{
+			atj pc = ahb.kxx().sws().svf();
+			return pc != null && pc.qza() >= open_levels[contents];
+		}
+	}
+}

@@ -1,0 +1,45 @@
+using UnityEngine;
+using TelteLor.UI;
+
+namespace GarriNex.MainUI
+{
+	/// <summary>
+	/// An icon of the quest list: type_index 1 is the main quest under way (the first the user
+	/// has not cleared), kept up to date from the user's quests.
+	/// </summary>
+	public class UI_QuestList_Icon : ButtonControl
+	{
+		public TextLabel title;
+		public int type_index = 1;
+
+		[HideInInspector]
+		public A.atk qmd;
+
+		int revision_id = -1;
+
+		public override void Update()
+		{
+			base.Update();
+			A.axa quests = A.axa.sgz();
+			if (revision_id == quests.revision)
+			{
+				return;
+			}
+			revision_id = quests.revision;
+
+			qmd = null;
+			foreach (A.atk quest in quests.quests.Values)
+			{
+				if (!quest.cleared && (qmd == null || quest.ram.quest_order < qmd.ram.quest_order))
+				{
+					qmd = quest;
+				}
+			}
+			gameObject.SetActive(qmd != null);
+			if (qmd != null)
+			{
+				title.SetText(qmd.thh());
+			}
+		}
+	}
+}
