@@ -253,5 +253,26 @@ namespace A
 		{
 			get { return this.active_skills.revision * 1000 + this.passive_skill_point; }
 		}
+
+		// 보상 종류
+		public enum EnumRewardType
+		{
+			REWARD_TYPE_NONE = 0,
+			REWARD_TYPE_GOLD = 1,
+			REWARD_TYPE_CASH = 2,
+			REWARD_TYPE_ITEM = 3,
+			REWARD_TYPE_TOKEN = 4,
+			REWARD_TYPE_EXP = 5,
+			REWARD_TYPE_USER_EXP = 6,
+			REWARD_TYPE_ABILITY_POINT = 7,
+			REWARD_TYPE_MISSION = 8,
+			REWARD_TYPE_UNKNOWNITEM = 9,
+		}
+
+		// 수호영웅이 하는 일 (훈련 종류)
+		public enum EnumTrainingSip
+		{
+			EXPEDITION = 1,
+		}
 	}
 }

@@ -3,14 +3,11 @@ using System.Collections.Generic;
 namespace A
 {
 	/// <summary>
-	/// What the user's guardians are out doing (training sip: the kind of job, e.g. the
-	/// expedition, and the job's ref id), as the last expedition record gave it.
+	/// What the user's guardians are out doing (training sip: the kind of job, atj.EnumTrainingSip,
+	/// and the job's ref id), as the last expedition record gave it.
 	/// </summary>
 	public sealed class awb
 	{
-		// 훈련 종류
-		public const int SIP_EXPEDITION = 1;
-
 		public sealed class awc
 		{
 			public long rwu;		// guardian uid
@@ -34,7 +31,7 @@ namespace A
 				{
 					awc job = new awc();
 					job.rwu = uid;
-					job.sip = SIP_EXPEDITION;
+					job.sip = (int)atj.EnumTrainingSip.EXPEDITION;
 					job.ref_id = mission.rvz;
 					this.jobs.Add(job);
 				}
