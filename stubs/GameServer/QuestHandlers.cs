@@ -1,6 +1,6 @@
 // Stand-in for the game's server: main quests (accept, progress, clear with rewards), sub quest
-// missions (accept, progress, reward), the characters' skills (learn, reset) and the guardian
-// expedition (regions, send, instant finish, rewards with guardian exp).
+// missions (accept, progress, reward), daily quests (progress, reward), the characters' skills
+// (learn, reset) and the guardian expedition (regions, send, instant finish, rewards with exp).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -39,13 +39,19 @@ namespace GameServer
                     m["current_count"] = Math.Min((int)m["current_count"] + n, (int)m["goal_count"]);
         }
 
-        /// <summary>A cleared battle on the map: each monster (1), each dropped item (2) and the map itself (3).</summary>
+        /// <summary>
+        /// A cleared battle on the map: each monster (1), each dropped item (2) and the map itself
+        /// (3) for the quests; one for the daily quests of battles (train_type 1).
+        /// </summary>
         public void BattleQuestProgress(JsonObject map, JsonArray dropped)
         {
             int id = (int)map["map_ref_id"];
             foreach (JsonNode m in map["monsters"].AsArray()) QuestProgress(1, id, (int)m["monster_ref_id"], 1);
             foreach (JsonNode d in dropped) QuestProgress(2, id, (int)d["item_ref_id"], (int)d["count"]);
             QuestProgress(3, id, 0, 1);
+            foreach (JsonNode t in SubTrainQuest)
+                if (((int?)t["train_type"] ?? 0) == 1 && ((int?)t["recieved_reward"] ?? 0) == 0)
+                    t["current_count"] = Math.Min((int)t["current_count"] + 1, (int)t["goal_count"]);
         }
 
         static bool Matches(JsonNode goal, short missionType, int map, int target)
@@ -177,6 +183,21 @@ namespace GameServer
             JsonArray items = new JsonArray();
             Pay(me, (int?)m["reward_type"] ?? 0, (int?)m["reward_ref_id"] ?? 0, (int?)m["reward_value"] ?? 0, items);
             return new JsonObject { ["_user_game"] = me.UserGame(), ["reward_items"] = items, ["_user_sub_quest_mission"] = me.SubQuestMission.DeepClone(), ["_user_sub_quest_mission_complete"] = SubMissionComplete(me) };
+        }
+
+        /// <summary>A daily (sub train) quest's reward once its goal is reached, once.</summary>
+        public JsonObject get_sub_train_quest_reward_req(Call c)
+        {
+            Account me = c.Me;
+            int slot = c.Int("slot_index");
+            JsonNode t = me.SubTrainQuest.FirstOrDefault(x => (int)x["slot_index"] == slot);
+            if (t == null) throw new Fail("no such slot");
+            if (((int?)t["recieved_reward"] ?? 0) == 1) throw new Fail("already received");
+            if ((int)t["current_count"] < (int)t["goal_count"]) throw new Fail("not completed");
+            t["recieved_reward"] = 1;
+            JsonArray items = new JsonArray();
+            Pay(me, (int?)t["reward_type"] ?? 0, (int?)t["reward_ref_id"] ?? 0, (int?)t["reward_value"] ?? 0, items);
+            return new JsonObject { ["_user_game"] = me.UserGame(), ["reward_items"] = items, ["_user_sub_train_quest"] = me.SubTrainQuest.DeepClone() };
         }
 
         /// <summary>The missions rewarded, how many the complete reward takes, whether it is taken, and the reward.</summary>

@@ -98,6 +98,17 @@ namespace GarriNex.Tests
         }
 
         [Fact]
+        public void ADailyQuestCountsTheBattlesAndPaysItsRewardAtItsGoal()
+        {
+            short slot = 1;
+            Net.Battle(12001);
+            Assert.Equal("not completed", Net.Result(r => client.GetDailyQuestReward(slot, r)));
+            Net.Battle(12001);
+            Assert.Equal("ok", Net.Result(r => client.GetDailyQuestReward(slot, r)));
+            Assert.Equal((3, 35L), (Me.sut().train_quest[slot].current_count, Me.friendship_point));
+        }
+
+        [Fact]
         public void ARewardIconFliesToTheMoneyBarAndUnlocksItsCounter()
         {
             Engine.Step(5);

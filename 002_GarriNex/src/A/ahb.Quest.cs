@@ -141,5 +141,28 @@ namespace A {
 		{
 			yield return this.kyl(slot_index, arg_recv_info);
 		}
+
+		/// <summary>
+		/// The daily (sub train) quest's reward once its goal is reached; the slot is then marked
+		/// received.
+		/// </summary>
+		public IEnumerator GetDailyQuestReward(short slot_index, JsonDic arg_recv_info)
+		{
+			JsonDic send_msg = new JsonDic();
+			JsonDic recv_info = new JsonDic();
+
+			send_msg.Add("slot_index", slot_index);
+
+			yield return this.kye("get_sub_train_quest_reward_req", send_msg, recv_info);
+
+			if ("ok" == recv_info.GetString("result"))
+			{
+				this.kxm.kcr(recv_info.GetDic("_user_game"));
+				this.kxm.svf().raj(recv_info.GetArray("reward_items"));
+				this.kxm.sut().sml(recv_info.GetArray("_user_sub_train_quest"));
+			}
+
+			arg_recv_info.CopyFrom(recv_info);
+		}
 	}
 }
