@@ -249,6 +249,30 @@ namespace GameServer
             return SkillAnswer(pc);
         }
 
+        /// <summary>
+        /// The points put into the character's passive skills (talents: skill_type1 2) back, for
+        /// passive_skill_reset_cash; the other skills stay.
+        /// </summary>
+        public JsonObject reset_passive_skill_req(Call c)
+        {
+            Account me = c.Me;
+            Pc pc = me.FindPc(c.Int("pc_uid"));
+            JsonArray learned = pc.Data["skill_active"].AsArray();
+            HashSet<int> passive = new HashSet<int>(s.Rules["skills"].AsArray().Where(k => (int)k["skill_type1"] == 2).Select(k => (int)k["ref_id"]));
+            List<JsonNode> reset = learned.Where(k => passive.Contains((int)k["skill_ref_id"])).ToList();
+            if (reset.Count == 0) throw new Fail("nothing to reset");
+            if (me.Cash < s.Rule("passive_skill_reset_cash")) throw new Fail("not enough cash");
+            me.Cash -= s.Rule("passive_skill_reset_cash");
+            foreach (JsonNode k in reset)
+            {
+                pc["passive_skill_point"] += (int)k["level"];
+                learned.Remove(k);
+            }
+            JsonObject answer = SkillAnswer(pc);
+            answer["cash"] = me.Cash;
+            return answer;
+        }
+
         /// <summary>Every point put into the character's skills back, for skill_reset_cash.</summary>
         public JsonObject reset_skill_active_req(Call c)
         {

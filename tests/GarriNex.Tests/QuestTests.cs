@@ -176,11 +176,15 @@ namespace GarriNex.Tests
             Assert.Equal((0, 4), (pc.GetRemainSkillPoint(), pc.GetSkillPointInfo().GetPickedPoint()));
             Assert.Equal("not enough skill point", Net.Result(r => client.learn_skill_active_req(1, 100002, r)));
 
+            Assert.Equal("ok", Net.Result(r => client.reset_passive_skill_req(1, r)));
+            Assert.Equal((1, 3, 95L), (pc.skill_point, pc.active_skills.used_point, client.sws().cash));
+            Assert.Equal("nothing to reset", Net.Result(r => client.reset_passive_skill_req(1, r)));
+
             GarriNex.Popup.UI_Popup_ResetSkill.Spawn_ResetSkillPoint(pc.active_skills.used_point);
             Engine.Step(10);
             Ui.Tap(GarriNex.Popup.UI_Popup_ResetSkill.instance.btn_ok.transform.position);
             Net.Wait(() => pc.skill_point == 4);
-            Assert.Equal((0, 90L), (pc.active_skills.used_point, client.sws().cash));
+            Assert.Equal((0, 85L), (pc.active_skills.used_point, client.sws().cash));
         }
     }
 }

@@ -47,6 +47,28 @@ namespace A {
 			arg_recv_info.CopyFrom(recv_info);
 		}
 
+		/// <summary>
+		/// The points put into the character's talents (its passive skills) back, for cash; its
+		/// other skills stay.
+		/// </summary>
+		public IEnumerator reset_passive_skill_req(int pc_uid, JsonDic arg_recv_info)
+		{
+			JsonDic send_msg = new JsonDic();
+			JsonDic recv_info = new JsonDic();
+
+			send_msg.Add("pc_uid", pc_uid);
+
+			yield return this.kye("reset_passive_skill_req", send_msg, recv_info);
+
+			if ("ok" == recv_info.GetString("result"))
+			{
+				this.kxm.kbu(recv_info.GetLong("cash"));
+				this.ApplyPcSkills(pc_uid, recv_info);
+			}
+
+			arg_recv_info.CopyFrom(recv_info);
+		}
+
 		// 플레이어 정보 동기화 간격 (초)
 		private const float PLAYER_SYNC_SECONDS = 60f;
 		private float last_player_sync = -PLAYER_SYNC_SECONDS;
