@@ -14,6 +14,7 @@ static class Program
     static void Main()
     {
         RenreliaPlugin.Platform.Install();
+        OutsideSdks.Sdks.Install();
         GameServer.Server server = GameServer.Server.Start();
         RenreliaPlugin.Platform.S.ServerAddressOverrides["GAMESVR"] = server.Address;
         Console.WriteLine("game server stand-in on " + server.Address);
@@ -113,6 +114,7 @@ public static class Boot
         controller.logLevel = LogLevelType.INFO;
         plugin.SetActive(true);
 
+        new GameObject("GameAnalyticsUnityPlugin").AddComponent<Toast.Analytics.GameAnalyticsUnityPluginController>();
         new GameObject("AppControl").AddComponent<AppControl>();
     }
 }

@@ -6,8 +6,13 @@ public class SampleWebView : MonoBehaviour
 {
 	public Text text;
 	
-	private string sampleUrl1 = "http://10.77.33.82:8080/FirstSample.html";
-	private string sampleUrl2 = "http://10.77.33.82:8080/SecondSample.html";
+	/// <summary>
+	/// Where the sample pages are served (a setting): by default a folder of this device.
+	/// </summary>
+	public static string sample_root = "file://" + Application.persistentDataPath + "/web_sample";
+
+	private string sampleUrl1 = sample_root + "/FirstSample.html";
+	private string sampleUrl2 = sample_root + "/SecondSample.html";
 	private string sampleData = "<html><body>Hello, world!</body></html>";
 	
 	private Queue<string> urlQueue;

@@ -140,4 +140,10 @@ namespace UnityEngine
     {
         public AndroidJavaClass(string className) : base(className, true) { }
     }
+
+    /// <summary>The Java VM's thread attach: every thread may call the registry, so there is nothing to attach.</summary>
+    public static class AndroidJNI
+    {
+        public static int AttachCurrentThread() { return 0; }
+    }
 }

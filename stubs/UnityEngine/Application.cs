@@ -85,7 +85,19 @@ namespace UnityEngine
         public static void LogWarning(object message, Object context) { Write(message, LogType.Warning); }
         public static void LogError(object message) { Write(message, LogType.Error); }
         public static void LogError(object message, Object context) { Write(message, LogType.Error); }
-        public static void LogException(Exception e) { Write(e, LogType.Exception); }
+        /// <summary>Printed whole; listeners get it as the engine gives it: "Type: message", and its call frames as the trace (without the runtime's reflection frames, which differ from call to call).</summary>
+        public static void LogException(Exception e)
+        {
+            Console.WriteLine("Error: " + e);
+            System.Text.StringBuilder trace = new System.Text.StringBuilder();
+            foreach (System.Diagnostics.StackFrame f in new System.Diagnostics.StackTrace(e, false).GetFrames())
+            {
+                System.Reflection.MethodBase m = f.GetMethod();
+                if (m != null && m.DeclaringType != null && m.DeclaringType.Namespace != "System.Reflection")
+                    trace.Append(m.DeclaringType.FullName).Append(':').Append(m.Name).Append(" ()\n");
+            }
+            Application.Log(e.GetType().Name + ": " + e.Message, trace.ToString(), LogType.Exception);
+        }
         public static void LogFormat(string format, params object[] args) { Write(string.Format(format, args), LogType.Log); }
         public static void LogWarningFormat(string format, params object[] args) { Write(string.Format(format, args), LogType.Warning); }
         public static void LogErrorFormat(string format, params object[] args) { Write(string.Format(format, args), LogType.Error); }

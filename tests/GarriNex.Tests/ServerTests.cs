@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
 using System.Reflection;
 using A;
 using RenreliaPlugin;
@@ -100,6 +101,7 @@ namespace GarriNex.Tests
             Assert.Equal(20, Me.kbt().max_friend_count);
             Assert.Equal(1, Me.kbt().invitation_count);
             Assert.True(GarriNex.SandBox.VersionConfig.IsPatchApplied("sub_quest_v2"));
+            Assert.Equal("Login", AdXTracking.Events.Last().Event);
         }
 
         [Fact]

@@ -76,6 +76,11 @@ namespace GarriNex
 			AdXTracking.SendAdXEvent( APPKEY , CLIENTID, "Purchase", productPrice_in_USD.ToString("F2"), "USD" ) ;
 		}
 		
+		// HELP. 영웅 선택(캐릭터 생성) 분석용 이벤트 트래킹.
+		public void WriteEvent_HeroSelect() {
+			AdXTracking.SendAdXEvent( APPKEY , CLIENTID, "HeroSelect", string.Empty, string.Empty ) ;
+		}
+
 		// HELP. 스테이지 관련 분석용 이벤트 트래킹.
 		public void WriteEvent_StageClear(RefMap.RefMap_Record rmr) {
 			if (rmr == null) {

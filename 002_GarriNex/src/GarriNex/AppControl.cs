@@ -27,6 +27,8 @@ namespace GarriNex
 			instance = this;
 			DontDestroyOnLoad(gameObject);
 			gameObject.AddComponent<RENRELIAControl>();
+			// The ad tracker reports the app's open once per process.
+			ADX_Control.PrepareSingleton();
 		}
 
 		/// <summary>
@@ -150,6 +152,7 @@ namespace GarriNex
 			}
 
 			server_login_result = true;
+			ADX_Control.instance.WriteEvent_Login();
 			Debug.Log("Game server login : account " + user_data.account_id + ":" + user_data.account_type + " (user " + user_data.user_uid + "), character " + user_data.svf().qzo() + " level " + user_data.svf().qza());
 		}
 
@@ -163,6 +166,16 @@ namespace GarriNex
 				GameObject go = new GameObject("AppControl");
 				go.AddComponent<AppControl>();
 			}
+		}
+
+		/// <summary>
+		/// The app's own Android side: the game's activity, which holds what the app set up on the
+		/// device (its Google API client).
+		/// </summary>
+		public static AndroidJavaObject GetPlugin()
+		{
+			AndroidJavaClass player = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+			return player.GetStatic<AndroidJavaObject>("currentActivity");
 		}
 	}
 }

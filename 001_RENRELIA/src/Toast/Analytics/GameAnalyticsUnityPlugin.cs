@@ -42,5 +42,25 @@ namespace Toast.Analytics
                 _controller = value;
             }
         }
+
+        /// <summary>
+        /// The SDK's Android class, whose static methods every call below reaches.
+        /// </summary>
+        private const string JAVA_CLASS = "com.toast.android.analytics.GameAnalytics";
+
+        /// <summary>
+        /// Starts the SDK with the controller's inspector settings and the name of its object.
+        /// </summary>
+        public int initializeSdk()
+        {
+            using (AndroidJavaClass sdk = new AndroidJavaClass(JAVA_CLASS))
+                return sdk.CallStatic<int>("initializeSdk", controller.appId, controller.companyId, controller.appVersion, controller.name);
+        }
+
+        public int traceEvent(string eventType, string eventCode, string param1, string param2, double value, int level)
+        {
+            using (AndroidJavaClass sdk = new AndroidJavaClass(JAVA_CLASS))
+                return sdk.CallStatic<int>("traceEvent", eventType, eventCode, param1, param2, value, level);
+        }
     }
 } // end of namespace Toast.Analytics

@@ -1,0 +1,138 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using GarriNex.SandBox;
+using OutsideSdks;
+using Toast.Analytics;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using Crash = Toast.LogNCrash.LogNCrash;
+using WebView = OutsideSdks.CustomWebView;
+
+namespace GarriNex.Tests
+{
+    /// <summary>The outside SDKs' callers on their stand-ins: analytics, ad tracking, Google games, crash reports, the web view.</summary>
+    public class OutsideSdkTests
+    {
+        const string Stage10 = "CgkI1o3rvNIWEAIQGQ";
+
+        public OutsideSdkTests()
+        {
+            Sdk.Boot();
+            Sdks.Install();
+        }
+
+        static List<Dictionary<string, string>> CrashLogs { get { return OutsideSdks.LogNCrash.S.Logs; } }
+
+        [Fact]
+        public void AnAnalyticsEventReachesTheSdkStartedWithTheControllersSettings()
+        {
+            GameObject go = new GameObject("GameAnalyticsUnityPlugin");
+            go.SetActive(false);
+            go.AddComponent<GameAnalyticsUnityPluginController>().appId = "GARRINEX";
+            go.SetActive(true);
+
+            Assert.Equal(GameAnalytics.S_SUCCESS, GameAnalyticsUnityPlugin.instance.traceEvent("Design", "AcqFunnel:01Login", "", "", 2.5, 1));
+            GameAnalytics.Event e = Assert.Single(GameAnalytics.S.Events);
+            Assert.Equal("AcqFunnel:01Login", e.Code);
+            Assert.Equal(2.5, e.Value);
+            Assert.Equal("GARRINEX", GameAnalytics.S.AppId);
+            Assert.Equal("GameAnalyticsUnityPlugin", GameAnalytics.S.ObjectName);
+        }
+
+        [Fact]
+        public void TheBootReportsTheAppOpenAndStageClearsPassTheFilter()
+        {
+            AdXTracking.Reset();
+            new GameObject("AppControl").AddComponent<AppControl>();
+            AdXTracking.Report open = Assert.Single(AdXTracking.AppOpens);
+            Assert.Equal("YOUR_ADX_APP_KEY", open.AppKey);
+
+            ADX_Control.instance.WriteEvent_HeroSelect();
+            ADX_Control.instance.WriteEvent_StageClear(new RefMap.RefMap_Record { ref_id = 1001013, season_id = 100100, floor = 1, stage = 3, map_type = 1 });
+            ADX_Control.instance.WriteEvent_StageClear(new RefMap.RefMap_Record { ref_id = 1002013, season_id = 100100, floor = 2, stage = 3, map_type = 1 });
+            ADX_Control.instance.WriteEvent_StageClear(new RefMap.RefMap_Record { ref_id = 1102010, season_id = 110100, floor = 2, stage = 10, map_type = 2 });
+            Assert.Equal(new[] { "Launch", "HeroSelect", "StageClear_1_3", "StageClear_2_10" }, AdXTracking.Events.Select(r => r.Event));
+            Assert.Equal("1001013", AdXTracking.Events[2].Data);
+        }
+
+        [Fact]
+        public void AnAchievementIsUnlockedAndTheLeaderboardKeepsTheScore()
+        {
+            GoogleGameServices.Achievement_Increment(Stage10, 4);
+            GoogleGameServices.Achievement_SetSteps(Stage10, 0);
+            Assert.False(GooglePlayGames.Achievements[Stage10].Unlocked);
+            GoogleGameServices.Achievement_SetSteps(Stage10, 10);
+            Assert.True(GooglePlayGames.Achievements[Stage10].Unlocked);
+
+            GoogleGameServices.Leaderboard_SubmitScore(1200);
+            GoogleGameServices.ShowLeaderboardUI();
+            Assert.Equal(1200, GooglePlayGames.BestScores["ekjfnwkjenf"]);
+            Assert.Equal(275, GooglePlayGames.StartedActivities.Single().Value);
+        }
+
+        [Fact]
+        public void AHandledExceptionReachesTheCrashReporterWithTheCustomFieldsOfTheTime()
+        {
+            Crash.Initialize();
+            Crash.AddCustomField("UserUid", "1001");
+            // A device without Google Play games: the achievement call fails and is reported.
+            AndroidJava.Unregister("com.google.android.gms.games.Games");
+            GoogleGameServices.Achievement_SetSteps(Stage10, 5);
+            Crash.RemoveCustomField("UserUid");
+            GoogleGameServices.Achievement_SetSteps(Stage10, 5);
+
+            Assert.Equal(2, CrashLogs.Count);
+            Assert.Equal("ERROR", CrashLogs[0]["logLevel"]);
+            Assert.Equal("UnityEngine.AndroidJavaException", CrashLogs[0]["ExceptionType"]);
+            Assert.Contains("java.lang.ClassNotFoundException: com.google.android.gms.games.Games", CrashLogs[0]["body"]);
+            Assert.Equal("1001", CrashLogs[0]["UserUid"]);
+            Assert.Equal(SystemInfo.deviceModel, CrashLogs[0]["DeviceModel"]);
+            Assert.False(CrashLogs[1].ContainsKey("UserUid"));
+        }
+
+        class Thrower : MonoBehaviour
+        {
+            void Update() { throw new InvalidOperationException("thrown every frame"); }
+        }
+
+        [Fact]
+        public void AnUncaughtExceptionIsReportedOnceForTheSameMessageAndTrace()
+        {
+            Crash.Initialize();
+            new GameObject("Thrower").AddComponent<Thrower>();
+            Engine.Step(3);
+
+            Dictionary<string, string> log = Assert.Single(CrashLogs);
+            Assert.Equal("FATAL", log["logLevel"]);
+            Assert.Equal("InvalidOperationException", log["ExceptionType"]);
+        }
+
+        [Fact]
+        public void TheSampleWebViewLoadsTheSetPageAndClosesOnItsMessage()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "garrinex-web-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "FirstSample.html"), "<html><body>First</body></html>");
+            SampleWebView.sample_root = new Uri(dir).AbsoluteUri;
+            GameObject go = new GameObject("WebView");
+            go.AddComponent<global::CustomWebView>();
+            SampleWebView sample = go.AddComponent<SampleWebView>();
+            sample.text = go.AddComponent<Text>();
+            Engine.Step();
+
+            sample.OnUrlClicked();
+            WebView view = WebView.Views.Single();
+            Assert.Equal(SampleWebView.sample_root + "/FirstSample.html", view.Url);
+            Assert.Equal("<html><body>First</body></html>", view.Page);
+            Assert.Equal(new[] { 80, 80, 120, 60 }, view.Margins);
+
+            view.PageSends("closed");
+            Engine.Step();
+            Assert.Equal("closed", sample.text.text);
+            Assert.True(view.Destroyed);
+        }
+    }
+}
