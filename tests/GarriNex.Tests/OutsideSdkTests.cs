@@ -133,6 +133,7 @@ namespace GarriNex.Tests
             Engine.Step();
             Assert.Equal("closed", sample.text.text);
             Assert.True(view.Destroyed);
+            Directory.Delete(dir, true);
         }
     }
 }
