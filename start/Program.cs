@@ -14,6 +14,7 @@ static class Program
     static void Main(string[] args)
     {
         RenreliaPlugin.Platform.Install();
+        OutsideSdks.Sdks.Install();
         // The platform member the device is signed in as: the seed's first, or --member <no>.
         int member = Array.IndexOf(args, "--member");
         RenreliaPlugin.Platform.S.DeviceMemberNo = member >= 0 ? long.Parse(args[member + 1]) : 4100000101L;
@@ -125,6 +126,7 @@ public static class Boot
         controller.logLevel = LogLevelType.INFO;
         plugin.SetActive(true);
 
+        new GameObject("GameAnalyticsUnityPlugin").AddComponent<Toast.Analytics.GameAnalyticsUnityPluginController>();
         new GameObject("AppControl").AddComponent<AppControl>();
     }
 }

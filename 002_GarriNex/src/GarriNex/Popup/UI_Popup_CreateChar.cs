@@ -5,6 +5,7 @@ using TelteLor.UI;
 using TelteLor.MiniJSON;
 using GarriNex.Net;
 using GarriNex.MainUI;
+using MAT_Control = GarriNex.ADX_Control;
 
 namespace GarriNex.Popup {
 	public class UI_Popup_CreateChar : PopupPanel {
