@@ -5,5 +5,11 @@ namespace A
 	/// </summary>
 	public class acm
 	{
+		BattleStatus status = new BattleStatus();
+
+		public BattleStatus iaz()
+		{
+			return status;
+		}
 	}
 }

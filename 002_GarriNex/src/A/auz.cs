@@ -17,5 +17,13 @@ namespace A
 		{
 			this.ref_id = ref_id;
 		}
+
+		/// <summary>
+		/// The skill's description from the game texts, as text blocks for a label.
+		/// </summary>
+		public TelteLor.UI.TextLabel.TextBlock[] tik()
+		{
+			return new TelteLor.UI.TextLabel.TextBlock[] { new TelteLor.UI.TextLabel.TextBlock(UnityEngine.Color.white, GarriNex.SandBox.RefGameText.GetDesc(ref_id)) };
+		}
 	}
 }

@@ -204,8 +204,8 @@ namespace Field
 				if(new_dic != null) {
 					var del_list = new List<string>();
 					// Effects that are still present stay and are taken out of new_dic, so only
-					// additions remain. Ended effects that have a marker are despawned and play
-					// their finishing effect.
+					// additions remain. Ended effects are removed and play their finishing effect;
+					// those that have a marker are despawned.
 					foreach(var kp in effect_dic) {
 						adi itr_if = null;
 						if(new_dic.TryGetValue(kp.Key, out itr_if)) {
@@ -215,6 +215,7 @@ namespace Field
 						else {
 							if(kp.Value!=null) {
 								Pool.Despawn(kp.Value.transform);
+							}
 
 								del_list.Add(kp.Key);
 
@@ -223,7 +224,6 @@ namespace Field
 								int att_buffer_id = System.Convert.ToInt32(sps[1]);
 
 								FireDamageEffect(att_buffer_id, att_type);
-							}
 						}
 					}
 					// Removal waits until now because effect_dic cannot change while it is being
@@ -278,8 +278,7 @@ namespace Field
 								}
 							}
 						}
-						else {
-							effect_dic.Remove(kp.Key);
+						else if(!effect_dic.ContainsKey(kp.Key)) {
 							effect_dic.Add(kp.Key, null);
 						}
 					}
