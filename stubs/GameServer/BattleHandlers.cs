@@ -205,8 +205,24 @@ namespace GameServer
         public JsonObject start_event_battle_req(Call c)
         {
             Account me = c.Me;
-            Pc pc = me.FindPc(c.Int("pc_uid"));
             if (!s.Maps.TryGetValue(c.Int("map_ref_id"), out JsonObject map)) throw new Fail("no such map");
+            Pc pc = EnterMap(c, me, map);
+            me.EventMap = (int)map["map_ref_id"];
+            me.EventPc = pc.Uid;
+            JsonObject o = EnterJson(c, me, pc);
+            o["_user_field_battle_info"] = new JsonArray(new JsonObject { ["map_ref_id"] = me.EventMap, ["pc_uid"] = pc.Uid, ["team_type"] = c.Int("team_type") });
+            o["_field_monster_info"] = map["monsters"].DeepClone();
+            o["_user_achievement"] = new JsonArray();
+            return o;
+        }
+
+        /// <summary>
+        /// The character (pc_uid) pays the map's energy and rp; a friend in the team (team_type 1,
+        /// team_member_*) must be a friend and gives friendship points.
+        /// </summary>
+        Pc EnterMap(Call c, Account me, JsonObject map)
+        {
+            Pc pc = me.FindPc(c.Int("pc_uid"));
             int teamType = c.Int("team_type");
             string memberKey = c.Str("team_member_account_id") + ":" + c.Str("team_member_account_type");
             int memberUid = c.Int("team_member_uid");
@@ -224,19 +240,18 @@ namespace GameServer
             pc["energy"] -= (int)map["play_energy"];
             pc["rp"] -= (int)map["play_rp"];
             if (teamType == 1) me.FriendshipPoint += s.Rule("friend_team_friendship_point");
-            me.EventMap = (int)map["map_ref_id"];
-            me.EventPc = pc.Uid;
             me.LastPlayedPc = pc.Uid;
+            return pc;
+        }
 
+        JsonObject EnterJson(Call c, Account me, Pc pc)
+        {
             return new JsonObject
             {
-                ["_user_field_battle_info"] = new JsonArray(new JsonObject { ["map_ref_id"] = me.EventMap, ["pc_uid"] = pc.Uid, ["team_type"] = teamType }),
-                ["_field_monster_info"] = map["monsters"].DeepClone(),
                 ["energy_info"] = new JsonObject { ["energy"] = pc["energy"], ["last_energy_charged_time"] = State.Time(pc.LastEnergyCharged) },
                 ["rp_info"] = new JsonObject { ["rp"] = pc["rp"], ["last_rp_charged_time"] = State.Time(pc.LastRpCharged) },
-                ["team_info"] = new JsonObject { ["team_type"] = teamType, ["account_id"] = c.Str("team_member_account_id"), ["account_type"] = c.Str("team_member_account_type"), ["uid"] = memberUid },
-                ["friendship_point"] = me.FriendshipPoint,
-                ["_user_achievement"] = new JsonArray()
+                ["team_info"] = new JsonObject { ["team_type"] = c.Int("team_type"), ["account_id"] = c.Str("team_member_account_id"), ["account_type"] = c.Str("team_member_account_type"), ["uid"] = c.Int("team_member_uid") },
+                ["friendship_point"] = me.FriendshipPoint
             };
         }
 
@@ -249,8 +264,15 @@ namespace GameServer
             Account me = c.Me;
             int uid = c.Int("pc_uid");
             if (me.EventMap == 0 || me.EventPc != uid) throw new Fail("battle not started");
-            Pc pc = me.FindPc(uid);
-            JsonObject map = s.Maps[me.EventMap];
+            JsonObject o = Reward(me, me.FindPc(uid), me.EventMap);
+            me.EventMap = me.EventPc = 0;
+            o["_user_achievement"] = me.Progress(s, "event_battle_clear");
+            return o;
+        }
+
+        JsonObject Reward(Account me, Pc pc, int mapRef)
+        {
+            JsonObject map = s.Maps[mapRef];
             double goldRatio = me.Boost("gold"), expRatio = me.Boost("exp");
 
             me.Gold += (int)((int)map["gold"] * goldRatio);
@@ -274,10 +296,8 @@ namespace GameServer
                 dropped.Add(item);
                 pc.Data["items"].AsArray().Add(item.DeepClone());
             }
-            me.ClearCounts.TryGetValue(me.EventMap, out int clears);
-            me.ClearCounts[me.EventMap] = clears + 1;
-            int mapRef = me.EventMap;
-            me.EventMap = me.EventPc = 0;
+            me.ClearCounts.TryGetValue(mapRef, out int clears);
+            me.ClearCounts[mapRef] = clears + 1;
             pc.Recharge(s);
 
             return new JsonObject
@@ -293,8 +313,7 @@ namespace GameServer
                 ["pc_energy"] = pc["energy"],
                 ["pc_passive_skill_point"] = pc["passive_skill_point"],
                 ["exp_ratio"] = expRatio,
-                ["gold_ratio"] = goldRatio,
-                ["_user_achievement"] = me.Progress(s, "event_battle_clear")
+                ["gold_ratio"] = goldRatio
             };
         }
     }

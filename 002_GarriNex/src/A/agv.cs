@@ -235,5 +235,15 @@ namespace A
 		{
 			return this.boost;
 		}
+
+		/// <summary>
+		/// The raid being entered, or null outside a raid.
+		/// </summary>
+		public ass raid_context;
+
+		public ass stv()
+		{
+			return this.raid_context;
+		}
 	}
 }

@@ -13,5 +13,14 @@ namespace A
 		/// What happened in the battle, sent with a challenge mode finish.
 		/// </summary>
 		public BattleRecord jpd = new BattleRecord();
+
+		/// <summary>
+		/// The map of the battle, the characters of the team (jno the friend's, jnp the one
+		/// used) and how it was entered.
+		/// </summary>
+		public GarriNex.SandBox.RefMap.RefMap_Record jnn;
+		public atj jno;
+		public atj jnp;
+		public agc jod = new agc();
 	}
 }

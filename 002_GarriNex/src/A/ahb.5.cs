@@ -1,0 +1,133 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using TelteLor.MiniJSON;
+using UnityEngine;
+using GarriNex.SandBox;
+using aga = A.OfflineGameMode;
+
+namespace A
+{
+	public sealed partial class ahb : MonoBehaviour
+	{
+		// 스테이지 입장
+		public IEnumerator kyh(int map_ref_id, int team_type, string team_member_account_id, string team_member_account_type, int team_member_uid, JsonDic result)
+		{
+			JsonDic response = new JsonDic();
+			yield return kye("enter_stage_req", TeamRequest(map_ref_id, team_type, team_member_account_id, team_member_account_type, team_member_uid), response);
+			if ("ok" == response.GetString("result"))
+			{
+				ReadEnterInfo(response);
+				kxm.raid_context = null;
+				kxm.kcs().jnk = aga.Normal;
+				kxm.kcs().jnn = RefMap.GetInstance().GetMap(map_ref_id);
+			}
+			result.CopyFrom(response);
+		}
+
+		// 스테이지 전투 시작
+		public IEnumerator kyi(int map_ref_id, int team_type, string team_member_account_id, string team_member_account_type, int team_member_uid, JsonDic result)
+		{
+			JsonDic response = new JsonDic();
+			yield return kye("start_stage_battle_req", TeamRequest(map_ref_id, team_type, team_member_account_id, team_member_account_type, team_member_uid), response);
+			result.CopyFrom(response);
+		}
+
+		/// <summary>
+		/// Enters the raid. The raid context is made before the request, so it is there (with
+		/// the mode) whether or not the server accepts; its map comes with the answer.
+		/// </summary>
+		public IEnumerator kyk(aga mode, int team_type, string team_member_account_id, string team_member_account_type, int team_member_uid, JsonDic result)
+		{
+			kxm.raid_context = new ass();
+			kxm.raid_context.jnk = mode;
+			JsonDic response = new JsonDic();
+			yield return kye("enter_raid_req", TeamRequest(0, team_type, team_member_account_id, team_member_account_type, team_member_uid), response);
+			if ("ok" == response.GetString("result"))
+			{
+				ReadEnterInfo(response);
+				kxm.raid_context.jnn = RefMap.GetInstance().GetMap(response.GetInt("map_ref_id"));
+			}
+			result.CopyFrom(response);
+		}
+
+		// 레이드 전투 시작
+		public IEnumerator kyl(aga mode, int team_type, string team_member_account_id, string team_member_account_type, int team_member_uid, JsonDic result)
+		{
+			JsonDic response = new JsonDic();
+			yield return kye("start_raid_battle_req", TeamRequest(0, team_type, team_member_account_id, team_member_account_type, team_member_uid), response);
+			result.CopyFrom(response);
+		}
+
+		/// <summary>
+		/// The stage is won in `turn` turns (quick 1: cleared at once, without a battle). The
+		/// character and the gold take the server's values; kcr keeps the before and after
+		/// values for the result screen.
+		/// </summary>
+		public IEnumerator kzo(int turn, int quick, JsonDic result)
+		{
+			JsonDic request = new JsonDic();
+			JsonDic response = new JsonDic();
+			request.Add("turn", turn);
+			request.Add("quick", quick);
+			yield return kye("stage_battle_won_req", request, response);
+			if ("ok" == response.GetString("result"))
+			{
+				atj character = kxm.svf();
+				long previousGold = kxm.kbv();
+				long previousExp = character.qzc();
+				short previousLevel = character.qza();
+				PcStats before = character.tgn();
+				int stat1 = before.rmt, stat2 = before.rmh, stat3 = before.rmi, stat4 = before.rmn;
+				List<object> droppedItems = response.GetArray("dropped_item_list");
+				kxm.kbw(response.GetLong("user_gold"));
+				character.qzd(response.GetLong("pc_exp"));
+				character.qzb((short)response.GetInt("pc_level"));
+				character.ibe(response.GetInt("pc_hp"));
+				character.qzt(response.GetInt("pc_energy"));
+				character.qzr(response.GetInt("pc_passive_skill_point"));
+				character.qzf(kxm.kcs().jnn.ref_id);
+				kxm.kcr(response.GetArray("_user_field_battle_cleared"), droppedItems, null, kxm.kbv() - previousGold, previousExp, character.qzc(), previousLevel, character.qza(), stat1, character.tgn().rmt, stat2, character.tgn().rmh, stat3, character.tgn().rmi, stat4, character.tgn().rmn, kxm.cash, kxm.kbv() - previousGold, response.GetArray("_user_guardian_slot"), response.GetArray("_guardians"));
+				character.raf(droppedItems);
+			}
+			result.CopyFrom(response);
+		}
+
+		// 스테이지 패배
+		public IEnumerator StageBattleLost(JsonDic result)
+		{
+			JsonDic response = new JsonDic();
+			yield return kye("stage_battle_lost_req", new JsonDic(), response);
+			result.CopyFrom(response);
+		}
+
+		JsonDic TeamRequest(int map_ref_id, int team_type, string team_member_account_id, string team_member_account_type, int team_member_uid)
+		{
+			JsonDic request = new JsonDic();
+			request.Add("pc_uid", kxm.svf().qzo());
+			request.Add("map_ref_id", map_ref_id);
+			request.Add("team_type", team_type);
+			request.Add("team_member_account_id", team_member_account_id);
+			request.Add("team_member_account_type", team_member_account_type);
+			request.Add("team_member_uid", team_member_uid);
+			return request;
+		}
+
+		/// <summary>
+		/// What entering a map changed: the character's energy and rp, the friendship points,
+		/// the map's monsters and the team.
+		/// </summary>
+		void ReadEnterInfo(JsonDic response)
+		{
+			atj character = kxm.svf();
+			JsonDic energyInfo = response.GetDic("energy_info");
+			JsonDic rpInfo = response.GetDic("rp_info");
+			character.qzt(energyInfo.GetInt("energy"));
+			character.qzd(DateTime.Parse(energyInfo.GetString("last_energy_charged_time")));
+			character.qzv(rpInfo.GetInt("rp"));
+			character.qzf(DateTime.Parse(rpInfo.GetString("last_rp_charged_time")));
+			kxm.friendship_point = response.GetLong("friendship_point");
+			kxm.kcx(null, response.GetArray("_field_monster_info"), response.GetDic("team_info"));
+		}
+	}
+}

@@ -1,0 +1,113 @@
+// Stand-in for the game's server: the battle field's stages (enter, start, won, lost) and raids
+// (enter, start).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.Json.Nodes;
+
+namespace GameServer
+{
+    public sealed partial class Account
+    {
+        // the stage entered and its character, or 0; whether its battle has started
+        public int StageMap, StagePc;
+        public bool StageStarted;
+        /// <summary>Trophies won per stage map.</summary>
+        public Dictionary<int, int> Trophies = new Dictionary<int, int>();
+        // the raid entered and its character, or 0
+        public int RaidMap, RaidPc;
+        public bool RaidStarted;
+    }
+
+    public sealed partial class Handlers
+    {
+        JsonObject StageMap(int mapRef)
+        {
+            if (!s.Maps.TryGetValue(mapRef, out JsonObject map) || mapRef == s.Rule("raid_map_ref_id")) throw new Fail("no such map");
+            return map;
+        }
+
+        /// <summary>The character pays the stage's energy and rp; the stage waits for its start.</summary>
+        public JsonObject enter_stage_req(Call c)
+        {
+            Account me = c.Me;
+            JsonObject map = StageMap(c.Int("map_ref_id"));
+            Pc pc = EnterMap(c, me, map);
+            me.StageMap = (int)map["map_ref_id"];
+            me.StagePc = pc.Uid;
+            me.StageStarted = false;
+            JsonObject o = EnterJson(c, me, pc);
+            o["_field_monster_info"] = map["monsters"].DeepClone();
+            return o;
+        }
+
+        /// <summary>The battle of the stage entered (same map and character) starts.</summary>
+        public JsonObject start_stage_battle_req(Call c)
+        {
+            Account me = c.Me;
+            if (me.StageMap == 0 || me.StageMap != c.Int("map_ref_id") || me.StagePc != c.Int("pc_uid")) throw new Fail("battle not entered");
+            me.StageStarted = true;
+            return new JsonObject { ["map_ref_id"] = me.StageMap };
+        }
+
+        /// <summary>
+        /// The stage is won in `turn` turns: its rewards, and a trophy for each of its
+        /// trophy_turns the turns reach (the best count stays). An instant clear (quick 1) needs
+        /// the stage cleared before.
+        /// </summary>
+        public JsonObject stage_battle_won_req(Call c)
+        {
+            Account me = c.Me;
+            if (!me.StageStarted) throw new Fail("battle not started");
+            int mapRef = me.StageMap;
+            if (c.Int("quick") == 1 && !me.ClearCounts.ContainsKey(mapRef)) throw new Fail("not cleared yet");
+            JsonObject map = s.Maps[mapRef];
+            int turn = c.Int("turn");
+            int trophies = map["trophy_turns"].AsArray().Count(t => turn <= (int)t);
+            me.Trophies.TryGetValue(mapRef, out int best);
+            me.Trophies[mapRef] = Math.Max(best, trophies);
+            me.LastMapNormal = mapRef;
+
+            JsonObject o = Reward(me, me.FindPc(me.StagePc), mapRef);
+            me.StageMap = me.StagePc = 0;
+            me.StageStarted = false;
+            o["stage_trophy_count"] = me.Trophies[mapRef];
+            o["intruded"] = 0;
+            return o;
+        }
+
+        /// <summary>The stage entered is given up or lost: nothing is won, the energy stays spent.</summary>
+        public JsonObject stage_battle_lost_req(Call c)
+        {
+            Account me = c.Me;
+            if (me.StageMap == 0) throw new Fail("battle not entered");
+            int mapRef = me.StageMap;
+            me.StageMap = me.StagePc = 0;
+            me.StageStarted = false;
+            return new JsonObject { ["map_ref_id"] = mapRef };
+        }
+
+        /// <summary>The character pays the raid map's energy and rp (the raid is the rule's raid_map_ref_id).</summary>
+        public JsonObject enter_raid_req(Call c)
+        {
+            Account me = c.Me;
+            JsonObject map = s.Maps[s.Rule("raid_map_ref_id")];
+            Pc pc = EnterMap(c, me, map);
+            me.RaidMap = (int)map["map_ref_id"];
+            me.RaidPc = pc.Uid;
+            me.RaidStarted = false;
+            JsonObject o = EnterJson(c, me, pc);
+            o["map_ref_id"] = me.RaidMap;
+            o["_field_monster_info"] = map["monsters"].DeepClone();
+            return o;
+        }
+
+        public JsonObject start_raid_battle_req(Call c)
+        {
+            Account me = c.Me;
+            if (me.RaidMap == 0 || me.RaidPc != c.Int("pc_uid")) throw new Fail("battle not entered");
+            me.RaidStarted = true;
+            return new JsonObject { ["map_ref_id"] = me.RaidMap };
+        }
+    }
+}
