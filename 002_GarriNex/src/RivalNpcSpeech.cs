@@ -41,13 +41,12 @@ using GarriNex.SandBox;
 			public string[]	messages;
 
 			/// <summary>
-			/// With several messages, index 0 is never chosen, because the integer Random.Range
-			/// excludes its upper bound and starts at 1.
+			/// With several messages, any of them is chosen at random.
 			/// </summary>
 			public string GetIndexedMessage() {
 				if( messages.Length == 1)
 					return messages [0];
-				return messages [UnityEngine.Random.Range (1, messages.Length)];
+				return messages [UnityEngine.Random.Range (0, messages.Length)];
 			}
 		}
 		

@@ -285,7 +285,7 @@ namespace GarriNex
 							UIProcessTip process_tip = GameApp.instance.network.GetUserData().GetUIProcessTip();
 							// The quest tip replaces only none or open_shop, so any other pending
 							// tip is kept.
-							if (process_tip == UIProcessTip.none || process_tip == UIProcessTip.open_shop)
+							if (process_tip == UIProcessTip.nothing || process_tip == UIProcessTip.open_shop)
 								GameApp.instance.network.GetUserData().SetUIProcessTip(UIProcessTip.open_quest);
 
 							EnterToMain.Spawn(first_pass_release_objects, battle_mode_index, SceneChangeHint.MoveToMain_Square);

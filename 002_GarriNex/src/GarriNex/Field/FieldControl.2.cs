@@ -185,17 +185,16 @@ namespace GarriNex.Field
             // Damage UI
             if(total_damage + total_crit_damage > 0)
                 {
-                // Damage type comes from damage minus absorb. A difference of exactly 1 matches no
-                // branch and keeps Default. For example, damage 10 with absorb 9 gives 1, so
-                // Default; absorb 7 gives 3, so Buff; absorb 12 gives -2, so Debuff.
+                // Damage type comes from damage minus absorb. For example, damage 10 with absorb 9
+                // gives 1, so Buff; absorb 10 gives 0, so Default; absorb 12 gives -2, so Debuff.
                 byte type = (byte)GarriNex.Effect.UI.Damage.DamageType.Default;
                 long compared_value = total_damage + total_crit_damage - (total_absorb + total_crit_absorb);
 
                 if(compared_value == 0)
                     type = (byte)GarriNex.Effect.UI.Damage.DamageType.Default;
-                else if(compared_value > 1)
+                else if(compared_value > 0)
                     type = (byte)GarriNex.Effect.UI.Damage.DamageType.Buff;
-                else if(compared_value < 1)
+                else if(compared_value < 0)
                     type = (byte)GarriNex.Effect.UI.Damage.DamageType.Debuff;
 
                 // Inside this branch the total is above zero, so "<= 1" means exactly 1. In that

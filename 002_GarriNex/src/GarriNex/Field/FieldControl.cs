@@ -689,13 +689,13 @@ namespace GarriNex.Field
             ACD_ActionData p_action_data = null;
             ABO_UpdateCondition cond = null;
 
-            // The stored return state must parse as an int, or int.Parse throws. The key is
+            // An absent return state finds no quest series map. The key is
             // deleted afterwards, so the value is applied only once.
             if (GameUser.was_loaded_this_app_lifetime)
             {
                 #region lose 判定のゲーム進行の開始
                 associate_data =  PlayerPrefs.GetString(UI_BattleFailed.RESULT_RETURN_STATE_NAME );
-				AVJ_QuestSeriesMapData data =  AVJ_QuestSeriesMapData.getQuestSeriesMapDataByMapId(int.Parse(associate_data) );
+				AVJ_QuestSeriesMapData data = string.IsNullOrEmpty(associate_data) ? null : AVJ_QuestSeriesMapData.getQuestSeriesMapDataByMapId(int.Parse(associate_data) );
 				if(data!=null){
 					ACX_GameUserManager.GetInstance().GetUser().first_time = data.GetOpenLevel();
 				}else{
@@ -779,7 +779,7 @@ namespace GarriNex.Field
                 #endregion
 
             }
-            else if (battle_context.main_battle_mode == ScriptData.BattleMode.Challenge || battle_context.main_battle_mode == ScriptData.BattleMode.Replay_Challenge)
+            else if (battle_context.main_battle_mode == ScriptData.BattleMode.Challenge)
             {
             }
             else if (battle_context.main_battle_mode == ScriptData.BattleMode.Replay_Raid || battle_context.main_battle_mode == ScriptData.BattleMode.Replay_Challenge || battle_context.main_battle_mode == ScriptData.BattleMode.Replay_Default)
@@ -896,7 +896,7 @@ namespace GarriNex.Field
                 // and the key is deleted each time.
                 associate_data = PlayerPrefs.GetString(UI_BattleFailed.RESULT_RETURN_STATE_NAME);
 				
-				AVJ_QuestSeriesMapData data =  AVJ_QuestSeriesMapData.getQuestSeriesMapDataByMapId(int.Parse(associate_data) );
+				AVJ_QuestSeriesMapData data = string.IsNullOrEmpty(associate_data) ? null : AVJ_QuestSeriesMapData.getQuestSeriesMapDataByMapId(int.Parse(associate_data) );
 				
 				
 				
@@ -1397,7 +1397,7 @@ namespace GarriNex.Field
         protected void Process_Seek()
         {
             // Seeking ends when the PC, every monster without an appear effect and every guardian
-            // have arrived. Unlike Start_Seek, this loop needs guardians to be non-null.
+            // have arrived; with no guardians, only the PC and the monsters.
             if(cur_pc.IsSeekEnd())
             {
                 bool m_all_end = true;
@@ -1415,6 +1415,7 @@ namespace GarriNex.Field
                 }
 
                 bool g_all_end = true;
+                if (guardians != null)
                 foreach (FieldGuardian g in guardians)
                 {
                     if (g.IsSeekEnd() == false)

@@ -734,7 +734,7 @@ namespace GarriNex.Effect
             ReplaceBG();
         }
 
-        void Destory()
+        void OnDestroy()
         {
             RestoreBG();
         }
