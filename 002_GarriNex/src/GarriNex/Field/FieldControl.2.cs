@@ -127,7 +127,7 @@ namespace GarriNex.Field
             int total_crit_absorb = (int)Mathf.Ceil(attack_event.hvv() * rate);
 
             // 치명타가 발생하고 HP가 없으면 치명타 데미지는 처리하지 않음
-            if(attack_event.hvr() == true && attack_event.hvh.get___n4a64a107f0cb32536e5bce6c() == 0)
+            if(attack_event.hvr() > 0 && attack_event.hvh.get___n4a64a107f0cb32536e5bce6c() == 0)
                 total_crit_damage = 0;
 
             // 스탯 이미지 추가해주기
@@ -179,7 +179,7 @@ namespace GarriNex.Field
                 }
             // Monster Dying
             //------------------------------------
-            if(attack_event.hvr() == true && total_crit_damage == 0)
+            if(attack_event.hvr() > 0 && total_crit_damage == 0)
                 attack_event.hvh.__n50cff72c8e550546d661ec23();
 
             // Damage UI
