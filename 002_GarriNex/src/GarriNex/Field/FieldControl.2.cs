@@ -127,7 +127,7 @@ namespace GarriNex.Field
             int total_crit_absorb = (int)Mathf.Ceil(attack_event.hvv() * rate);
 
             // 치명타가 발생하고 HP가 없으면 치명타 데미지는 처리하지 않음
-            if(attack_event.hvr() == true && attack_event.hvh.get___n4a64a107f0cb32536e5bce6c() == 0)
+            if(attack_event.hvr() > 0 && attack_event.hvh.get___n4a64a107f0cb32536e5bce6c() == 0)
                 total_crit_damage = 0;
 
             // 스탯 이미지 추가해주기
@@ -179,23 +179,22 @@ namespace GarriNex.Field
                 }
             // Monster Dying
             //------------------------------------
-            if(attack_event.hvr() == true && total_crit_damage == 0)
+            if(attack_event.hvr() > 0 && total_crit_damage == 0)
                 attack_event.hvh.__n50cff72c8e550546d661ec23();
 
             // Damage UI
             if(total_damage + total_crit_damage > 0)
                 {
-                // Damage type comes from damage minus absorb. A difference of exactly 1 matches no
-                // branch and keeps Default. For example, damage 10 with absorb 9 gives 1, so
-                // Default; absorb 7 gives 3, so Buff; absorb 12 gives -2, so Debuff.
+                // Damage type comes from damage minus absorb. For example, damage 10 with absorb 9
+                // gives 1, so Buff; absorb 10 gives 0, so Default; absorb 12 gives -2, so Debuff.
                 byte type = (byte)GarriNex.Effect.UI.Damage.DamageType.Default;
                 long compared_value = total_damage + total_crit_damage - (total_absorb + total_crit_absorb);
 
                 if(compared_value == 0)
                     type = (byte)GarriNex.Effect.UI.Damage.DamageType.Default;
-                else if(compared_value > 1)
+                else if(compared_value > 0)
                     type = (byte)GarriNex.Effect.UI.Damage.DamageType.Buff;
-                else if(compared_value < 1)
+                else if(compared_value < 0)
                     type = (byte)GarriNex.Effect.UI.Damage.DamageType.Debuff;
 
                 // Inside this branch the total is above zero, so "<= 1" means exactly 1. In that
