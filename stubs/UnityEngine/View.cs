@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Text.Json;
 
@@ -82,13 +83,12 @@ namespace UnityEngine
             if (holds != null && !holds.IsAbstract && go.GetComponent(holds) == null) go.AddComponent(holds);
             if (go.components.Exists(IsButton) && go.GetComponent<Collider>() == null) go.AddComponent<BoxCollider>();
             foreach (Component c in go.components.ToArray())
-                if (c is MonoBehaviour) Fill(c, entry, depth);
+                if (c is MonoBehaviour) Fill(c, c.transform, entry, depth);
             return go;
         }
 
-        void Fill(Component c, JsonElement entry, int depth)
+        void Fill(object c, Transform tr, JsonElement entry, int depth)
         {
-            Transform tr = c.transform;
             foreach (FieldInfo f in Serialized.Fields(c.GetType()))
             {
                 Type ft = f.FieldType, et = ft.IsArray && ft.GetArrayRank() == 1 ? ft.GetElementType() : null;
@@ -107,6 +107,17 @@ namespace UnityEngine
                     Component owner = given || ft == typeof(GameObject) || ft == typeof(Transform) ? null : Ancestor(tr, ft);
                     if (owner != null) f.SetValue(c, owner);
                     else if (depth < MaxDepth) f.SetValue(c, Part(Build(f.Name, child, tr, ft, depth + 1), ft));
+                }
+                else if (entry.TryGetProperty("values", out JsonElement values) && values.TryGetProperty(f.Name, out JsonElement value))
+                {
+                    f.SetValue(c, Value(value, ft));
+                }
+                else if (v != null && !(v is Object) && ft.IsClass && ft.IsSerializable && !ft.IsArray && !ft.IsGenericType && ft != typeof(string)
+                    && depth < MaxDepth && Serialized.Fields(ft).Any(x => IsPart(x.FieldType)))
+                {
+                    // A plain serialized object's links: its parts are children of a child named after the field.
+                    Child(entry, f.Name, out JsonElement child);
+                    Fill(v, Build(f.Name, child, tr, null, depth + 1).transform, child, depth + 1);
                 }
                 else if (et != null && typeof(Object).IsAssignableFrom(et) && (v == null || ((Array)v).Length == 0))
                 {
@@ -131,6 +142,19 @@ namespace UnityEngine
                     f.SetValue(c, a);
                 }
             }
+        }
+
+        /// <summary>A plain value the file gives: a number, text, truth value or [x, y, z], or an array of them.</summary>
+        static object Value(JsonElement e, Type t)
+        {
+            if (t.IsArray)
+            {
+                Array a = Array.CreateInstance(t.GetElementType(), e.GetArrayLength());
+                for (int i = 0; i < a.Length; i++) a.SetValue(Value(e[i], t.GetElementType()), i);
+                return a;
+            }
+            if (t == typeof(Vector3)) return new Vector3(e[0].GetSingle(), e[1].GetSingle(), e[2].GetSingle());
+            return JsonSerializer.Deserialize(e.GetRawText(), t);
         }
 
         static bool IsPart(Type t) { return t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t); }

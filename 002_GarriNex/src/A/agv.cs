@@ -235,5 +235,10 @@ namespace A
 		{
 			return this.boost;
 		}
+
+		/// <summary>
+		/// Supply (crystal) points from guardians changed into points.
+		/// </summary>
+		public long guardian_point;
 	}
 }

@@ -35,5 +35,21 @@ namespace A
 		{
 			return GarriNex.SandBox.RefGameText.GetName(this.ref_id);
 		}
+
+		/// <summary>
+		/// The frame of a guardian type (its type group).
+		/// </summary>
+		public static string swn(int guardian_group)
+		{
+			return "ui/guardian/frame_type_" + guardian_group;
+		}
+
+		/// <summary>
+		/// The frame of a guardian class.
+		/// </summary>
+		public static string kgh(int guardian_class)
+		{
+			return "ui/guardian/frame_class_" + guardian_class;
+		}
 	}
 }

@@ -24,9 +24,12 @@ namespace GarriNex.MainUI
 			}
 		}
 
+		public TelteLor.UI.ButtonControl btn_op_guardian;
+
 		void InitSingleton()
 		{
 			gameObject.SetActive(false);
+			btn_op_guardian.SetCallback(gameObject, "OnBtnOpGuardian");
 		}
 
 		public void Show()
@@ -37,6 +40,11 @@ namespace GarriNex.MainUI
 		public void Hide()
 		{
 			gameObject.SetActive(false);
+		}
+
+		void OnBtnOpGuardian(TelteLor.UI.ButtonControl b)
+		{
+			UI_OpGuardian.instance.Show();
 		}
 	}
 }

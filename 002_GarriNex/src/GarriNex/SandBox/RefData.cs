@@ -22,7 +22,10 @@ namespace GarriNex.SandBox
 		{
 			new KeyValuePair<string, Type>("ref_craft", typeof(RefCraft)),
 			new KeyValuePair<string, Type>("ref_daily_attendance_reward", typeof(RefDailyAttendanceReward)),
+			new KeyValuePair<string, Type>("ref_event_scheduled", typeof(RefEventScheduled)),
 			new KeyValuePair<string, Type>("ref_game_text", typeof(RefGameText)),
+			new KeyValuePair<string, Type>("ref_guardian", typeof(RefGuardian)),
+			new KeyValuePair<string, Type>("ref_guardian_over_power_candidate", typeof(RefGuardianOverPowerCandidate)),
 			new KeyValuePair<string, Type>("ref_guardian_point", typeof(RefGuardianPoint)),
 			new KeyValuePair<string, Type>("ref_guardian_point_shop", typeof(RefGuardianPointShop)),
 			new KeyValuePair<string, Type>("ref_map", typeof(RefMap)),

@@ -1,0 +1,72 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace GarriNex.SandBox
+{
+	/// <summary>
+	/// The guardians: grade, type group, class, icon and evolution group of each guardian, keyed
+	/// by its ref id.
+	/// </summary>
+	public class RefGuardian : RefDataTable
+	{
+		public Dictionary<int, RefGuardian_Record> _table_data = new Dictionary<int, RefGuardian_Record>();
+
+		public static RefGuardian GetInstance()
+		{
+			return (RefGuardian)RefData.GetInstance().GetRefTableData("ref_guardian");
+		}
+
+		public override void StartParse()
+		{
+			_table_data.Clear();
+		}
+
+		public override RefDataRecord MakeNewRecord(string key)
+		{
+			RefGuardian_Record record = new RefGuardian_Record();
+			_table_data.Add(int.Parse(key), record);
+			return record;
+		}
+
+		/// <summary>
+		/// Null, with an error, for an unknown id.
+		/// </summary>
+		public static RefGuardian_Record GetGuardian(int ref_id)
+		{
+			RefGuardian_Record record = null;
+			if(!GetInstance()._table_data.TryGetValue(ref_id, out record))
+			{
+				Debug.LogError("can't find guardian : " + ref_id);
+			}
+			return record;
+		}
+
+		/// <summary>
+		/// The guardian of the evolution group at that grade; null when the group has none.
+		/// </summary>
+		public RefGuardian_Record GetByEvolutionGroup(int evolution_group, int grade)
+		{
+			foreach(RefGuardian_Record record in _table_data.Values)
+			{
+				if(record.evolution_group == evolution_group && record.grade == grade)
+				{
+					return record;
+				}
+			}
+			return null;
+		}
+
+		public class RefGuardian_Record : RefDataRecord
+		{
+			public int ref_id;
+			public int grade;				// 등급 (별)
+			public int pattern;				// 용도
+			public int guardian_group;		// 타입
+			public int Class;				// 클래스
+			public int evolution_group;		// 진화 그룹
+			public int enchant_capacity;	// 강화 한계
+			public int skill_count;			// 열린 스킬 수
+			public string icon_asset;
+		}
+	}
+}

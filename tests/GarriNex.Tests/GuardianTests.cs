@@ -1,0 +1,162 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using GarriNex.MainUI;
+using GarriNex.Popup;
+using RenreliaPlugin;
+using TelteLor.MiniJSON;
+using TelteLor.UI;
+using UnityEngine;
+using Xunit;
+
+namespace GarriNex.Tests
+{
+    /// <summary>The guardians' requests on the server stand-in, and the over-power vote from the town's menu.</summary>
+    public class GuardianTests : IDisposable
+    {
+        readonly GameServer.Server server;
+
+        public GuardianTests()
+        {
+            Sdk.Boot();
+            server = GameServer.Server.Start();
+            Platform.S.ServerAddressOverrides["GAMESVR"] = server.Address;
+            Platform.S.DeviceMemberNo = 4100000101L;
+            new GameObject("AppControl").AddComponent<AppControl>();
+            Assert.True(Ui.Until(() => MainControl.instance != null && AppControl.instance.IsServerLoginSuccess()));
+            Engine.Step(2);
+        }
+
+        /// <summary>The screens left open keep the input layers they took: the next test starts at the bottom one.</summary>
+        public void Dispose()
+        {
+            server.Dispose();
+            TelteLor.InputModule.layer = 0;
+        }
+
+        GameServer.Account Me { get { return server.State.Accounts["4100000101:android"]; } }
+
+        static IEnumerator Then(IEnumerator routine, Action done)
+        {
+            yield return routine;
+            done();
+        }
+
+        static JsonDic Run(Func<JsonDic, IEnumerator> routine)
+        {
+            JsonDic result = new JsonDic();
+            bool done = false;
+            A.ahb.kxx().StartCoroutine(Then(routine(result), () => done = true));
+            Assert.True(Ui.Until(() => done));
+            return result;
+        }
+
+        static void Tap(Component c) { Ui.Tap(c.transform.position); }
+
+        [Fact]
+        public void AnEnchantPaysTheGoldOfEachStepAndUsesItsMaterialsUpToTheCapacity()
+        {
+            A.ahb client = A.ahb.GetInstance();
+            // Guardian 1 (enchant 0 of 3): one material, the first step's 100 gold.
+            Assert.Equal("ok", Run(r => client.enchant_guardian_req(1, new List<long> { 2 }, new List<long>(), r)).GetString("result"));
+            Assert.Equal((900, 1), (Me.Gold, (int)Me.FindGuardian(1)["enchant"]));
+            Assert.Equal(900, client.sws().gold);
+            Assert.Equal(2, client.sws().guardians.Count);
+            // Three more steps would pass the capacity: refused, nothing spent.
+            Assert.Equal("enchant capacity exceeded", Run(r => client.enchant_guardian_req(1, new List<long> { 3 }, new List<long> { 101, 101 }, r)).GetString("result"));
+            // A slotted guardian is no material.
+            Assert.Equal("material in use", Run(r => client.enchant_guardian_req(3, new List<long> { 1 }, new List<long>(), r)).GetString("result"));
+            Assert.Equal((900, 2), (Me.Gold, Me.Guardians.Count));
+        }
+
+        [Fact]
+        public void AGuardianChangedIntoPointsBuysFromThePointShop()
+        {
+            A.ahb client = A.ahb.GetInstance();
+            Assert.Equal("not enough guardian point", Run(r => client.buy_guardian_point_shop_req(2, r)).GetString("result"));
+            Me.GuardianPoint = 800;
+            // Guardian 3 is grade 4, pattern 1: 400 points.
+            Assert.Equal("ok", Run(r => client.change_guardian_point_req(3, r)).GetString("result"));
+            Assert.Equal(1200, client.sws().guardian_point);
+            Assert.Equal("ok", Run(r => client.buy_guardian_point_shop_req(2, r)).GetString("result"));
+            Assert.Equal(0, client.sws().guardian_point);
+            Assert.Contains(Me.FindPc(1).Data["items"].AsArray(), i => (int)i["item_ref_id"] == 400001 && (int)i["count"] == 10);
+        }
+
+        [Fact]
+        public void CommentsArePostedByOwnersLikedOnceAndPagedByDateOrLikes()
+        {
+            A.ahb client = A.ahb.GetInstance();
+            Assert.Equal("not my guardian", Run(r => client.post_guardian_comment_req(800002, "ko", 1, "hi", r)).GetString("result"));
+            foreach (string m in new[] { "first", "second", "third" })
+                Assert.Equal("ok", Run(r => client.post_guardian_comment_req(800001, "ko", 1, m, r)).GetString("result"));
+            Assert.Equal("my comment", Run(r => client.like_guardian_comment_req(1001, 1, r)).GetString("result"));
+            JsonDic page = Run(r => client.load_guardian_comment_req(800001, "ko", 0, "date", r));
+            Assert.Equal(2, page.GetInt("total_page"));
+            Assert.Equal(new[] { "third", "second" }, Messages(page, "_comments"));
+
+            // The same client, now signed in as Bora, likes the first comment, once.
+            string session = server.State.Sessions.First(p => p.Value == "4100000101:android").Key;
+            server.State.Sessions[session] = "4100000102:android";
+            Assert.Equal("ok", Run(r => client.like_guardian_comment_req(1001, 1, r)).GetString("result"));
+            Assert.Equal("already liked", Run(r => client.like_guardian_comment_req(1001, 1, r)).GetString("result"));
+            page = Run(r => client.load_guardian_comment_req(800001, "ko", 0, "like", r));
+            Assert.Equal(new[] { "first", "third" }, Messages(page, "_comments"));
+            Assert.Equal(new[] { "first" }, Messages(page, "_best_comments"));
+            Assert.Equal(new[] { "second" }, Messages(Run(r => client.load_guardian_comment_req(800001, "ko", 1, "like", r)), "_comments"));
+        }
+
+        [Fact]
+        public void TheMenuOpensTheOverPowerVoteWhoseTokensGoToTheServer()
+        {
+            Tap(UI_MenuShortCut.instance.btn_op_guardian);
+            UI_OpGuardian op = UI_OpGuardian.instance;
+            Assert.True(Ui.Until(() => op.btn_vote.btn_enable));
+            Assert.Equal(MultiLangTable.GetString("OPGUARDIAN_VOTE_COUNT", 3), op.txt_vote_count.text);
+            Tap(op.btn_vote);
+            UI_OpGuardianVote vote = UI_OpGuardianVote.instance;
+            // Candidates 81, 82, 81 again and 83: one item per group; 83 has no grade-6 guardian and hides.
+            Assert.Equal(new[] { true, true, false, false }, vote.vote_guardian_items.Select(i => i.gameObject.activeSelf).ToArray());
+            Assert.False(vote.btn_vote.btn_enable);
+            Tap(vote.vote_guardian_items[0]);
+            Tap(vote.vote_guardian_items[0]);
+            Assert.True(vote.btn_reset.btn_enable);
+            Tap(vote.btn_reset.btn);
+            Assert.Equal(0, vote.vote_guardian_items[0].cur_voted_count);
+            Tap(vote.vote_guardian_items[0]);
+            Tap(vote.vote_guardian_items[1]);
+            Tap(vote.vote_guardian_items[1]);
+            Tap(vote.vote_guardian_items[1]);
+            Assert.Equal((0, 2), (vote.CurVotableCount, vote.vote_guardian_items[1].cur_voted_count));
+            Tap(vote.btn_vote.btn);
+            Assert.True(Ui.Until(() => UI_Popup.instance.gameObject.activeSelf));
+            Assert.Equal(0, Me.VoteCount);
+            Tap(UI_Popup.instance.btn_ok);
+            Assert.True(Ui.Until(() => !vote.gameObject.activeSelf));
+            Assert.Equal(MultiLangTable.GetString("OPGUARDIAN_VOTE_COUNT", 0), op.txt_vote_count.text);
+            Assert.False(op.btn_vote.btn_enable);
+        }
+
+        [Fact]
+        public void AVoteAfterTheEventEndsIsRefusedAndTheTokensComeBack()
+        {
+            UI_OpGuardian.instance.Show();
+            Assert.True(Ui.Until(() => UI_OpGuardian.instance.btn_vote.btn_enable));
+            UI_OpGuardianVote vote = UI_OpGuardianVote.instance;
+            vote.Show();
+            for (int i = 0; i < 3; i++) Tap(vote.vote_guardian_items[0]);
+            server.State.ClockOffset = TimeSpan.FromDays(4);
+            Tap(vote.btn_vote.btn);
+            Assert.True(Ui.Until(() => UI_Popup.instance.gameObject.activeSelf && vote.CurVotableCount == 3));
+            Assert.Equal(MultiLangTable.GetString("POPUP_SEND_REQ_ERROR", "vote ended"), UI_Popup.instance.txt_message.text);
+            Assert.Equal(0, vote.vote_guardian_items[0].cur_voted_count);
+            Assert.Equal(3, Me.VoteCount);
+        }
+
+        static string[] Messages(JsonDic page, string key)
+        {
+            return page.GetArray(key).Select(c => ((JsonDic)c).GetString("message")).ToArray();
+        }
+    }
+}
