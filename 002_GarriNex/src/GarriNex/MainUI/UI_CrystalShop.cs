@@ -501,13 +501,14 @@ public class SortHelper {
                     break;
                 case SortType.guardian_class:
                     if(g1.guardian_class != g2.guardian_class) {
-                        // A guardian whose base class is 2 sorts ahead whenever the classes
-                        // differ, whatever the direction's sign.
-                        if(g1.base_guardian_class == 2) { //만들기 유닛은 항상 우선
-                            return value;
+                        // A guardian whose base class is 2 (a crafted unit) sorts ahead of one
+                        // whose base class is not, whatever the direction's sign; between two of
+                        // a kind the class decides.
+                        if(g1.base_guardian_class == 2 && g2.base_guardian_class != 2) { //만들기 유닛은 항상 우선
+                            return -1;
                         }
-                        else if(g2.base_guardian_class == 2) {
-                            return -value;
+                        else if(g2.base_guardian_class == 2 && g1.base_guardian_class != 2) {
+                            return 1;
                         }
                         else {
                             return (g2.guardian_class - g1.guardian_class) * value;

@@ -371,14 +371,13 @@ namespace GarriNex.MainUI
                 current_page = page;
                 is_last_page = false;
                 RemoveAllItems();
-                if (this.sort_type == PaCreatureCollection.GuardianCommentSortType.date)
+                if (st == PaCreatureCollection.GuardianCommentSortType.date)
                 {
-                    // Newest first: a later reg_date sorts ahead. Sorting uses the field
-                    // sort_type, not the st argument, so a load started with another sort value
-                    // still orders the rows by the field.
+                    // Newest first: a later reg_date sorts ahead. The rows follow the order the
+                    // page was loaded with (st).
                     list_comment.Sort(new Compare_ForDateTime());
                 }
-                else if (this.sort_type == PaCreatureCollection.GuardianCommentSortType.like)
+                else if (st == PaCreatureCollection.GuardianCommentSortType.like)
                 {
                     list_comment.Sort(new Compare_ForLike());
                 }
@@ -425,9 +424,9 @@ namespace GarriNex.MainUI
         /// </summary>
         UI_MessageBoard_Item MakeCommentSlot()
         {
-            Transform trans_item = Scene.Pool.Spawn(item_source.transform) as Transform;
+            Transform trans_item = TelteLor.Scene.Pool.Spawn(item_source.transform) as Transform;
             trans_item.gameObject.SetActive(true);
-            Scene.ChildAttachData.AttachToParent(scroll_root, trans_item);
+            TelteLor.Scene.ChildAttachData.AttachToParent(scroll_root, trans_item);
             UI_MessageBoard_Item item = trans_item.GetComponent<UI_MessageBoard_Item>();
             item.owner = this;
             return item;
@@ -454,7 +453,7 @@ namespace GarriNex.MainUI
 
         public override void DeleteItem(ScrollBoardItem item)
         {
-            Scene.Pool.Despawn(item.transform);
+            TelteLor.Scene.Pool.Despawn(item.transform);
         }
 
         void OnBtnClose(ButtonControl b)
@@ -641,8 +640,8 @@ namespace GarriNex.MainUI
                 selected_lang_type = "all";
                 txt_lang_name.SetText(MultiLangTable.GetString("GUARDIAN_COMMENT_BOARD_ALL_LANGUAGE"));
             }
-            // Always loads by date, but sort_type and its label are left unchanged. The rows are
-            // still ordered by the field sort_type when they come back.
+            // Always loads by date, so the rows come back by date; sort_type and its label are
+            // left unchanged.
             StartCoroutine(_LoadGuardianBoardInfo(selected_guardian.GetGuardian().GetCreatureData().guardian_id, selected_lang_type, 0, PaCreatureCollection.GuardianCommentSortType.date));
             // Called with null as the button because the close handler does not use it.
             OnBtnClosePopup(null);

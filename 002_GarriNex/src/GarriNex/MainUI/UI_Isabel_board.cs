@@ -523,10 +523,10 @@ public class UI_Isabel_board : ScrollBoardControl
 
 	private UI_Guardian_RowV2 MakeSeperator(string title, int count)
 	{
-		var seperator = Scene.Pool.Spawn (row_seperate.transform);
+		var seperator = TelteLor.Scene.Pool.Spawn (row_seperate.transform);
 		seperator.gameObject.SetActive(true);
 		
-		Scene.ChildAttachData.AttachToParent(scroll_root, seperator.gameObject);
+		TelteLor.Scene.ChildAttachData.AttachToParent(scroll_root, seperator.gameObject);
 		
 		UI_Guardian_RowV2 row = seperator.GetComponent<UI_Guardian_RowV2> ();
 		row.owner = this;
@@ -544,10 +544,10 @@ public class UI_Isabel_board : ScrollBoardControl
 		// these rows must hold at least nine slots together.
 		for (int i = 0; i < 3; ++i)
 		{
-			var o = Scene.Pool.Spawn (row_essence_source.transform);
+			var o = TelteLor.Scene.Pool.Spawn (row_essence_source.transform);
 			o.gameObject.SetActive(true);
 			
-			Scene.ChildAttachData.AttachToParent(scroll_root, o.gameObject);
+			TelteLor.Scene.ChildAttachData.AttachToParent(scroll_root, o.gameObject);
 			
 			UI_Guardian_RowV2 row = o.GetComponent<UI_Guardian_RowV2> ();
 			row.owner = this;
@@ -575,10 +575,10 @@ public class UI_Isabel_board : ScrollBoardControl
 		{
 			for( int i = 0; i < row_count; ++i )
 			{
-				var o = Scene.Pool.Spawn (row_source.transform);
+				var o = TelteLor.Scene.Pool.Spawn (row_source.transform);
 				o.gameObject.SetActive(true);
 				
-				Scene.ChildAttachData.AttachToParent(scroll_root, o.gameObject);
+				TelteLor.Scene.ChildAttachData.AttachToParent(scroll_root, o.gameObject);
 				
 				UI_Guardian_RowV2 row = o.GetComponent<UI_Guardian_RowV2> ();
 				row.owner = this;
@@ -600,7 +600,7 @@ public class UI_Isabel_board : ScrollBoardControl
 	
 	public override void DeleteItem (ScrollBoardItem item)
 	{
-		Scene.Pool.Despawn (item.transform);
+		TelteLor.Scene.Pool.Despawn (item.transform);
 	}
 	
 	private void RebuildRecipeItems()

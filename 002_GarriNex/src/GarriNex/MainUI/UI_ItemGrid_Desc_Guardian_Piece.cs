@@ -43,7 +43,7 @@ namespace GarriNex.MainUI
             txt_desc.SetText(game_item.GetParam());
             if (null != star)
             {
-                star.SetTexture(ItemIconTable.GetGradeIcon(game_item.GetQualityType()),Scene.AssetType.png_default);
+                star.SetTexture(ItemIconTable.GetGradeIcon(game_item.GetQualityType()),TelteLor.Scene.AssetType.png_default);
             }
 
             if (null != txt_price)
