@@ -23,7 +23,7 @@ namespace A
 		/// </summary>
 		public aui GetGuardianByEvolutionGroup(int evolution_group, int grade)
 		{
-			RefGuardian.RefGuardian_Record record = RefGuardian.GetInstance().GetByEvolutionGroup(evolution_group, grade);
+			RefGuardian.RefGuardian_Record record = RefGuardian.GetInstance().GetGuardianByEvolutionGroup(evolution_group, grade);
 			if (record == null)
 			{
 				return null;

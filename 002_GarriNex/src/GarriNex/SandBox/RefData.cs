@@ -20,14 +20,20 @@ namespace GarriNex.SandBox
 		/// </summary>
 		static readonly KeyValuePair<string, Type>[] table_types = new KeyValuePair<string, Type>[]
 		{
+			new KeyValuePair<string, Type>("ref_constant", typeof(RefConstant)),
 			new KeyValuePair<string, Type>("ref_craft", typeof(RefCraft)),
 			new KeyValuePair<string, Type>("ref_daily_attendance_reward", typeof(RefDailyAttendanceReward)),
 			new KeyValuePair<string, Type>("ref_event_scheduled", typeof(RefEventScheduled)),
 			new KeyValuePair<string, Type>("ref_game_text", typeof(RefGameText)),
 			new KeyValuePair<string, Type>("ref_guardian", typeof(RefGuardian)),
+			new KeyValuePair<string, Type>("ref_guardian_enchant", typeof(RefGuardianEnchant)),
+			new KeyValuePair<string, Type>("ref_guardian_grade_info", typeof(RefGuardianGradeInfo)),
 			new KeyValuePair<string, Type>("ref_guardian_over_power_candidate", typeof(RefGuardianOverPowerCandidate)),
 			new KeyValuePair<string, Type>("ref_guardian_point", typeof(RefGuardianPoint)),
 			new KeyValuePair<string, Type>("ref_guardian_point_shop", typeof(RefGuardianPointShop)),
+			new KeyValuePair<string, Type>("ref_guardian_recipe", typeof(RefGuardianRecipe)),
+			new KeyValuePair<string, Type>("ref_guardian_recipe_material", typeof(RefGuardianRecipeMaterial)),
+			new KeyValuePair<string, Type>("ref_guardian_reinforcement_exp", typeof(RefGuardianReinforcementExp)),
 			new KeyValuePair<string, Type>("ref_map", typeof(RefMap)),
 			new KeyValuePair<string, Type>("ref_mercenary_npc_speech", typeof(RefMercenaryNpcSpeech)),
 			new KeyValuePair<string, Type>("ref_mercenary_reward", typeof(RefMercenaryReward)),
@@ -35,6 +41,7 @@ namespace GarriNex.SandBox
 			new KeyValuePair<string, Type>("ref_mercenary_reward_group_client", typeof(RefMercenaryRewardGroupClient)),
 			new KeyValuePair<string, Type>("ref_new_pvp_season_rank_reward", typeof(RefNewPvpSeasonRankReward)),
 			new KeyValuePair<string, Type>("ref_purchase_info", typeof(RefPurchaseInfo)),
+			new KeyValuePair<string, Type>("ref_rate", typeof(RefRate)),
 			new KeyValuePair<string, Type>("ref_rune_grade_info_v1", typeof(RefRuneGradeInfoV1)),
 			new KeyValuePair<string, Type>("ref_shop_bundle", typeof(RefShopBundle)),
 			new KeyValuePair<string, Type>("ref_shop_bundle_product_group", typeof(RefShopBundleProductGroup)),

@@ -44,7 +44,7 @@ namespace GarriNex.SandBox
 		/// <summary>
 		/// The guardian of the evolution group at that grade; null when the group has none.
 		/// </summary>
-		public RefGuardian_Record GetByEvolutionGroup(int evolution_group, int grade)
+		public RefGuardian_Record GetGuardianByEvolutionGroup(int evolution_group, int grade)
 		{
 			foreach(RefGuardian_Record record in _table_data.Values)
 			{
@@ -59,14 +59,25 @@ namespace GarriNex.SandBox
 		public class RefGuardian_Record : RefDataRecord
 		{
 			public int ref_id;
+			public int guardian_id;			// 가디언 (진화 전후 공통)
 			public int grade;				// 등급 (별)
+			public int star_step;
 			public int pattern;				// 용도
+			public int guardian_type;
 			public int guardian_group;		// 타입
 			public int Class;				// 클래스
+			public int class_type;
+			public int element_type;
 			public int evolution_group;		// 진화 그룹
 			public int enchant_capacity;	// 강화 한계
+			public int cost;				// 덱 코스트
+			public int apply_skill_type;
 			public int skill_count;			// 열린 스킬 수
+			public int skill_ref_1;
+			public int skill_ref_2;
+			public int skill_ref_3;
 			public string icon_asset;
+			public string hero_icon_path;
 		}
 	}
 }
