@@ -71,6 +71,24 @@ namespace GarriNex.Tests
         }
 
         [Fact]
+        public void AGuardianAtItsCapacityEvolvesThenLearnsTheSkillsOfItsGradeAndIsRenamed()
+        {
+            A.ahb client = A.ahb.GetInstance();
+            Assert.Equal("need more enchant", Run(r => client.evolve_guardian_req(1, new List<long> { 2 }, r)).GetString("result"));
+            Me.FindGuardian(1)["enchant"] = 3;
+            // Guardian 3 is grade 4, no material for a grade 3.
+            Assert.Equal("invalid material grade", Run(r => client.evolve_guardian_req(1, new List<long> { 3 }, r)).GetString("result"));
+            Assert.Equal("ok", Run(r => client.evolve_guardian_req(1, new List<long> { 2 }, r)).GetString("result"));
+            Assert.Equal((800004, 0, 500), ((int)Me.FindGuardian(1)["ref_id"], (int)Me.FindGuardian(1)["enchant"], client.sws().gold));
+            // Grade 4 opens two skills: the second costs 200 gold at level 1, a third is locked.
+            Assert.Equal("ok", Run(r => client.learn_guardian_skill_req(1, 2, r)).GetString("result"));
+            Assert.Equal("skill locked", Run(r => client.learn_guardian_skill_req(1, 3, r)).GetString("result"));
+            Assert.Equal(300, client.sws().gold);
+            Assert.Equal("ok", Run(r => client.rename_guardian_req(1, " Blaze ", r)).GetString("result"));
+            Assert.Equal("Blaze", (string)Me.FindGuardian(1)["name"]);
+        }
+
+        [Fact]
         public void AGuardianChangedIntoPointsBuysFromThePointShop()
         {
             A.ahb client = A.ahb.GetInstance();
