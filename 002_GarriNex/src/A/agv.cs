@@ -245,5 +245,10 @@ namespace A
 		{
 			return this.raid_context;
 		}
+
+		/// <summary>
+		/// Supply (crystal) points from guardians changed into points.
+		/// </summary>
+		public long guardian_point;
 	}
 }
