@@ -1,18 +1,10 @@
-// Stand-in for the GameAnalytics SDK (GA.API) that the game sends its analytics events to: it keeps them in memory (GA.Sent).
-using System.Collections.Generic;
+// Stand-in for the GameAnalytics SDK (GA.API) that the game sends its analytics events to: it hands each one to the Toast analytics plugin's Android class.
+using UnityEngine;
 
 public static class GA
 {
-    /// <summary>One event as the game sent it: design events have a name and maybe a value, business events a currency and an amount.</summary>
-    public class Event
-    {
-        public string Kind, Name, Currency;
-        public float? Value;
-        public int Amount;
-    }
-
-    /// <summary>Every event sent since the list was last cleared, oldest first.</summary>
-    public static readonly List<Event> Sent = new List<Event>();
+    /// <summary>The analytics plugin's Android class, the one Toast.Analytics.GameAnalyticsUnityPlugin calls.</summary>
+    const string JAVA_CLASS = "com.toast.android.analytics.GameAnalytics";
 
     public static readonly Api API = new Api();
 
@@ -22,15 +14,22 @@ public static class GA
         public readonly BusinessEvents Business = new BusinessEvents();
     }
 
+    /// <summary>An event of the kind (Design, Business) with its name, a currency and the value; the plugin keeps it once its SDK was started.</summary>
+    static void Trace(string kind, string eventName, string currency, double value)
+    {
+        using (AndroidJavaClass sdk = new AndroidJavaClass(JAVA_CLASS))
+            sdk.CallStatic<int>("traceEvent", kind, eventName, currency, "", value, 0);
+    }
+
     public class DesignEvents
     {
-        public void NewEvent(string eventName) { Sent.Add(new Event { Kind = "Design", Name = eventName }); }
+        public void NewEvent(string eventName) { Trace("Design", eventName, "", 0.0); }
 
-        public void NewEvent(string eventName, float eventValue) { Sent.Add(new Event { Kind = "Design", Name = eventName, Value = eventValue }); }
+        public void NewEvent(string eventName, float eventValue) { Trace("Design", eventName, "", eventValue); }
     }
 
     public class BusinessEvents
     {
-        public void NewEvent(string eventName, string currency, int amount) { Sent.Add(new Event { Kind = "Business", Name = eventName, Currency = currency, Amount = amount }); }
+        public void NewEvent(string eventName, string currency, int amount) { Trace("Business", eventName, currency, amount); }
     }
 }

@@ -17,9 +17,9 @@ namespace GarriNex.Tests
     /// <summary>Effects spawned through the pool and run by the player loop; the analytics events; the UI move helper.</summary>
     public class EffectAndEventTests
     {
-        public EffectAndEventTests() { Engine.Reset(); GA.Sent.Clear(); }
+        public EffectAndEventTests() { Sdk.Boot(); }
 
-        static string[] Sent() { return GA.Sent.Select(e => e.Name).ToArray(); }
+        static string[] Sent() { return OutsideSdks.GameAnalytics.S.Events.Select(e => e.Code).ToArray(); }
 
         [Fact]
         public void EachEventFamilySendsItsName()
@@ -42,19 +42,18 @@ namespace GarriNex.Tests
                 "Economy:Gold:Earn:Sold:Rune:FireRune", "Shop:Package:Starter", "Content:Achi:FirstWin",
                 "Guardian:atBattle:ALL:불꽃 늑대", "Hero:Created:Sorceress", "Rune:Upgrade:FireRune:With:IceRune", "Gem:Set:Ruby:On:Sword",
             }, Sent());
-            Assert.Equal(100f, GA.Sent[3].Value);
+            Assert.Equal(100.0, OutsideSdks.GameAnalytics.S.Events[3].Value);
         }
 
         [Fact]
         public void APurchaseIsABusinessEventInTheBuildsCurrency()
         {
-            Sdk.Boot();
             new GameObject("AppControl").AddComponent<AppControl>();
             RefData.GetInstance().LoadAll();
             GA_GarriNexEvent.WriteEvent_Business("crystal_100", 2101);
 
-            GA.Event e = Assert.Single(GA.Sent);
-            Assert.Equal(("Business", "crystal_100", "KRW", 1100), (e.Kind, e.Name, e.Currency, e.Amount));
+            OutsideSdks.GameAnalytics.Event e = Assert.Single(OutsideSdks.GameAnalytics.S.Events);
+            Assert.Equal(("Business", "crystal_100", "KRW", 1100.0), (e.Type, e.Code, e.Param1, e.Value));
         }
 
         [Fact]

@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using GarriNex.SandBox;
 using OutsideSdks;
-using Toast.Analytics;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -18,27 +17,17 @@ namespace GarriNex.Tests
     {
         const string Stage10 = "CgkI1o3rvNIWEAIQGQ";
 
-        public OutsideSdkTests()
-        {
-            Sdk.Boot();
-            Sdks.Install();
-        }
+        public OutsideSdkTests() { Sdk.Boot(); }
 
         static List<Dictionary<string, string>> CrashLogs { get { return OutsideSdks.LogNCrash.S.Logs; } }
 
         [Fact]
-        public void AnAnalyticsEventReachesTheSdkStartedWithTheControllersSettings()
+        public void AGameEventReachesTheAnalyticsSdkTheBootStarted()
         {
-            GameObject go = new GameObject("GameAnalyticsUnityPlugin");
-            go.SetActive(false);
-            go.AddComponent<GameAnalyticsUnityPluginController>().appId = "GARRINEX";
-            go.SetActive(true);
+            GA_GarriNexEvent.WriteEvent_Access("Login", 2.5f);
 
-            Assert.Equal(GameAnalytics.S_SUCCESS, GameAnalyticsUnityPlugin.instance.traceEvent("Design", "AcqFunnel:01Login", "", "", 2.5, 1));
             GameAnalytics.Event e = Assert.Single(GameAnalytics.S.Events);
-            Assert.Equal("AcqFunnel:01Login", e.Code);
-            Assert.Equal(2.5, e.Value);
-            Assert.Equal("GARRINEX", GameAnalytics.S.AppId);
+            Assert.Equal(("Design", "Access:Login", 2.5), (e.Type, e.Code, e.Value));
             Assert.Equal("GameAnalyticsUnityPlugin", GameAnalytics.S.ObjectName);
         }
 
@@ -134,6 +123,41 @@ namespace GarriNex.Tests
             Assert.Equal("closed", sample.text.text);
             Assert.True(view.Destroyed);
             Directory.Delete(dir, true);
+        }
+
+        /// <summary>A touch on the GUI control of that text, seen by the next OnGUI; frames as the start gives a tap.</summary>
+        static void Press(string text)
+        {
+            Assert.True(GUI.InjectPress(text));
+            Engine.Step(3);
+        }
+
+        [Fact]
+        public void TheCrashReporterSamplesButtonSendsTheHandledException()
+        {
+            new GameObject("SampleScript").AddComponent<Toast.LogNCrash.SampleScript>();
+            Engine.Step();
+            Press("Handled error");
+
+            Dictionary<string, string> log = Assert.Single(CrashLogs);
+            Assert.Equal(("ERROR", "System.DivideByZeroException"), (log["logLevel"], log["ExceptionType"]));
+        }
+
+        [Fact]
+        public void ThePlatformSampleLogsInAndLaunchesTheChosenView()
+        {
+            GameObject go = new GameObject("RENRELIAUiExample");
+            go.AddComponent<RENRELIAExample>();
+            go.AddComponent<RENRELIAUiExample>();
+            Engine.Step();
+            Press("Login");
+            Sdk.Wait(() => GUI.Controls.Last().text.StartsWith("Logged in"));
+            Press("UI example");
+            Press("FAQ");
+            Press("Launch UI view");
+
+            Assert.Equal("supports.faq", RenreliaPlugin.Platform.S.UiViews.Single().Action);
+            Assert.Equal("UI view [supports.faq] is launched.", GUI.Controls.Last().text);
         }
     }
 }

@@ -8,7 +8,7 @@ namespace GarriNex.Tests
     /// <summary>The boot scene's SDK part on a fresh engine and platform, as the game starts it.</summary>
     public static class Sdk
     {
-        /// <summary>Fresh engine and platform state, the plugin controller in the scene, the SDK made.</summary>
+        /// <summary>Fresh engine, platform and outside SDK state, the plugin controllers in the scene, the SDK made.</summary>
         public static void Boot()
         {
             Engine.Reset();
@@ -27,6 +27,9 @@ namespace GarriNex.Tests
             c.launchingZone = RENRELIALaunchingZoneType.REAL_KR;
             go.SetActive(true);
             RENRELIACore.CreateInstance();
+            // The outside SDKs, and the analytics plugin's controller, which starts its SDK.
+            OutsideSdks.Sdks.Install();
+            new GameObject("GameAnalyticsUnityPlugin").AddComponent<Toast.Analytics.GameAnalyticsUnityPluginController>();
         }
 
         /// <summary>Signs in (auto login as the device's member) and waits for the answer.</summary>
