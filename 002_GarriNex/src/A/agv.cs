@@ -242,6 +242,21 @@ namespace A
 			return this.boost;
 		}
 
+		/// <summary>
+		/// The raid being entered, or null outside a raid.
+		/// </summary>
+		public ass raid_context;
+
+		public ass stv()
+		{
+			return this.raid_context;
+		}
+
+		/// <summary>
+		/// Supply (crystal) points from guardians changed into points.
+		/// </summary>
+		public long guardian_point;
+
 		// 메인 퀘스트
 		private axa quest_main = new axa();
 
