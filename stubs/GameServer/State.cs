@@ -112,7 +112,7 @@ namespace GameServer
         }
     }
 
-    public sealed class Account
+    public sealed partial class Account
     {
         public readonly string Id, Type;
         public string Key { get { return Id + ":" + Type; } }

@@ -49,6 +49,7 @@ namespace A
 		{
 			this.pc_uid = pc.GetInt("pc_uid");
 			this.class_type = pc.GetInt("class_type");
+			this.nickname = pc.GetString("nickname");
 			this.level = (short)pc.GetInt("level");
 			this.exp = pc.GetLong("exp");
 			this.hp = pc.GetInt("hp");
@@ -191,6 +192,24 @@ namespace A
 		public ath GetSkillSlotData()
 		{
 			return new ath(this.skill_selected);
+		}
+
+		// 라이벌 상대 (GD_ACCOUNT)
+		public string nickname;
+
+		public string NickName
+		{
+			get { return this.nickname; }
+		}
+
+		public int Class
+		{
+			get { return this.class_type; }
+		}
+
+		public short Level
+		{
+			get { return this.level; }
 		}
 	}
 }

@@ -88,6 +88,17 @@ namespace GarriNex.SandBox
 			return reward;
 		}
 
+		/// <summary>
+		/// A reward row's grade: its place in the display list plus one.
+		/// </summary>
+		public enum GRADE
+		{
+			NORMAL = 1,
+			ADVANCED,
+			MASTER,
+			ELITE,
+		}
+
 		public class RefMercenaryReward_Record : RefDataRecord
 		{
 			public short base_level;          // 용병용 리스트에 노출될 용사의 레벨
