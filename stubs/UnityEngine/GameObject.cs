@@ -122,6 +122,17 @@ namespace UnityEngine
 
         public bool CompareTag(string t) { return tag == t; }
 
+        /// <summary>Puts the clip's animation state on this object and its children at the time (no pose to draw).</summary>
+        public void SampleAnimation(AnimationClip clip, float time)
+        {
+            if (clip == null) return;
+            foreach (Animation a in GetComponentsInChildren<Animation>(true))
+            {
+                AnimationState s = a[clip.name];
+                if (s != null && s.clip == clip) s.time = time;
+            }
+        }
+
         public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }

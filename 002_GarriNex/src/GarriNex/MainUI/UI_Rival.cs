@@ -4,8 +4,6 @@ using TelteLor;
 using TelteLor.UI;
 using TelteLor.MiniJSON;
 
-using a_string=A.StaticTables.String;
-using a_resource=A.StaticTables.GUI_Resource;
 using GarriNex.Popup;
 using GarriNex.SandBox;
 

@@ -10,6 +10,7 @@ using TelteLor.Scene;
 
 using GarriNex.Popup;
 using GarriNex.SandBox;
+using GD_ACCOUNT = A.atj;
 
 
 namespace GarriNex.MainUI {

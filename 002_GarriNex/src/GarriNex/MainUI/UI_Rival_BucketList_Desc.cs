@@ -1,6 +1,8 @@
 using UnityEngine;
 using TelteLor.UI;
 using GarriNex.SandBox;
+using CD_SKILL = A.auz;
+using CD_ITEM = A.agw;
 
 
 namespace GarriNex.MainUI {

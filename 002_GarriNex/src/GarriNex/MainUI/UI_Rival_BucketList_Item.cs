@@ -2,6 +2,9 @@ using UnityEngine;
 using TelteLor.UI;
 using TelteLor.Scene;
 using GarriNex.SandBox;
+using GD_ACCOUNT = A.atj;
+using CD_SKILL = A.auz;
+using CD_ITEM = A.agw;
 
 
 namespace GarriNex.MainUI {

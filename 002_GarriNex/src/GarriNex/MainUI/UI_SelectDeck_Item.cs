@@ -3,6 +3,9 @@ using TelteLor.UI;
 using GarriNex.MainUI;
 using System.Text;
 using UnityEngine;
+using ActiveSkillClass = A.auz;
+using Guardian = A.agw;
+using PlayerCharacter = A.atj;
 
 namespace GarriNex.MainUI
 {
