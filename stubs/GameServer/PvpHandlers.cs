@@ -1,6 +1,8 @@
 // Stand-in for the game's server: rivals (the mercenary bucket of opponents, drawn anew each reset
-// period from the other players' characters).
+// period from the other players' characters) and PvP (the season's records, ranking pages, the
+// first attack).
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
@@ -14,6 +16,9 @@ namespace GameServer
         /// <summary>The current rival bucket and when its period began.</summary>
         public DateTime MercenaryUpdate;
         public JsonArray MercenaryBucket = new JsonArray();
+
+        /// <summary>The PvP season's record; null until the account's first PvP request.</summary>
+        public JsonObject Pvp;
     }
 
     public sealed partial class Handlers
@@ -81,6 +86,77 @@ namespace GameServer
                 zlib.Write(text, 0, text.Length);
             }
             return Convert.ToBase64String(zipped.ToArray());
+        }
+
+        /// <summary>The account's PvP record, from the seed's pvp.records (an empty one for others).</summary>
+        JsonObject Pvp(Account a)
+        {
+            if (a.Pvp == null)
+            {
+                JsonNode seeded = s.Rules["pvp"]["records"][a.Id];
+                a.Pvp = seeded?.DeepClone().AsObject() ?? new JsonObject { ["point"] = 0, ["win"] = 0, ["lose"] = 0, ["successive"] = 0, ["battle_count"] = 0, ["reward"] = 0 };
+                a.Pvp["first_attack_change"] = 0;
+            }
+            return a.Pvp;
+        }
+
+        /// <summary>Accounts with PvP points, most points first (the earlier user first on a tie).</summary>
+        List<Account> PvpRanking()
+        {
+            return s.Accounts.Values.Where(a => (int)Pvp(a)["point"] > 0).OrderByDescending(a => (int)Pvp(a)["point"]).ThenBy(a => a.UserUid).ToList();
+        }
+
+        /// <summary>
+        /// The record with the rank (0 without points), the top rate (rank over the ranked, in
+        /// percent) and when the season ends: every reset_days from season_start.
+        /// </summary>
+        public JsonObject get_pvp_info_req(Call c)
+        {
+            Account me = c.Me;
+            JsonObject rule = s.Rules["pvp"].AsObject();
+            List<Account> ranking = PvpRanking();
+            int rank = ranking.IndexOf(me) + 1;
+            JsonObject arena = Pvp(me).DeepClone().AsObject();
+            arena["rank"] = rank;
+            arena["top_rate"] = rank == 0 ? 0.0 : rank * 100.0 / ranking.Count;
+            DateTime reset = DateTime.Parse((string)rule["season_start"], System.Globalization.CultureInfo.InvariantCulture);
+            while (reset <= s.Now) reset = reset.AddDays((int)rule["reset_days"]);
+            arena["next_reset_time"] = State.Time(reset);
+            return new JsonObject
+            {
+                ["arena"] = arena,
+                ["game_config"] = rule["game_config"].DeepClone(),
+                ["server_time"] = State.Time(s.Now)
+            };
+        }
+
+        /// <summary>A page (1 base) of ranking_page_size rankers; a page past the end is empty.</summary>
+        public JsonObject get_pvp_ranking_req(Call c)
+        {
+            int page = c.Int("page");
+            if (page < 1) throw new Fail("invalid page");
+            int size = (int)s.Rules["pvp"]["ranking_page_size"];
+            List<Account> ranking = PvpRanking();
+            JsonArray list = new JsonArray();
+            for (int i = (page - 1) * size; i < Math.Min(ranking.Count, page * size); i++)
+            {
+                Account a = ranking[i];
+                Pc pc = a.FindPc(a.LastPlayedPc);
+                list.Add(new JsonObject { ["rank"] = i + 1, ["account_id"] = a.Id, ["account_type"] = a.Type, ["pc_uid"] = pc.Uid, ["class_type"] = pc["class_type"], ["name"] = a.Nickname, ["score"] = Pvp(a)["point"].DeepClone() });
+            }
+            return new JsonObject { ["rank_info"] = new JsonObject { ["page"] = page, ["total_user_count"] = ranking.Count, ["list"] = list } };
+        }
+
+        /// <summary>The first attack changes sides for the game_config's cost, paid in cash.</summary>
+        public JsonObject change_pvp_first_attack_req(Call c)
+        {
+            Account me = c.Me;
+            int cost = (int)s.Rules["pvp"]["game_config"]["pvp_gold_to_change_attack_first"];
+            if (me.Cash < cost) throw new Fail("not enough cash");
+            me.Cash -= cost;
+            JsonObject pvp = Pvp(me);
+            pvp["first_attack_change"] = 1 - (int)pvp["first_attack_change"];
+            return new JsonObject { ["first_attack_change"] = pvp["first_attack_change"].DeepClone(), ["cash"] = me.Cash };
         }
     }
 }

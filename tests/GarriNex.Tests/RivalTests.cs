@@ -8,7 +8,7 @@ using Xunit;
 
 namespace GarriNex.Tests
 {
-    /// <summary>Rivals: the bucket of opponents from the server stand-in.</summary>
+    /// <summary>Rivals and PvP on the server stand-in: the bucket of opponents, the arena record and the ranking.</summary>
     public class RivalTests : IDisposable
     {
         readonly GameServer.Server server;
@@ -27,13 +27,18 @@ namespace GarriNex.Tests
 
         static IEnumerator Then(IEnumerator routine, Action done) { yield return routine; done(); }
 
-        MercenaryOpponent[] LoadBucket()
+        static void Run(Func<JsonDic, IEnumerator> routine)
         {
             JsonDic result = new JsonDic();
             bool done = false;
-            HanoiPhase.instance.StartCoroutine(Then(HanoiPhase.instance.SendReq<GA_MERCENARY_OPPONENTS.Response>(new GA_MERCENARY_OPPONENTS.Request(), result), () => done = true));
+            HanoiPhase.instance.StartCoroutine(Then(routine(result), () => done = true));
             Assert.True(Ui.Until(() => done));
             Assert.Equal("ok", result.GetString("result"));
+        }
+
+        MercenaryOpponent[] LoadBucket()
+        {
+            Run(r => HanoiPhase.instance.SendReq<GA_MERCENARY_OPPONENTS.Response>(new GA_MERCENARY_OPPONENTS.Request(), r));
             return HanoiPhase.instance.GetGameData().GetMercenaryInfo().GetMercenaryBucket();
         }
 
@@ -56,6 +61,23 @@ namespace GarriNex.Tests
             server.State.ClockOffset = TimeSpan.FromMinutes(61);
             LoadBucket();
             Assert.True(info.UpdateTime.GetValue() >= drawn.AddMinutes(60));
+        }
+
+        [Fact]
+        public void TheArenaRanksByPointsAndTheRankingPageListsTheRanked()
+        {
+            Run(DS.GameServer.GetInstance().d_pvp_info);
+            DS.UserArenaInfo arena = DS.GameServer.GetInstance().GetMyInfo().GetArena();
+            Assert.Equal(2, arena.ranking);
+            Assert.Equal(200.0 / 3, arena.toprate, 6);
+            Assert.Equal(17, arena.battle_count);
+            Assert.Equal(10, DS.GameConfig.GetInstance().get_exist("pvp_gold_to_change_attack_first"));
+
+            Run(r => UserClientCore.instance.Game_Get_RankingData(1, r));
+            Assert.Equal(3, PvpRanking.GetInstance().total_user_count);
+            Assert.Equal("Bora", PvpRanking.GetInstance().GetRankingData(1)[0]._name);
+            Assert.Equal(900, PvpRanking.GetInstance().GetRankingData(3)[0].Score);
+            Assert.Null(PvpRanking.GetInstance().GetRankingData(4));
         }
     }
 }

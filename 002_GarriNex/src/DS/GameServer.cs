@@ -1,0 +1,58 @@
+using System;
+using System.Collections;
+using TelteLor.MiniJSON;
+
+namespace DS
+{
+	/// <summary>
+	/// The PvP screens' name for the game server client: their requests go through A.ahb and
+	/// their answers into the user's arena record.
+	/// </summary>
+	public class GameServer
+	{
+		static GameServer instance;
+
+		public static GameServer GetInstance()
+		{
+			if (instance == null)
+			{
+				instance = new GameServer();
+			}
+			return instance;
+		}
+
+		UserInfo my_info = new UserInfo();
+
+		public UserInfo GetMyInfo()
+		{
+			return my_info;
+		}
+
+		/// <summary>
+		/// The user's arena record, the PvP settings and the server's clock.
+		/// </summary>
+		public IEnumerator d_pvp_info(JsonDic result)
+		{
+			yield return A.ahb.kxx().kye("get_pvp_info_req", new JsonDic(), result);
+			if (result.GetString("result") == "ok")
+			{
+				my_info.GetArena().Parse(result.GetDic("arena"));
+				GameConfig.GetInstance().Set(result.GetDic("game_config"));
+				my_info.SetServerTime(DateTime.Parse(result.GetString("server_time")));
+			}
+		}
+
+		/// <summary>
+		/// Who attacks first in the next battle changes sides, for its cost in cash.
+		/// </summary>
+		public IEnumerator d_pvp_change_first_attack(JsonDic result)
+		{
+			yield return A.ahb.kxx().kye("change_pvp_first_attack_req", new JsonDic(), result);
+			if (result.GetString("result") == "ok")
+			{
+				my_info.GetArena().first_attack_change = result.GetInt("first_attack_change");
+				A.ahb.kxx().sws().cash = result.GetLong("cash");
+			}
+		}
+	}
+}

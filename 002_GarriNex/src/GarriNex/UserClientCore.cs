@@ -1,0 +1,39 @@
+using System.Collections;
+using TelteLor.MiniJSON;
+
+namespace GarriNex
+{
+	/// <summary>
+	/// The PvP ranking screen's name for the game server client (A.ahb): a page of the PvP
+	/// ranking, kept in PvpRanking.
+	/// </summary>
+	public class UserClientCore
+	{
+		static UserClientCore _instance;
+		public static UserClientCore instance
+		{
+			get
+			{
+				if (_instance == null)
+				{
+					_instance = new UserClientCore();
+				}
+				return _instance;
+			}
+		}
+
+		/// <summary>
+		/// The page (1 base) of the PvP ranking; on "ok" its rankers go into PvpRanking.
+		/// </summary>
+		public IEnumerator Game_Get_RankingData(int page, JsonDic result)
+		{
+			JsonDic send = new JsonDic();
+			send.Add("page", page);
+			yield return A.ahb.kxx().kye("get_pvp_ranking_req", send, result);
+			if (result.GetString("result") == "ok")
+			{
+				PvpRanking.GetInstance().Parse(page, result.GetDic("rank_info"));
+			}
+		}
+	}
+}
