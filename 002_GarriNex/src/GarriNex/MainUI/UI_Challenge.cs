@@ -1,6 +1,5 @@
 namespace GarriNex.MainUI
 {
-	using GameCore;
 	using TelteLor;
 	using TelteLor.MiniJSON;
 	using TelteLor.UI;

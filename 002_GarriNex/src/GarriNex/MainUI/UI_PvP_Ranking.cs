@@ -7,12 +7,9 @@ namespace GarriNex.MainUI
     using TelteLor.Scene;
     using TelteLor.UI;
     using TelteLor.MiniJSON;
-    using TelteLor.FiniteStateMachine;
 
     using GarriNex.SandBox;
     using GarriNex.SNS;
-    using GarriNex.DataBase;
-    using GarriNex.CharMT;
 
     /// <summary>
     /// Paged ranking board: shows one page of ranked players at a time and moves to the previous or

@@ -1,6 +1,5 @@
 namespace GarriNex.MainUI
 {
-    using TelteLor.FiniteStateMachine;
     using TelteLor.UI;
     using TelteLor;
     using TelteLor.MiniJSON;
@@ -8,8 +7,6 @@ namespace GarriNex.MainUI
 
     using GarriNex.SandBox;
     using GarriNex.SNS;
-    using GarriNex.DataBase;
-    using GarriNex.CharMT;
     /// <summary>
     /// One ranking row. It shows rank, score, and either a friend's profile picture and name or a
     /// class icon with the ranked name.

@@ -1,6 +1,5 @@
 namespace GarriNex.MainUI
 {
-    using TelteLor.FiniteStateMachine;
     using TelteLor;
     using TelteLor.Scene;
     using TelteLor.UI;
@@ -10,8 +9,6 @@ namespace GarriNex.MainUI
     using GarriNex.SandBox;
     using GarriNex.SNS;
     using UnityEngine;
-    using GarriNex.CharMT;
-    using GarriNex.DataBase;
     public partial class UI_PvP_Ready : PopupPanel
     {
         public static UI_PvP_Ready instance;
