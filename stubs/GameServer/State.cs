@@ -108,6 +108,8 @@ namespace GameServer
                 o[k] = Data[k].DeepClone();
             o["last_energy_charged_time"] = State.Time(LastEnergyCharged);
             o["last_rp_charged_time"] = State.Time(LastRpCharged);
+            o["items"] = Data["items"].DeepClone();
+            o["equip_slots"] = Data["equip_slots"].DeepClone();
             return o;
         }
     }

@@ -32,6 +32,7 @@ namespace A
 		public List<object> skill_selected = new List<object>();
 
 		private PcStats stats = new PcStats();
+		private atb inventory = new atb();
 
 		public atj()
 		{
@@ -69,6 +70,10 @@ namespace A
 			this.stats.rmh = pc.GetInt("defense");
 			this.stats.rmi = pc.GetInt("max_hp");
 			this.stats.rmn = pc.GetInt("critical");
+			if (pc.ContainsKey("items"))
+			{
+				this.ParseItems(pc.GetArray("equip_slots"), pc.GetArray("items"));
+			}
 		}
 
 		public int qzo()
@@ -152,6 +157,7 @@ namespace A
 			if (reward_items != null)
 			{
 				this.items.AddRange(reward_items);
+				this.inventory.Parse(this.items, null);
 			}
 		}
 
@@ -161,6 +167,7 @@ namespace A
 			if (dropped_items != null)
 			{
 				this.items.AddRange(dropped_items);
+				this.inventory.Parse(this.items, null);
 			}
 		}
 
@@ -174,6 +181,13 @@ namespace A
 		{
 			this.equip_slots = equip_slots;
 			this.items = items;
+			this.inventory.Parse(items, equip_slots);
+		}
+
+		// 인벤토리
+		public atb tgo()
+		{
+			return this.inventory;
 		}
 
 		// 엑티브 스킬

@@ -25,6 +25,7 @@ namespace GarriNex.SandBox
 			new KeyValuePair<string, Type>("ref_game_text", typeof(RefGameText)),
 			new KeyValuePair<string, Type>("ref_guardian_point", typeof(RefGuardianPoint)),
 			new KeyValuePair<string, Type>("ref_guardian_point_shop", typeof(RefGuardianPointShop)),
+			new KeyValuePair<string, Type>("ref_item", typeof(RefItem)),
 			new KeyValuePair<string, Type>("ref_map", typeof(RefMap)),
 			new KeyValuePair<string, Type>("ref_mercenary_npc_speech", typeof(RefMercenaryNpcSpeech)),
 			new KeyValuePair<string, Type>("ref_mercenary_reward", typeof(RefMercenaryReward)),
@@ -44,6 +45,7 @@ namespace GarriNex.SandBox
 			new KeyValuePair<string, Type>("ref_skill_active", typeof(RefSkillActive)),
 			new KeyValuePair<string, Type>("ref_skill_active_exclusive_sub", typeof(RefSkillActiveExclusiveSub)),
 			new KeyValuePair<string, Type>("ref_skill_active_select", typeof(RefSkillActiveSelect)),
+			new KeyValuePair<string, Type>("ref_socket_effect", typeof(RefSocketEffect)),
 		};
 
 		Dictionary<string, RefDataTable> tables = new Dictionary<string, RefDataTable>();

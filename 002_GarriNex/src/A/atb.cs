@@ -1,0 +1,66 @@
+using System.Collections.Generic;
+using TelteLor.MiniJSON;
+
+namespace A
+{
+	/// <summary>
+	/// A character's items (the _pc record's "items") and what it wears (its "equip_slots": slot to
+	/// item uid). revision moves on every change, so a screen rebuilds only when it moved.
+	/// </summary>
+	public sealed class atb
+	{
+		public int revision;
+
+		private List<agq> items = new List<agq>();
+		private Dictionary<short, long> equip_slots = new Dictionary<short, long>();
+
+		public void Parse(List<object> items, List<object> equip_slots)
+		{
+			this.items.Clear();
+			if (items != null)
+			{
+				foreach (JsonDic item in items)
+				{
+					this.items.Add(new agq(item));
+				}
+			}
+			if (equip_slots != null)
+			{
+				this.equip_slots.Clear();
+				foreach (JsonDic slot in equip_slots)
+				{
+					this.equip_slots[(short)slot.GetInt("slot")] = slot.GetLong("item_uid");
+				}
+			}
+			this.revision++;
+		}
+
+		// 모든 아이템
+		public agq[] tfc()
+		{
+			return this.items.ToArray();
+		}
+
+		public agq qvz(long item_uid)
+		{
+			return this.items.Find(item => item.juj() == item_uid);
+		}
+
+		/// <summary>
+		/// The worn items by slot.
+		/// </summary>
+		public Dictionary<short, agq> tes()
+		{
+			Dictionary<short, agq> equips = new Dictionary<short, agq>();
+			foreach (KeyValuePair<short, long> slot in this.equip_slots)
+			{
+				agq item = this.qvz(slot.Value);
+				if (item != null)
+				{
+					equips[slot.Key] = item;
+				}
+			}
+			return equips;
+		}
+	}
+}

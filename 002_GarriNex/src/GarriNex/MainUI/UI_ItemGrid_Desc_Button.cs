@@ -1,0 +1,27 @@
+using UnityEngine;
+using TelteLor.UI;
+
+namespace GarriNex.MainUI
+{
+	/// <summary>
+	/// A button of an item description panel; its type says what it does to the selected item.
+	/// </summary>
+	public class UI_ItemGrid_Desc_Button : MonoBehaviour
+	{
+		public enum ButtonType
+		{
+			Open, Sell, Enchant, Equip, Storage, Reforge, Decompose, Use, Summon, SocketStone,
+			CombinePiece, FromPiece, Break, Select, Buy, ChangeOption, EnchantStone,
+		}
+
+		public ButtonType btn_type;
+		public ButtonControl btn;
+		public TextLabel label;
+
+		public void Setup(ButtonType type)
+		{
+			btn_type = type;
+			label.SetText(MultiLangTable.GetString("ITEM_BUTTON_" + type.ToString().ToUpper()));
+		}
+	}
+}

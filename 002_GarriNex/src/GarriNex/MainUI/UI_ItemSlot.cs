@@ -1,0 +1,118 @@
+using UnityEngine;
+using A;
+using TelteLor.UI;
+
+namespace GarriNex.MainUI
+{
+	/// <summary>
+	/// One cell of an item grid row: the item's icon on its grade board, its stack count and marks
+	/// (new, not for this character, equipped, reserved). owner is the row that holds it.
+	/// </summary>
+	public class UI_ItemSlot : MonoBehaviour
+	{
+		public enum SlotType
+		{
+			Empty = 0,
+			Normal = 1,
+			Locked = 2,
+		}
+
+		public enum NotMyItemType
+		{
+			NOT_FOR_CLASS = 0,
+			LOW_GRADE = 1,
+		}
+
+		public UI_ItemGrid_Row owner;
+		public Collider col;
+		public FrameBoard board;
+		public MeshSprite icon;
+		public TextLabel stock_count;
+		public TextLabel item_name;
+		public MeshSprite new_item;
+		public MeshSprite check_icon;
+		public MeshSprite not_my_item;
+		public MeshSprite equip_mark;
+		public MeshSprite selected;
+
+		public SlotType slot_type = SlotType.Empty;
+
+		agq _game_item;
+		public agq game_item { get { return _game_item; } }
+
+		public virtual void Start()
+		{
+		}
+
+		/// <summary>
+		/// Shows the item: its name, a count only for a stack of more than one, the new mark until
+		/// the user has seen it.
+		/// </summary>
+		public virtual void Setup(agq gi)
+		{
+			_game_item = gi;
+			slot_type = SlotType.Normal;
+
+			icon.gameObject.SetActive(true);
+			item_name.gameObject.SetActive(true);
+			item_name.SetText(gi.GetName());
+
+			if (gi.jul() > 1)
+			{
+				stock_count.gameObject.SetActive(true);
+				stock_count.SetText(gi.jul().ToString());
+			}
+			else
+			{
+				stock_count.gameObject.SetActive(false);
+			}
+
+			SetNewItem(!gi.confirmed);
+			SetNotMyItem(false);
+			SetEquipMark(false);
+			check_icon.gameObject.SetActive(false);
+			selected.gameObject.SetActive(false);
+		}
+
+		public virtual void MakeEmpty()
+		{
+			_game_item = null;
+			slot_type = SlotType.Empty;
+
+			icon.gameObject.SetActive(false);
+			item_name.gameObject.SetActive(false);
+			stock_count.gameObject.SetActive(false);
+			new_item.gameObject.SetActive(false);
+			check_icon.gameObject.SetActive(false);
+			not_my_item.gameObject.SetActive(false);
+			equip_mark.gameObject.SetActive(false);
+			selected.gameObject.SetActive(false);
+		}
+
+		public void SetNewItem(bool b)
+		{
+			new_item.gameObject.SetActive(b);
+		}
+
+		public void SetNotMyItem(bool b)
+		{
+			not_my_item.gameObject.SetActive(b);
+		}
+
+		// 직업이 다르거나(NOT_FOR_CLASS) 레벨이 모자라는(LOW_GRADE) 아이템
+		public void SetNotMyItem(bool b, int not_my_item_type)
+		{
+			SetNotMyItem(b);
+		}
+
+		public void SetEquipMark(bool b)
+		{
+			equip_mark.gameObject.SetActive(b);
+		}
+
+		public void SetSelected(bool b)
+		{
+			selected.gameObject.SetActive(b);
+		}
+	}
+}

@@ -1,0 +1,71 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+namespace GarriNex.SandBox
+{
+	/// <summary>
+	/// The items: kind (category 0 chest .. 8 guardian piece), type code, grade, the level and class
+	/// that may use it, prices, enchant limit, stacking, effect text and the socket effects of a stone.
+	/// </summary>
+	public class RefItem : RefDataTable
+	{
+		public Dictionary<int, RefItem_Record> _table_data = new Dictionary<int, RefItem_Record>();
+
+		public RefItem() : base()
+		{
+		}
+
+		public static RefItem GetInstance()
+		{
+			return (RefItem)RefData.GetInstance().GetRefTableData("ref_item");
+		}
+
+		public override void StartParse()
+		{
+			_table_data.Clear();
+		}
+
+		public override RefDataRecord MakeNewRecord(string key)
+		{
+			RefItem_Record record = new RefItem_Record();
+			_table_data.Add(int.Parse(key), record);
+			return record;
+		}
+
+		/// <summary>
+		/// Logs an error and returns null for an unknown id.
+		/// </summary>
+		public static RefItem_Record GetItem(int ref_id)
+		{
+			RefItem_Record record = null;
+			if(!GetInstance()._table_data.TryGetValue(ref_id, out record))
+			{
+				Debug.LogError("can't find item : " + ref_id);
+			}
+			return record;
+		}
+
+		public class RefItem_Record : RefDataRecord
+		{
+			public int ref_id;
+			public string name;
+			public string type_name;
+			public int category;		// 0 상자 1 장비 2 물약 3 기타 4 소환석 5 룬 6 소켓석 7 조각 8 정령 조각
+			public int item_type;
+			public int grade;
+			public int tier;
+			public int class_type;		// 0: 모든 직업
+			public int use_level;
+			public int sell_price;
+			public int buy_price;
+			public int max_enchant;
+			public int stackable;
+			public string param;
+			public int effect_value;
+			public int season;
+			public int socket_effect_1;
+			public int socket_effect_2;
+			public int socket_effect_3;
+		}
+	}
+}
