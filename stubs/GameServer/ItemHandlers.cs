@@ -1,4 +1,7 @@
-// Stand-in for the game's server: a character's items — wearing one in its slot, taking it off. Item rules (slot, class, level, price) are the seed's "item_data".
+// Stand-in for the game's server: a character's items — wearing one in its slot, taking it off,
+// selling, more bag slots, the blacksmith's timed decomposition (start, finish now for cash, take
+// the result, more decomposition slots). Item rules (slot, class, level, price) are the seed's
+// "item_data", the decomposition's costs, times and results its "decomposition".
 using System.Linq;
 using System.Text.Json.Nodes;
 
@@ -52,5 +55,118 @@ namespace GameServer
             slots.Remove(worn);
             return Items(pc);
         }
+
+        /// <summary>Sells that many of the item for its price each; a worn item can't be sold.</summary>
+        public JsonObject sell_item_req(Call c)
+        {
+            JsonObject item = Item(c, out Pc pc);
+            if (pc.Data["equip_slots"].AsArray().Any(e => (long)e["item_uid"] == (long)item["item_uid"])) throw new Fail("equipped item");
+            int count = c.Int("count");
+            int have = (int?)item["count"] ?? 1;
+            if (count < 1 || count > have) throw new Fail("invalid count");
+            c.Me.Gold += (int)ItemData(item)["sell_price"] * count;
+            if (count == have) pc.Data["items"].AsArray().Remove(item);
+            else item["count"] = have - count;
+            JsonObject answer = Items(pc);
+            answer["_user_game"] = c.Me.UserGame();
+            return answer;
+        }
+
+        /// <summary>More bag slots for the current character, for cash.</summary>
+        public JsonObject expand_inventory_req(Call c)
+        {
+            Pc pc = c.Me.FindPc(c.Me.LastPlayedPc);
+            int cost = s.Rule("inventory_expand_cost");
+            if (c.Me.Cash < cost) throw new Fail("not enough cash");
+            c.Me.Cash -= cost;
+            pc.Data["inventory_size"] = InventorySize(pc) + s.Rule("inventory_expand_step");
+            return new JsonObject { ["inventory_size"] = InventorySize(pc), ["_user_game"] = c.Me.UserGame() };
+        }
+
+        int InventorySize(Pc pc) { return (int?)pc.Data["inventory_size"] ?? s.Rule("inventory_size"); }
+
+        /// <summary>
+        /// Starts breaking the item into the chosen count of results ("grade:enchant:skill:count"
+        /// row): the gold is paid and the item leaves the bag; one decomposition a character.
+        /// </summary>
+        public JsonObject decompose_start_req(Call c)
+        {
+            JsonObject item = Item(c, out Pc pc);
+            if (pc.Data["decompose"] != null) throw new Fail("already decomposing");
+            int count = c.Int("count");
+            if (count < 1 || count > c.Me.DecomposeSlots(s)) throw new Fail("slot locked");
+            if (pc.Data["equip_slots"].AsArray().Any(e => (long)e["item_uid"] == (long)item["item_uid"])) throw new Fail("equipped item");
+            JsonObject data = ItemData(item);
+            string key = (int)data["grade"] + ":" + ((int?)item["enchant"] ?? 0) + ":" + ((int?)data["skill"] ?? 0) + ":" + count;
+            JsonNode row = s.Rules["decomposition"][key];
+            if (row == null) throw new Fail("can't decompose");
+            if (c.Me.Gold < (int)row["required_gold"]) throw new Fail("not enough gold");
+            c.Me.Gold -= (int)row["required_gold"];
+            pc.Data["items"].AsArray().Remove(item);
+            pc.Data["decompose"] = new JsonObject
+            {
+                ["item"] = item, ["start_time"] = State.Time(s.Now), ["minutes"] = (int)row["required_time"] / 60.0,
+                ["result_item_ref_id"] = row["result_item_ref_id"].DeepClone(), ["result_count"] = row["result_count"].DeepClone()
+            };
+            return Decompose(c.Me, pc);
+        }
+
+        JsonObject Decompose(Account me, Pc pc)
+        {
+            JsonObject answer = Items(pc);
+            answer["_decompose"] = pc.Data["decompose"]?.DeepClone();
+            answer["_user_game"] = me.UserGame();
+            return answer;
+        }
+
+        System.DateTime DecomposeEnd(JsonNode d)
+        {
+            return System.DateTime.Parse((string)d["start_time"]).AddMinutes((double)d["minutes"]);
+        }
+
+        /// <summary>Finishes the decomposition now for a cash per started min_per_cash minutes left.</summary>
+        public JsonObject decompose_now_complete_req(Call c)
+        {
+            Pc pc = c.Me.FindPc(c.Me.LastPlayedPc);
+            JsonNode d = pc.Data["decompose"];
+            if (d == null) throw new Fail("not decomposing");
+            double left = (DecomposeEnd(d) - s.Now).TotalMinutes;
+            long cost = left <= 0 ? 0 : (long)System.Math.Ceiling(left / s.Rule("min_per_cash"));
+            if (c.Me.Cash < cost) throw new Fail("not enough cash");
+            c.Me.Cash -= cost;
+            d["start_time"] = State.Time(s.Now.AddMinutes(-(double)d["minutes"]));
+            return Decompose(c.Me, pc);
+        }
+
+        /// <summary>Takes the finished decomposition's results into the bag.</summary>
+        public JsonObject decompose_take_req(Call c)
+        {
+            Pc pc = c.Me.FindPc(c.Me.LastPlayedPc);
+            JsonNode d = pc.Data["decompose"];
+            if (d == null) throw new Fail("not decomposing");
+            if (DecomposeEnd(d) > s.Now) throw new Fail("not finished");
+            pc.Data["items"].AsArray().Add(new JsonObject { ["item_uid"] = s.NewItemUid(), ["item_ref_id"] = d["result_item_ref_id"].DeepClone(), ["count"] = d["result_count"].DeepClone() });
+            pc.Data.Remove("decompose");
+            return Decompose(c.Me, pc);
+        }
+
+        /// <summary>One more decomposition slot, for the fee times the new slot's number in cash.</summary>
+        public JsonObject expand_decompose_slot_req(Call c)
+        {
+            Account me = c.Me;
+            int slots = me.DecomposeSlots(s);
+            if (slots >= s.Rule("max_decompose_slot_count")) throw new Fail("max slots");
+            long cost = s.Rule("increasing_fee_of_max_decomposing_slot_count") * (slots + 1);
+            if (me.Cash < cost) throw new Fail("not enough cash");
+            me.Cash -= cost;
+            me.ExtraDecomposeSlots++;
+            return Decompose(me, me.FindPc(me.LastPlayedPc));
+        }
+    }
+
+    public sealed partial class Account
+    {
+        public int ExtraDecomposeSlots;
+        public int DecomposeSlots(State s) { return s.Rule("decompose_slot_count") + ExtraDecomposeSlots; }
     }
 }

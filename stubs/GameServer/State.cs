@@ -110,11 +110,13 @@ namespace GameServer
             o["last_rp_charged_time"] = State.Time(LastRpCharged);
             o["items"] = Data["items"].DeepClone();
             o["equip_slots"] = Data["equip_slots"].DeepClone();
+            if (Data["inventory_size"] != null) o["inventory_size"] = Data["inventory_size"].DeepClone();
+            o["decompose"] = Data["decompose"]?.DeepClone();
             return o;
         }
     }
 
-    public sealed class Account
+    public sealed partial class Account
     {
         public readonly string Id, Type;
         public string Key { get { return Id + ":" + Type; } }
@@ -206,7 +208,7 @@ namespace GameServer
 
         public JsonObject UserGame()
         {
-            return new JsonObject { ["gold"] = Gold, ["cash"] = Cash, ["friendship_point"] = FriendshipPoint };
+            return new JsonObject { ["gold"] = Gold, ["cash"] = Cash, ["friendship_point"] = FriendshipPoint, ["extra_decompose_slot_count"] = ExtraDecomposeSlots };
         }
 
         public double Boost(string type)

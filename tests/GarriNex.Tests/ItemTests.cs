@@ -3,6 +3,7 @@ using System.Collections;
 using System.Linq;
 using A;
 using GarriNex.MainUI;
+using GarriNex.Popup;
 using RenreliaPlugin;
 using TelteLor.MiniJSON;
 using UnityEngine;
@@ -67,6 +68,57 @@ namespace GarriNex.Tests
         {
             Assert.Equal("not for this class", Run(r => ahb.kxx().kye(102L, r)).GetString("result"));
             Assert.Equal(101, Inventory.tes()[1].juj());
+        }
+
+        static void Tap(Component c) { Ui.Tap(c.transform.position); Engine.Step(5); }
+
+        [Fact]
+        public void StackCountSellsTheChosenCountAtTheItemsPrice()
+        {
+            UI_Popup_StackCount popup = UI_Popup_StackCount.instance;
+            popup.Show(Inventory.qvz(104));
+            Engine.Step(5);
+            Tap(popup.btn_plus); Tap(popup.btn_plus); Tap(popup.btn_plus); Tap(popup.btn_minus);
+            Assert.Equal(("2", "20"), (popup.txt_count.text, popup.txt_price.text));
+
+            Tap(popup.btn_ok);
+            Assert.True(Ui.Until(() => Inventory.qvz(104).jul() == 1));
+            Assert.Equal(1000 + 2 * 10, ahb.kxx().sws().kbv());
+            Assert.Equal(1000 + 2 * 10, server.State.Accounts["4100000101:android"].Gold);
+        }
+
+        [Fact]
+        public void DecomposeFromStartToTakeWithTheInstantFinishCash()
+        {
+            Assert.Equal("ok", Run(r => ahb.kxx().kyi(r, 111L, 1)).GetString("result"));
+            asy decompose = MainControl.instance.GetCharModel().char_data.tgw();
+            Assert.True(decompose.que());
+            Assert.Equal(25.0, decompose.qug());
+            Assert.Null(Inventory.qvz(111));
+            Assert.Equal(1000 - 80, ahb.kxx().sws().kbv());
+            Assert.Equal("not finished", Run(r => ahb.kxx().kzd(r, 111L)).GetString("result"));
+
+            UI_Popup_Buy.Spawn_BuyNowComplete(UI_Popup_Buy.MsgBoxType.Decompose, new System.Collections.Generic.Dictionary<string, long> { ["ruby"] = 3, ["item_uid"] = 111 });
+            Engine.Step(5);
+            Tap(UI_Popup_Buy.instance.btn_ok);
+            Assert.True(Ui.Until(() => ahb.kxx().sws().cash == 100 - 3));
+
+            Assert.Equal("ok", Run(r => ahb.kxx().kzd(r, 111L)).GetString("result"));
+            Assert.False(decompose.que());
+            agq result = Inventory.tfc().Last();
+            Assert.Equal((5005, 3), (result.item_ref_id, result.jul()));
+        }
+
+        [Fact]
+        public void AnExpandWithoutEnoughCashIsRefused()
+        {
+            server.State.Accounts["4100000101:android"].Cash = 5;
+            UI_Popup_Buy.Spawn_ExpandInventory();
+            Engine.Step(5);
+            Tap(UI_Popup_Buy.instance.btn_ok);
+            Assert.True(Ui.Until(() => UI_Popup.instance.gameObject.activeSelf));
+            Assert.Equal(12, MainControl.instance.GetCharModel().char_data.inventory_size);
+            Assert.Contains("not enough cash", UI_Popup.instance.txt_message.text);
         }
     }
 }

@@ -48,6 +48,31 @@ namespace A
 			}
 		}
 
+		// 테이블의 아이템으로 (개수만큼)
+		public void jwa(int item_ref_id, int count)
+		{
+			this.item_ref_id = item_ref_id;
+			this.count = count;
+		}
+
+		// 등급
+		public int jwy()
+		{
+			return this.GetItemData().grade;
+		}
+
+		// 강화 레벨
+		public int jwf()
+		{
+			return this.enchant;
+		}
+
+		// 스킬이 붙은 아이템
+		public bool stk()
+		{
+			return this.GetItemData().skill != 0;
+		}
+
 		public RefItem.RefItem_Record GetItemData()
 		{
 			return RefItem.GetItem(this.item_ref_id);

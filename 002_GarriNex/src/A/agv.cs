@@ -129,6 +129,17 @@ namespace A
 			this.gold = user_game.GetInt("gold");
 			this.cash = user_game.GetLong("cash");
 			this.friendship_point = user_game.GetLong("friendship_point");
+			this.extra_decompose_slot_count = user_game.GetInt("extra_decompose_slot_count");
+		}
+
+		public int extra_decompose_slot_count;
+
+		/// <summary>
+		/// The decomposition slots the user may use: the game's number and those bought.
+		/// </summary>
+		public int GetDecomposeSlotCount()
+		{
+			return aub.rei().thr("decompose_slot_count") + this.extra_decompose_slot_count;
 		}
 
 		/// <summary>

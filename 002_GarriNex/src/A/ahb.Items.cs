@@ -9,7 +9,7 @@ namespace A {
 		/// </summary>
 		public IEnumerator kye(long item_uid, JsonDic arg_recv_info)
 		{
-			yield return this.ItemRequest("equip_item_req", item_uid, arg_recv_info);
+			yield return this.ItemRequest("equip_item_req", this.ItemMsg(item_uid), arg_recv_info);
 		}
 
 		/// <summary>
@@ -17,21 +17,86 @@ namespace A {
 		/// </summary>
 		public IEnumerator kyk(long item_uid, JsonDic arg_recv_info)
 		{
-			yield return this.ItemRequest("unequip_item_req", item_uid, arg_recv_info);
+			yield return this.ItemRequest("unequip_item_req", this.ItemMsg(item_uid), arg_recv_info);
 		}
 
-		IEnumerator ItemRequest(string req_name, long item_uid, JsonDic arg_recv_info)
+		// 판매
+		public IEnumerator SellItem(long item_uid, int count, JsonDic arg_recv_info)
+		{
+			JsonDic send_msg = this.ItemMsg(item_uid);
+			send_msg.Add("count", count);
+			yield return this.ItemRequest("sell_item_req", send_msg, arg_recv_info);
+		}
+
+		// 인벤토리 확장
+		public IEnumerator ExpandInventory(JsonDic arg_recv_info)
+		{
+			yield return this.ItemRequest("expand_inventory_req", new JsonDic(), arg_recv_info);
+		}
+
+		/// <summary>
+		/// Starts breaking the item down into the count's result (the decomposition slot chosen).
+		/// </summary>
+		public IEnumerator kyi(JsonDic arg_recv_info, long item_uid, int count)
+		{
+			JsonDic send_msg = this.ItemMsg(item_uid);
+			send_msg.Add("count", count);
+			yield return this.ItemRequest("decompose_start_req", send_msg, arg_recv_info);
+		}
+
+		/// <summary>
+		/// Takes the finished decomposition's result into the bag.
+		/// </summary>
+		public IEnumerator kzd(JsonDic arg_recv_info, long item_uid)
+		{
+			yield return this.ItemRequest("decompose_take_req", this.ItemMsg(item_uid), arg_recv_info);
+		}
+
+		// 분해 즉시 완료 (캐시)
+		public IEnumerator DecomposeNowComplete(long item_uid, JsonDic arg_recv_info)
+		{
+			yield return this.ItemRequest("decompose_now_complete_req", this.ItemMsg(item_uid), arg_recv_info);
+		}
+
+		// 분해 슬롯 확장
+		public IEnumerator ExpandDecomposeSlot(JsonDic arg_recv_info)
+		{
+			yield return this.ItemRequest("expand_decompose_slot_req", new JsonDic(), arg_recv_info);
+		}
+
+		JsonDic ItemMsg(long item_uid)
 		{
 			JsonDic send_msg = new JsonDic();
-			JsonDic recv_info = new JsonDic();
-
 			send_msg.Add("item_uid", item_uid);
+			return send_msg;
+		}
+
+		/// <summary>
+		/// Sends an item request; on "ok" the current character's items, equip slots, bag size and
+		/// decomposition, and the user's totals, are what the server answered.
+		/// </summary>
+		IEnumerator ItemRequest(string req_name, JsonDic send_msg, JsonDic arg_recv_info)
+		{
+			JsonDic recv_info = new JsonDic();
 
 			yield return this.kye(req_name, send_msg, recv_info);
 
 			if ("ok" == recv_info.GetString("result"))
 			{
-				this.kxm.svf().ParseItems(recv_info.GetArray("equip_slots"), recv_info.GetArray("items"));
+				atj pc = this.kxm.svf();
+				if (recv_info.ContainsKey("items"))
+				{
+					pc.ParseItems(recv_info.GetArray("equip_slots"), recv_info.GetArray("items"));
+				}
+				if (recv_info.ContainsKey("inventory_size"))
+				{
+					pc.inventory_size = recv_info.GetInt("inventory_size");
+				}
+				if (recv_info.ContainsKey("_decompose"))
+				{
+					pc.tgw().Parse(recv_info.GetDic("_decompose"));
+				}
+				this.kxm.kcr(recv_info.GetDic("_user_game"));
 			}
 
 			arg_recv_info.CopyFrom(recv_info);

@@ -33,6 +33,8 @@ namespace A
 
 		private PcStats stats = new PcStats();
 		private atb inventory = new atb();
+		private asy decompose = new asy();
+		public int inventory_size;
 
 		public atj()
 		{
@@ -74,6 +76,8 @@ namespace A
 			{
 				this.ParseItems(pc.GetArray("equip_slots"), pc.GetArray("items"));
 			}
+			this.inventory_size = pc.ContainsKey("inventory_size") ? pc.GetInt("inventory_size") : aub.rei().thr("inventory_size");
+			this.decompose.Parse(pc.GetDic("decompose"));
 		}
 
 		public int qzo()
@@ -188,6 +192,12 @@ namespace A
 		public atb tgo()
 		{
 			return this.inventory;
+		}
+
+		// 분해
+		public asy tgw()
+		{
+			return this.decompose;
 		}
 
 		// 엑티브 스킬

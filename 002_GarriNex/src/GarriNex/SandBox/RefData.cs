@@ -21,7 +21,9 @@ namespace GarriNex.SandBox
 		static readonly KeyValuePair<string, Type>[] table_types = new KeyValuePair<string, Type>[]
 		{
 			new KeyValuePair<string, Type>("ref_craft", typeof(RefCraft)),
+			new KeyValuePair<string, Type>("ref_const", typeof(A.aub)),
 			new KeyValuePair<string, Type>("ref_daily_attendance_reward", typeof(RefDailyAttendanceReward)),
+			new KeyValuePair<string, Type>("ref_decomposition", typeof(RefDecomposition)),
 			new KeyValuePair<string, Type>("ref_game_text", typeof(RefGameText)),
 			new KeyValuePair<string, Type>("ref_guardian_point", typeof(RefGuardianPoint)),
 			new KeyValuePair<string, Type>("ref_guardian_point_shop", typeof(RefGuardianPointShop)),

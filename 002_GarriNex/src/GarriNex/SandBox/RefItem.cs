@@ -59,6 +59,7 @@ namespace GarriNex.SandBox
 			public int sell_price;
 			public int buy_price;
 			public int max_enchant;
+			public int skill;
 			public int stackable;
 			public string param;
 			public int effect_value;

@@ -1,0 +1,46 @@
+using System.Collections.Generic;
+using GarriNex.SandBox;
+
+namespace A
+{
+	/// <summary>
+	/// The game's constants (the data table ref_const: name to value), e.g. the cash a minute of
+	/// waiting costs. rei() is the loaded table.
+	/// </summary>
+	public sealed class aub : RefDataTable
+	{
+		public Dictionary<string, aub_Record> _table_data = new Dictionary<string, aub_Record>();
+
+		public static aub rei()
+		{
+			return (aub)RefData.GetInstance().GetRefTableData("ref_const");
+		}
+
+		public override void StartParse()
+		{
+			_table_data.Clear();
+		}
+
+		public override RefDataRecord MakeNewRecord(string key)
+		{
+			aub_Record record = new aub_Record();
+			_table_data.Add(key, record);
+			return record;
+		}
+
+		public int thr(string name)
+		{
+			return (int)_table_data[name].value;
+		}
+
+		public double ths(string name)
+		{
+			return _table_data[name].value;
+		}
+
+		public class aub_Record : RefDataRecord
+		{
+			public double value;
+		}
+	}
+}

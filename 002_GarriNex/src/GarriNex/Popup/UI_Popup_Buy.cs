@@ -1,0 +1,152 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+using A;
+using TelteLor;
+using TelteLor.UI;
+using TelteLor.MiniJSON;
+
+namespace GarriNex.Popup
+{
+	/// <summary>
+	/// Asks to pay (or be paid) for one thing: what it is, its price, OK and cancel. OK sends the
+	/// request of its kind; a refusal is shown with the common error popup.
+	/// </summary>
+	public class UI_Popup_Buy : PopupPanel
+	{
+		public enum MsgBoxType
+		{
+			SellItem,
+			ExpandInventory,
+			Decompose,
+			ExpandDecompose,
+		}
+
+		private static UI_Popup_Buy _instance;
+		public static UI_Popup_Buy instance
+		{
+			get
+			{
+				if (_instance == null)
+				{
+					GameObject obj = (GameObject)Instantiate(Resources.Load("ui/UI_Popup_Buy", typeof(GameObject)));
+					obj.name = "UI_Popup_Buy";
+					_instance = obj.GetComponent<UI_Popup_Buy>();
+					MainUI.MainUI_AttachData.AttachToCamera(_instance);
+					_instance.InitSingleton();
+				}
+				return _instance;
+			}
+		}
+
+		public TextLabel txt_title;
+		public TextLabel txt_message;
+		public TextLabel txt_price;
+		public ButtonControl btn_ok;
+		public ButtonControl btn_cancel;
+
+		MsgBoxType msg_type;
+		long item_uid;
+
+		void InitSingleton()
+		{
+			gameObject.SetActive(false);
+			btn_ok.SetCallback(gameObject, "OnBtnOK");
+			btn_cancel.SetCallback(gameObject, "OnBtnCancel");
+		}
+
+		void Open(MsgBoxType type, long uid, string title, string message, long price)
+		{
+			msg_type = type;
+			item_uid = uid;
+			txt_title.SetText(title);
+			txt_message.SetText(message);
+			txt_price.SetText(price.ToString("N0"));
+			if (!gameObject.activeSelf)
+			{
+				InputModule.LayerUp();
+			}
+			BaseControl.SetInputLayer(transform, InputModule.layer);
+			gameObject.SetActive(true);
+			FadeIn();
+		}
+
+		void Close()
+		{
+			InputModule.LayerDown();
+			FadeOut();
+		}
+
+		void OnFadeEnd(bool is_fade_out)
+		{
+			if (is_fade_out)
+			{
+				gameObject.SetActive(false);
+			}
+		}
+
+		void OnBtnCancel(ButtonControl b)
+		{
+			Close();
+		}
+
+		IEnumerator OnBtnOK(ButtonControl b)
+		{
+			JsonDic result = new JsonDic();
+			switch (msg_type)
+			{
+			case MsgBoxType.SellItem:
+				yield return ahb.kxx().SellItem(item_uid, 1, result);
+				break;
+			case MsgBoxType.ExpandInventory:
+				yield return ahb.kxx().ExpandInventory(result);
+				break;
+			case MsgBoxType.Decompose:
+				yield return ahb.kxx().DecomposeNowComplete(item_uid, result);
+				break;
+			case MsgBoxType.ExpandDecompose:
+				yield return ahb.kxx().ExpandDecomposeSlot(result);
+				break;
+			}
+			Close();
+			if (result.GetString("result") != "ok")
+			{
+				UI_Popup.Spawn_CommonSendReqError(result.GetString("result"));
+			}
+		}
+
+		/// <summary>
+		/// Sells one item (equipment and runes don't stack) for its price in gold.
+		/// </summary>
+		public static void Spawn_SellEquipItem(agq item)
+		{
+			instance.Open(MsgBoxType.SellItem, item.juj(), MultiLangTable.GetString("POPUP_TITLE_SELL"), MultiLangTable.GetString("POPUP_SELL_ITEM", item.GetName()), item.GetItemData().sell_price);
+		}
+
+		public static void Spawn_SellRuneItem(agq item)
+		{
+			Spawn_SellEquipItem(item);
+		}
+
+		// 인벤토리 확장 (캐시)
+		public static void Spawn_ExpandInventory()
+		{
+			instance.Open(MsgBoxType.ExpandInventory, 0, MultiLangTable.GetString("POPUP_TITLE_BUY"), MultiLangTable.GetString("POPUP_EXPAND_INVENTORY", aub.rei().thr("inventory_expand_step")), aub.rei().thr("inventory_expand_cost"));
+		}
+
+		/// <summary>
+		/// Finishes a timed job now for the cash given ("ruby"); "item_uid" names the job's item.
+		/// </summary>
+		public static void Spawn_BuyNowComplete(MsgBoxType type, Dictionary<string, long> info)
+		{
+			instance.Open(type, info["item_uid"], MultiLangTable.GetString("POPUP_TITLE_BUY"), MultiLangTable.GetString("POPUP_NOW_COMPLETE"), info["ruby"]);
+		}
+
+		// 분해 슬롯 확장: 다음 슬롯 번호 × 요금 (캐시)
+		public static void Spawn_ExpandDecomposeBtn()
+		{
+			int next = ahb.kxx().sws().GetDecomposeSlotCount() + 1;
+			instance.Open(MsgBoxType.ExpandDecompose, 0, MultiLangTable.GetString("POPUP_TITLE_BUY"), MultiLangTable.GetString("POPUP_EXPAND_DECOMPOSE_SLOT", next), aub.rei().thr("increasing_fee_of_max_decomposing_slot_count") * next);
+		}
+	}
+}
