@@ -157,5 +157,21 @@ namespace A
 			RefSocketEffect.GetInstance()._table_data.TryGetValue(ref_id, out record);
 			return record;
 		}
+	
+		/// <summary>
+		/// An item's values as they were, kept to show what a change made.
+		/// </summary>
+		public class Option
+		{
+			public long itemUid;
+			public long itemKindCode;
+			public string mainParam;
+			public int socketOption1;
+			public int socketOption2;
+			public int socketOption3;
+			public int quality;
+			public int level;
+			public long exp;
+		}
 	}
 }

@@ -7,7 +7,6 @@ using TelteLor.UI;
 using TelteLor.Scene;
 using TelteLor.MiniJSON;
 using A;
-using GarriNex.Data;
 using GarriNex.Popup;
 using GarriNex.Effect;
 

@@ -9,12 +9,13 @@ using TelteLor.MiniJSON;
 using TelteLor.Scene;
 
 using A;
+using AgqItem = A.agq;
+using AtjCharData = A.atj;
 using GarriNex.Effect;
 using GarriNex.Popup;
 using GarriNex.SandBox;
 using GarriNex.Field;
 
-using UnityEngine.UI;
 
 
 namespace GarriNex.MainUI

@@ -7,6 +7,8 @@ using TelteLor.MiniJSON;
 using GarriNex.Field;
 using GarriNex.Popup;
 using A;
+using CharacterData = A.atj;
+using EquipmentSet = A.atb;
 
 namespace GarriNex.MainUI
 {

@@ -11,6 +11,10 @@ using GarriNex.SandBox;
 using GarriNex;
 using GarriNex.Popup;
 using GarriNex.MainUI;
+using Item = A.agq;
+using CharacterData = A.atj;
+using C_Inventory = A.atb;
+using C_EquipMountingPoint = A.atb;
 
 namespace GarriNex.MainUI
 {

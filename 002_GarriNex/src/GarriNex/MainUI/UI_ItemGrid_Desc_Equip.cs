@@ -3,10 +3,11 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using A;
+using AGameItem = A.agq;
+using PC_Data = A.atj;
 using TelteLor;
 using TelteLor.UI;
 
-using GarriNex.InputSystem;
 using GarriNex.SandBox;
 
 namespace GarriNex.MainUI

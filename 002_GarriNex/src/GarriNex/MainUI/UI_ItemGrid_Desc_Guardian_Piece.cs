@@ -1,6 +1,6 @@
 using UnityEngine;
-using UnityEngine.UI;
 using A;
+using AGameItem = A.agq;
 
 using TelteLor;
 using TelteLor.UI;

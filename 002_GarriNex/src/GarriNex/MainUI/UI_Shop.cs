@@ -39,8 +39,7 @@ namespace GarriNex.MainUI
 
 			/// <summary>
 			/// Builds the item description, then adds two line breaks and a how-to-get line when
-			/// the drop list holds a known type. FIELD and BOSS share one name, so a list with both
-			/// prints it twice. Example: FIELD and TRAINING are joined as "A, B" and passed to
+			/// the drop list holds a known type. FIELD and BOSS share one name, printed once. Example: FIELD and TRAINING are joined as "A, B" and passed to
 			/// HOWTOGET_TITLE_BASE.
 			/// </summary>
 			TextLabel.TextBlock[] BuildFromWhere(agq gi,int drop_ref_id) {
@@ -74,7 +73,7 @@ namespace GarriNex.MainUI
 							break;
 						}
 						// Drop types without a name are skipped, so an unknown type adds nothing.
-						if (!string.IsNullOrEmpty (sName)) {
+						if (!string.IsNullOrEmpty (sName) && Array.IndexOf (dropTypeName.Split (new string[] { ", " }, StringSplitOptions.None), sName) < 0) {
 							if (string.IsNullOrEmpty (dropTypeName)) {
 								dropTypeName = sName;
 							} else {
@@ -879,9 +878,10 @@ namespace GarriNex.MainUI
 								item_slots[i].SetLockType();
 								byte i_icon_grade = 1;
 
-								// A league missing from the chain leaves the grade at 0 after
-								// TryGetValue, which selects frame_buy[0].
-								var slot_works = dic_pvp_league_icon_grade.TryGetValue (pvp_items_arr [on_pvp_item_idx].pvp_league_ref_id, out i_icon_grade);
+								// A league missing from the chain keeps the default grade 1.
+								byte league_grade;
+								if (dic_pvp_league_icon_grade.TryGetValue (pvp_items_arr [on_pvp_item_idx].pvp_league_ref_id, out league_grade))
+									i_icon_grade = league_grade;
 								if (instance.frame_buy.Length > i_icon_grade) {
 									item_slots [i].new_item.gameObject.SetActive (true);
 									item_slots [i].new_item.SetTexture (instance.frame_buy [i_icon_grade]);
@@ -1041,10 +1041,10 @@ namespace GarriNex.MainUI
 						item_slots[item_cnt].SetLockType();
 						byte i_icon_grade = 1;
 
-						// When the required league is not in the chain, TryGetValue sets the grade
-						// to 0, so frame_buy[0], the club-lock frame, is shown instead of a league
-						// frame.
-						var slot_works = dic_pvp_league_icon_grade.TryGetValue ((int)product_base.req_new_pvp_league_ref_id, out i_icon_grade);
+						// When the required league is not in the chain the default grade 1 stays.
+						byte league_grade;
+						if (dic_pvp_league_icon_grade.TryGetValue ((int)product_base.req_new_pvp_league_ref_id, out league_grade))
+							i_icon_grade = league_grade;
 
 						if (instance.frame_buy.Length > i_icon_grade) {
 							item_slots [item_cnt].new_item.gameObject.SetActive (true);
