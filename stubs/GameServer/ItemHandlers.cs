@@ -1,7 +1,5 @@
-// Stand-in for the game's server: a character's items — wearing one in its slot, taking it off,
-// selling, more bag slots, the blacksmith's timed decomposition (start, finish now for cash, take
-// the result, more decomposition slots). Item rules (slot, class, level, price) are the seed's
-// "item_data", the decomposition's costs, times and results its "decomposition".
+// Stand-in for the game's server: a character's items (wear, take off, take a socket stone out, sell, more bag
+// slots) and the blacksmith's timed decomposition and its slots; rules are the seed's item_data and decomposition.
 using System.Linq;
 using System.Text.Json.Nodes;
 
@@ -53,6 +51,20 @@ namespace GameServer
             JsonNode worn = slots.FirstOrDefault(e => (long)e["item_uid"] == (long)item["item_uid"]);
             if (worn == null) throw new Fail("not equipped");
             slots.Remove(worn);
+            return Items(pc);
+        }
+
+        /// <summary>Takes the stone out of the item's socket (1 to 3) into the bag.</summary>
+        public JsonObject unequip_socket_stone_req(Call c)
+        {
+            JsonObject item = Item(c, out Pc pc);
+            int slot = c.Int("slot");
+            JsonArray sockets = item["sockets"]?.AsArray() ?? new JsonArray();
+            JsonNode stone = sockets.FirstOrDefault(x => (int)x["slot"] == slot);
+            if (stone == null) throw new Fail("empty socket");
+            sockets.Remove(stone);
+            stone.AsObject().Remove("slot");
+            pc.Data["items"].AsArray().Add(stone);
             return Items(pc);
         }
 

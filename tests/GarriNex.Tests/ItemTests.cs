@@ -120,5 +120,20 @@ namespace GarriNex.Tests
             Assert.Equal(12, MainControl.instance.GetCharModel().char_data.inventory_size);
             Assert.Contains("not enough cash", UI_Popup.instance.txt_message.text);
         }
+
+        [Fact]
+        public void SocketManageTakesTheSelectedStoneIntoTheBag()
+        {
+            UI_Popup_SocketManage popup = UI_Popup_SocketManage.instance;
+            popup.Show(Inventory.qvz(111));
+            Engine.Step(5);
+            Assert.Equal(5004, popup.socket_slots[0].game_item.item_ref_id);
+            Tap(popup.btn_sockets[0]);
+            Tap(popup.btn_unequip);
+
+            Assert.True(Ui.Until(() => Inventory.qvz(120) != null));
+            Assert.Null(Inventory.qvz(111).sockets[0]);
+            Assert.Null(popup.socket_slots[0].game_item);
+        }
     }
 }

@@ -64,6 +64,14 @@ namespace A {
 			yield return this.ItemRequest("expand_decompose_slot_req", new JsonDic(), arg_recv_info);
 		}
 
+		// 소켓석 빼기 (슬롯 1..3)
+		public IEnumerator UnequipSocketStone(long item_uid, int slot, JsonDic arg_recv_info)
+		{
+			JsonDic send_msg = this.ItemMsg(item_uid);
+			send_msg.Add("slot", slot);
+			yield return this.ItemRequest("unequip_socket_stone_req", send_msg, arg_recv_info);
+		}
+
 		JsonDic ItemMsg(long item_uid)
 		{
 			JsonDic send_msg = new JsonDic();
