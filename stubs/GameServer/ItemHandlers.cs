@@ -1,5 +1,5 @@
-// Stand-in for the game's server: a character's items (wear, take off, take a socket stone out, sell, more bag
-// slots) and the blacksmith's timed decomposition and its slots; rules are the seed's item_data and decomposition.
+// Stand-in for the game's server: a character's items (wear, take off, enchant, take a socket stone out, sell, more
+// bag slots) and the blacksmith's timed decomposition and its slots; rules are the seed's item_data and decomposition.
 using System.Linq;
 using System.Text.Json.Nodes;
 
@@ -66,6 +66,61 @@ namespace GameServer
             stone.AsObject().Remove("slot");
             pc.Data["items"].AsArray().Add(stone);
             return Items(pc);
+        }
+
+        /// <summary>
+        /// Enchants the item (in the bag, or a stone in a socket of the bag's item "parent_uid")
+        /// with up to three materials from the bag: each material costs its enchant money (plus
+        /// its own exp for equipment) times item_enchant_fee_const in gold, rounded half up, and
+        /// gives its enchant exp plus its own exp; the level follows the exp table up to the
+        /// item's max. The materials are used up (one of a stack).
+        /// </summary>
+        public JsonObject enchant_item_req(Call c)
+        {
+            Pc pc = c.Me.FindPc(c.Me.LastPlayedPc);
+            JsonArray bag = pc.Data["items"].AsArray();
+            long targetUid = (long)c.Req["item_uid"];
+            JsonNode parent = c.Req["parent_uid"] == null ? null : bag.FirstOrDefault(i => (long)i["item_uid"] == (long)c.Req["parent_uid"]);
+            JsonArray holder = parent == null ? bag : parent["sockets"]?.AsArray() ?? new JsonArray();
+            JsonObject target = holder.FirstOrDefault(i => (long)i["item_uid"] == targetUid)?.AsObject();
+            if (target == null) throw new Fail("no such item");
+            JsonObject data = ItemData(target);
+            int level = (int?)target["enchant"] ?? 0;
+            if (level >= (int)data["max_enchant"]) throw new Fail("max level");
+
+            double price = 0;
+            long exp = 0;
+            System.Collections.Generic.List<JsonNode> mats = new System.Collections.Generic.List<JsonNode>();
+            foreach (JsonNode uid in c.Req["material_uids"].AsArray())
+            {
+                JsonNode mat = bag.FirstOrDefault(i => (long)i["item_uid"] == (long)uid && (long)uid != targetUid);
+                if (mat == null || mats.Contains(mat)) throw new Fail("no such material");
+                if (pc.Data["equip_slots"].AsArray().Any(e => (long)e["item_uid"] == (long)uid)) throw new Fail("equipped item");
+                JsonObject md = ItemData(mat.AsObject());
+                long own = (long?)mat["exp"] ?? 0;
+                price += ((int?)md["enchant_money"] ?? 0) + (md["equip_slot"] != null ? own : 0);
+                exp += ((int?)md["enchant_exp"] ?? 0) + own;
+                mats.Add(mat);
+            }
+            if (mats.Count == 0) throw new Fail("no material");
+            int cost = (int)(price * (double)s.Rules["item_enchant_fee_const"] + 0.5);
+            if (c.Me.Gold < cost) throw new Fail("not enough gold");
+            c.Me.Gold -= cost;
+            foreach (JsonNode mat in mats)
+            {
+                int n = (int?)mat["count"] ?? 1;
+                if (n > 1) mat["count"] = n - 1;
+                else bag.Remove(mat);
+            }
+
+            exp += (long?)target["exp"] ?? 0;
+            JsonArray table = s.Rules["enchant_level_exp"].AsArray();
+            while (level < (int)data["max_enchant"] && level < table.Count && exp >= (long)table[level]) level++;
+            target["exp"] = exp;
+            target["enchant"] = level;
+            JsonObject answer = Items(pc);
+            answer["_user_game"] = c.Me.UserGame();
+            return answer;
         }
 
         /// <summary>Sells that many of the item for its price each; a worn item can't be sold.</summary>

@@ -134,6 +134,11 @@ namespace A
 
 		public int extra_decompose_slot_count;
 
+		public int Get_Money()
+		{
+			return this.gold;
+		}
+
 		/// <summary>
 		/// The decomposition slots the user may use: the game's number and those bought.
 		/// </summary>

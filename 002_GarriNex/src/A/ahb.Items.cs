@@ -72,6 +72,29 @@ namespace A {
 			yield return this.ItemRequest("unequip_socket_stone_req", send_msg, arg_recv_info);
 		}
 
+		/// <summary>
+		/// Enchants the item (a stone in a socket of parent_uid's item when parent_uid is not 0)
+		/// with the materials (uid 0: an empty material slot).
+		/// </summary>
+		public IEnumerator EnchantItem(long item_uid, long parent_uid, long[] material_uids, JsonDic arg_recv_info)
+		{
+			JsonDic send_msg = this.ItemMsg(item_uid);
+			if (parent_uid != 0)
+			{
+				send_msg.Add("parent_uid", parent_uid);
+			}
+			System.Collections.Generic.List<object> materials = new System.Collections.Generic.List<object>();
+			foreach (long uid in material_uids)
+			{
+				if (uid != 0)
+				{
+					materials.Add(uid);
+				}
+			}
+			send_msg.Add("material_uids", materials);
+			yield return this.ItemRequest("enchant_item_req", send_msg, arg_recv_info);
+		}
+
 		JsonDic ItemMsg(long item_uid)
 		{
 			JsonDic send_msg = new JsonDic();

@@ -1,0 +1,45 @@
+using System.Collections;
+using TelteLor.MiniJSON;
+
+namespace GarriNex
+{
+	/// <summary>
+	/// The enchant screen's requests and the user data it reads, on the one game server client
+	/// A.ahb and its session.
+	/// </summary>
+	public class GlobalInstanceInventoryClass
+	{
+		private static GlobalInstanceInventoryClass _instance;
+		public static GlobalInstanceInventoryClass GetInstance()
+		{
+			if (_instance == null)
+			{
+				_instance = new GlobalInstanceInventoryClass();
+			}
+			return _instance;
+		}
+
+		public A.agv GetUserData()
+		{
+			return A.ahb.kxx().sws();
+		}
+
+		/// <summary>
+		/// Enchants the item with up to three materials; flag 0x02 for an item the character
+		/// wears, 0x01 for one in the bag (the server finds it either way).
+		/// </summary>
+		public IEnumerator Send_ReqEnchantGuardianItem(JsonDic param, long item_uid, long mat0_uid, long mat1_uid, long mat2_uid, byte flag)
+		{
+			return A.ahb.kxx().EnchantItem(item_uid, 0, new long[] { mat0_uid, mat1_uid, mat2_uid }, param);
+		}
+
+		/// <summary>
+		/// Enchants a socket stone: in a socket of parent_uid's item when is_equip_item, else in
+		/// the bag.
+		/// </summary>
+		public IEnumerator Send_ReqEnchantSocketItem(bool is_equip_item, long parent_uid, long item_uid, long mat0_uid, long mat1_uid, long mat2_uid, JsonDic param)
+		{
+			return A.ahb.kxx().EnchantItem(item_uid, is_equip_item ? parent_uid : 0, new long[] { mat0_uid, mat1_uid, mat2_uid }, param);
+		}
+	}
+}
