@@ -146,11 +146,9 @@ namespace GameServer
             int cost = s.Rule("inventory_expand_cost");
             if (c.Me.Cash < cost) throw new Fail("not enough cash");
             c.Me.Cash -= cost;
-            pc.Data["inventory_size"] = InventorySize(pc) + s.Rule("inventory_expand_step");
-            return new JsonObject { ["inventory_size"] = InventorySize(pc), ["_user_game"] = c.Me.UserGame() };
+            pc.Data["inventory_size"] = (int)pc.Data["inventory_size"] + s.Rule("inventory_expand_step");
+            return new JsonObject { ["inventory_size"] = pc.Data["inventory_size"].DeepClone(), ["_user_game"] = c.Me.UserGame() };
         }
-
-        int InventorySize(Pc pc) { return (int?)pc.Data["inventory_size"] ?? s.Rule("inventory_size"); }
 
         /// <summary>
         /// Starts breaking the item into the chosen count of results ("grade:enchant:skill:count"

@@ -110,7 +110,7 @@ namespace GameServer
             o["last_rp_charged_time"] = State.Time(LastRpCharged);
             o["items"] = Data["items"].DeepClone();
             o["equip_slots"] = Data["equip_slots"].DeepClone();
-            if (Data["inventory_size"] != null) o["inventory_size"] = Data["inventory_size"].DeepClone();
+            o["inventory_size"] = Data["inventory_size"].DeepClone();
             o["decompose"] = Data["decompose"]?.DeepClone();
             return o;
         }
@@ -192,6 +192,7 @@ namespace GameServer
 
         public Pc AddPc(State s, JsonObject data)
         {
+            if (data["inventory_size"] == null) data["inventory_size"] = s.Rule("inventory_size");
             Pc pc = new Pc { Data = data, LastEnergyCharged = s.Now, LastRpCharged = s.Now };
             Pcs.Add(pc);
             return pc;

@@ -27,7 +27,11 @@ namespace GarriNex.Tests
             Engine.Step(2);
         }
 
-        public void Dispose() { server.Dispose(); }
+        public void Dispose()
+        {
+            server.Dispose();
+            TelteLor.InputModule.layer = 0;
+        }
 
         static atb Inventory { get { return MainControl.instance.GetCharModel().char_data.tgo(); } }
 

@@ -76,7 +76,7 @@ namespace A
 			{
 				this.ParseItems(pc.GetArray("equip_slots"), pc.GetArray("items"));
 			}
-			this.inventory_size = pc.ContainsKey("inventory_size") ? pc.GetInt("inventory_size") : aub.rei().thr("inventory_size");
+			this.inventory_size = pc.GetInt("inventory_size");
 			this.decompose.Parse(pc.GetDic("decompose"));
 		}
 
