@@ -1,5 +1,5 @@
-// Stand-in for the game's server: a character's items (wear, take off, enchant, take a socket stone out, sell, more
-// bag slots) and the blacksmith's timed decomposition and its slots; rules are the seed's item_data and decomposition.
+// Stand-in for the game's server: a character's items (wear, take off, use, open a chest, enchant, take a socket
+// stone out, sell, more bag slots) and the blacksmith's timed decomposition and its slots; rules are the seed's item_data and decomposition.
 using System.Linq;
 using System.Text.Json.Nodes;
 
@@ -106,12 +106,7 @@ namespace GameServer
             int cost = (int)(price * (double)s.Rules["item_enchant_fee_const"] + 0.5);
             if (c.Me.Gold < cost) throw new Fail("not enough gold");
             c.Me.Gold -= cost;
-            foreach (JsonNode mat in mats)
-            {
-                int n = (int?)mat["count"] ?? 1;
-                if (n > 1) mat["count"] = n - 1;
-                else bag.Remove(mat);
-            }
+            foreach (JsonNode mat in mats) TakeOne(pc, mat);
 
             exp += (long?)target["exp"] ?? 0;
             JsonArray table = s.Rules["enchant_level_exp"].AsArray();
@@ -120,6 +115,46 @@ namespace GameServer
             target["enchant"] = level;
             JsonObject answer = Items(pc);
             answer["_user_game"] = c.Me.UserGame();
+            return answer;
+        }
+
+        /// <summary>Uses one of the item (its item_data "use": energy or rp it gives, up to the maximum).</summary>
+        public JsonObject use_item_req(Call c)
+        {
+            JsonObject item = Item(c, out Pc pc);
+            JsonNode use = ItemData(item)["use"];
+            if (use == null) throw new Fail("can't use");
+            foreach (string stat in new[] { "energy", "rp" })
+                if (use[stat] != null) pc[stat] = System.Math.Min(pc[stat] + (int)use[stat], pc["max_" + stat]);
+            TakeOne(pc, item);
+            JsonObject answer = Items(pc);
+            answer["_pc"] = pc.ToJson();
+            return answer;
+        }
+
+        static void TakeOne(Pc pc, JsonNode item)
+        {
+            int n = (int?)item["count"] ?? 1;
+            if (n > 1) item["count"] = n - 1;
+            else pc.Data["items"].AsArray().Remove(item);
+        }
+
+        /// <summary>Opens one chest: its item_data "chest" items go into the bag; "item_count" lists them by uid.</summary>
+        public JsonObject open_chest_req(Call c)
+        {
+            JsonObject item = Item(c, out Pc pc);
+            JsonNode chest = ItemData(item)["chest"];
+            if (chest == null) throw new Fail("not a chest");
+            TakeOne(pc, item);
+            JsonArray given = new JsonArray();
+            foreach (JsonNode content in chest.AsArray())
+            {
+                int uid = s.NewItemUid();
+                pc.Data["items"].AsArray().Add(new JsonObject { ["item_uid"] = uid, ["item_ref_id"] = content["item_ref_id"].DeepClone(), ["count"] = content["count"].DeepClone() });
+                given.Add(new JsonObject { ["item_uid"] = uid, ["count"] = content["count"].DeepClone() });
+            }
+            JsonObject answer = Items(pc);
+            answer["item_count"] = given;
             return answer;
         }
 

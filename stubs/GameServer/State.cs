@@ -36,6 +36,11 @@ namespace GameServer
                 Account acc = new Account(this, a.AsObject());
                 Accounts[acc.Key] = acc;
                 nextUserUid = Math.Max(nextUserUid, acc.UserUid + 1);
+                // new items' uids follow the seeded ones (and their socket stones)
+                foreach (Pc pc in acc.Pcs)
+                    foreach (JsonNode item in pc.Data["items"].AsArray())
+                        foreach (JsonNode it in (item["sockets"]?.AsArray() ?? new JsonArray()).Append(item))
+                            nextItemUid = Math.Max(nextItemUid, (int)it["item_uid"] + 1);
             }
         }
 

@@ -163,5 +163,26 @@ namespace GarriNex.Tests
             Assert.Contains(items, i => (long)i["item_uid"] == 102);
             Assert.Equal(52, server.State.Accounts["4100000101:android"].Gold);
         }
+
+        [Fact]
+        public void UsingAPotionGivesItsEnergyUpToTheMaximumAndTakesOne()
+        {
+            server.State.Accounts["4100000101:android"].Pcs[0]["energy"] = 25;
+            Assert.Equal("ok", Run(r => GameRoot.instance.ItemUseConsumables(104, r)).GetString("result"));
+            Assert.Equal(30, MainControl.instance.GetCharModel().char_data.energy);
+            Assert.Equal(2, Inventory.qvz(104).jul());
+        }
+
+        [Fact]
+        public void OpeningAChestPutsItsItemsInTheBagUnderNewUids()
+        {
+            JsonDic r = Run(p => GameRoot.instance.ChestOpen(103, -1, p));
+            Assert.Equal("ok", r.GetString("result"));
+            Assert.Null(Inventory.qvz(103));
+            long[] uids = r.GetArray("item_count").Select(e => ((JsonDic)e).GetLong("item_uid")).ToArray();
+            Assert.All(uids, uid => Assert.True(uid > 120));
+            Assert.Equal((5001, 2), (Inventory.qvz(uids[0]).item_ref_id, Inventory.qvz(uids[0]).jul()));
+            Assert.Equal(4002, Inventory.qvz(uids[1]).item_ref_id);
+        }
     }
 }

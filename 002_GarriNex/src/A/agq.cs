@@ -55,6 +55,12 @@ namespace A
 			this.count = count;
 		}
 
+		// 같은 아이템 (개수만큼)
+		public void jwa(agq item, int count)
+		{
+			this.jwa(item.item_ref_id, count);
+		}
+
 		// 등급
 		public int jwy()
 		{

@@ -20,6 +20,20 @@ namespace A {
 			yield return this.ItemRequest("unequip_item_req", this.ItemMsg(item_uid), arg_recv_info);
 		}
 
+		// 사용 (물약 등)
+		public IEnumerator kym(long item_uid, JsonDic arg_recv_info)
+		{
+			yield return this.ItemRequest("use_item_req", this.ItemMsg(item_uid), arg_recv_info);
+		}
+
+		/// <summary>
+		/// Opens a chest; "item_count" lists the items it gave (uid and count), already in the bag.
+		/// </summary>
+		public IEnumerator kzc(long item_uid, long arena_retry, JsonDic arg_recv_info)
+		{
+			yield return this.ItemRequest("open_chest_req", this.ItemMsg(item_uid), arg_recv_info);
+		}
+
 		// 판매
 		public IEnumerator SellItem(long item_uid, int count, JsonDic arg_recv_info)
 		{
@@ -115,6 +129,10 @@ namespace A {
 			if ("ok" == recv_info.GetString("result"))
 			{
 				atj pc = this.kxm.svf();
+				if (recv_info.ContainsKey("_pc"))
+				{
+					pc.Parse(recv_info.GetDic("_pc"));
+				}
 				if (recv_info.ContainsKey("items"))
 				{
 					pc.ParseItems(recv_info.GetArray("equip_slots"), recv_info.GetArray("items"));

@@ -1,0 +1,44 @@
+using System.Collections;
+using TelteLor.MiniJSON;
+
+namespace GarriNex
+{
+	/// <summary>
+	/// The forge's item requests, on the one game server client A.ahb.
+	/// </summary>
+	public class GameRoot
+	{
+		private static GameRoot _instance;
+		public static GameRoot instance
+		{
+			get
+			{
+				if (_instance == null)
+				{
+					_instance = new GameRoot();
+				}
+				return _instance;
+			}
+		}
+
+		public IEnumerator ItemEquip(long serial, JsonDic result)
+		{
+			return A.ahb.kxx().kye(serial, result);
+		}
+
+		public IEnumerator ItemStorage(long serial, JsonDic result)
+		{
+			return A.ahb.kxx().kyk(serial, result);
+		}
+
+		public IEnumerator ItemUseConsumables(long serial, JsonDic result)
+		{
+			return A.ahb.kxx().kym(serial, result);
+		}
+
+		public IEnumerator ChestOpen(long serial, long empty_serial, JsonDic result)
+		{
+			return A.ahb.kxx().kzc(serial, empty_serial, result);
+		}
+	}
+}
