@@ -16,12 +16,19 @@ namespace GarriNex.MainUI
 
 		public ButtonType btn_type;
 		public ButtonControl btn;
-		public TextLabel label;
+		public FrameBoard button_image;
+		public TextLabel button_text;
+
+		public bool btn_enable
+		{
+			get { return btn.btn_enable; }
+			set { btn.btn_enable = value; }
+		}
 
 		public void Setup(ButtonType type)
 		{
 			btn_type = type;
-			label.SetText(MultiLangTable.GetString("ITEM_BUTTON_" + type.ToString().ToUpper()));
+			button_text.SetText(MultiLangTable.GetString("ITEM_BUTTON_" + type.ToString().ToUpper()));
 		}
 	}
 }

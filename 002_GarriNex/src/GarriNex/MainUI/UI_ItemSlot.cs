@@ -34,6 +34,11 @@ namespace GarriNex.MainUI
 		public MeshSprite not_my_item;
 		public MeshSprite equip_mark;
 		public MeshSprite selected;
+		public MeshSprite reserve_mark;
+		public MeshSprite glass;
+		public MeshSprite sold_out;
+		public MeshSprite open_vip;
+		public TextLabel op_value;
 
 		public SlotType slot_type = SlotType.Empty;
 
@@ -70,6 +75,7 @@ namespace GarriNex.MainUI
 			SetNewItem(!gi.confirmed);
 			SetNotMyItem(false);
 			SetEquipMark(false);
+			SetSlotReserve(false);
 			check_icon.gameObject.SetActive(false);
 			selected.gameObject.SetActive(false);
 		}
@@ -86,6 +92,7 @@ namespace GarriNex.MainUI
 			check_icon.gameObject.SetActive(false);
 			not_my_item.gameObject.SetActive(false);
 			equip_mark.gameObject.SetActive(false);
+			reserve_mark.gameObject.SetActive(false);
 			selected.gameObject.SetActive(false);
 		}
 
@@ -108,6 +115,32 @@ namespace GarriNex.MainUI
 		public void SetEquipMark(bool b)
 		{
 			equip_mark.gameObject.SetActive(b);
+		}
+
+		/// <summary>
+		/// A disabled slot is grey and takes no tap.
+		/// </summary>
+		public void SetSlotEnable(bool b)
+		{
+			col.enabled = b;
+			board.SetShader(Shader.Find(b ? "DSCommon/UI/Basic" : "DSCommon/UI/Grayscale"));
+		}
+
+		// 재료 등으로 이미 골라 둔 슬롯
+		public void SetSlotReserve(bool b)
+		{
+			reserve_mark.gameObject.SetActive(b);
+		}
+
+		// 잠긴 슬롯 (상점: 조건이 모자람)
+		public void SetLockType()
+		{
+			slot_type = SlotType.Locked;
+		}
+
+		public bool IsLocked()
+		{
+			return slot_type == SlotType.Locked;
 		}
 
 		public void SetSelected(bool b)
