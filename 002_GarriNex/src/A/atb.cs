@@ -62,5 +62,21 @@ namespace A
 			}
 			return equips;
 		}
+
+		// 장착 (슬롯별)
+		public Dictionary<short, agq> GetMountingPoints()
+		{
+			return this.tes();
+		}
+
+		public Dictionary<short, agq> GetEquipDic()
+		{
+			return this.tes();
+		}
+
+		public agq[] GetItems()
+		{
+			return this.tfc();
+		}
 	}
 }

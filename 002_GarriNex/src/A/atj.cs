@@ -216,5 +216,25 @@ namespace A
 		{
 			return new ath(this.skill_selected);
 		}
+
+		// 인벤토리와 장착: 같은 아이템 목록
+		public atb inven { get { return this.inventory; } }
+
+		public atb mountingPoint { get { return this.inventory; } }
+
+		public atb GetInventory()
+		{
+			return this.inventory;
+		}
+
+		public atb tgp()
+		{
+			return this.inventory;
+		}
+
+		public atb GetEquipments()
+		{
+			return this.inventory;
+		}
 	}
 }

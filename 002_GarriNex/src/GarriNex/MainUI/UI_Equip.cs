@@ -9,6 +9,7 @@ using GarriNex.Popup;
 using A;
 using CharacterData = A.atj;
 using EquipmentSet = A.atb;
+using GameItem = A.agq;
 
 namespace GarriNex.MainUI
 {
