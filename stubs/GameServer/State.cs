@@ -36,6 +36,11 @@ namespace GameServer
                 Account acc = new Account(this, a.AsObject());
                 Accounts[acc.Key] = acc;
                 nextUserUid = Math.Max(nextUserUid, acc.UserUid + 1);
+                // new items' uids follow the seeded ones (and their socket stones)
+                foreach (Pc pc in acc.Pcs)
+                    foreach (JsonNode item in pc.Data["items"].AsArray())
+                        foreach (JsonNode it in (item["sockets"]?.AsArray() ?? new JsonArray()).Append(item))
+                            nextItemUid = Math.Max(nextItemUid, (int)it["item_uid"] + 1);
             }
         }
 
@@ -108,6 +113,10 @@ namespace GameServer
                 o[k] = Data[k].DeepClone();
             o["last_energy_charged_time"] = State.Time(LastEnergyCharged);
             o["last_rp_charged_time"] = State.Time(LastRpCharged);
+            o["items"] = Data["items"].DeepClone();
+            o["equip_slots"] = Data["equip_slots"].DeepClone();
+            o["inventory_size"] = Data["inventory_size"].DeepClone();
+            o["decompose"] = Data["decompose"]?.DeepClone();
             return o;
         }
     }
@@ -188,6 +197,7 @@ namespace GameServer
 
         public Pc AddPc(State s, JsonObject data)
         {
+            if (data["inventory_size"] == null) data["inventory_size"] = s.Rule("inventory_size");
             Pc pc = new Pc { Data = data, LastEnergyCharged = s.Now, LastRpCharged = s.Now };
             Pcs.Add(pc);
             return pc;
@@ -204,7 +214,7 @@ namespace GameServer
 
         public JsonObject UserGame()
         {
-            return new JsonObject { ["gold"] = Gold, ["cash"] = Cash, ["friendship_point"] = FriendshipPoint };
+            return new JsonObject { ["gold"] = Gold, ["cash"] = Cash, ["friendship_point"] = FriendshipPoint, ["extra_decompose_slot_count"] = ExtraDecomposeSlots };
         }
 
         public double Boost(string type)

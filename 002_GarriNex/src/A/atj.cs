@@ -32,6 +32,9 @@ namespace A
 		public List<object> skill_selected = new List<object>();
 
 		private PcStats stats = new PcStats();
+		private atb inventory = new atb();
+		private asy decompose = new asy();
+		public int inventory_size;
 
 		public atj()
 		{
@@ -75,6 +78,12 @@ namespace A
 			{
 				this.ParseActiveSkills(pc.GetArray("skill_active"));
 			}
+			if (pc.ContainsKey("items"))
+			{
+				this.ParseItems(pc.GetArray("equip_slots"), pc.GetArray("items"));
+			}
+			this.inventory_size = pc.GetInt("inventory_size");
+			this.decompose.Parse(pc.GetDic("decompose"));
 		}
 
 		public int qzo()
@@ -158,6 +167,7 @@ namespace A
 			if (reward_items != null)
 			{
 				this.items.AddRange(reward_items);
+				this.inventory.Parse(this.items, null);
 			}
 		}
 
@@ -167,6 +177,7 @@ namespace A
 			if (dropped_items != null)
 			{
 				this.items.AddRange(dropped_items);
+				this.inventory.Parse(this.items, null);
 			}
 		}
 
@@ -180,6 +191,19 @@ namespace A
 		{
 			this.equip_slots = equip_slots;
 			this.items = items;
+			this.inventory.Parse(items, equip_slots);
+		}
+
+		// 인벤토리
+		public atb tgo()
+		{
+			return this.inventory;
+		}
+
+		// 분해
+		public asy tgw()
+		{
+			return this.decompose;
 		}
 
 		// 엑티브 스킬
@@ -292,6 +316,26 @@ namespace A
 		public short Level
 		{
 			get { return this.level; }
+		}
+
+		// 인벤토리와 장착: 같은 아이템 목록
+		public atb inven { get { return this.inventory; } }
+
+		public atb mountingPoint { get { return this.inventory; } }
+
+		public atb GetInventory()
+		{
+			return this.inventory;
+		}
+
+		public atb tgp()
+		{
+			return this.inventory;
+		}
+
+		public atb GetEquipments()
+		{
+			return this.inventory;
 		}
 	}
 }

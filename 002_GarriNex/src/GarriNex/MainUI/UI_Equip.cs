@@ -7,6 +7,9 @@ using TelteLor.MiniJSON;
 using GarriNex.Field;
 using GarriNex.Popup;
 using A;
+using CharacterData = A.atj;
+using EquipmentSet = A.atb;
+using GameItem = A.agq;
 
 namespace GarriNex.MainUI
 {

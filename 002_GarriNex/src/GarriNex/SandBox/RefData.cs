@@ -22,8 +22,10 @@ namespace GarriNex.SandBox
 		{
 			new KeyValuePair<string, Type>("ref_constant", typeof(RefConstant)),
 			new KeyValuePair<string, Type>("ref_craft", typeof(RefCraft)),
+			new KeyValuePair<string, Type>("ref_const", typeof(A.aub)),
 			new KeyValuePair<string, Type>("ref_daily_attendance_reward", typeof(RefDailyAttendanceReward)),
 			new KeyValuePair<string, Type>("ref_event_scheduled", typeof(RefEventScheduled)),
+			new KeyValuePair<string, Type>("ref_decomposition", typeof(RefDecomposition)),
 			new KeyValuePair<string, Type>("ref_game_text", typeof(RefGameText)),
 			new KeyValuePair<string, Type>("ref_guardian", typeof(RefGuardian)),
 			new KeyValuePair<string, Type>("ref_guardian_enchant", typeof(RefGuardianEnchant)),
@@ -39,6 +41,7 @@ namespace GarriNex.SandBox
 			new KeyValuePair<string, Type>("ref_guardian_recipe", typeof(RefGuardianRecipe)),
 			new KeyValuePair<string, Type>("ref_guardian_recipe_material", typeof(RefGuardianRecipeMaterial)),
 			new KeyValuePair<string, Type>("ref_guardian_reinforcement_exp", typeof(RefGuardianReinforcementExp)),
+			new KeyValuePair<string, Type>("ref_item", typeof(RefItem)),
 			new KeyValuePair<string, Type>("ref_map", typeof(RefMap)),
 			new KeyValuePair<string, Type>("ref_mercenary_npc_speech", typeof(RefMercenaryNpcSpeech)),
 			new KeyValuePair<string, Type>("ref_mercenary_reward", typeof(RefMercenaryReward)),
@@ -64,6 +67,7 @@ namespace GarriNex.SandBox
 			new KeyValuePair<string, Type>("ref_skill_active_exclusive_sub", typeof(RefSkillActiveExclusiveSub)),
 			new KeyValuePair<string, Type>("ref_skill_active_select", typeof(RefSkillActiveSelect)),
 			new KeyValuePair<string, Type>("ref_tutorial", typeof(RefTutorial)),
+			new KeyValuePair<string, Type>("ref_socket_effect", typeof(RefSocketEffect)),
 		};
 
 		Dictionary<string, RefDataTable> tables = new Dictionary<string, RefDataTable>();

@@ -1,0 +1,272 @@
+// Stand-in for the game's server: a character's items (wear, take off, use, open a chest, enchant, take a socket
+// stone out, sell, more bag slots) and the blacksmith's timed decomposition and its slots; rules are the seed's item_data and decomposition.
+using System.Linq;
+using System.Text.Json.Nodes;
+
+namespace GameServer
+{
+    public sealed partial class Handlers
+    {
+        /// <summary>The current character's item of that uid, and the character.</summary>
+        JsonObject Item(Call c, out Pc pc)
+        {
+            pc = c.Me.FindPc(c.Me.LastPlayedPc);
+            long uid = (long)c.Req["item_uid"];
+            JsonNode item = pc.Data["items"].AsArray().FirstOrDefault(i => (long)i["item_uid"] == uid);
+            if (item == null) throw new Fail("no such item");
+            return item.AsObject();
+        }
+
+        JsonObject ItemData(JsonObject item)
+        {
+            return s.Rules["item_data"][((int)item["item_ref_id"]).ToString()].AsObject();
+        }
+
+        static JsonObject Items(Pc pc)
+        {
+            return new JsonObject { ["items"] = pc.Data["items"].DeepClone(), ["equip_slots"] = pc.Data["equip_slots"].DeepClone() };
+        }
+
+        /// <summary>Wears the item in its slot, in place of what the slot held; the character's class and level must allow it.</summary>
+        public JsonObject equip_item_req(Call c)
+        {
+            JsonObject item = Item(c, out Pc pc);
+            JsonObject data = ItemData(item);
+            if (data["equip_slot"] == null) throw new Fail("not equipment");
+            if ((int)data["class_type"] != pc["class_type"]) throw new Fail("not for this class");
+            if ((int)data["use_level"] > pc.Level) throw new Fail("level too low");
+            JsonArray slots = pc.Data["equip_slots"].AsArray();
+            int slot = (int)data["equip_slot"];
+            JsonNode worn = slots.FirstOrDefault(e => (int)e["slot"] == slot);
+            if (worn != null) slots.Remove(worn);
+            slots.Add(new JsonObject { ["slot"] = slot, ["item_uid"] = item["item_uid"].DeepClone() });
+            return Items(pc);
+        }
+
+        /// <summary>Takes the item off (back to the bag).</summary>
+        public JsonObject unequip_item_req(Call c)
+        {
+            JsonObject item = Item(c, out Pc pc);
+            JsonArray slots = pc.Data["equip_slots"].AsArray();
+            JsonNode worn = slots.FirstOrDefault(e => (long)e["item_uid"] == (long)item["item_uid"]);
+            if (worn == null) throw new Fail("not equipped");
+            slots.Remove(worn);
+            return Items(pc);
+        }
+
+        /// <summary>Takes the stone out of the item's socket (1 to 3) into the bag.</summary>
+        public JsonObject unequip_socket_stone_req(Call c)
+        {
+            JsonObject item = Item(c, out Pc pc);
+            int slot = c.Int("slot");
+            JsonArray sockets = item["sockets"]?.AsArray() ?? new JsonArray();
+            JsonNode stone = sockets.FirstOrDefault(x => (int)x["slot"] == slot);
+            if (stone == null) throw new Fail("empty socket");
+            sockets.Remove(stone);
+            stone.AsObject().Remove("slot");
+            pc.Data["items"].AsArray().Add(stone);
+            return Items(pc);
+        }
+
+        /// <summary>
+        /// Enchants the item (in the bag, or a stone in a socket of the bag's item "parent_uid")
+        /// with up to three materials from the bag: each material costs its enchant money (plus
+        /// its own exp for equipment) times item_enchant_fee_const in gold, rounded half up, and
+        /// gives its enchant exp plus its own exp; the level follows the exp table up to the
+        /// item's max. The materials are used up (one of a stack).
+        /// </summary>
+        public JsonObject enchant_item_req(Call c)
+        {
+            Pc pc = c.Me.FindPc(c.Me.LastPlayedPc);
+            JsonArray bag = pc.Data["items"].AsArray();
+            long targetUid = (long)c.Req["item_uid"];
+            JsonNode parent = c.Req["parent_uid"] == null ? null : bag.FirstOrDefault(i => (long)i["item_uid"] == (long)c.Req["parent_uid"]);
+            JsonArray holder = parent == null ? bag : parent["sockets"]?.AsArray() ?? new JsonArray();
+            JsonObject target = holder.FirstOrDefault(i => (long)i["item_uid"] == targetUid)?.AsObject();
+            if (target == null) throw new Fail("no such item");
+            JsonObject data = ItemData(target);
+            int level = (int?)target["enchant"] ?? 0;
+            if (level >= (int)data["max_enchant"]) throw new Fail("max level");
+
+            double price = 0;
+            long exp = 0;
+            System.Collections.Generic.List<JsonNode> mats = new System.Collections.Generic.List<JsonNode>();
+            foreach (JsonNode uid in c.Req["material_uids"].AsArray())
+            {
+                JsonNode mat = bag.FirstOrDefault(i => (long)i["item_uid"] == (long)uid && (long)uid != targetUid);
+                if (mat == null || mats.Contains(mat)) throw new Fail("no such material");
+                if (pc.Data["equip_slots"].AsArray().Any(e => (long)e["item_uid"] == (long)uid)) throw new Fail("equipped item");
+                JsonObject md = ItemData(mat.AsObject());
+                long own = (long?)mat["exp"] ?? 0;
+                price += ((int?)md["enchant_money"] ?? 0) + (md["equip_slot"] != null ? own : 0);
+                exp += ((int?)md["enchant_exp"] ?? 0) + own;
+                mats.Add(mat);
+            }
+            if (mats.Count == 0) throw new Fail("no material");
+            int cost = (int)(price * (double)s.Rules["item_enchant_fee_const"] + 0.5);
+            if (c.Me.Gold < cost) throw new Fail("not enough gold");
+            c.Me.Gold -= cost;
+            foreach (JsonNode mat in mats) TakeOne(pc, mat);
+
+            exp += (long?)target["exp"] ?? 0;
+            JsonArray table = s.Rules["enchant_level_exp"].AsArray();
+            while (level < (int)data["max_enchant"] && level < table.Count && exp >= (long)table[level]) level++;
+            target["exp"] = exp;
+            target["enchant"] = level;
+            JsonObject answer = Items(pc);
+            answer["_user_game"] = c.Me.UserGame();
+            return answer;
+        }
+
+        /// <summary>Uses one of the item (its item_data "use": energy or rp it gives, up to the maximum).</summary>
+        public JsonObject use_item_req(Call c)
+        {
+            JsonObject item = Item(c, out Pc pc);
+            JsonNode use = ItemData(item)["use"];
+            if (use == null) throw new Fail("can't use");
+            foreach (string stat in new[] { "energy", "rp" })
+                if (use[stat] != null) pc[stat] = System.Math.Min(pc[stat] + (int)use[stat], pc["max_" + stat]);
+            TakeOne(pc, item);
+            JsonObject answer = Items(pc);
+            answer["_pc"] = pc.ToJson();
+            return answer;
+        }
+
+        static void TakeOne(Pc pc, JsonNode item)
+        {
+            int n = (int?)item["count"] ?? 1;
+            if (n > 1) item["count"] = n - 1;
+            else pc.Data["items"].AsArray().Remove(item);
+        }
+
+        /// <summary>Opens one chest: its item_data "chest" items go into the bag; "item_count" lists them by uid.</summary>
+        public JsonObject open_chest_req(Call c)
+        {
+            JsonObject item = Item(c, out Pc pc);
+            JsonNode chest = ItemData(item)["chest"];
+            if (chest == null) throw new Fail("not a chest");
+            TakeOne(pc, item);
+            JsonArray given = new JsonArray();
+            foreach (JsonNode content in chest.AsArray())
+            {
+                int uid = s.NewItemUid();
+                pc.Data["items"].AsArray().Add(new JsonObject { ["item_uid"] = uid, ["item_ref_id"] = content["item_ref_id"].DeepClone(), ["count"] = content["count"].DeepClone() });
+                given.Add(new JsonObject { ["item_uid"] = uid, ["count"] = content["count"].DeepClone() });
+            }
+            JsonObject answer = Items(pc);
+            answer["item_count"] = given;
+            return answer;
+        }
+
+        /// <summary>Sells that many of the item for its price each; a worn item can't be sold.</summary>
+        public JsonObject sell_item_req(Call c)
+        {
+            JsonObject item = Item(c, out Pc pc);
+            if (pc.Data["equip_slots"].AsArray().Any(e => (long)e["item_uid"] == (long)item["item_uid"])) throw new Fail("equipped item");
+            int count = c.Int("count");
+            int have = (int?)item["count"] ?? 1;
+            if (count < 1 || count > have) throw new Fail("invalid count");
+            c.Me.Gold += (int)ItemData(item)["sell_price"] * count;
+            if (count == have) pc.Data["items"].AsArray().Remove(item);
+            else item["count"] = have - count;
+            JsonObject answer = Items(pc);
+            answer["_user_game"] = c.Me.UserGame();
+            return answer;
+        }
+
+        /// <summary>More bag slots for the current character, for cash.</summary>
+        public JsonObject expand_inventory_req(Call c)
+        {
+            Pc pc = c.Me.FindPc(c.Me.LastPlayedPc);
+            int cost = s.Rule("inventory_expand_cost");
+            if (c.Me.Cash < cost) throw new Fail("not enough cash");
+            c.Me.Cash -= cost;
+            pc.Data["inventory_size"] = (int)pc.Data["inventory_size"] + s.Rule("inventory_expand_step");
+            return new JsonObject { ["inventory_size"] = pc.Data["inventory_size"].DeepClone(), ["_user_game"] = c.Me.UserGame() };
+        }
+
+        /// <summary>
+        /// Starts breaking the item into the chosen count of results ("grade:enchant:skill:count"
+        /// row): the gold is paid and the item leaves the bag; one decomposition a character.
+        /// </summary>
+        public JsonObject decompose_start_req(Call c)
+        {
+            JsonObject item = Item(c, out Pc pc);
+            if (pc.Data["decompose"] != null) throw new Fail("already decomposing");
+            int count = c.Int("count");
+            if (count < 1 || count > c.Me.DecomposeSlots(s)) throw new Fail("slot locked");
+            if (pc.Data["equip_slots"].AsArray().Any(e => (long)e["item_uid"] == (long)item["item_uid"])) throw new Fail("equipped item");
+            JsonObject data = ItemData(item);
+            string key = (int)data["grade"] + ":" + ((int?)item["enchant"] ?? 0) + ":" + ((int?)data["skill"] ?? 0) + ":" + count;
+            JsonNode row = s.Rules["decomposition"][key];
+            if (row == null) throw new Fail("can't decompose");
+            if (c.Me.Gold < (int)row["required_gold"]) throw new Fail("not enough gold");
+            c.Me.Gold -= (int)row["required_gold"];
+            pc.Data["items"].AsArray().Remove(item);
+            pc.Data["decompose"] = new JsonObject
+            {
+                ["item"] = item, ["start_time"] = State.Time(s.Now), ["minutes"] = (int)row["required_time"] / 60.0,
+                ["result_item_ref_id"] = row["result_item_ref_id"].DeepClone(), ["result_count"] = row["result_count"].DeepClone()
+            };
+            return Decompose(c.Me, pc);
+        }
+
+        JsonObject Decompose(Account me, Pc pc)
+        {
+            JsonObject answer = Items(pc);
+            answer["_decompose"] = pc.Data["decompose"]?.DeepClone();
+            answer["_user_game"] = me.UserGame();
+            return answer;
+        }
+
+        System.DateTime DecomposeEnd(JsonNode d)
+        {
+            return System.DateTime.Parse((string)d["start_time"]).AddMinutes((double)d["minutes"]);
+        }
+
+        /// <summary>Finishes the decomposition now for a cash per started min_per_cash minutes left.</summary>
+        public JsonObject decompose_now_complete_req(Call c)
+        {
+            Pc pc = c.Me.FindPc(c.Me.LastPlayedPc);
+            JsonNode d = pc.Data["decompose"];
+            if (d == null) throw new Fail("not decomposing");
+            double left = (DecomposeEnd(d) - s.Now).TotalMinutes;
+            long cost = left <= 0 ? 0 : (long)System.Math.Ceiling(left / s.Rule("min_per_cash"));
+            if (c.Me.Cash < cost) throw new Fail("not enough cash");
+            c.Me.Cash -= cost;
+            d["start_time"] = State.Time(s.Now.AddMinutes(-(double)d["minutes"]));
+            return Decompose(c.Me, pc);
+        }
+
+        /// <summary>Takes the finished decomposition's results into the bag.</summary>
+        public JsonObject decompose_take_req(Call c)
+        {
+            Pc pc = c.Me.FindPc(c.Me.LastPlayedPc);
+            JsonNode d = pc.Data["decompose"];
+            if (d == null) throw new Fail("not decomposing");
+            if (DecomposeEnd(d) > s.Now) throw new Fail("not finished");
+            pc.Data["items"].AsArray().Add(new JsonObject { ["item_uid"] = s.NewItemUid(), ["item_ref_id"] = d["result_item_ref_id"].DeepClone(), ["count"] = d["result_count"].DeepClone() });
+            pc.Data.Remove("decompose");
+            return Decompose(c.Me, pc);
+        }
+
+        /// <summary>One more decomposition slot, for the fee times the new slot's number in cash.</summary>
+        public JsonObject expand_decompose_slot_req(Call c)
+        {
+            Account me = c.Me;
+            int slots = me.DecomposeSlots(s);
+            if (slots >= s.Rule("max_decompose_slot_count")) throw new Fail("max slots");
+            long cost = s.Rule("increasing_fee_of_max_decomposing_slot_count") * (slots + 1);
+            if (me.Cash < cost) throw new Fail("not enough cash");
+            me.Cash -= cost;
+            me.ExtraDecomposeSlots++;
+            return Decompose(me, me.FindPc(me.LastPlayedPc));
+        }
+    }
+
+    public sealed partial class Account
+    {
+        public int ExtraDecomposeSlots;
+        public int DecomposeSlots(State s) { return s.Rule("decompose_slot_count") + ExtraDecomposeSlots; }
+    }
+}

@@ -1,0 +1,188 @@
+using System;
+using System.Collections;
+using System.Linq;
+using A;
+using GarriNex.MainUI;
+using GarriNex.Popup;
+using RenreliaPlugin;
+using TelteLor.MiniJSON;
+using UnityEngine;
+using Xunit;
+
+namespace GarriNex.Tests
+{
+    /// <summary>The character's items after the boot, and the item requests on the server stand-in.</summary>
+    public class ItemTests : IDisposable
+    {
+        readonly GameServer.Server server;
+
+        public ItemTests()
+        {
+            Sdk.Boot();
+            server = GameServer.Server.Start();
+            Platform.S.ServerAddressOverrides["GAMESVR"] = server.Address;
+            Platform.S.DeviceMemberNo = 4100000101L;
+            new GameObject("AppControl").AddComponent<AppControl>();
+            Assert.True(Ui.Until(() => MainControl.instance != null && AppControl.instance.IsServerLoginSuccess()));
+            Engine.Step(2);
+        }
+
+        public void Dispose()
+        {
+            server.Dispose();
+            TelteLor.InputModule.layer = 0;
+        }
+
+        static atb Inventory { get { return MainControl.instance.GetCharModel().char_data.tgo(); } }
+
+        static JsonDic Run(Func<JsonDic, IEnumerator> routine)
+        {
+            JsonDic result = new JsonDic();
+            bool done = false;
+            ahb.kxx().StartCoroutine(Then(routine(result), () => done = true));
+            Assert.True(Ui.Until(() => done));
+            return result;
+        }
+
+        static IEnumerator Then(IEnumerator routine, Action done)
+        {
+            yield return routine;
+            done();
+        }
+
+        [Fact]
+        public void EquipReplacesTheSlotsItemAndUnequipEmptiesIt()
+        {
+            Assert.Equal(11, Inventory.tfc().Length);
+            Assert.Equal(101, Inventory.tes()[1].juj());
+            int revision = Inventory.revision;
+
+            Assert.Equal("ok", Run(r => ahb.kxx().kye(111L, r)).GetString("result"));
+            Assert.Equal(111, Inventory.tes()[1].juj());
+            Assert.Equal(2, Inventory.tes()[1].GetEnhanceCount());
+            Assert.True(Inventory.revision > revision);
+
+            Assert.Equal("ok", Run(r => ahb.kxx().kyk(111L, r)).GetString("result"));
+            Assert.Empty(Inventory.tes());
+            Assert.Empty(server.State.Accounts["4100000101:android"].Pcs[0].Data["equip_slots"].AsArray());
+        }
+
+        [Fact]
+        public void EquipOfAnotherClassesItemIsRefused()
+        {
+            Assert.Equal("not for this class", Run(r => ahb.kxx().kye(102L, r)).GetString("result"));
+            Assert.Equal(101, Inventory.tes()[1].juj());
+        }
+
+        static void Tap(Component c) { Ui.Tap(c.transform.position); Engine.Step(5); }
+
+        [Fact]
+        public void StackCountSellsTheChosenCountAtTheItemsPrice()
+        {
+            UI_Popup_StackCount popup = UI_Popup_StackCount.instance;
+            popup.Show(Inventory.qvz(104));
+            Engine.Step(5);
+            Tap(popup.btn_plus); Tap(popup.btn_plus); Tap(popup.btn_plus); Tap(popup.btn_minus);
+            Assert.Equal(("2", "20"), (popup.txt_count.text, popup.txt_price.text));
+
+            Tap(popup.btn_ok);
+            Assert.True(Ui.Until(() => Inventory.qvz(104).jul() == 1));
+            Assert.Equal(1000 + 2 * 10, ahb.kxx().sws().kbv());
+            Assert.Equal(1000 + 2 * 10, server.State.Accounts["4100000101:android"].Gold);
+        }
+
+        [Fact]
+        public void DecomposeFromStartToTakeWithTheInstantFinishCash()
+        {
+            Assert.Equal("ok", Run(r => ahb.kxx().kyi(r, 111L, 1)).GetString("result"));
+            asy decompose = MainControl.instance.GetCharModel().char_data.tgw();
+            Assert.True(decompose.que());
+            Assert.Equal(25.0, decompose.qug());
+            Assert.Null(Inventory.qvz(111));
+            Assert.Equal(1000 - 80, ahb.kxx().sws().kbv());
+            Assert.Equal("not finished", Run(r => ahb.kxx().kzd(r, 111L)).GetString("result"));
+
+            UI_Popup_Buy.Spawn_BuyNowComplete(UI_Popup_Buy.MsgBoxType.Decompose, new System.Collections.Generic.Dictionary<string, long> { ["ruby"] = 3, ["item_uid"] = 111 });
+            Engine.Step(5);
+            Tap(UI_Popup_Buy.instance.btn_ok);
+            Assert.True(Ui.Until(() => ahb.kxx().sws().cash == 100 - 3));
+
+            Assert.Equal("ok", Run(r => ahb.kxx().kzd(r, 111L)).GetString("result"));
+            Assert.False(decompose.que());
+            agq result = Inventory.tfc().Last();
+            Assert.Equal((5005, 3), (result.item_ref_id, result.jul()));
+        }
+
+        [Fact]
+        public void AnExpandWithoutEnoughCashIsRefused()
+        {
+            server.State.Accounts["4100000101:android"].Cash = 5;
+            UI_Popup_Buy.Spawn_ExpandInventory();
+            Engine.Step(5);
+            Tap(UI_Popup_Buy.instance.btn_ok);
+            Assert.True(Ui.Until(() => UI_Popup.instance.gameObject.activeSelf));
+            Assert.Equal(12, MainControl.instance.GetCharModel().char_data.inventory_size);
+            Assert.Contains("not enough cash", UI_Popup.instance.txt_message.text);
+        }
+
+        [Fact]
+        public void SocketManageTakesTheSelectedStoneIntoTheBag()
+        {
+            UI_Popup_SocketManage popup = UI_Popup_SocketManage.instance;
+            popup.Show(Inventory.qvz(111));
+            Engine.Step(5);
+            Assert.Equal(5004, popup.socket_slots[0].game_item.item_ref_id);
+            Tap(popup.btn_sockets[0]);
+            Tap(popup.btn_unequip);
+
+            Assert.True(Ui.Until(() => Inventory.qvz(120) != null));
+            Assert.Null(Inventory.qvz(111).sockets[0]);
+            Assert.Null(popup.socket_slots[0].game_item);
+        }
+
+        [Fact]
+        public void AnEnchantPaysTheMaterialsFeeRoundedAndLevelsTheItemByItsExp()
+        {
+            JsonDic r = Run(p => GlobalInstanceInventoryClass.GetInstance().Send_ReqEnchantGuardianItem(p, 111, 105, 102, 0, 0x01));
+            Assert.Equal("ok", r.GetString("result"));
+            // (15 + 20) x 1.5 = 52.5, rounded half up
+            Assert.Equal(1000 - 53, GlobalInstanceInventoryClass.GetInstance().GetUserData().Get_Money());
+            Assert.Equal((3, 500L + 100 + 30), (Inventory.qvz(111).jwf(), Inventory.qvz(111).exp));
+            Assert.Equal(4, Inventory.qvz(105).jul());
+            Assert.Null(Inventory.qvz(102));
+        }
+
+        [Fact]
+        public void AnEnchantWithoutEnoughGoldIsRefusedAndKeepsTheMaterials()
+        {
+            server.State.Accounts["4100000101:android"].Gold = 52;
+            JsonDic r = Run(p => GlobalInstanceInventoryClass.GetInstance().Send_ReqEnchantGuardianItem(p, 111, 105, 102, 0, 0x01));
+            Assert.Equal("not enough gold", r.GetString("result"));
+            System.Text.Json.Nodes.JsonArray items = server.State.Accounts["4100000101:android"].Pcs[0].Data["items"].AsArray();
+            Assert.Equal(5, (int)items.First(i => (long)i["item_uid"] == 105)["count"]);
+            Assert.Contains(items, i => (long)i["item_uid"] == 102);
+            Assert.Equal(52, server.State.Accounts["4100000101:android"].Gold);
+        }
+
+        [Fact]
+        public void UsingAPotionGivesItsEnergyUpToTheMaximumAndTakesOne()
+        {
+            server.State.Accounts["4100000101:android"].Pcs[0]["energy"] = 25;
+            Assert.Equal("ok", Run(r => GameRoot.instance.ItemUseConsumables(104, r)).GetString("result"));
+            Assert.Equal(30, MainControl.instance.GetCharModel().char_data.energy);
+            Assert.Equal(2, Inventory.qvz(104).jul());
+        }
+
+        [Fact]
+        public void OpeningAChestPutsItsItemsInTheBagUnderNewUids()
+        {
+            JsonDic r = Run(p => GameRoot.instance.ChestOpen(103, -1, p));
+            Assert.Equal("ok", r.GetString("result"));
+            Assert.Null(Inventory.qvz(103));
+            long[] uids = r.GetArray("item_count").Select(e => ((JsonDic)e).GetLong("item_uid")).ToArray();
+            Assert.All(uids, uid => Assert.True(uid > 120));
+            Assert.Equal((5001, 2), (Inventory.qvz(uids[0]).item_ref_id, Inventory.qvz(uids[0]).jul()));
+            Assert.Equal(4002, Inventory.qvz(uids[1]).item_ref_id);
+        }
+    }
+}
