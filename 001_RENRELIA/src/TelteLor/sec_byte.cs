@@ -20,6 +20,11 @@ namespace TelteLor
 			return s.value;
 		}
 
+		public byte getByte()
+		{
+			return value;
+		}
+
 		public override string ToString()
 		{
 			return value.ToString();

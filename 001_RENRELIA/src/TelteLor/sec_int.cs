@@ -20,6 +20,11 @@ namespace TelteLor
 			return s.value;
 		}
 
+		public int GetValue()
+		{
+			return value;
+		}
+
 		public override string ToString()
 		{
 			return value.ToString();

@@ -5,7 +5,7 @@ namespace A
 	/// <summary>
 	/// A battle's record (ass.jpd): the entries the battle adds, in order.
 	/// </summary>
-	public sealed class BattleRecord
+	public sealed partial class BattleRecord
 	{
 		public List<object> entries = new List<object>();
 

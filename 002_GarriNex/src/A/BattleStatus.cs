@@ -14,5 +14,38 @@ namespace A
 		{
 			return effects;
 		}
+
+		/// <summary>
+		/// A turn passed: each effect has a turn less; those with none left end.
+		/// </summary>
+		public void PassTurn()
+		{
+			if (effects.Count == 0)
+			{
+				return;
+			}
+			foreach (adi e in effects)
+			{
+				--e.remain_turn;
+			}
+			effects.RemoveAll(e => e.remain_turn <= 0);
+			++revision;
+		}
+
+		/// <summary>
+		/// A frozen object (an effect of attribute 113) loses its turn.
+		/// </summary>
+		public bool iog()
+		{
+			return GetEffect(GarriNex.SandBox.SkillAttributeValue.attr113_ENEMY_FROZEN) != null;
+		}
+
+		/// <summary>
+		/// The effect of that type it carries, or null.
+		/// </summary>
+		public adi GetEffect(int type)
+		{
+			return effects.Find(e => e.ima() == type);
+		}
 	}
 }

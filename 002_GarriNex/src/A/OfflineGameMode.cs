@@ -13,5 +13,8 @@ namespace A
         FriendBattle,
         Replay_PVP,
         Replay_Challenge,
+        Replay_Raid,
+        Replay_Default,
+        Default = Normal,
     }
 }

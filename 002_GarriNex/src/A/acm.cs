@@ -3,7 +3,7 @@ namespace A
 	/// <summary>
 	/// What takes part in a battle (BattleLoginData.login_data); a character is one (atj).
 	/// </summary>
-	public class acm
+	public partial class acm
 	{
 		BattleStatus status = new BattleStatus();
 

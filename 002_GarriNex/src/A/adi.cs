@@ -9,6 +9,8 @@ namespace A
 		public int type;
 		public int ref_id;
 		public int remain_turn;
+		public int value;
+		public int stack = 1;
 
 		public adi(int type, int ref_id, int remain_turn)
 		{
@@ -25,6 +27,30 @@ namespace A
 		public int ils()
 		{
 			return ref_id;
+		}
+
+		/// <summary>
+		/// The turns left.
+		/// </summary>
+		public int ime()
+		{
+			return remain_turn;
+		}
+
+		/// <summary>
+		/// How strong it is.
+		/// </summary>
+		public int imu()
+		{
+			return value;
+		}
+
+		/// <summary>
+		/// How many times it is stacked.
+		/// </summary>
+		public int imw()
+		{
+			return stack;
 		}
 	}
 }

@@ -11,6 +11,24 @@ namespace A
 		public string jne = string.Empty;
 		public string jnf = string.Empty;
 		public int jng;
+		public BattleTeam jnh;
+		public BattleTeam jni;
+
+		/// <summary>
+		/// The PVP opponent's defence (jnh).
+		/// </summary>
+		public BattleTeam defense_data
+		{
+			get { return jnh; }
+		}
+
+		/// <summary>
+		/// The rival's team (jni).
+		/// </summary>
+		public BattleTeam opponent_data
+		{
+			get { return jni; }
+		}
 
 		public void jnj(int map_ref_id, int team_type, string account_id, string account_type, int uid)
 		{

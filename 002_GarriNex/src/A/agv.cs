@@ -8,7 +8,7 @@ namespace A
 	/// The logged-in user's session: account, totals, characters and the server data the
 	/// requests of ahb answer with. ahb holds the one instance (kxm, sws()).
 	/// </summary>
-	public sealed class agv
+	public sealed partial class agv
 	{
 		public string account_id;
 		public string account_type;

@@ -5,7 +5,7 @@ namespace A
 	/// <summary>
 	/// A guardian, as a _guardians record of the server gives it.
 	/// </summary>
-	public sealed class agw
+	public sealed partial class agw : acm
 	{
 		public long guardian_uid;
 		public int ref_id;

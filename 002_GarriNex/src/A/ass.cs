@@ -5,7 +5,7 @@ namespace A
 	/// <summary>
 	/// The battle the user is entering (agv.kcs()): its mode and its record.
 	/// </summary>
-	public sealed class ass
+	public sealed partial class ass
 	{
 		public aga jnk;
 

@@ -7,7 +7,7 @@ namespace A
 	/// A character's selected skills by slot set (atj.GetSkillSlotData()), read from its
 	/// skill_selected entries: slot_set_id, slot and skill_ref_id.
 	/// </summary>
-	public sealed class ath
+	public sealed partial class ath
 	{
 		/// <summary>
 		/// Slots of one set: 0 is the default skill's, 1 and 2 the chosen ones.

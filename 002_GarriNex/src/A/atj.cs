@@ -7,7 +7,7 @@ namespace A
 	/// <summary>
 	/// A player character, the user's own or a friend's, as a _pc record of the server gives it.
 	/// </summary>
-	public sealed class atj : acm
+	public sealed partial class atj : acm
 	{
 		public int pc_uid;
 		public int class_type;

@@ -3,7 +3,7 @@ namespace A
 	/// <summary>
 	/// A skill: its ref id and the guardian it belongs to, null for a character's skill.
 	/// </summary>
-	public sealed class auz
+	public sealed partial class auz
 	{
 		public agw owner;
 		public int ref_id;

@@ -11,6 +11,10 @@ using TelteLor.Audio;
 using TelteLor.Scene;
 using TelteLor.UI;
 using TelteLor.MiniJSON;
+using BattleType_Type = A.OfflineGameMode;
+using CharData = A.atj;
+using PCData = A.atj;
+using MAT_Control = GarriNex.ADX_Control;
 
 namespace GarriNex
 {

@@ -140,5 +140,44 @@ namespace GarriNex.Effect
 			}
 			return max_time;
 		}
+
+		/// <summary>
+		/// The attack the effect shows, whose hits its parts play.
+		/// </summary>
+		public A.acc attack_result;
+
+		float destroy_time;
+
+		/// <summary>
+		/// Puts an instance of the prefab under parent at pivot's position, showing the attack
+		/// given (or none).
+		/// </summary>
+		public static Effect_BasicParam Spawn(GameObject pfb, Transform parent, Transform pivot, A.acc attack_result)
+		{
+			if(pfb == null)
+				return null;
+			GameObject go = (GameObject)Instantiate(pfb);
+			go.transform.parent = parent;
+			go.transform.position = pivot.position;
+			Effect_BasicParam ebp = go.GetComponent<Effect_BasicParam>();
+			if(ebp == null)
+				ebp = go.AddComponent<Effect_BasicParam>();
+			ebp.attack_result = attack_result;
+			return ebp;
+		}
+
+		/// <summary>
+		/// The effect goes at that time.
+		/// </summary>
+		public void SetDestroyTime(float time)
+		{
+			destroy_time = time;
+		}
+
+		void Update()
+		{
+			if(destroy_time > 0f && Time.time >= destroy_time)
+				Destroy(gameObject);
+		}
 	}
 }

@@ -5,6 +5,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using A;
+using aga = A.OfflineGameMode;
 using GarriNex.Effect;
 using GarriNex.MainUI;
 using GarriNex.SandBox;
@@ -414,7 +415,7 @@ namespace GarriNex.Field
                         if (VersionConfig.IsPatchApplied("challenge_mode_ranking"))
                             {
                             aci skill_info = resurrect_monster.GetBattleMonsterInfo().sqh();
-                            ahb.kxx().sws().kbt().ift(((acm)resurrect_monster.GetBattleMonsterInfo()).ibb(), skill_info.hxt.thw(), resurrect_monster.GetBattleMonsterInfo().hzg());
+                            ahb.kxx().sws().GetChallengeData().ift(((acm)resurrect_monster.GetBattleMonsterInfo()).ibb(), skill_info.hxt.thw(), resurrect_monster.GetBattleMonsterInfo().hzg());
                             }
                         }
                     }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using aga = A.OfflineGameMode;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -23,6 +24,9 @@ namespace GarriNex.Field
         IEnumerator Start()
         {
             Debug.Log("fieldcontrol : start");
+
+            ACO_BattleSettings.inst.friend_attack_type.ReloadLocalStorage();
+            friend_attack_type = ACO_BattleSettings.inst.friend_attack_type.Value;
 
             A.ahb.kxx().sws().kbu(UIProcessTip.nothing);
 
@@ -72,7 +76,7 @@ namespace GarriNex.Field
 
 				// The mode is forced to Raid here so later checks on jnk, such as in
 				// SendBattleStart, take the raid path.
-				this.battle_context.jnk = A.aga.Raid;
+				this.battle_context.jnk = aga.Raid;
 				this.raid_sended_deal_damage = false;
             }
             else
@@ -90,9 +94,9 @@ namespace GarriNex.Field
 
             // Only PVP, Replay_PVP and FriendBattle may run without map data; any other mode with
             // a null jnn stops here.
-            if (this.battle_context.jnk != A.aga.PVP
-                && this.battle_context.jnk != A.aga.Replay_PVP
-                && this.battle_context.jnk != A.aga.FriendBattle
+            if (this.battle_context.jnk != aga.PVP
+                && this.battle_context.jnk != aga.Replay_PVP
+                && this.battle_context.jnk != aga.FriendBattle
                 && this.battle_context.jnn == null)
             {
                 yield break;
@@ -108,8 +112,8 @@ namespace GarriNex.Field
             {
                 this.battle_mode_index = 3;
             }
-            else if (this.battle_context.jnk == A.aga.Challenge ||
-                this.battle_context.jnk == A.aga.Replay_Challenge)
+            else if (this.battle_context.jnk == aga.Challenge ||
+                this.battle_context.jnk == aga.Replay_Challenge)
             {
                 this.battle_mode_index = 1;
             }
@@ -143,12 +147,12 @@ namespace GarriNex.Field
             // under "result".
             switch (this.battle_context.jnk)
             {
-                case A.aga.Challenge:
+                case aga.Challenge:
                     yield return A.ahb.kxx().lab(result);
                     A.axa.sgz(600, 0, 0);
                     break;
-                case A.aga.Raid:
-                    yield return A.ahb.kxx().kyl(A.aga.Raid, battle_info.jnd, battle_info.jne, battle_info.jnf, battle_info.jng, result);
+                case aga.Raid:
+                    yield return A.ahb.kxx().kyl(aga.Raid, battle_info.jnd, battle_info.jne, battle_info.jnf, battle_info.jng, result);
                     break;
                 default:
                     yield return A.ahb.kxx().kyi(battle_info.jnc, battle_info.jnd, battle_info.jne, battle_info.jnf, battle_info.jng, result);
@@ -168,7 +172,7 @@ namespace GarriNex.Field
             FieldCamera.instance.SetScrollEnable(true);
 
             // PVP goes straight into a round for cur_pc; other modes move on to the next sequence.
-            if (this.battle_context.jnk == A.aga.PVP)
+            if (this.battle_context.jnk == aga.PVP)
             {
                 UI_FieldCondition_OpponentPC.instance_opponent_pc.Show();
                 this.Start_RoundBegin(this.cur_pc);
@@ -222,7 +226,7 @@ namespace GarriNex.Field
 
             // Challenge records use challenge.ryw() in place of the map and carry no monster list;
             // other modes pass GetRefMap() and monster_infos.
-            if (this.battle_context.jnk == A.aga.Challenge)
+            if (this.battle_context.jnk == aga.Challenge)
             {
                 A.awl challenge = A.ahb.kxx().sws().suf();
                 A.afj record = A.aew.iyd(challenge.ryw(), guardian_infos, islands, active_skills);
@@ -243,11 +247,11 @@ namespace GarriNex.Field
         {
             JsonDic result = new JsonDic();
             A.agc battle_info = this.game_user.kcs().jod;
-            A.aga mode = this.battle_context.jnk;
+            aga mode = this.battle_context.jnk;
 
             // Only PVP talks to the server, and FriendBattle writes its own "ok". Any other mode
             // never sets result.
-            if (mode == A.aga.PVP)
+            if (mode == aga.PVP)
             {
                 A.agw[] guardian_infos = new A.agw[3];
                 for (int i = 0; i < this.guardians.Length; i++)
@@ -294,7 +298,7 @@ namespace GarriNex.Field
                 GarriNexEvent.OnPvpStarted_ActiveSkillUsage((int)(A.aws.scx().sbw), active_skills);
                 A.axa.sgz(700, 0, 0);
             }
-            else if (mode == A.aga.FriendBattle)
+            else if (mode == aga.FriendBattle)
             {
                 result.Add("result", "ok");
             }
@@ -397,7 +401,7 @@ namespace GarriNex.Field
 
             A.agv user_data = A.ahb.kxx().sws();
             // The login ends without success when the account has no character.
-            if (user_data.kbt().Count == 0)
+            if (user_data.pcs.Count == 0)
             {
                 Debug.LogError("you don't have any character");
                 yield break;
@@ -433,17 +437,17 @@ namespace GarriNex.Field
         {
             this.field_battle_object_manager.ibr();
 
-            this.game_user.kbt().ift();
+            this.game_user.GetChallengeData().ift();
 
             //スクロールの初期位置を一つ前の地点に
-            if (this.battle_context.jnk == A.aga.Replay_PVP || this.battle_context.jnk == A.aga.Replay_Challenge)
+            if (this.battle_context.jnk == aga.Replay_PVP || this.battle_context.jnk == aga.Replay_Challenge)
             {
                 // Replays swap in the object manager stored in the context, after ibr() has
                 // already run on the current one.
                 this.field_battle_object_manager = this.battle_context.jpe;
             }
 
-            if (this.battle_context.jnk == A.aga.PVP || this.battle_context.jnk == A.aga.Replay_PVP || this.battle_context.jnk == A.aga.FriendBattle)
+            if (this.battle_context.jnk == aga.PVP || this.battle_context.jnk == aga.Replay_PVP || this.battle_context.jnk == aga.FriendBattle)
             {
                 this.InitPVPData();
             }
@@ -454,7 +458,7 @@ namespace GarriNex.Field
 
             // SetupNpc is started without waiting, so it runs alongside the setup steps that
             // follow.
-            if (this.GetBattleMode() == A.aga.Replay_PVP)
+            if (this.GetBattleMode() == aga.Replay_PVP)
             {
                 StartCoroutine(this.SetupNpc());
                 yield return StartCoroutine(this.SetupPC_Replay("PREPARE_BATTLE_PVP_STEP_1"));
@@ -462,7 +466,7 @@ namespace GarriNex.Field
                 yield return StartCoroutine(this.SetupOpponent_PC_Replay("PREPARE_BATTLE_PVP_STEP_3"));
                 yield return StartCoroutine(this.SetupOpponent_Guardians_Replay("PREPARE_BATTLE_PVP_STEP_4"));
             }
-            else if (this.GetBattleMode() == A.aga.PVP || this.GetBattleMode() == A.aga.FriendBattle)
+            else if (this.GetBattleMode() == aga.PVP || this.GetBattleMode() == aga.FriendBattle)
             {
                 StartCoroutine(this.SetupNpc());
                 yield return StartCoroutine(this.SetupPC("PREPARE_BATTLE_PVP_STEP_1"));
@@ -473,7 +477,7 @@ namespace GarriNex.Field
             else
             {
                 // A challenge replay has no friend step, so its labels skip STEP_3.
-                if (this.GetBattleMode() == A.aga.Replay_Challenge)
+                if (this.GetBattleMode() == aga.Replay_Challenge)
                 {
                     yield return StartCoroutine(this.SetupPC_Replay("PREPARE_BATTLE_NORMAL_STEP_1"));
                     yield return StartCoroutine(this.SetupGuardians_Replay("PREPARE_BATTLE_NORMAL_STEP_2"));
@@ -501,7 +505,7 @@ namespace GarriNex.Field
 
             // PVP-style modes move on at once; others wait for the time Start_Open returns, or 0.1
             // s without an EnterToField.
-            if (this.battle_context.jnk == A.aga.PVP || this.battle_context.jnk == A.aga.Replay_PVP || this.battle_context.jnk == A.aga.FriendBattle)
+            if (this.battle_context.jnk == aga.PVP || this.battle_context.jnk == aga.Replay_PVP || this.battle_context.jnk == aga.FriendBattle)
             {
                 this.step_end_time = Time.time;
             }
@@ -535,9 +539,9 @@ namespace GarriNex.Field
 
             switch (battle_context.jnk)
             {
-                case A.aga.PVP:
-                case A.aga.Replay_PVP:
-                case A.aga.FriendBattle:
+                case aga.PVP:
+                case aga.Replay_PVP:
+                case aga.FriendBattle:
                     pvp_opponent_pc.Start_SpawnGuardian();
                     // Three pairs of slots, each side's guardian spawned together, 0.4 s apart:
                     // three pairs take 1.2 s even when slots are empty.

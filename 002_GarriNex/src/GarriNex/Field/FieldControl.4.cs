@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using aga = A.OfflineGameMode;
 using TelteLor.Scene;
 using TelteLor.UI;
 
@@ -15,7 +16,7 @@ namespace GarriNex.Field {
 		        // PVP and FriendBattle use slot set 5. The same id goes to both qzk and
 		        // CreateModel, so change them together. RefreshCharacterData passes 5 again for
 		        // PVP.
-		        if (this.GetBattleMode() == A.aga.PVP || this.GetBattleMode() == A.aga.FriendBattle) {
+		        if (this.GetBattleMode() == aga.PVP || this.GetBattleMode() == aga.FriendBattle) {
 			        slot_set_id = 5;
 			        pc_data.qzk(5, this.battle_context.jnv);
 		        } else {
@@ -70,7 +71,7 @@ namespace GarriNex.Field {
 
         private IEnumerator SetupPVPOpponentPC(string text_id) {
 	        A.acw opponent = this.battle_context.jpd.igy();
-	        A.atj opponent_data = this.battle_context.jpd.igy().igg();
+	        A.atj opponent_data = this.battle_context.jpd.igy().pc;
 	        if (EnterToField.instance != null) {
 		        EnterToField.instance.SetText(MultiLangTable.GetString(text_id));
 	        }
@@ -180,11 +181,11 @@ namespace GarriNex.Field {
 	        List<FieldGuardian> guardian_list = new List<FieldGuardian>();
 	        int index = 0;
 	        A.agw[] deck_guardians;
-	        if (this.GetBattleMode() == A.aga.PVP) {
+	        if (this.GetBattleMode() == aga.PVP) {
 		        // This uses main_pc, so SetupPC must have finished with a loaded model first. PVP
 		        // reads slot set 5, matching the slot set SetupPC used in PVP.
 		        deck_guardians = A.awd.rxb.rxc(this.main_pc.char_data.tgx().qxd(5).ToArray());
-		    } else if (this.GetBattleMode() == A.aga.FriendBattle) {
+		    } else if (this.GetBattleMode() == aga.FriendBattle) {
 		        deck_guardians = A.awd.rxb.rxc(this.main_pc.char_data.tgx().qxf().ToArray());
 		    } else {
 		        deck_guardians = A.awd.rxb.rxc(this.main_pc.char_data.tgx().qxf().ToArray());
@@ -372,15 +373,15 @@ namespace GarriNex.Field {
         /// other mode null-checks its data before refreshing.
         /// </summary>
         private IEnumerator RefreshCharacterData() {
-	        if (this.GetBattleMode() == A.aga.Replay_PVP) {
-		        A.atj player_data = this.battle_context.jpd.igx().igg();
-		        A.atj opponent_data = this.battle_context.jpd.igy().igg();
+	        if (this.GetBattleMode() == aga.Replay_PVP) {
+		        A.atj player_data = this.battle_context.jpd.igx().pc;
+		        A.atj opponent_data = this.battle_context.jpd.igy().pc;
 		        player_data.__n1f18d650d205d71d934c3646();
 		        opponent_data.__n1f18d650d205d71d934c3646();
-	        } else if (this.GetBattleMode() == A.aga.Replay_Challenge) {
-		        A.atj player_data = this.battle_context.jpd.igx().igg();
+	        } else if (this.GetBattleMode() == aga.Replay_Challenge) {
+		        A.atj player_data = this.battle_context.jpd.igx().pc;
 		        player_data.__n1f18d650d205d71d934c3646();
-	        } else if (this.GetBattleMode() == A.aga.PVP) {
+	        } else if (this.GetBattleMode() == aga.PVP) {
 		        A.atj pc_data = A.ahb.kxx().sws().svf();
 		        if (pc_data != null) {
 			        // This slot set must match the 5 that SetupPC uses in PVP.
@@ -394,7 +395,7 @@ namespace GarriNex.Field {
 				        pvp_friend_data.__n1f18d650d205d71d934c3646(pvp_friend_data.tgx().tfp());
 			        }
 		        }
-	        } else if (this.GetBattleMode() == A.aga.FriendBattle) {
+	        } else if (this.GetBattleMode() == aga.FriendBattle) {
 		        A.atj pc_data = A.ahb.kxx().sws().svf();
 		        if (pc_data != null) {
 			        pc_data.__n1f18d650d205d71d934c3646();

@@ -4,7 +4,16 @@ using System.Collections.Generic;
 using GarriNex.SandBox;
 using static GarriNex.SandBox.RefMap;
 using TelteLor;
-using GarriNex.Gimmick;
+using A;
+using BD_BattleContext_V2 = A.ass;
+using GameUserWS = A.agv;
+using ACZ_Guardian = A.agw;
+using ABZ_CharacterData = A.atj;
+using ACZ_BattleSkill = A.auz;
+using ACO_ReplayData = A.acu;
+using AVH_PVPResultFiled = A.ack;
+using OdinaryGuardian = A.agw;
+using ACU_MonsterObject = GarriNex.SandBox.RefMonster.RefMonster_Record;
 using GarriNex.MainUI;
 
 //======================================================================================================================
@@ -302,9 +311,9 @@ namespace GarriNex.Field
             // The condition panels warmed up depend on whether the opponent is a PC or monsters.
             switch (battle_context.main_battle_mode)
             {
-                case ScriptData.BattleMode.PVP:
-                case ScriptData.BattleMode.FriendBattle:
-                case ScriptData.BattleMode.Replay_PVP:
+                case OfflineGameMode.PVP:
+                case OfflineGameMode.FriendBattle:
+                case OfflineGameMode.Replay_PVP:
                     {
                         dmy = UI_PvP_Present.instance.transform;
                         dmy = UI_PvP_Present_OpponentPC.instance.transform;
@@ -455,7 +464,7 @@ namespace GarriNex.Field
             return battle_context;
         }
 
-        public ScriptData.BattleMode GetBattleMode()
+        public OfflineGameMode GetBattleMode()
         {
             return battle_context.main_battle_mode;
         }
@@ -546,18 +555,6 @@ namespace GarriNex.Field
         // ゲーム動作の開始処理
         // 1. プレイヤーチャーの表示開始を命令します。
         //--------------------------------------------------------------------------------------------------------------
-        public virtual IEnumerator Start()
-        {
-            ACO_BattleSettings.inst.friend_attack_type.ReloadLocalStorage();
-
-            friend_attack_type = ACO_BattleSettings.inst.friend_attack_type.Value;
-
-            // Field preparation is put off by one frame after the friend attack setting is loaded.
-            yield return null;
-
-            Start_PrepareField();
-        }
-
         private void Start_PrepareField()
         {
             // Resetting to zero holds Process_PrepareField until Do_PrepareField sets the real
@@ -589,7 +586,7 @@ namespace GarriNex.Field
             AVA_PVPGateway pvp_gateway = UI_PvP.instance.GetNextGateway();
             AVH_PVPResultFiled filed;
 
-            if(GetBattleMode() == ScriptData.BattleMode.PVP)
+            if(GetBattleMode() == OfflineGameMode.PVP)
             {
                 filed = battle_context.monster_sequense[0].GetBattleMonsterInfo(field_battle_object_manager) as AVH_PVPResultFiled;
             }
@@ -608,14 +605,6 @@ namespace GarriNex.Field
 
             UI_QuestProcess.instance.Hide(true);
         }
-
-        #region テンポラリ
-        IEnumerator LoginForDev()
-        {
-            yield return null;
-        }
-        #endregion
-
 
         public virtual void Update()
         {
@@ -717,7 +706,7 @@ namespace GarriNex.Field
             // Only squads 0 and 1 fill the two defence slots; any further squads are counted but
             // not copied. Each first monster's info must be an AVH_PVPResultFiled, or the cast
             // gives null.
-            if (battle_context.main_battle_mode == ScriptData.BattleMode.PVP || battle_context.main_battle_mode == ScriptData.BattleMode.Replay_PVP || battle_context.main_battle_mode == ScriptData.BattleMode.FriendBattle)
+            if (battle_context.main_battle_mode == OfflineGameMode.PVP || battle_context.main_battle_mode == OfflineGameMode.Replay_PVP || battle_context.main_battle_mode == OfflineGameMode.FriendBattle)
             {
                 #region PVPや友達対戦用の情報を抽出
 
@@ -779,10 +768,10 @@ namespace GarriNex.Field
                 #endregion
 
             }
-            else if (battle_context.main_battle_mode == ScriptData.BattleMode.Challenge)
+            else if (battle_context.main_battle_mode == OfflineGameMode.Challenge)
             {
             }
-            else if (battle_context.main_battle_mode == ScriptData.BattleMode.Replay_Raid || battle_context.main_battle_mode == ScriptData.BattleMode.Replay_Challenge || battle_context.main_battle_mode == ScriptData.BattleMode.Replay_Default)
+            else if (battle_context.main_battle_mode == OfflineGameMode.Replay_Raid || battle_context.main_battle_mode == OfflineGameMode.Replay_Challenge || battle_context.main_battle_mode == OfflineGameMode.Replay_Default)
             {
                 #region リプレイ
                 // Replays replace the squad map with the recorded sequence, so squads built
@@ -890,7 +879,7 @@ namespace GarriNex.Field
                 #endregion
                 #endregion
             }
-            else if (battle_context.main_battle_mode == ScriptData.BattleMode.Default)
+            else if (battle_context.main_battle_mode == OfflineGameMode.Default)
             {
                 // Same restore as the app-lifetime block above. It runs again for Default battles,
                 // and the key is deleted each time.
@@ -954,12 +943,12 @@ namespace GarriNex.Field
 
             // Live PVP must send the battle packet and wait for the server. Replay_PVP and
             // FriendBattle go straight to the presentation.
-            if (battle_context.main_battle_mode == ScriptData.BattleMode.PVP
-                || battle_context.main_battle_mode == ScriptData.BattleMode.Replay_PVP
-                || battle_context.main_battle_mode == ScriptData.BattleMode.FriendBattle
+            if (battle_context.main_battle_mode == OfflineGameMode.PVP
+                || battle_context.main_battle_mode == OfflineGameMode.Replay_PVP
+                || battle_context.main_battle_mode == OfflineGameMode.FriendBattle
                 )
             {
-                if (GetBattleMode() == ScriptData.BattleMode.PVP)
+                if (GetBattleMode() == OfflineGameMode.PVP)
                 {
                     step = Step.BattlePacket_Waiting;
                     StartCoroutine(SendBattlePacketStep2_PvP());
@@ -994,7 +983,7 @@ namespace GarriNex.Field
 
             
             // PC
-            if (GetBattleMode() == ScriptData.BattleMode.Replay_Challenge)
+            if (GetBattleMode() == OfflineGameMode.Replay_Challenge)
             {
                 // Replay_Challenge spawns the PC without hang point data or asset tag, and without
                 // a job.
@@ -1011,9 +1000,9 @@ namespace GarriNex.Field
 
             yield return null;
 
-            if (battle_context.main_battle_mode == ScriptData.BattleMode.PVP
-                || battle_context.main_battle_mode == ScriptData.BattleMode.Replay_PVP
-                || battle_context.main_battle_mode == ScriptData.BattleMode.FriendBattle
+            if (battle_context.main_battle_mode == OfflineGameMode.PVP
+                || battle_context.main_battle_mode == OfflineGameMode.Replay_PVP
+                || battle_context.main_battle_mode == OfflineGameMode.FriendBattle
                 )
             {
                 #region PVP対応
@@ -1097,7 +1086,7 @@ namespace GarriNex.Field
 
             // Replay_Challenge sends nothing to the server and starts the first sequence at once.
             // Every other mode waits in BattlePacket_Waiting for the packet response.
-            if (GetBattleMode() == ScriptData.BattleMode.Replay_Challenge)
+            if (GetBattleMode() == OfflineGameMode.Replay_Challenge)
             {
                 #region Replay_Challenge
                 UI_SelectSkill.instance.Show(true);
@@ -1181,7 +1170,7 @@ namespace GarriNex.Field
             #region 出没特殊演出
             // Challenge uses formation 2 for several monsters and formation 1 for one. Raid uses 1
             // and all other modes use 0, so monster_formations needs at least three entries.
-            if ((GetBattleMode() == ScriptData.BattleMode.Challenge) || GetBattleMode() == ScriptData.BattleMode.Replay_Challenge)
+            if ((GetBattleMode() == OfflineGameMode.Challenge) || GetBattleMode() == OfflineGameMode.Replay_Challenge)
             {
                 
                 #region 魔王城: 配置変更
@@ -1215,7 +1204,7 @@ namespace GarriNex.Field
             {
                 var m = cur_squad.monsters[i];
 
-                if(GetBattleMode() == ScriptData.BattleMode.Replay_Challenge)
+                if(GetBattleMode() == OfflineGameMode.Replay_Challenge)
                 {
                     // リプレイ
                     ReplayMonsterData rd = battle_context.replay_record.GetReplayMonsterData(field_battle_object_manager);
@@ -1236,7 +1225,7 @@ namespace GarriNex.Field
                 {
                     m.GetBattleMonsterInfo().CreateNewRand();
 
-                    if (instance.GetBattleMode() == ScriptData.BattleMode.Challenge)
+                    if (instance.GetBattleMode() == OfflineGameMode.Challenge)
                     {
                         // Challenge scoring counts each monster as it is set up, and only when the
                         // patch is applied.
@@ -1277,7 +1266,7 @@ namespace GarriNex.Field
 
             attack_seq_per_sequence = 0;
 
-            if (GetBattleMode() != ScriptData.BattleMode.Replay_Challenge)
+            if (GetBattleMode() != OfflineGameMode.Replay_Challenge)
             {
                 // Replays report no PvE status.
                 MapSequenceRecord s = AEW_MapRecord.GetSequenceRecord(GetRefMap(), cur_sequence_index);
@@ -1338,8 +1327,8 @@ namespace GarriNex.Field
             Vector3 dest_pos = cur_pc.GetPos() + seek_diff * rate;
 
             // 魔王城とレイドだけ違う
-            if (battle_context.main_battle_mode == ScriptData.BattleMode.Challenge
-                || battle_context.main_battle_mode == ScriptData.BattleMode.Replay_Challenge
+            if (battle_context.main_battle_mode == OfflineGameMode.Challenge
+                || battle_context.main_battle_mode == OfflineGameMode.Replay_Challenge
                 || raid_monster
                 )
             {
@@ -1382,7 +1371,7 @@ namespace GarriNex.Field
                 {
                     m.gameObject.SetActive(false);
 
-					if(GetBattleMode() == ScriptData.BattleMode.Challenge || GetBattleMode() == ScriptData.BattleMode.Replay_Challenge)
+					if(GetBattleMode() == OfflineGameMode.Challenge || GetBattleMode() == OfflineGameMode.Replay_Challenge)
 					{
                         m.MoveTo(Vector3.zero);
                     }
@@ -1460,9 +1449,9 @@ namespace GarriNex.Field
         {
             if (cur_squad.is_last == false) { return false; }
 
-            if (GetBattleMode() == ScriptData.BattleMode.Challenge ||
-                GetBattleMode() == ScriptData.BattleMode.Replay_Challenge ||
-                GetBattleMode() == ScriptData.BattleMode.Raid)
+            if (GetBattleMode() == OfflineGameMode.Challenge ||
+                GetBattleMode() == OfflineGameMode.Replay_Challenge ||
+                GetBattleMode() == OfflineGameMode.Raid)
             {
                 return false;
             }
@@ -1580,9 +1569,9 @@ namespace GarriNex.Field
             {
                 UI_SelectSkill.instance.Show(false);
                 UI_FieldCondition.instance.Show();
-                if (battle_context.main_battle_mode == ScriptData.BattleMode.PVP
-                    || battle_context.main_battle_mode == ScriptData.BattleMode.Replay_PVP
-                    || battle_context.main_battle_mode == ScriptData.BattleMode.FriendBattle
+                if (battle_context.main_battle_mode == OfflineGameMode.PVP
+                    || battle_context.main_battle_mode == OfflineGameMode.Replay_PVP
+                    || battle_context.main_battle_mode == OfflineGameMode.FriendBattle
                     )
                 {
                     UI_FieldCondition_OpponentPC.instance_opponent_pc.Show();

@@ -1,4 +1,5 @@
 using A;
+using battle_mode = A.OfflineGameMode;
 using TelteLor.UI;
 using GarriNex.Popup;
 using UnityEngine;
@@ -324,6 +325,16 @@ namespace GarriNex.Field
                     PlayerPrefs.SetInt("battle_spped_2x", 0);
                 }
             }
+        }
+
+        public AudioClip audio_se;
+
+        /// <summary>
+        /// The panel's sound, played with the battle's music as the field starts.
+        /// </summary>
+        public void OnClickSE()
+        {
+            TelteLor.Audio.SoundEffectModule.Play(audio_se);
         }
     }
 }

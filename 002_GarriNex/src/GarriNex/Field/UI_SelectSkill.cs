@@ -11,6 +11,17 @@ using GarriNex.SandBox;
 using GarriNex.Popup;
 using GarriNex.CinemaIntro;
 using GarriNex.MainUI;
+using eBattleMode = A.OfflineGameMode;
+using SkillInfo = A.auz;
+using PCData = A.atj;
+using ICharacterBaseData = A.acm;
+using BattleCommandResult = A.acc;
+using BattleCommandActionResult = A.acb;
+using GuardianInfo = A.agw;
+using BattleMonsterInfo = A.ack;
+using SkillSelectInfo = A.ath;
+using BattleContext = A.ass;
+using HitStatusEffect = A.HitStatusEffect;
 
 namespace GarriNex.Field
 {
@@ -2417,14 +2428,14 @@ namespace GarriNex.Field
 			// types are compared with exact GetType, so subclasses do not match.
 			if( first_select_friend_guardian_skill == true )
 			{
-				if ( si.GetOwner().GetType() == typeof(BattleGuardian.CharacterData))
+				if ( si.GetOwner().GetType() == typeof(GuardianInfo))
 				{
 					first_select_friend_guardian_skill = false;
 					foreach (SkillInfo it in friend_skills)
 					{
 						if (it != si)
 						{
-							if (it.GetOwner().GetType() == typeof(BattleGuardian.CharacterData))
+							if (it.GetOwner().GetType() == typeof(GuardianInfo))
 							{
 								it.ResetCoolTime(false);
 							}
@@ -2452,7 +2463,7 @@ namespace GarriNex.Field
 
 			// Type 1 is a guardian reservation and type 2 a PC reservation. The other friend icon
 			// shows its cooldown overlay.
-			if ( si.GetOwner().GetType() == typeof(BattleGuardian.CharacterData) )
+			if ( si.GetOwner().GetType() == typeof(GuardianInfo) )
 			{
 				fg_icon.ChangeSkill(si);
 				fg_icon.cool_image.gameObject.SetActive(false);
@@ -2668,6 +2679,42 @@ namespace GarriNex.Field
 			gi_list.Add(g3_icons[0].guardian);
 
 			return gi_list.ToArray ();
+		}
+
+		protected BattleContext battle_context;
+		protected FieldPC player_field_pc;
+		protected FieldPC opponent_field_pc;
+
+		/// <summary>
+		/// The battle the screen picks skills for; a replay's recorded scene comes with it.
+		/// </summary>
+		public void SetBattleContext(BattleContext context)
+		{
+			battle_context = context;
+			replayer = context.replay_scene;
+		}
+
+		public void SetPlayerPC(FieldPC pc)
+		{
+			player_field_pc = pc;
+		}
+
+		public void SetOpponentPC(FieldPC pc)
+		{
+			opponent_field_pc = pc;
+		}
+
+		/// <summary>
+		/// The friend attacked with this skill: it is the one reserved, so it cools down once the
+		/// attack ends (EndUseReserved_FriendSkill).
+		/// </summary>
+		public void UpdateFriendSkillTurn(SkillInfo used_skill)
+		{
+			if (used_skill == null || friend_skills == null || System.Array.IndexOf(friend_skills, used_skill) < 0)
+			{
+				return;
+			}
+			reserved_friend_skill = used_skill;
 		}
 	}
 }

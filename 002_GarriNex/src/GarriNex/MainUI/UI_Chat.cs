@@ -5,7 +5,7 @@ namespace GarriNex.MainUI
 	/// <summary>
 	/// The chat window; instance is set while one exists. It speaks under the user's nickname.
 	/// </summary>
-	public class UI_Chat : MonoBehaviour
+	public partial class UI_Chat : MonoBehaviour
 	{
 		public static UI_Chat instance;
 

@@ -161,5 +161,14 @@ namespace GarriNex.Popup
 		{
 			Spawn_CommonAlert(MultiLangTable.GetString("POPUP_BATTLE_EXIT_LOCKED_TUTORIAL"));
 		}
+
+		/// <summary>
+		/// Asks whether to leave the battle; the answer goes to the field (its OnLeaveField).
+		/// </summary>
+		public static void Spawn_LeaveField()
+		{
+			Spawn_CommonCallbackConfirm(GameObject.Find("Field"), "OnLeaveField", MultiLangTable.GetString("POPUP_TITLE_CONFIRM"), MultiLangTable.GetString("POPUP_LEAVE_FIELD_DESCRIPTION"));
+			instance.leave_field_popup = true;
+		}
 	}
 }

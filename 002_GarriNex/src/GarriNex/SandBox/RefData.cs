@@ -44,6 +44,10 @@ namespace GarriNex.SandBox
 			new KeyValuePair<string, Type>("ref_skill_active", typeof(RefSkillActive)),
 			new KeyValuePair<string, Type>("ref_skill_active_exclusive_sub", typeof(RefSkillActiveExclusiveSub)),
 			new KeyValuePair<string, Type>("ref_skill_active_select", typeof(RefSkillActiveSelect)),
+			new KeyValuePair<string, Type>("ref_skill_active_sub", typeof(RefSkillActiveSub)),
+			new KeyValuePair<string, Type>("ref_monster", typeof(RefMonster)),
+			new KeyValuePair<string, Type>("ref_base_param", typeof(GarriNex.Field.AMU_BaseParam)),
+			new KeyValuePair<string, Type>("ref_user_conf", typeof(GarriNex.Field.user_conf_ptbl)),
 		};
 
 		Dictionary<string, RefDataTable> tables = new Dictionary<string, RefDataTable>();

@@ -1,0 +1,90 @@
+using System.Collections.Generic;
+
+namespace A
+{
+	/// <summary>
+	/// The sides of the battle (igx() the player's, igy() the opponent's) and the attacks and
+	/// resurrections in the order they happened, which a replay reads back one by one.
+	/// </summary>
+	public sealed partial class BattleRecord
+	{
+		public acw player;
+		public acw opponent;
+		public List<acu> attacks = new List<acu>();
+		public List<acv> resurrections = new List<acv>();
+		public List<GarriNex.Field.ReplayMonsterData> monsters = new List<GarriNex.Field.ReplayMonsterData>();
+		int monster_read;
+		int attack_read;
+		int resurrection_read;
+
+		public acw igx()
+		{
+			return player;
+		}
+
+		public acw igy()
+		{
+			return opponent;
+		}
+
+		/// <summary>
+		/// A new battle: the player's side, nothing recorded, read from the start.
+		/// </summary>
+		public void Begin(acw player, acw opponent)
+		{
+			this.player = player;
+			this.opponent = opponent;
+			attacks.Clear();
+			resurrections.Clear();
+			entries.Clear();
+			monsters.Clear();
+			attack_read = 0;
+			resurrection_read = 0;
+			monster_read = 0;
+		}
+
+		public void Add(acu attack)
+		{
+			attacks.Add(attack);
+			entries.Add(string.Format("{0}:{1}:{2}", attack.ifv.ibb(), attack.skill != null ? attack.skill.ref_id : 0, attack.target != null ? attack.target.ibb() : string.Empty));
+		}
+
+		/// <summary>
+		/// The next recorded attack, null when the record is read to its end.
+		/// </summary>
+		public acu src(GarriNex.Field.ABY_BattleFieldManager objects)
+		{
+			if (attack_read >= attacks.Count)
+				return null;
+			return attacks[attack_read++];
+		}
+
+		/// <summary>
+		/// The next recorded resurrection, null when there is none.
+		/// </summary>
+		public acv igz(GarriNex.Field.ABY_BattleFieldManager objects)
+		{
+			if (resurrection_read >= resurrections.Count)
+				return null;
+			return resurrections[resurrection_read++];
+		}
+
+		/// <summary>
+		/// The next recorded monster's data, null when there is none.
+		/// </summary>
+		public GarriNex.Field.ReplayMonsterData GetReplayMonsterData(GarriNex.Field.ABY_BattleFieldManager objects)
+		{
+			if (monster_read >= monsters.Count)
+				return null;
+			return monsters[monster_read++];
+		}
+
+		/// <summary>
+		/// Whether the actor is of the player's side.
+		/// </summary>
+		public bool igz(acm actor)
+		{
+			return actor.GetSide() == "A";
+		}
+	}
+}

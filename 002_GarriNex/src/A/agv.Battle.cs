@@ -1,0 +1,30 @@
+namespace A
+{
+	/// <summary>
+	/// The session as the field reads it: the character, the level the user first entered the
+	/// battle with, the field's action data.
+	/// </summary>
+	public sealed partial class agv
+	{
+		public int first_time;
+		GarriNex.Field.ACD_ActionData action_data = new GarriNex.Field.ACD_ActionData();
+
+		public GarriNex.Field.ACD_ActionData getActionData()
+		{
+			return action_data;
+		}
+
+		public atj GetMyData()
+		{
+			return svf();
+		}
+
+		/// <summary>
+		/// The character being played.
+		/// </summary>
+		public atj GetCurrentPC()
+		{
+			return svf();
+		}
+	}
+}

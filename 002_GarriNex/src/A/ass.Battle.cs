@@ -1,0 +1,276 @@
+using System.Collections.Generic;
+using aga = A.OfflineGameMode;
+using TelteLor.MiniJSON;
+using GarriNex.Field;
+
+namespace A
+{
+	/// <summary>
+	/// The battle as the field plays it: its mode under each name the field's files use, the
+	/// teams (guardians, friend, opponent), the monsters by sequence, the raid slots, the record
+	/// a replay reads, and what the battle earned.
+	/// </summary>
+	public sealed partial class ass
+	{
+		public atj jnt;					// the PVP opponent's character
+		public agw[] jnu;				// the PVP opponent's guardians
+		public agw[] jnv;				// the guardians of the PVP slot set
+		public ABY_BattleFieldManager jpe = new ABY_BattleFieldManager();
+
+		public agw[] guardian_array = new agw[0];
+		public agw[] opponent_guardian_array = new agw[0];
+		public agw friend_guardian;
+		public List<ABX_BattleEnemySequence> monster_sequense = new List<ABX_BattleEnemySequence>();
+		public List<acu> battle_record_array = new List<acu>();
+		public PVPReplayScene replay_scene;
+		public int battle_id;
+
+		public long gold;
+		public long gold_lose;
+		public int trophy_count;
+		public int score;
+		public int monsters_hp_full_sum;
+		public int monsters_hp_not_full_sum;
+		int rewarded_sequence;
+
+		acm[] raid_slots = new acm[3];
+
+		public aga main_battle_mode
+		{
+			get { return jnk; }
+			set { jnk = value; }
+		}
+
+		public aga CurrentBattleType
+		{
+			get { return jnk; }
+		}
+
+		public aga battle_mode
+		{
+			get { return jnk; }
+		}
+
+		public atj friendPC
+		{
+			get { return jno; }
+		}
+
+		public atj opponent_pc
+		{
+			get { return jnt; }
+		}
+
+		public agw[] opponent_guardians
+		{
+			get { return opponent_guardian_array; }
+		}
+
+		public BattleRecord replay_record
+		{
+			get { return jpd; }
+		}
+
+		/// <summary>
+		/// The key of the friend's character (hxz) and of the friend's guardian (hya) among the
+		/// battle objects.
+		/// </summary>
+		public string hxz()
+		{
+			return jno != null ? jno.ibb() : string.Empty;
+		}
+
+		public string hya()
+		{
+			return friend_guardian != null ? friend_guardian.ibb() : string.Empty;
+		}
+
+		/// <summary>
+		/// The raid monster of a slot (1 to 3) of the group, null where none.
+		/// </summary>
+		public acm jpl(int group, int slot)
+		{
+			if (slot < 1 || slot > raid_slots.Length)
+			{
+				return null;
+			}
+			return raid_slots[slot - 1];
+		}
+
+		public void SetRaidSlot(int slot, acm monster)
+		{
+			raid_slots[slot - 1] = monster;
+		}
+
+		/// <summary>
+		/// A battle starting from the sequence given: nothing earned yet.
+		/// </summary>
+		public void jqf(int sequence)
+		{
+			rewarded_sequence = sequence;
+			gold = 0;
+			gold_lose = 0;
+			score = 0;
+		}
+
+		/// <summary>
+		/// The monsters of the battle from the server's list, each as a battle object.
+		/// </summary>
+		public List<ack> GetMonsters(List<object> field_monster_info)
+		{
+			List<ack> list = new List<ack>();
+			if (field_monster_info == null)
+			{
+				return list;
+			}
+			foreach (JsonDic info in field_monster_info)
+			{
+				list.Add(new ack(info));
+			}
+			return list;
+		}
+
+		/// <summary>
+		/// The monsters by sequence, in sequence order; the sequences also become
+		/// monster_sequense.
+		/// </summary>
+		public List<List<ack>> GroupMonsters(List<ack> monsters)
+		{
+			SortedDictionary<int, List<ack>> groups = new SortedDictionary<int, List<ack>>();
+			foreach (ack m in monsters)
+			{
+				List<ack> g;
+				if (!groups.TryGetValue(m.sequence, out g))
+				{
+					g = new List<ack>();
+					groups.Add(m.sequence, g);
+				}
+				g.Add(m);
+			}
+			monster_sequense.Clear();
+			List<List<ack>> result = new List<List<ack>>();
+			foreach (List<ack> g in groups.Values)
+			{
+				result.Add(g);
+				monster_sequense.Add(new ABX_BattleEnemySequence(result.Count, g));
+			}
+			monsters_hp_full_sum = 0;
+			foreach (ack m in monsters)
+			{
+				monsters_hp_full_sum += m.max_hp;
+			}
+			return result;
+		}
+
+		/// <summary>
+		/// The squads of the recorded sequences, by sequence index (from 1), each with the field
+		/// monsters that show its monsters.
+		/// </summary>
+		public Dictionary<int, Squad> getMonsterSequenceWithSlot(ABY_BattleFieldManager objects)
+		{
+			Dictionary<int, Squad> squads = new Dictionary<int, Squad>();
+			foreach (ABX_BattleEnemySequence seq in monster_sequense)
+			{
+				Squad squad = new Squad();
+				List<FieldMonster> list = new List<FieldMonster>();
+				foreach (ack m in seq.monsters)
+				{
+					if (m.hyy() != null)
+					{
+						list.Add(m.hyy());
+					}
+				}
+				squad.monsters = list.ToArray();
+				squad.is_last = seq.index == monster_sequense.Count;
+				squads.Add(seq.index, squad);
+			}
+			return squads;
+		}
+
+		/// <summary>
+		/// The player's side of the battle.
+		/// </summary>
+		public acw pc_info
+		{
+			get { return jpd.igx(); }
+		}
+
+		/// <summary>
+		/// The PVP match: how the battle was entered, with the opponent's defence.
+		/// </summary>
+		public agc pvp_match
+		{
+			get { return jod; }
+		}
+
+		public ABX_BattleEnemySequence getMonsterSequenceIndex(int index)
+		{
+			if (index < 1 || index > monster_sequense.Count)
+			{
+				return null;
+			}
+			return monster_sequense[index - 1];
+		}
+
+		/// <summary>
+		/// The sequence beaten: its reward is counted.
+		/// </summary>
+		public void CalcStageReward(int sequence_index)
+		{
+			rewarded_sequence = sequence_index;
+		}
+
+		/// <summary>
+		/// Every sequence is beaten: the stage's reward is due.
+		/// </summary>
+		public bool IsStageReward()
+		{
+			return rewarded_sequence >= monster_sequense.Count;
+		}
+
+		public long get_gold
+		{
+			get { return gold; }
+		}
+
+		public long GetGold()
+		{
+			return gold;
+		}
+
+		public long GetGoldLose()
+		{
+			return gold_lose;
+		}
+
+		public long GetGoldSumWinLose()
+		{
+			return gold + gold_lose;
+		}
+
+		public long GetGoldSumLose()
+		{
+			return gold_lose;
+		}
+
+		/// <summary>
+		/// The items the battle dropped, as the server listed them on the win.
+		/// </summary>
+		public List<object> GetRewardItemList()
+		{
+			return dropped_items;
+		}
+
+		public List<object> dropped_items = new List<object>();
+
+		public int GetCurrentScore()
+		{
+			return score;
+		}
+
+		public void SetTrophyCount(int count)
+		{
+			trophy_count = count;
+		}
+	}
+}

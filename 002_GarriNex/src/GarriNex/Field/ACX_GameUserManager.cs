@@ -1,0 +1,40 @@
+using A;
+
+namespace GarriNex.Field
+{
+	/// <summary>
+	/// The logged-in user as the field reads it: the session of the server client.
+	/// </summary>
+	public class ACX_GameUserManager
+	{
+		static ACX_GameUserManager instance;
+
+		public static void CreateInstance()
+		{
+			if (instance == null)
+			{
+				instance = new ACX_GameUserManager();
+			}
+			GameUser.was_loaded_this_app_lifetime = ahb.kxx().sws().svf() != null;
+		}
+
+		public static ACX_GameUserManager GetInstance()
+		{
+			return instance;
+		}
+
+		public agv GetUser()
+		{
+			return ahb.kxx().sws();
+		}
+
+		/// <summary>
+		/// The tag of the field's assets: the resource of the map being fought.
+		/// </summary>
+		public static string GetAssetTag()
+		{
+			ass context = ahb.kxx().sws().kcs();
+			return context.jnn != null ? context.jnn.res_obj : null;
+		}
+	}
+}

@@ -1,0 +1,54 @@
+using A;
+using GarriNex.SandBox;
+
+namespace GarriNex.Field
+{
+	/// <summary>
+	/// The field's analytics events, each written by GA_GarriNexEvent.
+	/// </summary>
+	public static class GarriNexEvent
+	{
+		public static void OnStageFinished(OfflineGameMode mode, RefMap.RefMap_Record map, string result)
+		{
+			atj pc = ahb.kxx().sws().svf();
+			GA_GarriNexEvent.WriteEvent_StageFinished(ToBattleType(mode), map.season_id, map.floor, map.stage, pc != null ? pc.qza() : 0, result);
+		}
+
+		public static void OnGoldChanged(ContentsType contents_type, string name, int gold)
+		{
+			GA_GarriNexEvent.WriteEvent_Economy_GetGold_InContents(contents_type, name, gold);
+		}
+
+		/// <summary>
+		/// The guardians taken into a PVP battle.
+		/// </summary>
+		public static void OnPvpStarted_GuardianUsage(int season, agw[] guardians)
+		{
+			GA_GarriNexEvent.WriteEvent_atBattleALL(System.Array.FindAll(guardians, g => g != null));
+		}
+
+		/// <summary>
+		/// The active skills taken into a PVP battle, one event each.
+		/// </summary>
+		public static void OnPvpStarted_ActiveSkillUsage(int season, auz[] skills)
+		{
+			foreach (auz s in skills)
+			{
+				if (s != null)
+				{
+					GA.API.Design.NewEvent(string.Format("Skill:atPvP:Season{0}:{1}", season, RefGameText.GetName(s.ref_id)));
+				}
+			}
+		}
+
+		static BattleType ToBattleType(OfflineGameMode mode)
+		{
+			switch (mode)
+			{
+				case OfflineGameMode.Raid: return BattleType.Raid;
+				case OfflineGameMode.Challenge: return BattleType.Challenge;
+				default: return BattleType.Regular;
+			}
+		}
+	}
+}

@@ -1,0 +1,28 @@
+using System.Collections.Generic;
+using A;
+
+namespace GarriNex.Field
+{
+	/// <summary>
+	/// A recorded battle's player side: its character and guardians, as the record holds them.
+	/// </summary>
+	public class PVPReplayData
+	{
+		protected acw side;
+
+		public PVPReplayData(acw side)
+		{
+			this.side = side;
+		}
+
+		public atj GetPC()
+		{
+			return side.pc;
+		}
+
+		public List<agw> GetGuardians()
+		{
+			return side.igg();
+		}
+	}
+}

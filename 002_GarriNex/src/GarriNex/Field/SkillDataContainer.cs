@@ -1,0 +1,31 @@
+using System.Collections.Generic;
+using A;
+
+namespace GarriNex.Field
+{
+	/// <summary>
+	/// The skills a character fights with, by ref id: the default skill of its class and those it
+	/// has learned, each at its level.
+	/// </summary>
+	public class SkillDataContainer
+	{
+		protected Dictionary<int, auz> skills = new Dictionary<int, auz>();
+
+		public void Add(auz skill)
+		{
+			skills[skill.ref_id] = skill;
+		}
+
+		public auz Get(int ref_id)
+		{
+			auz skill;
+			skills.TryGetValue(ref_id, out skill);
+			return skill;
+		}
+
+		public IEnumerable<auz> GetAll()
+		{
+			return skills.Values;
+		}
+	}
+}

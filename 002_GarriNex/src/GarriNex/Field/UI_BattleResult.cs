@@ -1,0 +1,112 @@
+using UnityEngine;
+using System.Collections.Generic;
+using TelteLor.UI;
+using TelteLor.MiniJSON;
+using A;
+
+namespace GarriNex.Field
+{
+	/// <summary>
+	/// The battle's result: the gold and experience won (as the server gave them on the win), the
+	/// level reached, the marks of an expedition found and a new package; then the way on: the
+	/// town, the map, or the same battle again.
+	/// </summary>
+	public partial class UI_BattleResult : PopupPanel
+	{
+		static UI_BattleResult _instance;
+
+		public TextLabel txt_title;
+		public UI_BattleResult_Normal result_normal;
+		public Transform expedition_mark;
+		public Transform new_package_mark;
+		public Transform intruded_mark;
+		public ButtonControl btn_town;
+		public ButtonControl btn_map;
+		public ButtonControl btn_retry;
+
+		public static UI_BattleResult instance
+		{
+			get
+			{
+				if (_instance == null)
+				{
+					GameObject obj = GameObject.Instantiate(Resources.Load("field/UI_BattleResult", typeof(GameObject))) as GameObject;
+					obj.name = "UI_BattleResult";
+					_instance = obj.GetComponent<UI_BattleResult>();
+					FieldUI_AttachData.AttachToCamera(_instance);
+					_instance.InitSingleton();
+				}
+				return _instance;
+			}
+		}
+
+		public static bool IsCreated()
+		{
+			return _instance != null;
+		}
+
+		public void InitSingleton()
+		{
+			gameObject.SetActive(false);
+			btn_town.SetCallback(gameObject, "OnBtnTown");
+			btn_map.SetCallback(gameObject, "OnBtnMap");
+			btn_retry.SetCallback(gameObject, "OnBtnRetry");
+		}
+
+		/// <summary>
+		/// Shows the result; intruded 1 marks a unique monster that broke into the stage.
+		/// </summary>
+		public void Show(int intruded)
+		{
+			txt_title.SetText(MultiLangTable.GetString("BATTLE_RESULT_WIN"));
+			result_normal.Setup(ahb.kxx().sws().battle_result);
+			intruded_mark.gameObject.SetActive(intruded == 1);
+			gameObject.SetActive(true);
+			FadeIn();
+		}
+
+		public void Hide()
+		{
+			gameObject.SetActive(false);
+		}
+
+		public void SetExpeditionInfo(int found)
+		{
+			expedition_mark.gameObject.SetActive(found != 0);
+		}
+
+		public void SetNewPackageShop(int package_id)
+		{
+			new_package_mark.gameObject.SetActive(package_id != 0);
+		}
+
+		void OnBtnTown(ButtonControl b)
+		{
+			End(FieldControl.EndBattleType.Town);
+		}
+
+		void OnBtnMap(ButtonControl b)
+		{
+			End(FieldControl.EndBattleType.Map);
+		}
+
+		void OnBtnRetry(ButtonControl b)
+		{
+			End(FieldControl.EndBattleType.Replay);
+		}
+
+		void End(FieldControl.EndBattleType type)
+		{
+			Hide();
+			FieldControl.instance.StartCoroutine(FieldControl.instance._End_EndBattle(type));
+		}
+
+		void OnDestroy()
+		{
+			if (_instance == this)
+			{
+				_instance = null;
+			}
+		}
+	}
+}

@@ -1,0 +1,58 @@
+using UnityEngine;
+using System.Collections.Generic;
+using TelteLor.UI;
+using TelteLor.MiniJSON;
+
+namespace GarriNex.Field
+{
+	/// <summary>
+	/// A stage's result: the gold and experience won, the level reached and the items dropped
+	/// (one slot each, made from item_source).
+	/// </summary>
+	public class UI_BattleResult_Normal : MonoBehaviour
+	{
+		public TextLabel txt_gold;
+		public TextLabel txt_exp;
+		public TextLabel txt_level;
+		public UI_BattleResult_Item item_source;
+
+		protected List<UI_BattleResult_Item> items = new List<UI_BattleResult_Item>();
+
+		/// <summary>
+		/// The values of the last battle (agv.battle_result); nothing shown without one.
+		/// </summary>
+		public void Setup(JsonDic result)
+		{
+			foreach (UI_BattleResult_Item it in items)
+			{
+				Destroy(it.gameObject);
+			}
+			items.Clear();
+			item_source.gameObject.SetActive(false);
+			if (result == null)
+			{
+				txt_gold.SetText("0");
+				txt_exp.SetText("0");
+				return;
+			}
+			txt_gold.SetText(result.GetLong("gold_gained").ToString());
+			txt_exp.SetText((result.GetLong("exp_after") - result.GetLong("exp_before")).ToString());
+			txt_level.SetText(result.GetInt("level_after").ToString());
+			List<object> dropped = result.GetArray("dropped_items");
+			if (dropped == null)
+			{
+				return;
+			}
+			foreach (JsonDic d in dropped)
+			{
+				GameObject go = Instantiate(item_source.gameObject) as GameObject;
+				go.transform.SetParent(transform, false);
+				go.transform.localPosition = item_source.transform.localPosition + new Vector3(items.Count * item_source.width, 0f, 0f);
+				go.SetActive(true);
+				UI_BattleResult_Item it = go.GetComponent<UI_BattleResult_Item>();
+				it.Setup(d.GetInt("item_ref_id"), d.ContainsKey("count") ? d.GetInt("count") : 1);
+				items.Add(it);
+			}
+		}
+	}
+}

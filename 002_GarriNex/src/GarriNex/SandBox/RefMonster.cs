@@ -1,0 +1,70 @@
+using System.Collections.Generic;
+using TelteLor;
+
+namespace GarriNex.SandBox
+{
+	/// <summary>
+	/// The monsters (ref_monster): element, battle values at level 1 and their growth per
+	/// level, the skill they attack with and its cool turns, the rage skill a boss turns to, the
+	/// field resource, whether it is a boss, how often it comes back and its challenge score.
+	/// </summary>
+	public class RefMonster : RefDataTable
+	{
+		public class RefMonster_Record : RefDataRecord
+		{
+			public int		ref_id;
+			public int		element_type;
+			public int		hp;
+			public int		hp_per_level;
+			public int		atk;
+			public int		atk_per_level;
+			public int		def;
+			public int		def_per_level;
+			public int		critical;
+			public int		skill_ref_id;
+			public int		attack_cool_turn;
+			public int		rage_skill_ref_id;
+			public int		rage_turn;
+			public string	icon_image;
+			public string	res_obj;
+			public int		is_boss;
+			public int		resurrect_count;
+			public int		quest_id;
+			public sec_int	SCORE;
+		}
+
+		public static RefMonster instance = null;
+		public Dictionary<int, RefMonster_Record> _table_data = new Dictionary<int, RefMonster_Record>();
+
+		public static RefMonster GetInstance()
+		{
+			if (instance == null)
+			{
+				instance = (RefMonster)RefData.GetInstance().GetRefTableData("ref_monster");
+			}
+			return instance;
+		}
+
+		public override void StartParse()
+		{
+			_table_data.Clear();
+		}
+
+		public override RefDataRecord MakeNewRecord(string key)
+		{
+			RefMonster_Record record = new RefMonster_Record();
+			_table_data.Add(int.Parse(key), record);
+			return record;
+		}
+
+		public RefMonster_Record GetMonster(int ref_id)
+		{
+			RefMonster_Record r;
+			if (!_table_data.TryGetValue(ref_id, out r))
+			{
+				return null;
+			}
+			return r;
+		}
+	}
+}
