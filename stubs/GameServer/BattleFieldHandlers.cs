@@ -1,5 +1,5 @@
-// Stand-in for the game's server: the battle field's stages (enter, start, won, lost) and raids
-// (enter, start).
+// Stand-in for the game's server: the battle field's stages (enter, start, won, lost), raids
+// (enter, start, end with the damage dealt), the battle logs and records, PVP given up.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -17,6 +17,13 @@ namespace GameServer
         // the raid entered and its character, or 0
         public int RaidMap, RaidPc;
         public bool RaidStarted;
+        /// <summary>What this account's raids took off the raid monsters' HP and fever gauges (per slot).</summary>
+        public int[] RaidHpDealt = new int[3], RaidFeverDealt = new int[3];
+        /// <summary>The battle logs and battle records the field sent, in order.</summary>
+        public List<JsonNode> BattleLogs = new List<JsonNode>(), BattleRecords = new List<JsonNode>();
+        /// <summary>The map and sequence the last battle reached.</summary>
+        public int PveMap, PveSequence;
+        public int PvpGivenUp;
     }
 
     public sealed partial class Handlers
@@ -108,6 +115,52 @@ namespace GameServer
             if (me.RaidMap == 0 || me.RaidPc != c.Int("pc_uid")) throw new Fail("battle not entered");
             me.RaidStarted = true;
             return new JsonObject { ["map_ref_id"] = me.RaidMap };
+        }
+
+        /// <summary>The raid started ends: what it took off each raid monster's HP and fever gauge is added up.</summary>
+        public JsonObject end_raid_deal_damage_req(Call c)
+        {
+            Account me = c.Me;
+            if (!me.RaidStarted) throw new Fail("battle not started");
+            JsonArray hp = c.Req["hp_diff"].AsArray(), fever = c.Req["fever_diff"].AsArray();
+            for (int i = 0; i < 3; i++)
+            {
+                me.RaidHpDealt[i] += Math.Max(0, (int)hp[i]);
+                me.RaidFeverDealt[i] += Math.Max(0, (int)fever[i]);
+            }
+            int mapRef = me.RaidMap;
+            me.RaidMap = me.RaidPc = 0;
+            me.RaidStarted = false;
+            return new JsonObject { ["map_ref_id"] = mapRef, ["hp_dealt"] = new JsonArray(me.RaidHpDealt.Select(v => (JsonNode)v).ToArray()) };
+        }
+
+        /// <summary>A battle log entry (a monster beaten, a battle started) is kept.</summary>
+        public JsonObject write_battle_log_req(Call c)
+        {
+            c.Me.BattleLogs.Add(c.Req["log"].DeepClone());
+            return new JsonObject();
+        }
+
+        /// <summary>A battle's outcome record (how it ended, turns, gold, guardians) is kept.</summary>
+        public JsonObject update_battle_record_req(Call c)
+        {
+            c.Me.BattleRecords.Add(c.Req["record"].DeepClone());
+            return new JsonObject();
+        }
+
+        /// <summary>Where the user is in a battle: the map and sequence reached.</summary>
+        public JsonObject send_pve_status_req(Call c)
+        {
+            c.Me.PveMap = c.Int("map_ref_id");
+            c.Me.PveSequence = c.Int("sequence");
+            return new JsonObject();
+        }
+
+        /// <summary>A PVP battle is given up: it counts as given up.</summary>
+        public JsonObject pvp_battle_given_up_req(Call c)
+        {
+            c.Me.PvpGivenUp++;
+            return new JsonObject { ["pvp_given_up"] = c.Me.PvpGivenUp };
         }
     }
 }

@@ -2,6 +2,7 @@ using System.Linq;
 using A;
 using GarriNex.Field;
 using TelteLor.Scene;
+using TelteLor.MiniJSON;
 using UnityEngine;
 using Xunit;
 
@@ -64,6 +65,45 @@ namespace GarriNex.Tests
             Assert.Single(Shown("status_sturn"));
             Change(pc.char_data);
             Assert.Empty(Shown("status_sturn"));
+        }
+
+        static JsonDic Data(string text) { return (JsonDic)TelteLor.MiniJSON.Json.Deserialize(text); }
+
+        [Fact]
+        public void AHitTakesHpByAttackSkillPowerDefenceAndElement()
+        {
+            GarriNex.SandBox.RefData.GetInstance().LoadAll();
+            atj pc = new atj(Data("{\"pc_uid\":1,\"class_type\":1,\"level\":5,\"attack\":40,\"defense\":20,\"max_hp\":180,\"critical\":0}"));
+            ack goblin = new ack(Data("{\"monster_ref_id\":2001,\"level\":1,\"hp\":60}"));
+            ack archer = new ack(Data("{\"monster_ref_id\":2002,\"level\":1}"));
+            goblin.ibc(301);
+
+            aca hit = BattleCalculator.CalcDamage(pc, null, goblin, pc.GetSkills().Get(100001), 0, 1, true).hwl(goblin.ibb()).hwb;
+            Assert.Equal(39, hit.hvp());
+            goblin.__n58f7b0780592032e4d8602a3(hit.hvp(), hit.hvr(), hit, false);
+            Assert.Equal(21, goblin.ibd());
+            // a Star monster restrains a Moon one: 8 attack - 3 / 2 defence, x1.2
+            Assert.Equal(8, BattleCalculator.CalcDamage(goblin, null, archer, goblin.sqh().hxt, 0, 1, false).hwl(archer.ibb()).hwb.hvp());
+        }
+
+        [Fact]
+        public void ASkillsStatusEffectStartsStacksOnRefreshAndEndsAsTurnsPass()
+        {
+            GarriNex.SandBox.RefData.GetInstance().LoadAll();
+            atj pc = new atj(Data("{\"pc_uid\":1,\"class_type\":1,\"attack\":40,\"max_hp\":180}"));
+            ack goblin = new ack(Data("{\"monster_ref_id\":2001,\"level\":1}"));
+            aca hit = BattleCalculator.CalcDamage(pc, null, goblin, new auz(pc, 100004, 1), 0, 1, false).hwl(goblin.ibb()).hwb;
+            int revision = goblin.iaz().revision;
+
+            goblin.__n68aa2e2ee5dff96e3355e6c7(hit);
+            Assert.Equal((153, 2, 1), (goblin.iaz().effects[0].ima(), goblin.iaz().effects[0].ime(), goblin.iaz().effects[0].imw()));
+            goblin.__n68aa2e2ee5dff96e3355e6c7(BattleCalculator.CalcDamage(pc, null, goblin, new auz(pc, 100004, 1), 0, 1, false).hwl(goblin.ibb()).hwb);
+            Assert.Equal(2, Assert.Single(goblin.iaz().effects).imw());
+            goblin.iaz().PassTurn();
+            Assert.Single(goblin.iaz().effects);
+            goblin.iaz().PassTurn();
+            Assert.Empty(goblin.iaz().effects);
+            Assert.True(goblin.iaz().revision > revision + 2);
         }
     }
 }

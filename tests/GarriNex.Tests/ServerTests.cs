@@ -307,6 +307,19 @@ namespace GarriNex.Tests
         }
 
         [Fact]
+        public void TheRaidEndsWithTheDamageItDealtAddedUpOnce()
+        {
+            Login(Areum);
+            GarriNex.SandBox.RefData.GetInstance().LoadAll();
+            Run(r => client.kyk(OfflineGameMode.Raid, 0, "", "", 0, r));
+            Run(r => client.kyl(OfflineGameMode.Raid, 0, "", "", 0, r));
+            GarriNex.Field.GameApp.Network net = GarriNex.Field.GameApp.instance.network;
+            Assert.Equal("ok", Run(r => net.CsEndRaidDealDamage(300, 20, 0, 0, -5, 0, r)).GetString("result"));
+            Assert.Equal(new[] { 300, 0, 0 }, Account(Areum).RaidHpDealt);
+            Assert.Equal("battle not started", Run(r => net.CsEndRaidDealDamage(300, 20, 0, 0, 0, 0, r)).GetString("result"));
+        }
+
+        [Fact]
         public void FriendListsLoadTheAccountsAndTheirData()
         {
             Login(Areum);
