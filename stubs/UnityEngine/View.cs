@@ -82,18 +82,41 @@ namespace UnityEngine
             if (holds != null && !holds.IsAbstract && go.GetComponent(holds) == null) go.AddComponent(holds);
             if (go.components.Exists(IsButton) && go.GetComponent<Collider>() == null) go.AddComponent<BoxCollider>();
             foreach (Component c in go.components.ToArray())
-                if (c is MonoBehaviour) Fill(c, entry, depth);
+                if (c is MonoBehaviour) Fill(c, c.transform, entry, depth);
             return go;
         }
 
-        void Fill(Component c, JsonElement entry, int depth)
+        /// <summary>The fields of a script, or of a [Serializable] element of a script's array, under tr.</summary>
+        void Fill(object c, Transform tr, JsonElement entry, int depth)
         {
-            Transform tr = c.transform;
             foreach (FieldInfo f in Serialized.Fields(c.GetType()))
             {
                 Type ft = f.FieldType, et = ft.IsArray && ft.GetArrayRank() == 1 ? ft.GetElementType() : null;
                 object v = f.GetValue(c);
-                if (ft == typeof(Font))
+                if (entry.TryGetProperty("values", out JsonElement values) && values.TryGetProperty(f.Name, out JsonElement value))
+                {
+                    // A plain value the view gives (a number, a text, a flag).
+                    f.SetValue(c, ft.IsEnum ? Enum.ToObject(ft, value.GetInt32()) : Convert.ChangeType(value.ValueKind == JsonValueKind.String ? value.GetString() : value.ValueKind == JsonValueKind.True || value.ValueKind == JsonValueKind.False ? (object)value.GetBoolean() : value.GetDouble(), ft, System.Globalization.CultureInfo.InvariantCulture));
+                }
+                else if (et != null && et.IsClass && et.IsSerializable && !typeof(Object).IsAssignableFrom(et) && et != typeof(string) && et.GetConstructor(Type.EmptyTypes) != null && (v == null || ((Array)v).Length == 0))
+                {
+                    // An array of [Serializable] elements: each element's parts are children of a child "field[i]".
+                    int n = entry.TryGetProperty("arrays", out JsonElement arrays) && arrays.TryGetProperty(f.Name, out JsonElement len) ? len.GetInt32() : 0;
+                    if (n == 0 || depth >= MaxDepth) continue;
+                    Array a = Array.CreateInstance(et, n);
+                    for (int i = 0; i < n; i++)
+                    {
+                        string name = f.Name + "[" + i + "]";
+                        if (!Child(entry, name, out JsonElement child)) Child(entry, f.Name, out child);
+                        GameObject holder = Build(name, none, tr, null, depth + 1);
+                        object element = Activator.CreateInstance(et);
+                        Serialized.FillDefaults(element, depth + 1);
+                        Fill(element, holder.transform, child, depth + 1);
+                        a.SetValue(element, i);
+                    }
+                    f.SetValue(c, a);
+                }
+                else if (ft == typeof(Font))
                 {
                     // Every label of a view is drawn in a font: the default one unless the script has its own.
                     if (v == null) f.SetValue(c, new Font("Default"));

@@ -24,6 +24,7 @@ namespace GarriNex.MainUI
             load_guild,
             load_guild_member = load_guild,
             load_guild_buff,
+            load_guild_permission,
         }
 
         /// <summary>
@@ -68,6 +69,7 @@ namespace GarriNex.MainUI
             new PollingAtt( JobType.load_userguild ),
             new PollingAtt( JobType.load_guild ),
             new PollingAtt( JobType.load_guild_buff ),
+            new PollingAtt( JobType.load_guild_permission ),
         };
 
         //---------------------------------------------------------
@@ -265,6 +267,8 @@ namespace GarriNex.MainUI
                         case JobType.load_userguild:
                             result = GarriNex.GuildData_Manager.instance.ReqGetUserGuild();
                             yield return new WaitForEndOfFrame();
+                            // The server answers on a later frame.
+                            while( result.ContainsKey( "result" ) == false ) yield return null;
 
                             // A state of 0 discards any cached guild data still held from before.
                             if( SandBoxUserGuild.myState == 0 )
@@ -277,6 +281,7 @@ namespace GarriNex.MainUI
                         case JobType.load_guild:
                             List<string>    members_account_id = null;
                             result = GarriNex.GuildData_Manager.instance.ReqGetGuild( out members_account_id );
+                            while( result.ContainsKey( "result" ) == false ) yield return null;
 
                             // This runs straight after the fetch, so confirmed marks taken before
                             // the refresh are put back on the newly loaded member objects.
@@ -296,6 +301,13 @@ namespace GarriNex.MainUI
                         case JobType.load_guild_buff:
                             result = GarriNex.GuildData_Manager.instance.ReqGetGuildBuff( SandBoxGuild );
                             yield return new WaitForEndOfFrame();
+                            while( result.ContainsKey( "result" ) == false ) yield return null;
+                            break;
+
+                        case JobType.load_guild_permission:
+                            result = GarriNex.GuildData_Manager.instance.ReqGetGuildPermission( SandBoxGuild );
+                            while( result.ContainsKey( "result" ) == false ) yield return null;
+                            BuildGuildGradeInfo();
                             break;
                         }
 
@@ -353,6 +365,38 @@ namespace GarriNex.MainUI
 
                 yield return new WaitForEndOfFrame();
             }
+        }
+
+        //---------------------------------------------------------
+        //  guild grades
+        //---------------------------------------------------------
+        private Dictionary< int, SandBox.GuildPermission > grade_info = new Dictionary< int, SandBox.GuildPermission >();
+
+        public int GetMyGrade()
+        {
+            return SandBoxUserGuild.grade;
+        }
+
+        /// <summary>
+        /// Rebuilds the grade lookup from the guild's loaded grades.
+        /// </summary>
+        public void BuildGuildGradeInfo()
+        {
+            grade_info.Clear();
+            foreach( SandBox.GuildPermission p in SandBoxGuild.permissions )
+                grade_info[ p.Grade ] = p;
+        }
+
+        public string GetGradeName( int grade )
+        {
+            SandBox.GuildPermission p;
+            return grade_info.TryGetValue( grade, out p ) ? p.Name : string.Empty;
+        }
+
+        public long GetGradePermission( int grade )
+        {
+            SandBox.GuildPermission p;
+            return grade_info.TryGetValue( grade, out p ) ? p.Permission : 0;
         }
     }
 }

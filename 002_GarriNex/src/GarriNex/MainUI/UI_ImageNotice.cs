@@ -37,6 +37,8 @@ namespace GarriNex.MainUI
         {
             instance = this;
             this.gameObject.SetActive(false);
+            // The notice's image is loaded through the picture manager.
+            PictureDataManager.PrepareSingleton();
 
             btn_close.SetCallback(this.gameObject, "OnBtnClose");
             btn_no_today.SetCallback(this.gameObject, "OnBtnNoToDay");

@@ -1,4 +1,8 @@
 using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+using TelteLor.UI;
+using TelteLor.MiniJSON;
 
 namespace GarriNex.MainUI
 {
@@ -27,6 +31,9 @@ namespace GarriNex.MainUI
 		void InitSingleton()
 		{
 			gameObject.SetActive(false);
+			btn_notice.SetCallback(gameObject, "OnBtnNotice");
+			btn_guild.SetCallback(gameObject, "OnBtnGuild");
+			image_notice.SendMessage("InitSingleton");
 		}
 
 		public void Show()
@@ -37,6 +44,34 @@ namespace GarriNex.MainUI
 		public void Hide()
 		{
 			gameObject.SetActive(false);
+		}
+
+		/// <summary>
+		/// The notices: the server's list, each image notice shown in turn (one hidden for today is skipped).
+		/// </summary>
+		public ButtonControl btn_notice;
+		public UI_ImageNotice image_notice;
+
+		IEnumerator OnBtnNotice(ButtonControl b)
+		{
+			JsonDic result = new JsonDic();
+			yield return A.ahb.kxx().kye("get_notice_list_req", new JsonDic(), result);
+			if (result.GetString("result") != "ok")
+			{
+				GarriNex.Popup.UI_Popup.Spawn_CommonSendReqError(result.GetString("result"));
+				yield break;
+			}
+			foreach (object notice in result.GetArray("notice_list"))
+			{
+				yield return StartCoroutine(image_notice.Show((JsonDic)notice));
+			}
+		}
+
+		public ButtonControl btn_guild;
+
+		void OnBtnGuild(ButtonControl b)
+		{
+			UI_Guild.instance.Show();
 		}
 	}
 }

@@ -1,0 +1,88 @@
+using System.Collections;
+using UnityEngine;
+using TelteLor.UI;
+
+namespace GarriNex.MainUI
+{
+	/// <summary>
+	/// The guild screen: the user's guild, loaded afresh on Show, with its grade settings page.
+	/// </summary>
+	public class UI_Guild : PopupPanel
+	{
+		private static UI_Guild _instance;
+		public static UI_Guild instance
+		{
+			get
+			{
+				if (_instance == null)
+				{
+					GameObject obj = (GameObject)Instantiate(Resources.Load("ui/UI_Guild", typeof(GameObject)));
+					obj.name = "UI_Guild";
+					_instance = obj.GetComponent<UI_Guild>();
+					MainUI_AttachData.AttachToCamera(_instance);
+					_instance.InitSingleton();
+				}
+				return _instance;
+			}
+		}
+
+		public static SandBox.Guild SandBoxGuild { get { return GuildData_Manager.instance.guild; } }
+		public static SandBox.UserGuild SandBoxUserGuild { get { return GuildData_Manager.instance.userguild; } }
+
+		public ButtonControl btn_close;
+		public UI_GuildSettingPage_Grade page_grade;
+
+		void InitSingleton()
+		{
+			btn_close.SetCallback(gameObject, "OnBtnClose");
+			gameObject.SetActive(false);
+		}
+
+		public void Show()
+		{
+			gameObject.SetActive(true);
+			page_grade.gameObject.SetActive(false);
+			InputModuleUp();
+			FadeIn();
+			StartCoroutine(Load());
+		}
+
+		void InputModuleUp()
+		{
+			TelteLor.InputModule.LayerUp();
+			BaseControl.SetInputLayer(transform, TelteLor.InputModule.layer);
+		}
+
+		IEnumerator Load()
+		{
+			GuildData_Loader loader = GuildData_Loader.instance;
+			yield return loader.LoadSandBoxGuild(GuildData_Loader.JobType.load_userguild, true);
+			yield return loader.LoadSandBoxGuild(GuildData_Loader.JobType.load_guild, true);
+			if (SandBoxUserGuild.guild_uid == 0 || SandBoxUserGuild.join_state != 1)
+			{
+				yield break;
+			}
+			yield return loader.LoadSandBoxGuild(GuildData_Loader.JobType.load_guild_permission, true);
+			page_grade.Show(true);
+		}
+
+		public void Hide()
+		{
+			TelteLor.InputModule.LayerDown();
+			FadeOut();
+		}
+
+		void OnBtnClose(ButtonControl b)
+		{
+			Hide();
+		}
+
+		void OnFadeEnd(bool is_fade_out)
+		{
+			if (is_fade_out)
+			{
+				gameObject.SetActive(false);
+			}
+		}
+	}
+}

@@ -1,0 +1,90 @@
+using System.Collections.Generic;
+using ModelData = A.adq;
+using TelteLor.MiniJSON;
+
+namespace GarriNex.SandBox
+{
+	/// <summary>
+	/// The guild the user belongs to or asked to join: its uid, name, members and the grades'
+	/// names and permissions. guild_uid 0 is no guild.
+	/// </summary>
+	public class Guild : ModelData
+	{
+		public int guild_uid;
+		public string name = string.Empty;
+		List<GuildMember> members = new List<GuildMember>();
+		public List<GuildPermission> permissions = new List<GuildPermission>();
+
+		public void Parse(JsonDic dic)
+		{
+			guild_uid = dic.GetInt("guild_uid");
+			name = dic.GetString("name");
+			members.Clear();
+			List<object> list = dic.GetArray("members");
+			if (list != null)
+			{
+				foreach (object o in list)
+				{
+					GuildMember m = new GuildMember();
+					m.Parse((JsonDic)o);
+					members.Add(m);
+				}
+			}
+			revision++;
+		}
+
+		public void ParsePermissions(List<object> list)
+		{
+			permissions.Clear();
+			foreach (object o in list)
+			{
+				GuildPermission p = new GuildPermission();
+				p.Parse((JsonDic)o);
+				permissions.Add(p);
+			}
+			revision++;
+		}
+
+		/// <summary>
+		/// The members in the list; the count, 0 and a null list when there is no guild.
+		/// </summary>
+		public int GetGuildMembers(out List<GuildMember> list)
+		{
+			if (guild_uid == 0)
+			{
+				list = null;
+				return 0;
+			}
+			list = members;
+			return members.Count;
+		}
+
+		/// <summary>
+		/// The member of that "id:type" key, else null.
+		/// </summary>
+		public GuildMember GetGuildMemberByID(string key)
+		{
+			foreach (GuildMember m in members)
+			{
+				if (m.AccountKey == key)
+					return m;
+			}
+			return null;
+		}
+
+		public void MakeAllConfirmed()
+		{
+			foreach (GuildMember m in members)
+				m.SetConfirm();
+		}
+
+		public void ClearAll()
+		{
+			guild_uid = 0;
+			name = string.Empty;
+			members.Clear();
+			permissions.Clear();
+			revision++;
+		}
+	}
+}

@@ -1,0 +1,103 @@
+// Stand-in for the game's server: notices, guilds and their grades, messages, friend invitation
+// rewards, the VIP state and package purchases; seeded from Seed.json's rules "social".
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.Json.Nodes;
+
+namespace GameServer
+{
+    public sealed partial class Handlers
+    {
+        JsonObject social;
+        /// <summary>The seed's social rules, copied once: guilds and messages change as requests come.</summary>
+        JsonObject Social { get { return social ??= s.Rules["social"].DeepClone().AsObject(); } }
+
+        public JsonObject get_notice_list_req(Call c)
+        {
+            c.Me.ToString();
+            return new JsonObject { ["notice_list"] = Social["notices"].DeepClone() };
+        }
+
+        // ---- guilds ----
+
+        /// <summary>The guild that has the account as a member, or null.</summary>
+        JsonObject GuildOf(Account me, out JsonObject member)
+        {
+            foreach (JsonNode g in Social["guilds"].AsArray())
+                foreach (JsonNode m in g["members"].AsArray())
+                    if ((string)m["key"] == me.Key)
+                    {
+                        member = m.AsObject();
+                        return g.AsObject();
+                    }
+            member = null;
+            return null;
+        }
+
+        public JsonObject get_user_guild_req(Call c)
+        {
+            JsonObject guild = GuildOf(c.Me, out JsonObject member);
+            return new JsonObject
+            {
+                ["user_guild"] = guild == null
+                    ? new JsonObject { ["guild_uid"] = 0, ["state"] = 0, ["join_state"] = 0, ["grade"] = 0 }
+                    : new JsonObject { ["guild_uid"] = (int)guild["guild_uid"], ["state"] = 1, ["join_state"] = 1, ["grade"] = (int)member["grade"] }
+            };
+        }
+
+        public JsonObject get_guild_req(Call c)
+        {
+            JsonObject guild = GuildOf(c.Me, out _);
+            if (guild == null) return new JsonObject { ["guild"] = new JsonObject { ["guild_uid"] = 0, ["name"] = "", ["members"] = new JsonArray() } };
+            JsonArray members = new JsonArray();
+            foreach (JsonNode m in guild["members"].AsArray())
+            {
+                Account a = s.Accounts[(string)m["key"]];
+                members.Add(new JsonObject { ["account_id"] = a.Id, ["account_type"] = a.Type, ["nickname"] = a.Nickname, ["grade"] = (int)m["grade"] });
+            }
+            return new JsonObject { ["guild"] = new JsonObject { ["guild_uid"] = (int)guild["guild_uid"], ["name"] = (string)guild["name"], ["members"] = members } };
+        }
+
+        JsonObject MyGuild(Call c, out JsonObject member)
+        {
+            JsonObject guild = GuildOf(c.Me, out member);
+            if (guild == null) throw new Fail("no guild");
+            return guild;
+        }
+
+        public JsonObject get_guild_buff_req(Call c)
+        {
+            JsonObject guild = MyGuild(c, out _);
+            return new JsonObject { ["buff_list"] = (guild["buffs"] ?? new JsonArray()).DeepClone() };
+        }
+
+        JsonArray Permissions(JsonObject guild)
+        {
+            JsonArray list = new JsonArray();
+            foreach (JsonNode g in guild["grades"].AsArray())
+                list.Add(new JsonObject { ["guild_uid"] = (int)guild["guild_uid"], ["grade"] = (int)g["grade"], ["name"] = (string)g["name"], ["permission"] = (int)g["permission"] });
+            return list;
+        }
+
+        public JsonObject get_guild_permission_req(Call c)
+        {
+            return new JsonObject { ["permission_list"] = Permissions(MyGuild(c, out _)) };
+        }
+
+        /// <summary>The leader renames a grade and sets its permission flag; the leader's grade stays all-permitted.</summary>
+        public JsonObject update_guild_grade_req(Call c)
+        {
+            JsonObject guild = MyGuild(c, out JsonObject member);
+            if ((int)member["grade"] != (int)Social["leader_grade"]) throw new Fail("not guild leader");
+            int grade = c.Int("grade");
+            string name = c.Str("name").Trim();
+            if (name.Length == 0) throw new Fail("invalid grade name");
+            JsonNode row = guild["grades"].AsArray().FirstOrDefault(g => (int)g["grade"] == grade);
+            if (row == null) throw new Fail("no such grade");
+            row["name"] = name;
+            if (grade != (int)Social["leader_grade"]) row["permission"] = c.Int("permission");
+            return new JsonObject { ["permission_list"] = Permissions(guild) };
+        }
+    }
+}

@@ -1,0 +1,82 @@
+using System;
+using System.Linq;
+using GarriNex.MainUI;
+using GarriNex.Popup;
+using RenreliaPlugin;
+using UnityEngine;
+using Xunit;
+
+namespace GarriNex.Tests
+{
+    /// <summary>Notices, guild grades, friend invitation rewards, messages and packages from the town's menu, on the server stand-in.</summary>
+    public class SocialTests : IDisposable
+    {
+        readonly GameServer.Server server;
+
+        public SocialTests()
+        {
+            Sdk.Boot();
+            server = GameServer.Server.Start();
+            Platform.S.ServerAddressOverrides["GAMESVR"] = server.Address;
+            Platform.S.DeviceMemberNo = 4100000101L;
+            new GameObject("AppControl").AddComponent<AppControl>();
+            Assert.True(Ui.Until(() => MainControl.instance != null && AppControl.instance.IsServerLoginSuccess()));
+            Engine.Step(2);
+        }
+
+        public void Dispose() { server.Dispose(); }
+
+        static void Tap(Component c) { Ui.Tap(c.transform.position); }
+
+        [Fact]
+        public void ANoticeHiddenForTodayStaysHiddenWithin24HoursAndShowsAfter()
+        {
+            UI_ImageNotice notice = UI_MenuShortCut.instance.image_notice;
+            Tap(UI_MenuShortCut.instance.btn_notice);
+            Assert.True(Ui.Until(() => notice.gameObject.activeSelf));
+            Tap(notice.btn_no_today);
+            Assert.True(notice.icon_check.gameObject.activeSelf);
+            Tap(notice.btn_close);
+            Assert.True(Ui.Until(() => !notice.gameObject.activeSelf));
+
+            string key = EncryptUtils.EncryptMD5("notice/event_1.png");
+            Tap(UI_MenuShortCut.instance.btn_notice);
+            Engine.Step(30);
+            Assert.False(notice.gameObject.activeSelf);
+
+            PlayerPrefs.SetString(key, DateTime.UtcNow.AddHours(-25).ToString("yyyy-MM-dd HH:mm:ss"));
+            Tap(UI_MenuShortCut.instance.btn_notice);
+            Assert.True(Ui.Until(() => notice.gameObject.activeSelf));
+            Tap(notice.btn_close);
+            Assert.True(Ui.Until(() => !notice.gameObject.activeSelf));
+        }
+
+        [Fact]
+        public void TheLeaderSetsAGradesPermissionsFromTheTickedBoxes()
+        {
+            Tap(UI_MenuShortCut.instance.btn_guild);
+            UI_GuildSettingPage_Grade page = UI_Guild.instance.page_grade;
+            Assert.True(Ui.Until(() => page.gameObject.activeSelf && !page.is_loading));
+            Assert.Equal("Officer", page.gradeViews[1].txt_grade_name.text);
+
+            Tap(page.gradeViews[1].btn_modify);
+            UI_Popup_GuildGradeSetting popup = UI_Popup_GuildGradeSetting.instance;
+            // Officer holds permission 3: bits 0 and 1 ticked, bit 3 not; the box of index -1 is hidden.
+            Assert.Equal(new[] { true, true, false }, popup.check_rights.Take(3).Select(cb => cb.Check));
+            Assert.False(popup.check_rights[3].active);
+            Tap(popup.check_rights[0].btn);
+            Tap(popup.check_rights[2].btn);
+            Tap(popup.btn_accept);
+            Assert.True(Ui.Until(() => !popup.gameObject.activeSelf));
+            JsonNodeGrade(2, 2 | 8);
+            Assert.Equal(10, GuildData_Loader.instance.GetGradePermission(2));
+        }
+
+        void JsonNodeGrade(int grade, int permission)
+        {
+            GameServer.Account me = server.State.Accounts["4100000101:android"];
+            var answer = server.Handle("get_guild_permission_req", "{}", server.State.Sessions.First(p => p.Value == me.Key).Key);
+            Assert.Contains(answer["permission_list"].AsArray(), g => (int)g["grade"] == grade && (int)g["permission"] == permission);
+        }
+    }
+}
