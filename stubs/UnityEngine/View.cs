@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Text.Json;
 
@@ -86,37 +87,13 @@ namespace UnityEngine
             return go;
         }
 
-        /// <summary>The fields of a script, or of a [Serializable] element of a script's array, under tr.</summary>
         void Fill(object c, Transform tr, JsonElement entry, int depth)
         {
             foreach (FieldInfo f in Serialized.Fields(c.GetType()))
             {
                 Type ft = f.FieldType, et = ft.IsArray && ft.GetArrayRank() == 1 ? ft.GetElementType() : null;
                 object v = f.GetValue(c);
-                if (entry.TryGetProperty("values", out JsonElement values) && values.TryGetProperty(f.Name, out JsonElement value))
-                {
-                    // A plain value the view gives (a number, a text, a flag).
-                    f.SetValue(c, ft.IsEnum ? Enum.ToObject(ft, value.GetInt32()) : Convert.ChangeType(value.ValueKind == JsonValueKind.String ? value.GetString() : value.ValueKind == JsonValueKind.True || value.ValueKind == JsonValueKind.False ? (object)value.GetBoolean() : value.GetDouble(), ft, System.Globalization.CultureInfo.InvariantCulture));
-                }
-                else if (et != null && et.IsClass && et.IsSerializable && !typeof(Object).IsAssignableFrom(et) && et != typeof(string) && et.GetConstructor(Type.EmptyTypes) != null && (v == null || ((Array)v).Length == 0))
-                {
-                    // An array of [Serializable] elements: each element's parts are children of a child "field[i]".
-                    int n = entry.TryGetProperty("arrays", out JsonElement arrays) && arrays.TryGetProperty(f.Name, out JsonElement len) ? len.GetInt32() : 0;
-                    if (n == 0 || depth >= MaxDepth) continue;
-                    Array a = Array.CreateInstance(et, n);
-                    for (int i = 0; i < n; i++)
-                    {
-                        string name = f.Name + "[" + i + "]";
-                        if (!Child(entry, name, out JsonElement child)) Child(entry, f.Name, out child);
-                        GameObject holder = Build(name, none, tr, null, depth + 1);
-                        object element = Activator.CreateInstance(et);
-                        Serialized.FillDefaults(element, depth + 1);
-                        Fill(element, holder.transform, child, depth + 1);
-                        a.SetValue(element, i);
-                    }
-                    f.SetValue(c, a);
-                }
-                else if (ft == typeof(Font))
+                if (ft == typeof(Font))
                 {
                     // Every label of a view is drawn in a font: the default one unless the script has its own.
                     if (v == null) f.SetValue(c, new Font("Default"));
@@ -130,6 +107,35 @@ namespace UnityEngine
                     Component owner = given || ft == typeof(GameObject) || ft == typeof(Transform) ? null : Ancestor(tr, ft);
                     if (owner != null) f.SetValue(c, owner);
                     else if (depth < MaxDepth) f.SetValue(c, Part(Build(f.Name, child, tr, ft, depth + 1), ft));
+                }
+                else if (entry.TryGetProperty("values", out JsonElement values) && values.TryGetProperty(f.Name, out JsonElement value))
+                {
+                    f.SetValue(c, Value(value, ft));
+                }
+                else if (v != null && !(v is Object) && ft.IsClass && ft.IsSerializable && !ft.IsArray && !ft.IsGenericType && ft != typeof(string)
+                    && depth < MaxDepth && Serialized.Fields(ft).Any(x => IsPart(x.FieldType)))
+                {
+                    // A plain serialized object's links: its parts are children of a child named after the field.
+                    Child(entry, f.Name, out JsonElement child);
+                    Fill(v, Build(f.Name, child, tr, null, depth + 1).transform, child, depth + 1);
+                }
+                else if (et != null && et.IsClass && et.IsSerializable && !typeof(Object).IsAssignableFrom(et) && et != typeof(string)
+                    && et.GetConstructor(Type.EmptyTypes) != null && (v == null || ((Array)v).Length == 0) && depth < MaxDepth)
+                {
+                    // An array of plain serialized objects: element i's parts are children of a child "field[i]".
+                    int n = entry.TryGetProperty("arrays", out JsonElement arrays) && arrays.TryGetProperty(f.Name, out JsonElement len) ? len.GetInt32() : 0;
+                    if (n == 0) continue;
+                    Array a = Array.CreateInstance(et, n);
+                    for (int i = 0; i < n; i++)
+                    {
+                        string name = f.Name + "[" + i + "]";
+                        if (!Child(entry, name, out JsonElement child)) Child(entry, f.Name, out child);
+                        object element = Activator.CreateInstance(et);
+                        Serialized.FillDefaults(element, depth + 1);
+                        Fill(element, Build(name, none, tr, null, depth + 1).transform, child, depth + 1);
+                        a.SetValue(element, i);
+                    }
+                    f.SetValue(c, a);
                 }
                 else if (et != null && typeof(Object).IsAssignableFrom(et) && (v == null || ((Array)v).Length == 0))
                 {
@@ -154,6 +160,19 @@ namespace UnityEngine
                     f.SetValue(c, a);
                 }
             }
+        }
+
+        /// <summary>A plain value the file gives: a number, text, truth value or [x, y, z], or an array of them.</summary>
+        static object Value(JsonElement e, Type t)
+        {
+            if (t.IsArray)
+            {
+                Array a = Array.CreateInstance(t.GetElementType(), e.GetArrayLength());
+                for (int i = 0; i < a.Length; i++) a.SetValue(Value(e[i], t.GetElementType()), i);
+                return a;
+            }
+            if (t == typeof(Vector3)) return new Vector3(e[0].GetSingle(), e[1].GetSingle(), e[2].GetSingle());
+            return JsonSerializer.Deserialize(e.GetRawText(), t);
         }
 
         static bool IsPart(Type t) { return t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t); }

@@ -1,13 +1,11 @@
 using System.Collections.Generic;
 using UnityEngine;
 using TelteLor.UI;
-using GarriNex.MainUI;
 
 namespace GarriNex.Popup
 {
 	/// <summary>
-	/// A short warning that shows over the screen for a while and goes; notices pushed meanwhile
-	/// follow in turn.
+	/// A short warning over the screen: each notice pushed shows for a while, in turn.
 	/// </summary>
 	public class UI_Popup_Warning_Notice : MonoBehaviour
 	{
@@ -21,18 +19,15 @@ namespace GarriNex.Popup
 					GameObject obj = (GameObject)Instantiate(Resources.Load("ui/UI_Popup_Warning_Notice", typeof(GameObject)));
 					obj.name = "UI_Popup_Warning_Notice";
 					_instance = obj.GetComponent<UI_Popup_Warning_Notice>();
-					MainUI_AttachData.AttachToCamera(_instance);
+					MainUI.MainUI_AttachData.AttachToCamera(_instance);
 					_instance.gameObject.SetActive(false);
 				}
 				return _instance;
 			}
 		}
 
-		/// <summary>
-		/// How long one notice stays, in seconds.
-		/// </summary>
-		public float show_time = 2f;
 		public TextLabel txt_notice;
+		public float show_duration = 2f;
 
 		Queue<string> notices = new Queue<string>();
 		float hide_time;
@@ -50,7 +45,7 @@ namespace GarriNex.Popup
 		void ShowNext()
 		{
 			txt_notice.SetText(notices.Dequeue());
-			hide_time = Time.time + show_time;
+			hide_time = Time.time + show_duration;
 		}
 
 		void Update()
