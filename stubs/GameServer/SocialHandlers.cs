@@ -99,5 +99,34 @@ namespace GameServer
             if (grade != (int)Social["leader_grade"]) row["permission"] = c.Int("permission");
             return new JsonObject { ["permission_list"] = Permissions(guild) };
         }
+
+        // ---- cash products and VIP ----
+
+        /// <summary>Per account key, how many of each product it bought.</summary>
+        readonly Dictionary<string, Dictionary<int, int>> bought = new Dictionary<string, Dictionary<int, int>>();
+
+        /// <summary>
+        /// Gives a product the store was paid for (the client asks once the platform's payment
+        /// succeeded): its cash and gold, and its VIP points, which raise the VIP level at each
+        /// threshold reached. A product with a limit is refused once bought that often.
+        /// </summary>
+        public JsonObject purchase_cash_product_req(Call c)
+        {
+            Account me = c.Me;
+            int id = c.Int("product_ref_id");
+            JsonNode product = Social["cash_products"].AsArray().FirstOrDefault(p => (int)p["product_ref_id"] == id);
+            if (product == null) throw new Fail("no such product");
+            if (!bought.TryGetValue(me.Key, out Dictionary<int, int> mine)) bought[me.Key] = mine = new Dictionary<int, int>();
+            mine.TryGetValue(id, out int count);
+            if (product["limit"] != null && count >= (int)product["limit"]) throw new Fail("purchase limit");
+            mine[id] = count + 1;
+            me.Cash += (int?)product["cash"] ?? 0;
+            me.Gold += (int?)product["gold"] ?? 0;
+            me.Vip ??= new JsonObject { ["vip_level"] = 0, ["vip_point"] = 0 };
+            int points = (int)me.Vip["vip_point"] + ((int?)product["vip_point"] ?? 0);
+            me.Vip["vip_point"] = points;
+            me.Vip["vip_level"] = Social["vip_points"].AsArray().Count(t => (int)t <= points) - 1;
+            return new JsonObject { ["_user_game"] = me.UserGame(), ["user_vip"] = me.Vip.DeepClone() };
+        }
     }
 }

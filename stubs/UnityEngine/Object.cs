@@ -180,6 +180,8 @@ namespace UnityEngine
             {
                 if (c is Transform || c.destroyed) continue;
                 Component cc = (Component)c.ShallowClone();
+                // A copy is a new script: it wakes and starts on its own, even when its original already has.
+                if (cc is Behaviour b) b.awoken = b.started = b.onEnabledCalled = false;
                 cc.Attach(dst);
                 map[c] = cc;
             }

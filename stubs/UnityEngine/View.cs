@@ -162,7 +162,7 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>A plain value the file gives: a number, text, truth value or [x, y, z], or an array of them.</summary>
+        /// <summary>A plain value the file gives: a number, text, truth value, [x, y] or [x, y, z], or an array of them.</summary>
         static object Value(JsonElement e, Type t)
         {
             if (t.IsArray)
@@ -172,6 +172,7 @@ namespace UnityEngine
                 return a;
             }
             if (t == typeof(Vector3)) return new Vector3(e[0].GetSingle(), e[1].GetSingle(), e[2].GetSingle());
+            if (t == typeof(Vector2)) return new Vector2(e[0].GetSingle(), e[1].GetSingle());
             return JsonSerializer.Deserialize(e.GetRawText(), t);
         }
 

@@ -3,6 +3,7 @@ using System.Linq;
 using GarriNex.MainUI;
 using GarriNex.Popup;
 using RenreliaPlugin;
+using TelteLor.UI;
 using UnityEngine;
 using Xunit;
 
@@ -16,6 +17,7 @@ namespace GarriNex.Tests
         public SocialTests()
         {
             Sdk.Boot();
+            TelteLor.InputModule.layer = 0;
             server = GameServer.Server.Start();
             Platform.S.ServerAddressOverrides["GAMESVR"] = server.Address;
             Platform.S.DeviceMemberNo = 4100000101L;
@@ -24,7 +26,8 @@ namespace GarriNex.Tests
             Engine.Step(2);
         }
 
-        public void Dispose() { server.Dispose(); }
+        // The screens a test leaves open keep the input layers they took.
+        public void Dispose() { server.Dispose(); TelteLor.InputModule.layer = 0; }
 
         static void Tap(Component c) { Ui.Tap(c.transform.position); }
 
@@ -77,6 +80,38 @@ namespace GarriNex.Tests
             GameServer.Account me = server.State.Accounts["4100000101:android"];
             var answer = server.Handle("get_guild_permission_req", "{}", server.State.Sessions.First(p => p.Value == me.Key).Key);
             Assert.Contains(answer["permission_list"].AsArray(), g => (int)g["grade"] == grade && (int)g["permission"] == permission);
+        }
+
+        [Fact]
+        public void APackageIsRefusedUnpaidAndBoughtOnceWhenThePaymentSucceeds()
+        {
+            GameServer.Account me = server.State.Accounts["4100000101:android"];
+            Tap(UI_MenuShortCut.instance.btn_shop);
+            UI_PremiumShop shop = UI_PremiumShop.instance;
+            // The categories are the products' own (1: gems, 3: packages); a tap on one lists its products.
+            Assert.Equal(new[] { 1, 3 }, shop.category_board.items.Select(i => ((UI_CashShopCategorySlot)i).category_index));
+            Tap(shop.category_board.items[1].col);
+            UI_CashShopItemPackage package = shop.product_root.GetComponentsInChildren<UI_CashShopItemPackage>().Single();
+            Assert.Equal(MultiLangTable.GetString("SHOP_PACKAGE_MAIN"), package.txt_name.text);
+
+            Tap(package.btn_buy);
+            Assert.True(Ui.Until(() => UI_Popup.instance.gameObject.activeSelf));
+            Assert.Equal(MultiLangTable.GetString("POPUP_PURCHASE_FAILED"), UI_Popup.instance.txt_message.text);
+            Assert.Equal((100L, 1000), (me.Cash, me.Gold));
+            Tap(UI_Popup.instance.btn_ok);
+
+            Platform.S.PurchasesSucceed = true;
+            Tap(package.btn_buy);
+            Assert.True(Ui.Until(() => UI_Popup.instance.gameObject.activeSelf));
+            Assert.Equal(MultiLangTable.GetString("POPUP_PURCHASE_COMPLETE"), UI_Popup.instance.txt_message.text);
+            // The package's cash and gold, and its VIP points (30 + 10) past the second threshold.
+            Assert.Equal((400L, 6000, 2), (me.Cash, me.Gold, (int)me.Vip["vip_level"]));
+            Assert.Equal(400L, A.ahb.kxx().sws().cash);
+            Tap(UI_Popup.instance.btn_ok);
+            // It is sold once.
+            Tap(package.btn_buy);
+            Assert.True(Ui.Until(() => UI_Popup.instance.gameObject.activeSelf));
+            Assert.Equal(MultiLangTable.GetString("POPUP_SEND_REQ_ERROR", "purchase limit"), UI_Popup.instance.txt_message.text);
         }
     }
 }

@@ -85,7 +85,7 @@ namespace GarriNex.Tests
 
             Transform again = Pool.Spawn(source.transform);
             Assert.Same(first, again);
-            Assert.Equal(2, again.GetComponent<PooledRow>().awakes);
+            Assert.Equal(3, again.GetComponent<PooledRow>().awakes);
             Assert.NotSame(again, Pool.Spawn(source.transform));
 
             Pool.RemoveAll();

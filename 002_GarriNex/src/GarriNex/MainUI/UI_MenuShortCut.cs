@@ -33,6 +33,7 @@ namespace GarriNex.MainUI
 			gameObject.SetActive(false);
 			btn_notice.SetCallback(gameObject, "OnBtnNotice");
 			btn_guild.SetCallback(gameObject, "OnBtnGuild");
+			btn_shop.SetCallback(gameObject, "OnBtnShop");
 			image_notice.SendMessage("InitSingleton");
 		}
 
@@ -72,6 +73,13 @@ namespace GarriNex.MainUI
 		void OnBtnGuild(ButtonControl b)
 		{
 			UI_Guild.instance.Show();
+		}
+
+		public ButtonControl btn_shop;
+
+		void OnBtnShop(ButtonControl b)
+		{
+			UI_PremiumShop.instance.Show();
 		}
 	}
 }

@@ -2,14 +2,20 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using EVDANO.Renrelia;
+using TelteLor;
 using TelteLor.UI;
+using TelteLor.MiniJSON;
+using GarriNex.SandBox;
+using GarriNex.Popup;
 
 namespace GarriNex.MainUI
 {
 	/// <summary>
-	/// The cash shop. Its products' prices are the platform store's, loaded once.
+	/// The cash shop: its categories, and the products of the one chosen, bought through the
+	/// platform store's payment, then given by the server. Its products' prices are the platform
+	/// store's, loaded once.
 	/// </summary>
-	public class UI_PremiumShop : PopupPanel, RENRELIAPayment.RENRELIAProductInfosCB
+	public class UI_PremiumShop : PopupPanel, RENRELIAPayment.RENRELIAProductInfosCB, RENRELIAPayment.RENRELIAPurchaseCB
 	{
 		private static UI_PremiumShop _instance;
 		public static UI_PremiumShop instance
@@ -38,6 +44,9 @@ namespace GarriNex.MainUI
 
 		void InitSingleton()
 		{
+			btn_close.SetCallback(gameObject, "OnBtnClose");
+			category_source.gameObject.SetActive(false);
+			product_source.gameObject.SetActive(false);
 			gameObject.SetActive(false);
 		}
 
@@ -71,6 +80,201 @@ namespace GarriNex.MainUI
 				prices[info.GetProductID()] = info.GetPrice();
 			}
 			price_info_loaded = true;
+		}
+
+		public ButtonControl btn_close;
+		public ScrollBoardControlH category_board;
+		public UI_CashShopCategorySlot category_source;
+		public Transform product_root;
+		public UI_CashShopItemPackage product_source;
+		/// <summary>
+		/// How far apart the products stand, top to bottom.
+		/// </summary>
+		public float product_height = 1.2f;
+
+		List<UI_CashShopItemPackage> products = new List<UI_CashShopItemPackage>();
+
+		/// <summary>
+		/// A category's icon, name and description keys, by the category's number (1 to 4).
+		/// </summary>
+		public Texture[] category_texture;
+		public string[] category_text;
+		public string[] category_desc;
+
+		RENRELIAResult purchase_result;
+
+		public void Show()
+		{
+			if (gameObject.activeSelf)
+			{
+				return;
+			}
+			gameObject.SetActive(true);
+			InputModule.LayerUp();
+			BaseControl.SetInputLayer(transform, InputModule.layer);
+			FadeIn();
+			StartCoroutine(Check_n_Update_RENRELIA_PriceInfo());
+
+			// One slot per category of the products, in the order of the categories.
+			SortedDictionary<int, bool> categories = new SortedDictionary<int, bool>();
+			foreach (RefShopPurchase.RefShopPurchase_Record r in CashProducts())
+			{
+				categories[r.category] = true;
+			}
+			category_board.RemoveAllItems();
+			List<ScrollBoardItemH> slots = new List<ScrollBoardItemH>();
+			foreach (int category in categories.Keys)
+			{
+				UI_CashShopCategorySlot slot = Spawn(category_source, category_board.scroll_root);
+				slot.owner = category_board;
+				slot.Setup(category);
+				slots.Add(slot);
+			}
+			category_board.items = slots.ToArray();
+			category_board.RearrangeNow();
+			ClearProducts();
+		}
+
+		void ClearProducts()
+		{
+			foreach (UI_CashShopItemPackage item in products)
+			{
+				Destroy(item.gameObject);
+			}
+			products.Clear();
+		}
+
+		/// <summary>
+		/// The cash products of every product group.
+		/// </summary>
+		static List<RefShopPurchase.RefShopPurchase_Record> CashProducts()
+		{
+			List<RefShopPurchase.RefShopPurchase_Record> all = new List<RefShopPurchase.RefShopPurchase_Record>();
+			foreach (int group in RefShopProductGroup.GetInstance()._table_data.Keys)
+			{
+				List<RefShopPurchase.RefShopPurchase_Record> list = RefShopPurchase.GetInstance().GetRefDataList(group);
+				if (list != null)
+				{
+					all.AddRange(list);
+				}
+			}
+			return all;
+		}
+
+		static T Spawn<T>(T source, Transform parent) where T : Component
+		{
+			GameObject obj = (GameObject)Instantiate(source.gameObject);
+			obj.transform.SetParent(parent, false);
+			obj.SetActive(true);
+			return obj.GetComponent<T>();
+		}
+
+		public void Hide()
+		{
+			InputModule.LayerDown();
+			FadeOut();
+		}
+
+		void OnBtnClose(ButtonControl b)
+		{
+			Hide();
+		}
+
+		void OnFadeEnd(bool is_fade_out)
+		{
+			if (is_fade_out)
+			{
+				gameObject.SetActive(false);
+			}
+		}
+
+		/// <summary>
+		/// Takes the chosen look off every category slot.
+		/// </summary>
+		public void ResetCategoryEffect()
+		{
+			if (category_board.items == null)
+			{
+				return;
+			}
+			foreach (ScrollBoardItemH slot in category_board.items)
+			{
+				slot.transform.localScale = Vector3.one;
+			}
+		}
+
+		/// <summary>
+		/// The products of the category, in their display order.
+		/// </summary>
+		public void MakeSubShopData(int category)
+		{
+			List<RefShopPurchase.RefShopPurchase_Record> records = new List<RefShopPurchase.RefShopPurchase_Record>();
+			foreach (RefShopPurchase.RefShopPurchase_Record r in CashProducts())
+			{
+				if (r.category == category)
+				{
+					records.Add(r);
+				}
+			}
+			records.Sort(delegate(RefShopPurchase.RefShopPurchase_Record a, RefShopPurchase.RefShopPurchase_Record b) { return a.display_order.CompareTo(b.display_order); });
+			ClearProducts();
+			foreach (RefShopPurchase.RefShopPurchase_Record r in records)
+			{
+				UI_CashShopItemPackage item = Spawn(product_source, product_root);
+				item.transform.localPosition = new Vector3(0, -product_height * products.Count, 0);
+				item.Setup(r);
+				BaseControl.SetInputLayer(item.transform, InputModule.layer);
+				products.Add(item);
+			}
+		}
+
+		/// <summary>
+		/// Pays for the product at the platform store, then has the server give it. A purchase the
+		/// store refuses (not paid) gives nothing.
+		/// </summary>
+		public IEnumerator Purchase(RefShopPurchase.RefShopPurchase_Record product)
+		{
+			InputModule.LayerUp();
+			purchase_result = null;
+			if (!RENRELIAPayment.Purchase(product.resource, this))
+			{
+				InputModule.LayerDown();
+				UI_Popup.Spawn_CommonAlert(MultiLangTable.GetString("POPUP_PURCHASE_FAILED"));
+				yield break;
+			}
+			while (purchase_result == null)
+			{
+				yield return null;
+			}
+			if (!purchase_result.IsSuccess())
+			{
+				InputModule.LayerDown();
+				UI_Popup.Spawn_CommonAlert(MultiLangTable.GetString("POPUP_PURCHASE_FAILED"));
+				yield break;
+			}
+
+			JsonDic send = new JsonDic();
+			send.Add("product_ref_id", product.product_ref_id);
+			JsonDic result = new JsonDic();
+			yield return A.ahb.kxx().kye("purchase_cash_product_req", send, result);
+			InputModule.LayerDown();
+			if (result.GetString("result") != "ok")
+			{
+				UI_Popup.Spawn_CommonSendReqError(result.GetString("result"));
+				yield break;
+			}
+			A.agv user = A.ahb.kxx().sws();
+			user.kcr(result.GetDic("_user_game"));
+			user.kdl(result.GetDic("user_vip"));
+			double price;
+			prices.TryGetValue(product.resource, out price);
+			GA_GarriNexEvent.WriteEvent_Shop_BuyCashItem(product.category, product.resource, (int)price);
+			UI_Popup.Spawn_CommonAlert(MultiLangTable.GetString("POPUP_PURCHASE_COMPLETE"));
+		}
+
+		public void OnPurchase(RENRELIAResult result)
+		{
+			purchase_result = result;
 		}
 	}
 }

@@ -3,7 +3,6 @@ using A;
 using TelteLor;
 using GarriNex.SandBox;
 using TelteLor.UI;
-using DS2;
 
 namespace GarriNex.MainUI
 {
