@@ -46,17 +46,32 @@ namespace GameServer
             };
         }
 
-        public JsonObject get_guild_req(Call c)
+        JsonObject GuildJson(JsonObject guild)
         {
-            JsonObject guild = GuildOf(c.Me, out _);
-            if (guild == null) return new JsonObject { ["guild"] = new JsonObject { ["guild_uid"] = 0, ["name"] = "", ["members"] = new JsonArray() } };
             JsonArray members = new JsonArray();
             foreach (JsonNode m in guild["members"].AsArray())
             {
                 Account a = s.Accounts[(string)m["key"]];
                 members.Add(new JsonObject { ["account_id"] = a.Id, ["account_type"] = a.Type, ["nickname"] = a.Nickname, ["grade"] = (int)m["grade"] });
             }
-            return new JsonObject { ["guild"] = new JsonObject { ["guild_uid"] = (int)guild["guild_uid"], ["name"] = (string)guild["name"], ["members"] = members } };
+            return new JsonObject { ["guild_uid"] = (int)guild["guild_uid"], ["name"] = (string)guild["name"], ["members"] = members };
+        }
+
+        public JsonObject get_guild_req(Call c)
+        {
+            JsonObject guild = GuildOf(c.Me, out _);
+            if (guild == null) return new JsonObject { ["guild"] = new JsonObject { ["guild_uid"] = 0, ["name"] = "", ["members"] = new JsonArray() } };
+            return new JsonObject { ["guild"] = GuildJson(guild) };
+        }
+
+        /// <summary>The guilds whose invitations name the account.</summary>
+        public JsonObject get_guild_invited_list_req(Call c)
+        {
+            Account me = c.Me;
+            JsonArray list = new JsonArray();
+            foreach (JsonNode g in Social["guilds"].AsArray())
+                if ((g["invited"] ?? new JsonArray()).AsArray().Any(k => (string)k == me.Key)) list.Add(GuildJson(g.AsObject()));
+            return new JsonObject { ["guild_list"] = list };
         }
 
         JsonObject MyGuild(Call c, out JsonObject member)

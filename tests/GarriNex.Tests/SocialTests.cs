@@ -20,7 +20,12 @@ namespace GarriNex.Tests
             TelteLor.InputModule.layer = 0;
             server = GameServer.Server.Start();
             Platform.S.ServerAddressOverrides["GAMESVR"] = server.Address;
-            Platform.S.DeviceMemberNo = 4100000101L;
+        }
+
+        /// <summary>Boots as the platform member (the seed's guild leader Areum by default) into the town.</summary>
+        void BootAs(long memberNo = 4100000101L)
+        {
+            Platform.S.DeviceMemberNo = memberNo;
             new GameObject("AppControl").AddComponent<AppControl>();
             Assert.True(Ui.Until(() => MainControl.instance != null && AppControl.instance.IsServerLoginSuccess()));
             Engine.Step(2);
@@ -34,6 +39,7 @@ namespace GarriNex.Tests
         [Fact]
         public void ANoticeHiddenForTodayStaysHiddenWithin24HoursAndShowsAfter()
         {
+            BootAs();
             UI_ImageNotice notice = UI_MenuShortCut.instance.image_notice;
             Tap(UI_MenuShortCut.instance.btn_notice);
             Assert.True(Ui.Until(() => notice.gameObject.activeSelf));
@@ -57,6 +63,7 @@ namespace GarriNex.Tests
         [Fact]
         public void TheLeaderSetsAGradesPermissionsFromTheTickedBoxes()
         {
+            BootAs();
             Tap(UI_MenuShortCut.instance.btn_guild);
             UI_GuildSettingPage_Grade page = UI_Guild.instance.page_grade;
             Assert.True(Ui.Until(() => page.gameObject.activeSelf && !page.is_loading));
@@ -75,6 +82,20 @@ namespace GarriNex.Tests
             Assert.Equal(10, GuildData_Loader.instance.GetGradePermission(2));
         }
 
+        [Fact]
+        public void AUserWithNoGuildSeesTheGuildsThatInvitedThem()
+        {
+            BootAs(4100000103L);
+            Tap(UI_MenuShortCut.instance.btn_guild);
+            Assert.True(Ui.Until(() => UI_GuildSearch.instance.gameObject.activeSelf));
+            UI_GuildListBoard board = UI_GuildSearch.instance.page_invited.GetComponent<UI_GuildListBoard>();
+            // The page asks for the user's guild unforced, so it waits for the next polling (5 minutes after the guild screen's load).
+            Assert.True(Engine.RunUntil(() => board.Count == 2, 30000));
+            Assert.Equal(new[] { "Garri Knights", "Sky Riders" }, board.GetComponentsInChildren<UI_GuildListBoard_Item>().Where(i => i.guild != null).Select(i => i.txt_name.text));
+            Assert.False(board.no_list_exist.gameObject.activeSelf);
+            Assert.False(UI_Guild.instance.gameObject.activeSelf);
+        }
+
         void JsonNodeGrade(int grade, int permission)
         {
             GameServer.Account me = server.State.Accounts["4100000101:android"];
@@ -85,6 +106,7 @@ namespace GarriNex.Tests
         [Fact]
         public void APackageIsRefusedUnpaidAndBoughtOnceWhenThePaymentSucceeds()
         {
+            BootAs();
             GameServer.Account me = server.State.Accounts["4100000101:android"];
             Tap(UI_MenuShortCut.instance.btn_shop);
             UI_PremiumShop shop = UI_PremiumShop.instance;

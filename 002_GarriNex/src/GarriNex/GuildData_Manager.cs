@@ -65,6 +65,23 @@ namespace GarriNex
 			return Request("get_guild_permission_req", send, delegate(JsonDic r) { target.ParsePermissions(r.GetArray("permission_list")); });
 		}
 
+		/// <summary>
+		/// The guilds that invited the user, into the list once they are in.
+		/// </summary>
+		public JsonDic ReqGetInvitedGuild(List<SandBox.Guild> into)
+		{
+			return Request("get_guild_invited_list_req", new JsonDic(), delegate(JsonDic r)
+			{
+				into.Clear();
+				foreach (object o in r.GetArray("guild_list"))
+				{
+					SandBox.Guild g = new SandBox.Guild();
+					g.Parse((JsonDic)o);
+					into.Add(g);
+				}
+			});
+		}
+
 		JsonDic Request(string req_name, JsonDic send, System.Action<JsonDic> on_ok)
 		{
 			JsonDic result = new JsonDic();

@@ -25,6 +25,7 @@ namespace GarriNex.MainUI
             load_guild_member = load_guild,
             load_guild_buff,
             load_guild_permission,
+            load_request_joinguild,
         }
 
         /// <summary>
@@ -70,6 +71,7 @@ namespace GarriNex.MainUI
             new PollingAtt( JobType.load_guild ),
             new PollingAtt( JobType.load_guild_buff ),
             new PollingAtt( JobType.load_guild_permission ),
+            new PollingAtt( JobType.load_request_joinguild ),
         };
 
         //---------------------------------------------------------
@@ -309,6 +311,12 @@ namespace GarriNex.MainUI
                             while( result.ContainsKey( "result" ) == false ) yield return null;
                             BuildGuildGradeInfo();
                             break;
+
+                        case JobType.load_request_joinguild:
+                            result = GarriNex.GuildData_Manager.instance.ReqGetInvitedGuild( InvitedGuild );
+                            while( result.ContainsKey( "result" ) == false ) yield return null;
+                            revision_invite_req++;
+                            break;
                         }
 
                         // This is reset after the yield, so requests counted while the request was
@@ -366,6 +374,15 @@ namespace GarriNex.MainUI
                 yield return new WaitForEndOfFrame();
             }
         }
+
+        //---------------------------------------------------------
+        //  guilds that invited the user
+        //---------------------------------------------------------
+        public List< SandBox.Guild > InvitedGuild = new List< SandBox.Guild >();
+        /// <summary>
+        /// Goes up each time the invitations are loaded.
+        /// </summary>
+        public int revision_invite_req = 0;
 
         //---------------------------------------------------------
         //  guild grades

@@ -60,6 +60,9 @@ namespace GarriNex.MainUI
 			yield return loader.LoadSandBoxGuild(GuildData_Loader.JobType.load_guild, true);
 			if (SandBoxUserGuild.guild_uid == 0 || SandBoxUserGuild.join_state != 1)
 			{
+				// No guild: the guilds that invited the user instead.
+				Hide();
+				UI_GuildSearch.instance.Show();
 				yield break;
 			}
 			yield return loader.LoadSandBoxGuild(GuildData_Loader.JobType.load_guild_permission, true);

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using DSFileCache;
 using GarriNex.SandBox;
 using TelteLor.UI;
 
@@ -107,6 +106,10 @@ namespace GarriNex.MainUI
             base.Update();
 
             if (!gameObject.activeInHierarchy)
+                return;
+
+            // Nothing to compare before the first load has read the user's guild.
+            if (_user_guild == null)
                 return;
 
             if (UI_GuildSearch.instance.IsFading)

@@ -3,8 +3,8 @@ using UnityEngine;
 namespace GarriNex.MainUI
 {
 	/// <summary>
-	/// A page of a tabbed screen. Show opens it (init: afresh, cleared); between StartShow and
-	/// EndShow it is loading what it shows.
+	/// A page of a tabbed screen. Show opens it (init: afresh); between StartShow and EndShow it
+	/// is loading what it shows; Clear empties it.
 	/// </summary>
 	public class UI_TabPageBase : MonoBehaviour
 	{
@@ -21,10 +21,6 @@ namespace GarriNex.MainUI
 		public virtual void Show(bool init)
 		{
 			gameObject.SetActive(true);
-			if (init)
-			{
-				Clear();
-			}
 			StartShow();
 		}
 
