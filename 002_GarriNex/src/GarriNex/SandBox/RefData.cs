@@ -44,6 +44,7 @@ namespace GarriNex.SandBox
 			new KeyValuePair<string, Type>("ref_skill_active", typeof(RefSkillActive)),
 			new KeyValuePair<string, Type>("ref_skill_active_exclusive_sub", typeof(RefSkillActiveExclusiveSub)),
 			new KeyValuePair<string, Type>("ref_skill_active_select", typeof(RefSkillActiveSelect)),
+			new KeyValuePair<string, Type>("ref_vip_benefit", typeof(RefVipBenefit)),
 		};
 
 		Dictionary<string, RefDataTable> tables = new Dictionary<string, RefDataTable>();
