@@ -19,6 +19,28 @@ namespace GameServer
             return new JsonObject { ["notice_list"] = Social["notices"].DeepClone() };
         }
 
+        // ---- friends ----
+
+        /// <summary>Other users with a character whose nickname holds the text (any case): each with its highest character.</summary>
+        public JsonObject search_user_by_name_req(Call c)
+        {
+            Account me = c.Me;
+            string name = c.Str("name").Trim();
+            if (name.Length == 0) throw new Fail("invalid name");
+            JsonArray list = new JsonArray();
+            foreach (Account a in s.Accounts.Values)
+            {
+                if (a == me || a.Pcs.Count == 0 || a.Nickname.IndexOf(name, StringComparison.OrdinalIgnoreCase) < 0) continue;
+                Pc pc = a.Pcs.OrderByDescending(p => p.Level).First();
+                list.Add(new JsonObject
+                {
+                    ["account_id"] = a.Id, ["account_type"] = a.Type, ["last_login"] = State.Time(a.LastLogin),
+                    ["name"] = a.Nickname, ["class_type"] = pc["class_type"], ["level"] = pc.Level
+                });
+            }
+            return new JsonObject { ["pc_list"] = list };
+        }
+
         // ---- guilds ----
 
         /// <summary>The guild that has the account as a member, or null.</summary>

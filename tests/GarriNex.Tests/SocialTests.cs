@@ -96,6 +96,23 @@ namespace GarriNex.Tests
             Assert.False(UI_Guild.instance.gameObject.activeSelf);
         }
 
+        [Fact]
+        public void AFriendSearchListsTheOtherUsersOfTheNameNewestLoginFirst()
+        {
+            BootAs();
+            Tap(UI_MenuShortCut.instance.btn_friend);
+            Tap(UI_FriendInfo.instance.btn_search);
+            Input.InjectText("a");
+            Input.InjectKeyDown(KeyCode.Return);
+            Assert.True(Ui.Until(() => UI_FriendSearchResult.instance != null && UI_FriendSearchResult.instance.gameObject.activeSelf));
+            UI_FriendSearchResult found = UI_FriendSearchResult.instance;
+            // Not the user (Areum), nor Eunji; Dami, away for 30 days, last.
+            Assert.Equal(new[] { "Bora", "Chan" }, found.search_datas.Take(2).Select(d => d.char_name).OrderBy(n => n));
+            Assert.Equal(("Dami", 6), (found.search_datas[2].char_name, found.search_datas[2].char_level));
+            Assert.Equal(3, found.scroll_root.GetComponentsInChildren<UI_FriendInfo_Item>().Length);
+            Assert.Equal("\"a\"", found.searh_name.text);
+        }
+
         void JsonNodeGrade(int grade, int permission)
         {
             GameServer.Account me = server.State.Accounts["4100000101:android"];

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using GarriNex.Component.MainUI;
-using DSFileCache;
 using TelteLor.UI;
 using TelteLor.Scene;
 using TelteLor;

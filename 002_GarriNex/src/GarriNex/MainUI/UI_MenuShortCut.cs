@@ -34,6 +34,7 @@ namespace GarriNex.MainUI
 			btn_notice.SetCallback(gameObject, "OnBtnNotice");
 			btn_guild.SetCallback(gameObject, "OnBtnGuild");
 			btn_shop.SetCallback(gameObject, "OnBtnShop");
+			btn_friend.SetCallback(gameObject, "OnBtnFriend");
 			image_notice.SendMessage("InitSingleton");
 		}
 
@@ -80,6 +81,13 @@ namespace GarriNex.MainUI
 		void OnBtnShop(ButtonControl b)
 		{
 			UI_PremiumShop.instance.Show();
+		}
+
+		public ButtonControl btn_friend;
+
+		void OnBtnFriend(ButtonControl b)
+		{
+			UI_FriendInfo.instance.Show();
 		}
 	}
 }
