@@ -20,7 +20,7 @@ namespace GarriNex.MainUI
         public void LoadMember(PlayerCharacter member_pc_data, Guardian[] guardians)
         {
             pc_data = member_pc_data;
-            txt_pc_lv_name.SetText(TelteLor.UI.MultiLangTable.GetString("GUARDIAN_DESC_ICON_LEVEL_MAX_V2", string.Format("{0} {1}", member_pc_data.char_level(), member_pc_data.char_level())));
+            txt_pc_lv_name.SetText(TelteLor.UI.MultiLangTable.GetString("GUARDIAN_DESC_ICON_LEVEL_MAX_V2", string.Format("{0} {1}", member_pc_data.char_level(), member_pc_data.GetNickname())));
             guardian_board.LoadGuardian(pc_data, guardians);
         }
     }

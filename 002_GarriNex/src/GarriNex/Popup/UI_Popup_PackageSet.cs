@@ -236,9 +236,8 @@ namespace GarriNex.Popup
 		{
 			public int Compare(RefShopBundleProductGroup.RefShopBundleProductGroup_Record x, RefShopBundleProductGroup.RefShopBundleProductGroup_Record y)
 			{
-				// Orders groups by ascending seq. The subtraction can overflow only if the seq
-				// values are far apart, near the int limits.
-				return x.seq - y.seq;
+				// Orders groups by ascending seq.
+				return x.seq.CompareTo(y.seq);
 			}
 		}
 		
