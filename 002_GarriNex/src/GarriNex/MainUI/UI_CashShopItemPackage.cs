@@ -7,7 +7,7 @@ namespace GarriNex.MainUI
 	/// <summary>
 	/// One product of the cash shop: its name, what it gives, its store price and the buy button.
 	/// </summary>
-	public class UI_CashShopItemPackage : MonoBehaviour
+	public class UI_CashShopItemPackage : ScrollBoardItemH
 	{
 		public TextLabel txt_name;
 		public TextLabel txt_count;

@@ -85,14 +85,8 @@ namespace GarriNex.MainUI
 		public ButtonControl btn_close;
 		public ScrollBoardControlH category_board;
 		public UI_CashShopCategorySlot category_source;
-		public Transform product_root;
+		public ScrollBoardControlH product_board;
 		public UI_CashShopItemPackage product_source;
-		/// <summary>
-		/// How far apart the products stand, top to bottom.
-		/// </summary>
-		public float product_height = 1.2f;
-
-		List<UI_CashShopItemPackage> products = new List<UI_CashShopItemPackage>();
 
 		/// <summary>
 		/// A category's icon, name and description keys, by the category's number (1 to 4).
@@ -126,22 +120,14 @@ namespace GarriNex.MainUI
 			foreach (int category in categories.Keys)
 			{
 				UI_CashShopCategorySlot slot = Spawn(category_source, category_board.scroll_root);
-				slot.owner = category_board;
+				// A chosen category empties the product board, then fills it with its products.
+				slot.owner = product_board;
 				slot.Setup(category);
 				slots.Add(slot);
 			}
 			category_board.items = slots.ToArray();
 			category_board.RearrangeNow();
-			ClearProducts();
-		}
-
-		void ClearProducts()
-		{
-			foreach (UI_CashShopItemPackage item in products)
-			{
-				Destroy(item.gameObject);
-			}
-			products.Clear();
+			product_board.RemoveAllItems();
 		}
 
 		/// <summary>
@@ -217,15 +203,18 @@ namespace GarriNex.MainUI
 				}
 			}
 			records.Sort(delegate(RefShopPurchase.RefShopPurchase_Record a, RefShopPurchase.RefShopPurchase_Record b) { return a.display_order.CompareTo(b.display_order); });
-			ClearProducts();
+			product_board.RemoveAllItems();
+			List<ScrollBoardItemH> items = new List<ScrollBoardItemH>();
 			foreach (RefShopPurchase.RefShopPurchase_Record r in records)
 			{
-				UI_CashShopItemPackage item = Spawn(product_source, product_root);
-				item.transform.localPosition = new Vector3(0, -product_height * products.Count, 0);
+				UI_CashShopItemPackage item = Spawn(product_source, product_board.scroll_root);
+				item.owner = product_board;
 				item.Setup(r);
 				BaseControl.SetInputLayer(item.transform, InputModule.layer);
-				products.Add(item);
+				items.Add(item);
 			}
+			product_board.items = items.ToArray();
+			product_board.RearrangeNow();
 		}
 
 		/// <summary>
