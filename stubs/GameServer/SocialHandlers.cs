@@ -15,7 +15,6 @@ namespace GameServer
 
         public JsonObject get_notice_list_req(Call c)
         {
-            c.Me.ToString();
             return new JsonObject { ["notice_list"] = Social["notices"].DeepClone() };
         }
 

@@ -42,15 +42,10 @@ namespace GarriNex.MainUI
 		{
 			gameObject.SetActive(true);
 			page_grade.gameObject.SetActive(false);
-			InputModuleUp();
-			FadeIn();
-			StartCoroutine(Load());
-		}
-
-		void InputModuleUp()
-		{
 			TelteLor.InputModule.LayerUp();
 			BaseControl.SetInputLayer(transform, TelteLor.InputModule.layer);
+			FadeIn();
+			StartCoroutine(Load());
 		}
 
 		IEnumerator Load()
