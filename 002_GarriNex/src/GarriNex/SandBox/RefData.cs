@@ -22,6 +22,9 @@ namespace GarriNex.SandBox
 		{
 			new KeyValuePair<string, Type>("ref_craft", typeof(RefCraft)),
 			new KeyValuePair<string, Type>("ref_daily_attendance_reward", typeof(RefDailyAttendanceReward)),
+			new KeyValuePair<string, Type>("ref_event_attendance", typeof(RefEventAttendance)),
+			new KeyValuePair<string, Type>("ref_event_attendance_reward", typeof(RefEventAttendanceReward)),
+			new KeyValuePair<string, Type>("ref_friend_invitation", typeof(RefFriendInvitation)),
 			new KeyValuePair<string, Type>("ref_game_text", typeof(RefGameText)),
 			new KeyValuePair<string, Type>("ref_guardian_point", typeof(RefGuardianPoint)),
 			new KeyValuePair<string, Type>("ref_guardian_point_shop", typeof(RefGuardianPointShop)),
