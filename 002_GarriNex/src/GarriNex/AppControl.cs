@@ -27,6 +27,8 @@ namespace GarriNex
 			instance = this;
 			DontDestroyOnLoad(gameObject);
 			gameObject.AddComponent<RENRELIAControl>();
+			// The ad tracker reports the app's open once per process.
+			ADX_Control.PrepareSingleton();
 		}
 
 		/// <summary>
@@ -149,6 +151,7 @@ namespace GarriNex
 			}
 
 			server_login_result = true;
+			ADX_Control.instance.WriteEvent_Login();
 			Debug.Log("Game server login : account " + user_data.account_id + ":" + user_data.account_type + " (user " + user_data.user_uid + "), " + (user_data.svf() != null ? "character " + user_data.svf().qzo() + " level " + user_data.svf().qza() : "no character"));
 			EnterToMain.Spawn(null, 0, SceneChangeHint.MoveToMain_Login);
 		}
@@ -179,6 +182,16 @@ namespace GarriNex
 				GameObject go = new GameObject("AppControl");
 				go.AddComponent<AppControl>();
 			}
+		}
+
+		/// <summary>
+		/// The app's own Android side: the game's activity, which holds what the app set up on the
+		/// device (its Google API client).
+		/// </summary>
+		public static AndroidJavaObject GetPlugin()
+		{
+			AndroidJavaClass player = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+			return player.GetStatic<AndroidJavaObject>("currentActivity");
 		}
 	}
 }

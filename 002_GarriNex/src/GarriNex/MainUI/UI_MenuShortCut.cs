@@ -28,6 +28,8 @@ namespace GarriNex.MainUI
 			}
 		}
 
+		public TelteLor.UI.ButtonControl btn_op_guardian;
+
 		void InitSingleton()
 		{
 			gameObject.SetActive(false);
@@ -36,6 +38,7 @@ namespace GarriNex.MainUI
 			btn_shop.SetCallback(gameObject, "OnBtnShop");
 			btn_friend.SetCallback(gameObject, "OnBtnFriend");
 			image_notice.SendMessage("InitSingleton");
+			btn_op_guardian.SetCallback(gameObject, "OnBtnOpGuardian");
 		}
 
 		public void Show()
@@ -88,6 +91,11 @@ namespace GarriNex.MainUI
 		void OnBtnFriend(ButtonControl b)
 		{
 			UI_FriendInfo.instance.Show();
+		}
+
+		void OnBtnOpGuardian(TelteLor.UI.ButtonControl b)
+		{
+			UI_OpGuardian.instance.Show();
 		}
 	}
 }
