@@ -94,9 +94,9 @@ namespace GarriNex.Tests
             new GameObject("Thrower").AddComponent<Thrower>();
             Engine.Step(3);
 
-            Dictionary<string, string> log = Assert.Single(CrashLogs);
+            // Only this object's exception counts: work left over from other tests may log too.
+            Dictionary<string, string> log = Assert.Single(CrashLogs, l => l["ExceptionType"] == "InvalidOperationException");
             Assert.Equal("FATAL", log["logLevel"]);
-            Assert.Equal("InvalidOperationException", log["ExceptionType"]);
         }
 
         [Fact]

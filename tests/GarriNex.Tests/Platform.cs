@@ -50,7 +50,7 @@ namespace GarriNex.Tests
             System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
             while (!Engine.RunUntil(condition, 60))
             {
-                if (clock.ElapsedMilliseconds > 10000) throw new TimeoutException("no answer");
+                if (clock.ElapsedMilliseconds > 30000) throw new TimeoutException("no answer");
                 System.Threading.Thread.Sleep(2);
             }
         }

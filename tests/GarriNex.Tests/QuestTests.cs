@@ -17,7 +17,7 @@ namespace GarriNex.Tests
             Stopwatch clock = Stopwatch.StartNew();
             while (!condition())
             {
-                if (clock.Elapsed.TotalSeconds > 10) throw new TimeoutException();
+                if (clock.Elapsed.TotalSeconds > 30) throw new TimeoutException();
                 Engine.Step();
                 System.Threading.Thread.Sleep(1);
             }

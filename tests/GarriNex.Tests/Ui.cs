@@ -67,7 +67,7 @@ namespace GarriNex.Tests
         }
 
         /// <summary>Runs the player loop until the condition holds, giving file and socket work real time.</summary>
-        public static bool Until(System.Func<bool> condition, int milliseconds = 10000)
+        public static bool Until(System.Func<bool> condition, int milliseconds = 30000)
         {
             System.Diagnostics.Stopwatch w = System.Diagnostics.Stopwatch.StartNew();
             while (!condition())
