@@ -5,6 +5,7 @@ using UnityEngine.UI;
 using GarriNex.SandBox;
 using GarriNex.MainUI;
 using GarriNex.Popup;
+using aga = A.OfflineGameMode;
 
 namespace A
 {
@@ -35,8 +36,8 @@ namespace A
                 if (pc != null)
                 {
                     awd.rxb.rxc(battle_info);
-                    session.kcs().jod.jnj(0, 1, pc.qzc(), pc.qze(), pc.qzm());
-                    yield return kxx().kyk(aga.Raid, 1, pc.qzc(), pc.qze(), pc.qzm(), res);
+                    session.kcs().jod.jnj(0, 1, pc.account_id, pc.qze(), pc.qzm());
+                    yield return kxx().kyk(aga.Raid, 1, pc.account_id, pc.qze(), pc.qzm(), res);
                 }
                 else
                 {
@@ -77,8 +78,8 @@ namespace A
 
             if (param_pc != null)
             {
-                session.kcs().jod.jnj(rec.ref_id, 1, param_pc.qzc(), param_pc.qze(), param_pc.qzm());
-                yield return kxx().kyh(rec.ref_id, 1, param_pc.qzc(), param_pc.qze(), param_pc.qzm(), json);
+                session.kcs().jod.jnj(rec.ref_id, 1, param_pc.account_id, param_pc.qze(), param_pc.qzm());
+                yield return kxx().kyh(rec.ref_id, 1, param_pc.account_id, param_pc.qze(), param_pc.qzm(), json);
             }
             else
             {
@@ -175,7 +176,7 @@ namespace A
                     }
                     else
                     {
-                        yield return kxx().kyi(rec.ref_id, 1, param_pc.qzc(), param_pc.qze(), param_pc.qzm(), json);
+                        yield return kxx().kyi(rec.ref_id, 1, param_pc.account_id, param_pc.qze(), param_pc.qzm(), json);
                     }
 
                     if (json.GetString("result") != "ok")

@@ -9,6 +9,11 @@ namespace A
 	/// </summary>
 	public sealed partial class atj
 	{
+		// The account the character belongs to (a friend's, for a team member).
+		public string account_id = string.Empty;
+		public string account_type = string.Empty;
+		public int user_uid;
+
 		ath slot_sets;
 		GarriNex.Field.SkillDataContainer battle_skills;
 		agw[] partner_guardians = new agw[0];
@@ -56,6 +61,16 @@ namespace A
 		{
 			agw partner = GetPartnerGuardian();
 			return partner != null ? partner.GetElement() : GetElement();
+		}
+
+		public string qze()
+		{
+			return account_type;
+		}
+
+		public int qzm()
+		{
+			return user_uid;
 		}
 
 		public int GetPCType()

@@ -4,22 +4,32 @@ namespace GarriNex.Field
 {
 	/// <summary>
 	/// Holds the screen parts that follow field objects (condition bars, damage numbers) and
-	/// places them where the camera sees their objects.
+	/// places them where the camera sees their objects. It outlives the field (hidden between
+	/// fields), made on first use.
 	/// </summary>
 	public class FieldUI_Tracker : MonoBehaviour
 	{
-		public static FieldUI_Tracker instance;
+		static FieldUI_Tracker _instance;
 
-		void Awake()
+		public static FieldUI_Tracker instance
 		{
-			instance = this;
+			get
+			{
+				if (_instance == null)
+				{
+					GameObject go = new GameObject("FieldUI_Tracker");
+					_instance = go.AddComponent<FieldUI_Tracker>();
+					DontDestroyOnLoad(go);
+				}
+				return _instance;
+			}
 		}
 
 		void OnDestroy()
 		{
-			if (instance == this)
+			if (_instance == this)
 			{
-				instance = null;
+				_instance = null;
 			}
 		}
 
@@ -40,10 +50,6 @@ namespace GarriNex.Field
 		/// </summary>
 		public static void UpdateNow(Camera cam, Transform cam_tr)
 		{
-			if (instance == null)
-			{
-				return;
-			}
 			instance.transform.position = cam_tr.position;
 			instance.transform.rotation = cam_tr.rotation;
 		}

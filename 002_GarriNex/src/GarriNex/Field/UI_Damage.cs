@@ -28,10 +28,7 @@ namespace GarriNex.Field
 			WarmUp();
 			GameObject go = Object.Instantiate(pfb) as GameObject;
 			go.name = "UI_Damage";
-			if (FieldUI_Tracker.instance != null)
-			{
-				go.transform.SetParent(FieldUI_Tracker.instance.transform, true);
-			}
+			go.transform.SetParent(FieldUI_Tracker.instance.transform, true);
 			go.transform.position = pos;
 			Damage d = go.GetComponent<Damage>();
 			d.Setup(text, type);

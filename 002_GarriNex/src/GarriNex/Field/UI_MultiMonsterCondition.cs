@@ -24,10 +24,7 @@ namespace GarriNex.Field
 					GameObject obj = GameObject.Instantiate(Resources.Load("field/UI_MultiMonsterCondition", typeof(GameObject))) as GameObject;
 					obj.name = "UI_MultiMonsterCondition";
 					_instance = obj.GetComponent<UI_MultiMonsterCondition>();
-					if (FieldUI_Tracker.instance != null)
-					{
-						_instance.transform.SetParent(FieldUI_Tracker.instance.transform, false);
-					}
+					_instance.transform.SetParent(FieldUI_Tracker.instance.transform, false);
 					_instance.row_source.gameObject.SetActive(false);
 					_instance.gameObject.SetActive(false);
 				}

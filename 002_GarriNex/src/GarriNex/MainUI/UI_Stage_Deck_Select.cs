@@ -1,0 +1,168 @@
+using UnityEngine;
+using System.Collections.Generic;
+using TelteLor;
+using TelteLor.UI;
+using TelteLor.MiniJSON;
+using GarriNex.SandBox;
+using A;
+
+namespace GarriNex.MainUI
+{
+	/// <summary>
+	/// The team pick before a stage: the stage, its energy cost, the character and the guardians
+	/// of its deck (slot set 1); the start button enters the stage on the server (ahb.EnterStage),
+	/// which brings the field.
+	/// </summary>
+	public class UI_Stage_Deck_Select : PopupPanel
+	{
+		static UI_Stage_Deck_Select _instance;
+
+		public TextLabel txt_stage;
+		public TextLabel txt_energy;
+		public TextLabel txt_pc;
+		public TextLabel[] txt_guardians;
+		public ButtonControl btn_start;
+		public ButtonControl btn_close;
+
+		public OfflineGameMode battle_mode;
+		protected RefMap.RefMap_Record map;
+		protected List<agw> deck = new List<agw>();
+		protected int result_value;
+
+		public static UI_Stage_Deck_Select instance
+		{
+			get
+			{
+				if (_instance == null)
+				{
+					GameObject obj = (GameObject)Instantiate(Resources.Load("ui/UI_Stage_Deck_Select", typeof(GameObject)));
+					obj.name = "UI_Stage_Deck_Select";
+					_instance = obj.GetComponent<UI_Stage_Deck_Select>();
+					MainUI_AttachData.AttachToCamera(_instance);
+					_instance.InitSingleton();
+				}
+				return _instance;
+			}
+		}
+
+		void InitSingleton()
+		{
+			gameObject.SetActive(false);
+			btn_start.SetCallback(gameObject, "OnBtnStart");
+			btn_close.SetCallback(gameObject, "OnBtnClose");
+		}
+
+		/// <summary>
+		/// The character being played.
+		/// </summary>
+		public static atj GetPCData()
+		{
+			return ahb.kxx().sws().svf();
+		}
+
+		public void Show(RefMap.RefMap_Record map, OfflineGameMode mode)
+		{
+			this.map = map;
+			battle_mode = mode;
+			result_value = 0;
+			if (!gameObject.activeSelf)
+			{
+				InputModule.LayerUp();
+			}
+			BaseControl.SetInputLayer(transform, InputModule.layer);
+			gameObject.SetActive(true);
+			SetupMyDeckInfo();
+			SetupUIState();
+			FadeIn();
+		}
+
+		public void Hide()
+		{
+			if (gameObject.activeSelf)
+			{
+				InputModule.LayerDown();
+			}
+			gameObject.SetActive(false);
+		}
+
+		/// <summary>
+		/// The deck: the guardians of the character's slot set 1, found among the user's
+		/// guardians by uid.
+		/// </summary>
+		public void SetupMyDeckInfo()
+		{
+			deck.Clear();
+			agv session = ahb.kxx().sws();
+			foreach (long uid in GetPCData().tgx().GetGuardianSlot(1))
+			{
+				if (session.guardians == null)
+				{
+					break;
+				}
+				foreach (JsonDic g in session.guardians)
+				{
+					if (g.GetLong("guardian_uid") == uid)
+					{
+						agw guardian = new agw();
+						guardian.Parse(g);
+						deck.Add(guardian);
+						break;
+					}
+				}
+			}
+		}
+
+		public void SetupUIState()
+		{
+			atj pc = GetPCData();
+			txt_stage.SetText(string.Format("{0}-{1}", map.floor, map.stage));
+			txt_energy.SetText(string.Format("{0}/{1}", map.play_energy, pc.energy));
+			txt_pc.SetText(string.Format("Lv.{0}", pc.qza()));
+			for (int i = 0; i < txt_guardians.Length; ++i)
+			{
+				txt_guardians[i].SetText(i < deck.Count ? deck[i].GetName() : string.Empty);
+			}
+		}
+
+		/// <summary>
+		/// The stage's enter conditions of a kind; null when it has none (the map table holds
+		/// none).
+		/// </summary>
+		public List<int> GetEnterCondition(int condition_type)
+		{
+			return null;
+		}
+
+		/// <summary>
+		/// The instant clear's answer: 0 done, -1 refused.
+		/// </summary>
+		public void SetResultValue(int value)
+		{
+			result_value = value;
+		}
+
+		/// <summary>
+		/// The battle's sides are the character with its deck; the stage is entered alone.
+		/// </summary>
+		void OnBtnStart(ButtonControl b)
+		{
+			atj pc = GetPCData();
+			ahb.kxx().sws().kcs().jpd.Begin(new acw(pc, new List<agw>(deck)), null);
+			Hide();
+			ahb.kxx().StartCoroutine(ahb.kxx().EnterStage(null, null, map, false));
+		}
+
+		void OnBtnClose(ButtonControl b)
+		{
+			Hide();
+		}
+
+		void OnDestroy()
+		{
+			if (_instance == this)
+			{
+				_instance = null;
+			}
+		}
+	}
+}
