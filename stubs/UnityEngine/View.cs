@@ -79,7 +79,7 @@ namespace UnityEngine
                     Type t = ComponentType(n.GetString());
                     if (t != null && !go.components.Exists(c => c.GetType() == t)) go.AddComponent(t);
                 }
-            if (holds != null && !holds.IsAbstract && go.GetComponent(holds) == null) go.AddComponent(holds);
+            if (holds != null && holds != typeof(GameObject) && !holds.IsAbstract && go.GetComponent(holds) == null) go.AddComponent(holds);
             if (go.components.Exists(IsButton) && go.GetComponent<Collider>() == null) go.AddComponent<BoxCollider>();
             foreach (Component c in go.components.ToArray())
                 if (c is MonoBehaviour) Fill(c, entry, depth);

@@ -19,7 +19,8 @@ namespace GarriNex
 
 		/// <summary>
 		/// Shows the loading screen, releases the objects of the scene being left and builds the
-		/// field from its view.
+		/// field from its view, which wakes once named Background (the object the field finds and
+		/// hands to the town's change).
 		/// </summary>
 		public static void Spawn(string res_obj, int scene_id, GameObject[] release_objects, SceneChangeHint hint)
 		{
@@ -31,7 +32,8 @@ namespace GarriNex
 			instance.res_obj = res_obj;
 			Release(release_objects);
 			GameObject field = (GameObject)Instantiate(Resources.Load("field/Field", typeof(GameObject)));
-			field.name = "Field";
+			field.name = "Background";
+			field.SetActive(true);
 		}
 
 		public void SetText(string text)

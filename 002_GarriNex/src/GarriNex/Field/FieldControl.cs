@@ -674,6 +674,8 @@ namespace GarriNex.Field
         IEnumerator Do_PrepareField()
         {
             yield return null;
+            yield return StartCoroutine(PrepareBattle());
+            step_end_time = 0f;
 
             ACD_ActionData p_action_data = null;
             ABO_UpdateCondition cond = null;

@@ -35,10 +35,11 @@ namespace GarriNex.Field
 				txt_exp.SetText("0");
 				return;
 			}
-			txt_gold.SetText(result.GetLong("gold_gained").ToString());
-			txt_exp.SetText((result.GetLong("exp_after") - result.GetLong("exp_before")).ToString());
-			txt_level.SetText(result.GetInt("level_after").ToString());
-			List<object> dropped = result.GetArray("dropped_items");
+			// The values are kept as they were given (not as JSON numbers).
+			txt_gold.SetText(System.Convert.ToInt64(result["gold_gained"]).ToString());
+			txt_exp.SetText((System.Convert.ToInt64(result["exp_after"]) - System.Convert.ToInt64(result["exp_before"])).ToString());
+			txt_level.SetText(System.Convert.ToInt32(result["level_after"]).ToString());
+			List<object> dropped = result["dropped_items"] as List<object>;
 			if (dropped == null)
 			{
 				return;

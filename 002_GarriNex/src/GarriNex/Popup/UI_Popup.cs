@@ -167,7 +167,7 @@ namespace GarriNex.Popup
 		/// </summary>
 		public static void Spawn_LeaveField()
 		{
-			Spawn_CommonCallbackConfirm(GameObject.Find("Field"), "OnLeaveField", MultiLangTable.GetString("POPUP_TITLE_CONFIRM"), MultiLangTable.GetString("POPUP_LEAVE_FIELD_DESCRIPTION"));
+			Spawn_CommonCallbackConfirm(GameObject.Find("Background"), "OnLeaveField", MultiLangTable.GetString("POPUP_TITLE_CONFIRM"), MultiLangTable.GetString("POPUP_LEAVE_FIELD_DESCRIPTION"));
 			instance.leave_field_popup = true;
 		}
 	}
