@@ -93,6 +93,7 @@ namespace A {
 		public void kyf(string result)
 		{
 			Debug.LogError("game server : " + result);
+			GarriNex.Popup.UI_Popup.Spawn_CommonSendReqError(result);
 		}
 
 		/// <summary>
