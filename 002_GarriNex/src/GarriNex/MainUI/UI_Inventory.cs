@@ -6,6 +6,7 @@ using GarriNex.SandBox;
 using TelteLor.UI;
 using TelteLor.MiniJSON;
 using A;
+using UI_Inventory_Desc_Equip = GarriNex.MainUI.UI_ItemGrid_Desc_Equip;
 
 namespace GarriNex.MainUI
 {

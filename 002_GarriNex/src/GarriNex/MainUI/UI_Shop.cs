@@ -8,6 +8,7 @@ using TelteLor.UI;
 using TelteLor.MiniJSON;
 using GarriNex.Popup;
 using GarriNex.SandBox;
+using UI_Inventory_Desc_Equip = GarriNex.MainUI.UI_ItemGrid_Desc_Equip;
 
 namespace GarriNex.MainUI
 {

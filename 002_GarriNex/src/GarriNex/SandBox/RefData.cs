@@ -72,6 +72,8 @@ namespace GarriNex.SandBox
 			new KeyValuePair<string, Type>("ref_monster", typeof(RefMonster)),
 			new KeyValuePair<string, Type>("ref_base_param", typeof(GarriNex.Field.AMU_BaseParam)),
 			new KeyValuePair<string, Type>("ref_user_conf", typeof(GarriNex.Field.user_conf_ptbl)),
+			new KeyValuePair<string, Type>("ref_enchant_level_exp", typeof(RefEnchantLevelExp)),
+			new KeyValuePair<string, Type>("ref_essence", typeof(RefEssence)),
 		};
 
 		Dictionary<string, RefDataTable> tables = new Dictionary<string, RefDataTable>();

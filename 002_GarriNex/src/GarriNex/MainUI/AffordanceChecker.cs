@@ -1,0 +1,186 @@
+using System.Collections.Generic;
+using A;
+using GarriNex.SandBox;
+
+namespace GarriNex.MainUI
+{
+	/// <summary>
+	/// What the user can do now with what the character has, for the screens' check marks: a
+	/// better equipment than the worn one, an equipment with enchant materials at hand, a guardian
+	/// recipe whose materials are all in the bag. Each cache rebuilds when the inventory's
+	/// revision moved.
+	/// </summary>
+	public class AffordanceChecker
+	{
+		private static AffordanceChecker _instance;
+		public static AffordanceChecker instance
+		{
+			get
+			{
+				if (_instance == null)
+					_instance = new AffordanceChecker();
+				return _instance;
+			}
+		}
+
+		public static recipe_cache recipe_ref_cash = new recipe_cache();
+
+		public cache_equipable_item_inventory equipable_item = new cache_equipable_item_inventory();
+		public cache_essence_count essence_count = new cache_essence_count();
+
+		// 상점을 본 뒤엔 상점 알림을 끈다
+		public bool shop_checked;
+
+		static atj GetCharacter()
+		{
+			return ahb.kxx().sws().svf();
+		}
+
+		public void Update()
+		{
+			equipable_item.check_n_refresh();
+			essence_count.check_n_refresh();
+		}
+
+		public void ShopOpned()
+		{
+			shop_checked = true;
+		}
+
+		/// <summary>
+		/// The worn equipment by item type and what the bag holds beside it.
+		/// </summary>
+		public class cache_equipable_item_inventory
+		{
+			int revision = -1;
+			int level;
+			Dictionary<int, int> worn_grade = new Dictionary<int, int>();
+			Dictionary<int, int> best_grade = new Dictionary<int, int>();
+			bool has_enchant_material;
+
+			// 갱신했으면 true
+			public bool check_n_refresh()
+			{
+				atj pc = GetCharacter();
+				if (pc == null || pc.GetInventory().revision == revision)
+					return false;
+
+				revision = pc.GetInventory().revision;
+				level = pc.qza();
+				worn_grade.Clear();
+				best_grade.Clear();
+				has_enchant_material = false;
+
+				Dictionary<short, agq> equips = pc.GetInventory().tes();
+				foreach (agq item in equips.Values)
+					worn_grade[item.item_type] = item.grade;
+
+				foreach (agq item in pc.GetInventory().tfc())
+				{
+					if (item.IsEnhanceConsumeItem())
+						has_enchant_material = true;
+					if (!item.IsEquipment() || !item.IsUsableAt(level) || equips.ContainsValue(item))
+						continue;
+					int grade;
+					if (!best_grade.TryGetValue(item.item_type, out grade) || grade < item.grade)
+						best_grade[item.item_type] = item.grade;
+				}
+				return true;
+			}
+
+			int WornGrade(int item_type)
+			{
+				int grade;
+				return worn_grade.TryGetValue(item_type, out grade) ? grade : 0;
+			}
+
+			public bool IsExistUpperGradeEquip(int item_type)
+			{
+				int grade;
+				return best_grade.TryGetValue(item_type, out grade) && grade > WornGrade(item_type);
+			}
+
+			// 착용한 것보다 등급이 높은 장비
+			public bool IsUpperGradeEquip(agq item)
+			{
+				return item.IsEquipment() && item.IsUsableAt(level) && item.grade > WornGrade(item.item_type);
+			}
+
+			// 강화 재료가 있고 최대 강화가 아닌 장비
+			public bool CanEnchant(agq item)
+			{
+				return has_enchant_material && item.IsEquipment() && item.enchant_level < item.max_enchant_level;
+			}
+		}
+
+		/// <summary>
+		/// How many of each item the bag holds, for the guardian recipes' materials.
+		/// </summary>
+		public class cache_essence_count
+		{
+			int revision = -1;
+			Dictionary<int, int> counts = new Dictionary<int, int>();
+
+			public bool check_n_refresh()
+			{
+				atj pc = GetCharacter();
+				if (pc == null || pc.GetInventory().revision == revision)
+					return false;
+
+				revision = pc.GetInventory().revision;
+				counts.Clear();
+				foreach (agq item in pc.GetInventory().tfc())
+				{
+					int n;
+					counts.TryGetValue(item.item_ref_id, out n);
+					counts[item.item_ref_id] = n + item.jul();
+				}
+				return true;
+			}
+
+			public int GetPieceCount(int item_ref_id)
+			{
+				check_n_refresh();
+				int n;
+				return counts.TryGetValue(item_ref_id, out n) ? n : 0;
+			}
+
+			public int GetEssenceCount(int essence_type, int grade_type)
+			{
+				return GetPieceCount(RefEssence.GetRef(grade_type, essence_type).item_ref);
+			}
+
+			// 재료 조각(300)과 정수가 모두 충분한가
+			public bool IsBuildabeRecipe(RefGuardianRecipe.RefGuardianRecipe_Record recipe)
+			{
+				if (recipe == null)
+					return false;
+				foreach (RefGuardianRecipeMaterial.RefGuardianRecipeMaterial_Record mat in RefGuardianRecipeMaterial.GetGuardianRecipeMaterials(recipe.ref_id))
+				{
+					int have = mat.material_type == 300
+						? GetPieceCount(mat.material_ref_id)
+						: GetEssenceCount(mat.material_type % 100, mat.material_type / 100);
+					if (have < mat.material_count)
+						return false;
+				}
+				return true;
+			}
+		}
+
+		/// <summary>
+		/// The guardian recipe that a guardian's pieces build.
+		/// </summary>
+		public class recipe_cache
+		{
+			public RefGuardianRecipe.RefGuardianRecipe_Record GetRecipeRefByPiece(long guardian_ref_id)
+			{
+				foreach (RefGuardianRecipe.RefGuardianRecipe_Record recipe in RefGuardianRecipe.GetAllGuardianRecipes())
+				{
+					if (recipe.target_guardian_ref_id == guardian_ref_id)
+						return recipe;
+				}
+				return null;
+			}
+		}
+	}
+}

@@ -1,0 +1,33 @@
+using UnityEngine;
+using AGameItem = A.agq;
+
+using TelteLor.UI;
+
+namespace GarriNex.MainUI
+{
+    /// <summary>
+    /// Detail panel for a equipment piece: its name, type and what it combines into.
+    /// </summary>
+    public class UI_ItemGrid_Desc_Piece : UI_ItemGrid_Desc_Base
+    {
+        public TextLabel item_name;
+        public TextLabel item_type;
+        public TextLabel item_desc;
+
+        public override void Setup(UI_ItemSlot item)
+        {
+            base.Setup(item);
+            Setup(item.game_item);
+        }
+
+        public void Setup(AGameItem game_item)
+        {
+            if (null == game_item)
+                return;
+
+            item_name.SetText(game_item.GetName());
+            item_type.SetText(game_item.GetTypeName());
+            item_desc.SetText(game_item.GetParam());
+        }
+    }
+}
