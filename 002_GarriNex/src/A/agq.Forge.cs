@@ -152,5 +152,90 @@ namespace A
 		{
 			this.jum(confirmed);
 		}
+
+		// 품질은 등급 (1 ~ 4)
+		public int GetQualityType()
+		{
+			return this.GetItemData().grade;
+		}
+
+		public string GetQualityName()
+		{
+			return TelteLor.UI.MultiLangTable.GetString("ITEM_GRADE_" + this.GetQualityType());
+		}
+
+		public string GetQualityLabel()
+		{
+			return this.GetQualityName();
+		}
+
+		public string GetGradeLabel()
+		{
+			return this.GetQualityName();
+		}
+
+		public static string GetClassAbbreviation(int class_type)
+		{
+			return TelteLor.UI.MultiLangTable.GetString("ITEM_CLASS_" + class_type);
+		}
+
+		public static string GetJobLabel(int class_type)
+		{
+			return GetClassAbbreviation(class_type);
+		}
+
+		public static string GetPartName(int item_type)
+		{
+			return TelteLor.UI.MultiLangTable.GetString("ITEM_PART_" + item_type);
+		}
+
+		public static string GetPartLabel(int item_type)
+		{
+			return GetPartName(item_type);
+		}
+
+		/// <summary>
+		/// The base stat line: its name, its value and what the enchant adds; the item table has
+		/// one stat, so lines 2 and 3 stay empty.
+		/// </summary>
+		public void GetParamText(string[] names, string[] values, string[] added)
+		{
+			RefItem.RefItem_Record data = this.GetItemData();
+			for (int i = 0; i < names.Length; ++i)
+			{
+				names[i] = string.Empty;
+				values[i] = string.Empty;
+				added[i] = string.Empty;
+			}
+			names[0] = data.type_name;
+			values[0] = data.effect_value.ToString();
+			if (this.enchant > 0)
+				added[0] = string.Format("(+{0})", this.enchant);
+		}
+
+		public void GetMainParam(string[] names, string[] values, string[] added)
+		{
+			this.GetParamText(names, values, added);
+		}
+
+		// 착용 레벨
+		public short GetItemUseableLevelRef(out string text)
+		{
+			short level = (short)this.GetItemData().use_level;
+			text = TelteLor.UI.MultiLangTable.GetString("ITEM_REQUIRE_LEVEL", level);
+			return level;
+		}
+
+		// 랜덤 옵션이 없는 아이템은 null
+		public TelteLor.UI.TextLabel.TextBlock[] GetRandomOptionBlockText()
+		{
+			return null;
+		}
+
+		// 정령 조각이 만드는 가디언
+		public int GetGuardianId()
+		{
+			return this.GetItemData().effect_value;
+		}
 	}
 }

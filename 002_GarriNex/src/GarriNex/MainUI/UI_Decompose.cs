@@ -419,7 +419,7 @@ namespace GarriNex.MainUI
             deactivate_type.Add(12);
             UI_ForgeItemBox.instance.deactivate_item_types = deactivate_type;
 
-            int user_decompose_count = ahb.kxx().sws().kbt();
+            int user_decompose_count = ahb.kxx().sws().GetDecomposeSlotCount();
             for(int i = 0; i < btn_decompose.Length; ++i)
             {
                 if (i < user_decompose_count)

@@ -16,6 +16,8 @@ namespace GarriNex.MainUI
 
 		public ButtonType btn_type;
 		public ButtonControl btn;
+		// 추천 표시 (더 좋은 장비 등)
+		public MeshSprite trigger_mark;
 		public FrameBoard button_image;
 		public TextLabel button_text;
 
@@ -23,6 +25,11 @@ namespace GarriNex.MainUI
 		{
 			get { return btn.btn_enable; }
 			set { btn.btn_enable = value; }
+		}
+
+		public void SetTrigger(bool b)
+		{
+			trigger_mark.gameObject.SetActive(b);
 		}
 
 		public void Setup(ButtonType type)

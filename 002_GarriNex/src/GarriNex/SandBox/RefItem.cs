@@ -67,6 +67,9 @@ namespace GarriNex.SandBox
 			public int socket_effect_1;
 			public int socket_effect_2;
 			public int socket_effect_3;
+
+			public int ItemClass { get { return class_type; } }
+			public int ItemPart { get { return item_type; } }
 		}
 	}
 }

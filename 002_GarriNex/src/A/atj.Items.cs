@@ -1,0 +1,14 @@
+namespace A
+{
+	/// <summary>
+	/// The character under the names the item screens read it by.
+	/// </summary>
+	public sealed partial class atj
+	{
+		// 직업 (아이템의 class_type 과 같은 값)
+		public int GetJobId()
+		{
+			return this.class_type;
+		}
+	}
+}
