@@ -74,6 +74,39 @@ namespace GarriNex.Tests
             Assert.Equal(101, Inventory.tes()[1].juj());
         }
 
+        [Fact]
+        public void ShopProductIsBoughtOnceForItsGold()
+        {
+            Assert.Equal("ok", Run(r => ahb.kxx().tcz(r)).GetString("result"));
+            GarriNex.SandBox.GoblinShop shop = ahb.kxx().sws().svf().tgy().tfb();
+            Assert.True(shop.isOpend());
+            Assert.Equal(3002, shop.GetProductArray()[0].product_id);
+            int gold = ahb.kxx().sws().kbv(), items = Inventory.tfc().Length;
+
+            Assert.Equal("ok", Run(r => ahb.kxx().BuyGoblinShopItem(1, 1, r)).GetString("result"));
+            Assert.Equal(gold - 120, ahb.kxx().sws().kbv());
+            Assert.Equal(3, Inventory.tfc().Last().jul());
+            Assert.True(shop.IsBoughtItem(1));
+
+            Assert.Equal("sold out", Run(r => ahb.kxx().BuyGoblinShopItem(1, 1, r)).GetString("result"));
+            Assert.Equal("slot locked", Run(r => ahb.kxx().BuyGoblinShopItem(1, 4, r)).GetString("result"));
+            Assert.Equal(gold - 120, ahb.kxx().sws().kbv());
+            Assert.Equal(items + 1, Inventory.tfc().Length);
+        }
+
+        [Fact]
+        public void ShopRefreshDrawsTheNextProductsForCashUntilNoneIsLeft()
+        {
+            Run(r => ahb.kxx().tcz(r));
+            long cash = ahb.kxx().sws().cash;
+            Assert.Equal("ok", Run(r => ahb.kxx().RefreshGoblinShop(1, r)).GetString("result"));
+            Assert.Equal(3001, ahb.kxx().sws().svf().tgy().tfb().GetProductArray()[0].product_id);
+            Run(r => ahb.kxx().RefreshGoblinShop(1, r));
+            Run(r => ahb.kxx().RefreshGoblinShop(1, r));
+            Assert.Equal(cash - 10 - 20 - 30, ahb.kxx().sws().cash);
+            Assert.Equal("no refresh left", Run(r => ahb.kxx().RefreshGoblinShop(1, r)).GetString("result"));
+        }
+
         static void Tap(Component c) { Ui.Tap(c.transform.position); Engine.Step(5); }
 
         [Fact]

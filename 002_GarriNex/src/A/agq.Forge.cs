@@ -12,6 +12,8 @@ namespace A
 	{
 		// 재료로 고른 아이템
 		public bool isSelected;
+		// 상점 물건일 때의 상품
+		private GoblinShopProduct shop_product;
 
 		public long serial { get { return this.item_uid; } }
 		public long itemUid { get { return this.item_uid; } }
@@ -146,6 +148,18 @@ namespace A
 		public void InitItemWithJsonData(JsonDic item)
 		{
 			this.Parse(item);
+		}
+
+		// 상점 상품으로 (가격도)
+		public void juk(GoblinShopProduct product)
+		{
+			this.shop_product = product;
+			this.price = product.price;
+		}
+
+		public GoblinShopProduct GetShopProduct()
+		{
+			return this.shop_product;
 		}
 
 		public void SetUserConfirmedEquip(bool confirmed)

@@ -145,6 +145,10 @@ namespace A {
 				{
 					pc.tgw().Parse(recv_info.GetDic("_decompose"));
 				}
+				if (recv_info.ContainsKey("_goblin_shop"))
+				{
+					pc.tgy().Parse(recv_info.GetDic("_goblin_shop"));
+				}
 				this.kxm.kcr(recv_info.GetDic("_user_game"));
 			}
 

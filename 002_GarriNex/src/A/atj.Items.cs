@@ -5,6 +5,14 @@ namespace A
 	/// </summary>
 	public sealed partial class atj
 	{
+		private ata goblin_shop = new ata();
+
+		// 고블린 상점
+		public ata tgy()
+		{
+			return this.goblin_shop;
+		}
+
 		// 직업 (아이템의 class_type 과 같은 값)
 		public int GetJobId()
 		{

@@ -397,7 +397,7 @@ namespace GarriNex.MainUI
 				int next_count = ahb.kxx().sws().svf().tgy().tfb().refresh_count + 1;
 				RefGoblinShopRefresh.RefGoblinShopRefresh_Record re_ref = RefGoblinShopRefresh.GetInstance ().GetRefData ((byte)shop_type, next_count);
 				if (re_ref == null) {
-					TimeSpan remain_time = cur_goblin_shop.tfb ().reserved_refresh_time - ahb.kxx().kxx();
+					TimeSpan remain_time = cur_goblin_shop.tfb ().reserved_refresh_time - ahb.kxx().ServerTime;
 					string base_txt = MultiLangTable.GetString ("POPUP_GOBLIN_SHOP_COMPLETE_REFRESH");
 					string total_msg = string.Format (base_txt, afq.jld (remain_time));
 					UI_Popup.Spawn_CommonConfirm (total_msg);
@@ -445,7 +445,7 @@ namespace GarriNex.MainUI
 
 			if (re_item != null) {
 				re_item.SetButtons (new string[]{"Buy"}, false);
-				re_item.SetupPrice (item.game_item, shop_type, (int)item.game_item.juj().product_group_id, (int)(short)item.game_item.juj().ref_slot_index);
+				re_item.SetupPrice (item.game_item, shop_type, (int)item.game_item.GetShopProduct().product_group_id, (int)(short)item.game_item.GetShopProduct().ref_slot_index);
 			}
 			return re_item;
 		}
@@ -484,10 +484,10 @@ namespace GarriNex.MainUI
 							// through the PvP shop; 3 is the value of ShopType.PvPShop.
 							GarriNex.SandBox.GoblinShopProduct[] products = this.cur_goblin_shop.qvn ((byte)ShopType.PvPShop).GetProductArray ();
 							foreach (var product in products) {
-								if (product.product_id != gi.juj().product_id) {
+								if (product.product_id != gi.GetShopProduct().product_id) {
 									continue;
 								}
-								if (product.product_group_id != gi.juj().product_group_id) {
+								if (product.product_group_id != gi.GetShopProduct().product_group_id) {
 									continue;
 								}
 
@@ -522,7 +522,7 @@ namespace GarriNex.MainUI
 		/// </summary>
 		public bool RefreshRemainOpenTime()
 		{
-			DateTime create_dt = ahb.kxx().kxx();
+			DateTime create_dt = ahb.kxx().ServerTime;
 			if (shop_type == ShopType.NormalShop) {
 				TimeSpan remain_time = cur_goblin_shop.tfb ().reserved_refresh_time - create_dt;
 				next_refresh_time.SetText (MultiLangTable.GetString ("GOBLIN_SHOP_NEXT_REFRESH",afq.jld(remain_time)));
@@ -998,7 +998,7 @@ namespace GarriNex.MainUI
 					}
 				}
 				agq item = i_info.item;
-				GoblinShopProduct product_base = item.juj ();
+				GoblinShopProduct product_base = item.GetShopProduct ();
 				item.jwb((int)product_base.product_group_id, (short)(product_base.ref_slot_index));
 				item_slots [item_cnt].sold_out.gameObject.SetActive (false);
 				item_slots[item_cnt].Setup (item);

@@ -1,0 +1,34 @@
+using System.Collections;
+using TelteLor.MiniJSON;
+
+namespace A {
+	public sealed partial class ahb {
+		/// <summary>
+		/// Loads the current character's goblin shop (drawn again once its refresh time passed)
+		/// into tgy().
+		/// </summary>
+		public IEnumerator tcz(JsonDic arg_recv_info)
+		{
+			yield return this.ItemRequest("load_goblin_shop_req", new JsonDic(), arg_recv_info);
+		}
+
+		/// <summary>
+		/// Buys the product on the shop's slot (1-based) for its coin; the item goes into the bag.
+		/// </summary>
+		public IEnumerator BuyGoblinShopItem(byte shop_type, short slot, JsonDic arg_recv_info)
+		{
+			JsonDic send_msg = new JsonDic();
+			send_msg.Add("shop_type", (int)shop_type);
+			send_msg.Add("slot", (int)slot);
+			yield return this.ItemRequest("buy_goblin_shop_item_req", send_msg, arg_recv_info);
+		}
+
+		// 상점 새로 고침 (캐시)
+		public IEnumerator RefreshGoblinShop(byte shop_type, JsonDic arg_recv_info)
+		{
+			JsonDic send_msg = new JsonDic();
+			send_msg.Add("shop_type", (int)shop_type);
+			yield return this.ItemRequest("refresh_goblin_shop_req", send_msg, arg_recv_info);
+		}
+	}
+}

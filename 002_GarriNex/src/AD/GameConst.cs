@@ -1,0 +1,36 @@
+namespace AD
+{
+	/// <summary>
+	/// The game's constant kinds, as the server sends their values.
+	/// </summary>
+	public static class GameConst
+	{
+		// 고블린 상점 상품 종류
+		public enum ENUM_GOBLIN_SHOP_PRODUCT_TYPE
+		{
+			NONE = 0,
+			ITEM = 1,
+		}
+
+		// 아이템 종류 (agq.jwj)
+		public enum ENUM_ITEM_TYPE_ID
+		{
+			CHEST = 0,
+			EQUIP = 1,
+			POTION = 2,
+			ETC = 3,
+		}
+
+		// 프리미엄 클럽 등급
+		public enum ENUM_MEMBERSHIP_TYPE
+		{
+			NONCLUB = 0,
+		}
+
+		// VIP 혜택 종류
+		public enum ENUM_VIP_BENEFIT_TYPE
+		{
+			OPEN_GOBLIN_SHOP_SLOT = 1,
+		}
+	}
+}
