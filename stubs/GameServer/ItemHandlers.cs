@@ -1,5 +1,5 @@
 // Stand-in for the game's server: a character's items (wear, take off, use, open a chest, enchant, take a socket
-// stone out, sell, more bag slots) and the blacksmith's timed decomposition and its slots; rules are the seed's item_data and decomposition.
+// stone out, change a stone's option, sell, more bag slots) and the blacksmith's timed decomposition and its slots; rules are the seed's item_data and decomposition.
 using System.Linq;
 using System.Text.Json.Nodes;
 
@@ -113,6 +113,30 @@ namespace GameServer
             while (level < (int)data["max_enchant"] && level < table.Count && exp >= (long)table[level]) level++;
             target["exp"] = exp;
             target["enchant"] = level;
+            JsonObject answer = Items(pc);
+            answer["_user_game"] = c.Me.UserGame();
+            return answer;
+        }
+
+        /// <summary>Turns the stone in the item's socket "option" to its next effect (of its item_data socket_effects, in turn), for the
+        /// seed's socket_option_change row of the item and its stone count: its gold and that many change stones.</summary>
+        public JsonObject change_socket_option_req(Call c)
+        {
+            JsonObject item = Item(c, out Pc pc);
+            JsonArray sockets = item["sockets"]?.AsArray() ?? new JsonArray();
+            JsonObject rule = s.Rules["socket_option_change"].AsObject();
+            JsonNode row = rule[(int)item["item_ref_id"] + ":" + sockets.Count];
+            if (row == null) throw new Fail("can't change");
+            JsonNode stone = sockets.FirstOrDefault(x => (int)x["slot"] == c.Int("option"));
+            if (stone == null) throw new Fail("empty socket");
+            JsonNode mats = pc.Data["items"].AsArray().FirstOrDefault(i => (int)i["item_ref_id"] == (int)rule["material_ref_id"]);
+            int need = (int)row["require_item_count"];
+            if (mats == null || ((int?)mats["count"] ?? 1) < need) throw new Fail("not enough material");
+            if (c.Me.Gold < (int)row["cost"]) throw new Fail("not enough gold");
+            c.Me.Gold -= (int)row["cost"];
+            for (int i = 0; i < need; i++) TakeOne(pc, mats);
+            int effects = (int)ItemData(stone.AsObject())["socket_effects"];
+            stone["option"] = ((int?)stone["option"] ?? 1) % effects + 1;
             JsonObject answer = Items(pc);
             answer["_user_game"] = c.Me.UserGame();
             return answer;

@@ -53,7 +53,7 @@ namespace GarriNex.Tests
         [Fact]
         public void EquipReplacesTheSlotsItemAndUnequipEmptiesIt()
         {
-            Assert.Equal(11, Inventory.tfc().Length);
+            Assert.Equal(12, Inventory.tfc().Length);
             Assert.Equal(101, Inventory.tes()[1].juj());
             int revision = Inventory.revision;
 
@@ -105,6 +105,22 @@ namespace GarriNex.Tests
             Run(r => ahb.kxx().RefreshGoblinShop(1, r));
             Assert.Equal(cash - 10 - 20 - 30, ahb.kxx().sws().cash);
             Assert.Equal("no refresh left", Run(r => ahb.kxx().RefreshGoblinShop(1, r)).GetString("result"));
+        }
+
+        [Fact]
+        public void SocketOptionChangeTurnsTheStoneToItsNextEffectForGoldAndChangeStones()
+        {
+            var inventory = GarriNex.GlobalInstanceInventoryClass.GetInstance();
+            Assert.Equal(1, Inventory.qvz(111L).socketOption1);
+            int gold = ahb.kxx().sws().kbv();
+
+            Assert.Equal("ok", Run(r => inventory.Send_ReqChgSocketOption(false, 0, 111L, 1, r)).GetString("result"));
+            Assert.Equal(2, Inventory.qvz(111L).socketOption1);
+            Assert.Equal(gold - 200, ahb.kxx().sws().kbv());
+            Assert.Equal(2, Inventory.GetItemCount(112L));
+
+            Assert.Equal("empty socket", Run(r => inventory.Send_ReqChgSocketOption(false, 0, 111L, 2, r)).GetString("result"));
+            Assert.Equal(gold - 200, ahb.kxx().sws().kbv());
         }
 
         static void Tap(Component c) { Ui.Tap(c.transform.position); Engine.Step(5); }

@@ -174,7 +174,7 @@ namespace GarriNex.Tests
             Assert.Equal(1000 + 140 + 200, Me.kbv());
             Assert.Equal(120, Me.cash);
             Assert.Equal(32, Me.friendship_point);
-            Assert.Equal(12, Me.svf().items.Count);
+            Assert.Equal(13, Me.svf().items.Count);
             Assert.Single(Account(Areum).BestRecord);
         }
 
@@ -252,8 +252,8 @@ namespace GarriNex.Tests
             Assert.Equal(4200 + 1200 - 5000, pc.qzc());
             Assert.Equal(3, pc.passive_skill_point);
             Assert.Equal(200, pc.hp);
-            Assert.Equal(12, pc.items.Count);
-            Assert.Equal(3001.0, ((JsonDic)pc.items[11])["item_ref_id"]);
+            Assert.Equal(13, pc.items.Count);
+            Assert.Equal(3001.0, ((JsonDic)pc.items[12])["item_ref_id"]);
             Assert.Equal(100L, Me.battle_result["gold_gained"]);
             Assert.Equal((short)6, Me.battle_result["level_after"]);
             Assert.Equal(1, Me.achievements[1].GetInt("progress"));

@@ -50,6 +50,20 @@ namespace A
 			}
 		}
 
+		// 소켓 1 ~ 3 에 박힌 소켓석의 켜진 효과, 없으면 0
+		int SocketOption(int index)
+		{
+			agq stone = this.sockets[index - 1];
+			if (stone == null)
+				return 0;
+			RefSocketEffect.RefSocketEffect_Record effect = stone.GetSocketEffect(stone.option);
+			return effect == null ? 0 : effect.ref_id;
+		}
+
+		public int socketOption1 { get { return this.SocketOption(1); } }
+		public int socketOption2 { get { return this.SocketOption(2); } }
+		public int socketOption3 { get { return this.SocketOption(3); } }
+
 		public int GetEnhanceMax()
 		{
 			return this.GetItemData().max_enchant;

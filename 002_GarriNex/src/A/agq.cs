@@ -20,6 +20,8 @@ namespace A
 		// 상점 물건일 때의 가격
 		public int price;
 		public agq[] sockets = new agq[3];
+		// 소켓석의 켜진 효과 (1 ~ 3)
+		public int option = 1;
 
 		public agq()
 		{
@@ -38,6 +40,7 @@ namespace A
 			this.enchant = (short)item.GetInt("enchant");
 			this.exp = item.GetLong("exp");
 			this.confirmed = item.GetBool("confirmed");
+			this.option = item.ContainsKey("option") ? item.GetInt("option") : 1;
 			this.sockets = new agq[3];
 			if (item.ContainsKey("sockets"))
 			{

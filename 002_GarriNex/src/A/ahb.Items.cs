@@ -109,6 +109,17 @@ namespace A {
 			yield return this.ItemRequest("enchant_item_req", send_msg, arg_recv_info);
 		}
 
+		/// <summary>
+		/// Turns the stone in the item's socket (option 1 to 3) to its next effect, for the table's
+		/// gold and change stones.
+		/// </summary>
+		public IEnumerator ChangeSocketOption(long item_uid, short option, JsonDic arg_recv_info)
+		{
+			JsonDic send_msg = this.ItemMsg(item_uid);
+			send_msg.Add("option", (int)option);
+			yield return this.ItemRequest("change_socket_option_req", send_msg, arg_recv_info);
+		}
+
 		JsonDic ItemMsg(long item_uid)
 		{
 			JsonDic send_msg = new JsonDic();

@@ -46,6 +46,18 @@ namespace A
 			return this.items.Find(item => item.juj() == item_uid);
 		}
 
+		public agq GetItem(long item_uid)
+		{
+			return this.qvz(item_uid);
+		}
+
+		// 그 아이템의 개수 (없으면 0)
+		public int GetItemCount(long item_uid)
+		{
+			agq item = this.qvz(item_uid);
+			return item == null ? 0 : item.jul();
+		}
+
 		/// <summary>
 		/// The worn items by slot.
 		/// </summary>

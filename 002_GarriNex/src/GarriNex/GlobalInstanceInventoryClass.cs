@@ -41,5 +41,14 @@ namespace GarriNex
 		{
 			return A.ahb.kxx().EnchantItem(item_uid, is_equip_item ? parent_uid : 0, new long[] { mat0_uid, mat1_uid, mat2_uid }, param);
 		}
+
+		/// <summary>
+		/// Changes the option of the stone in the item's socket sel_option (the server finds the
+		/// item worn or in the bag).
+		/// </summary>
+		public IEnumerator Send_ReqChgSocketOption(bool is_equip_item, long parent_uid, long item_uid, short sel_option, JsonDic param)
+		{
+			return A.ahb.kxx().ChangeSocketOption(item_uid, sel_option, param);
+		}
 	}
 }

@@ -20,6 +20,7 @@ namespace GarriNex.Popup
 			ExpandInventory,
 			Decompose,
 			ExpandDecompose,
+			GoblinShopRefresh,
 		}
 
 		private static UI_Popup_Buy _instance;
@@ -107,6 +108,9 @@ namespace GarriNex.Popup
 			case MsgBoxType.ExpandDecompose:
 				yield return ahb.kxx().ExpandDecomposeSlot(result);
 				break;
+			case MsgBoxType.GoblinShopRefresh:
+				yield return ahb.kxx().RefreshGoblinShop((byte)item_uid, result);
+				break;
 			}
 			Close();
 			if (result.GetString("result") != "ok")
@@ -147,6 +151,14 @@ namespace GarriNex.Popup
 		{
 			int next = ahb.kxx().sws().GetDecomposeSlotCount() + 1;
 			instance.Open(MsgBoxType.ExpandDecompose, 0, MultiLangTable.GetString("POPUP_TITLE_BUY"), MultiLangTable.GetString("POPUP_EXPAND_DECOMPOSE_SLOT", next), aub.rei().thr("increasing_fee_of_max_decomposing_slot_count") * next);
+		}
+
+		// 고블린 상점 새로 고침: 다음 횟수의 캐시
+		public static void Spawn_GoblinShopRefresh(byte shop_type)
+		{
+			int next = ahb.kxx().sws().svf().tgy().qvn(shop_type).refresh_count + 1;
+			SandBox.RefGoblinShopRefresh.RefGoblinShopRefresh_Record cost = SandBox.RefGoblinShopRefresh.GetInstance().GetRefData(shop_type, next);
+			instance.Open(MsgBoxType.GoblinShopRefresh, shop_type, MultiLangTable.GetString("POPUP_TITLE_BUY"), MultiLangTable.GetString("POPUP_GOBLIN_SHOP_REFRESH"), cost.price);
 		}
 	}
 }

@@ -74,6 +74,8 @@ namespace GarriNex.SandBox
 			new KeyValuePair<string, Type>("ref_user_conf", typeof(GarriNex.Field.user_conf_ptbl)),
 			new KeyValuePair<string, Type>("ref_enchant_level_exp", typeof(RefEnchantLevelExp)),
 			new KeyValuePair<string, Type>("ref_essence", typeof(RefEssence)),
+			new KeyValuePair<string, Type>("ref_goblin_shop_refresh", typeof(RefGoblinShopRefresh)),
+			new KeyValuePair<string, Type>("ref_socket_option_change", typeof(RefSocketOptionChange)),
 		};
 
 		Dictionary<string, RefDataTable> tables = new Dictionary<string, RefDataTable>();
