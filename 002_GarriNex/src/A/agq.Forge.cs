@@ -64,6 +64,33 @@ namespace A
 		public int socketOption2 { get { return this.SocketOption(2); } }
 		public int socketOption3 { get { return this.SocketOption(3); } }
 
+		// 재고 종류 (STOCK_TYPE)
+		public int ssy()
+		{
+			return this.GetItemData().item_type;
+		}
+
+		// 재고 종류의 쓰임 (STOCK_TYPE_GROUPT): 장비와 룬은 강화, 소환석은 소환
+		public static int ste(int stock_type)
+		{
+			if (stock_type == (int)STOCK_TYPE.STOCK_WEAPON || stock_type == (int)STOCK_TYPE.STOCK_ARMOR || stock_type == (int)STOCK_TYPE.STOCK_RUNE)
+				return (int)STOCK_TYPE_GROUPT.STOCK_ENCHANT;
+			if (stock_type == (int)STOCK_TYPE.STOCK_SUMMON_STONE)
+				return (int)STOCK_TYPE_GROUPT.STOCK_SUMMON_STONE;
+			return (int)STOCK_TYPE_GROUPT.STOCK_ETC;
+		}
+
+		// 강화 횟수와 한도
+		public int jun()
+		{
+			return this.enchant;
+		}
+
+		public int jur()
+		{
+			return this.GetItemData().max_enchant;
+		}
+
 		public int GetEnhanceMax()
 		{
 			return this.GetItemData().max_enchant;

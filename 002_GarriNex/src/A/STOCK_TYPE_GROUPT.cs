@@ -1,0 +1,12 @@
+namespace A
+{
+	/// <summary>
+	/// What a stock kind is used for (agq.ste): enchanted at the forge, summoned with, or other.
+	/// </summary>
+	public enum STOCK_TYPE_GROUPT
+	{
+		STOCK_ETC = 0,
+		STOCK_ENCHANT = 1,
+		STOCK_SUMMON_STONE = 2,
+	}
+}

@@ -1,0 +1,63 @@
+using UnityEngine;
+using TelteLor.UI;
+using A;
+
+namespace GarriNex.MainUI
+{
+	/// <summary>
+	/// The equipment screen's stat panel: the character's attack, defense, hp and critical, the
+	/// session's own character or another user's; shown again when the character's items moved.
+	/// </summary>
+	public class UI_Equip_StatDesc : PopupPanel
+	{
+		public TextLabel attack;
+		public TextLabel defense;
+		public TextLabel max_hp;
+		public TextLabel critical;
+
+		atj character;
+		bool external;
+		int revision = -1;
+
+		public void SetMyCharacter()
+		{
+			external = false;
+			character = ahb.kxx().sws().svf();
+			revision = -1;
+		}
+
+		public void SetExternalCharacter(atj pc)
+		{
+			external = true;
+			character = pc;
+			revision = -1;
+		}
+
+		public void Setup()
+		{
+			if (!external)
+				character = ahb.kxx().sws().svf();
+			if (character == null)
+				return;
+
+			revision = character.GetInventory().revision;
+			attack.SetText(character.GetAttack().ToString());
+			defense.SetText(character.GetDefense().ToString());
+			character.RefreshBattleStats();
+			max_hp.SetText(character.max_hp.ToString());
+			critical.SetText(character.GetCritical().ToString());
+		}
+
+		public void Check_n_Refresh()
+		{
+			if (character != null && character.GetInventory().revision != revision)
+				Setup();
+		}
+
+		void OnFadeEnd(bool is_fade_out)
+		{
+			if (is_fade_out)
+				gameObject.SetActive(false);
+		}
+	}
+}
