@@ -6,7 +6,7 @@ namespace GarriNex
 	/// A player character's model: the character's data and the animation it plays.
 	/// </summary>
 	[RequireComponent(typeof(Animation))]
-	public class PCModel : MonoBehaviour
+	public partial class PCModel : MonoBehaviour
 	{
 		public A.atj char_data;
 

@@ -15,9 +15,9 @@ namespace GarriNex.MainUI
 {
     public class UI_Equip : PopupPanel
     {
-        public UI_ItemSlot[] equip_only_slots;
+        public UI_Equip_ItemSlot[] equip_only_slots;
 
-        public UI_ItemSlot[] slots
+        public UI_Equip_ItemSlot[] slots
         {
             get { return equip_only_slots; }
         }
