@@ -9,7 +9,7 @@ namespace A
 	/// enchant level and exp, the stones in its sockets, whether the user has seen it), with what
 	/// the item table says of its ref id. Also named Item, AgqItem, AGameItem by the screens.
 	/// </summary>
-	public sealed class agq
+	public sealed partial class agq
 	{
 		public long item_uid;
 		public int item_ref_id;
@@ -20,6 +20,8 @@ namespace A
 		// 상점 물건일 때의 가격
 		public int price;
 		public agq[] sockets = new agq[3];
+		// 소켓석의 켜진 효과 (1 ~ 3)
+		public int option = 1;
 
 		public agq()
 		{
@@ -38,6 +40,7 @@ namespace A
 			this.enchant = (short)item.GetInt("enchant");
 			this.exp = item.GetLong("exp");
 			this.confirmed = item.GetBool("confirmed");
+			this.option = item.ContainsKey("option") ? item.GetInt("option") : 1;
 			this.sockets = new agq[3];
 			if (item.ContainsKey("sockets"))
 			{

@@ -76,6 +76,10 @@ namespace GarriNex.SandBox
 			new KeyValuePair<string, Type>("ref_base_param", typeof(GarriNex.Field.AMU_BaseParam)),
 			new KeyValuePair<string, Type>("ref_user_conf", typeof(GarriNex.Field.user_conf_ptbl)),
 			new KeyValuePair<string, Type>("ref_vip_benefit", typeof(RefVipBenefit)),
+			new KeyValuePair<string, Type>("ref_enchant_level_exp", typeof(RefEnchantLevelExp)),
+			new KeyValuePair<string, Type>("ref_essence", typeof(RefEssence)),
+			new KeyValuePair<string, Type>("ref_goblin_shop_refresh", typeof(RefGoblinShopRefresh)),
+			new KeyValuePair<string, Type>("ref_socket_option_change", typeof(RefSocketOptionChange)),
 		};
 
 		Dictionary<string, RefDataTable> tables = new Dictionary<string, RefDataTable>();
