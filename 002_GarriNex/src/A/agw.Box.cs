@@ -1,0 +1,113 @@
+using GarriNex.SandBox;
+
+namespace A
+{
+	/// <summary>
+	/// The guardian as the guardian screens name it (Guardian): its table record's grade, group and
+	/// class, its level cap, the frames and marks of its slot, whether the user has seen it and the
+	/// revision that tells a slot to redraw.
+	/// </summary>
+	public sealed partial class agw
+	{
+		public int revision;
+		public bool IsChecked;
+		int expression_grade;
+
+		public RefGuardian.RefGuardian_Record GetRefRecord()
+		{
+			return RefGuardian.GetGuardian(this.ref_id);
+		}
+
+		public int GetRefId()
+		{
+			return this.ref_id;
+		}
+
+		public int GetLevel()
+		{
+			return this.level;
+		}
+
+		public int GetEnhanceLevel()
+		{
+			return this.enchant;
+		}
+
+		/// <summary>
+		/// The guardian id shared before and after evolution.
+		/// </summary>
+		public int GetGuardianBaseId()
+		{
+			return GetRefRecord().guardian_id;
+		}
+
+		public int GetGuardianGroup()
+		{
+			return GetRefRecord().guardian_group;
+		}
+
+		public int Class
+		{
+			get { return GetRefRecord().Class; }
+		}
+
+		public int GetClassEValue()
+		{
+			return GetRefRecord().Class;
+		}
+
+		/// <summary>
+		/// The stars shown: the grade given by SetGuardian, else the record's grade.
+		/// </summary>
+		public int GetExpressionGrade()
+		{
+			if (this.expression_grade > 0)
+				return this.expression_grade;
+			return GetRefRecord().grade;
+		}
+
+		/// <summary>
+		/// The grade's level cap.
+		/// </summary>
+		public int GetMaxLevel()
+		{
+			return RefGuardianGradeInfo.GetInstance().Get((byte)GetRefRecord().grade).max_level;
+		}
+
+		/// <summary>
+		/// A guardian that is not the user's (a recipe's target, a shop's goods).
+		/// </summary>
+		public void SetGuardian(int ref_id, int level, int grade)
+		{
+			this.ref_id = ref_id;
+			this.level = level;
+			this.expression_grade = grade;
+			++this.revision;
+		}
+
+		public static string GetGradeFrameResourcePath(int grade)
+		{
+			return "ui/guardian/frame_grade_" + grade;
+		}
+
+		public static string GetStarResourcePath(int grade)
+		{
+			return "ui/guardian/star_" + grade;
+		}
+
+		public static string GetGuardianTypeFrameResourcePath(int guardian_group)
+		{
+			return swn(guardian_group);
+		}
+
+		public static string GetGuardianClassFrameResourcePath(int guardian_class)
+		{
+			return kgh(guardian_class);
+		}
+
+		public static string GetLockReasonIconPath(int reason)
+		{
+			return "ui/guardian/lock_reason_" + reason;
+		}
+	}
+}
