@@ -26,6 +26,7 @@ namespace A
 			this.ref_id = guardian.GetInt("ref_id");
 			this.level = guardian.GetInt("level");
 			this.enchant = guardian.GetInt("enchant");
+			this.exp = guardian.GetLong("exp");
 			++this.revision;
 		}
 

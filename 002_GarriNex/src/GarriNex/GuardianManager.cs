@@ -1,0 +1,90 @@
+using System.Collections.Generic;
+using TelteLor.MiniJSON;
+using A;
+
+namespace GarriNex
+{
+	/// <summary>
+	/// The user's guardians as the session's last guardian records give them, one model object per
+	/// uid (a record that comes again updates the same object), and whether one is free to use.
+	/// </summary>
+	public class GuardianManager
+	{
+		public class ErrorInfo
+		{
+			public long guardian_uid;
+			public string message_key;
+		}
+
+		static GuardianManager _instance = new GuardianManager();
+		public static GuardianManager instance
+		{
+			get { return _instance; }
+		}
+
+		Dictionary<long, agw> guardians = new Dictionary<long, agw>();
+		List<object> parsed = null;
+
+		/// <summary>
+		/// The session's guardians, parsed again when the server has sent new records.
+		/// </summary>
+		public List<agw> GetGuardians()
+		{
+			List<object> records = ahb.kxx().sws().guardians;
+			if (records != parsed)
+			{
+				Dictionary<long, agw> now = new Dictionary<long, agw>();
+				if (records != null)
+				{
+					foreach (JsonDic record in records)
+					{
+						long uid = record.GetLong("guardian_uid");
+						agw g;
+						if (!guardians.TryGetValue(uid, out g))
+							g = new agw();
+						g.Parse(record);
+						now[uid] = g;
+					}
+				}
+				guardians = now;
+				parsed = records;
+			}
+			return new List<agw>(guardians.Values);
+		}
+
+		public agw GetGuardian(long uid)
+		{
+			GetGuardians();
+			agw g;
+			guardians.TryGetValue(uid, out g);
+			return g;
+		}
+
+		public agw[] GetGuardiansBySlot(long[] uids)
+		{
+			List<agw> list = new List<agw>();
+			foreach (long uid in uids)
+			{
+				agw g = GetGuardian(uid);
+				if (g != null)
+					list.Add(g);
+			}
+			return list.ToArray();
+		}
+
+		/// <summary>
+		/// A guardian away on a job (an expedition) can't be used; null when it is free.
+		/// </summary>
+		public ErrorInfo CheckUsable(long uid)
+		{
+			awb.awc job = awb.rwr().rws(uid);
+			if (job == null)
+				return null;
+
+			ErrorInfo e = new ErrorInfo();
+			e.guardian_uid = uid;
+			e.message_key = "WARNING_GUARDIAN_ON_EXPEDITION";
+			return e;
+		}
+	}
+}
