@@ -8,6 +8,9 @@ using TelteLor;
 using TelteLor.UI;
 using GarriNex.Popup;
 
+using GuardianDataInfo = A.agw;
+using GuardianItemDataInfo = A.agq;
+
 namespace GarriNex.MainUI
 {
 	public class UI_GuardianEnchantV2 : PopupPanel

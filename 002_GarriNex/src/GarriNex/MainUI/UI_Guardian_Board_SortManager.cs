@@ -1,6 +1,9 @@
 using UnityEngine;
 using System.Collections.Generic;
 
+using GuardianData = A.agw;
+using ItemData = A.agq;
+
 namespace GarriNex.MainUI
 {
     public class UI_Guardian_Board_SortManager : MonoBehaviour

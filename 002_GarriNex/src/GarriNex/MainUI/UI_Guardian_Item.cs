@@ -7,12 +7,14 @@ using TelteLor.Audio;
 
 using GarriNex.Effect;
 
-using GameCore;
 
 using TelteLor.Scene;
-using TelteLor.Specialized;
 
 using GarriNex.SandBox;
+
+using Guardian = A.agw;
+using InventoryItem = A.agq;
+using RefItemData = GarriNex.SandBox.RefItem;
 
 namespace GarriNex.MainUI
 {

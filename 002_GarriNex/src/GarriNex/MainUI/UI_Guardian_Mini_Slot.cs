@@ -5,12 +5,13 @@ using TelteLor;
 
 using li = GarriNex.Effect;
 
-using GameCore;
 
 using TelteLor.Scene;
-using TelteLor.Specialized;
 
 using GarriNex.SandBox;
+
+using Guardian = A.agw;
+using InventoryItem = A.agq;
 
 namespace GarriNex.MainUI
 {

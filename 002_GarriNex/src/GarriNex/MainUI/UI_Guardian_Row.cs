@@ -5,7 +5,8 @@ using TelteLor;
 
 using GarriNex.Effect;
 
-using GameCore;
+
+using UI_Guardian_Desc = GarriNex.MainUI.UI_Guardian_DescBase;
 
 namespace GarriNex.MainUI
 {

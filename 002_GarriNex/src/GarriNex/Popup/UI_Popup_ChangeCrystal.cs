@@ -7,6 +7,8 @@ using GarriNex;
 using GarriNex.SandBox;
 using GarriNex.MainUI;
 
+using Guardian = A.agw;
+
 namespace GarriNex.Popup
 {
   /// <summary>
