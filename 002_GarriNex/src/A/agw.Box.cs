@@ -109,5 +109,28 @@ namespace A
 		{
 			return "ui/guardian/lock_reason_" + reason;
 		}
+
+		/// <summary>
+		/// The class, grade, table id and level as the expedition's sorts read them.
+		/// </summary>
+		public int kfx()
+		{
+			return GetRefRecord().Class;
+		}
+
+		public int kfy()
+		{
+			return GetRefRecord().grade;
+		}
+
+		public int kfw()
+		{
+			return this.ref_id;
+		}
+
+		public int kfn()
+		{
+			return this.level;
+		}
 	}
 }

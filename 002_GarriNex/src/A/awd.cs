@@ -1,0 +1,34 @@
+namespace A
+{
+	/// <summary>
+	/// The guardians a battle takes: the user's deck by uid and the friend's guardian picked for it.
+	/// </summary>
+	public sealed class awd
+	{
+		public static class rxb
+		{
+			static agh.agi friend_guardian;
+
+			/// <summary>
+			/// The friend's guardian picked for the next battle; null when none is.
+			/// </summary>
+			public static void rxc(agh.agi friend)
+			{
+				friend_guardian = friend;
+			}
+
+			/// <summary>
+			/// The user's guardians of the deck's uids, in the deck's order.
+			/// </summary>
+			public static agw[] rxc(long[] guardian_uids)
+			{
+				return GarriNex.GuardianManager.instance.GetGuardiansBySlot(guardian_uids);
+			}
+
+			public static agw rxd()
+			{
+				return friend_guardian != null ? (agw)friend_guardian : null;
+			}
+		}
+	}
+}
