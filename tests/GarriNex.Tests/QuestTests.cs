@@ -150,6 +150,16 @@ namespace GarriNex.Tests
             Assert.Equal((1, 110L), (Me.sus().sln, Me.cash));
             Assert.Equal("already received", Net.Result(client.tcp));
         }
+
+        [Fact]
+        public void TheGameDataGatewayLoadsTheSubQuestMissionsWithTheirProgressAndRefusesTheCompleteRewardEarly()
+        {
+            Assert.Equal("ok", Net.Result(GameData.Instance.LoadDailyQuest));
+            A.SubQuestMissionProgress missions = GameData.Instance.UserControlData.sub_mission_quest;
+            Assert.Equal((10, 1), (missions.sub_quest_mission_sweep_max_count, missions.slot[1].mission_type));
+            Assert.True(missions.sub_quest_mission_midnight > DateTime.UtcNow + GameData.Instance.UserControlData.GetUserTime());
+            Assert.Equal("not completed", Net.Result(GameData.Instance.ReceiveRewardSubQuest));
+        }
     }
 }
 
@@ -171,12 +181,19 @@ namespace GarriNex.Tests
             Assert.Equal((2, 2), (pc.skill_point, pc.active_skills.used_point));
             Assert.Equal("skill locked", Net.Result(r => client.learn_skill_active_req(1, 100004, r)));
             Assert.Equal("ok", Net.Result(r => client.learn_skill_active_req(1, 100002, r)));
-            Assert.Equal("ok", Net.Result(r => client.learn_skill_active_req(1, 100004, r)));
+            A.skill_active_data skill = System.Array.Find(pc.active_skills.GetVisibleSkillList(true), k => k.ref_id == 100004);
+            GarriNex.Popup.UI_Popup_Buy.Spawn_LearnActiveSkill(1, skill, 0);
+            Engine.Step(10);
+            Ui.Tap(GarriNex.Popup.UI_Popup_Buy.instance.btn_ok.transform.position);
+            Net.Wait(() => pc.GetRemainSkillPoint() == 0);
             Assert.Equal(1, System.Array.Find(pc.active_skills.GetVisibleSkillList(true), k => k.ref_id == 100004).GetLevel());
             Assert.Equal((0, 4), (pc.GetRemainSkillPoint(), pc.GetSkillPointInfo().GetPickedPoint()));
             Assert.Equal("not enough skill point", Net.Result(r => client.learn_skill_active_req(1, 100002, r)));
 
-            Assert.Equal("ok", Net.Result(r => client.reset_passive_skill_req(1, r)));
+            GarriNex.Popup.UI_Popup_Buy.Spawn_ResetPassiveSkills();
+            Engine.Step(10);
+            Ui.Tap(GarriNex.Popup.UI_Popup_Buy.instance.btn_ok.transform.position);
+            Net.Wait(() => pc.skill_point == 1);
             Assert.Equal((1, 3, 95L), (pc.skill_point, pc.active_skills.used_point, client.sws().cash));
             Assert.Equal("nothing to reset", Net.Result(r => client.reset_passive_skill_req(1, r)));
 

@@ -20,6 +20,8 @@ namespace GarriNex.Popup
 			ExpandInventory,
 			Decompose,
 			ExpandDecompose,
+			LearnActiveSkill,
+			ResetPassiveSkills,
 		}
 
 		private static UI_Popup_Buy _instance;
@@ -107,6 +109,12 @@ namespace GarriNex.Popup
 			case MsgBoxType.ExpandDecompose:
 				yield return ahb.kxx().ExpandDecomposeSlot(result);
 				break;
+			case MsgBoxType.LearnActiveSkill:
+				yield return ahb.kxx().learn_skill_active_req(ahb.kxx().sws().svf().qzo(), learn_skill_ref_id, result);
+				break;
+			case MsgBoxType.ResetPassiveSkills:
+				yield return ahb.kxx().reset_passive_skill_req(ahb.kxx().sws().svf().qzo(), result);
+				break;
 			}
 			Close();
 			if (result.GetString("result") != "ok")
@@ -147,6 +155,24 @@ namespace GarriNex.Popup
 		{
 			int next = ahb.kxx().sws().GetDecomposeSlotCount() + 1;
 			instance.Open(MsgBoxType.ExpandDecompose, 0, MultiLangTable.GetString("POPUP_TITLE_BUY"), MultiLangTable.GetString("POPUP_EXPAND_DECOMPOSE_SLOT", next), aub.rei().thr("increasing_fee_of_max_decomposing_slot_count") * next);
+		}
+
+		int learn_skill_ref_id;
+
+		/// <summary>
+		/// The skill's next level for skill points (one a level); skill_stone_uid names the stone
+		/// item the skill book was opened with.
+		/// </summary>
+		public static void Spawn_LearnActiveSkill(int count, skill_active_data skill, long skill_stone_uid)
+		{
+			instance.learn_skill_ref_id = skill.GetSkillId();
+			instance.Open(MsgBoxType.LearnActiveSkill, skill_stone_uid, MultiLangTable.GetString("POPUP_TITLE_LEARN_SKILL"), MultiLangTable.GetString("POPUP_LEARN_ACTIVE_SKILL", skill.GetName(), skill.GetLevel() + count), count);
+		}
+
+		// 특성(패시브 스킬) 포인트 초기화 (캐시)
+		public static void Spawn_ResetPassiveSkills()
+		{
+			instance.Open(MsgBoxType.ResetPassiveSkills, 0, MultiLangTable.GetString("POPUP_TITLE_BUY"), MultiLangTable.GetString("POPUP_RESET_PASSIVE_SKILLS"), aub.rei().thr("passive_skill_reset_cash"));
 		}
 	}
 }

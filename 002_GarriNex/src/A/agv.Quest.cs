@@ -1,0 +1,36 @@
+using System;
+
+namespace A
+{
+	/// <summary>
+	/// The sub quests and the user's clock under the names GameData's callers use
+	/// (GameData.Instance.UserControlData).
+	/// </summary>
+	public sealed partial class agv
+	{
+		// 서브 퀘스트 미션 (sus(), suu()와 같은 진행)
+		public SubQuestMissionProgress sub_quest
+		{
+			get { return this.sus(); }
+		}
+
+		public SubQuestMissionProgress sub_mission_quest
+		{
+			get { return this.sus(); }
+		}
+
+		// 일일 퀘스트 (서브 트레인 퀘스트)
+		public SubQuestTrainProgress sub_train_quest
+		{
+			get { return this.sut(); }
+		}
+
+		/// <summary>
+		/// How far the server's clock is ahead of this machine's (UTC).
+		/// </summary>
+		public TimeSpan GetUserTime()
+		{
+			return ahb.kxx().ServerTime - DateTime.UtcNow;
+		}
+	}
+}

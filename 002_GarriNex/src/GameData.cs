@@ -1,0 +1,56 @@
+using System.Collections;
+using TelteLor.MiniJSON;
+
+	/// <summary>
+	/// The user's data and its requests under the name the screens use, on the one game server
+	/// client A.ahb and its session model (A.agv).
+	/// </summary>
+	public class GameData {
+		private static GameData _instance;
+		public static GameData Instance {
+			get {
+				if( _instance == null )
+					_instance = new GameData();
+				return _instance;
+			}
+		}
+
+		public static GameData instance {
+			get { return Instance; }
+		}
+
+		// 유저 데이터 (세션)
+		public A.agv UserControlData {
+			get { return A.ahb.kxx().sws(); }
+		}
+
+		public A.agv get_user() {
+			return A.ahb.kxx().sws();
+		}
+
+		// 서브 퀘스트 (미션과 일일 퀘스트)
+		public IEnumerator LoadSubQuest( JsonDic reply ) {
+			return A.ahb.kxx().kzn( reply );
+		}
+
+		public IEnumerator LoadSubTrainQuest( JsonDic reply ) {
+			return A.ahb.kxx().kzn( reply );
+		}
+
+		/// <summary>
+		/// The sub quest missions, then their progress: counts, the complete reward and the next
+		/// reset. The progress is asked for no mission type, so it sends no missions again.
+		/// </summary>
+		public IEnumerator LoadDailyQuest( JsonDic reply ) {
+			yield return A.ahb.kxx().kzn( reply );
+			if( reply.GetString( "result" ) != "ok" )
+				yield break;
+			reply.Clear();
+			yield return A.ahb.kxx().kyn( 0, reply );
+		}
+
+		// 서브 퀘스트 완료 보상
+		public IEnumerator ReceiveRewardSubQuest( JsonDic reply ) {
+			return A.ahb.kxx().tcp( reply );
+		}
+	}
