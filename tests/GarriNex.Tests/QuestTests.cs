@@ -157,7 +157,8 @@ namespace GarriNex.Tests
             Assert.Equal("ok", Net.Result(GameData.Instance.LoadDailyQuest));
             A.SubQuestMissionProgress missions = GameData.Instance.UserControlData.sub_mission_quest;
             Assert.Equal((10, 1), (missions.sub_quest_mission_sweep_max_count, missions.slot[1].mission_type));
-            Assert.True(missions.sub_quest_mission_midnight > DateTime.UtcNow + GameData.Instance.UserControlData.GetUserTime());
+            DateTime now = DateTime.UtcNow + GameData.Instance.UserControlData.GetUserTime();
+            Assert.True(missions.reset_time > now && GameData.Instance.UserControlData.sub_train_quest.reset_time > now);
             Assert.Equal("not completed", Net.Result(GameData.Instance.ReceiveRewardSubQuest));
         }
     }

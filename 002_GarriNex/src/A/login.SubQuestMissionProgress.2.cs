@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace A
 {
@@ -39,6 +40,30 @@ namespace A
         public int slo { get { return this.complete_reward_type; } }
         public int slp { get { return this.complete_reward_ref_id; } }
         public int slq { get { return this.complete_reward_value; } }
+
+        // UserSubQuest / UserSubMissionQuest (UI_SubQuest): 미션, 완료 보상, 초기화 시각
+        public Dictionary<short, GarriNex.SandBox.SubQuestMission> missions { get { return this.slot; } }
+
+        public Dictionary<short, GarriNex.SandBox.SubMissionQuest> quests
+        {
+            get
+            {
+                Dictionary<short, GarriNex.SandBox.SubMissionQuest> list = new Dictionary<short, GarriNex.SandBox.SubMissionQuest>();
+                foreach (KeyValuePair<short, GarriNex.SandBox.SubQuestMission> pair in this.slot)
+                {
+                    list.Add(pair.Key, pair.Value);
+                }
+                return list;
+            }
+        }
+
+        public int complete_count { get { return this.sll; } }
+        public int max_complete_count { get { return this.slm; } }
+        public int reward_state { get { return this.sln; } }
+        public GarriNex.SandBox.RewardType reward_type { get { return (GarriNex.SandBox.RewardType)this.slo; } }
+        public int reward_ref_id { get { return this.slp; } }
+        public int reward_amount { get { return this.slq; } }
+        public DateTime reset_time { get { return this.sub_quest_mission_midnight; } }
 
         public int sku { get { return this.sll; } }
         public int skv { get { return this.slm; } }

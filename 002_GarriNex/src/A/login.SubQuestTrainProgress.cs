@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace A
 {
-    public sealed class SubQuestTrainProgress : adq
+    public sealed partial class SubQuestTrainProgress : adq
     {
         /// <summary>
         /// These counts are short, not int as in SubQuestMissionProgress, so values above 32767

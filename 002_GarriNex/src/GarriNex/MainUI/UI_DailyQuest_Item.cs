@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System;
 using System.Collections.Generic;
-using GarriNex.ObjectTable;
 using GarriNex.Field;
 using GarriNex.SandBox;
 using GarriNex.Popup;
@@ -81,8 +80,8 @@ namespace GarriNex.MainUI
                 reward_slot.SetupPremiumPoint(reward_value);
                 break;
 			case (int)PayType.Item:
-				ItemTable.Item itemInfo = new ItemTable.Item ();
-				itemInfo.Setup(reward_ref_id, reward_value);
+				A.agq itemInfo = new A.agq ();
+				itemInfo.jwa(reward_ref_id, reward_value);
 				reward_slot.Setup(itemInfo);
 				break;
 			}
@@ -159,7 +158,7 @@ namespace GarriNex.MainUI
 		{
 			sub_train_quest = null;
 			
-			GarriNex.Quest.DailyQuestInfo daily_quest_info = DSAPI.user_quest().daily_quest_info;
+			A.SubQuestTrainProgress daily_quest_info = DSAPI.user_quest().daily_quest_info;
 			
 			// If the dictionary is empty, 0 >= 0 counts as complete and the claim button appears.
 			int max_count = daily_quest_info.sub_train_quest.Count;
@@ -248,7 +247,7 @@ namespace GarriNex.MainUI
 		{
 			InputModule.LayerUp();
 			
-			MiniJSON.JsonDic json_dict = new MiniJSON.JsonDic ();
+			TelteLor.MiniJSON.JsonDic json_dict = new TelteLor.MiniJSON.JsonDic ();
 			yield return DSAPI.user_quest().GetDailyQuestReward(sub_train_quest.slot_index, json_dict);
 
 			InputModule.LayerDown() ;

@@ -6,17 +6,14 @@ using A;
 using TelteLor;
 using TelteLor.Scene;
 using TelteLor.MiniJSON;
-using TelteLor.MiniTween;
 using TelteLor.UI;
 
 
-using GarriNex.Battle;
-using GarriNex.Common;
 using GarriNex.Field;
-using GarriNex.MainMenu;
-using GarriNex.Quest;
-using GarriNex.Shop;
 using GarriNex.SandBox;
+using UserSubQuest = A.SubQuestMissionProgress;
+using UserSubMissionQuest = A.SubQuestMissionProgress;
+using UserSubTrainQuest = A.SubQuestTrainProgress;
 
 namespace GarriNex.MainUI
 {
