@@ -41,6 +41,11 @@ namespace GarriNex.Field
 			}
 		}
 
+		public static void OnRubyChanged(ContentsType contents_type, string name, int ruby)
+		{
+			GA_GarriNexEvent.WriteEvent_Economy_GetRuby_InContents(contents_type, name, ruby);
+		}
+
 		static BattleType ToBattleType(OfflineGameMode mode)
 		{
 			switch (mode)

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using GarriNex.Field;
 
 namespace GarriNex.MainUI
 {
@@ -312,7 +313,7 @@ namespace GarriNex.MainUI
 							if(A.ahb.kxx().sws().sui().tjt(stg_map.ref_id))
 							{
 								// 바로 출격!
-								UI_Stage_Deck_Select.instance.Show(stg_map, A.aga.Normal);
+								UI_Stage_Deck_Select.instance.Show(stg_map, A.OfflineGameMode.Normal);
 							}
 							break;
 						case 21:
@@ -524,7 +525,7 @@ namespace GarriNex.MainUI
 							if(A.ahb.kxx().sws().sui().tjt(stg_map.ref_id))
 							{
 								// 바로 출격!
-								UI_Stage_Deck_Select.instance.Show(stg_map, A.aga.Normal);
+								UI_Stage_Deck_Select.instance.Show(stg_map, A.OfflineGameMode.Normal);
 							}
 							break;
 						case 21:
@@ -622,7 +623,7 @@ namespace GarriNex.MainUI
 						if(A.ahb.kxx().sws().sui().tjt(stg_map.ref_id))
 						{
 							// 바로 출격!
-							UI_Stage_Deck_Select.instance.Show(stg_map, A.aga.Normal);
+							UI_Stage_Deck_Select.instance.Show(stg_map, A.OfflineGameMode.Normal);
 						}
 					}
 					else
