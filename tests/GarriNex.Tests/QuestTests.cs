@@ -104,8 +104,10 @@ namespace GarriNex.Tests
             Net.Battle(12001);
             Assert.Equal("not completed", Net.Result(r => client.GetDailyQuestReward(slot, r)));
             Net.Battle(12001);
+            long cash = Me.cash;
             Assert.Equal("ok", Net.Result(r => client.GetDailyQuestReward(slot, r)));
             Assert.Equal((3, 35L), (Me.sut().train_quest[slot].current_count, Me.friendship_point));
+            Assert.Equal((1, cash + 5), (DSAPI.user_quest().daily_quest_info.recieved_daily_reward, Me.cash));
         }
 
         [Fact]

@@ -160,9 +160,16 @@ namespace A {
 				this.kxm.kcr(recv_info.GetDic("_user_game"));
 				this.kxm.svf().raj(recv_info.GetArray("reward_items"));
 				this.kxm.sut().sml(recv_info.GetArray("_user_sub_train_quest"));
+				this.kxm.sut().ParseDaily(recv_info.GetDic("_user_sub_train_quest_daily"));
 			}
 
 			arg_recv_info.CopyFrom(recv_info);
+		}
+
+		// 일일 퀘스트 (DSAPI.user_quest().daily_quest_info)
+		public SubQuestTrainProgress daily_quest_info
+		{
+			get { return this.kxm.sut(); }
 		}
 	}
 }

@@ -266,6 +266,7 @@ namespace A {
 				this.kxm.sus().slv(recv_info.GetArray("_user_sub_quest_mission"));
 				this.kxm.sut().sml(recv_info.GetArray("_user_sub_train_quest"));
 				this.kxm.sut().sub_quest_train_midnight = DateTime.Parse(recv_info.GetString("sub_quest_train_midnight"));
+				this.kxm.sut().ParseDaily(recv_info.GetDic("_user_sub_train_quest_daily"));
 			}
 
 			arg_recv_info.CopyFrom(recv_info);
