@@ -2,6 +2,7 @@ using UnityEngine;
 using TelteLor;
 using GarriNex.Popup;
 using A;
+using asz = A.atb;
 
 namespace GarriNex.MainUI
 {
