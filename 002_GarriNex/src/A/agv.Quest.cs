@@ -4,7 +4,8 @@ namespace A
 {
 	/// <summary>
 	/// The sub quests and the user's clock under the names GameData's callers use
-	/// (GameData.Instance.UserControlData).
+	/// (GameData.Instance.UserControlData); the expedition, the clock and the screen tip under the
+	/// names of SandBoxManager's callers (savesandbox, uiprocesstip).
 	/// </summary>
 	public sealed partial class agv
 	{
@@ -31,6 +32,21 @@ namespace A
 		public TimeSpan GetUserTime()
 		{
 			return ahb.kxx().ServerTime - DateTime.UtcNow;
+		}
+
+		public avw user_expedition
+		{
+			get { return this.GetExpedition(); }
+		}
+
+		public TimeSpan sandbox_delta_sec
+		{
+			get { return this.GetUserTime(); }
+		}
+
+		public void ForceSetProcessType(GarriNex.SandBox.UIProcessTip tip)
+		{
+			this.kbu(tip);
 		}
 	}
 }

@@ -2,7 +2,6 @@ namespace GarriNex.MainUI
 {
 	using UnityEngine;
 	using System.Collections;
-	using Facebook;
 	using TelteLor.MiniJSON;
 
 	using System.Collections.Generic;
