@@ -24,8 +24,11 @@ namespace GarriNex.SandBox
 			new KeyValuePair<string, Type>("ref_craft", typeof(RefCraft)),
 			new KeyValuePair<string, Type>("ref_const", typeof(A.aub)),
 			new KeyValuePair<string, Type>("ref_daily_attendance_reward", typeof(RefDailyAttendanceReward)),
+			new KeyValuePair<string, Type>("ref_event_attendance", typeof(RefEventAttendance)),
+			new KeyValuePair<string, Type>("ref_event_attendance_reward", typeof(RefEventAttendanceReward)),
 			new KeyValuePair<string, Type>("ref_event_scheduled", typeof(RefEventScheduled)),
 			new KeyValuePair<string, Type>("ref_decomposition", typeof(RefDecomposition)),
+			new KeyValuePair<string, Type>("ref_friend_invitation", typeof(RefFriendInvitation)),
 			new KeyValuePair<string, Type>("ref_game_text", typeof(RefGameText)),
 			new KeyValuePair<string, Type>("ref_guardian", typeof(RefGuardian)),
 			new KeyValuePair<string, Type>("ref_guardian_enchant", typeof(RefGuardianEnchant)),
@@ -72,6 +75,7 @@ namespace GarriNex.SandBox
 			new KeyValuePair<string, Type>("ref_monster", typeof(RefMonster)),
 			new KeyValuePair<string, Type>("ref_base_param", typeof(GarriNex.Field.AMU_BaseParam)),
 			new KeyValuePair<string, Type>("ref_user_conf", typeof(GarriNex.Field.user_conf_ptbl)),
+			new KeyValuePair<string, Type>("ref_vip_benefit", typeof(RefVipBenefit)),
 		};
 
 		Dictionary<string, RefDataTable> tables = new Dictionary<string, RefDataTable>();
