@@ -21,6 +21,8 @@ namespace GarriNex.Popup
 			Decompose,
 			ExpandDecompose,
 			GoblinShopRefresh,
+			LearnActiveSkill,
+			ResetPassiveSkills,
 		}
 
 		private static UI_Popup_Buy _instance;
@@ -111,6 +113,12 @@ namespace GarriNex.Popup
 			case MsgBoxType.GoblinShopRefresh:
 				yield return ahb.kxx().RefreshGoblinShop((byte)item_uid, result);
 				break;
+			case MsgBoxType.LearnActiveSkill:
+				yield return ahb.kxx().learn_skill_active_req(ahb.kxx().sws().svf().qzo(), learn_skill_ref_id, result);
+				break;
+			case MsgBoxType.ResetPassiveSkills:
+				yield return ahb.kxx().reset_passive_skill_req(ahb.kxx().sws().svf().qzo(), result);
+				break;
 			}
 			Close();
 			if (result.GetString("result") != "ok")
@@ -159,6 +167,24 @@ namespace GarriNex.Popup
 			int next = ahb.kxx().sws().svf().tgy().qvn(shop_type).refresh_count + 1;
 			SandBox.RefGoblinShopRefresh.RefGoblinShopRefresh_Record cost = SandBox.RefGoblinShopRefresh.GetInstance().GetRefData(shop_type, next);
 			instance.Open(MsgBoxType.GoblinShopRefresh, shop_type, MultiLangTable.GetString("POPUP_TITLE_BUY"), MultiLangTable.GetString("POPUP_GOBLIN_SHOP_REFRESH"), cost.price);
+		}
+
+		int learn_skill_ref_id;
+
+		/// <summary>
+		/// The skill's next level for skill points (one a level); skill_stone_uid names the stone
+		/// item the skill book was opened with.
+		/// </summary>
+		public static void Spawn_LearnActiveSkill(int count, skill_active_data skill, long skill_stone_uid)
+		{
+			instance.learn_skill_ref_id = skill.GetSkillId();
+			instance.Open(MsgBoxType.LearnActiveSkill, skill_stone_uid, MultiLangTable.GetString("POPUP_TITLE_LEARN_SKILL"), MultiLangTable.GetString("POPUP_LEARN_ACTIVE_SKILL", skill.GetName(), skill.GetLevel() + count), count);
+		}
+
+		// 특성(패시브 스킬) 포인트 초기화 (캐시)
+		public static void Spawn_ResetPassiveSkills()
+		{
+			instance.Open(MsgBoxType.ResetPassiveSkills, 0, MultiLangTable.GetString("POPUP_TITLE_BUY"), MultiLangTable.GetString("POPUP_RESET_PASSIVE_SKILLS"), aub.rei().thr("passive_skill_reset_cash"));
 		}
 	}
 }
