@@ -12,10 +12,13 @@ namespace A
 		{
 			m3_quest,
 			REFORGE_SELECTION,
+			INTERNAL_BUILDING,
+			RIVAL_BUCKETS,
+			STAGE_PVP,
 		}
 
 		private static avr instance;
-		private static readonly Dictionary<avs, int> open_levels = new Dictionary<avs, int> { { avs.m3_quest, 1 }, { avs.REFORGE_SELECTION, 10 } };
+		private static readonly Dictionary<avs, int> open_levels = new Dictionary<avs, int> { { avs.m3_quest, 1 }, { avs.REFORGE_SELECTION, 10 }, { avs.INTERNAL_BUILDING, 5 }, { avs.RIVAL_BUCKETS, 5 }, { avs.STAGE_PVP, 8 } };
 
 		public static avr rtd()
 		{
@@ -31,6 +34,12 @@ namespace A
 		{
 			atj pc = ahb.kxx().sws().svf();
 			return pc != null && pc.qza() >= open_levels[contents];
+		}
+
+		// 콘텐츠가 열리는 레벨
+		public int rtf(avs contents)
+		{
+			return open_levels[contents];
 		}
 	}
 }

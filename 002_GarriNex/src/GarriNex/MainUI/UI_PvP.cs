@@ -36,6 +36,9 @@ namespace GarriNex.MainUI
 			}
 		}
 
+		// 대전 화면에서 시작한 다시보기인가
+		public static bool ReplayInPvp;
+
 		public static bool IsVisible()
 		{
 			if( _instance == null )

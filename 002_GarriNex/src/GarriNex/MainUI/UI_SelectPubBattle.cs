@@ -3,6 +3,8 @@ using TelteLor.UI;
 using UnityEngine;
 using GarriNex.Popup;
 using GarriNex.SandBox;
+using UI_PvP2 = GarriNex.MainUI.UI_PvP;
+using UI_PvP3 = GarriNex.MainUI.UI_PvP;
 
 
 
@@ -143,9 +145,9 @@ public class UI_SelectPubBattle : PopupPanel
 		// Redirects skip the hub, so the main HUD is not hidden and the popup is not shown.
 		case Redirect_Pvp:
 			if( VersionConfig.IsPatchApplied( "renewal_new_pvp" ) )
-				HanoiPhase.instance.StartCoroutine(UI_PvP3.instance.Show());
+				UI_PvP3.instance.Show();
 			else
-				HanoiPhase.instance.StartCoroutine(UI_PvP2.instance.Show());
+				UI_PvP2.instance.Show();
 			redirection = Redirect_non;
 			return;
 
@@ -223,9 +225,9 @@ public class UI_SelectPubBattle : PopupPanel
 		}
 		Hide();
 		if( VersionConfig.IsPatchApplied( "renewal_new_pvp" ) )
-			HanoiPhase.instance.StartCoroutine(UI_PvP3.instance.Show());
+			UI_PvP3.instance.Show();
 		else
-			HanoiPhase.instance.StartCoroutine(UI_PvP2.instance.Show());
+			UI_PvP2.instance.Show();
 	}
 #endregion
 }

@@ -152,5 +152,17 @@ namespace GarriNex.MainUI
 			tip_text.gameObject.SetActive(false);
 			pointer.gameObject.SetActive(false);
 		}
+
+		/// <summary>
+		/// What opens the contents (the level it opens at); empty once they are open.
+		/// </summary>
+		public static string GetUnlockStageCondition(A.avr.avs contents)
+		{
+			if (A.avr.rtd().rte(contents))
+			{
+				return string.Empty;
+			}
+			return MultiLangTable.GetString("CONTENTS_OPEN_LEVEL", A.avr.rtd().rtf(contents));
+		}
 	}
 }
