@@ -158,5 +158,36 @@ namespace GameServer
             pvp["first_attack_change"] = 1 - (int)pvp["first_attack_change"];
             return new JsonObject { ["first_attack_change"] = pvp["first_attack_change"].DeepClone(), ["cash"] = me.Cash };
         }
+
+        /// <summary>
+        /// The scheduled events (rules.events), each with its current or next window: a fixed
+        /// one (open, close), or for a day-of-week event the whole of today when it is one of its
+        /// days, else of the next of its days.
+        /// </summary>
+        public JsonObject get_event_schedule_req(Call c)
+        {
+            JsonArray list = new JsonArray();
+            foreach (JsonNode e in s.Rules["events"].AsArray())
+            {
+                JsonObject info = e.DeepClone().AsObject();
+                if (info["days"] != null)
+                {
+                    JsonArray days = info["days"].AsArray();
+                    DateTime day = s.Now.Date;
+                    while (!days.Any(d => (int)d == (int)day.DayOfWeek)) day = day.AddDays(1);
+                    info["open_time"] = State.Time(day);
+                    info["close_time"] = State.Time(day.AddDays(1));
+                }
+                else
+                {
+                    info["open_time"] = info["open"].DeepClone();
+                    info["close_time"] = info["close"].DeepClone();
+                }
+                info.Remove("open");
+                info.Remove("close");
+                list.Add(info);
+            }
+            return new JsonObject { ["events"] = list };
+        }
     }
 }

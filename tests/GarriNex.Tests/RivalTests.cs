@@ -79,5 +79,17 @@ namespace GarriNex.Tests
             Assert.Equal(900, PvpRanking.GetInstance().GetRankingData(3)[0].Score);
             Assert.Null(PvpRanking.GetInstance().GetRankingData(4));
         }
+
+        [Fact]
+        public void TheEventSchedulesSplitIntoOpenAndClosedByTheServersClock()
+        {
+            Run(EventManager.GetInstance().LoadEventSchedules);
+            EventScheduleInfo[] floors = EventManager.GetInstance().GetEventsByType(53);
+            Assert.Equal(new[] { true, false }, Array.ConvertAll(floors, e => e.IsOpened()));
+
+            EventScheduleInfo day = EventManager.GetInstance().GetEventsByType(51)[0];
+            Assert.Contains((int)day.GetOpenTime().DayOfWeek, day.day_of_week.days);
+            Assert.Equal(day.GetOpenTime().AddDays(1), day.event_schedule.close_time);
+        }
     }
 }

@@ -15,10 +15,13 @@ namespace A
 			INTERNAL_BUILDING,
 			RIVAL_BUCKETS,
 			STAGE_PVP,
+			EVENT_DROPGOLD,
+			EVENT_POWER_OF_GALAXY,
+			EVENT_ESCAPE,
 		}
 
 		private static avr instance;
-		private static readonly Dictionary<avs, int> open_levels = new Dictionary<avs, int> { { avs.m3_quest, 1 }, { avs.REFORGE_SELECTION, 10 }, { avs.INTERNAL_BUILDING, 5 }, { avs.RIVAL_BUCKETS, 5 }, { avs.STAGE_PVP, 8 } };
+		private static readonly Dictionary<avs, int> open_levels = new Dictionary<avs, int> { { avs.m3_quest, 1 }, { avs.REFORGE_SELECTION, 10 }, { avs.INTERNAL_BUILDING, 5 }, { avs.RIVAL_BUCKETS, 5 }, { avs.STAGE_PVP, 8 }, { avs.EVENT_DROPGOLD, 3 }, { avs.EVENT_POWER_OF_GALAXY, 6 }, { avs.EVENT_ESCAPE, 9 } };
 
 		public static avr rtd()
 		{

@@ -4,6 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using A;
 using GarriNex.SandBox;
+using EventInfo = GarriNex.EventScheduleInfo;
 
 namespace GarriNex.MainUI
 {

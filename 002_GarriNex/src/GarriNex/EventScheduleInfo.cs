@@ -1,0 +1,80 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using TelteLor.MiniJSON;
+
+namespace GarriNex
+{
+	/// <summary>
+	/// One scheduled event as the server gives it (get_event_schedule_req): its type, category,
+	/// name and icon texts, the season of its floors, and its window (event_schedule: the map and
+	/// the current or next open and close times). A day-of-week event also holds its days
+	/// (day_of_week).
+	/// </summary>
+	public partial class EventScheduleInfo
+	{
+		public class Schedule
+		{
+			public int map_id;
+			public DateTime open_time;
+			public DateTime close_time;
+		}
+
+		public class DayOfWeekSchedule
+		{
+			public int map_id;
+			public List<int> days = new List<int>();
+		}
+
+		public int ref_id;
+		public int event_type;
+		public int event_category;
+		public int season_id;
+		public string name_text_id;
+		public string icon_text_id;
+		public Schedule event_schedule;
+		public DayOfWeekSchedule day_of_week;
+
+		public EventScheduleInfo(JsonDic info)
+		{
+			ref_id = info.GetInt("ref_id");
+			event_type = info.GetInt("event_type");
+			event_category = info.GetInt("event_category");
+			season_id = info.GetInt("season_id");
+			name_text_id = info.GetString("name_text_id");
+			icon_text_id = info.GetString("icon_text_id");
+			event_schedule = new Schedule();
+			event_schedule.map_id = info.GetInt("map_id");
+			event_schedule.open_time = ParseTime(info.GetString("open_time"));
+			event_schedule.close_time = ParseTime(info.GetString("close_time"));
+			if (info.ContainsKey("days"))
+			{
+				day_of_week = new DayOfWeekSchedule();
+				day_of_week.map_id = info.GetInt("map_id");
+				foreach (object day in info.GetArray("days"))
+				{
+					day_of_week.days.Add(Convert.ToInt32(day));
+				}
+			}
+		}
+
+		static DateTime ParseTime(string time)
+		{
+			return DateTime.ParseExact(time, "yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+		}
+
+		/// <summary>
+		/// Open while the server's clock is within its window.
+		/// </summary>
+		public bool IsOpened()
+		{
+			DateTime now = A.ahb.kxx().ServerTime;
+			return event_schedule.open_time <= now && now < event_schedule.close_time;
+		}
+
+		public DateTime GetOpenTime()
+		{
+			return event_schedule.open_time;
+		}
+	}
+}
