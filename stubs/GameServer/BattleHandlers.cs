@@ -166,7 +166,7 @@ namespace GameServer
             for (int i = (page - 1) * size; i < Math.Min(ranking.Count, page * size); i++)
             {
                 Account a = ranking[i];
-                list.Add(new JsonObject { ["rank"] = i + 1, ["account_id"] = a.Id, ["account_type"] = a.Type, ["nickname"] = a.Nickname, ["best_score"] = a.BestScore });
+                list.Add(new JsonObject { ["rank"] = i + 1, ["account_id"] = a.Id, ["account_type"] = a.Type, ["nickname"] = a.Nickname, ["best_score"] = a.BestScore, ["class_type"] = a.Pcs.Count == 0 ? 0 : a.FindPc(a.LastPlayedPc)["class_type"] });
             }
             return new JsonObject { ["rankers"] = new JsonObject { ["page"] = page, ["total_page"] = pages, ["my_rank"] = RankOf(me), ["list"] = list } };
         }

@@ -1,15 +1,35 @@
+using System.Collections.Generic;
+using TelteLor.MiniJSON;
+
 namespace A
 {
 	/// <summary>
-	/// The challenge mode ranking the user is looking at (agv.sug()).
+	/// The challenge mode ranking the user is looking at (agv.sug()): its page and the page's
+	/// rankers.
 	/// </summary>
 	public sealed class ChallengeRanking
 	{
 		public int page;
 
+		private List<awn> rankers = new List<awn>();
+
 		public void saj(int page)
 		{
 			this.page = page;
+		}
+
+		public List<awn> sak()
+		{
+			return this.rankers;
+		}
+
+		public void sal(JsonDic rankers)
+		{
+			this.rankers = new List<awn>();
+			foreach (JsonDic ranker in rankers.GetArray("list"))
+			{
+				this.rankers.Add(new awn(ranker));
+			}
 		}
 	}
 }

@@ -219,6 +219,7 @@ namespace A
 		public void kdg(JsonDic rankers)
 		{
 			this.rankers = rankers;
+			this.challenge_ranking.sal(rankers);
 		}
 
 		public void kdl(JsonDic user_vip)

@@ -423,7 +423,7 @@ namespace GarriNex.MainUI
 			}
 			// Keeps the shared page record so a failed or empty request can restore or store the
 			// page number.
-			A.awo aMemoryInfo = A.ahb.kxx().sws().sug();
+			A.ChallengeRanking aMemoryInfo = A.ahb.kxx().sws().sug();
 
 			loading.gameObject.SetActive(true);
 			InputModule.LayerUp();
@@ -475,7 +475,7 @@ namespace GarriNex.MainUI
 						loading.gameObject.SetActive(false);
 						// On a server error, the page is taken back from the shared record and the
 						// result string is shown as an alert.
-						current_ranking_page = aMemoryInfo.sak();
+						current_ranking_page = aMemoryInfo.page;
 						updating_ranks = false;
 						InputModule.LayerDown();
 						GarriNex.Popup.UI_Popup.Spawn_CommonAlert(job.GetString("result"));
@@ -527,7 +527,7 @@ namespace GarriNex.MainUI
 					else
 					{
 						loading.gameObject.SetActive(false);
-						current_ranking_page = aMemoryInfo.sak();
+						current_ranking_page = aMemoryInfo.page;
 						updating_ranks = false;
 						InputModule.LayerDown();
 						GarriNex.Popup.UI_Popup.Spawn_CommonAlert(job.GetString("result"));
