@@ -91,5 +91,15 @@ namespace GarriNex.Tests
             Assert.Contains((int)day.GetOpenTime().DayOfWeek, day.day_of_week.days);
             Assert.Equal(day.GetOpenTime().AddDays(1), day.event_schedule.close_time);
         }
+
+        [Fact]
+        public void ThePubsStepsOpenAtTheirLevelsAndTellTheLevelUntilThen()
+        {
+            Assert.Equal(5, A.ahb.kxx().sws().svf().qza());
+            Assert.True(GD_TUTORIAL_STATE.instance.IsCompleted_Part2_Dungeon(GD_TUTORIAL_STATE.TUTORIAL_STEP_PART2_DUNGEON.RIVAL_BUCKETS));
+            Assert.Equal("", MainUI.UI_Tutorial.GetUnlockStageCondition(GD_TUTORIAL_STATE.TUTORIAL_STEP_PART2_DUNGEON.RIVAL_BUCKETS));
+            Assert.False(GD_TUTORIAL_STATE.instance.IsCompleted_Part2_Dungeon(GD_TUTORIAL_STATE.TUTORIAL_STEP_PART2_DUNGEON.STAGE_PVP));
+            Assert.Equal(TelteLor.UI.MultiLangTable.GetString("CONTENTS_OPEN_LEVEL", 8), MainUI.UI_Tutorial.GetUnlockStageCondition(GD_TUTORIAL_STATE.TUTORIAL_STEP_PART2_DUNGEON.STAGE_PVP));
+        }
     }
 }

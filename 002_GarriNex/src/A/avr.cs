@@ -18,10 +18,14 @@ namespace A
 			EVENT_DROPGOLD,
 			EVENT_POWER_OF_GALAXY,
 			EVENT_ESCAPE,
+			ALL_DUNGEON,
+			LAND_SILENCE,
+			LAND_SHADOW,
+			LAND_SHADOW_PREVIEW,
 		}
 
 		private static avr instance;
-		private static readonly Dictionary<avs, int> open_levels = new Dictionary<avs, int> { { avs.m3_quest, 1 }, { avs.REFORGE_SELECTION, 10 }, { avs.INTERNAL_BUILDING, 5 }, { avs.RIVAL_BUCKETS, 5 }, { avs.STAGE_PVP, 8 }, { avs.EVENT_DROPGOLD, 3 }, { avs.EVENT_POWER_OF_GALAXY, 6 }, { avs.EVENT_ESCAPE, 9 } };
+		private static readonly Dictionary<avs, int> open_levels = new Dictionary<avs, int> { { avs.m3_quest, 1 }, { avs.REFORGE_SELECTION, 10 }, { avs.INTERNAL_BUILDING, 5 }, { avs.RIVAL_BUCKETS, 5 }, { avs.STAGE_PVP, 8 }, { avs.EVENT_DROPGOLD, 3 }, { avs.EVENT_POWER_OF_GALAXY, 6 }, { avs.EVENT_ESCAPE, 9 }, { avs.ALL_DUNGEON, 4 }, { avs.LAND_SILENCE, 10 }, { avs.LAND_SHADOW, 15 }, { avs.LAND_SHADOW_PREVIEW, 12 } };
 
 		public static avr rtd()
 		{

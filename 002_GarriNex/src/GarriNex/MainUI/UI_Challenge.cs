@@ -8,6 +8,7 @@ namespace GarriNex.MainUI
 	using System;
 	using System.Collections;
 	using UnityEngine;
+	using UI_Challenge_Ranking = GarriNex.MainUI.UI_NewChallenge_Ranking;
 	public class UI_Challenge : PopupPanel
 	{
 		private static UI_Challenge _instance;

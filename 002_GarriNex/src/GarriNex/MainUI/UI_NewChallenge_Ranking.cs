@@ -252,6 +252,20 @@ namespace GarriNex.MainUI
 			return selected_tab_index;
 		}
 
+		/// <summary>
+		/// The next tab set loads its rankers again, even the tab shown now.
+		/// </summary>
+		public void SetRefresh()
+		{
+			selected_tab_index = -1;
+		}
+
+		public void Setup(RankType rank_type)
+		{
+			this.rank_type = rank_type;
+			SetTab((int)rank_type);
+		}
+
 		// 랭커 재출력...
 		public void RefreshRankers(bool clear_prev_page)
 		{
