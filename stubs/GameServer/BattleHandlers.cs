@@ -14,6 +14,8 @@ namespace GameServer
             return new JsonObject
             {
                 ["challenge_mode_ref_id"] = (int)s.ChallengeMode["ref_id"],
+                ["map_ref_id"] = (int)s.ChallengeMode["map_ref_id"],
+                ["turns"] = (int)s.ChallengeMode["turns"],
                 ["count"] = me.ChallengeCount,
                 ["max_count"] = (int)s.ChallengeMode["max_count"],
                 ["best_score"] = me.BestScore,

@@ -182,7 +182,8 @@ namespace GarriNex.Tests
         public void RechargeRefillsTheCountForCashOnceItIsUsed()
         {
             Login(Areum);
-            Run(r => client.StartChallengeStep1(1, r));
+            GarriNex.SandBox.RefData.GetInstance().LoadAll();
+            Run(r => client.kyq(Me.suf().ryw(), r));
             Assert.Equal("ok", Run(client.RechargeChallengeCountV1).GetString("result"));
             Assert.Equal(5, Me.challenge_mode.GetInt("count"));
             Assert.Equal(90, Me.cash);
