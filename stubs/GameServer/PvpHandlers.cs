@@ -120,8 +120,10 @@ namespace GameServer
             arena["rank"] = rank;
             arena["top_rate"] = rank == 0 ? 0.0 : rank * 100.0 / ranking.Count;
             DateTime reset = DateTime.Parse((string)rule["season_start"], System.Globalization.CultureInfo.InvariantCulture);
-            while (reset <= s.Now) reset = reset.AddDays((int)rule["reset_days"]);
+            int season = 0;
+            for (; reset <= s.Now; season++) reset = reset.AddDays((int)rule["reset_days"]);
             arena["next_reset_time"] = State.Time(reset);
+            arena["season"] = season;
             return new JsonObject
             {
                 ["arena"] = arena,

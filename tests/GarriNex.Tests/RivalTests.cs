@@ -72,6 +72,13 @@ namespace GarriNex.Tests
             Assert.Equal(200.0 / 3, arena.toprate, 6);
             Assert.Equal(17, arena.battle_count);
             Assert.Equal(10, DS.GameConfig.GetInstance().get_exist("pvp_gold_to_change_attack_first"));
+            long season = A.aws.scx().sbw;
+            Assert.Equal(0, A.ahb.kxx().sws().sun().sgb);
+            Run(DS.GameServer.GetInstance().d_pvp_change_first_attack);
+            Assert.Equal(1, A.ahb.kxx().sws().sun().sgb);
+            server.State.ClockOffset = TimeSpan.FromDays(7);
+            Run(DS.GameServer.GetInstance().d_pvp_info);
+            Assert.Equal(season + 1, A.aws.scx().sbw);
 
             Run(r => UserClientCore.instance.Game_Get_RankingData(1, r));
             Assert.Equal(3, PvpRanking.GetInstance().total_user_count);

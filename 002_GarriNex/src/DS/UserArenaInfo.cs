@@ -21,6 +21,13 @@ namespace DS
 		public int reward;
 		public int first_attack_change;
 		public string next_rest_time;
+		public int season;
+
+		// 선공 (1: 내가 먼저 공격한다)
+		public int sgb
+		{
+			get { return first_attack_change; }
+		}
 
 		public void Parse(JsonDic arena)
 		{
@@ -36,6 +43,7 @@ namespace DS
 			reward = arena.GetInt("reward");
 			first_attack_change = arena.GetInt("first_attack_change");
 			next_rest_time = arena.GetString("next_reset_time");
+			season = arena.GetInt("season");
 		}
 	}
 }

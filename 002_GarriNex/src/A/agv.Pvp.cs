@@ -1,0 +1,14 @@
+namespace A
+{
+	/// <summary>
+	/// The user's PvP record of the season (sun(): sgb, who attacks first), as the PvP client
+	/// holds it.
+	/// </summary>
+	public sealed partial class agv
+	{
+		public DS.UserArenaInfo sun()
+		{
+			return DS.GameServer.GetInstance().GetMyInfo().GetArena();
+		}
+	}
+}
