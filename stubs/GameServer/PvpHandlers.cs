@@ -162,6 +162,30 @@ namespace GameServer
         }
 
         /// <summary>
+        /// A PvP battle starts against the matched opponent (an account with a character): the
+        /// character pays the game_config's pvp_rp_to_match ("not enough rp") and the season's
+        /// battles count one more.
+        /// </summary>
+        public JsonObject start_pvp_battle_req(Call c)
+        {
+            Account me = c.Me;
+            Pc pc = me.FindPc(c.Int("pc_uid"));
+            if (!s.Accounts.TryGetValue(c.Str("opponent_account_id") + ":" + c.Str("opponent_account_type"), out Account opponent) || opponent == me || opponent.Pcs.Count == 0) throw new Fail("no such opponent");
+            int cost = (int)s.Rules["pvp"]["game_config"]["pvp_rp_to_match"];
+            pc.Recharge(s);
+            if (pc["rp"] < cost) throw new Fail("not enough rp");
+            if (pc["rp"] >= pc["max_rp"]) pc.LastRpCharged = s.Now;
+            pc["rp"] -= cost;
+            JsonObject pvp = Pvp(me);
+            pvp["battle_count"] = (int)pvp["battle_count"] + 1;
+            return new JsonObject
+            {
+                ["rp_info"] = new JsonObject { ["rp"] = pc["rp"], ["last_rp_charged_time"] = State.Time(pc.LastRpCharged) },
+                ["battle_count"] = pvp["battle_count"].DeepClone()
+            };
+        }
+
+        /// <summary>
         /// The scheduled events (rules.events), each with its current or next window: a fixed
         /// one (open, close), or for a day-of-week event the whole of today when it is one of its
         /// days, else of the next of its days.

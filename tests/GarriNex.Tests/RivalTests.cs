@@ -72,6 +72,10 @@ namespace GarriNex.Tests
             Assert.Equal(200.0 / 3, arena.toprate, 6);
             Assert.Equal(17, arena.battle_count);
             Assert.Equal(10, DS.GameConfig.GetInstance().get_exist("pvp_gold_to_change_attack_first"));
+            int rp = A.ahb.kxx().sws().svf().rp;
+            Run(r => A.ahb.kxx().lct("4100000102", "android", r));
+            Assert.Equal(rp - 2, A.ahb.kxx().sws().svf().rp);
+            Assert.Equal(18, arena.battle_count);
             long season = A.aws.scx().sbw;
             Assert.Equal(0, A.ahb.kxx().sws().sun().sgb);
             Run(DS.GameServer.GetInstance().d_pvp_change_first_attack);
