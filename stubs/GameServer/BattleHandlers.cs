@@ -155,10 +155,11 @@ namespace GameServer
             return Ranking().IndexOf(me) + 1;
         }
 
+        /// <summary>A page of the mode's ranking; ref id 0 asks for the week's ranking (the ranking screen's first tab), the same best scores.</summary>
         public JsonObject get_new_challenge_mode_ranking_req(Call c)
         {
             Account me = c.Me;
-            CheckChallengeMode(c);
+            if (c.Int("challenge_mode_ref_id") != 0) CheckChallengeMode(c);
             int page = c.Int("page");
             int size = (int)s.ChallengeMode["ranking_page_size"];
             List<Account> ranking = Ranking();

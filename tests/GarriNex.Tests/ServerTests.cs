@@ -195,7 +195,7 @@ namespace GarriNex.Tests
         public void RankingPagesAreStoredOnlyWhenServed()
         {
             Login(Areum);
-            Run(r => client.GetChallengeRanking(1, 2, r));
+            Run(r => client.lae(0, 2, r));
             Assert.Equal(2, Me.sug().page);
             List<object> list = Me.rankers.GetArray("list");
             Assert.Equal(new object[] { Areum, Eunji }, list.ConvertAll(x => (object)((JsonDic)x).GetString("account_id")));
