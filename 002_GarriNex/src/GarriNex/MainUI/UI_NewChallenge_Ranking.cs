@@ -31,6 +31,8 @@ namespace GarriNex.MainUI
 		public float begin_distance;
 		public float end_distance;
 		public Texture[] tex_char;
+		// 순위 글자 크기: 999까지, 99,999까지, 그 위
+		public Vector3[] rank_size = new Vector3[3];
 
 		public TextLabel txt_score;
 		public TextLabel txt_top_rate;
