@@ -14,6 +14,8 @@ namespace GameServer
             return new JsonObject
             {
                 ["challenge_mode_ref_id"] = (int)s.ChallengeMode["ref_id"],
+                ["map_ref_id"] = (int)s.ChallengeMode["map_ref_id"],
+                ["turns"] = (int)s.ChallengeMode["turns"],
                 ["count"] = me.ChallengeCount,
                 ["max_count"] = (int)s.ChallengeMode["max_count"],
                 ["best_score"] = me.BestScore,
@@ -153,10 +155,11 @@ namespace GameServer
             return Ranking().IndexOf(me) + 1;
         }
 
+        /// <summary>A page of the mode's ranking; ref id 0 asks for the week's ranking (the ranking screen's first tab), the same best scores.</summary>
         public JsonObject get_new_challenge_mode_ranking_req(Call c)
         {
             Account me = c.Me;
-            CheckChallengeMode(c);
+            if (c.Int("challenge_mode_ref_id") != 0) CheckChallengeMode(c);
             int page = c.Int("page");
             int size = (int)s.ChallengeMode["ranking_page_size"];
             List<Account> ranking = Ranking();
@@ -166,7 +169,7 @@ namespace GameServer
             for (int i = (page - 1) * size; i < Math.Min(ranking.Count, page * size); i++)
             {
                 Account a = ranking[i];
-                list.Add(new JsonObject { ["rank"] = i + 1, ["account_id"] = a.Id, ["account_type"] = a.Type, ["nickname"] = a.Nickname, ["best_score"] = a.BestScore });
+                list.Add(new JsonObject { ["rank"] = i + 1, ["account_id"] = a.Id, ["account_type"] = a.Type, ["nickname"] = a.Nickname, ["best_score"] = a.BestScore, ["class_type"] = a.Pcs.Count == 0 ? 0 : a.FindPc(a.LastPlayedPc)["class_type"] });
             }
             return new JsonObject { ["rankers"] = new JsonObject { ["page"] = page, ["total_page"] = pages, ["my_rank"] = RankOf(me), ["list"] = list } };
         }

@@ -120,8 +120,10 @@ namespace GameServer
             arena["rank"] = rank;
             arena["top_rate"] = rank == 0 ? 0.0 : rank * 100.0 / ranking.Count;
             DateTime reset = DateTime.Parse((string)rule["season_start"], System.Globalization.CultureInfo.InvariantCulture);
-            while (reset <= s.Now) reset = reset.AddDays((int)rule["reset_days"]);
+            int season = 0;
+            for (; reset <= s.Now; season++) reset = reset.AddDays((int)rule["reset_days"]);
             arena["next_reset_time"] = State.Time(reset);
+            arena["season"] = season;
             return new JsonObject
             {
                 ["arena"] = arena,
@@ -157,6 +159,61 @@ namespace GameServer
             JsonObject pvp = Pvp(me);
             pvp["first_attack_change"] = 1 - (int)pvp["first_attack_change"];
             return new JsonObject { ["first_attack_change"] = pvp["first_attack_change"].DeepClone(), ["cash"] = me.Cash };
+        }
+
+        /// <summary>
+        /// A PvP battle starts against the matched opponent (an account with a character): the
+        /// character pays the game_config's pvp_rp_to_match ("not enough rp") and the season's
+        /// battles count one more.
+        /// </summary>
+        public JsonObject start_pvp_battle_req(Call c)
+        {
+            Account me = c.Me;
+            Pc pc = me.FindPc(c.Int("pc_uid"));
+            if (!s.Accounts.TryGetValue(c.Str("opponent_account_id") + ":" + c.Str("opponent_account_type"), out Account opponent) || opponent == me || opponent.Pcs.Count == 0) throw new Fail("no such opponent");
+            int cost = (int)s.Rules["pvp"]["game_config"]["pvp_rp_to_match"];
+            pc.Recharge(s);
+            if (pc["rp"] < cost) throw new Fail("not enough rp");
+            if (pc["rp"] >= pc["max_rp"]) pc.LastRpCharged = s.Now;
+            pc["rp"] -= cost;
+            JsonObject pvp = Pvp(me);
+            pvp["battle_count"] = (int)pvp["battle_count"] + 1;
+            return new JsonObject
+            {
+                ["rp_info"] = new JsonObject { ["rp"] = pc["rp"], ["last_rp_charged_time"] = State.Time(pc.LastRpCharged) },
+                ["battle_count"] = pvp["battle_count"].DeepClone()
+            };
+        }
+
+        /// <summary>
+        /// The scheduled events (rules.events), each with its current or next window: a fixed
+        /// one (open, close), or for a day-of-week event the whole of today when it is one of its
+        /// days, else of the next of its days.
+        /// </summary>
+        public JsonObject get_event_schedule_req(Call c)
+        {
+            JsonArray list = new JsonArray();
+            foreach (JsonNode e in s.Rules["events"].AsArray())
+            {
+                JsonObject info = e.DeepClone().AsObject();
+                if (info["days"] != null)
+                {
+                    JsonArray days = info["days"].AsArray();
+                    DateTime day = s.Now.Date;
+                    while (!days.Any(d => (int)d == (int)day.DayOfWeek)) day = day.AddDays(1);
+                    info["open_time"] = State.Time(day);
+                    info["close_time"] = State.Time(day.AddDays(1));
+                }
+                else
+                {
+                    info["open_time"] = info["open"].DeepClone();
+                    info["close_time"] = info["close"].DeepClone();
+                }
+                info.Remove("open");
+                info.Remove("close");
+                list.Add(info);
+            }
+            return new JsonObject { ["events"] = list };
         }
     }
 }

@@ -72,12 +72,45 @@ namespace GarriNex.Tests
             Assert.Equal(200.0 / 3, arena.toprate, 6);
             Assert.Equal(17, arena.battle_count);
             Assert.Equal(10, DS.GameConfig.GetInstance().get_exist("pvp_gold_to_change_attack_first"));
+            int rp = A.ahb.kxx().sws().svf().rp;
+            Run(r => A.ahb.kxx().lct("4100000102", "android", r));
+            Assert.Equal(rp - 2, A.ahb.kxx().sws().svf().rp);
+            Assert.Equal(18, arena.battle_count);
+            long season = A.aws.scx().sbw;
+            Assert.Equal(0, A.ahb.kxx().sws().sun().sgb);
+            Run(DS.GameServer.GetInstance().d_pvp_change_first_attack);
+            Assert.Equal(1, A.ahb.kxx().sws().sun().sgb);
+            server.State.ClockOffset = TimeSpan.FromDays(7);
+            Run(DS.GameServer.GetInstance().d_pvp_info);
+            Assert.Equal(season + 1, A.aws.scx().sbw);
 
             Run(r => UserClientCore.instance.Game_Get_RankingData(1, r));
             Assert.Equal(3, PvpRanking.GetInstance().total_user_count);
             Assert.Equal("Bora", PvpRanking.GetInstance().GetRankingData(1)[0]._name);
             Assert.Equal(900, PvpRanking.GetInstance().GetRankingData(3)[0].Score);
             Assert.Null(PvpRanking.GetInstance().GetRankingData(4));
+        }
+
+        [Fact]
+        public void TheEventSchedulesSplitIntoOpenAndClosedByTheServersClock()
+        {
+            Run(EventManager.GetInstance().LoadEventSchedules);
+            EventScheduleInfo[] floors = EventManager.GetInstance().GetEventsByType(53);
+            Assert.Equal(new[] { true, false }, Array.ConvertAll(floors, e => e.IsOpened()));
+
+            EventScheduleInfo day = EventManager.GetInstance().GetEventsByType(51)[0];
+            Assert.Contains((int)day.GetOpenTime().DayOfWeek, day.day_of_week.days);
+            Assert.Equal(day.GetOpenTime().AddDays(1), day.event_schedule.close_time);
+        }
+
+        [Fact]
+        public void ThePubsStepsOpenAtTheirLevelsAndTellTheLevelUntilThen()
+        {
+            Assert.Equal(5, A.ahb.kxx().sws().svf().qza());
+            Assert.True(GD_TUTORIAL_STATE.instance.IsCompleted_Part2_Dungeon(GD_TUTORIAL_STATE.TUTORIAL_STEP_PART2_DUNGEON.RIVAL_BUCKETS));
+            Assert.Equal("", MainUI.UI_Tutorial.GetUnlockStageCondition(GD_TUTORIAL_STATE.TUTORIAL_STEP_PART2_DUNGEON.RIVAL_BUCKETS));
+            Assert.False(GD_TUTORIAL_STATE.instance.IsCompleted_Part2_Dungeon(GD_TUTORIAL_STATE.TUTORIAL_STEP_PART2_DUNGEON.STAGE_PVP));
+            Assert.Equal(TelteLor.UI.MultiLangTable.GetString("CONTENTS_OPEN_LEVEL", 8), MainUI.UI_Tutorial.GetUnlockStageCondition(GD_TUTORIAL_STATE.TUTORIAL_STEP_PART2_DUNGEON.STAGE_PVP));
         }
     }
 }

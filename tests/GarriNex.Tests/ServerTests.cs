@@ -182,7 +182,8 @@ namespace GarriNex.Tests
         public void RechargeRefillsTheCountForCashOnceItIsUsed()
         {
             Login(Areum);
-            Run(r => client.StartChallengeStep1(1, r));
+            GarriNex.SandBox.RefData.GetInstance().LoadAll();
+            Run(r => client.kyq(Me.suf().ryw(), r));
             Assert.Equal("ok", Run(client.RechargeChallengeCountV1).GetString("result"));
             Assert.Equal(5, Me.challenge_mode.GetInt("count"));
             Assert.Equal(90, Me.cash);
@@ -194,11 +195,12 @@ namespace GarriNex.Tests
         public void RankingPagesAreStoredOnlyWhenServed()
         {
             Login(Areum);
-            Run(r => client.GetChallengeRanking(1, 2, r));
+            Run(r => client.lae(0, 2, r));
             Assert.Equal(2, Me.sug().page);
             List<object> list = Me.rankers.GetArray("list");
             Assert.Equal(new object[] { Areum, Eunji }, list.ConvertAll(x => (object)((JsonDic)x).GetString("account_id")));
             Assert.Equal(3, Me.rankers.GetInt("my_rank"));
+            Assert.Equal(new[] { 3, 4 }, Me.sug().sak().ConvertAll(r => r.saa()).ToArray());
             Assert.Equal("invalid page", Run(r => client.GetChallengeRanking(1, 3, r)).GetString("result"));
             Assert.Equal(2, Me.sug().page);
         }

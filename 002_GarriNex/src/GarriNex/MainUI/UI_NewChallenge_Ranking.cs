@@ -31,6 +31,8 @@ namespace GarriNex.MainUI
 		public float begin_distance;
 		public float end_distance;
 		public Texture[] tex_char;
+		// 순위 글자 크기: 999까지, 99,999까지, 그 위
+		public Vector3[] rank_size = new Vector3[3];
 
 		public TextLabel txt_score;
 		public TextLabel txt_top_rate;
@@ -252,6 +254,20 @@ namespace GarriNex.MainUI
 			return selected_tab_index;
 		}
 
+		/// <summary>
+		/// The next tab set loads its rankers again, even the tab shown now.
+		/// </summary>
+		public void SetRefresh()
+		{
+			selected_tab_index = -1;
+		}
+
+		public void Setup(RankType rank_type)
+		{
+			this.rank_type = rank_type;
+			SetTab((int)rank_type);
+		}
+
 		// 랭커 재출력...
 		public void RefreshRankers(bool clear_prev_page)
 		{
@@ -423,7 +439,7 @@ namespace GarriNex.MainUI
 			}
 			// Keeps the shared page record so a failed or empty request can restore or store the
 			// page number.
-			A.awo aMemoryInfo = A.ahb.kxx().sws().sug();
+			A.ChallengeRanking aMemoryInfo = A.ahb.kxx().sws().sug();
 
 			loading.gameObject.SetActive(true);
 			InputModule.LayerUp();
@@ -475,7 +491,7 @@ namespace GarriNex.MainUI
 						loading.gameObject.SetActive(false);
 						// On a server error, the page is taken back from the shared record and the
 						// result string is shown as an alert.
-						current_ranking_page = aMemoryInfo.sak();
+						current_ranking_page = aMemoryInfo.page;
 						updating_ranks = false;
 						InputModule.LayerDown();
 						GarriNex.Popup.UI_Popup.Spawn_CommonAlert(job.GetString("result"));
@@ -527,7 +543,7 @@ namespace GarriNex.MainUI
 					else
 					{
 						loading.gameObject.SetActive(false);
-						current_ranking_page = aMemoryInfo.sak();
+						current_ranking_page = aMemoryInfo.page;
 						updating_ranks = false;
 						InputModule.LayerDown();
 						GarriNex.Popup.UI_Popup.Spawn_CommonAlert(job.GetString("result"));
