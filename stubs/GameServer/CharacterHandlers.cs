@@ -84,13 +84,17 @@ namespace GameServer
             System.DateTime last = isEvent ? me.LastEventAttendance : me.LastAttendance;
             if (day > 0 && last.Date == s.Now.Date) throw new Fail("already received today");
             JsonArray rewards = s.Rules[rule].AsArray();
+            if (isEvent) CheckEventAttendance(me, rewards.Count);
             day = day % rewards.Count + 1;
             JsonNode reward = rewards[day - 1];
             me.Gold += (int?)reward["gold"] ?? 0;
             me.Cash += (long?)reward["cash"] ?? 0;
+            if (reward["item"] != null) GiveItem(me, (int)reward["item"], (int?)reward["count"] ?? 1);
             if (isEvent) { me.EventAttendanceDay = day; me.LastEventAttendance = s.Now; }
             else { me.AttendanceDay = day; me.LastAttendance = s.Now; }
-            return new JsonObject { ["attendance_day"] = day, ["_user_game"] = me.UserGame() };
+            JsonObject answer = new JsonObject { ["attendance_day"] = day, ["_user_game"] = me.UserGame() };
+            if (isEvent) answer["event_attendance"] = EventAttendance(me);
+            return answer;
         }
 
         /// <summary>Keeps a client log record (what the user did on a screen) for the account.</summary>

@@ -164,5 +164,43 @@ namespace GameServer
             me.Vip["vip_level"] = Social["vip_points"].AsArray().Count(t => (int)t <= points) - 1;
             return new JsonObject { ["_user_game"] = me.UserGame(), ["user_vip"] = me.Vip.DeepClone() };
         }
+
+        // ---- the new user's login event ----
+
+        /// <summary>
+        /// The event is the new user's: it runs the rules' open_days from the account's creation,
+        /// and each of its days is attended once (no day after the last).
+        /// </summary>
+        void CheckEventAttendance(Account me, int days)
+        {
+            if (s.Now >= EventEnd(me)) throw new Fail("event closed");
+            if (me.EventAttendanceDay >= days) throw new Fail("event completed");
+        }
+
+        DateTime EventEnd(Account me) { return me.Created.Date.AddDays((int)Social["event_attendance"]["open_days"]); }
+
+        /// <summary>The account's record of the event: its day, end, last attendance and whether today's is received.</summary>
+        JsonObject EventAttendance(Account me)
+        {
+            JsonObject ev = Social["event_attendance"].AsObject();
+            return new JsonObject
+            {
+                ["ref_id"] = ev["ref_id"].DeepClone(), ["day"] = me.EventAttendanceDay,
+                ["end"] = State.Time(EventEnd(me)), ["last"] = State.Time(me.LastEventAttendance),
+                ["received_today"] = me.LastEventAttendance.Date == s.Now.Date
+            };
+        }
+
+        /// <summary>An item of the table onto the account's last played character.</summary>
+        void GiveItem(Account me, int refId, int count)
+        {
+            me.FindPc(me.LastPlayedPc).Data["items"].AsArray().Add(new JsonObject { ["item_uid"] = s.NewItemUid(), ["item_ref_id"] = refId, ["count"] = count });
+        }
+    }
+
+    public sealed partial class Account
+    {
+        /// <summary>When the account was made (a seed account without created_days_ago: long before any event).</summary>
+        public DateTime Created;
     }
 }

@@ -186,6 +186,7 @@ namespace GameServer
             LastMapNormal = (int?)a["last_map_ref_id_normal"] ?? 0;
             LastMapTrain = (int?)a["last_map_ref_id_train"] ?? 0;
             LastLogin = s.Now.AddDays(-((int?)a["last_login_days_ago"] ?? 0));
+            Created = a["created_days_ago"] != null ? s.Now.AddDays(-(int)a["created_days_ago"]) : DateTime.MinValue;
             ChallengeCount = (int)a["challenge_count"];
             BestScore = (int?)a["best_score"] ?? 0;
             FriendDataCreated = a["friends"] != null;

@@ -1,8 +1,10 @@
 using System;
+using System.Collections;
 using System.Linq;
 using GarriNex.MainUI;
 using GarriNex.Popup;
 using RenreliaPlugin;
+using TelteLor.MiniJSON;
 using TelteLor.UI;
 using UnityEngine;
 using Xunit;
@@ -152,6 +154,41 @@ namespace GarriNex.Tests
             Tap(package.btn_buy);
             Assert.True(Ui.Until(() => UI_Popup.instance.gameObject.activeSelf));
             Assert.Equal(MultiLangTable.GetString("POPUP_SEND_REQ_ERROR", "purchase limit"), UI_Popup.instance.txt_message.text);
+        }
+
+        static JsonDic Run(Func<JsonDic, IEnumerator> routine)
+        {
+            JsonDic result = new JsonDic();
+            A.ahb.kxx().StartCoroutine(routine(result));
+            Assert.True(Ui.Until(() => result.ContainsKey("result")));
+            return result;
+        }
+
+        [Fact]
+        public void TheLoginEventMarksTheDaysAttendedAndGivesEachDaysRewardOnce()
+        {
+            // Bora's account is a day old: the new user's event is open. The boot attends day 1.
+            GameServer.Account me = server.State.Accounts["4100000102:android"];
+            (int gold, long cash) = (me.Gold, me.Cash);
+            BootAs(4100000102L);
+            UI_NewUserLoginEvent ev = UI_NewUserLoginEvent.instance;
+            Assert.True(Ui.Until(() => UI_Popup_CommonReward.instance.gameObject.activeSelf));
+            Assert.Equal((1, cash + 3), (me.EventAttendanceDay, me.Cash));
+            Assert.Equal(new[] { true, false }, ev.day_items.Take(2).Select(d => d.mark_root.gameObject.activeSelf));
+            Assert.False(ev.btn_close.btn_enable);
+            Tap(UI_Popup_CommonReward.instance.btn_ok);
+            Assert.True(Ui.Until(() => ev.btn_close.btn_enable));
+            Tap(ev.btn_close);
+            Assert.True(Ui.Until(() => !ev.gameObject.activeSelf));
+            Assert.False(UI_NewUserLoginEvent.Check_n_Show());
+
+            Assert.Equal("already received today", Run(r => GarriNex.Net.NetControl.instance.req_ReqDailyEventAttendanceReward(r)).GetString("result"));
+            server.State.ClockOffset = TimeSpan.FromDays(1);
+            Assert.Equal("ok", Run(r => GarriNex.Net.NetControl.instance.req_ReqDailyEventAttendanceReward(r)).GetString("result"));
+            Assert.True(UI_NewUserLoginEvent.Check_n_Show());
+            Assert.True(Ui.Until(() => UI_Popup_CommonReward.instance.gameObject.activeSelf));
+            Assert.Equal(new[] { true, true, false }, ev.day_items.Take(3).Select(d => d.mark_root.gameObject.activeSelf));
+            Assert.Equal((2, gold + 150), (me.EventAttendanceDay, me.Gold));
         }
     }
 }

@@ -9,7 +9,7 @@ namespace A
 	/// enchant level and exp, the stones in its sockets, whether the user has seen it), with what
 	/// the item table says of its ref id. Also named Item, AgqItem, AGameItem by the screens.
 	/// </summary>
-	public sealed class agq
+	public sealed partial class agq
 	{
 		public long item_uid;
 		public int item_ref_id;

@@ -148,6 +148,10 @@ namespace GarriNex
 					server.kyf(result.GetString("result"));
 					yield break;
 				}
+
+				// The login event's day (once a day; its pop-up shows after the main scene opens).
+				result.Clear();
+				yield return GarriNex.Net.NetControl.instance.req_ReqDailyEventAttendanceReward(result);
 			}
 
 			server_login_result = true;

@@ -84,6 +84,10 @@ namespace GarriNex.MainUI
 			// 퀘스트 진행
 			UI_QuestProcess.instance.Check_n_Show();
 
+			// 신규 유저 출석 이벤트 (로그인 직후)
+			if (hint == SceneChangeHint.MoveToMain_Login)
+				UI_NewUserLoginEvent.Check_n_Show();
+
 			// 튜토리얼 (씬 전환이 시작하는 부분)
 			UI_Tutorial.instance.StartTutorial(hint);
 		}

@@ -3,9 +3,9 @@ using System.Collections;
 using System.Collections.Generic;
 using TelteLor;
 using TelteLor.Scene;
-using TelteLor.GameEvent;
 using TelteLor.UI;
 using GarriNex.SandBox;
+using GameitemList = A.agq;
 
 namespace GarriNex.MainUI
 {
@@ -145,7 +145,7 @@ namespace GarriNex.MainUI
 					{
 						// Only inventory types 2 and 4 have an explanation panel. Other rewards
 						// select nothing.
-						switch (item.RewardItem.InventoryType)
+						switch (item.RewardItem != null ? item.RewardItem.InventoryType : 0)
 						{
 							case 2:
 								down_item = item;
@@ -222,7 +222,7 @@ namespace GarriNex.MainUI
 			System.DateTime now = System.DateTime.UtcNow;
 			// Server time is device UTC plus the server offset. With an offset of +30 s, a device
 			// time of 11:59:00 and an event end of 12:00:00, 30 s remain.
-			System.DateTime server_now = now.AddSeconds(SingleTone.instance.get_main_instance().server_time.time_diff.TotalSeconds);
+			System.DateTime server_now = now.AddSeconds((A.ahb.kxx().ServerTime - now).TotalSeconds);
 			System.TimeSpan to_close = System.DateTime.Parse(cur_user_event_attendance.dtEnd) - server_now;
 			if (to_close.TotalSeconds >= 0)
 			{
@@ -278,7 +278,8 @@ namespace GarriNex.MainUI
 			{
 				if (event_attendance.rewarded)
 				{
-					UI_Chat.instance.OnBtnMinus(null);
+					if (UI_Chat.instance != null)
+						UI_Chat.instance.OnBtnMinus(null);
 					instance.Show(event_attendance);
 					return true;
 				}

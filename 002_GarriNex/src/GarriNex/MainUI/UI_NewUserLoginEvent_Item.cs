@@ -1,8 +1,8 @@
 using UnityEngine;
 using TelteLor;
-using TelteLor.GameEvent;
 using TelteLor.UI;
 using GarriNex.SandBox;
+using GameitemList = A.agq;
 
 namespace GarriNex.MainUI
 {

@@ -55,6 +55,10 @@ namespace GarriNex.Net
 				{
 					user.attendance_day = result.GetInt("attendance_day");
 				}
+				if (result.ContainsKey("event_attendance"))
+				{
+					user.record_attendance.Parse(result.GetDic("event_attendance"), true);
+				}
 			}
 		}
 	}

@@ -4,6 +4,11 @@ namespace GarriNex.SandBox
 {
 	public class RefDailyAttendanceReward : RefDataTable
 	{
+		// 보상 종류 (출석 이벤트, 보상 팝업)
+		public const int COM_REWARD_TYPE_GOLD = 10;
+		public const int COM_REWARD_TYPE_CASH = 30;
+		public const int COM_REWARD_TYPE_LIGHT_STONE = 70;
+
 		public Dictionary<string, RefDailyAttendanceReward_Record> table_data	= new Dictionary<string, RefDailyAttendanceReward_Record>();	// 월 별 일차 별로 지급되는 보상
 		public Dictionary<int, List<RefDailyAttendanceReward_Record>> table_data_by_month = new Dictionary<int, List<RefDailyAttendanceReward_Record>>();	// 월별로 1~31날짜에 지급되는 보상
 

@@ -1,0 +1,28 @@
+namespace A
+{
+	/// <summary>
+	/// The item as the reward screens name it (GameitemList): a stock of an item of the table.
+	/// </summary>
+	public sealed partial class agq
+	{
+		public void StockUp(int item_ref_id, int count)
+		{
+			this.jwa(item_ref_id, count);
+		}
+
+		/// <summary>
+		/// Not yet seen by the user (the new mark).
+		/// </summary>
+		public bool is_first_receive
+		{
+			get { return !this.confirmed; }
+			set { this.confirmed = !value; }
+		}
+
+		// 인벤토리 분류 (2 물약, 4 소환석)
+		public int InventoryType
+		{
+			get { return this.jwj(); }
+		}
+	}
+}

@@ -1,0 +1,25 @@
+namespace GarriNex
+{
+	/// <summary>
+	/// The older screens' way to the logged-in session: get_main_instance() is the one session
+	/// model (A.agv) of the one server client.
+	/// </summary>
+	public class SingleTone
+	{
+		static SingleTone _instance;
+		public static SingleTone instance
+		{
+			get
+			{
+				if (_instance == null)
+					_instance = new SingleTone();
+				return _instance;
+			}
+		}
+
+		public A.agv get_main_instance()
+		{
+			return A.ahb.kxx().sws();
+		}
+	}
+}
