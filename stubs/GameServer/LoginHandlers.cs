@@ -85,7 +85,7 @@ namespace GameServer
         {
             Account me = c.Me;
             if (me.Vip == null) return new JsonObject { ["result"] = "no data" };
-            return new JsonObject { ["user_vip"] = me.Vip.DeepClone() };
+            return new JsonObject { ["user_vip"] = UserVip(me) };
         }
 
         public JsonObject load_user_sub_quest_req(Call c)

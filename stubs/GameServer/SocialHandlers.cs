@@ -162,7 +162,19 @@ namespace GameServer
             int points = (int)me.Vip["vip_point"] + ((int?)product["vip_point"] ?? 0);
             me.Vip["vip_point"] = points;
             me.Vip["vip_level"] = Social["vip_points"].AsArray().Count(t => (int)t <= points) - 1;
-            return new JsonObject { ["_user_game"] = me.UserGame(), ["user_vip"] = me.Vip.DeepClone() };
+            return new JsonObject { ["_user_game"] = me.UserGame(), ["user_vip"] = UserVip(me) };
+        }
+
+        /// <summary>The account's VIP record with, per benefit of its level (the rules' vip_benefits), the uses left.</summary>
+        JsonObject UserVip(Account me)
+        {
+            JsonObject vip = me.Vip.DeepClone().AsObject();
+            JsonArray remained = new JsonArray();
+            JsonNode benefits = Social["vip_benefits"][((int)me.Vip["vip_level"]).ToString()];
+            if (benefits != null)
+                foreach (var b in benefits.AsObject()) remained.Add(new JsonObject { ["benefit_type"] = int.Parse(b.Key), ["remained_point"] = b.Value.DeepClone() });
+            vip["remained_point_list"] = remained;
+            return vip;
         }
 
         // ---- the new user's login event ----

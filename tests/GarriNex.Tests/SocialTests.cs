@@ -190,5 +190,29 @@ namespace GarriNex.Tests
             Assert.Equal(new[] { true, true, false }, ev.day_items.Take(3).Select(d => d.mark_root.gameObject.activeSelf));
             Assert.Equal((2, gold + 150), (me.EventAttendanceDay, me.Gold));
         }
+
+        [Fact]
+        public void TheVipScreenShowsTheBenefitsLeftAndEachRanksPointsStillNeeded()
+        {
+            BootAs();
+            // Areum is VIP 1 with 30 points: rank 1's two benefits with their uses left, rank 2 (40 points) shown first.
+            Tap(UI_MenuShortCut.instance.btn_vip);
+            UI_PremiumClub club = UI_PremiumClub.instance;
+            Assert.True(Ui.Until(() => club.gameObject.activeSelf));
+            Assert.Equal(2, club.my_benefit.scroll_root.GetComponentsInChildren<UI_VipBenefit_Info_Item>().Length);
+            UI_VipBenefit_Board board = club.rank_benefit;
+            Assert.Equal("10", board.txt_remain_need.text);
+            Assert.Equal(3002, board.reward_slot.game_item.item_ref_id);
+            Assert.False(board.reward_slot.sold_out.gameObject.activeSelf);
+            Tap(board.btn_next);
+            Assert.Equal("120", board.txt_remain_need.text);
+            Assert.False(board.btn_next.gameObject.activeSelf);
+            Tap(board.btn_prev);
+            Tap(board.btn_prev);
+            // Rank 1 is reached: no points needed, its reward marked received, no rank below.
+            Assert.False(board.txt_remain_need.gameObject.activeSelf);
+            Assert.True(board.reward_slot.sold_out.gameObject.activeSelf);
+            Assert.False(board.btn_prev.gameObject.activeSelf);
+        }
     }
 }

@@ -1,11 +1,18 @@
 namespace A
 {
 	/// <summary>
-	/// The item as the reward screens name it (GameitemList): a stock of an item of the table.
+	/// The item as the reward screens name it (GameitemList, ab_game_item): a stock of an item of
+	/// the table.
 	/// </summary>
 	public sealed partial class agq
 	{
 		public void StockUp(int item_ref_id, int count)
+		{
+			this.jwa(item_ref_id, count);
+		}
+
+		// ab_game_item: 테이블의 아이템으로 (개수만큼)
+		public void SetItemData(int item_ref_id, int count)
 		{
 			this.jwa(item_ref_id, count);
 		}
@@ -21,6 +28,12 @@ namespace A
 
 		// 인벤토리 분류 (2 물약, 4 소환석)
 		public int InventoryType
+		{
+			get { return this.jwj(); }
+		}
+
+		// 설명 창의 분류 (ab_game_item: InventoryType과 같음)
+		public int item_asset_type
 		{
 			get { return this.jwj(); }
 		}

@@ -29,6 +29,14 @@ namespace DS
 		}
 
 		/// <summary>
+		/// The logged-in user's session (the VIP screens read its premium club).
+		/// </summary>
+		public A.agv GetUserData()
+		{
+			return A.ahb.kxx().sws();
+		}
+
+		/// <summary>
 		/// The user's arena record, the PvP settings and the server's clock.
 		/// </summary>
 		public IEnumerator d_pvp_info(JsonDic result)

@@ -39,6 +39,7 @@ namespace GarriNex.MainUI
 			btn_friend.SetCallback(gameObject, "OnBtnFriend");
 			image_notice.SendMessage("InitSingleton");
 			btn_op_guardian.SetCallback(gameObject, "OnBtnOpGuardian");
+			btn_vip.SetCallback(gameObject, "OnBtnVip");
 		}
 
 		public void Show()
@@ -96,6 +97,13 @@ namespace GarriNex.MainUI
 		void OnBtnOpGuardian(TelteLor.UI.ButtonControl b)
 		{
 			UI_OpGuardian.instance.Show();
+		}
+
+		public ButtonControl btn_vip;
+
+		void OnBtnVip(ButtonControl b)
+		{
+			StartCoroutine(UI_PremiumClub.instance.Show());
 		}
 	}
 }

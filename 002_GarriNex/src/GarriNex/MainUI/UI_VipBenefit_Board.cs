@@ -2,7 +2,9 @@ namespace GarriNex.MainUI
 {
 	using TelteLor;
 	using TelteLor.UI;
-	using GameCore;
+	using GameServer = DS.GameServer;
+	using ab_game_item = A.agq;
+	using Scene = TelteLor.Scene;
 	using GarriNex.Popup;
 	using GarriNex.SandBox;
 	using System.Collections.Generic;
