@@ -177,6 +177,59 @@ namespace GameServer
             return vip;
         }
 
+        // ---- messages ----
+
+        /// <summary>Per account key, its mailbox: the seed's messages, each due the rules' hours after the server first lists it.</summary>
+        readonly Dictionary<string, JsonArray> mailboxes = new Dictionary<string, JsonArray>();
+
+        JsonArray Mailbox(Account me)
+        {
+            if (mailboxes.TryGetValue(me.Key, out JsonArray box)) return box;
+            box = new JsonArray();
+            foreach (JsonNode m in (Social["messages"][me.Key] ?? new JsonArray()).AsArray())
+            {
+                JsonObject msg = m.DeepClone().AsObject();
+                msg["expire_time"] = State.Time(s.Now.AddHours((int)msg["expire_hours"]));
+                msg.Remove("expire_hours");
+                msg["read_state"] = 0;
+                box.Add(msg);
+            }
+            return mailboxes[me.Key] = box;
+        }
+
+        public JsonObject load_message_list_req(Call c)
+        {
+            return new JsonObject { ["message_list"] = Mailbox(c.Me).DeepClone() };
+        }
+
+        /// <summary>
+        /// Opens a message: a letter or a sale offer is read; a present gives its reward (param_1:
+        /// 70 gold, 130 cash, 50 the item param_2) once, before it is due, and is then received.
+        /// </summary>
+        public JsonObject open_message_req(Call c)
+        {
+            Account me = c.Me;
+            int id = c.Int("message_id");
+            JsonObject msg = Mailbox(me).Select(m => m.AsObject()).FirstOrDefault(m => (int)m["message_id"] == id);
+            if (msg == null) throw new Fail("no such message");
+            if ((int)msg["category"] == 1)
+            {
+                if ((int)msg["read_state"] == 2) throw new Fail("already received");
+                if (s.Now > DateTime.Parse((string)msg["expire_time"])) throw new Fail("expired");
+                int amount = (int)msg["param_3"];
+                switch ((int)msg["param_1"])
+                {
+                    case 70: me.Gold += amount; break;
+                    case 130: me.Cash += amount; break;
+                    case 50: GiveItem(me, (int)msg["param_2"], amount); break;
+                    default: throw new Fail("unknown reward");
+                }
+                msg["read_state"] = 2;
+            }
+            else if ((int)msg["read_state"] == 0) msg["read_state"] = 1;
+            return new JsonObject { ["message"] = msg.DeepClone(), ["_user_game"] = me.UserGame() };
+        }
+
         // ---- the new user's login event ----
 
         /// <summary>

@@ -214,5 +214,27 @@ namespace GarriNex.Tests
             Assert.True(board.reward_slot.sold_out.gameObject.activeSelf);
             Assert.False(board.btn_prev.gameObject.activeSelf);
         }
+
+        [Fact]
+        public void APresentMessageIsReceivedOnceAndRefusedTheSecondTime()
+        {
+            BootAs();
+            GameServer.Account me = server.State.Accounts["4100000101:android"];
+            Assert.Equal("ok", Run(r => UserSession.instance.RequestMessageList(r)).GetString("result"));
+            UserMessageInfo present = A.ahb.kxx().sws().message_db.Get(2);
+            Assert.Equal((UserMessageDB.MessageRecord.Category.PresentItem, 0), (present.message_category, present.read_state));
+
+            Assert.Equal("ok", Run(r => UserSession.instance.RequestMessageOpen(2, r)).GetString("result"));
+            Assert.Equal((2, 1500), (present.read_state, me.Gold));
+            Assert.Equal(1500, A.ahb.kxx().sws().gold);
+            Assert.Equal("already received", Run(r => UserSession.instance.RequestMessageOpen(2, r)).GetString("result"));
+            Assert.Equal(1500, me.Gold);
+
+            // A letter is only read; a present past its time is refused.
+            Assert.Equal("ok", Run(r => UserSession.instance.RequestMessageOpen(1, r)).GetString("result"));
+            Assert.Equal(1, A.ahb.kxx().sws().message_db.Get(1).read_state);
+            server.State.ClockOffset = TimeSpan.FromDays(4);
+            Assert.Equal("expired", Run(r => UserSession.instance.RequestMessageOpen(3, r)).GetString("result"));
+        }
     }
 }

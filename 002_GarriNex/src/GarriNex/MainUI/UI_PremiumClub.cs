@@ -62,13 +62,13 @@ namespace GarriNex.MainUI
 		}
 
 		/// <summary>
-		/// Asks the server for the user's VIP record, then shows it.
+		/// Asks the server for the user's VIP record, then shows it ("no data": rank 0).
 		/// </summary>
 		public IEnumerator Show()
 		{
 			JsonDic result = new JsonDic();
 			yield return A.ahb.kxx().lbv(result);
-			if (result.GetString("result") != "ok")
+			if (result.GetString("result") != "ok" && result.GetString("result") != "no data")
 			{
 				GarriNex.Popup.UI_Popup.Spawn_CommonSendReqError(result.GetString("result"));
 				yield break;

@@ -1,0 +1,58 @@
+using System;
+using System.Collections;
+using TelteLor.MiniJSON;
+
+namespace GarriNex
+{
+	/// <summary>
+	/// The mail screens' name for the game server client: the user's messages through A.ahb into
+	/// the session's mailbox (A.agv.message_db), and the server's clock.
+	/// </summary>
+	public class UserSession
+	{
+		static UserSession _instance;
+		public static UserSession instance
+		{
+			get
+			{
+				if (_instance == null)
+					_instance = new UserSession();
+				return _instance;
+			}
+		}
+
+		public DateTime server_time
+		{
+			get { return A.ahb.kxx().ServerTime; }
+		}
+
+		/// <summary>
+		/// The user's messages (load_message_list_req).
+		/// </summary>
+		public IEnumerator RequestMessageList(JsonDic result)
+		{
+			yield return A.ahb.kxx().kye("load_message_list_req", new JsonDic(), result);
+			if (result.GetString("result") == "ok")
+			{
+				A.ahb.kxx().sws().message_db.Parse(result.GetArray("message_list"));
+			}
+		}
+
+		/// <summary>
+		/// Opens a message (open_message_req): a letter is read, a present's reward received
+		/// (its totals come back in _user_game); the message comes back with its new state.
+		/// </summary>
+		public IEnumerator RequestMessageOpen(long message_id, JsonDic result)
+		{
+			JsonDic send = new JsonDic();
+			send.Add("message_id", message_id);
+			yield return A.ahb.kxx().kye("open_message_req", send, result);
+			if (result.GetString("result") == "ok")
+			{
+				A.agv user = A.ahb.kxx().sws();
+				user.kcr(result.GetDic("_user_game"));
+				user.message_db.Update(result.GetDic("message"));
+			}
+		}
+	}
+}
