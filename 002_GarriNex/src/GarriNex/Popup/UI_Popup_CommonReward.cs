@@ -53,7 +53,6 @@ namespace GarriNex.Popup
 		}
 
 		List<Reward> rewards = new List<Reward>();
-		ShowType show_type;
 
 		void InitSingleton()
 		{
@@ -73,7 +72,6 @@ namespace GarriNex.Popup
 
 		public void Show(ShowType type, string title)
 		{
-			show_type = type;
 			txt_title.SetText(title);
 
 			for (int i = 0; i < slots.Length; i++)
