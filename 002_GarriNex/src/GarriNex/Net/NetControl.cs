@@ -51,13 +51,14 @@ namespace GarriNex.Net
 			{
 				A.agv user = A.ahb.kxx().sws();
 				user.kcr(result.GetDic("_user_game"));
-				if (result.ContainsKey("attendance_day"))
-				{
-					user.attendance_day = result.GetInt("attendance_day");
-				}
+				// An event's day is the event's record, not the daily attendance's day.
 				if (result.ContainsKey("event_attendance"))
 				{
 					user.record_attendance.Parse(result.GetDic("event_attendance"), true);
+				}
+				else if (result.ContainsKey("attendance_day"))
+				{
+					user.attendance_day = result.GetInt("attendance_day");
 				}
 			}
 		}
