@@ -162,7 +162,110 @@ namespace GameServer
             int points = (int)me.Vip["vip_point"] + ((int?)product["vip_point"] ?? 0);
             me.Vip["vip_point"] = points;
             me.Vip["vip_level"] = Social["vip_points"].AsArray().Count(t => (int)t <= points) - 1;
-            return new JsonObject { ["_user_game"] = me.UserGame(), ["user_vip"] = me.Vip.DeepClone() };
+            return new JsonObject { ["_user_game"] = me.UserGame(), ["user_vip"] = UserVip(me) };
         }
+
+        /// <summary>The account's VIP record with, per benefit of its level (the rules' vip_benefits), the uses left.</summary>
+        JsonObject UserVip(Account me)
+        {
+            JsonObject vip = me.Vip.DeepClone().AsObject();
+            JsonArray remained = new JsonArray();
+            JsonNode benefits = Social["vip_benefits"][((int)me.Vip["vip_level"]).ToString()];
+            if (benefits != null)
+                foreach (var b in benefits.AsObject()) remained.Add(new JsonObject { ["benefit_type"] = int.Parse(b.Key), ["remained_point"] = b.Value.DeepClone() });
+            vip["remained_point_list"] = remained;
+            return vip;
+        }
+
+        // ---- messages ----
+
+        /// <summary>Per account key, its mailbox: the seed's messages, each due the rules' hours after the server first lists it.</summary>
+        readonly Dictionary<string, JsonArray> mailboxes = new Dictionary<string, JsonArray>();
+
+        JsonArray Mailbox(Account me)
+        {
+            if (mailboxes.TryGetValue(me.Key, out JsonArray box)) return box;
+            box = new JsonArray();
+            foreach (JsonNode m in (Social["messages"][me.Key] ?? new JsonArray()).AsArray())
+            {
+                JsonObject msg = m.DeepClone().AsObject();
+                msg["expire_time"] = State.Time(s.Now.AddHours((int)msg["expire_hours"]));
+                msg.Remove("expire_hours");
+                msg["read_state"] = 0;
+                box.Add(msg);
+            }
+            return mailboxes[me.Key] = box;
+        }
+
+        public JsonObject load_message_list_req(Call c)
+        {
+            return new JsonObject { ["message_list"] = Mailbox(c.Me).DeepClone() };
+        }
+
+        /// <summary>
+        /// Opens a message: a letter or a sale offer is read; a present gives its reward (param_1:
+        /// 70 gold, 130 cash, 50 the item param_2) once, before it is due, and is then received.
+        /// </summary>
+        public JsonObject open_message_req(Call c)
+        {
+            Account me = c.Me;
+            int id = c.Int("message_id");
+            JsonObject msg = Mailbox(me).Select(m => m.AsObject()).FirstOrDefault(m => (int)m["message_id"] == id);
+            if (msg == null) throw new Fail("no such message");
+            if ((int)msg["category"] == 1)
+            {
+                if ((int)msg["read_state"] == 2) throw new Fail("already received");
+                if (s.Now > DateTime.Parse((string)msg["expire_time"])) throw new Fail("expired");
+                int amount = (int)msg["param_3"];
+                switch ((int)msg["param_1"])
+                {
+                    case 70: me.Gold += amount; break;
+                    case 130: me.Cash += amount; break;
+                    case 50: GiveItem(me, (int)msg["param_2"], amount); break;
+                    default: throw new Fail("unknown reward");
+                }
+                msg["read_state"] = 2;
+            }
+            else if ((int)msg["read_state"] == 0) msg["read_state"] = 1;
+            return new JsonObject { ["message"] = msg.DeepClone(), ["_user_game"] = me.UserGame() };
+        }
+
+        // ---- the new user's login event ----
+
+        /// <summary>
+        /// The event is the new user's: it runs the rules' open_days from the account's creation,
+        /// and each of its days is attended once (no day after the last).
+        /// </summary>
+        void CheckEventAttendance(Account me, int days)
+        {
+            if (s.Now >= EventEnd(me)) throw new Fail("event closed");
+            if (me.EventAttendanceDay >= days) throw new Fail("event completed");
+        }
+
+        DateTime EventEnd(Account me) { return me.Created.Date.AddDays((int)Social["event_attendance"]["open_days"]); }
+
+        /// <summary>The account's record of the event: its day, end, last attendance and whether today's is received.</summary>
+        JsonObject EventAttendance(Account me)
+        {
+            JsonObject ev = Social["event_attendance"].AsObject();
+            return new JsonObject
+            {
+                ["ref_id"] = ev["ref_id"].DeepClone(), ["day"] = me.EventAttendanceDay,
+                ["end"] = State.Time(EventEnd(me)), ["last"] = State.Time(me.LastEventAttendance),
+                ["received_today"] = me.LastEventAttendance.Date == s.Now.Date
+            };
+        }
+
+        /// <summary>An item of the table onto the account's last played character.</summary>
+        void GiveItem(Account me, int refId, int count)
+        {
+            me.FindPc(me.LastPlayedPc).Data["items"].AsArray().Add(new JsonObject { ["item_uid"] = s.NewItemUid(), ["item_ref_id"] = refId, ["count"] = count });
+        }
+    }
+
+    public sealed partial class Account
+    {
+        /// <summary>When the account was made (a seed account without created_days_ago: long before any event).</summary>
+        public DateTime Created;
     }
 }

@@ -1,8 +1,10 @@
 using System;
+using System.Collections;
 using System.Linq;
 using GarriNex.MainUI;
 using GarriNex.Popup;
 using RenreliaPlugin;
+using TelteLor.MiniJSON;
 using TelteLor.UI;
 using UnityEngine;
 using Xunit;
@@ -152,6 +154,87 @@ namespace GarriNex.Tests
             Tap(package.btn_buy);
             Assert.True(Ui.Until(() => UI_Popup.instance.gameObject.activeSelf));
             Assert.Equal(MultiLangTable.GetString("POPUP_SEND_REQ_ERROR", "purchase limit"), UI_Popup.instance.txt_message.text);
+        }
+
+        static JsonDic Run(Func<JsonDic, IEnumerator> routine)
+        {
+            JsonDic result = new JsonDic();
+            A.ahb.kxx().StartCoroutine(routine(result));
+            Assert.True(Ui.Until(() => result.ContainsKey("result")));
+            return result;
+        }
+
+        [Fact]
+        public void TheLoginEventMarksTheDaysAttendedAndGivesEachDaysRewardOnce()
+        {
+            // Bora's account is a day old: the new user's event is open. The boot attends day 1.
+            GameServer.Account me = server.State.Accounts["4100000102:android"];
+            (int gold, long cash) = (me.Gold, me.Cash);
+            BootAs(4100000102L);
+            UI_NewUserLoginEvent ev = UI_NewUserLoginEvent.instance;
+            Assert.True(Ui.Until(() => UI_Popup_CommonReward.instance.gameObject.activeSelf));
+            Assert.Equal((1, cash + 3), (me.EventAttendanceDay, me.Cash));
+            Assert.Equal(new[] { true, false }, ev.day_items.Take(2).Select(d => d.mark_root.gameObject.activeSelf));
+            Assert.False(ev.btn_close.btn_enable);
+            Tap(UI_Popup_CommonReward.instance.btn_ok);
+            Assert.True(Ui.Until(() => ev.btn_close.btn_enable));
+            Tap(ev.btn_close);
+            Assert.True(Ui.Until(() => !ev.gameObject.activeSelf));
+            Assert.False(UI_NewUserLoginEvent.Check_n_Show());
+
+            Assert.Equal("already received today", Run(r => GarriNex.Net.NetControl.instance.req_ReqDailyEventAttendanceReward(r)).GetString("result"));
+            server.State.ClockOffset = TimeSpan.FromDays(1);
+            Assert.Equal("ok", Run(r => GarriNex.Net.NetControl.instance.req_ReqDailyEventAttendanceReward(r)).GetString("result"));
+            Assert.True(UI_NewUserLoginEvent.Check_n_Show());
+            Assert.True(Ui.Until(() => UI_Popup_CommonReward.instance.gameObject.activeSelf));
+            Assert.Equal(new[] { true, true, false }, ev.day_items.Take(3).Select(d => d.mark_root.gameObject.activeSelf));
+            Assert.Equal((2, gold + 150), (me.EventAttendanceDay, me.Gold));
+        }
+
+        [Fact]
+        public void TheVipScreenShowsTheBenefitsLeftAndEachRanksPointsStillNeeded()
+        {
+            BootAs();
+            // Areum is VIP 1 with 30 points: rank 1's two benefits with their uses left, rank 2 (40 points) shown first.
+            Tap(UI_MenuShortCut.instance.btn_vip);
+            UI_PremiumClub club = UI_PremiumClub.instance;
+            Assert.True(Ui.Until(() => club.gameObject.activeSelf));
+            Assert.Equal(2, club.my_benefit.scroll_root.GetComponentsInChildren<UI_VipBenefit_Info_Item>().Length);
+            UI_VipBenefit_Board board = club.rank_benefit;
+            Assert.Equal("10", board.txt_remain_need.text);
+            Assert.Equal(3002, board.reward_slot.game_item.item_ref_id);
+            Assert.False(board.reward_slot.sold_out.gameObject.activeSelf);
+            Tap(board.btn_next);
+            Assert.Equal("120", board.txt_remain_need.text);
+            Assert.False(board.btn_next.gameObject.activeSelf);
+            Tap(board.btn_prev);
+            Tap(board.btn_prev);
+            // Rank 1 is reached: no points needed, its reward marked received, no rank below.
+            Assert.False(board.txt_remain_need.gameObject.activeSelf);
+            Assert.True(board.reward_slot.sold_out.gameObject.activeSelf);
+            Assert.False(board.btn_prev.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void APresentMessageIsReceivedOnceAndRefusedTheSecondTime()
+        {
+            BootAs();
+            GameServer.Account me = server.State.Accounts["4100000101:android"];
+            Assert.Equal("ok", Run(r => UserSession.instance.RequestMessageList(r)).GetString("result"));
+            UserMessageInfo present = A.ahb.kxx().sws().message_db.Get(2);
+            Assert.Equal((UserMessageDB.MessageRecord.Category.PresentItem, 0), (present.message_category, present.read_state));
+
+            Assert.Equal("ok", Run(r => UserSession.instance.RequestMessageOpen(2, r)).GetString("result"));
+            Assert.Equal((2, 1500), (present.read_state, me.Gold));
+            Assert.Equal(1500, A.ahb.kxx().sws().gold);
+            Assert.Equal("already received", Run(r => UserSession.instance.RequestMessageOpen(2, r)).GetString("result"));
+            Assert.Equal(1500, me.Gold);
+
+            // A letter is only read; a present past its time is refused.
+            Assert.Equal("ok", Run(r => UserSession.instance.RequestMessageOpen(1, r)).GetString("result"));
+            Assert.Equal(1, A.ahb.kxx().sws().message_db.Get(1).read_state);
+            server.State.ClockOffset = TimeSpan.FromDays(4);
+            Assert.Equal("expired", Run(r => UserSession.instance.RequestMessageOpen(3, r)).GetString("result"));
         }
     }
 }
