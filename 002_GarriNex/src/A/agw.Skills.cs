@@ -52,5 +52,16 @@ namespace A
 			}
 			return skills[j - 1];
 		}
+
+		public auz kfq(int j)
+		{
+			return GetSkill(j);
+		}
+
+		// 이름
+		public string svw()
+		{
+			return GetName();
+		}
 	}
 }

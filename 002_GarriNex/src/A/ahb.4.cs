@@ -6,6 +6,7 @@ using GarriNex.SandBox;
 using GarriNex.MainUI;
 using GarriNex.Popup;
 using aga = A.OfflineGameMode;
+using axq = A.SubQuestMissionProgress;
 
 namespace A
 {
@@ -41,7 +42,7 @@ namespace A
                 }
                 else
                 {
-                    awd.rxb.rxc(null);
+                    awd.rxb.rxc((agh.agi)null);
                     session.kcs().jod.jnj(0, 0, string.Empty, string.Empty, 0);
                     yield return kxx().kyk(aga.Raid, 0, string.Empty, string.Empty, 0, res);
                 }
@@ -299,7 +300,7 @@ namespace A
         public IEnumerator EnterChallenge()
         {
             kxx().sws().kcr(null);
-            awd.rxb.rxc(null);
+            awd.rxb.rxc((agh.agi)null);
             string stage_ctrl_key = null;
             TelteLor.InputModule.LayerUp();
             TelteLor.MiniJSON.JsonDic json = new TelteLor.MiniJSON.JsonDic();

@@ -90,5 +90,16 @@ namespace A
 		{
 			return this.tfc();
 		}
+
+		// 슬롯의 장착 아이템 (없으면 null)
+		public agq qvf(int slot)
+		{
+			long item_uid;
+			if (!this.equip_slots.TryGetValue((short)slot, out item_uid))
+			{
+				return null;
+			}
+			return this.qvz(item_uid);
+		}
 	}
 }

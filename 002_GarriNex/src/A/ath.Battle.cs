@@ -87,6 +87,29 @@ namespace A
 			entry["guardian_uid"] = guardian_uid;
 		}
 
+		/// <summary>
+		/// The guardian at a place of the set in use (0 the first), or null.
+		/// </summary>
+		public agw GetSlotGuardian(int index)
+		{
+			List<long> uids = qxf();
+			if (index >= uids.Count)
+			{
+				return null;
+			}
+			return GarriNex.GuardianManager.instance.GetGuardian(uids[index]);
+		}
+
+		public agw tfv()
+		{
+			return GetSlotGuardian(1);
+		}
+
+		public agw tga()
+		{
+			return GetSlotGuardian(2);
+		}
+
 		JsonDic FindGuardianSlot(int slot_set_id, int slot)
 		{
 			if (guardian_slots == null)

@@ -43,6 +43,16 @@ namespace A
 			return this.accepted;
 		}
 
+		// 목표 (없으면 null)
+		public ato rao(int index)
+		{
+			if (index < 0 || index >= this.ram._sub_list.Length)
+			{
+				return null;
+			}
+			return new ato(this.ram._sub_list[index], index < this.sub_counts.Length ? this.sub_counts[index] : 0);
+		}
+
 		// 모든 목표 달성 (보상 받을 수 있음)
 		public bool rap()
 		{

@@ -18,6 +18,31 @@ namespace A
 		}
 
 		/// <summary>
+		/// An event of the game (mission type, map, target) counts the goals of the accepted,
+		/// uncleared quests it matches, up to their goal; a goal with no map or target takes any.
+		/// </summary>
+		public static void sgz(int mission_type, int map_ref_id, int target_ref_id)
+		{
+			axa quest_main = axa.sgz();
+			foreach (atk quest in quest_main.quests.Values)
+			{
+				if (!quest.accepted || quest.cleared)
+				{
+					continue;
+				}
+				for (int i = 0; i < quest.ram._sub_list.Length && i < quest.sub_counts.Length; ++i)
+				{
+					RefQuestSub.RefQuestSub_Record goal = quest.ram._sub_list[i];
+					if (goal.mission_type == mission_type && (goal.assoc_map_ref_id == 0 || goal.assoc_map_ref_id == map_ref_id) && (goal.target_ref_id == 0 || goal.target_ref_id == target_ref_id) && quest.sub_counts[i] < goal.goal_count)
+					{
+						quest.sub_counts[i] += 1;
+						quest.revision += 1;
+					}
+				}
+			}
+		}
+
+		/// <summary>
 		/// Null for a quest the user does not have.
 		/// </summary>
 		public atk tlp(int quest_ref_id)

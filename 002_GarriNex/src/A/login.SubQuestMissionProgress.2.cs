@@ -57,6 +57,27 @@ namespace A
             }
         }
 
+        // sub_quest_v2의 미션 목록
+        public Dictionary<short, GarriNex.SandBox.SubMissionQuest> slb { get { return this.quests; } }
+
+        // 전투 결과: 맵과 대상이 맞는 수락한 미션의 수를 목표까지 올린다
+        public void slu(int map_ref_id, int target_ref_id)
+        {
+            foreach (GarriNex.SandBox.SubQuestMission mission in this.slot.Values)
+            {
+                if (mission.accepted == 1 && mission.map_ref_id == map_ref_id && mission.target_ref_id == target_ref_id && mission.current_count < mission.goal_count)
+                {
+                    mission.current_count += 1;
+                }
+            }
+            this.revision += 1;
+        }
+
+        public void sld(int map_ref_id, int target_ref_id)
+        {
+            this.slu(map_ref_id, target_ref_id);
+        }
+
         public int complete_count { get { return this.sll; } }
         public int max_complete_count { get { return this.slm; } }
         public int reward_state { get { return this.sln; } }

@@ -4,6 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using GarriNex;
 using GarriNex.MainUI;
+using UI_PvP2 = GarriNex.MainUI.UI_PvP;
 using GarriNex.SandBox;
 using static GarriNex.SandBox.RefMap;
 using TelteLor;

@@ -8,6 +8,7 @@ using A;
 using aga = A.OfflineGameMode;
 using GarriNex.Effect;
 using GarriNex.MainUI;
+using UI_PvP2 = GarriNex.MainUI.UI_PvP;
 using GarriNex.SandBox;
 
 namespace GarriNex.Field

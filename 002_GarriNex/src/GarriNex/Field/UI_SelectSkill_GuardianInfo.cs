@@ -19,6 +19,8 @@ namespace GarriNex.Field
 
 		public agw guardian;
 
+		public MeshSprite icon { get { return face; } }
+
 		public void Setup(agw g)
 		{
 			guardian = g;

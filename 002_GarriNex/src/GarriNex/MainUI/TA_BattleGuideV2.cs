@@ -1,7 +1,7 @@
 namespace GarriNex.MainUI
 {
 	using UnityEngine;
-	using GarriNex.SandBox.RefTutorial;
+	using static GarriNex.SandBox.RefTutorial;
 	using GarriNex.Popup;
 	using TelteLor;
 	using GarriNex.SandBox;
@@ -174,7 +174,7 @@ namespace GarriNex.MainUI
 		{
 			if (op == 0)
 			{
-				agw skill = this.skill_selected.tfs();
+				agw skill = this.skill_selected.GetSlotGuardian(0);
 				if (skill == null)
 				{
 					this.EndActor();
@@ -256,7 +256,7 @@ namespace GarriNex.MainUI
 				{
 					break;
 				}
-				agw skill = this.skill_selected.tfs();
+				agw skill = this.skill_selected.GetSlotGuardian(0);
 				if (skill == null)
 				{
 					this.EndActor();

@@ -109,6 +109,11 @@ namespace GarriNex.MainUI
 			UI_Tutorial.instance.ShowTip(RefGameText.GetDesc(msg), target.transform);
 		}
 
+		public void ShowTipGuide(string msg, Transform target)
+		{
+			UI_Tutorial.instance.ShowTip(msg, target);
+		}
+
 		public void ShowTipGuide(int msg, Transform target)
 		{
 			UI_Tutorial.instance.ShowTip(RefGameText.GetDesc(msg), target);
