@@ -8,6 +8,13 @@ namespace A
 	{
 		public int first_time;
 		GarriNex.Field.ACD_ActionData action_data = new GarriNex.Field.ACD_ActionData();
+		avm stage_progress = new avm();
+
+		// 스테이지 진행 (맵별 트로피)
+		public avm sui()
+		{
+			return stage_progress;
+		}
 
 		public GarriNex.Field.ACD_ActionData getActionData()
 		{

@@ -27,6 +27,8 @@ namespace GarriNex.SandBox
 			new KeyValuePair<string, Type>("ref_event_attendance", typeof(RefEventAttendance)),
 			new KeyValuePair<string, Type>("ref_event_attendance_reward", typeof(RefEventAttendanceReward)),
 			new KeyValuePair<string, Type>("ref_event_scheduled", typeof(RefEventScheduled)),
+			new KeyValuePair<string, Type>("ref_event_scheduled_week", typeof(RefEventScheduledWeek)),
+			new KeyValuePair<string, Type>("ref_stage_trophy", typeof(RefStageTrophy)),
 			new KeyValuePair<string, Type>("ref_decomposition", typeof(RefDecomposition)),
 			new KeyValuePair<string, Type>("ref_friend_invitation", typeof(RefFriendInvitation)),
 			new KeyValuePair<string, Type>("ref_game_text", typeof(RefGameText)),
