@@ -24,8 +24,11 @@ namespace GarriNex.SandBox
 			new KeyValuePair<string, Type>("ref_craft", typeof(RefCraft)),
 			new KeyValuePair<string, Type>("ref_const", typeof(A.aub)),
 			new KeyValuePair<string, Type>("ref_daily_attendance_reward", typeof(RefDailyAttendanceReward)),
+			new KeyValuePair<string, Type>("ref_event_attendance", typeof(RefEventAttendance)),
+			new KeyValuePair<string, Type>("ref_event_attendance_reward", typeof(RefEventAttendanceReward)),
 			new KeyValuePair<string, Type>("ref_event_scheduled", typeof(RefEventScheduled)),
 			new KeyValuePair<string, Type>("ref_decomposition", typeof(RefDecomposition)),
+			new KeyValuePair<string, Type>("ref_friend_invitation", typeof(RefFriendInvitation)),
 			new KeyValuePair<string, Type>("ref_game_text", typeof(RefGameText)),
 			new KeyValuePair<string, Type>("ref_guardian", typeof(RefGuardian)),
 			new KeyValuePair<string, Type>("ref_guardian_enchant", typeof(RefGuardianEnchant)),
@@ -76,6 +79,7 @@ namespace GarriNex.SandBox
 			new KeyValuePair<string, Type>("ref_essence", typeof(RefEssence)),
 			new KeyValuePair<string, Type>("ref_goblin_shop_refresh", typeof(RefGoblinShopRefresh)),
 			new KeyValuePair<string, Type>("ref_socket_option_change", typeof(RefSocketOptionChange)),
+			new KeyValuePair<string, Type>("ref_vip_benefit", typeof(RefVipBenefit)),
 		};
 
 		Dictionary<string, RefDataTable> tables = new Dictionary<string, RefDataTable>();
