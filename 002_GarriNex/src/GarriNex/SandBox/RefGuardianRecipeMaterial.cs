@@ -46,7 +46,7 @@ namespace GarriNex.SandBox
 		public class RefGuardianRecipeMaterial_Record : RefDataRecord
 		{
 			public int recipe_ref_id;
-			public int material_type;		// 1: 가디언 2: 아이템
+			public int material_type;		// 300: 조각 (material_ref_id), 그 밖: 정수 (등급 * 100 + 정수 종류)
 			public int material_ref_id;
 			public int material_count;
 		}
