@@ -268,9 +268,28 @@ namespace A
 				added[0] = string.Format("(+{0})", this.enchant);
 		}
 
-		public void GetMainParam(string[] names, string[] values, string[] added)
+		public void GetMainParam(string[] names, string[] values, string[] added = null)
 		{
-			this.GetParamText(names, values, added);
+			this.GetParamText(names, values, added ?? new string[names.Length]);
+		}
+
+		// 기본 능력치 한 줄 ("검 +10")
+		public string mainParam
+		{
+			get
+			{
+				string[] names = new string[3], values = new string[3];
+				this.GetMainParam(names, values);
+				return names[0] + " +" + values[0];
+			}
+		}
+
+		public int quality { get { return this.GetQualityType(); } }
+		public int openedSocketCount { get { return this.socketCount; } }
+
+		public bool IsWeapon()
+		{
+			return this.GetItemData().item_type == (int)STOCK_TYPE.STOCK_WEAPON;
 		}
 
 		// 착용 레벨

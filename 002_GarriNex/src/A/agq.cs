@@ -181,6 +181,8 @@ namespace A
 			public int quality;
 			public int level;
 			public long exp;
+			public int maxLevel;
+			public int socketCount;
 		}
 	}
 }
