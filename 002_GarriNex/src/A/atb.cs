@@ -46,6 +46,23 @@ namespace A
 			return this.items.Find(item => item.juj() == item_uid);
 		}
 
+		// 모든 아이템 (정렬해도 되는 새 목록)
+		public List<agq> GetModuleItems()
+		{
+			return new List<agq>(this.items);
+		}
+
+		// 입고 있는 그 아이템, 아니면 null
+		public agq GetEquipItemFromUniqID(long item_uid)
+		{
+			foreach (agq item in this.tes().Values)
+			{
+				if (item.juj() == item_uid)
+					return item;
+			}
+			return null;
+		}
+
 		public agq GetItem(long item_uid)
 		{
 			return this.qvz(item_uid);
