@@ -62,11 +62,49 @@ namespace GameServer
             if (me.Gold < cost) throw new Fail("not enough gold");
             JsonArray pcItems = me.FindPc(me.LastPlayedPc).Data["items"].AsArray();
             JsonNode[] used = items.Select(u => pcItems.FirstOrDefault(i => Account.Num(i["item_uid"]) == u) ?? throw new Fail("no such item")).ToArray();
+            long gain = GuardianMaterialExp(me, g, mats);
             UseGuardians(me, uid, mats);
             foreach (JsonNode i in used) pcItems.Remove(i);
             me.Gold -= cost;
             g["enchant"] = enchant + n;
+            AddGuardianExp(g, gain);
             return GuardianAnswer(me, g);
+        }
+
+        /// <summary>The exp the material guardians give: each one's exp times its grade's factor, times the
+        /// same element bonus when it shares the target's element, each truncated.</summary>
+        long GuardianMaterialExp(Account me, JsonObject target, long[] mats)
+        {
+            JsonObject t = GuardianRef((int)target["ref_id"]);
+            long gain = 0;
+            foreach (long m in mats)
+            {
+                JsonObject g = me.FindGuardian(m);
+                JsonObject r = GuardianRef((int)g["ref_id"]);
+                double exp = g["exp"] != null ? (long)g["exp"] : 0;
+                JsonNode factor = GuardianRules["material_exp_factors"][((int)r["grade"]).ToString()];
+                if (factor != null) exp *= (double)factor;
+                if ((int)r["element_type"] == (int)t["element_type"]) exp *= (double)GuardianRules["same_element_bonus"];
+                gain += (long)exp;
+            }
+            return gain;
+        }
+
+        /// <summary>Levels up while a level's need (level * guardian_exp_per_level) is reached, up to the grade's
+        /// max level, where the exp stops.</summary>
+        void AddGuardianExp(JsonObject g, long gain)
+        {
+            long exp = (g["exp"] != null ? (long)g["exp"] : 0) + gain;
+            int level = (int)g["level"];
+            int max = (int)GuardianRules["max_levels"][((int)GuardianRef((int)g["ref_id"])["grade"]).ToString()];
+            int per = (int)Expedition["guardian_exp_per_level"];
+            while (level < max && exp >= (long)level * per)
+            {
+                exp -= (long)level * per;
+                level++;
+            }
+            g["level"] = level;
+            g["exp"] = level >= max ? 0 : exp;
         }
 
         /// <summary>Changes a guardian into supply points: the points of its grade and pattern.</summary>
