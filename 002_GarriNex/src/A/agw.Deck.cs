@@ -1,0 +1,66 @@
+using GarriNex.SandBox;
+
+namespace A
+{
+	/// <summary>
+	/// The guardian as the deck screens name it: its level cap, guardian id, grade, deck cost,
+	/// class type and the atlas keys of its board, icon, type, class, stars and lock mark.
+	/// </summary>
+	public sealed partial class agw
+	{
+		public int max_lv
+		{
+			get { return GetMaxLevel(); }
+		}
+
+		public int GetGuardianID()
+		{
+			return GetRefRecord().guardian_id;
+		}
+
+		public int GetGradeData()
+		{
+			return GetRefRecord().grade;
+		}
+
+		public int GetCost()
+		{
+			return GetRefRecord().cost;
+		}
+
+		public int GetGuardianClassType()
+		{
+			return GetRefRecord().class_type;
+		}
+
+		public string GetIconTextureKey()
+		{
+			return GetRefRecord().icon_asset;
+		}
+
+		public string GetGuardianTypeIconTextureKey()
+		{
+			return "guardian_type_" + GetRefRecord().guardian_type;
+		}
+
+		public static string GetBoardKey(int grade)
+		{
+			return "guardian_board_" + grade;
+		}
+
+		public static string GetStarKey(int grade)
+		{
+			return "guardian_star_" + grade;
+		}
+
+		public static string GetClassTypeTextureKey(int class_type)
+		{
+			return "guardian_class_type_" + class_type;
+		}
+
+		public static string GetLockIconTextureKey(int lock_type)
+		{
+			return "guardian_lock_" + lock_type;
+		}
+	}
+}
