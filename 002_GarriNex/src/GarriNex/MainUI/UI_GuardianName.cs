@@ -4,10 +4,11 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-using GameModel;
 using GarriNex.Effect;
-using GarriNex.ScreenFlow;
 using GarriNex.SandBox;
+
+using Guardian = A.agw;
+using GuardianSkill = A.auz;
 
 namespace GarriNex.MainUI
 {
