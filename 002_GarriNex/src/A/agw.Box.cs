@@ -12,6 +12,7 @@ namespace A
 		public int revision;
 		public bool IsChecked;
 		int expression_grade;
+		long exp_gain;
 
 		public RefGuardian.RefGuardian_Record GetRefRecord()
 		{
@@ -131,6 +132,45 @@ namespace A
 		public int kfn()
 		{
 			return this.level;
+		}
+
+		/// <summary>
+		/// The evolution result's names: type, class and grade of the record, the exp rate within
+		/// the level, the exp the last record of this guardian brought.
+		/// </summary>
+		public int GetGuardianType()
+		{
+			return GetRefRecord().guardian_type;
+		}
+
+		public int GetGuardianClass()
+		{
+			return GetRefRecord().Class;
+		}
+
+		public int GetGrade()
+		{
+			return GetRefRecord().grade;
+		}
+
+		public float GetExpRate()
+		{
+			return GetExpRatio();
+		}
+
+		public long GetExpGain()
+		{
+			return this.exp_gain;
+		}
+
+		public static string GetTypeIcon(int guardian_type)
+		{
+			return "ui/guardian/icon_type_" + guardian_type;
+		}
+
+		public static string GetClassIcon(int guardian_class)
+		{
+			return "ui/guardian/icon_class_" + guardian_class;
 		}
 	}
 }

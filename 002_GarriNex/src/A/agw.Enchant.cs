@@ -141,5 +141,16 @@ namespace A
 		{
 			return TelteLor.UI.MultiLangTable.GetString(error_info.message_key);
 		}
+
+		/// <summary>
+		/// All the exp the guardian has had: the needs of the levels below its level and its exp.
+		/// </summary>
+		public long GetTotalExp()
+		{
+			long total = this.exp;
+			for (int lv = 1; lv < this.level; lv++)
+				total += GetNeedExp(lv);
+			return total;
+		}
 	}
 }

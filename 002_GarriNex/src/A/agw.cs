@@ -22,11 +22,14 @@ namespace A
 
 		public void Parse(JsonDic guardian)
 		{
+			bool again = this.ref_id != 0;
+			long total_before = again ? GetTotalExp() : 0;
 			this.guardian_uid = guardian.GetLong("guardian_uid");
 			this.ref_id = guardian.GetInt("ref_id");
 			this.level = guardian.GetInt("level");
 			this.enchant = guardian.GetInt("enchant");
 			this.exp = guardian.GetLong("exp");
+			this.exp_gain = again ? GetTotalExp() - total_before : 0;
 			++this.revision;
 		}
 
