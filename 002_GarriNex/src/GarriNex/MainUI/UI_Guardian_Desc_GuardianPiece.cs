@@ -1,7 +1,5 @@
 using UnityEngine;
 using TelteLor.UI;
-using GarriNex.SB.ShareData;
-using GarriNex.SB.RefGameTables;
 using GarriNex.SandBox;
 
 namespace GarriNex.MainUI
