@@ -112,5 +112,15 @@ namespace GarriNex.Tests
             Assert.False(GD_TUTORIAL_STATE.instance.IsCompleted_Part2_Dungeon(GD_TUTORIAL_STATE.TUTORIAL_STEP_PART2_DUNGEON.STAGE_PVP));
             Assert.Equal(TelteLor.UI.MultiLangTable.GetString("CONTENTS_OPEN_LEVEL", 8), MainUI.UI_Tutorial.GetUnlockStageCondition(GD_TUTORIAL_STATE.TUTORIAL_STEP_PART2_DUNGEON.STAGE_PVP));
         }
+
+        [Fact]
+        public void ThePvpPresentationShowsTheCharactersNameAndLevelForAWhile()
+        {
+            Field.UI_PvP_Present present = Field.UI_PvP_Present.instance;
+            present.Show();
+            Assert.Equal("Areum", present.txt_name.text);
+            Assert.Equal(TelteLor.UI.MultiLangTable.GetString("PVP_PRESENT_LEVEL", 5), present.txt_level.text);
+            Assert.True(Ui.Until(() => !present.gameObject.activeSelf));
+        }
     }
 }
