@@ -5,8 +5,9 @@ using A;
 namespace GarriNex.Field
 {
 	/// <summary>
-	/// The PVP presentation's name tag of the user (the user's name and the character's level), shown when
-	/// the character's presentation reaches its PVP_SpawnUI event and gone after show_time.
+	/// The PVP presentation's name tag of the user (the user's name and the character's level),
+	/// shown when the character's presentation reaches its PVP_SpawnUI event, gone after
+	/// show_time.
 	/// </summary>
 	public class UI_PvP_Present : MonoBehaviour
 	{
