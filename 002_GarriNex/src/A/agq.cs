@@ -64,6 +64,11 @@ namespace A
 			this.jwa(item.item_ref_id, count);
 		}
 
+		public void Set(agq item, int count)
+		{
+			this.jwa(item, count);
+		}
+
 		// 등급
 		public int jwy()
 		{

@@ -63,6 +63,11 @@ namespace A
 			return null;
 		}
 
+		public agq GetItemInfo(long item_uid)
+		{
+			return this.qvz(item_uid);
+		}
+
 		public agq GetItem(long item_uid)
 		{
 			return this.qvz(item_uid);

@@ -13,6 +13,12 @@ namespace A
 			return this.goblin_shop;
 		}
 
+		// 아이템 (가방)
+		public atb GetItemData()
+		{
+			return this.tgp();
+		}
+
 		// 직업 (아이템의 class_type 과 같은 값)
 		public int GetJobId()
 		{

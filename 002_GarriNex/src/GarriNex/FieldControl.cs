@@ -16,6 +16,8 @@ using BattleType_Type = A.OfflineGameMode;
 using CharData = A.atj;
 using PCData = A.atj;
 using MAT_Control = GarriNex.ADX_Control;
+using ItemData = A.atb;
+using ItemInfo = A.agq;
 
 namespace GarriNex
 {
