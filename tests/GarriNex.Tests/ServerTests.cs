@@ -276,6 +276,7 @@ namespace GarriNex.Tests
             Assert.Equal((100L, (short)6), (Me.svf().qzc(), Me.svf().qza()));
             Assert.Equal(120L, Me.battle_result["gold_gained"]);
             Assert.Equal(2, Account(Areum).Trophies[1101011]);
+            Assert.Equal(2, Me.sui().rrp(1101011).rrx);
         }
 
         [Fact]
