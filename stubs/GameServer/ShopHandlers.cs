@@ -86,6 +86,20 @@ namespace GameServer
             return ShopAnswer(c, pc);
         }
 
+        /// <summary>Opens the shop's next locked slot (the slot asked must be it) for the seed's open_slot_cost in cash.</summary>
+        public JsonObject open_goblin_shop_slot_req(Call c)
+        {
+            Pc pc = c.Me.FindPc(c.Me.LastPlayedPc);
+            JsonObject shop = Shop(pc);
+            int opened = (int)shop["opened_slot_index"];
+            if (c.Int("slot") != opened + 1 || opened >= (int)ShopRule["slots"]) throw new Fail("not the next slot");
+            int cost = (int)ShopRule["open_slot_cost"];
+            if (c.Me.Cash < cost) throw new Fail("not enough cash");
+            c.Me.Cash -= cost;
+            shop["opened_slot_index"] = opened + 1;
+            return ShopAnswer(c, pc);
+        }
+
         /// <summary>Draws the shop's products again for the cash of the next refresh; refresh_cost lists them, and past its end there is none left.</summary>
         public JsonObject refresh_goblin_shop_req(Call c)
         {

@@ -95,6 +95,19 @@ namespace GarriNex.Tests
         }
 
         [Fact]
+        public void ShopsLockedSlotOpensForCashFromItsPopup()
+        {
+            Run(r => ahb.kxx().tcz(r));
+            long cash = ahb.kxx().sws().cash;
+            UI_Popup_Buy.Spawn_GoblinShopOpenSlot(1, 4, 1);
+            Engine.Step(30);
+            Tap(UI_Popup_Buy.instance.btn_ok);
+            Assert.True(Ui.Until(() => ahb.kxx().sws().svf().tgy().tfb().opened_slot_index == 4));
+            Assert.Equal(cash - 50, ahb.kxx().sws().cash);
+            Assert.Equal("ok", Run(r => ahb.kxx().BuyGoblinShopItem(1, 4, r)).GetString("result"));
+        }
+
+        [Fact]
         public void ShopRefreshDrawsTheNextProductsForCashUntilNoneIsLeft()
         {
             Run(r => ahb.kxx().tcz(r));

@@ -23,6 +23,15 @@ namespace A {
 			yield return this.ItemRequest("buy_goblin_shop_item_req", send_msg, arg_recv_info);
 		}
 
+		// 잠긴 다음 슬롯 열기 (캐시)
+		public IEnumerator OpenGoblinShopSlot(byte shop_type, short slot, JsonDic arg_recv_info)
+		{
+			JsonDic send_msg = new JsonDic();
+			send_msg.Add("shop_type", (int)shop_type);
+			send_msg.Add("slot", (int)slot);
+			yield return this.ItemRequest("open_goblin_shop_slot_req", send_msg, arg_recv_info);
+		}
+
 		// 상점 새로 고침 (캐시)
 		public IEnumerator RefreshGoblinShop(byte shop_type, JsonDic arg_recv_info)
 		{

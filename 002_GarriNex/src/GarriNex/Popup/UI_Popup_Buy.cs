@@ -21,6 +21,7 @@ namespace GarriNex.Popup
 			Decompose,
 			ExpandDecompose,
 			GoblinShopRefresh,
+			GoblinShopOpenSlot,
 		}
 
 		private static UI_Popup_Buy _instance;
@@ -48,6 +49,8 @@ namespace GarriNex.Popup
 
 		MsgBoxType msg_type;
 		long item_uid;
+		// 상점 슬롯을 열 때의 슬롯
+		short shop_slot;
 
 		void InitSingleton()
 		{
@@ -111,6 +114,9 @@ namespace GarriNex.Popup
 			case MsgBoxType.GoblinShopRefresh:
 				yield return ahb.kxx().RefreshGoblinShop((byte)item_uid, result);
 				break;
+			case MsgBoxType.GoblinShopOpenSlot:
+				yield return ahb.kxx().OpenGoblinShopSlot((byte)item_uid, shop_slot, result);
+				break;
 			}
 			Close();
 			if (result.GetString("result") != "ok")
@@ -159,6 +165,13 @@ namespace GarriNex.Popup
 			int next = ahb.kxx().sws().svf().tgy().qvn(shop_type).refresh_count + 1;
 			SandBox.RefGoblinShopRefresh.RefGoblinShopRefresh_Record cost = SandBox.RefGoblinShopRefresh.GetInstance().GetRefData(shop_type, next);
 			instance.Open(MsgBoxType.GoblinShopRefresh, shop_type, MultiLangTable.GetString("POPUP_TITLE_BUY"), MultiLangTable.GetString("POPUP_GOBLIN_SHOP_REFRESH"), cost.price);
+		}
+
+		// 고블린 상점의 잠긴 슬롯 열기 (캐시)
+		public static void Spawn_GoblinShopOpenSlot(byte shop_type, short slot, int shop_group_id)
+		{
+			instance.shop_slot = slot;
+			instance.Open(MsgBoxType.GoblinShopOpenSlot, shop_type, MultiLangTable.GetString("POPUP_TITLE_BUY"), MultiLangTable.GetString("POPUP_GOBLIN_SHOP_OPEN_SLOT", slot), aub.rei().thr("goblin_shop_open_slot_cost"));
 		}
 	}
 }
