@@ -23,7 +23,8 @@ namespace A
 		public string name { get { return this.GetName(); } }
 		public int category { get { return this.GetItemData().category; } }
 		public int item_type { get { return this.GetItemData().item_type; } }
-		public int itemType { get { return this.GetItemData().item_type; } }
+		// 1: 장비
+		public int itemType { get { return this.GetItemData().category; } }
 		public int item_group { get { return this.GetItemData().item_type; } }
 		public int grade { get { return this.GetItemData().grade; } }
 		public int tier { get { return this.GetItemData().tier; } }
@@ -89,6 +90,30 @@ namespace A
 		public int jur()
 		{
 			return this.GetItemData().max_enchant;
+		}
+
+		/// <summary>
+		/// The item's table values under the enchant screen's names: its enchant money, class and
+		/// part.
+		/// </summary>
+		public class TorInfo
+		{
+			public int money;
+			public int bTriry;
+			public int nEquip;
+		}
+
+		public TorInfo torInfo
+		{
+			get
+			{
+				RefItem.RefItem_Record data = this.GetItemData();
+				TorInfo info = new TorInfo();
+				info.money = data.enchant_money;
+				info.bTriry = data.class_type;
+				info.nEquip = data.item_type;
+				return info;
+			}
 		}
 
 		public int GetEnhanceMax()

@@ -11,6 +11,7 @@ using TelteLor.Scene;
 using A;
 using AgqItem = A.agq;
 using AtjCharData = A.atj;
+using AtcStockpileData = A.atb;
 using GarriNex.Effect;
 using GarriNex.Popup;
 using GarriNex.SandBox;

@@ -79,6 +79,7 @@ namespace GarriNex.SandBox
 			new KeyValuePair<string, Type>("ref_essence", typeof(RefEssence)),
 			new KeyValuePair<string, Type>("ref_goblin_shop_refresh", typeof(RefGoblinShopRefresh)),
 			new KeyValuePair<string, Type>("ref_socket_option_change", typeof(RefSocketOptionChange)),
+			new KeyValuePair<string, Type>("ref_socket_slot_open_cost", typeof(RefSocketSlotOpenCost)),
 			new KeyValuePair<string, Type>("ref_vip_benefit", typeof(RefVipBenefit)),
 		};
 

@@ -67,6 +67,7 @@ namespace GarriNex.SandBox
 			public int socket_effect_1;
 			public int socket_effect_2;
 			public int socket_effect_3;
+			public int enchant_money;	// 강화 재료로 쓸 때의 요금
 
 			public int ItemClass { get { return class_type; } }
 			public int ItemPart { get { return item_type; } }
