@@ -1,0 +1,108 @@
+using UnityEngine;
+using System.Collections;
+using A;
+using TelteLor;
+using TelteLor.UI;
+using TelteLor.MiniJSON;
+using GarriNex.MainUI;
+using GarriNex.SandBox;
+
+namespace GarriNex.Popup
+{
+	/// <summary>
+	/// Asks to buy a shop's product: the item in its slot, its count and price in its coin. OK
+	/// buys it from the shop's slot; a refusal is shown with the common error popup.
+	/// </summary>
+	public class UI_Popup_BuyItem : PopupPanel
+	{
+		private static UI_Popup_BuyItem _instance;
+		public static UI_Popup_BuyItem instance
+		{
+			get
+			{
+				if (_instance == null)
+				{
+					GameObject obj = (GameObject)Instantiate(Resources.Load("ui/UI_Popup_BuyItem", typeof(GameObject)));
+					obj.name = "UI_Popup_BuyItem";
+					_instance = obj.GetComponent<UI_Popup_BuyItem>();
+					MainUI_AttachData.AttachToCamera(_instance);
+					_instance.InitSingleton();
+				}
+				return _instance;
+			}
+		}
+
+		public UI_ItemSlot item_slot;
+		public TextLabel txt_name;
+		public TextLabel txt_count;
+		public TextLabel txt_price;
+		// 골드, 캐시
+		public MeshSprite[] coin_icons;
+		public ButtonControl btn_ok;
+		public ButtonControl btn_cancel;
+
+		byte shop_type;
+		short slot;
+
+		void InitSingleton()
+		{
+			gameObject.SetActive(false);
+			btn_ok.SetCallback(gameObject, "OnBtnOK");
+			btn_cancel.SetCallback(gameObject, "OnBtnCancel");
+		}
+
+		/// <summary>
+		/// The shop item's product (agq.GetShopProduct) names its slot and price.
+		/// </summary>
+		public static void Spawn_BuyGoblinShop(byte shop_type, agq item, UI_Shop.ShopType type)
+		{
+			GoblinShopProduct product = item.GetShopProduct();
+			instance.shop_type = shop_type;
+			instance.slot = product.actual_slot_index;
+			instance.item_slot.Setup(item);
+			instance.txt_name.SetText(item.GetName());
+			instance.txt_count.SetText(product.count.ToString());
+			instance.txt_price.SetText(product.price.ToString("N0"));
+			for (int i = 0; i < instance.coin_icons.Length; ++i)
+				instance.coin_icons[i].gameObject.SetActive(i == product.coin_type - 1);
+			instance.Open();
+		}
+
+		void Open()
+		{
+			if (!gameObject.activeSelf)
+				InputModule.LayerUp();
+			BaseControl.SetInputLayer(transform, InputModule.layer);
+			gameObject.SetActive(true);
+			FadeIn();
+		}
+
+		void Close()
+		{
+			InputModule.LayerDown();
+			FadeOut();
+		}
+
+		void OnFadeEnd(bool is_fade_out)
+		{
+			if (is_fade_out)
+				gameObject.SetActive(false);
+		}
+
+		void OnBtnCancel(ButtonControl b)
+		{
+			Close();
+		}
+
+		IEnumerator OnBtnOK(ButtonControl b)
+		{
+			JsonDic result = new JsonDic();
+			yield return ahb.kxx().BuyGoblinShopItem(shop_type, slot, result);
+			Close();
+			if (result.GetString("result") != "ok")
+			{
+				UI_Popup.Spawn_CommonSendReqError(result.GetString("result"));
+			}
+		}
+	}
+}
