@@ -23,6 +23,7 @@ namespace GarriNex.Popup
 			GoblinShopRefresh,
 			LearnActiveSkill,
 			ResetPassiveSkills,
+			GoblinShopOpenSlot,
 		}
 
 		private static UI_Popup_Buy _instance;
@@ -50,6 +51,8 @@ namespace GarriNex.Popup
 
 		MsgBoxType msg_type;
 		long item_uid;
+		// 상점 슬롯을 열 때의 슬롯
+		short shop_slot;
 
 		void InitSingleton()
 		{
@@ -119,6 +122,9 @@ namespace GarriNex.Popup
 			case MsgBoxType.ResetPassiveSkills:
 				yield return ahb.kxx().reset_passive_skill_req(ahb.kxx().sws().svf().qzo(), result);
 				break;
+			case MsgBoxType.GoblinShopOpenSlot:
+				yield return ahb.kxx().OpenGoblinShopSlot((byte)item_uid, shop_slot, result);
+				break;
 			}
 			Close();
 			if (result.GetString("result") != "ok")
@@ -185,6 +191,13 @@ namespace GarriNex.Popup
 		public static void Spawn_ResetPassiveSkills()
 		{
 			instance.Open(MsgBoxType.ResetPassiveSkills, 0, MultiLangTable.GetString("POPUP_TITLE_BUY"), MultiLangTable.GetString("POPUP_RESET_PASSIVE_SKILLS"), aub.rei().thr("passive_skill_reset_cash"));
+		}
+
+		// 고블린 상점의 잠긴 슬롯 열기 (캐시)
+		public static void Spawn_GoblinShopOpenSlot(byte shop_type, short slot, int shop_group_id)
+		{
+			instance.shop_slot = slot;
+			instance.Open(MsgBoxType.GoblinShopOpenSlot, shop_type, MultiLangTable.GetString("POPUP_TITLE_BUY"), MultiLangTable.GetString("POPUP_GOBLIN_SHOP_OPEN_SLOT", slot), aub.rei().thr("goblin_shop_open_slot_cost"));
 		}
 	}
 }
