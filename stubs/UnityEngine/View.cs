@@ -80,7 +80,7 @@ namespace UnityEngine
                     Type t = ComponentType(n.GetString());
                     if (t != null && !go.components.Exists(c => c.GetType() == t)) go.AddComponent(t);
                 }
-            if (holds != null && !holds.IsAbstract && go.GetComponent(holds) == null) go.AddComponent(holds);
+            if (holds != null && holds != typeof(GameObject) && !holds.IsAbstract && go.GetComponent(holds) == null) go.AddComponent(holds);
             if (go.components.Exists(IsButton) && go.GetComponent<Collider>() == null) go.AddComponent<BoxCollider>();
             foreach (Component c in go.components.ToArray())
                 if (c is MonoBehaviour) Fill(c, c.transform, entry, depth);
@@ -119,6 +119,24 @@ namespace UnityEngine
                     Child(entry, f.Name, out JsonElement child);
                     Fill(v, Build(f.Name, child, tr, null, depth + 1).transform, child, depth + 1);
                 }
+                else if (et != null && et.IsClass && et.IsSerializable && !typeof(Object).IsAssignableFrom(et) && et != typeof(string)
+                    && et.GetConstructor(Type.EmptyTypes) != null && (v == null || ((Array)v).Length == 0) && depth < MaxDepth)
+                {
+                    // An array of plain serialized objects: element i's parts are children of a child "field[i]".
+                    int n = entry.TryGetProperty("arrays", out JsonElement arrays) && arrays.TryGetProperty(f.Name, out JsonElement len) ? len.GetInt32() : 0;
+                    if (n == 0) continue;
+                    Array a = Array.CreateInstance(et, n);
+                    for (int i = 0; i < n; i++)
+                    {
+                        string name = f.Name + "[" + i + "]";
+                        if (!Child(entry, name, out JsonElement child)) Child(entry, f.Name, out child);
+                        object element = Activator.CreateInstance(et);
+                        Serialized.FillDefaults(element, depth + 1);
+                        Fill(element, Build(name, none, tr, null, depth + 1).transform, child, depth + 1);
+                        a.SetValue(element, i);
+                    }
+                    f.SetValue(c, a);
+                }
                 else if (et != null && typeof(Object).IsAssignableFrom(et) && (v == null || ((Array)v).Length == 0))
                 {
                     int n = entry.TryGetProperty("arrays", out JsonElement arrays) && arrays.TryGetProperty(f.Name, out JsonElement len) ? len.GetInt32() : 0;
@@ -144,7 +162,7 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>A plain value the file gives: a number, text, truth value or [x, y, z], or an array of them.</summary>
+        /// <summary>A plain value the file gives: a number, text, truth value, [x, y] or [x, y, z], or an array of them.</summary>
         static object Value(JsonElement e, Type t)
         {
             if (t.IsArray)
@@ -154,6 +172,7 @@ namespace UnityEngine
                 return a;
             }
             if (t == typeof(Vector3)) return new Vector3(e[0].GetSingle(), e[1].GetSingle(), e[2].GetSingle());
+            if (t == typeof(Vector2)) return new Vector2(e[0].GetSingle(), e[1].GetSingle());
             return JsonSerializer.Deserialize(e.GetRawText(), t);
         }
 
