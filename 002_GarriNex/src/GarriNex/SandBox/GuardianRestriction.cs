@@ -4,7 +4,8 @@ namespace GarriNex.SandBox
 {
 	/// <summary>
 	/// Guardians that may not be used for now, by their base guardian id, each with its reason
-	/// (the reason's icon marks the slot).
+	/// (the reason's icon marks the slot). The deck screens call it GuardianLockManager and the
+	/// reason the lock's type.
 	/// </summary>
 	public class GuardianRestriction
 	{
@@ -12,20 +13,39 @@ namespace GarriNex.SandBox
 		{
 			public int guardian_id;
 			public int reason;
+
+			public int type
+			{
+				get { return reason; }
+			}
+		}
+
+		public sealed class LockInfo : RestrictionInfo
+		{
 		}
 
 		static GuardianRestriction instance = new GuardianRestriction();
 
-		Dictionary<int, RestrictionInfo> infos = new Dictionary<int, RestrictionInfo>();
+		Dictionary<int, LockInfo> infos = new Dictionary<int, LockInfo>();
 
 		public static GuardianRestriction Get()
 		{
 			return instance;
 		}
 
+		public static GuardianRestriction GetInstance()
+		{
+			return instance;
+		}
+
 		public RestrictionInfo GetRestrictionInfo(int guardian_id)
 		{
-			RestrictionInfo r;
+			return GetLock(guardian_id);
+		}
+
+		public LockInfo GetLock(int guardian_id)
+		{
+			LockInfo r;
 			infos.TryGetValue(guardian_id, out r);
 			return r;
 		}
