@@ -63,6 +63,19 @@ namespace GarriNex.Tests
         }
 
         [Fact]
+        public void TheFurthestStageClearedReachesTheStageAchievements()
+        {
+            GarriNex.SandBox.RefData.GetInstance().LoadAll();
+            // The second normal stage won (a trophy), the first not: the furthest cleared counts.
+            A.ahb.kxx().sws().sui().rrq(1101012, 1);
+            Assert.Equal(2, GarriNex.GameLogic.UserInfoManager.GetInstance().GetUserInfo().GetStageInfo().GetMaxStageNo());
+            Assert.Equal(1, GarriNex.GameLogic.ConquerManager.Instance.GetConquerStep(110100, 1));
+            A.ahb.kxx().StartCoroutine(GoogleGame_Achievements._Process_Achievements());
+            Engine.Step(200);
+            Assert.Equal(2, GooglePlayGames.Achievements[Stage10].CurrentSteps);
+        }
+
+        [Fact]
         public void AHandledExceptionReachesTheCrashReporterWithTheCustomFieldsOfTheTime()
         {
             Crash.Initialize();
