@@ -6,7 +6,7 @@ namespace A
 	/// <summary>
 	/// One skill of a character: its table record and the level learned (0: not learned yet).
 	/// </summary>
-	public sealed class skill_active_data : adq
+	public sealed partial class skill_active_data : adq
 	{
 		public RefSkillActive.RefSkillActive_Record ref_data;
 		public int skill_level;

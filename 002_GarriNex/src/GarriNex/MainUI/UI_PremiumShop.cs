@@ -15,7 +15,7 @@ namespace GarriNex.MainUI
 	/// platform store's payment, then given by the server. Its products' prices are the platform
 	/// store's, loaded once.
 	/// </summary>
-	public class UI_PremiumShop : PopupPanel, RENRELIAPayment.RENRELIAProductInfosCB, RENRELIAPayment.RENRELIAPurchaseCB
+	public partial class UI_PremiumShop : PopupPanel, RENRELIAPayment.RENRELIAProductInfosCB, RENRELIAPayment.RENRELIAPurchaseCB
 	{
 		private static UI_PremiumShop _instance;
 		public static UI_PremiumShop instance

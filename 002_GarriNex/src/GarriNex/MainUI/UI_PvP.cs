@@ -8,7 +8,7 @@ using GarriNex.SandBox;
 namespace GarriNex.MainUI
 {
 
-	public class UI_PvP : TelteLor.UI.PopupPanel 
+	public partial class UI_PvP : TelteLor.UI.PopupPanel 
 	{
 		static UI_PvP _instance;
 		public static UI_PvP instance

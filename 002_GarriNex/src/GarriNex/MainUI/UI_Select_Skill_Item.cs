@@ -26,10 +26,10 @@ namespace GarriNex.MainUI {
 
 		Vector3					or_scale;
 		A.skill_active_data		pc_skill;
-		A.guardian_data			guardian;
+		A.agw			guardian;
 
 		public A.skill_active_data	GetSkillActive() { return this.pc_skill; }
-		public A.guardian_data GetGuardian() { return this.guardian; }
+		public A.agw GetGuardian() { return this.guardian; }
 
 
 		void Awake() {
@@ -82,7 +82,7 @@ namespace GarriNex.MainUI {
 		/// board, type_frame and img_select are used without checks. g's cost and enchant_grade are
 		/// read outside the null check, so g must be non-null when those labels exist.
 		/// </summary>
-		public void Setup( A.guardian_data g ) {
+		public void Setup( A.agw g ) {
 			this.icon.gameObject.SetActive( true );
 			this.type_frame.gameObject.SetActive( true );
 			this.guardian	= g;
@@ -90,9 +90,9 @@ namespace GarriNex.MainUI {
 				this.glass.gameObject.SetActive( true );
 
 			if( this.guardian != null ) {
-				this.board.SetTexture( A.guardian_data.GetBoardTexture( AssetBundle_Manager.GuardianIconForm.Normal ), TelteLor.Scene.AssetType.Resources );
+				this.board.SetTexture( A.agw.GetBoardTexture( AssetBundle_Manager.GuardianIconForm.Normal ), TelteLor.Scene.AssetType.Resources );
             	this.icon.SetTexture( guardian.icon_small_texture, TelteLor.Scene.AssetType.Resources );
-				this.type_frame.SetTexture( A.guardian_data.GetTexture_TypeFrame(g.grade), TelteLor.Scene.AssetType.Resources );
+				this.type_frame.SetTexture( A.agw.GetTexture_TypeFrame(g.grade), TelteLor.Scene.AssetType.Resources );
 
                 // The single star sprite, repeated star_level times, takes precedence. The star
                 // array is filled only when no single star sprite is assigned.

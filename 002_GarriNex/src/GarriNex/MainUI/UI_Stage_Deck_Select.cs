@@ -13,7 +13,7 @@ namespace GarriNex.MainUI
 	/// of its deck (slot set 1); the start button enters the stage on the server (ahb.EnterStage),
 	/// which brings the field.
 	/// </summary>
-	public class UI_Stage_Deck_Select : PopupPanel
+	public partial class UI_Stage_Deck_Select : PopupPanel
 	{
 		static UI_Stage_Deck_Select _instance;
 

@@ -8,7 +8,7 @@ namespace GarriNex.Popup
 	/// The common message popup: a title, a message, and an OK button or yes and no buttons.
 	/// One window serves every Spawn_*; it takes the top input layer while it is open.
 	/// </summary>
-	public class UI_Popup : PopupPanel
+	public partial class UI_Popup : PopupPanel
 	{
 		private static UI_Popup _instance;
 		public static UI_Popup instance

@@ -3,7 +3,7 @@ namespace GarriNex.SNS
 	/// <summary>
 	/// An SNS friend who plays the game (SNSFriends).
 	/// </summary>
-	public class SNSFriend
+	public partial class SNSFriend
 	{
 	}
 }
