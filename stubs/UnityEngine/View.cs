@@ -11,7 +11,7 @@ namespace UnityEngine
     /// <summary>
     /// A view file is JSON: "components" (type names, full or a unique short name) added to the root in
     /// order, "arrays" (field name: length), "children" (field name, or "field[i]": an entry of the same
-    /// shape; null leaves the field empty), "position" ([x, y, z], local) and "active" (default true).
+    /// shape; null leaves the field empty), "position" ([x, y, z], local), "tag" and "active" (default true).
     /// Each serialized field of a script left empty, but for clippers, is filled: a font field by the
     /// default font, a
     /// component field by its child entry, else by the object's or an ancestor's component of that type
@@ -72,6 +72,7 @@ namespace UnityEngine
             GameObject go = new GameObject(name, false);
             go.transform.SetParent(parent, false);
             if (entry.TryGetProperty("active", out JsonElement active)) go.activeSelfValue = active.GetBoolean();
+            if (entry.TryGetProperty("tag", out JsonElement tag)) go.tag = tag.GetString();
             if (entry.TryGetProperty("position", out JsonElement pos))
                 go.transform.localPosition = new Vector3(pos[0].GetSingle(), pos[1].GetSingle(), pos[2].GetSingle());
             if (entry.TryGetProperty("components", out JsonElement names))
