@@ -71,6 +71,26 @@ namespace GarriNex.Field
 			}
 		}
 
+		/// <summary>
+		/// An effect's hit on the character (the damage comes with the attack's result): it takes
+		/// the hit for HIT_TIME, then stands.
+		/// </summary>
+		public void OnHit()
+		{
+			Start_Hit();
+		}
+
+		public void OnHit(float damage_ratio)
+		{
+			OnHit();
+		}
+
+		public virtual void Start_Hit()
+		{
+			step = Step.Hit;
+			step_end_time = Time.time + HIT_TIME;
+		}
+
 		public virtual void Update()
 		{
 			switch (step)
@@ -84,6 +104,12 @@ namespace GarriNex.Field
 					break;
 				case Step.Attack:
 					Process_Attack();
+					break;
+				case Step.Hit:
+					if (Time.time >= step_end_time)
+					{
+						step = Step.Stand;
+					}
 					break;
 			}
 		}

@@ -24,6 +24,7 @@ namespace GarriNex.Field
 			Seek,
 			Attack,
 			Victory,
+			Hit,
 		}
 
 		public atj char_data;
