@@ -367,7 +367,9 @@ namespace UnityEngine
         {
             MethodInfo[] methods = Find(target.GetType(), name);
             found = methods.Length > 0;
-            MethodInfo m = Array.Find(methods, x => x.GetParameters().Length == (arg == null ? 0 : 1)) ?? (methods.Length > 0 ? methods[0] : null);
+            // Of overloads, the one taking the value's type, else one taking none.
+            MethodInfo m = (arg == null ? null : Array.Find(methods, x => x.GetParameters().Length == 1 && x.GetParameters()[0].ParameterType.IsInstanceOfType(arg)))
+                ?? Array.Find(methods, x => x.GetParameters().Length == 0) ?? (methods.Length > 0 ? methods[0] : null);
             if (m == null) return null;
             object[] args = m.GetParameters().Length == 0 ? null : new object[] { arg };
             try { return m.Invoke(m.IsStatic ? null : target, args); }

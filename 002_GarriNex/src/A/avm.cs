@@ -30,6 +30,35 @@ namespace A
 			return progress;
 		}
 
+		// 맵 오픈: a map won, or the next in play order (season, floor, stage) after one of its
+		// type won; the first of a type is open from the start
+		public bool tjt(int map_ref_id)
+		{
+			GarriNex.SandBox.RefMap.RefMap_Record map = GarriNex.SandBox.RefMap.GetInstance().GetMap(map_ref_id);
+			if (map == null)
+			{
+				return false;
+			}
+			if (this.rrp(map_ref_id).rrx > 0)
+			{
+				return true;
+			}
+			GarriNex.SandBox.RefMap.RefMap_Record prev = null;
+			foreach (GarriNex.SandBox.RefMap.RefMap_Record r in GarriNex.SandBox.RefMap.GetInstance()._table_data.Values)
+			{
+				if (r.map_type == map.map_type && tju(r, map) < 0 && (prev == null || tju(r, prev) > 0))
+				{
+					prev = r;
+				}
+			}
+			return prev == null || this.rrp(prev.ref_id).rrx > 0;
+		}
+
+		static int tju(GarriNex.SandBox.RefMap.RefMap_Record a, GarriNex.SandBox.RefMap.RefMap_Record b)
+		{
+			return a.season_id != b.season_id ? a.season_id.CompareTo(b.season_id) : a.floor != b.floor ? a.floor.CompareTo(b.floor) : a.stage.CompareTo(b.stage);
+		}
+
 		public void rrq(int map_ref_id, int trophy_count)
 		{
 			this.rrp(map_ref_id).rrx = trophy_count;

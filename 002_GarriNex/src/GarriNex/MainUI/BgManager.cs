@@ -226,11 +226,13 @@ namespace GarriNex.MainUI
 		public void Start_Quest()
 		{
 			EnterSection(SectionPos.Square, Step.Quest);
+			UI_QuestList.instance.gameObject.SetActive(true);
 		}
 
 		public void End_Quest()
 		{
 			EndSection();
+			UI_QuestList.instance.gameObject.SetActive(false);
 		}
 
 		public void MoveToEnchant()

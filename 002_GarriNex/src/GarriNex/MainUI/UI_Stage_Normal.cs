@@ -108,6 +108,25 @@ namespace GarriNex.MainUI
 			Refresh();
 		}
 
+		/// <summary>
+		/// The maps of a map type (12: the event maps): its first floor.
+		/// </summary>
+		public void SelectEventMapPage(int map_type)
+		{
+			RefMap.RefMap_Record first = null;
+			foreach (RefMap.RefMap_Record r in RefMap.GetInstance()._table_data.Values)
+			{
+				if (r.map_type == map_type && (first == null || r.season_id < first.season_id || (r.season_id == first.season_id && r.floor < first.floor)))
+				{
+					first = r;
+				}
+			}
+			if (first != null)
+			{
+				SetShowMap(first.season_id, first.floor);
+			}
+		}
+
 		public void SetLockReason(string reason)
 		{
 			lock_reason = reason == null ? string.Empty : reason;

@@ -36,6 +36,7 @@ namespace GarriNex.Popup
 			MainUI,
 			DailyLogin,
 			QuestTrain,
+			QuestReward,
 		}
 
 		public TextLabel txt_title;
