@@ -23,25 +23,6 @@ namespace A
 	public sealed partial class agv { public axg stw(){return null;} }
 }
 
-// ===== helper: quest (the field's quest names) =====
-namespace GarriNex.Field
-{
-	public class ABO_QuestSubData { public string[] GetTalk(int s) { return null; } }
-	public class ABO_UpdateCondition {}
-	public class ABR_QuestData { public bool isQuestScriptStarted(){return false;} public bool isEnd(){return false;} public QRef quest_ref_data; public ABO_QuestSubData GetSubData(int a, A.OfflineGameMode m, int c){return null;} public class QRef { public int quest_ref_id; public string[] _scripts; } }
-	public class QuestDataManager { public static QuestDataManager GetInstance(){return new QuestDataManager();} public ABR_QuestData GetCurQuestData(int i){return null;} }
-	public class AVJ_QuestSeriesMapData { public static AVJ_QuestSeriesMapData getQuestSeriesMapDataByMapId(int i){return null;} public int GetOpenLevel(){return 0;} }
-	public class QuestInfo { public bool IsReady(){return false;} }
-	public class Main_GameEvent { public static void ResultStage(int a, long b, int c){} public static Main_GameEvent GetInstance(){return new Main_GameEvent();} public QuestInfo GetQuest(int i){return null;} }
-	public class UI_QuestScript : MonoBehaviour { public static UI_QuestScript instance; public IEnumerator ProcessQuestScript(ABR_QuestData q, FieldMonster m){yield break;} }
-	public class UI_MonsterSpeech : MonoBehaviour { public static UI_MonsterSpeech instance; public void Show(FieldMonster m, string[] s, int step){} }
-}
-namespace A
-{
-	public class MissionData { public int GetMissionCount(){return 0;} }
-	public sealed partial class agv { public MissionData GetMissionData(){return null;} }
-}
-
 // ===== helper: reward (reward image, find feature, shop info) =====
 namespace GarriNex.MainUI
 {

@@ -20,6 +20,12 @@ namespace A
 			get { return this.sus(); }
 		}
 
+		// 필드의 이름 (MissionData)
+		public SubQuestMissionProgress GetMissionData()
+		{
+			return this.sus();
+		}
+
 		// 일일 퀘스트 (서브 트레인 퀘스트)
 		public SubQuestTrainProgress sub_train_quest
 		{

@@ -86,5 +86,57 @@ namespace A
 		{
 			return this.ram.quest_ref_id.ToString();
 		}
+
+		// The field's older names (ABR_QuestData, QuestInfo) for the same quest.
+		public RefQuestMain.RefQuestMain_Record quest_ref_data
+		{
+			get { return this.ram; }
+		}
+
+		/// <summary>
+		/// The quest's fight has begun: it is accepted.
+		/// </summary>
+		public bool isQuestScriptStarted()
+		{
+			return this.rao();
+		}
+
+		/// <summary>
+		/// Nothing is left to fight for: cleared, or every goal reached.
+		/// </summary>
+		public bool isEnd()
+		{
+			return this.cleared || this.rap();
+		}
+
+		// 보상 받을 수 있음
+		public bool IsReady()
+		{
+			return this.rap();
+		}
+
+		/// <summary>
+		/// The goal an event of the field stands for (kind: axa.GetMissionType), with that target,
+		/// on the map being fought (a goal with no map: any); goals are fought in normal and event
+		/// battles only. Null when the quest has none.
+		/// </summary>
+		public ato GetSubData(int kind, OfflineGameMode battle_mode, int target_ref_id)
+		{
+			if (battle_mode != OfflineGameMode.Normal && battle_mode != OfflineGameMode.Event)
+			{
+				return null;
+			}
+			RefMap.RefMap_Record map = ahb.kxx().sws().kcs().jnn;
+			short mission_type = axa.GetMissionType(kind);
+			for (int i = 0; i < this.ram._sub_list.Length; ++i)
+			{
+				RefQuestSub.RefQuestSub_Record goal = this.ram._sub_list[i];
+				if (goal.mission_type == mission_type && goal.target_ref_id == target_ref_id && (goal.assoc_map_ref_id == 0 || (map != null && goal.assoc_map_ref_id == map.ref_id)))
+				{
+					return this.rao(i);
+				}
+			}
+			return null;
+		}
 	}
 }

@@ -15,5 +15,17 @@ namespace A
 			this.rbp = record;
 			this.count = count;
 		}
+
+		/// <summary>
+		/// The goal monster's lines at a speech step; null when it has none there.
+		/// </summary>
+		public string[] GetTalk(int step)
+		{
+			if (this.rbp.talk_text_id == 0)
+			{
+				return null;
+			}
+			return RefGameText.GetDescLines(this.rbp.talk_text_id + step);
+		}
 	}
 }

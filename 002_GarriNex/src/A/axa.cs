@@ -43,6 +43,65 @@ namespace A
 		}
 
 		/// <summary>
+		/// The mission type (MissionType) of an event kind of the field's older names: 100 a
+		/// monster, 101 the stage (the map itself); other kinds are mission types already.
+		/// </summary>
+		public static short GetMissionType(int kind)
+		{
+			switch (kind)
+			{
+				case 100:
+					return MissionType.Sweeping;
+				case 101:
+					return MissionType.Reconnaissance;
+				default:
+					return (short)kind;
+			}
+		}
+
+		// The field's older names (QuestDataManager, Main_GameEvent) for the same quests.
+		public static axa GetInstance()
+		{
+			return axa.sgz();
+		}
+
+		/// <summary>
+		/// A stage's reward is due: the event (kind as GetMissionType) counts the goals on the map
+		/// being fought, once, whatever the gold.
+		/// </summary>
+		public static void ResultStage(int kind, long gold, int target_ref_id)
+		{
+			RefMap.RefMap_Record map = ahb.kxx().sws().kcs().jnn;
+			axa.sgz(axa.GetMissionType(kind), map != null ? map.ref_id : 0, target_ref_id);
+		}
+
+		/// <summary>
+		/// The current quest of a quest line (1: the main quests, the line the session holds): the
+		/// first not cleared in the quests' order, accepted or not; null when none is left.
+		/// </summary>
+		public atk GetCurQuestData(int quest_type)
+		{
+			if (quest_type != 1)
+			{
+				return null;
+			}
+			atk current = null;
+			foreach (atk quest in this.quests.Values)
+			{
+				if (!quest.cleared && (current == null || quest.ram.quest_order < current.ram.quest_order))
+				{
+					current = quest;
+				}
+			}
+			return current;
+		}
+
+		public atk GetQuest(int quest_type)
+		{
+			return this.GetCurQuestData(quest_type);
+		}
+
+		/// <summary>
 		/// Null for a quest the user does not have.
 		/// </summary>
 		public atk tlp(int quest_ref_id)

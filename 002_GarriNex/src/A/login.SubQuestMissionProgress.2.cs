@@ -86,6 +86,12 @@ namespace A
         public int reward_amount { get { return this.slq; } }
         public DateTime reset_time { get { return this.sub_quest_mission_midnight; } }
 
+        // 목표에 이른 미션의 수 (필드의 이름 MissionData.GetMissionCount)
+        public int GetMissionCount()
+        {
+            return this.sub_quest_mission_cleared_count;
+        }
+
         public int sku { get { return this.sll; } }
         public int skv { get { return this.slm; } }
         public int skw { get { return this.sln; } }

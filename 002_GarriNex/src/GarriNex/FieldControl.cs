@@ -18,6 +18,8 @@ using PCData = A.atj;
 using MAT_Control = GarriNex.ADX_Control;
 using ItemData = A.atb;
 using ItemInfo = A.agq;
+using Main_GameEvent = A.axa;
+using QuestInfo = A.atk;
 
 namespace GarriNex
 {

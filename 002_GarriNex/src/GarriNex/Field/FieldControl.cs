@@ -14,6 +14,11 @@ using ACO_ReplayData = A.acu;
 using AVH_PVPResultFiled = A.ack;
 using OdinaryGuardian = A.agw;
 using ACU_MonsterObject = GarriNex.SandBox.RefMonster.RefMonster_Record;
+using QuestDataManager = A.axa;
+using ABR_QuestData = A.atk;
+using ABO_QuestSubData = A.ato;
+using ABO_UpdateCondition = GarriNex.SandBox.RefQuestSub.RefQuestSub_Record;
+using AVJ_QuestSeriesMapData = GarriNex.SandBox.RefQuestMain.RefQuestMain_Record;
 using GarriNex.MainUI;
 
 //======================================================================================================================

@@ -77,6 +77,19 @@ namespace GarriNex.SandBox
 			return string.Format(record.desc, args);
 		}
 
+		/// <summary>
+		/// The description's lines (a script or a talk); null when the table has no such row.
+		/// </summary>
+		public static string[] GetDescLines(int ref_id)
+		{
+			RefGameText_Record record = null;
+			if(ref_id == 0 || !GetInstance()._table_data.TryGetValue(ref_id, out record))
+			{
+				return null;
+			}
+			return record.desc.Split('\n');
+		}
+
 		public class RefGameText_Record : RefDataRecord
 		{
 			public int		ref_id;

@@ -49,6 +49,8 @@ namespace GarriNex.SandBox
 					}
 				}
 				record._sub_list = list.ToArray();
+				string[] scripts = RefGameText.GetDescLines(record.script_text_id);
+				record._scripts = scripts != null ? scripts : new string[0];
 			}
 		}
 
@@ -72,8 +74,38 @@ namespace GarriNex.SandBox
 			public int		quest_order;
 			public int		name_text_id;
 			public int		desc_text_id;
+			public int		script_text_id;	// 필드에서 보여 주는 퀘스트 대본
 
 			public RefQuestSub.RefQuestSub_Record[] _sub_list;
+			public string[] _scripts;
+
+			/// <summary>
+			/// The field's older name (AVJ_QuestSeriesMapData): the main quest with a goal on the
+			/// map, first in the quests' order; null when no quest is on it.
+			/// </summary>
+			public static RefQuestMain_Record getQuestSeriesMapDataByMapId(int map_ref_id)
+			{
+				RefQuestMain_Record found = null;
+				foreach(RefQuestMain_Record record in GetInstance()._table_data.Values)
+				{
+					foreach(RefQuestSub.RefQuestSub_Record sub in record._sub_list)
+					{
+						if(sub.assoc_map_ref_id == map_ref_id && (found == null || record.quest_order < found.quest_order))
+						{
+							found = record;
+						}
+					}
+				}
+				return found;
+			}
+
+			/// <summary>
+			/// Where the map comes in the quest series: the quest's order.
+			/// </summary>
+			public int GetOpenLevel()
+			{
+				return quest_order;
+			}
 		}
 	}
 }

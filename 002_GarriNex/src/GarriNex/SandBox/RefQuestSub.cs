@@ -34,6 +34,7 @@ namespace GarriNex.SandBox
 			public int		assoc_map_ref_id;
 			public int		target_ref_id;
 			public short	goal_count;
+			public int		talk_text_id;	// 목표 몬스터의 대사 (단계 s: talk_text_id + s 의 게임 텍스트)
 
 			/// <summary>
 			/// The goal's kind id, "mission_type:map_ref_id:target_ref_id", as the quest process
