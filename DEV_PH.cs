@@ -66,10 +66,4 @@ namespace A { public sealed partial class atj { public Lv1 GetLv1CharId(){return
 
 // ===== helper: skill (the skill slot's names) =====
 namespace GarriNex.MainUI { public class UI_SkillBox : MonoBehaviour { public static UI_SkillBox instance; public bool IsEnchantMode(){return false;} } }
-public class AssetBundle_Manager { public enum GuardianIconForm { Normal } }
-namespace A
-{
-	public sealed partial class agw { public int star_level; public int cost; public string icon_small_texture; public static string GetBoardTexture(AssetBundle_Manager.GuardianIconForm f){return "";} public static string GetTexture_TypeFrame(int g){return "";} }
-	public sealed partial class skill_active_data { public string Name{get{return "";}} public TelteLor.UI.TextLabel.TextBlock[] Desc{get{return null;}} public string Texture{get{return "";}} public int cool_turn; public int player_cool_turn; }
-}
 // ===== end =====

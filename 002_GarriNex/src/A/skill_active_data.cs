@@ -80,5 +80,38 @@ namespace A
 		{
 			return this.ref_data.icon;
 		}
+
+		// 스킬 슬롯과 툴팁의 이름 (UI_Select_Skill_Item, UI_Tooltip_Skill_Item)
+		public string Name
+		{
+			get { return this.GetName(); }
+		}
+
+		public TextLabel.TextBlock[] Desc
+		{
+			get { return this.GetDescBlocks(null, null); }
+		}
+
+		/// <summary>
+		/// The icon's path, as the field's skill select shows it.
+		/// </summary>
+		public string Texture
+		{
+			get { return "icon/skill/" + this.ref_data.icon; }
+		}
+
+		/// <summary>
+		/// The turns the skill rests after use, the player's or anyone's: the battle rests every
+		/// skill its table's cool time (auz.ResetCoolTime).
+		/// </summary>
+		public int cool_turn
+		{
+			get { return this.GetCoolTurn(); }
+		}
+
+		public int player_cool_turn
+		{
+			get { return this.GetCoolTurn(); }
+		}
 	}
 }

@@ -7,6 +7,14 @@ namespace TelteLor.Scene
 	public class AssetBundleManager
 	{
 		/// <summary>
+		/// The forms a guardian's icon is drawn in (A.agw.GetBoardTexture).
+		/// </summary>
+		public enum GuardianIconForm
+		{
+			Normal,
+		}
+
+		/// <summary>
 		/// The file's MD5 as lower-case hex, the form checksum.json holds.
 		/// </summary>
 		public static string GetMD5(string path)

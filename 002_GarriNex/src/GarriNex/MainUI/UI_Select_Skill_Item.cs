@@ -1,4 +1,5 @@
 using UnityEngine;
+using AssetBundle_Manager = TelteLor.Scene.AssetBundleManager;
 
 
 namespace GarriNex.MainUI {
