@@ -23,25 +23,6 @@ namespace A
 	public sealed partial class agv { public axg stw(){return null;} }
 }
 
-// ===== helper: quest (the field's quest names) =====
-namespace GarriNex.Field
-{
-	public class ABO_QuestSubData { public string[] GetTalk(int s) { return null; } }
-	public class ABO_UpdateCondition {}
-	public class ABR_QuestData { public bool isQuestScriptStarted(){return false;} public bool isEnd(){return false;} public QRef quest_ref_data; public ABO_QuestSubData GetSubData(int a, A.OfflineGameMode m, int c){return null;} public class QRef { public int quest_ref_id; public string[] _scripts; } }
-	public class QuestDataManager { public static QuestDataManager GetInstance(){return new QuestDataManager();} public ABR_QuestData GetCurQuestData(int i){return null;} }
-	public class AVJ_QuestSeriesMapData { public static AVJ_QuestSeriesMapData getQuestSeriesMapDataByMapId(int i){return null;} public int GetOpenLevel(){return 0;} }
-	public class QuestInfo { public bool IsReady(){return false;} }
-	public class Main_GameEvent { public static void ResultStage(int a, long b, int c){} public static Main_GameEvent GetInstance(){return new Main_GameEvent();} public QuestInfo GetQuest(int i){return null;} }
-	public class UI_QuestScript : MonoBehaviour { public static UI_QuestScript instance; public IEnumerator ProcessQuestScript(ABR_QuestData q, FieldMonster m){yield break;} }
-	public class UI_MonsterSpeech : MonoBehaviour { public static UI_MonsterSpeech instance; public void Show(FieldMonster m, string[] s, int step){} }
-}
-namespace A
-{
-	public class MissionData { public int GetMissionCount(){return 0;} }
-	public sealed partial class agv { public MissionData GetMissionData(){return null;} }
-}
-
 // ===== helper: reward (reward image, find feature, shop info) =====
 namespace GarriNex.MainUI
 {
@@ -85,10 +66,4 @@ namespace A { public sealed partial class atj { public Lv1 GetLv1CharId(){return
 
 // ===== helper: skill (the skill slot's names) =====
 namespace GarriNex.MainUI { public class UI_SkillBox : MonoBehaviour { public static UI_SkillBox instance; public bool IsEnchantMode(){return false;} } }
-public class AssetBundle_Manager { public enum GuardianIconForm { Normal } }
-namespace A
-{
-	public sealed partial class agw { public int star_level; public int cost; public string icon_small_texture; public static string GetBoardTexture(AssetBundle_Manager.GuardianIconForm f){return "";} public static string GetTexture_TypeFrame(int g){return "";} }
-	public sealed partial class skill_active_data { public string Name{get{return "";}} public TelteLor.UI.TextLabel.TextBlock[] Desc{get{return null;}} public string Texture{get{return "";}} public int cool_turn; public int player_cool_turn; }
-}
 // ===== end =====
