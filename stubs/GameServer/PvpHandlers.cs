@@ -19,6 +19,9 @@ namespace GameServer
 
         /// <summary>The PvP season's record; null until the account's first PvP request.</summary>
         public JsonObject Pvp;
+
+        /// <summary>Who started a PvP battle against the account ("id:type"), the latest last.</summary>
+        public List<string> PvpAttackers = new List<string>();
     }
 
     public sealed partial class Handlers
@@ -178,11 +181,75 @@ namespace GameServer
             pc["rp"] -= cost;
             JsonObject pvp = Pvp(me);
             pvp["battle_count"] = (int)pvp["battle_count"] + 1;
+            opponent.PvpAttackers.Remove(me.Key);
+            opponent.PvpAttackers.Add(me.Key);
             return new JsonObject
             {
                 ["rp_info"] = new JsonObject { ["rp"] = pc["rp"], ["last_rp_charged_time"] = State.Time(pc.LastRpCharged) },
                 ["battle_count"] = pvp["battle_count"].DeepClone()
             };
+        }
+
+        /// <summary>
+        /// A character's deck as another player sees it: the owner, its PvP points, the slot set it
+        /// defends with (1), the guardians of the owner's slots in slot order, and its snapshot.
+        /// </summary>
+        JsonObject Deck(Account a, Pc pc)
+        {
+            JsonArray deck = new JsonArray();
+            foreach (JsonNode slot in a.GuardianSlots.OrderBy(n => (int)n["slot"])) deck.Add(slot["guardian_uid"].DeepClone());
+            return new JsonObject
+            {
+                ["account_id"] = a.Id, ["account_type"] = a.Type, ["pc_uid"] = pc.Uid, ["nickname"] = a.Nickname,
+                ["point"] = Pvp(a)["point"].DeepClone(), ["defense_slot_set_id"] = 1, ["deck"] = deck, ["snapshot_data"] = Snapshot(a, pc)
+            };
+        }
+
+        /// <summary>
+        /// The opponent of the next PvP battle, in the arena's map (rules.pvp.map_ref_id): the one
+        /// asked for (a revenge), else the other player with a character nearest the caller's
+        /// points (the earlier user first on a tie).
+        /// </summary>
+        public JsonObject match_pvp_opponent_req(Call c)
+        {
+            Account me = c.Me;
+            Account opponent;
+            if (c.Str("opponent_account_id") != "")
+            {
+                if (!s.Accounts.TryGetValue(c.Str("opponent_account_id") + ":" + c.Str("opponent_account_type"), out opponent) || opponent == me || opponent.Pcs.Count == 0) throw new Fail("no such opponent");
+            }
+            else
+            {
+                int point = (int)Pvp(me)["point"];
+                opponent = s.Accounts.Values.Where(a => a != me && a.Pcs.Count > 0)
+                    .OrderBy(a => Math.Abs((int)Pvp(a)["point"] - point)).ThenBy(a => a.UserUid).FirstOrDefault();
+                if (opponent == null) throw new Fail("no opponent");
+            }
+            return new JsonObject
+            {
+                ["opponent"] = Deck(opponent, opponent.FindPc(opponent.LastPlayedPc)),
+                ["map_ref_id"] = s.Rules["pvp"]["map_ref_id"].DeepClone()
+            };
+        }
+
+        /// <summary>A player's character with its deck.</summary>
+        public JsonObject get_user_deck_req(Call c)
+        {
+            if (!s.Accounts.TryGetValue(c.Str("account_id") + ":" + c.Str("account_type"), out Account a)) throw new Fail("no such user");
+            return new JsonObject { ["deck"] = Deck(a, a.FindPc(c.Int("pc_uid"))) };
+        }
+
+        /// <summary>The players who attacked the caller in PvP, the latest first, each with its last played character.</summary>
+        public JsonObject get_pvp_revenge_list_req(Call c)
+        {
+            JsonArray list = new JsonArray();
+            for (int i = c.Me.PvpAttackers.Count - 1; i >= 0; i--)
+            {
+                Account a = s.Accounts[c.Me.PvpAttackers[i]];
+                Pc pc = a.FindPc(a.LastPlayedPc);
+                list.Add(new JsonObject { ["account_id"] = a.Id, ["account_type"] = a.Type, ["pc_uid"] = pc.Uid, ["class_type"] = pc["class_type"], ["level"] = pc.Level, ["name"] = a.Nickname, ["score"] = Pvp(a)["point"].DeepClone() });
+            }
+            return new JsonObject { ["list"] = list };
         }
 
         /// <summary>

@@ -1,11 +1,14 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using TelteLor.MiniJSON;
+using aga = A.OfflineGameMode;
 
 namespace A
 {
 	/// <summary>
-	/// The PvP battle's start against the matched opponent: it pays the match's rp.
+	/// The way into a PvP battle against the matched opponent, and the battle's start: it pays
+	/// the match's rp.
 	/// </summary>
 	public sealed partial class ahb
 	{
@@ -26,6 +29,36 @@ namespace A
 				DS.GameServer.GetInstance().GetMyInfo().GetArena().battle_count = response.GetInt("battle_count");
 			}
 			result.CopyFrom(response);
+		}
+
+		/// <summary>
+		/// Enters the arena's map against the opponent matched (gateway) with the character and
+		/// the deck: the battle's sides, the opponent's character, guardians and defence, then the
+		/// field (scene 2). The battle starts on the server once the field is ready (lct).
+		/// </summary>
+		public void EnterPvp(GarriNex.Field.AVA_PVPGateway gateway, List<agw> deck, GarriNex.SandBox.RefMap.RefMap_Record map)
+		{
+			kxm.raid_context = null;
+			awd.rxb.rxc((agh.agi)null);
+			ass context = kxm.kcs();
+			context.jnk = aga.PVP;
+			context.jnn = map;
+			context.jno = null;
+			context.jnt = gateway.pc;
+			context.jnu = gateway.guardians.ToArray();
+			context.jnv = deck.ToArray();
+			context.jod.jnj(map.ref_id, 0, gateway.account_id, gateway.account_type, gateway.pc_uid);
+			context.jod.jnh = gateway.GetDefenseTeam();
+			context.jod.jni = null;
+			context.jpd.Begin(new acw(kxm.svf(), deck), new acw(gateway.pc, gateway.guardians));
+
+			UnityEngine.GameObject[] first_pass_release_objects = null;
+			if (GarriNex.MainUI.MainControl.instance != null)
+			{
+				first_pass_release_objects = GarriNex.MainUI.MainControl.instance.first_pass_release_objects;
+				GarriNex.MainUI.BgManager.HideMainHud();
+			}
+			GarriNex.EnterToField.Spawn(map.res_obj, 2, first_pass_release_objects, GarriNex.SceneChangeHint.MoveToField_PVP);
 		}
 	}
 }

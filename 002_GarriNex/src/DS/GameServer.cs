@@ -62,5 +62,37 @@ namespace DS
 				A.ahb.kxx().sws().cash = result.GetLong("cash");
 			}
 		}
+
+		/// <summary>
+		/// The opponent of the next battle: the one named (a revenge), or one the server matches
+		/// when the id is empty; with the arena's map.
+		/// </summary>
+		public IEnumerator d_pvp_match(string opponent_account_id, string opponent_account_type, JsonDic result)
+		{
+			JsonDic request = new JsonDic();
+			request.Add("opponent_account_id", opponent_account_id);
+			request.Add("opponent_account_type", opponent_account_type);
+			yield return A.ahb.kxx().kye("match_pvp_opponent_req", request, result);
+		}
+
+		/// <summary>
+		/// The players who attacked the user, the latest first.
+		/// </summary>
+		public IEnumerator d_pvp_revenge_list(JsonDic result)
+		{
+			yield return A.ahb.kxx().kye("get_pvp_revenge_list_req", new JsonDic(), result);
+		}
+
+		/// <summary>
+		/// A player's character with its deck (result's "deck").
+		/// </summary>
+		public IEnumerator d_user_deck(string account_id, string account_type, int pc_uid, JsonDic result)
+		{
+			JsonDic request = new JsonDic();
+			request.Add("account_id", account_id);
+			request.Add("account_type", account_type);
+			request.Add("pc_uid", pc_uid);
+			yield return A.ahb.kxx().kye("get_user_deck_req", request, result);
+		}
 	}
 }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 using System.Collections.Generic;
 using TelteLor;
 using TelteLor.UI;
@@ -11,7 +12,8 @@ namespace GarriNex.MainUI
 	/// <summary>
 	/// The team pick before a stage: the stage, its energy cost, the character and the guardians
 	/// of its deck (slot set 1); the start button enters the stage on the server (ahb.EnterStage),
-	/// which brings the field.
+	/// which brings the field. Before a PvP battle: the rp a match costs; the start button takes
+	/// the opponent from the server and enters the arena (ahb.EnterPvp).
 	/// </summary>
 	public partial class UI_Stage_Deck_Select : PopupPanel
 	{
@@ -28,6 +30,8 @@ namespace GarriNex.MainUI
 		protected RefMap.RefMap_Record map;
 		protected List<agw> deck = new List<agw>();
 		protected int result_value;
+		protected string pvp_account_id;
+		protected string pvp_account_type;
 
 		public static UI_Stage_Deck_Select instance
 		{
@@ -76,6 +80,17 @@ namespace GarriNex.MainUI
 			FadeIn();
 		}
 
+		/// <summary>
+		/// The pick before a PvP battle (protocol PVP) against the player named (a revenge), or
+		/// against one the server matches when the id is empty.
+		/// </summary>
+		public void ShowPvpBattle(DS.NetworkProtocol protocol, string opponent_account_id, string opponent_account_type)
+		{
+			pvp_account_id = opponent_account_id;
+			pvp_account_type = opponent_account_type;
+			Show(null, OfflineGameMode.PVP);
+		}
+
 		public void Hide()
 		{
 			if (gameObject.activeSelf)
@@ -115,8 +130,16 @@ namespace GarriNex.MainUI
 		public void SetupUIState()
 		{
 			atj pc = GetPCData();
-			txt_stage.SetText(string.Format("{0}-{1}", map.floor, map.stage));
-			txt_energy.SetText(string.Format("{0}/{1}", map.play_energy, pc.energy));
+			if (battle_mode == OfflineGameMode.PVP)
+			{
+				txt_stage.SetText(string.Empty);
+				txt_energy.SetText(string.Format("{0}/{1}", DS.GameConfig.GetInstance().get_exist("pvp_rp_to_match"), pc.rp));
+			}
+			else
+			{
+				txt_stage.SetText(string.Format("{0}-{1}", map.floor, map.stage));
+				txt_energy.SetText(string.Format("{0}/{1}", map.play_energy, pc.energy));
+			}
 			txt_pc.SetText(string.Format("Lv.{0}", pc.qza()));
 			for (int i = 0; i < txt_guardians.Length; ++i)
 			{
@@ -146,10 +169,37 @@ namespace GarriNex.MainUI
 		/// </summary>
 		void OnBtnStart(ButtonControl b)
 		{
+			if (battle_mode == OfflineGameMode.PVP)
+			{
+				StartCoroutine(StartPvp());
+				return;
+			}
 			atj pc = GetPCData();
 			ahb.kxx().sws().kcs().jpd.Begin(new acw(pc, new List<agw>(deck)), null);
 			Hide();
 			ahb.kxx().StartCoroutine(ahb.kxx().EnterStage(null, null, map, false));
+		}
+
+		/// <summary>
+		/// The opponent is matched (the one named, or the server's pick); the lobby keeps it for
+		/// the field, and the arena is entered with the deck.
+		/// </summary>
+		IEnumerator StartPvp()
+		{
+			InputModule.LayerUp();
+			JsonDic json = new JsonDic();
+			yield return DS.GameServer.GetInstance().d_pvp_match(pvp_account_id, pvp_account_type, json);
+			InputModule.LayerDown();
+			if (json.GetString("result") != "ok")
+			{
+				GarriNex.Popup.UI_Popup.Spawn_CommonAlert(json.GetString("result"));
+				yield break;
+			}
+			GarriNex.Field.AVA_PVPGateway gateway = new GarriNex.Field.AVA_PVPGateway(json.GetDic("opponent"));
+			UI_PvP.instance.SetNextGateway(gateway);
+			Hide();
+			UI_PvP.instance.Hide();
+			ahb.kxx().EnterPvp(gateway, new List<agw>(deck), RefMap.GetInstance().GetMap(json.GetInt("map_ref_id")));
 		}
 
 		void OnBtnClose(ButtonControl b)
