@@ -59,9 +59,6 @@ namespace A
 // ===== helper: pvp (the PvP lobby's own parts) =====
 namespace GarriNex.MainUI
 {
-	public class UI_PvP_Revenge : MonoBehaviour { public void Setup(){} }
-	public class UI_Challenge_DeckInfo : MonoBehaviour { public enum ShowType { PvP } public GameObject root_guardian_info; public void Init(){} public void Hide(){} public void Show(string a, string b, int c, ShowType t){} }
-	public class UI_LoadingIndicator : MonoBehaviour {}
 	public class UI_Challenge_Reward_Info : MonoBehaviour { public static UI_Challenge_Reward_Info instance; public enum RewardType { PvP } public void Show(RewardType t){} }
 	public class UI_Challenge_Reward : MonoBehaviour { public static UI_Challenge_Reward instance; public enum RewardType { PvP } public void Show(RewardType t){} }
 }

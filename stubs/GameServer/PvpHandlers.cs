@@ -239,15 +239,19 @@ namespace GameServer
             return new JsonObject { ["deck"] = Deck(a, a.FindPc(c.Int("pc_uid"))) };
         }
 
-        /// <summary>The players who attacked the caller in PvP, the latest first, each with its last played character.</summary>
+        /// <summary>
+        /// The players who attacked the caller in PvP, the latest first, each with its last played
+        /// character, its rank (0 without points) and points.
+        /// </summary>
         public JsonObject get_pvp_revenge_list_req(Call c)
         {
+            List<Account> ranking = PvpRanking();
             JsonArray list = new JsonArray();
             for (int i = c.Me.PvpAttackers.Count - 1; i >= 0; i--)
             {
                 Account a = s.Accounts[c.Me.PvpAttackers[i]];
                 Pc pc = a.FindPc(a.LastPlayedPc);
-                list.Add(new JsonObject { ["account_id"] = a.Id, ["account_type"] = a.Type, ["pc_uid"] = pc.Uid, ["class_type"] = pc["class_type"], ["level"] = pc.Level, ["name"] = a.Nickname, ["score"] = Pvp(a)["point"].DeepClone() });
+                list.Add(new JsonObject { ["account_id"] = a.Id, ["account_type"] = a.Type, ["pc_uid"] = pc.Uid, ["class_type"] = pc["class_type"], ["level"] = pc.Level, ["name"] = a.Nickname, ["rank"] = ranking.IndexOf(a) + 1, ["score"] = Pvp(a)["point"].DeepClone() });
             }
             return new JsonObject { ["list"] = list };
         }
