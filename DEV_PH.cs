@@ -56,13 +56,6 @@ namespace A
 	public sealed partial class agv { public ShopInfo GetShopInfo(){return new ShopInfo();} }
 }
 
-// ===== helper: pvp (the PvP lobby's own parts) =====
-namespace GarriNex.MainUI
-{
-	public class UI_Challenge_Reward_Info : MonoBehaviour { public static UI_Challenge_Reward_Info instance; public enum RewardType { PvP } public void Show(RewardType t){} }
-	public class UI_Challenge_Reward : MonoBehaviour { public static UI_Challenge_Reward instance; public enum RewardType { PvP } public void Show(RewardType t){} }
-}
-
 // ===== helper: common (profile, chat, shop category, not-enough-money popup) =====
 namespace GarriNex.MainUI
 {
