@@ -1,0 +1,68 @@
+using System;
+using System.Collections;
+using GarriNex.MainUI;
+using RenreliaPlugin;
+using TelteLor.MiniJSON;
+using TelteLor.UI;
+using UnityEngine;
+using Xunit;
+
+namespace GarriNex.Tests
+{
+    /// <summary>The PvP lobby on the server stand-in: a ranked player's deck, the season's rewards, and the way into the arena.</summary>
+    public class PvpLobbyTests : IDisposable
+    {
+        readonly GameServer.Server server;
+
+        public PvpLobbyTests()
+        {
+            Sdk.Boot();
+            server = GameServer.Server.Start();
+            Platform.S.ServerAddressOverrides["GAMESVR"] = server.Address;
+            Platform.S.DeviceMemberNo = 4100000101L;
+            new GameObject("AppControl").AddComponent<AppControl>();
+            Assert.True(Ui.Until(() => MainControl.instance != null && AppControl.instance.IsServerLoginSuccess()));
+            Engine.Step(2);
+            bool done = false;
+            HanoiPhase.instance.StartCoroutine(LoadArena(() => done = true));
+            Assert.True(Ui.Until(() => done));
+        }
+
+        public void Dispose() { server.Dispose(); }
+
+        static IEnumerator LoadArena(Action done) { yield return DS.GameServer.GetInstance().d_pvp_info(new JsonDic()); done(); }
+
+        [Fact]
+        public void TheStartMatchesTheNearestPointsAndEntersTheArenaAgainstThatDeck()
+        {
+            UI_Stage_Deck_Select pick = UI_Stage_Deck_Select.instance;
+            pick.ShowPvpBattle(DS.NetworkProtocol.PVP, string.Empty, string.Empty);
+            Assert.Equal("2/5", pick.txt_energy.text);
+            Ui.Tap(pick.btn_start.transform.position);
+            Assert.True(Ui.Until(() => Field.FieldControl.instance != null));
+
+            // 1200 points: Bora (1500) and Chan (900) are as near, Bora is the earlier user.
+            Field.AVA_PVPGateway gateway = UI_PvP.instance.GetNextGateway();
+            Assert.Equal(("Bora", 7), (gateway.nickname, (int)gateway.pc.qza()));
+            Assert.Equal(new[] { 800002, 800003 }, gateway.guardians.ConvertAll(g => g.ref_id).ToArray());
+            A.ass context = A.ahb.kxx().sws().kcs();
+            Assert.Equal((A.OfflineGameMode.PVP, gateway.pc, "4100000102"), (context.jnk, context.jnt, context.jod.jne));
+        }
+
+        [Fact]
+        public void ARankersDeckAndTheUsersRewardsShowTheServersRecords()
+        {
+            UI_PvP pvp = UI_PvP.instance;
+            pvp.gameObject.SetActive(true);
+            pvp.ShowDeckInfo("4100000102", "android", 1);
+            Assert.True(Ui.Until(() => pvp.deck_info.root_guardian_info.gameObject.activeSelf));
+            Assert.Equal(("Bora", "Lv.7", "1,500"), (pvp.deck_info.txt_name.text, pvp.deck_info.txt_level.text, pvp.deck_info.txt_score.text));
+
+            // Rank 2 of 3 with 17 battles: the band of ranks 2 to 3, and that of 10 battles joined.
+            UI_Challenge_Reward.instance.Show(UI_Challenge_Reward.RewardType.PvP);
+            Assert.Equal(MultiLangTable.GetString("CHALLENGE_REWARD_REWARD_RANKING_2", 2, 3), UI_Challenge_Reward.instance.txt_ranks[0].text);
+            Assert.Equal(MultiLangTable.GetString("CHALLENGE_REWARD_REWARD_JOIN_COUNT", 10), UI_Challenge_Reward.instance.txt_ranks[1].text);
+            Assert.Equal(("300", "30"), (UI_Challenge_Reward.instance.txt_rewards[0].text, UI_Challenge_Reward.instance.txt_rewards[1].text));
+        }
+    }
+}
