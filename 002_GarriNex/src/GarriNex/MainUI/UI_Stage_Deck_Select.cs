@@ -198,7 +198,10 @@ namespace GarriNex.MainUI
 			GarriNex.Field.AVA_PVPGateway gateway = new GarriNex.Field.AVA_PVPGateway(json.GetDic("opponent"));
 			UI_PvP.instance.SetNextGateway(gateway);
 			Hide();
-			UI_PvP.instance.Hide();
+			if (UI_PvP.IsVisible())
+			{
+				UI_PvP.instance.Hide();
+			}
 			ahb.kxx().EnterPvp(gateway, new List<agw>(deck), RefMap.GetInstance().GetMap(json.GetInt("map_ref_id")));
 		}
 
