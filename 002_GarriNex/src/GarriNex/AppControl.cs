@@ -29,6 +29,8 @@ namespace GarriNex
 			gameObject.AddComponent<RENRELIAControl>();
 			// The ad tracker reports the app's open once per process.
 			ADX_Control.PrepareSingleton();
+			// The assets (effects, models) the scenes spawn; the cache keeps its files plain.
+			TelteLor.Scene.AssetManager.PrepareSingleton(string.Empty);
 		}
 
 		/// <summary>
