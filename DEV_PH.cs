@@ -84,7 +84,7 @@ namespace GarriNex.SNS
 namespace A { public sealed partial class atj { public Lv1 GetLv1CharId(){return new Lv1();} public struct Lv1 { public static implicit operator int(Lv1 l){return 1;} public static implicit operator string(Lv1 l){return "";} } public string uid { get { return ""; } } } }
 
 // ===== helper: skill (the skill slot's names) =====
-namespace GarriNex.MainUI { public class UI_SkillBox : MonoBehaviour { public static UI_SkillBox instance; public bool IsEnchantMode(){return false;} } }
+namespace GarriNex.MainUI {  }
 public class AssetBundle_Manager { public enum GuardianIconForm { Normal } }
 namespace A
 {
