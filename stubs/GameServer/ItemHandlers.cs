@@ -1,4 +1,4 @@
-// Stand-in for the game's server: a character's items (wear, take off, use, open a chest, enchant, take a socket
+// Stand-in for the game's server: a character's items (wear, take off, use, use a charge, make of pieces, open a chest, enchant, take a socket
 // stone out, change a stone's option, sell, more bag slots) and the blacksmith's timed decomposition and its slots; rules are the seed's item_data and decomposition.
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -142,17 +142,77 @@ namespace GameServer
             return answer;
         }
 
-        /// <summary>Uses one of the item (its item_data "use": energy or rp it gives, up to the maximum).</summary>
+        /// <summary>Uses one of the item (its item_data "use": energy, rp or hp it gives, up to the maximum; gold, cash,
+        /// friendship points; exp, a level for each level * exp_per_level up to pc_max_level).</summary>
         public JsonObject use_item_req(Call c)
         {
             JsonObject item = Item(c, out Pc pc);
             JsonNode use = ItemData(item)["use"];
             if (use == null) throw new Fail("can't use");
-            foreach (string stat in new[] { "energy", "rp" })
+            foreach (string stat in new[] { "energy", "rp", "hp" })
                 if (use[stat] != null) pc[stat] = System.Math.Min(pc[stat] + (int)use[stat], pc["max_" + stat]);
+            if (use["gold"] != null) c.Me.Gold += (int)use["gold"];
+            if (use["cash"] != null) c.Me.Cash += (int)use["cash"];
+            if (use["friendship_point"] != null) c.Me.FriendshipPoint += (int)use["friendship_point"];
+            if (use["exp"] != null)
+            {
+                if (pc.Level >= s.Rule("pc_max_level")) throw new Fail("max level");
+                long exp = (long)pc.Data["exp"] + (int)use["exp"];
+                while (pc.Level < s.Rule("pc_max_level") && exp >= (long)pc.Level * s.Rule("exp_per_level"))
+                {
+                    exp -= (long)pc.Level * s.Rule("exp_per_level");
+                    pc["level"] = pc.Level + 1;
+                    pc["passive_skill_point"] += 1;
+                    pc["max_hp"] += s.Rule("hp_per_level");
+                    pc["hp"] = pc["max_hp"];
+                }
+                pc.Data["exp"] = exp;
+            }
             TakeOne(pc, item);
             JsonObject answer = Items(pc);
             answer["_pc"] = pc.ToJson();
+            answer["_user_game"] = c.Me.UserGame();
+            return answer;
+        }
+
+        /// <summary>Uses one of a charge item (item_data "charge"): the hp it gives, up to the maximum; a battle-finish charge
+        /// ("battle": 0) counts on the VIP record's charge_count, at most its level's benefit 11 (social vip_benefits) a day.</summary>
+        public JsonObject use_charge_item_req(Call c)
+        {
+            JsonObject item = Item(c, out Pc pc);
+            JsonNode charge = ItemData(item)["charge"];
+            if (charge == null) throw new Fail("can't use");
+            if (charge["hp"] != null) pc["hp"] = System.Math.Min(pc["hp"] + (int)charge["hp"], pc["max_hp"]);
+            if (charge["battle"] != null && (int)charge["battle"] == 0)
+            {
+                JsonObject vip = c.Me.Vip ??= new JsonObject { ["vip_level"] = 0, ["vip_point"] = 0 };
+                int used = (int?)vip["charge_count"] ?? 0;
+                int limit = (int?)Social["vip_benefits"][((int)vip["vip_level"]).ToString()]?["11"] ?? 0;
+                if (used >= limit) throw new Fail("charge limit");
+                vip["charge_count"] = used + 1;
+            }
+            TakeOne(pc, item);
+            JsonObject answer = Items(pc);
+            answer["_pc"] = pc.ToJson();
+            if (c.Me.Vip != null) answer["user_vip"] = UserVip(c.Me);
+            return answer;
+        }
+
+        /// <summary>Makes the item of the pieces' item_data "combine" (its item_ref_id) of that many pieces; "result_item" is it.</summary>
+        public JsonObject combine_item_req(Call c)
+        {
+            JsonObject item = Item(c, out Pc pc);
+            JsonNode combine = ItemData(item)["combine"];
+            if (combine == null) throw new Fail("can't combine");
+            int need = (int)combine["count"];
+            int have = (int?)item["count"] ?? 1;
+            if (have < need) throw new Fail("not enough pieces");
+            if (have == need) pc.Data["items"].AsArray().Remove(item);
+            else item["count"] = have - need;
+            JsonObject made = new JsonObject { ["item_uid"] = s.NewItemUid(), ["item_ref_id"] = combine["item_ref_id"].DeepClone(), ["count"] = 1 };
+            pc.Data["items"].AsArray().Add(made);
+            JsonObject answer = Items(pc);
+            answer["result_item"] = made.DeepClone();
             return answer;
         }
 

@@ -109,7 +109,7 @@ namespace GameServer
         public JsonObject ToJson()
         {
             JsonObject o = new JsonObject();
-            foreach (string k in new[] { "pc_uid", "class_type", "level", "exp", "hp", "energy", "rp", "passive_skill_point", "attack", "defense", "max_hp", "critical", "skill_active" })
+            foreach (string k in new[] { "pc_uid", "class_type", "level", "exp", "hp", "energy", "max_energy", "rp", "max_rp", "passive_skill_point", "attack", "defense", "max_hp", "critical", "skill_active" })
                 o[k] = Data[k].DeepClone();
             o["last_energy_charged_time"] = State.Time(LastEnergyCharged);
             o["last_rp_charged_time"] = State.Time(LastRpCharged);

@@ -22,7 +22,7 @@ namespace A
 
 		public string name { get { return this.GetName(); } }
 		public int category { get { return this.GetItemData().category; } }
-		public int item_type { get { return this.GetItemData().item_type; } }
+		public short item_type { get { return (short)this.GetItemData().item_type; } }
 		// 1: 장비
 		public int itemType { get { return this.GetItemData().category; } }
 		public int item_group { get { return this.GetItemData().item_type; } }

@@ -15,7 +15,7 @@ namespace A
 		public int item_ref_id;
 		public int count = 1;
 		public short enchant;
-		public long exp;
+		public int exp;
 		public bool confirmed;
 		// 상점 물건일 때의 가격
 		public int price;
@@ -38,9 +38,10 @@ namespace A
 			this.item_ref_id = item.GetInt("item_ref_id");
 			this.count = item.ContainsKey("count") ? item.GetInt("count") : 1;
 			this.enchant = (short)item.GetInt("enchant");
-			this.exp = item.GetLong("exp");
+			this.exp = item.GetInt("exp");
 			this.confirmed = item.GetBool("confirmed");
 			this.option = item.ContainsKey("option") ? item.GetInt("option") : 1;
+			this.product_group_id = item.GetInt("product_group_id");
 			this.sockets = new agq[3];
 			if (item.ContainsKey("sockets"))
 			{

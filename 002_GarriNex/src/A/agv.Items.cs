@@ -10,5 +10,20 @@ namespace A
 		{
 			return this.svf();
 		}
+
+		// 사용자 기록이 바뀔 때마다 (_user_game)
+		public int revision;
+
+		// VIP
+		public axx suy()
+		{
+			return new axx(this.vip);
+		}
+
+		// PvP 기록 (리그)
+		public DS.UserArenaInfo suz()
+		{
+			return this.sun();
+		}
 	}
 }

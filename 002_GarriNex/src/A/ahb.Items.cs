@@ -27,6 +27,38 @@ namespace A {
 		}
 
 		/// <summary>
+		/// Uses a potion of a charge (hp, or a battle-finish charge counted on the VIP record).
+		/// </summary>
+		public IEnumerator tbr(long item_uid, JsonDic arg_recv_info)
+		{
+			yield return this.ItemRequest("use_charge_item_req", this.ItemMsg(item_uid), arg_recv_info);
+		}
+
+		// 사용 (돈 주머니, 경험치, 우정 포인트: 물약의 효과대로)
+		public IEnumerator kyh(long item_uid, JsonDic arg_recv_info)
+		{
+			yield return this.ItemRequest("use_item_req", this.ItemMsg(item_uid), arg_recv_info);
+		}
+
+		public IEnumerator kyf(long item_uid, JsonDic arg_recv_info)
+		{
+			yield return this.kyh(item_uid, arg_recv_info);
+		}
+
+		public IEnumerator kyg(long item_uid, JsonDic arg_recv_info)
+		{
+			yield return this.kyh(item_uid, arg_recv_info);
+		}
+
+		/// <summary>
+		/// Makes the piece's item of enough pieces; "result_item" is the new item, in the bag.
+		/// </summary>
+		public IEnumerator kzd(int item_uid, JsonDic arg_recv_info)
+		{
+			yield return this.ItemRequest("combine_item_req", this.ItemMsg(item_uid), arg_recv_info);
+		}
+
+		/// <summary>
 		/// Opens a chest; "item_count" lists the items it gave (uid and count), already in the bag.
 		/// </summary>
 		public IEnumerator kzc(long item_uid, long arena_retry, JsonDic arg_recv_info)
@@ -159,6 +191,10 @@ namespace A {
 				if (recv_info.ContainsKey("_goblin_shop"))
 				{
 					pc.tgy().Parse(recv_info.GetDic("_goblin_shop"));
+				}
+				if (recv_info.ContainsKey("user_vip"))
+				{
+					this.kxm.kdl(recv_info.GetDic("user_vip"));
 				}
 				this.kxm.kcr(recv_info.GetDic("_user_game"));
 			}

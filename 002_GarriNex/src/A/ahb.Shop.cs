@@ -39,5 +39,13 @@ namespace A {
 			send_msg.Add("shop_type", (int)shop_type);
 			yield return this.ItemRequest("refresh_goblin_shop_req", send_msg, arg_recv_info);
 		}
+
+		/// <summary>
+		/// Loads the scheduled events again (the event shop's event among them).
+		/// </summary>
+		public IEnumerator laj(JsonDic arg_recv_info)
+		{
+			yield return GarriNex.EventManager.GetInstance().LoadEventSchedules(arg_recv_info);
+		}
 	}
 }

@@ -123,5 +123,23 @@ namespace A
 			}
 			return this.qvz(item_uid);
 		}
+
+		// 그 아이템 (ref id) 을 모두 몇 개 가졌나
+		public int tfh(long item_ref_id)
+		{
+			int n = 0;
+			foreach (agq item in this.items)
+			{
+				if (item.item_ref_id == item_ref_id)
+					n += item.jul();
+			}
+			return n;
+		}
+
+		// 그 종류의 물약들
+		public agq[] GetPotions(int potion_type)
+		{
+			return this.items.FindAll(item => item.jwj() == (int)AD.GameConst.ENUM_ITEM_TYPE_ID.POTION && item.jwh() == potion_type).ToArray();
+		}
 	}
 }

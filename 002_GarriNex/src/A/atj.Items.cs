@@ -24,5 +24,49 @@ namespace A
 		{
 			return this.class_type;
 		}
+
+		// 그 아이템을 이 직업이 쓸 수 있는가
+		public bool qzk(agq item)
+		{
+			return item.IsClassifiedEquip(this.GetJobId());
+		}
+
+		public bool IsCanUse(agq item)
+		{
+			return this.qzk(item);
+		}
+
+		// 에너지와 최대치, RP 와 최대치
+		public int qzs()
+		{
+			return this.energy;
+		}
+
+		public int qzx()
+		{
+			return this.max_energy;
+		}
+
+		public int qzu()
+		{
+			return this.rp;
+		}
+
+		public int qzw()
+		{
+			return this.max_rp;
+		}
+
+		// 최고 레벨
+		public bool thd()
+		{
+			return this.level >= aub.rei().thr("pc_max_level");
+		}
+
+		// 장비의 소켓은 요금 없이 연다
+		public bool IsAbleToOpenSocketWithNoFee(agq item)
+		{
+			return item.IsEquipment();
+		}
 	}
 }

@@ -18,6 +18,8 @@ namespace A
 		public DateTime last_energy_charged_time;
 		public int rp;
 		public DateTime last_rp_charged_time;
+		public int max_energy;
+		public int max_rp;
 		public int passive_skill_point;
 
 		// 친구 캐릭터
@@ -58,6 +60,8 @@ namespace A
 			this.hp = pc.GetInt("hp");
 			this.energy = pc.GetInt("energy");
 			this.rp = pc.GetInt("rp");
+			this.max_energy = pc.GetInt("max_energy");
+			this.max_rp = pc.GetInt("max_rp");
 			this.passive_skill_point = pc.GetInt("passive_skill_point");
 			string time = pc.GetString("last_energy_charged_time");
 			if (time != null)

@@ -22,11 +22,18 @@ namespace DS
 		public int first_attack_change;
 		public string next_rest_time;
 		public int season;
+		// 새 PvP 의 리그 (ref id)
+		public int league_ref_id;
 
 		// 선공 (1: 내가 먼저 공격한다)
 		public int sgb
 		{
 			get { return first_attack_change; }
+		}
+
+		public int scj
+		{
+			get { return league_ref_id; }
 		}
 
 		public void Parse(JsonDic arena)
@@ -44,6 +51,7 @@ namespace DS
 			first_attack_change = arena.GetInt("first_attack_change");
 			next_rest_time = arena.GetString("next_reset_time");
 			season = arena.GetInt("season");
+			league_ref_id = arena.GetInt("league_ref_id");
 		}
 	}
 }

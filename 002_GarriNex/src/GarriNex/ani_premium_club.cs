@@ -10,7 +10,7 @@ namespace GarriNex
 	/// </summary>
 	public class ani_premium_club
 	{
-		JsonDic vip;
+		protected JsonDic vip;
 
 		public ani_premium_club(JsonDic vip)
 		{

@@ -12,6 +12,7 @@ using A;
 using AgqItem = A.agq;
 using AtjCharData = A.atj;
 using AtcStockpileData = A.atb;
+using AgqEquipOption = GarriNex.SandBox.RefSocketEffect.RefSocketEffect_Record;
 using GarriNex.Effect;
 using GarriNex.Popup;
 using GarriNex.SandBox;

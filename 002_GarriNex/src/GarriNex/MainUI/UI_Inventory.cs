@@ -650,10 +650,10 @@ namespace GarriNex.MainUI
 			// A size change also triggers a rebuild, so an expanded inventory redraws even if the
 			// item list revision stayed the same.
 			if( cur_inventory.revision != this.revision_id 
-						|| this.inventory_size != cur_character.qzc() )
+						|| this.inventory_size != cur_character.inventory_size )
 			{
 				this.revision_id = cur_inventory.revision;
-				this.inventory_size = cur_character.qzc();
+				this.inventory_size = cur_character.inventory_size;
 				this.RefreshInventory();
 			}
 		}
@@ -1869,9 +1869,9 @@ namespace GarriNex.MainUI
 		
 		public IEnumerator TryToCombine( A.agq gi )
 		{
-			// No free slot left, for example 40 items with qzc() 40, so the expand-purchase popup
+			// No free slot left, for example 40 items with inventory_size 40, so the expand-purchase popup
 			// is shown and no request is sent.
-			if( cur_inventory.tfc().Length >= cur_character.qzc() )
+			if( cur_inventory.tfc().Length >= cur_character.inventory_size )
 			{
 				// 인벤토리 자리가 없는 경우. 결제 요청을 한다.
 				UI_Popup_Buy.Spawn_ExpandInventory();

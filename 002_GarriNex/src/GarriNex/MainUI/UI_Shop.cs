@@ -625,7 +625,7 @@ namespace GarriNex.MainUI
 			if (pay_item_slot.gameObject.activeSelf) {
 				atj pc = MainControl.instance.GetCharModel().char_data;
 				// The count falls to 0 when the main control has no character data.
-				int count = pc == null ? 0 : pc.tgo().tfh (pay_item_slot.game_item.juj());
+				int count = pc == null ? 0 : pc.tgo().tfh (pay_item_slot.game_item.item_ref_id);
 				pay_item_slot.stock_count.SetText (count.ToString());
 				pay_item_slot.stock_count.gameObject.SetActive (true);
 			}

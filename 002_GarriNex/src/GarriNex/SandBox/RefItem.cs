@@ -68,9 +68,13 @@ namespace GarriNex.SandBox
 			public int socket_effect_2;
 			public int socket_effect_3;
 			public int enchant_money;	// 강화 재료로 쓸 때의 요금
+			public int socket_option;	// 소켓석이 맞는 장비의 item_type
 
 			public int ItemClass { get { return class_type; } }
 			public int ItemPart { get { return item_type; } }
+			public int ria { get { return item_type; } }
+			public int rig { get { return use_level; } }
+			public int rib { get { return tier; } }
 		}
 	}
 }

@@ -50,6 +50,11 @@ namespace GarriNex.SandBox
 				Color color = tooltip ? new Color(0.3372549f, 0.24705882f, 0.23137255f) : Color.white;
 				return new TextLabel.TextBlock[] { new TextLabel.TextBlock(color, text) };
 			}
+
+			public TextLabel.TextBlock[] GetOptionString(short enchant, bool tooltip)
+			{
+				return this.MakeTextBlocksEquipSocketed(enchant, tooltip);
+			}
 		}
 	}
 }
