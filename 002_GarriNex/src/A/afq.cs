@@ -4,19 +4,46 @@ using TelteLor.MiniJSON;
 namespace A
 {
 	/// <summary>
-	/// A scheduled event the server runs: its ref id and when it starts and ends (server time).
+	/// A scheduled event the server runs: its ref id and when it starts and ends (server time);
+	/// an event of the event goblin shop also has its shop part (jkz).
 	/// </summary>
 	public sealed class afq
 	{
+		/// <summary>
+		/// The event shop's part: where its pay item drops (jmq, RefGoblinShopEventDrop's group)
+		/// and the pay item (jmr).
+		/// </summary>
+		public sealed class ShopEvent
+		{
+			public int jmq;
+			public long jmr;
+		}
+
 		public int event_ref_id_;
 		public DateTime start_date_;
 		public DateTime end_date_;
+		public ShopEvent jkz;
 
 		public void Parse(JsonDic info)
 		{
 			this.event_ref_id_ = info.GetInt("event_ref_id");
 			this.start_date_ = DateTime.Parse(info.GetString("start_date"));
 			this.end_date_ = DateTime.Parse(info.GetString("end_date"));
+			JsonDic shop = info.GetDic("shop_event");
+			if (shop != null)
+			{
+				this.jkz = new ShopEvent();
+				this.jkz.jmq = shop.GetInt("drop_ref_id");
+				this.jkz.jmr = shop.GetLong("pay_item");
+			}
+		}
+
+		/// <summary>
+		/// Under way at that (server) time.
+		/// </summary>
+		public bool IsRunning(DateTime now)
+		{
+			return this.start_date_ <= now && now < this.end_date_;
 		}
 
 		/// <summary>
@@ -25,6 +52,11 @@ namespace A
 		public static string GetRemainTime(TimeSpan ts)
 		{
 			return string.Format("{0:D2}:{1:D2}:{2:D2}", (int)ts.TotalHours, ts.Minutes, ts.Seconds);
+		}
+
+		public static string jld(TimeSpan ts)
+		{
+			return GetRemainTime(ts);
 		}
 	}
 }

@@ -22,6 +22,7 @@ namespace A
 			LAND_SILENCE,
 			LAND_SHADOW,
 			LAND_SHADOW_PREVIEW,
+			FORGE_DECOMPOSE,
 		}
 
 		private static avr instance;
@@ -40,12 +41,16 @@ namespace A
 		public bool rte(avs contents)
 		{
 			atj pc = ahb.kxx().sws().svf();
-			return pc != null && pc.qza() >= open_levels[contents];
+			return pc != null && pc.qza() >= this.rtf(contents);
 		}
 
-		// 콘텐츠가 열리는 레벨
+		// 콘텐츠가 열리는 레벨 (분해는 상수 테이블의 content_open_level_decompose)
 		public int rtf(avs contents)
 		{
+			if (contents == avs.FORGE_DECOMPOSE)
+			{
+				return aub.rei().thr("content_open_level_decompose");
+			}
 			return open_levels[contents];
 		}
 	}

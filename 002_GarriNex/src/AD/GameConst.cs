@@ -32,5 +32,16 @@ namespace AD
 		{
 			OPEN_GOBLIN_SHOP_SLOT = 1,
 		}
+
+		// 아이템이 떨어지는 곳 (이벤트 상점의 얻는 곳 안내)
+		public enum ENUM_DROP_TYPE
+		{
+			FIELD = 1,
+			BOSS = 2,
+			CONTINUOUS_BOSS = 3,
+			TRAINING = 4,
+			GOLD_RUN = 5,
+			SCHEDULED = 6,
+		}
 	}
 }

@@ -712,7 +712,7 @@ namespace TelteLor.UI
 				this.HideItem( t );
 		}
 
-		public virtual void HideItem( Component[] cs )
+		public virtual void HideItem( params Component[] cs )
 		{
 			foreach ( Component t in cs )
 				this.HideItem( t.transform );

@@ -9,9 +9,10 @@ namespace GarriNex.Field
 	/// A player character on the field (FieldPC_Warrior, FieldPC_Wizard derive from it): its data,
 	/// where it stands, its moves to a position, its attack (the hit lands at HIT_TIME, the attack
 	/// ends at ATTACK_TIME; the classes play theirs), its pose and the dummy its status markers
-	/// hang on.
+	/// hang on. It is the character's model on the field (PCModel: its data, the worn items' parts),
+	/// so the item screens equip on it as on the town's.
 	/// </summary>
-	public partial class FieldPC : MonoBehaviour
+	public partial class FieldPC : PCModel
 	{
 		public const float PC_SUMMON_DELAY = 0.5f;
 		public const float HIT_TIME = 0.3f;
@@ -26,7 +27,6 @@ namespace GarriNex.Field
 			Victory,
 		}
 
-		public atj char_data;
 		public Transform status_head_dummy;
 		public Transform[] victory_guardian_poses = new Transform[0];
 
@@ -126,7 +126,7 @@ namespace GarriNex.Field
 			return step != Step.Seek;
 		}
 
-		public void Start_Stand()
+		public new void Start_Stand()
 		{
 			step = Step.Stand;
 		}

@@ -7,7 +7,7 @@ namespace GarriNex.MainUI
 	/// The description panel a grid shows under the selected slot, with the buttons the grid
 	/// gives it for that item.
 	/// </summary>
-	public class UI_ItemGrid_Desc_Base : MonoBehaviour
+	public partial class UI_ItemGrid_Desc_Base : MonoBehaviour
 	{
 		public FrameBoard board;
 		public Transform root_op_btns;

@@ -59,5 +59,20 @@ namespace GarriNex.SandBox
 		{
 			return dic_product.Count > 0 && reserved_refresh_time > A.ahb.kxx().ServerTime;
 		}
+
+		/// <summary>
+		/// The event under way that runs the event shop (the session's controlled event with a
+		/// shop part); null when none is held.
+		/// </summary>
+		public A.afq FindShopEvent()
+		{
+			DateTime now = A.ahb.kxx().ServerTime;
+			foreach (A.afq ev in A.ahb.kxx().sws().controlled_events)
+			{
+				if (ev.jkz != null && ev.IsRunning(now))
+					return ev;
+			}
+			return null;
+		}
 	}
 }

@@ -84,6 +84,8 @@ namespace GarriNex.SandBox
 			new KeyValuePair<string, Type>("ref_enchant_level_exp", typeof(RefEnchantLevelExp)),
 			new KeyValuePair<string, Type>("ref_essence", typeof(RefEssence)),
 			new KeyValuePair<string, Type>("ref_goblin_shop_refresh", typeof(RefGoblinShopRefresh)),
+			new KeyValuePair<string, Type>("ref_goblin_shop_event_drop", typeof(RefGoblinShopEventDrop)),
+			new KeyValuePair<string, Type>("ref_new_pvp_league", typeof(RefNewPvpLeague)),
 			new KeyValuePair<string, Type>("ref_socket_option_change", typeof(RefSocketOptionChange)),
 			new KeyValuePair<string, Type>("ref_socket_slot_open_cost", typeof(RefSocketSlotOpenCost)),
 		};

@@ -66,11 +66,49 @@ namespace GarriNex.SandBox
 			return r;
 		}
 
+		/// <summary>
+		/// The benefit of that type at the lowest rank above the grade that has it, else null.
+		/// </summary>
+		public RefVipBenefit_Record GetNextBenefit(int grade, int benefit_type)
+		{
+			RefVipBenefit_Record next = null;
+			foreach (RefVipBenefit_Record r in table_data.Values)
+			{
+				if (r.benefit_type == benefit_type && r.rank > grade && (next == null || r.rank < next.rank))
+				{
+					next = r;
+				}
+			}
+			return next;
+		}
+
+		/// <summary>
+		/// The most goblin shop slots a rank opens (0 when no rank has the benefit).
+		/// </summary>
+		public int GetMaxGoblinShopOpenSlot()
+		{
+			int max = 0;
+			foreach (RefVipBenefit_Record r in table_data.Values)
+			{
+				if (r.benefit_type == (int)AD.GameConst.ENUM_VIP_BENEFIT_TYPE.OPEN_GOBLIN_SHOP_SLOT && r.benefit_value > max)
+				{
+					max = r.benefit_value;
+				}
+			}
+			return max;
+		}
+
 		public class RefVipBenefit_Record : RefDataRecord
 		{
 			public int rank;
 			public int benefit_type;
 			public int benefit_value;
+
+			// 이 혜택의 프리미엄 클럽 등급 (= VIP 등급)
+			public int premium_club
+			{
+				get { return rank; }
+			}
 		}
 	}
 }

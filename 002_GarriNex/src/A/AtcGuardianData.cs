@@ -1,0 +1,29 @@
+using System.Collections.Generic;
+
+namespace A
+{
+	/// <summary>
+	/// What the character wears, as the enchant screen reads it: the worn items by slot of its
+	/// inventory (A.atb), found by uid.
+	/// </summary>
+	public sealed class AtcGuardianData
+	{
+		private atb inventory;
+
+		public AtcGuardianData(atb inventory)
+		{
+			this.inventory = inventory;
+		}
+
+		public Dictionary<short, agq> items
+		{
+			get { return this.inventory.tes(); }
+		}
+
+		// 입고 있는 그 아이템, 아니면 null
+		public agq GetEquipByUid(long item_uid)
+		{
+			return this.inventory.GetEquipItemFromUniqID(item_uid);
+		}
+	}
+}
