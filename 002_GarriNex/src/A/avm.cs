@@ -17,6 +17,12 @@ namespace A
 
 		Dictionary<int, avn> maps = new Dictionary<int, avn>();
 
+		// 세션의 스테이지 진행 (StageData.instance)
+		public static avm instance
+		{
+			get { return ahb.kxx().sws().sui(); }
+		}
+
 		// 맵 진행 (처음 보는 맵은 트로피 0)
 		public avn rrp(int map_ref_id)
 		{

@@ -21,6 +21,12 @@ namespace GarriNex
 			}
 		}
 
+		// 화면 팁의 말풍선 (튜토리얼)
+		public MainUI.UI_Tutorial tutorial_hud
+		{
+			get { return MainUI.UI_Tutorial.instance; }
+		}
+
 		public IEnumerator ItemEquip(long serial, JsonDic result)
 		{
 			return A.ahb.kxx().kye(serial, result);

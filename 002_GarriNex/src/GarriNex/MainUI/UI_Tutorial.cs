@@ -164,5 +164,18 @@ namespace GarriNex.MainUI
 			}
 			return MultiLangTable.GetString("CONTENTS_OPEN_LEVEL", A.avr.rtd().rtf(contents));
 		}
+
+		/// <summary>
+		/// A screen's tip (the session's UIProcessTip) as the screen opens or closes: the tip is
+		/// the session's, and none hides the tip's balloon.
+		/// </summary>
+		public void ProcessMsgTrigger(GarriNex.SandBox.UIProcessTip tip)
+		{
+			A.ahb.kxx().sws().kbu(tip);
+			if (tip == GarriNex.SandBox.UIProcessTip.nothing)
+			{
+				HideTip();
+			}
+		}
 	}
 }
