@@ -1,4 +1,4 @@
-// Stand-in for the game's server: a character's items (wear, take off, use, use a charge, make of pieces, open a chest, enchant, take a socket
+// Stand-in for the game's server: a character's items (wear, take off, use, use a charge, make of pieces, open a chest, the controlled events, enchant, take a socket
 // stone out, change a stone's option, sell, more bag slots) and the blacksmith's timed decomposition and its slots; rules are the seed's item_data and decomposition.
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -214,6 +214,12 @@ namespace GameServer
             JsonObject answer = Items(pc);
             answer["result_item"] = made.DeepClone();
             return answer;
+        }
+
+        /// <summary>The events the server controls (rules "controlled_events": window, and an event shop's drop group and pay item).</summary>
+        public JsonObject load_controlled_event_req(Call c)
+        {
+            return new JsonObject { ["events"] = s.Rules["controlled_events"]?.DeepClone() ?? new JsonArray() };
         }
 
         static void TakeOne(Pc pc, JsonNode item)

@@ -41,11 +41,18 @@ namespace A {
 		}
 
 		/// <summary>
-		/// Loads the scheduled events again (the event shop's event among them).
+		/// Loads the events the server controls (the event shop's event among them) into the
+		/// session.
 		/// </summary>
 		public IEnumerator laj(JsonDic arg_recv_info)
 		{
-			yield return GarriNex.EventManager.GetInstance().LoadEventSchedules(arg_recv_info);
+			JsonDic recv_info = new JsonDic();
+			yield return this.kye("load_controlled_event_req", new JsonDic(), recv_info);
+			if ("ok" == recv_info.GetString("result"))
+			{
+				this.kxm.SetControlledEvents(recv_info.GetArray("events"));
+			}
+			arg_recv_info.CopyFrom(recv_info);
 		}
 	}
 }
