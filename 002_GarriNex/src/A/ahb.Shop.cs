@@ -39,5 +39,20 @@ namespace A {
 			send_msg.Add("shop_type", (int)shop_type);
 			yield return this.ItemRequest("refresh_goblin_shop_req", send_msg, arg_recv_info);
 		}
+
+		/// <summary>
+		/// Loads the events the server controls (the event shop's event among them) into the
+		/// session.
+		/// </summary>
+		public IEnumerator laj(JsonDic arg_recv_info)
+		{
+			JsonDic recv_info = new JsonDic();
+			yield return this.kye("load_controlled_event_req", new JsonDic(), recv_info);
+			if ("ok" == recv_info.GetString("result"))
+			{
+				this.kxm.SetControlledEvents(recv_info.GetArray("events"));
+			}
+			arg_recv_info.CopyFrom(recv_info);
+		}
 	}
 }
