@@ -173,7 +173,7 @@ namespace GameServer
             JsonArray given = new JsonArray();
             foreach (JsonNode content in chest.AsArray())
             {
-                int uid = s.NewItemUid();
+                long uid = s.NewItemUid();
                 pc.Data["items"].AsArray().Add(new JsonObject { ["item_uid"] = uid, ["item_ref_id"] = content["item_ref_id"].DeepClone(), ["count"] = content["count"].DeepClone() });
                 given.Add(new JsonObject { ["item_uid"] = uid, ["count"] = content["count"].DeepClone() });
             }

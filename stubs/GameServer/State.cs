@@ -46,7 +46,7 @@ namespace GameServer
 
         public int Rule(string name) { return (int)Rules[name]; }
 
-        public int NewItemUid() { return nextItemUid++; }
+        public long NewItemUid() { return nextItemUid++; }
 
         /// <summary>A new user from the seed's new_account rule, with no character yet.</summary>
         public Account NewAccount(string key)
