@@ -1,5 +1,5 @@
-// Stand-in for the game's server: a character's items (wear, take off, use, open a chest, enchant, take a socket
-// stone out, change a stone's option, sell, more bag slots) and the blacksmith's timed decomposition and its slots; rules are the seed's item_data and decomposition.
+// Stand-in for the game's server: a character's items (wear, take off, use, open a chest, enchant, set a socket stone,
+// take a socket stone out, change a stone's option, cut a stone, sell, more bag slots) and the blacksmith's timed decomposition and its slots; rules are the seed's item_data and decomposition.
 using System.Linq;
 using System.Text.Json.Nodes;
 
@@ -139,6 +139,59 @@ namespace GameServer
             stone["option"] = ((int?)stone["option"] ?? 1) % effects + 1;
             JsonObject answer = Items(pc);
             answer["_user_game"] = c.Me.UserGame();
+            return answer;
+        }
+
+        /// <summary>Sets the bag's stone "stone_uid" in the item's socket "slot" (1 to 3): the stone's item_data socket_option
+        /// is the equip_slot it fits; an empty socket costs the seed's socket_slot_open_cost of the item in gold, a held stone
+        /// goes back into the bag.</summary>
+        public JsonObject equip_socket_stone_req(Call c)
+        {
+            JsonObject item = Item(c, out Pc pc);
+            JsonObject data = ItemData(item);
+            if (data["equip_slot"] == null) throw new Fail("not equipment");
+            int slot = c.Int("slot");
+            if (slot < 1 || slot > 3) throw new Fail("no such socket");
+            JsonArray bag = pc.Data["items"].AsArray();
+            JsonNode stone = bag.FirstOrDefault(i => (long)i["item_uid"] == (long)c.Req["stone_uid"]);
+            if (stone == null) throw new Fail("no such stone");
+            JsonNode fits = ItemData(stone.AsObject())["socket_option"];
+            if (fits == null) throw new Fail("not a socket stone");
+            if ((int)fits != (int)data["equip_slot"]) throw new Fail("doesn't fit");
+            if (item["sockets"] == null) item["sockets"] = new JsonArray();
+            JsonArray sockets = item["sockets"].AsArray();
+            JsonNode held = sockets.FirstOrDefault(x => (int)x["slot"] == slot);
+            if (held == null)
+            {
+                int cost = (int?)s.Rules["socket_slot_open_cost"][((int)item["item_ref_id"]).ToString()] ?? 0;
+                if (c.Me.Gold < cost) throw new Fail("not enough gold");
+                c.Me.Gold -= cost;
+            }
+            else
+            {
+                sockets.Remove(held);
+                held.AsObject().Remove("slot");
+                bag.Add(held);
+            }
+            bag.Remove(stone);
+            stone["slot"] = slot;
+            sockets.Add(stone);
+            JsonObject answer = Items(pc);
+            answer["_user_game"] = c.Me.UserGame();
+            return answer;
+        }
+
+        /// <summary>Cuts one of the stone material into the socket stone of its item_data "socket_stone"; "item_uid" is the new stone's.</summary>
+        public JsonObject make_socket_stone_req(Call c)
+        {
+            JsonObject item = Item(c, out Pc pc);
+            JsonNode makes = ItemData(item)["socket_stone"];
+            if (makes == null) throw new Fail("not a stone material");
+            TakeOne(pc, item);
+            long uid = s.NewItemUid();
+            pc.Data["items"].AsArray().Add(new JsonObject { ["item_uid"] = uid, ["item_ref_id"] = makes.DeepClone(), ["count"] = 1 });
+            JsonObject answer = Items(pc);
+            answer["item_uid"] = uid;
             return answer;
         }
 
