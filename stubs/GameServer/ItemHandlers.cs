@@ -1,5 +1,6 @@
 // Stand-in for the game's server: a character's items (wear, take off, use, open a chest, enchant, take a socket
-// stone out, change a stone's option, sell, more bag slots) and the blacksmith's timed decomposition and its slots; rules are the seed's item_data and decomposition.
+// stone out, change a stone's option, sell, throw away, more bag slots, reforge, an item giving back challenge tries, where an item is had) and the blacksmith's
+// decomposition (timed, with its slots, or at once); rules are the seed's item_data, decomposition and reforge_cost_cash.
 using System.Linq;
 using System.Text.Json.Nodes;
 
@@ -220,10 +221,7 @@ namespace GameServer
             int count = c.Int("count");
             if (count < 1 || count > c.Me.DecomposeSlots(s)) throw new Fail("slot locked");
             if (pc.Data["equip_slots"].AsArray().Any(e => (long)e["item_uid"] == (long)item["item_uid"])) throw new Fail("equipped item");
-            JsonObject data = ItemData(item);
-            string key = (int)data["grade"] + ":" + ((int?)item["enchant"] ?? 0) + ":" + ((int?)data["skill"] ?? 0) + ":" + count;
-            JsonNode row = s.Rules["decomposition"][key];
-            if (row == null) throw new Fail("can't decompose");
+            JsonNode row = DecomposeRow(item, count);
             if (c.Me.Gold < (int)row["required_gold"]) throw new Fail("not enough gold");
             c.Me.Gold -= (int)row["required_gold"];
             pc.Data["items"].AsArray().Remove(item);
@@ -233,6 +231,16 @@ namespace GameServer
                 ["result_item_ref_id"] = row["result_item_ref_id"].DeepClone(), ["result_count"] = row["result_count"].DeepClone()
             };
             return Decompose(c.Me, pc);
+        }
+
+        /// <summary>The decomposition row ("grade:enchant:skill:count") of the item for that count of results.</summary>
+        JsonNode DecomposeRow(JsonObject item, int count)
+        {
+            JsonObject data = ItemData(item);
+            string key = (int)data["grade"] + ":" + ((int?)item["enchant"] ?? 0) + ":" + ((int?)data["skill"] ?? 0) + ":" + count;
+            JsonNode row = s.Rules["decomposition"][key];
+            if (row == null) throw new Fail("can't decompose");
+            return row;
         }
 
         JsonObject Decompose(Account me, Pc pc)
@@ -285,6 +293,111 @@ namespace GameServer
             me.Cash -= cost;
             me.ExtraDecomposeSlots++;
             return Decompose(me, me.FindPc(me.LastPlayedPc));
+        }
+
+        bool Worn(Pc pc, JsonObject item)
+        {
+            return pc.Data["equip_slots"].AsArray().Any(e => (long)e["item_uid"] == (long)item["item_uid"]);
+        }
+
+        /// <summary>
+        /// Breaks the equipment down at once into its decomposition row for one result (the row's
+        /// gold paid); the stones in its sockets come back too. "result_items" lists what it gave.
+        /// </summary>
+        public JsonObject decompose_item_req(Call c)
+        {
+            JsonObject item = Item(c, out Pc pc);
+            if (Worn(pc, item)) throw new Fail("equipped item");
+            JsonNode row = DecomposeRow(item, 1);
+            if (c.Me.Gold < (int)row["required_gold"]) throw new Fail("not enough gold");
+            c.Me.Gold -= (int)row["required_gold"];
+            JsonArray bag = pc.Data["items"].AsArray();
+            bag.Remove(item);
+            JsonArray given = new JsonArray();
+            int uid = s.NewItemUid();
+            bag.Add(new JsonObject { ["item_uid"] = uid, ["item_ref_id"] = row["result_item_ref_id"].DeepClone(), ["count"] = row["result_count"].DeepClone() });
+            given.Add(new JsonObject { ["item_uid"] = uid, ["count"] = row["result_count"].DeepClone() });
+            foreach (JsonNode stone in item["sockets"]?.AsArray() ?? new JsonArray())
+            {
+                JsonObject back = stone.DeepClone().AsObject();
+                back.Remove("slot");
+                bag.Add(back);
+                given.Add(new JsonObject { ["item_uid"] = back["item_uid"].DeepClone(), ["count"] = 1 });
+            }
+            JsonObject answer = Items(pc);
+            answer["result_items"] = given;
+            answer["_user_game"] = c.Me.UserGame();
+            return answer;
+        }
+
+        /// <summary>
+        /// Reforges equipment into the current character's: the best grade not above the item's
+        /// among its class's equipment it can wear at its level (the lowest ref id of that grade),
+        /// for reforge_cost_cash times the item's grade in cash. The item keeps its uid, sockets
+        /// and enchant (up to the new item's max).
+        /// </summary>
+        public JsonObject reforge_item_req(Call c)
+        {
+            JsonObject item = Item(c, out Pc pc);
+            JsonObject data = ItemData(item);
+            if (data["equip_slot"] == null) throw new Fail("not equipment");
+            if (Worn(pc, item)) throw new Fail("equipped item");
+            int grade = (int)data["grade"];
+            var into = s.Rules["item_data"].AsObject()
+                .Where(e => e.Value["equip_slot"] != null && (int)e.Value["class_type"] == pc["class_type"]
+                    && (int)e.Value["use_level"] <= pc.Level && (int)e.Value["grade"] <= grade && e.Key != ((int)item["item_ref_id"]).ToString())
+                .OrderByDescending(e => (int)e.Value["grade"]).ThenBy(e => int.Parse(e.Key)).FirstOrDefault();
+            if (into.Value == null) throw new Fail("can't reforge");
+            int cost = s.Rule("reforge_cost_cash") * grade;
+            if (c.Me.Cash < cost) throw new Fail("not enough cash");
+            c.Me.Cash -= cost;
+            item["item_ref_id"] = int.Parse(into.Key);
+            item["enchant"] = System.Math.Min((int?)item["enchant"] ?? 0, (int)into.Value["max_enchant"]);
+            JsonObject answer = Items(pc);
+            answer["_user_game"] = c.Me.UserGame();
+            return answer;
+        }
+
+        /// <summary>Throws that many of the item away; a worn item can't be (its stones go with it).</summary>
+        public JsonObject break_item_req(Call c)
+        {
+            JsonObject item = Item(c, out Pc pc);
+            if (Worn(pc, item)) throw new Fail("equipped item");
+            int count = c.Int("count");
+            int have = (int?)item["count"] ?? 1;
+            if (count < 1 || count > have) throw new Fail("invalid count");
+            if (count == have) pc.Data["items"].AsArray().Remove(item);
+            else item["count"] = have - count;
+            return Items(pc);
+        }
+
+        /// <summary>Uses one of the item: its item_data try_count gives back that many tries of the challenge mode, up to the mode's max.</summary>
+        public JsonObject extend_stage_try_count_req(Call c)
+        {
+            JsonObject item = Item(c, out Pc pc);
+            JsonNode tries = ItemData(item)["try_count"];
+            if (tries == null) throw new Fail("can't use");
+            int max = (int)s.ChallengeMode["max_count"];
+            if (c.Me.ChallengeCount >= max) throw new Fail("challenge count is full");
+            c.Me.ChallengeCount = System.Math.Min(c.Me.ChallengeCount + (int)tries, max);
+            TakeOne(pc, item);
+            JsonObject answer = Items(pc);
+            answer["challenge_info"] = ChallengeJson(c.Me);
+            return answer;
+        }
+
+        /// <summary>Where an item can be had: the maps that drop it, the chests that hold it, whether the goblin shop sells it.</summary>
+        public JsonObject get_item_from_where_req(Call c)
+        {
+            int refId = c.Int("item_ref_id");
+            JsonArray maps = new JsonArray();
+            foreach (var m in s.Maps.OrderBy(m => m.Key))
+                if (m.Value["drops"] != null && m.Value["drops"].AsArray().Any(d => (int)d["item_ref_id"] == refId)) maps.Add(m.Key);
+            JsonArray chests = new JsonArray();
+            foreach (var e in s.Rules["item_data"].AsObject())
+                if (e.Value["chest"] != null && e.Value["chest"].AsArray().Any(d => (int)d["item_ref_id"] == refId)) chests.Add(int.Parse(e.Key));
+            bool shop = s.Rules["goblin_shop"]["products"].AsArray().Any(p => (int)p["product_id"] == refId);
+            return new JsonObject { ["maps"] = maps, ["chests"] = chests, ["shop"] = shop };
         }
     }
 

@@ -1,5 +1,6 @@
 using UnityEngine;
 using A;
+using UI_Reforge = GarriNex.Popup.UI_Popup_Reforge;
 
 
 namespace GarriNex.MainUI

@@ -15,6 +15,7 @@ using Item = A.agq;
 using CharacterData = A.atj;
 using C_Inventory = A.atb;
 using C_EquipMountingPoint = A.atb;
+using UI_Reforge = GarriNex.Popup.UI_Popup_Reforge;
 
 namespace GarriNex.MainUI
 {

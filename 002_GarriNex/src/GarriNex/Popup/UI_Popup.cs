@@ -40,6 +40,7 @@ namespace GarriNex.Popup
 
 		GameObject callback_object;
 		string callback_method;
+		System.Action yes_action;
 
 		void InitSingleton()
 		{
@@ -54,6 +55,7 @@ namespace GarriNex.Popup
 			leave_field_popup = false;
 			callback_object = null;
 			callback_method = null;
+			yes_action = null;
 			txt_title.SetText(title);
 			txt_message.SetText(message);
 			btn_ok.gameObject.SetActive(!yes_no);
@@ -104,11 +106,25 @@ namespace GarriNex.Popup
 		{
 			GameObject target = callback_object;
 			string method = callback_method;
+			System.Action action = yes_action;
 			Close();
 			if (target != null)
 			{
 				target.SendMessage(method, yes);
 			}
+			if (yes && action != null)
+			{
+				action();
+			}
+		}
+
+		/// <summary>
+		/// Asks yes or no; yes does the asker's action.
+		/// </summary>
+		static void Confirm(string message, System.Action on_yes)
+		{
+			instance.Open(MultiLangTable.GetString("POPUP_TITLE_CONFIRM"), message, true);
+			instance.yes_action = on_yes;
 		}
 
 		public static void Spawn_CommonAlert(string message)
@@ -169,6 +185,62 @@ namespace GarriNex.Popup
 		{
 			Spawn_CommonCallbackConfirm(GameObject.Find("Background"), "OnLeaveField", MultiLangTable.GetString("POPUP_TITLE_CONFIRM"), MultiLangTable.GetString("POPUP_LEAVE_FIELD_DESCRIPTION"));
 			instance.leave_field_popup = true;
+		}
+
+		/// <summary>
+		/// Asks whether to throw count of the item away; yes sends it (a refusal shows its error).
+		/// </summary>
+		public static void Spawn_BreakItem(A.agq item, int count)
+		{
+			Confirm(MultiLangTable.GetString("POPUP_BREAK_ITEM", item.GetName(), count), delegate
+			{
+				MainUI.MainControl.instance.StartCoroutine(BreakItem(item, count));
+			});
+		}
+
+		static System.Collections.IEnumerator BreakItem(A.agq item, int count)
+		{
+			InputModule.LayerUp();
+			TelteLor.MiniJSON.JsonDic result = new TelteLor.MiniJSON.JsonDic();
+			yield return A.ahb.kxx().BreakItem(item.juj(), count, result);
+			InputModule.LayerDown();
+			if (result.GetString("result") != "ok")
+			{
+				Spawn_CommonSendReqError(result.GetString("result"));
+			}
+		}
+
+		/// <summary>
+		/// The enchant material outranks the item enchanted; yes puts it in the material slots anyway.
+		/// </summary>
+		public static void Spawn_WarningEnchantItemGrade(A.agq item)
+		{
+			Confirm(MultiLangTable.GetString("POPUP_WARNING_ENCHANT_ITEM_GRADE", item.GetName()), delegate
+			{
+				MainUI.UI_Enchant.instance.SetMaterialItem(item);
+			});
+		}
+
+		/// <summary>
+		/// The enchant material has a stone in its socket, lost with it; yes puts it in the material slots anyway.
+		/// </summary>
+		public static void Spawn_WarningEnchantItemAttached(A.agq item)
+		{
+			Confirm(MultiLangTable.GetString("POPUP_WARNING_ENCHANT_ITEM_ATTACHED", item.GetName()), delegate
+			{
+				MainUI.UI_Enchant.instance.SetMaterialItem(item);
+			});
+		}
+
+		/// <summary>
+		/// The potion gives more than there is room for (only use_count of it counts); yes uses it anyway.
+		/// </summary>
+		public static void Spawn_PotionUseOverflow(A.agq item, int use_count)
+		{
+			Confirm(MultiLangTable.GetString("POPUP_POTION_USE_OVERFLOW", item.GetName(), use_count), delegate
+			{
+				MainUI.UI_Inventory.instance.ForceUseItem(item);
+			});
 		}
 	}
 }
