@@ -1,6 +1,5 @@
 // Stand-in for the game's server: a character's items (wear, take off, use, open a chest, enchant, take a socket
-// stone out, change a stone's option, sell, throw away, more bag slots, reforge, an item giving back challenge tries, where an item is had) and the blacksmith's
-// decomposition (timed, with its slots, or at once); rules are the seed's item_data, decomposition and reforge_cost_cash.
+// stone out, change a stone's option, sell, throw away, more bag slots, reforge, give back challenge tries, where an item is had) and the blacksmith's decomposition (timed with its slots, or at once); rules are the seed's item_data, decomposition and reforge_cost_cash.
 using System.Linq;
 using System.Text.Json.Nodes;
 

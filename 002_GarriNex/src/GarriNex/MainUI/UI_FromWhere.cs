@@ -74,8 +74,8 @@ namespace GarriNex.MainUI
 			List<string> lines = new List<string>();
 			foreach (object id in result.GetArray("maps"))
 			{
-				RefMap.RefMap_Record map = RefMap.GetInstance().GetMap(System.Convert.ToInt32(id));
-				if (map != null)
+				RefMap.RefMap_Record map;
+				if (RefMap.GetInstance()._table_data.TryGetValue(System.Convert.ToInt32(id), out map))
 					lines.Add(MultiLangTable.GetString("FROMWHERE_STAGE", map.floor, map.stage));
 			}
 			foreach (object id in result.GetArray("chests"))
