@@ -16,6 +16,7 @@ using CharacterData = A.atj;
 using C_Inventory = A.atb;
 using C_EquipMountingPoint = A.atb;
 using StageData = A.avm;
+using UI_Reforge = GarriNex.Popup.UI_Popup_Reforge;
 
 namespace GarriNex.MainUI
 {
