@@ -55,7 +55,7 @@ namespace GarriNex
 		{
 			JsonDic send = new JsonDic();
 			send.Add("guild_uid", target.guild_uid);
-			return Request("get_guild_buff_req", send, delegate(JsonDic r) { });
+			return Request("get_guild_buff_req", send, delegate(JsonDic r) { target.ParseBuffs(r.GetArray("buff_list")); });
 		}
 
 		public JsonDic ReqGetGuildPermission(SandBox.Guild target)

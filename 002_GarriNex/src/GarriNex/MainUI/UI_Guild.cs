@@ -29,6 +29,15 @@ namespace GarriNex.MainUI
 		public static SandBox.Guild SandBoxGuild { get { return GuildData_Manager.instance.guild; } }
 		public static SandBox.UserGuild SandBoxUserGuild { get { return GuildData_Manager.instance.userguild; } }
 
+		/// <summary>
+		/// The percent the guild's buff on equipment enchants takes off their cost; 0 without one.
+		/// </summary>
+		public static int GetEquipEnchantCostDiscountPercent()
+		{
+			SandBox.RefGuildBuff.RefGuildBuff_Record r = SandBoxGuild.GetGuildBuffActiveRef(SandBox.RefGuildBuff.BUFF_TYPE_EQUIP_ENCHANT_DISCOUNT, 0);
+			return r != null ? r.attr_param1 : 0;
+		}
+
 		public ButtonControl btn_close;
 		public UI_GuildSettingPage_Grade page_grade;
 

@@ -14,6 +14,8 @@ namespace GarriNex.SandBox
 		public string name = string.Empty;
 		List<GuildMember> members = new List<GuildMember>();
 		public List<GuildPermission> permissions = new List<GuildPermission>();
+		// 발동 중인 버프 (버프 ref id, 끝나는 시각)
+		Dictionary<int, System.DateTime> buffs = new Dictionary<int, System.DateTime>();
 
 		public void Parse(JsonDic dic)
 		{
@@ -72,6 +74,35 @@ namespace GarriNex.SandBox
 			return null;
 		}
 
+		/// <summary>
+		/// The guild's buffs as the server gave them (each its RefGuildBuff id and end date).
+		/// </summary>
+		public void ParseBuffs(List<object> list)
+		{
+			buffs.Clear();
+			foreach (object o in list)
+			{
+				JsonDic b = (JsonDic)o;
+				buffs[b.GetInt("buff_ref_id")] = System.DateTime.Parse(b.GetString("end_date"));
+			}
+			revision++;
+		}
+
+		/// <summary>
+		/// The buff of that type and target (a map type, 0 for none) that is on now, else null.
+		/// </summary>
+		public RefGuildBuff.RefGuildBuff_Record GetGuildBuffActiveRef(int buff_type, int buff_target)
+		{
+			System.DateTime now = A.ahb.kxx().ServerTime;
+			foreach (KeyValuePair<int, System.DateTime> b in buffs)
+			{
+				RefGuildBuff.RefGuildBuff_Record r = RefGuildBuff.GetInstance().Get(b.Key);
+				if (r != null && r.buff_type == buff_type && r.buff_target == buff_target && now < b.Value)
+					return r;
+			}
+			return null;
+		}
+
 		public void MakeAllConfirmed()
 		{
 			foreach (GuildMember m in members)
@@ -84,6 +115,7 @@ namespace GarriNex.SandBox
 			name = string.Empty;
 			members.Clear();
 			permissions.Clear();
+			buffs.Clear();
 			revision++;
 		}
 	}

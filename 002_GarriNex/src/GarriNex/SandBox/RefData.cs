@@ -86,6 +86,7 @@ namespace GarriNex.SandBox
 			new KeyValuePair<string, Type>("ref_goblin_shop_refresh", typeof(RefGoblinShopRefresh)),
 			new KeyValuePair<string, Type>("ref_goblin_shop_event_drop", typeof(RefGoblinShopEventDrop)),
 			new KeyValuePair<string, Type>("ref_new_pvp_league", typeof(RefNewPvpLeague)),
+			new KeyValuePair<string, Type>("ref_guild_buff", typeof(RefGuildBuff)),
 			new KeyValuePair<string, Type>("ref_socket_option_change", typeof(RefSocketOptionChange)),
 			new KeyValuePair<string, Type>("ref_socket_slot_open_cost", typeof(RefSocketSlotOpenCost)),
 		};
