@@ -85,6 +85,20 @@ namespace GarriNex.Tests
         }
 
         [Fact]
+        public void TheGuildsEquipmentEnchantBuffGivesItsDiscountUntilItsEndDate()
+        {
+            BootAs();
+            Assert.Equal(0, UI_Guild.GetEquipEnchantCostDiscountPercent());
+            JsonDic result = GuildData_Manager.instance.ReqGetGuildBuff(UI_Guild.SandBoxGuild);
+            Assert.True(Ui.Until(() => result.ContainsKey("result")));
+            Assert.Equal(10, UI_Guild.GetEquipEnchantCostDiscountPercent());
+            Assert.Null(UI_Guild.SandBoxGuild.GetGuildBuffActiveRef(5, 0));
+
+            UI_Guild.SandBoxGuild.ParseBuffs(new System.Collections.Generic.List<object> { new JsonDic { { "buff_ref_id", 1.0 }, { "end_date", "2000-01-01 00:00:00" } } });
+            Assert.Equal(0, UI_Guild.GetEquipEnchantCostDiscountPercent());
+        }
+
+        [Fact]
         public void AUserWithNoGuildSeesTheGuildsThatInvitedThem()
         {
             BootAs(4100000103L);
