@@ -34,7 +34,7 @@ namespace GarriNex.MainUI
 		/// </summary>
 		public static int GetEquipEnchantCostDiscountPercent()
 		{
-			SandBox.RefGuildBuff.RefGuildBuff_Record r = SandBoxGuild.GetGuildBuffActiveRef(SandBox.RefGuildBuff.BUFF_TYPE_EQUIP_ENCHANT_DISCOUNT, 0);
+			SandBox.RefGuildBuff.RefGuildBuff_Record r = SandBoxGuild.GetGuildBuffActiveRef(SandBox.eGuildBuffType.EquipEnchantCostDiscount, 0);
 			return r != null ? r.attr_param1 : 0;
 		}
 

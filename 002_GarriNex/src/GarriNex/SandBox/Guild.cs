@@ -103,6 +103,11 @@ namespace GarriNex.SandBox
 			return null;
 		}
 
+		public RefGuildBuff.RefGuildBuff_Record GetGuildBuffActiveRef(eGuildBuffType buff_type, int buff_target)
+		{
+			return GetGuildBuffActiveRef((int)buff_type, buff_target);
+		}
+
 		public void MakeAllConfirmed()
 		{
 			foreach (GuildMember m in members)

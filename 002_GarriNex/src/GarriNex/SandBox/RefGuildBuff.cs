@@ -3,14 +3,11 @@ using System.Collections.Generic;
 namespace GarriNex.SandBox
 {
 	/// <summary>
-	/// The guild buffs: each its kind (buff_type: 4 the equipment enchant's cost percent, 5 every
-	/// enchant's cost percent, ...), what it applies to (buff_target: a map type, 0 for none) and
-	/// its value (attr_param1).
+	/// The guild buffs: each its kind (buff_type, eGuildBuffType), what it applies to
+	/// (buff_target: a map type, 0 for none) and its value (attr_param1).
 	/// </summary>
 	public class RefGuildBuff : RefDataTable
 	{
-		public const int BUFF_TYPE_EQUIP_ENCHANT_DISCOUNT = 4;
-
 		public Dictionary<int, RefGuildBuff_Record> _table_data = new Dictionary<int, RefGuildBuff_Record>();
 
 		public static RefGuildBuff GetInstance()
