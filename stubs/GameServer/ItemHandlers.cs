@@ -432,7 +432,7 @@ namespace GameServer
             JsonArray bag = pc.Data["items"].AsArray();
             bag.Remove(item);
             JsonArray given = new JsonArray();
-            int uid = s.NewItemUid();
+            long uid = s.NewItemUid();
             bag.Add(new JsonObject { ["item_uid"] = uid, ["item_ref_id"] = row["result_item_ref_id"].DeepClone(), ["count"] = row["result_count"].DeepClone() });
             given.Add(new JsonObject { ["item_uid"] = uid, ["count"] = row["result_count"].DeepClone() });
             foreach (JsonNode stone in item["sockets"]?.AsArray() ?? new JsonArray())
