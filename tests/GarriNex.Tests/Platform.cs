@@ -12,6 +12,7 @@ namespace GarriNex.Tests
         public static void Boot()
         {
             Engine.Reset();
+            TelteLor.InputModule.layer = 0;
             Platform.Install();
             CoreImpl core = CoreImpl.Instance;
             core.IsLoggedIn = false;
