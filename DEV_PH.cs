@@ -70,18 +70,6 @@ namespace GarriNex.MainUI
 }
 
 // ===== helper: common (profile, chat, shop category, not-enough-money popup) =====
-namespace GarriNex.MainUI
-{
-	public partial class UI_PremiumShop { public enum Category_Type { Gold } }
-	public partial class UI_Chat { public void SetScenePos(){} public void ShowLineGroup(bool b){} }
-}
-namespace GarriNex.Popup { public partial class UI_Popup { public static void Spawn_NotEnoughMoney(string m, GarriNex.MainUI.UI_PremiumShop.Category_Type t){} } }
-namespace GarriNex.SNS
-{
-	public static class SNSLocalUser { public static bool IsValid(){return false;} public static string GetNickname(){return "";} public static string GetProfileImageUrl(){return "";} public static string GetProfileImageFilePath(){return "";} }
-	public partial class SNSFriend { public string GetNickname(){return "";} public string GetProfileImageUrl(){return "";} public string GetProfileImageFilePath(){return "";} }
-}
-namespace A { public sealed partial class atj { public Lv1 GetLv1CharId(){return new Lv1();} public struct Lv1 { public static implicit operator int(Lv1 l){return 1;} public static implicit operator string(Lv1 l){return "";} } public string uid { get { return ""; } } } }
 
 // ===== helper: skill (the skill slot's names) =====
 namespace GarriNex.MainUI { public class UI_SkillBox : MonoBehaviour { public static UI_SkillBox instance; public bool IsEnchantMode(){return false;} } }

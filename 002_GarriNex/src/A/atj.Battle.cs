@@ -78,6 +78,21 @@ namespace A
 			return class_type;
 		}
 
+		// 직업 (1부터)
+		public int GetLv1CharId()
+		{
+			return class_type;
+		}
+
+		/// <summary>
+		/// The id of the account the character belongs to; the session's own character is the
+		/// session's account.
+		/// </summary>
+		public string uid
+		{
+			get { return IsMySthPCChar() ? ahb.kxx().sws().account_id : account_id; }
+		}
+
 		/// <summary>
 		/// The guardian linked to the character (the first of its set), or null.
 		/// </summary>

@@ -37,7 +37,8 @@ namespace GarriNex
 
 		/// <summary>
 		/// Initialises the SDK with the plugin controller's inspector settings, then logs in as
-		/// the device's member, and waits for the answer.
+		/// the device's member, and waits for the answer; a member logged in gets their profile
+		/// loaded (SNSLocalUser).
 		/// </summary>
 		public IEnumerator InitAndLogin()
 		{
@@ -52,6 +53,10 @@ namespace GarriNex
 			while (login_result == null)
 			{
 				yield return null;
+			}
+			if (IsLoginSuccess())
+			{
+				yield return StartCoroutine(SNS.SNSLocalUser.Load());
 			}
 		}
 

@@ -11,6 +11,16 @@ namespace GarriNex.MainUI
 
 		public string chat_name;
 
+		/// <summary>
+		/// The window's place on a screen that hides the bottom HUD.
+		/// </summary>
+		public Vector3 scene_pos;
+
+		/// <summary>
+		/// The last lines of the chat, shown under the window's bar.
+		/// </summary>
+		public GameObject line_group;
+
 		void Awake()
 		{
 			instance = this;
@@ -23,6 +33,16 @@ namespace GarriNex.MainUI
 		public void ReConnectNow()
 		{
 			chat_name = A.ahb.kxx().sws().nickname;
+		}
+
+		public void SetScenePos()
+		{
+			transform.localPosition = scene_pos;
+		}
+
+		public void ShowLineGroup(bool show)
+		{
+			line_group.SetActive(show);
 		}
 
 		// 채팅창 숨기기

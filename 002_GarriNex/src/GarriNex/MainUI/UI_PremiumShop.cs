@@ -15,7 +15,7 @@ namespace GarriNex.MainUI
 	/// platform store's payment, then given by the server. Its products' prices are the platform
 	/// store's, loaded once.
 	/// </summary>
-	public partial class UI_PremiumShop : PopupPanel, RENRELIAPayment.RENRELIAProductInfosCB, RENRELIAPayment.RENRELIAPurchaseCB
+	public class UI_PremiumShop : PopupPanel, RENRELIAPayment.RENRELIAProductInfosCB, RENRELIAPayment.RENRELIAPurchaseCB
 	{
 		private static UI_PremiumShop _instance;
 		public static UI_PremiumShop instance
@@ -89,6 +89,17 @@ namespace GarriNex.MainUI
 		public UI_CashShopItemPackage product_source;
 
 		/// <summary>
+		/// The shop's categories, by their number (a product's category).
+		/// </summary>
+		public enum Category_Type
+		{
+			Ruby = 1,		// 보석 (캐시)
+			Gold = 2,
+			Package = 3,
+			Event = 4,
+		}
+
+		/// <summary>
 		/// A category's icon, name and description keys, by the category's number (1 to 4).
 		/// </summary>
 		public Texture[] category_texture;
@@ -128,6 +139,15 @@ namespace GarriNex.MainUI
 			category_board.items = slots.ToArray();
 			category_board.RearrangeNow();
 			product_board.RemoveAllItems();
+		}
+
+		/// <summary>
+		/// Opens the shop on the category's products.
+		/// </summary>
+		public void Show(Category_Type category)
+		{
+			Show();
+			MakeSubShopData((int)category);
 		}
 
 		/// <summary>

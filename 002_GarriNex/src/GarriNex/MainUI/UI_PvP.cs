@@ -188,7 +188,7 @@ namespace GarriNex.MainUI
 				//my icon
 				if( SNS.SNSLocalUser.IsValid() == false )
 				{
-					txt_my_name.SetTextBlocks( TextLabel.MakeTextBlocks( MainControl.instance.GetCharModel().char_data.GetLv1CharId(), true ) );
+					txt_my_name.SetTextBlocks( TextLabel.MakeTextBlocks( A.ahb.kxx().sws().nickname, true ) );
 					txt_my_name.MakeLetters();
 					txt_my_name.SetTextEllipsis();
 

@@ -8,7 +8,7 @@ namespace GarriNex.Popup
 	/// The common message popup: a title, a message, and an OK button or yes and no buttons.
 	/// One window serves every Spawn_*; it takes the top input layer while it is open.
 	/// </summary>
-	public partial class UI_Popup : PopupPanel
+	public class UI_Popup : PopupPanel
 	{
 		private static UI_Popup _instance;
 		public static UI_Popup instance
@@ -40,6 +40,11 @@ namespace GarriNex.Popup
 
 		GameObject callback_object;
 		string callback_method;
+
+		/// <summary>
+		/// The cash shop's category a not-enough-money popup offers.
+		/// </summary>
+		MainUI.UI_PremiumShop.Category_Type shop_category;
 
 		void InitSingleton()
 		{
@@ -160,6 +165,23 @@ namespace GarriNex.Popup
 		public static void Spawn_BattleExitLocked_Tutorial()
 		{
 			Spawn_CommonAlert(MultiLangTable.GetString("POPUP_BATTLE_EXIT_LOCKED_TUTORIAL"));
+		}
+
+		/// <summary>
+		/// Money is short: asks whether to go to the cash shop; yes opens it on the category.
+		/// </summary>
+		public static void Spawn_NotEnoughMoney(string message, MainUI.UI_PremiumShop.Category_Type category)
+		{
+			Spawn_CommonCallbackConfirm(instance.gameObject, "OnGoToShop", MultiLangTable.GetString("POPUP_TITLE_CONFIRM"), message);
+			instance.shop_category = category;
+		}
+
+		void OnGoToShop(bool yes)
+		{
+			if (yes)
+			{
+				MainUI.UI_PremiumShop.instance.Show(shop_category);
+			}
 		}
 
 		/// <summary>
