@@ -43,18 +43,6 @@ namespace A
 }
 
 // ===== helper: reward (reward image, find feature, shop info) =====
-namespace GarriNex.MainUI
-{
-	public class UI_HSPCGP_RewardImage : MonoBehaviour { public static UI_HSPCGP_RewardImage instance; public void Show(string s){} }
-}
-namespace GarriNex.Popup { public class UI_Popup_FindFeature { public static UI_Popup_FindFeature instance; public enum FeatureType { RareShop, Expedition, UniqueMonster } public void AddFeature(FeatureType t, int a, string b){} } }
-namespace A
-{
-	public class ShopInfo { public int revision; public long new_package_id; }
-	public class ShopData { public Shop GetNewShop(){return null;} public class Shop { public bool isOpend(){return false;} } }
-	public sealed partial class atj { public ShopData GetShopData(){return new ShopData();} }
-	public sealed partial class agv { public ShopInfo GetShopInfo(){return new ShopInfo();} }
-}
 
 // ===== helper: pvp (the PvP lobby's own parts) =====
 namespace GarriNex.Field { public class AVA_PVPGateway {} }

@@ -59,8 +59,8 @@ namespace GameServer
 
         /// <summary>
         /// The stage is won in `turn` turns: its rewards, and a trophy for each of its
-        /// trophy_turns the turns reach (the best count stays). An instant clear (quick 1) needs
-        /// the stage cleared before.
+        /// trophy_turns the turns reach (the best count stays), and the package of a level reached.
+        /// An instant clear (quick 1) needs the stage cleared before.
         /// </summary>
         public JsonObject stage_battle_won_req(Call c)
         {
@@ -75,7 +75,13 @@ namespace GameServer
             me.Trophies[mapRef] = Math.Max(best, trophies);
             me.LastMapNormal = mapRef;
 
-            JsonObject o = Reward(me, me.FindPc(me.StagePc), mapRef);
+            Pc pc = me.FindPc(me.StagePc);
+            int levelBefore = pc.Level;
+            JsonObject o = Reward(me, pc, mapRef);
+            // A level reached that has a package (the rules' level_packages) offers that cash shop product.
+            JsonNode packages = s.Rules["level_packages"];
+            for (int level = levelBefore + 1; level <= pc.Level; level++)
+                if (packages?[level.ToString()] != null) o["new_package_id"] = (int)packages[level.ToString()];
             me.StageMap = me.StagePc = 0;
             me.StageStarted = false;
             o["stage_trophy_count"] = me.Trophies[mapRef];

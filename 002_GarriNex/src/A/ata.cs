@@ -38,6 +38,12 @@ namespace A
 			return this.qvn(2);
 		}
 
+		// 전투 뒤에 새로 열리는 상점 (희귀 상점)
+		public GoblinShop GetNewShop()
+		{
+			return this.qvo();
+		}
+
 		// 이벤트 상점
 		public GoblinShop qvp()
 		{

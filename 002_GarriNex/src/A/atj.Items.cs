@@ -13,6 +13,11 @@ namespace A
 			return this.goblin_shop;
 		}
 
+		public ata GetShopData()
+		{
+			return this.tgy();
+		}
+
 		// 아이템 (가방)
 		public atb GetItemData()
 		{
