@@ -24,32 +24,8 @@ namespace A
 }
 
 // ===== helper: reward (reward image, find feature, shop info) =====
-namespace GarriNex.MainUI
-{
-	public class UI_HSPCGP_RewardImage : MonoBehaviour { public static UI_HSPCGP_RewardImage instance; public void Show(string s){} }
-}
-namespace GarriNex.Popup { public class UI_Popup_FindFeature { public static UI_Popup_FindFeature instance; public enum FeatureType { RareShop, Expedition, UniqueMonster } public void AddFeature(FeatureType t, int a, string b){} } }
-namespace A
-{
-	public class ShopInfo { public int revision; public long new_package_id; }
-	public class ShopData { public Shop GetNewShop(){return null;} public class Shop { public bool isOpend(){return false;} } }
-	public sealed partial class atj { public ShopData GetShopData(){return new ShopData();} }
-	public sealed partial class agv { public ShopInfo GetShopInfo(){return new ShopInfo();} }
-}
 
 // ===== helper: common (profile, chat, shop category, not-enough-money popup) =====
-namespace GarriNex.MainUI
-{
-	public partial class UI_PremiumShop { public enum Category_Type { Gold } }
-	public partial class UI_Chat { public void SetScenePos(){} public void ShowLineGroup(bool b){} }
-}
-namespace GarriNex.Popup { public partial class UI_Popup { public static void Spawn_NotEnoughMoney(string m, GarriNex.MainUI.UI_PremiumShop.Category_Type t){} } }
-namespace GarriNex.SNS
-{
-	public static class SNSLocalUser { public static bool IsValid(){return false;} public static string GetNickname(){return "";} public static string GetProfileImageUrl(){return "";} public static string GetProfileImageFilePath(){return "";} }
-	public partial class SNSFriend { public string GetNickname(){return "";} public string GetProfileImageUrl(){return "";} public string GetProfileImageFilePath(){return "";} }
-}
-namespace A { public sealed partial class atj { public Lv1 GetLv1CharId(){return new Lv1();} public struct Lv1 { public static implicit operator int(Lv1 l){return 1;} public static implicit operator string(Lv1 l){return "";} } public string uid { get { return ""; } } } }
 
 // ===== helper: skill (the skill slot's names) =====
 // ===== end =====
