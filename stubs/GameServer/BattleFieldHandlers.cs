@@ -59,7 +59,7 @@ namespace GameServer
 
         /// <summary>
         /// The stage is won in `turn` turns: its rewards, and a trophy for each of its
-        /// trophy_turns the turns reach (the best count stays). An instant clear (quick 1) needs
+        /// trophy_turns the turns reach (the best count stays), and its intruder if it breaks in. An instant clear (quick 1) needs
         /// the stage cleared before.
         /// </summary>
         public JsonObject stage_battle_won_req(Call c)
@@ -79,7 +79,11 @@ namespace GameServer
             me.StageMap = me.StagePc = 0;
             me.StageStarted = false;
             o["stage_trophy_count"] = me.Trophies[mapRef];
-            o["intruded"] = 0;
+            // A stage's intruder breaks in on every every_clears-th clear.
+            JsonNode intruder = map["intruder"];
+            bool intruded = intruder != null && me.ClearCounts[mapRef] % (int)intruder["every_clears"] == 0;
+            o["intruded"] = intruded ? 1 : 0;
+            if (intruded) o["_user_intruder"] = new JsonObject { ["monster_ref_id"] = intruder["monster_ref_id"].DeepClone(), ["name"] = intruder["name"].DeepClone() };
             return o;
         }
 

@@ -19,8 +19,17 @@ namespace GameServer
                 ["count"] = me.ChallengeCount,
                 ["max_count"] = (int)s.ChallengeMode["max_count"],
                 ["best_score"] = me.BestScore,
-                ["grade"] = Grade(me.BestScore)
+                ["grade"] = Grade(me.BestScore),
+                ["next_grade"] = NextGrade(me.BestScore)?["grade"]?.GetValue<int>() ?? 0,
+                ["next_grade_min_score"] = NextGrade(me.BestScore)?["min_score"]?.GetValue<int>() ?? 0
             };
+        }
+
+        /// <summary>The lowest grade above the score's grade (the challenge's mission); null past the last.</summary>
+        JsonNode NextGrade(int score)
+        {
+            int grade = Grade(score);
+            return s.ChallengeMode["grades"].AsArray().Where(g => (int)g["grade"] > grade).OrderBy(g => (int)g["grade"]).FirstOrDefault();
         }
 
         /// <summary>The highest grade whose min_score the score reaches; 0 below every grade.</summary>
@@ -85,7 +94,7 @@ namespace GameServer
 
             int gold = (int)(score * (double)s.ChallengeMode["gold_per_score"]) + bossLevel * (int)s.ChallengeMode["gold_per_boss_level"];
             me.Gold += gold;
-            JsonObject answer = new JsonObject { ["gold"] = gold };
+            JsonObject answer = new JsonObject { ["gold"] = gold, ["score"] = score };
 
             int oldGrade = Grade(me.BestScore);
             if (score > me.BestScore)
@@ -113,7 +122,9 @@ namespace GameServer
                 answer["cash_to_best_score"] = (int)reward["cash"];
                 answer["friendship_point_to_best_score"] = (int)reward["friendship_point"];
                 answer["reward_items_to_best_score"] = items;
+                answer["reward_item_count_to_best_score"] = new JsonArray(items.Select(i => (JsonNode)new JsonObject { ["item_uid"] = i["item_uid"].DeepClone(), ["count"] = i["count"].DeepClone() }).ToArray());
             }
+            answer["best_score"] = me.BestScore;
             answer["user_vip"] = me.Vip?.DeepClone() ?? new JsonObject();
             return answer;
         }

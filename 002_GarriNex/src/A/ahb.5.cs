@@ -90,6 +90,7 @@ namespace A
 				kxm.sui().rrq(kxm.kcs().jnn.ref_id, response.GetInt("stage_trophy_count"));
 				kxm.kcr(response.GetArray("_user_field_battle_cleared"), droppedItems, null, kxm.kbv() - previousGold, previousExp, character.qzc(), previousLevel, character.qza(), stat1, character.tgn().rmt, stat2, character.tgn().rmh, stat3, character.tgn().rmi, stat4, character.tgn().rmn, kxm.cash, kxm.kbv() - previousGold, response.GetArray("_user_guardian_slot"), response.GetArray("_guardians"));
 				character.raf(droppedItems);
+				kxm.stw().sja(response.GetDic("_user_intruder"));
 			}
 			result.CopyFrom(response);
 		}

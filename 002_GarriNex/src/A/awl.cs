@@ -4,16 +4,23 @@ using GarriNex.SandBox;
 namespace A
 {
 	/// <summary>
-	/// The user's challenge mode (agv.suf()), over the challenge info the server gave: its ref
-	/// id, its map and the turns a fight of it gives.
+	/// The user's challenge mode (agv.suf(), also GetChallengeData() and GetCampaignData()), over
+	/// the challenge info the server gave last: its ref id, its map, the turns a fight of it gives
+	/// and the mission of its next grade; and the challenge battle's score and record, kept on the
+	/// session's battle (agv.kcs(): its score and its record jpd, which the finish sends).
 	/// </summary>
 	public sealed class awl
 	{
-		private JsonDic challenge_info;
+		private agv session;
 
-		public awl(JsonDic challenge_info)
+		public awl(agv session)
 		{
-			this.challenge_info = challenge_info;
+			this.session = session;
+		}
+
+		private JsonDic challenge_info
+		{
+			get { return this.session.challenge_info ?? new JsonDic(); }
 		}
 
 		// 챌린지 모드 ref id
@@ -32,6 +39,65 @@ namespace A
 		public int rzc()
 		{
 			return this.challenge_info.GetInt("turns");
+		}
+
+		/// <summary>
+		/// The turns the challenge's fight gives (rzc()).
+		/// </summary>
+		public int GetRemainTurn()
+		{
+			return this.rzc();
+		}
+
+		/// <summary>
+		/// A challenge battle begins: no score yet.
+		/// </summary>
+		public void ift()
+		{
+			this.session.kcs().score = 0;
+		}
+
+		/// <summary>
+		/// A monster (its key among the battle objects) came back with this skill at this level:
+		/// the record keeps it for the replay, which reads it back (BattleRecord.igz).
+		/// </summary>
+		public void ift(string monster_key, int skill_ref_id, int level)
+		{
+			BattleRecord record = this.session.kcs().jpd;
+			record.resurrections.Add(new acv(skill_ref_id, level));
+			record.entries.Add(string.Format("resurrect:{0}:{1}:{2}", monster_key, skill_ref_id, level));
+		}
+
+		/// <summary>
+		/// A monster is set up in the challenge: its score counts to the battle's score, and the
+		/// record keeps its attack, score and HP for the server.
+		/// </summary>
+		public void ScoreChallengeMode(int attack, int score, int hp)
+		{
+			ass battle = this.session.kcs();
+			battle.score += score;
+			battle.jpd.entries.Add(string.Format("monster:{0}:{1}:{2}", attack, score, hp));
+		}
+
+		/// <summary>
+		/// The mission of the challenge mode: the next grade (next_floor) and the best score that
+		/// reaches it (mission_target_value); 0 for both past the last grade.
+		/// </summary>
+		public awl.Mission GetMission(int challenge_mode_ref_id)
+		{
+			awl.Mission mission = new awl.Mission();
+			if (this.ryx() == challenge_mode_ref_id)
+			{
+				mission.next_floor = this.challenge_info.GetInt("next_grade");
+				mission.mission_target_value = this.challenge_info.GetInt("next_grade_min_score");
+			}
+			return mission;
+		}
+
+		public sealed class Mission
+		{
+			public int mission_target_value;
+			public int next_floor;
 		}
 	}
 }
