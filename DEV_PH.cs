@@ -9,11 +9,6 @@ namespace GarriNex.MainUI
 	public class UI_NewChallenge : MonoBehaviour { public static UI_NewChallenge instance; public int GetCurChallengeID(){return 0;} public void LoadChallengeModInfo(){} public void Hide(){} }
 	public class UI_RaidBattle : MonoBehaviour { public static UI_RaidBattle instance; public void Hide(){} }
 }
-namespace GarriNex.Field
-{
-	public class UI_BattleResult_Challenge : MonoBehaviour { public void SetRewardInfo(int a,int b,int c,int d,int e,int f,int g,int h,int i,int j,int k,int l,A.agq[] m,A.agq[] n,int o){} }
-	public partial class UI_BattleResult { public UI_BattleResult_Challenge result_challenge; }
-}
 
 // ===== helper: quest (the field's quest names) =====
 namespace GarriNex.Field

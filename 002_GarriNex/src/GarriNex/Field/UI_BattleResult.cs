@@ -8,7 +8,7 @@ namespace GarriNex.Field
 {
 	/// <summary>
 	/// The battle's result: the gold and experience won (as the server gave them on the win), the
-	/// level reached, the marks of an expedition found and a new package; then the way on: the
+	/// level reached (a challenge's result in its own panel), the marks of an expedition found and a new package; then the way on: the
 	/// town, the map, or the same battle again.
 	/// </summary>
 	public partial class UI_BattleResult : PopupPanel
@@ -17,6 +17,7 @@ namespace GarriNex.Field
 
 		public TextLabel txt_title;
 		public UI_BattleResult_Normal result_normal;
+		public UI_BattleResult_Challenge result_challenge;
 		public Transform expedition_mark;
 		public Transform new_package_mark;
 		public Transform intruded_mark;
@@ -60,6 +61,10 @@ namespace GarriNex.Field
 		{
 			txt_title.SetText(MultiLangTable.GetString("BATTLE_RESULT_WIN"));
 			result_normal.Setup(ahb.kxx().sws().battle_result);
+			// A challenge shows its own result (result_challenge.SetRewardInfo) in place of the stage's.
+			bool challenge = ahb.kxx().sws().kcs().jnk == OfflineGameMode.Challenge;
+			result_normal.gameObject.SetActive(!challenge);
+			result_challenge.gameObject.SetActive(challenge);
 			intruded_mark.gameObject.SetActive(intruded == 1);
 			gameObject.SetActive(true);
 			FadeIn();
