@@ -6,7 +6,6 @@ using System.Collections.Generic;
 // ===== helper: challenge (challenge mode, raid, intruder) =====
 namespace GarriNex.MainUI
 {
-	public class UI_NewChallenge : MonoBehaviour { public static UI_NewChallenge instance; public int GetCurChallengeID(){return 0;} public void LoadChallengeModInfo(){} public void Hide(){} }
 	public class UI_RaidBattle : MonoBehaviour { public static UI_RaidBattle instance; public void Hide(){} }
 }
 

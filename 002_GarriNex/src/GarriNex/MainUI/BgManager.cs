@@ -174,6 +174,7 @@ namespace GarriNex.MainUI
 			else if (col == col_new_challenge)
 			{
 				EnterSection(SectionPos.Sky, Step.Challenge);
+				UI_NewChallenge.instance.Show();
 			}
 			else if (col == col_pvp)
 			{
