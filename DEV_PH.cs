@@ -3,12 +3,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-// ===== helper: challenge (challenge mode, raid, intruder) =====
-namespace GarriNex.MainUI
-{
-	public class UI_RaidBattle : MonoBehaviour { public static UI_RaidBattle instance; public void Hide(){} }
-}
-
 // ===== helper: quest (the field's quest names) =====
 namespace GarriNex.Field
 {

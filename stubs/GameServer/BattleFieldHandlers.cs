@@ -1,5 +1,5 @@
 // Stand-in for the game's server: the battle field's stages (enter, start, won, lost), raids
-// (enter, start, end with the damage dealt), the battle logs and records, PVP given up.
+// (load, enter, start, end with the damage dealt), the battle logs and records, PVP given up.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -119,6 +119,13 @@ namespace GameServer
             if (me.RaidMap == 0 || me.RaidPc != c.Int("pc_uid")) throw new Fail("battle not entered");
             me.RaidStarted = true;
             return new JsonObject { ["map_ref_id"] = me.RaidMap };
+        }
+
+        /// <summary>The raid's map and what this account's raids took off its monsters' HP.</summary>
+        public JsonObject load_raid_info_req(Call c)
+        {
+            Account me = c.Me;
+            return new JsonObject { ["map_ref_id"] = s.Rule("raid_map_ref_id"), ["hp_dealt"] = new JsonArray(me.RaidHpDealt.Select(v => (JsonNode)v).ToArray()) };
         }
 
         /// <summary>The raid started ends: what it took off each raid monster's HP and fever gauge is added up.</summary>

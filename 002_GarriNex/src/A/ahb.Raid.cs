@@ -7,6 +7,17 @@ namespace A
 	public sealed partial class ahb
 	{
 		/// <summary>
+		/// The raid: its map (map_ref_id) and what the user's raids took off its monsters' HP
+		/// (hp_dealt, per slot).
+		/// </summary>
+		public IEnumerator LoadRaidInfo(JsonDic result)
+		{
+			JsonDic response = new JsonDic();
+			yield return kye("load_raid_info_req", new JsonDic(), response);
+			result.CopyFrom(response);
+		}
+
+		/// <summary>
 		/// The raid ends: what it took off each raid monster's HP and fever gauge.
 		/// </summary>
 		public IEnumerator EndRaidDealDamage(int[] hp_diff, int[] fever_diff, JsonDic result)

@@ -40,6 +40,7 @@ namespace GarriNex.MainUI
 			image_notice.SendMessage("InitSingleton");
 			btn_op_guardian.SetCallback(gameObject, "OnBtnOpGuardian");
 			btn_vip.SetCallback(gameObject, "OnBtnVip");
+			btn_raid.SetCallback(gameObject, "OnBtnRaid");
 		}
 
 		public void Show()
@@ -104,6 +105,13 @@ namespace GarriNex.MainUI
 		void OnBtnVip(ButtonControl b)
 		{
 			StartCoroutine(UI_PremiumClub.instance.Show());
+		}
+
+		public ButtonControl btn_raid;
+
+		void OnBtnRaid(ButtonControl b)
+		{
+			UI_RaidBattle.instance.Show();
 		}
 	}
 }
