@@ -1,0 +1,65 @@
+using System;
+using GarriNex.MainUI;
+using RenreliaPlugin;
+using UnityEngine;
+using Xunit;
+
+namespace GarriNex.Tests
+{
+    /// <summary>The challenge lobby from the Sky's building, into the challenge; the raid's screen from the menu.</summary>
+    public class ChallengeTests : IDisposable
+    {
+        readonly GameServer.Server server;
+
+        public ChallengeTests()
+        {
+            Sdk.Boot();
+            server = GameServer.Server.Start();
+            Platform.S.ServerAddressOverrides["GAMESVR"] = server.Address;
+            Platform.S.DeviceMemberNo = 4100000101L;
+            new GameObject("AppControl").AddComponent<AppControl>();
+            Assert.True(Ui.Until(() => MainControl.instance != null && AppControl.instance.IsServerLoginSuccess()));
+            Engine.Step(2);
+        }
+
+        public void Dispose()
+        {
+            server.Dispose();
+            TelteLor.InputModule.layer = 0;
+        }
+
+        GameServer.Account Me { get { return server.State.Accounts["4100000101:android"]; } }
+
+        static void Tap(Component c) { Ui.Tap(c.transform.position); }
+
+        [Fact]
+        public void TheSkysBuildingOpensTheChallengeLobbyWhoseButtonEntersTheChallenge()
+        {
+            BgManager.instance.MoveToTarget(SectionPos.Sky);
+            Engine.Step(30);
+            Tap(BgManager.instance.col_new_challenge);
+            UI_NewChallenge lobby = UI_NewChallenge.instance;
+            Assert.True(Ui.Until(() => lobby.gameObject.activeSelf && lobby.boss_info.btn_challenge.btn_enable));
+            Assert.Equal(("4000", "3/5"), (lobby.boss_info.text_high_score.text, lobby.boss_info.text_count.text));
+            // Best score 4000 is grade 1: the mission is grade 2 at 5000.
+            A.awl.Mission mission = A.ahb.kxx().sws().GetChallengeData().GetMission(lobby.GetCurChallengeID());
+            Assert.Equal((5000, 2), (mission.mission_target_value, mission.next_floor));
+            Tap(lobby.boss_info.btn_challenge);
+            // The server takes a try and the challenge's field opens.
+            Assert.True(Ui.Until(() => Me.ChallengeCount == 2 && GarriNex.Field.FieldControl.instance != null));
+            Assert.Equal(SceneChangeHint.MoveToField_Challenge, SceneChanger.base_instance.hint);
+        }
+
+        [Fact]
+        public void TheMenusRaidButtonShowsTheRaidsDamageAndEntersTheRaid()
+        {
+            Tap(UI_MenuShortCut.instance.btn_raid);
+            UI_RaidBattle raid = UI_RaidBattle.instance;
+            Assert.True(Ui.Until(() => raid.btn_enter.btn_enable));
+            Assert.Equal("0", raid.text_hp_dealt[0].text);
+            Tap(raid.btn_enter);
+            Assert.True(Ui.Until(() => !raid.gameObject.activeSelf));
+            Assert.Equal(1401011, Me.RaidMap);
+        }
+    }
+}
