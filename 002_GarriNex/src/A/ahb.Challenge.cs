@@ -5,13 +5,21 @@ using GarriNex.SandBox;
 namespace A
 {
 	/// <summary>
-	/// Entering the challenge mode's map (the first step of its battle) and its ranking pages.
+	/// Entering the challenge mode's map (the first step of its battle: the session's battle becomes
+	/// the challenge on that map) and its ranking pages.
 	/// </summary>
 	public sealed partial class ahb
 	{
 		public IEnumerator kyq(RefMap.RefMap_Record map, JsonDic result)
 		{
-			return this.StartChallengeStep1(this.kxm.suf().ryx(), result);
+			yield return this.StartChallengeStep1(this.kxm.suf().ryx(), result);
+			// The battle the field opens is the challenge on its map.
+			if ("ok" == result.GetString("result"))
+			{
+				this.kxm.raid_context = null;
+				this.kxm.kcs().jnk = OfflineGameMode.Challenge;
+				this.kxm.kcs().jnn = map;
+			}
 		}
 
 		// 챌린지 랭킹 페이지

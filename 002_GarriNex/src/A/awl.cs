@@ -50,11 +50,17 @@ namespace A
 		}
 
 		/// <summary>
-		/// A challenge battle begins: no score yet.
+		/// A battle begins: no score yet; a challenge starts a new record (a replay keeps the
+		/// record it reads).
 		/// </summary>
 		public void ift()
 		{
-			this.session.kcs().score = 0;
+			ass battle = this.session.kcs();
+			battle.score = 0;
+			if (battle.jnk == OfflineGameMode.Challenge)
+			{
+				battle.jpd.Begin(battle.jpd.player, null);
+			}
 		}
 
 		/// <summary>
