@@ -21,7 +21,8 @@ namespace GameServer
                 ["best_score"] = me.BestScore,
                 ["grade"] = Grade(me.BestScore),
                 ["next_grade"] = NextGrade(me.BestScore)?["grade"]?.GetValue<int>() ?? 0,
-                ["next_grade_min_score"] = NextGrade(me.BestScore)?["min_score"]?.GetValue<int>() ?? 0
+                ["next_grade_min_score"] = NextGrade(me.BestScore)?["min_score"]?.GetValue<int>() ?? 0,
+                ["grades"] = s.ChallengeMode["grades"].DeepClone()
             };
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using GarriNex.MainUI;
 using RenreliaPlugin;
 using UnityEngine;
@@ -44,6 +45,12 @@ namespace GarriNex.Tests
             // Best score 4000 is grade 1: the mission is grade 2 at 5000.
             A.awl.Mission mission = A.ahb.kxx().sws().GetChallengeData().GetMission(lobby.GetCurChallengeID());
             Assert.Equal((5000, 2), (mission.mission_target_value, mission.next_floor));
+            // The grades: best score 4000 has reached grade 1 of 3.
+            Tap(lobby.btn_rank_reward);
+            UI_NewChallenge_Grade grades = UI_NewChallenge_Grade.instance;
+            Assert.Equal(new[] { true, false, false }, grades.GetComponentsInChildren<UI_NewChallenge_Grade_Item>().Select(g => g.reached_mark.gameObject.activeSelf));
+            Tap(grades.btn_close);
+            Assert.True(Ui.Until(() => !grades.gameObject.activeSelf));
             Tap(lobby.boss_info.btn_challenge);
             // The server takes a try and the challenge's field opens.
             Assert.True(Ui.Until(() => Me.ChallengeCount == 2 && GarriNex.Field.FieldControl.instance != null));

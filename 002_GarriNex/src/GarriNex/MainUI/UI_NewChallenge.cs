@@ -9,7 +9,8 @@ namespace GarriNex.MainUI
 	/// <summary>
 	/// The challenge mode's lobby (the Sky's building): the challenge's boss with the user's best
 	/// score, grade and tries left (boss_info, whose button enters the challenge: ahb.EnterChallenge),
-	/// as the server's challenge mode record gives them (LoadChallengeModInfo).
+	/// as the server's challenge mode record gives them (LoadChallengeModInfo); the rank reward
+	/// button shows the grades (UI_NewChallenge_Grade).
 	/// </summary>
 	public class UI_NewChallenge : PopupPanel
 	{
@@ -31,12 +32,14 @@ namespace GarriNex.MainUI
 		}
 
 		public ButtonControl btn_close;
+		public ButtonControl btn_rank_reward;
 		public UI_Challenge_BossInfo boss_info;
 
 		void InitSingleton()
 		{
 			gameObject.SetActive(false);
 			btn_close.SetCallback(gameObject, "OnBtnClose");
+			btn_rank_reward.SetCallback(gameObject, "OnBtnRankReward");
 			boss_info.Init();
 		}
 
@@ -110,6 +113,14 @@ namespace GarriNex.MainUI
 		{
 			BgManager.instance.Start_Transition(BgManager.Step.Swipe);
 			Hide();
+		}
+
+		/// <summary>
+		/// The grades and their rewards.
+		/// </summary>
+		void OnBtnRankReward(ButtonControl b)
+		{
+			UI_NewChallenge_Grade.instance.Show();
 		}
 
 		void OnDestroy()
