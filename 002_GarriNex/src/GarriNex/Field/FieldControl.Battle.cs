@@ -627,6 +627,8 @@ namespace GarriNex.Field
                 TelteLor.Audio.BGMModule.Play(bgm_battle_win, false);
             }
             yield return new WaitForSeconds(1f);
+            // A challenge's end goes to the server and fills the challenge's result.
+            yield return StartCoroutine(Do_EndBattle_Challenge());
         }
 
         /// <summary>

@@ -55,8 +55,9 @@ namespace GarriNex.MainUI
 		}
 
 		/// <summary>
-		/// The town on the section the hint names (the Pub after a pub battle, else the Square),
-		/// the HUD, and the selected character's model.
+		/// The town on the section the hint names (the Pub after a pub battle, the Sky with the
+		/// challenge's lobby after a challenge, else the Square), the HUD, and the selected
+		/// character's model.
 		/// </summary>
 		public void Start_Main(SceneChangeHint hint)
 		{
@@ -66,7 +67,7 @@ namespace GarriNex.MainUI
 				town.name = "BgManager";
 				first_pass_release_objects = new GameObject[] { first_pass_release_objects[0], first_pass_release_objects[1], town };
 			}
-			BgManager.instance.ForceSwipe(hint == SceneChangeHint.MoveToMain_Pub ? SectionPos.Pub : SectionPos.Square);
+			BgManager.instance.ForceSwipe(hint == SceneChangeHint.MoveToMain_Pub ? SectionPos.Pub : hint == SceneChangeHint.MoveToMain_Challenge ? SectionPos.Sky : SectionPos.Square);
 
 			if (char_model == null)
 			{
@@ -87,6 +88,10 @@ namespace GarriNex.MainUI
 			// 신규 유저 출석 이벤트 (로그인 직후)
 			if (hint == SceneChangeHint.MoveToMain_Login)
 				UI_NewUserLoginEvent.Check_n_Show();
+
+			// 챌린지에서 돌아옴: 챌린지 로비
+			if (hint == SceneChangeHint.MoveToMain_Challenge)
+				UI_NewChallenge.instance.Show();
 
 			// 튜토리얼 (씬 전환이 시작하는 부분)
 			UI_Tutorial.instance.StartTutorial(hint);
