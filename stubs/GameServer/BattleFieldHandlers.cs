@@ -1,5 +1,5 @@
 // Stand-in for the game's server: the battle field's stages (enter, start, won, lost), raids
-// (enter, start, end with the damage dealt), the battle logs and records, PVP given up.
+// (load, enter, start, end with the damage dealt), the battle logs and records, PVP given up.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -59,8 +59,8 @@ namespace GameServer
 
         /// <summary>
         /// The stage is won in `turn` turns: its rewards, and a trophy for each of its
-        /// trophy_turns the turns reach (the best count stays), and the package of a level reached.
-        /// An instant clear (quick 1) needs the stage cleared before.
+        /// trophy_turns the turns reach (the best count stays), its intruder if it breaks in, and the package of a
+        /// level reached. An instant clear (quick 1) needs the stage cleared before.
         /// </summary>
         public JsonObject stage_battle_won_req(Call c)
         {
@@ -85,7 +85,11 @@ namespace GameServer
             me.StageMap = me.StagePc = 0;
             me.StageStarted = false;
             o["stage_trophy_count"] = me.Trophies[mapRef];
-            o["intruded"] = 0;
+            // A stage's intruder breaks in on every every_clears-th clear.
+            JsonNode intruder = map["intruder"];
+            bool intruded = intruder != null && me.ClearCounts[mapRef] % (int)intruder["every_clears"] == 0;
+            o["intruded"] = intruded ? 1 : 0;
+            if (intruded) o["_user_intruder"] = new JsonObject { ["monster_ref_id"] = intruder["monster_ref_id"].DeepClone(), ["name"] = intruder["name"].DeepClone() };
             return o;
         }
 
@@ -121,6 +125,13 @@ namespace GameServer
             if (me.RaidMap == 0 || me.RaidPc != c.Int("pc_uid")) throw new Fail("battle not entered");
             me.RaidStarted = true;
             return new JsonObject { ["map_ref_id"] = me.RaidMap };
+        }
+
+        /// <summary>The raid's map and what this account's raids took off its monsters' HP.</summary>
+        public JsonObject load_raid_info_req(Call c)
+        {
+            Account me = c.Me;
+            return new JsonObject { ["map_ref_id"] = s.Rule("raid_map_ref_id"), ["hp_dealt"] = new JsonArray(me.RaidHpDealt.Select(v => (JsonNode)v).ToArray()) };
         }
 
         /// <summary>The raid started ends: what it took off each raid monster's HP and fever gauge is added up.</summary>

@@ -95,6 +95,7 @@ namespace A
 				{
 					kxm.GetShopInfo().SetNewPackage(response.GetLong("new_package_id"));
 				}
+				kxm.stw().sja(response.GetDic("_user_intruder"));
 			}
 			result.CopyFrom(response);
 		}
