@@ -70,7 +70,7 @@ namespace GameServer
             if (c.Int("quick") == 1 && !me.ClearCounts.ContainsKey(mapRef)) throw new Fail("not cleared yet");
             JsonObject map = s.Maps[mapRef];
             int turn = c.Int("turn");
-            int trophies = map["trophy_turns"].AsArray().Count(t => turn <= (int)t);
+            int trophies = map["trophy_turns"]?.AsArray().Count(t => turn <= (int)t) ?? 0;
             me.Trophies.TryGetValue(mapRef, out int best);
             me.Trophies[mapRef] = Math.Max(best, trophies);
             me.LastMapNormal = mapRef;

@@ -67,6 +67,14 @@ namespace GarriNex.MainUI
 				town.name = "BgManager";
 				first_pass_release_objects = new GameObject[] { first_pass_release_objects[0], first_pass_release_objects[1], town };
 			}
+			// The chat window stays over the scenes; the field hides it.
+			if (UI_Chat.instance == null)
+			{
+				GameObject chat = (GameObject)Instantiate(Resources.Load("ui/UI_Chat", typeof(GameObject)));
+				chat.name = "UI_Chat";
+				DontDestroyOnLoad(chat);
+			}
+			UI_Chat.instance.gameObject.SetActive(true);
 			BgManager.instance.ForceSwipe(hint == SceneChangeHint.MoveToMain_Pub ? SectionPos.Pub : hint == SceneChangeHint.MoveToMain_Challenge ? SectionPos.Sky : SectionPos.Square);
 
 			if (char_model == null)

@@ -1,0 +1,60 @@
+using System;
+using A;
+using GarriNex.Field;
+using GarriNex.MainUI;
+using UnityEngine;
+using Xunit;
+
+namespace GarriNex.Tests
+{
+    /// <summary>The battle field, reached from the town as the player reaches it.</summary>
+    public class BattleTests : IDisposable
+    {
+        readonly GameServer.Server server;
+
+        public BattleTests() { server = GameServer.Server.Start(); }
+
+        public void Dispose() { server.Dispose(); }
+
+        static void Tap(Component c) { Ui.Tap(c.transform.position); Engine.Step(20); }
+
+        /// <summary>Reads the quest's script through and picks the character's first skill each turn until the result shows.</summary>
+        static void Fight()
+        {
+            Assert.True(Ui.Until(() =>
+            {
+                FieldControl.Step step = FieldControl.instance.GetStep();
+                if (step == FieldControl.Step.QuestScript) Tap(UI_QuestScript.instance.btn_next);
+                else if (step == FieldControl.Step.SelectSkill) Tap(UI_SelectSkill.instance.pc_icons[0]);
+                return UI_BattleResult.IsCreated() && UI_BattleResult.instance.gameObject.activeInHierarchy;
+            }));
+        }
+
+        [Fact]
+        public void TheQuestsMapIsFoughtFromTheQuestBuildingAndTheResultGoesBackToTheTown()
+        {
+            Net.Boot(server, 4100000101L);
+            Assert.True(Ui.Until(() => MainControl.instance != null));
+            Engine.Step(2);
+            // The quest building's quest: accepted, then its go button opens its map's deck.
+            for (int i = 0; i < 2; i++)
+            {
+                Tap(BgManager.instance.col_quest);
+                Tap(UI_QuestList.instance.icons[0]);
+                Tap(UI_Quest.instance.control.btn);
+            }
+            long gold = ahb.kxx().sws().kbv();
+            Tap(UI_Stage_Deck_Select.instance.btn_start);
+            Assert.True(Ui.Until(() => FieldControl.instance != null && FieldControl.instance.GetRefMap() != null));
+            Assert.Equal(12001, FieldControl.instance.GetRefMap().ref_id);
+
+            Fight();
+            Assert.Equal(gold + 100, ahb.kxx().sws().kbv());
+            Tap(UI_BattleResult.instance.btn_town);
+            Assert.True(Ui.Until(() => FieldControl.instance == null && MainControl.instance != null && BgManager.instance != null));
+            Engine.Step(5);
+            Assert.Equal(BgManager.Step.Swipe, BgManager.instance.GetStep());
+            Assert.True(UI_Chat.instance.gameObject.activeSelf);
+        }
+    }
+}
