@@ -93,7 +93,7 @@ namespace UnityEngine
             foreach (System.Diagnostics.StackFrame f in new System.Diagnostics.StackTrace(e, false).GetFrames())
             {
                 System.Reflection.MethodBase m = f.GetMethod();
-                if (m != null && m.DeclaringType != null && m.DeclaringType.Namespace != "System.Reflection")
+                if (m != null && m.DeclaringType != null && m.DeclaringType.Namespace != "System.Reflection" && m.DeclaringType != typeof(RuntimeMethodHandle))
                     trace.Append(m.DeclaringType.FullName).Append(':').Append(m.Name).Append(" ()\n");
             }
             Application.Log(e.GetType().Name + ": " + e.Message, trace.ToString(), LogType.Exception);

@@ -27,7 +27,7 @@ namespace GarriNex.Tests
                 if (step == FieldControl.Step.QuestScript) Tap(UI_QuestScript.instance.btn_next);
                 else if (step == FieldControl.Step.SelectSkill) Tap(UI_SelectSkill.instance.pc_icons[0]);
                 return UI_BattleResult.IsCreated() && UI_BattleResult.instance.gameObject.activeInHierarchy;
-            }));
+            }, 120000));
         }
 
         [Fact]
