@@ -56,5 +56,41 @@ namespace GarriNex.Tests
             Assert.Equal(BgManager.Step.Swipe, BgManager.instance.GetStep());
             Assert.True(UI_Chat.instance.gameObject.activeSelf);
         }
+
+        /// <summary>The first stage of the stage map's first floor: its deck shows.</summary>
+        static void OpenFirstStage()
+        {
+            UI_Stage_Normal.instance.Show(false);
+            UI_Stage_Normal.instance.SetShowMap(110100, 1);
+            Tap(UI_Stage_Normal.instance.btn_stages[0]);
+        }
+
+        [Fact]
+        public void WithAutoSelectOnTheBattleIsFoughtWithoutATap()
+        {
+            Net.Boot(server, 4100000101L);
+            Assert.True(Ui.Until(() => MainControl.instance != null));
+            OpenFirstStage();
+            Tap(UI_Stage_Deck_Select.instance.btn_start);
+            Assert.True(Ui.Until(() => FieldControl.instance != null && FieldControl.instance.GetStep() == FieldControl.Step.SelectSkill));
+            Tap(UI_SelectBattleEnv.instance.btn_auto_select);
+            Assert.True(Ui.Until(() => UI_BattleResult.IsCreated() && UI_BattleResult.instance.gameObject.activeInHierarchy, 120000));
+            Assert.Equal(1, PlayerPrefs.GetInt("battle_auto"));
+        }
+
+        [Fact]
+        public void AStageRefusedForEnergyShowsTheServersAnswerAndStaysInTheTown()
+        {
+            Net.Boot(server, 4100000101L);
+            Assert.True(Ui.Until(() => MainControl.instance != null));
+            server.State.Accounts["4100000101:android"].Pcs[0]["energy"] = 4;
+            server.State.Accounts["4100000101:android"].Pcs[0].LastEnergyCharged = server.State.Now;
+            OpenFirstStage();
+            Tap(UI_Stage_Deck_Select.instance.btn_start);
+            Assert.True(Ui.Until(() => Popup.UI_Popup.instance != null && Popup.UI_Popup.instance.gameObject.activeInHierarchy));
+            Engine.Step(30);
+            Assert.Null(FieldControl.instance);
+            Assert.True(UI_Stage_Normal.instance.gameObject.activeSelf);
+        }
     }
 }
