@@ -49,7 +49,9 @@ namespace GarriNex.Tests
             Assert.Equal(12001, FieldControl.instance.GetRefMap().ref_id);
 
             Fight();
+            // The map's gold and exp (800 with the account's exp boost of 1.5: a level passed on the way).
             Assert.Equal(gold + 100, ahb.kxx().sws().kbv());
+            Assert.Equal("1200", UI_BattleResult.instance.result_normal.txt_exp.text);
             Tap(UI_BattleResult.instance.btn_town);
             Assert.True(Ui.Until(() => FieldControl.instance == null && MainControl.instance != null && BgManager.instance != null));
             Engine.Step(5);

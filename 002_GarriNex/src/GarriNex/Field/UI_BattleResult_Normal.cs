@@ -37,7 +37,13 @@ namespace GarriNex.Field
 			}
 			// The values are kept as they were given (not as JSON numbers).
 			txt_gold.SetText(System.Convert.ToInt64(result["gold_gained"]).ToString());
-			txt_exp.SetText((System.Convert.ToInt64(result["exp_after"]) - System.Convert.ToInt64(result["exp_before"])).ToString());
+			// The exp is within the level: each level passed (a level takes level * pc_exp_per_level) adds its exp.
+			long exp = System.Convert.ToInt64(result["exp_after"]) - System.Convert.ToInt64(result["exp_before"]);
+			for (int level = System.Convert.ToInt32(result["level_before"]); level < System.Convert.ToInt32(result["level_after"]); level++)
+			{
+				exp += level * (long)GarriNex.SandBox.RefConstant.GetInstance().GetDouble("pc_exp_per_level");
+			}
+			txt_exp.SetText(exp.ToString());
 			txt_level.SetText(System.Convert.ToInt32(result["level_after"]).ToString());
 			List<object> dropped = result["dropped_items"] as List<object>;
 			if (dropped == null)
