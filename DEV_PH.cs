@@ -91,4 +91,17 @@ namespace A
 	public sealed partial class agw { public int star_level; public int cost; public string icon_small_texture; public static string GetBoardTexture(AssetBundle_Manager.GuardianIconForm f){return "";} public static string GetTexture_TypeFrame(int g){return "";} }
 	public sealed partial class skill_active_data { public string Name{get{return "";}} public TelteLor.UI.TextLabel.TextBlock[] Desc{get{return null;}} public string Texture{get{return "";}} public int cool_turn; public int player_cool_turn; }
 }
+// ===== helper: dd (names h-mi writes on the items base: the notices, the guild buffs) =====
+namespace GarriNex.MainUI
+{
+	public class UI_AffordanceNotification_slot : MonoBehaviour { public enum MoveToDest { character, enchant, skill, sub_quest, summon, guardian_growth_with_elemental } }
+	public static class PhRaidExt { public static void Show(this UI_RaidBattle r){} }
+	public class UI_AffordanceNotification : MonoBehaviour { static UI_AffordanceNotification i; public static UI_AffordanceNotification instance { get { if (i == null) i = new GameObject("UI_AffordanceNotification").AddComponent<UI_AffordanceNotification>(); return i; } } public Texture[] tx_icons = new Texture[6]; public void SetReservedMove(UI_AffordanceNotification_slot.MoveToDest d, int p){} }
+}
+namespace GarriNex.SandBox
+{
+	public enum eGuildBuffType { ReduceEnergyForPlayStage = 1 }
+	public class RefGuildBuff { public class RefGuildBuff_Record { public int attr_param1; } }
+	public static class PhGuildExt { public static RefGuildBuff.RefGuildBuff_Record GetGuildBuffActiveRef(this Guild g, eGuildBuffType t, int target){return null;} }
+}
 // ===== end =====

@@ -1,5 +1,5 @@
 // Stand-in for the game's server: the battle field's stages (enter, start, won, lost), raids
-// (enter, start, end with the damage dealt), the battle logs and records, PVP given up.
+// (enter, start, end with the damage dealt), the energy come back with time, the battle logs and records, PVP given up.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -92,6 +92,16 @@ namespace GameServer
             me.StageMap = me.StagePc = 0;
             me.StageStarted = false;
             return new JsonObject { ["map_ref_id"] = mapRef };
+        }
+
+        /// <summary>The energy come back with time is counted in: "ok" when some came back, "not yet" when none did.</summary>
+        public JsonObject charge_energy_req(Call c)
+        {
+            Pc pc = c.Me.FindPc(c.Int("pc_uid"));
+            int before = pc["energy"];
+            pc.Recharge(s);
+            JsonObject charge = new JsonObject { ["energy"] = pc["energy"], ["last_energy_charged_time"] = State.Time(pc.LastEnergyCharged) };
+            return new JsonObject { ["result"] = pc["energy"] > before ? "ok" : "not yet", ["charge_result"] = charge };
         }
 
         /// <summary>The character pays the raid map's energy and rp (the raid is the rule's raid_map_ref_id).</summary>

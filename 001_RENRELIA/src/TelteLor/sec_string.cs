@@ -20,6 +20,11 @@ namespace TelteLor
 			return s.value;
 		}
 
+		public bool IsEmpty()
+		{
+			return string.IsNullOrEmpty(value);
+		}
+
 		public override string ToString()
 		{
 			return value.ToString();

@@ -108,6 +108,8 @@ namespace A
 			return this.count;
 		}
 
+		public int Int32_1 { get { return this.count; } }
+
 		// 확인함
 		public void jum(bool confirmed)
 		{

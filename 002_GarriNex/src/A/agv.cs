@@ -300,6 +300,22 @@ namespace A
 			return this.process_tip;
 		}
 
+		public GarriNex.SandBox.UIProcessTip UIProcessTip_0
+		{
+			get { return this.process_tip; }
+			set { this.process_tip = value; }
+		}
+
+		public atj method_49() { return svf(); }
+		public GarriNex.SandBox.Guild method_38() { return GarriNex.GuildData_Manager.instance.guild; }
+
+		/// <summary>
+		/// The raid's schedule as the server last gave it, or null before any.
+		/// </summary>
+		public GClass111 raid_schedule;
+
+		public GClass111 method_4() { return this.raid_schedule; }
+
 		/// <summary>
 		/// Contents that open with the current character's level (the level each needs).
 		/// </summary>

@@ -13,6 +13,9 @@ namespace A
 			get { return GetMaxLevel(); }
 		}
 
+		public int Int32_5 { get { return this.max_lv; } }
+		public int Int32_11 { get { return this.level; } }
+
 		public int GetGuardianID()
 		{
 			return GetRefRecord().guardian_id;

@@ -102,6 +102,25 @@ namespace A
 			result.CopyFrom(response);
 		}
 
+		/// <summary>
+		/// The energy come back with time is counted in (charge_energy_req): "ok" when some came
+		/// back, "not yet" when none did; charge_result holds the character's energy.
+		/// </summary>
+		public IEnumerator ChargeEnergy(JsonDic result)
+		{
+			JsonDic request = new JsonDic();
+			request.Add("pc_uid", kxm.svf().qzo());
+			JsonDic response = new JsonDic();
+			yield return kye("charge_energy_req", request, response);
+			if (response.GetString("result") == "ok" || response.GetString("result") == "not yet")
+			{
+				JsonDic charge = response.GetDic("charge_result");
+				kxm.svf().qzt(charge.GetInt("energy"));
+				kxm.svf().qzd(DateTime.Parse(charge.GetString("last_energy_charged_time")));
+			}
+			result.CopyFrom(response);
+		}
+
 		JsonDic TeamRequest(int map_ref_id, int team_type, string team_member_account_id, string team_member_account_type, int team_member_uid)
 		{
 			JsonDic request = new JsonDic();

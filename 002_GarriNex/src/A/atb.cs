@@ -113,6 +113,17 @@ namespace A
 			return this.tfc();
 		}
 
+		public agq[] method_2()
+		{
+			return this.tfc();
+		}
+
+		// 그 종류들의 아이템
+		public agq[] method_7(List<short> item_types)
+		{
+			return this.items.FindAll(item => item_types.Contains(item.GetItemType())).ToArray();
+		}
+
 		// 슬롯의 장착 아이템 (없으면 null)
 		public agq qvf(int slot)
 		{

@@ -337,5 +337,19 @@ namespace A
 		{
 			return this.inventory;
 		}
+
+		// 2nd decompiler dialect (GClass41: UI_DeadV2, UI_HowToStrong, UI_GarriNex)
+		public int Int32_12 { get { return this.energy; } }
+		public int Int32_11 { get { return this.GetRemainSkillPoint(); } }
+		public short Int16_1 { get { return (short)this.inventory_size; } }
+		public atb method_37() { return this.inventory; }
+		public short charLv { get { return this.level; } }
+		public int CharType() { return this.class_type; }
+
+		// 이름: 라이벌은 그의 닉네임, 내 캐릭터는 계정의 닉네임
+		public string String_2
+		{
+			get { return string.IsNullOrEmpty(this.nickname) ? ahb.kxx().sws().nickname : this.nickname; }
+		}
 	}
 }

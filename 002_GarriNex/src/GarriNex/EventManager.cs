@@ -45,5 +45,8 @@ namespace GarriNex
 		{
 			return events.FindAll(e => e.event_type == event_type).ToArray();
 		}
+
+		public static EventManager smethod_0() { return GetInstance(); }
+		public EventScheduleInfo[] method_6(int event_type) { return GetEventsByType(event_type); }
 	}
 }

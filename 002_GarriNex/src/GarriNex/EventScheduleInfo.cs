@@ -34,6 +34,7 @@ namespace GarriNex
 		public string icon_text_id;
 		public Schedule event_schedule;
 		public DayOfWeekSchedule day_of_week;
+		public EnergyReduce energy_reduce;
 
 		public EventScheduleInfo(JsonDic info)
 		{
@@ -43,6 +44,10 @@ namespace GarriNex
 			season_id = info.GetInt("season_id");
 			name_text_id = info.GetString("name_text_id");
 			icon_text_id = info.GetString("icon_text_id");
+			energy_reduce = new EnergyReduce();
+			energy_reduce.map_type = info.GetInt("map_type");
+			energy_reduce.rate = info.GetInt("reduce_rate");
+			energy_reduce.value = info.GetInt("reduce_value");
 			event_schedule = new Schedule();
 			event_schedule.map_id = info.GetInt("map_id");
 			event_schedule.open_time = ParseTime(info.GetString("open_time"));
@@ -75,6 +80,24 @@ namespace GarriNex
 		public DateTime GetOpenTime()
 		{
 			return event_schedule.open_time;
+		}
+
+		public bool method_1() { return IsOpened(); }
+		public EnergyReduce gclass146_0 { get { return energy_reduce; } }
+
+		/// <summary>
+		/// An energy event's (event type 511) discount on a map type's play energy: a percent of
+		/// it (rate), else a flat amount (value).
+		/// </summary>
+		public class EnergyReduce
+		{
+			public int map_type;
+			public int rate;
+			public int value;
+
+			public int int_1 { get { return map_type; } }
+			public int int_2 { get { return rate; } }
+			public int int_3 { get { return value; } }
 		}
 	}
 }

@@ -420,7 +420,7 @@ namespace GarriNex
 				step = Step.EndBattle;
 			}
 
-			private IEnumerator End_EndBattle(EndBattleType type)
+			public IEnumerator End_EndBattle(EndBattleType type)
 			{
 				UI_Chat.instance.HideChatWnd();
 				switch (type)

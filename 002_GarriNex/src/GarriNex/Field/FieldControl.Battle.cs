@@ -513,8 +513,7 @@ namespace GarriNex.Field
             UI_MonsterCondition.instance.Hide();
             UI_MultiMonsterCondition.instance.Hide();
 
-            GameObject go = Instantiate(Resources.Load("field/UI_DeadV2", typeof(GameObject))) as GameObject;
-            go.transform.parent = FieldCamera.instance.transform;
+            UI_DeadV2.instance.Show();
         }
 
         protected void Process_PCDead()

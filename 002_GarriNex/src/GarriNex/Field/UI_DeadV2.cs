@@ -11,6 +11,11 @@ using GarriNex;
 using GarriNex.Popup;
 using GarriNex.MainUI;
 using GarriNex.SandBox;
+using GClass163 = A.ahb;
+using GClass140 = GarriNex.EventScheduleInfo;
+using GClass148 = GarriNex.EventManager;
+using GClass41 = A.atj;
+using GEnum0 = A.OfflineGameMode;
 
 namespace GarriNex.Field {
 	/// <summary>

@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using GEnum0 = A.GEnum0;
-using GClass41 = A.GClass41;
+using GEnum0 = A.OfflineGameMode;
+using GClass41 = A.atj;
 using GarriNex.MainUI;
 using TelteLor.UI;
 
@@ -118,7 +118,7 @@ namespace GarriNex.Field {
         /// Prefers the main-scene character and falls back to the field character; null if neither
         /// controller exists.
         /// </summary>
-        A.GClass41 GetPCData() {
+        GClass41 GetPCData() {
 			if (MainControl.instance != null) {
 				return MainControl.instance.GetCharModel().char_data;
 			}

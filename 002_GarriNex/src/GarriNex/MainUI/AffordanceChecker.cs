@@ -42,6 +42,54 @@ namespace GarriNex.MainUI
 			essence_count.check_n_refresh();
 		}
 
+		/// <summary>
+		/// The caches are rebuilt at once (the inventory is in memory), so no refresh is left
+		/// running after it.
+		/// </summary>
+		public void RefreshNow()
+		{
+			Update();
+		}
+
+		public bool IsRefreshing
+		{
+			get { return false; }
+		}
+
+		// 착용한 것보다 좋은 장비가 있는 부위 수
+		public int GetUpperGradeEquipExistCount()
+		{
+			equipable_item.check_n_refresh();
+			return equipable_item.CountUpperGradeEquipTypes();
+		}
+
+		// 강화할 수 있는 착용 장비 수
+		public int CheckCanEnchantableCount()
+		{
+			equipable_item.check_n_refresh();
+			atj pc = GetCharacter();
+			int count = 0;
+			if (pc == null)
+				return 0;
+			foreach (agq item in pc.GetInventory().tes().Values)
+			{
+				if (equipable_item.CanEnchant(item))
+					count++;
+			}
+			return count;
+		}
+
+		// 수호영웅을 키울 정수(속성별)를 가진 수
+		public int GetElementalGuardianCount()
+		{
+			int count = 0;
+			foreach (RefEssence.RefEssence_Record essence in RefEssence.GetInstance()._table_data.Values)
+			{
+				count += essence_count.GetPieceCount(essence.item_ref);
+			}
+			return count;
+		}
+
 		public void ShopOpned()
 		{
 			shop_checked = true;
@@ -92,6 +140,17 @@ namespace GarriNex.MainUI
 			{
 				int grade;
 				return worn_grade.TryGetValue(item_type, out grade) ? grade : 0;
+			}
+
+			public int CountUpperGradeEquipTypes()
+			{
+				int count = 0;
+				foreach (int item_type in best_grade.Keys)
+				{
+					if (IsExistUpperGradeEquip(item_type))
+						count++;
+				}
+				return count;
 			}
 
 			public bool IsExistUpperGradeEquip(int item_type)

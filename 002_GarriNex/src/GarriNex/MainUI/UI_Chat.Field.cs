@@ -13,5 +13,14 @@ namespace GarriNex.MainUI
 		{
 			minimized = true;
 		}
+
+		/// <summary>
+		/// The window goes a layer below the current input layer, so the popup raised over it
+		/// takes the touches.
+		/// </summary>
+		public void SetCurrentInputLayerDown()
+		{
+			BaseControl.SetInputLayer(transform, TelteLor.InputModule.layer - 1);
+		}
 	}
 }

@@ -72,6 +72,11 @@ namespace GarriNex.SandBox
 			return null;
 		}
 
+		public bool IsValid()
+		{
+			return guild_uid != 0;
+		}
+
 		public void MakeAllConfirmed()
 		{
 			foreach (GuildMember m in members)
