@@ -287,7 +287,7 @@ namespace GarriNex.Field
         /// </summary>
         public virtual void OnDestroy()
         {
-            instance = null;
+            if (instance == this) instance = null;
             if (FieldUI_Tracker.instance != null)
             {
                 FieldUI_Tracker.instance.gameObject.SetActive(false);

@@ -355,7 +355,9 @@ namespace GarriNex.Field {
 
 					if (p.GetString("result") == "ok") {
 						// Only an "ok" result ends the battle as a replay; any other result string
-						// is shown as the alert text.
+						// is shown as the alert text. The popup goes first (its input layer with
+						// it): the replay's new field replaces this one, and this popup with it.
+						Hide();
 						yield return FieldControl.instance.End_EndBattle(FieldControl.EndBattleType.Replay);
 					}
 	                else {
