@@ -95,6 +95,7 @@ namespace A
 namespace GarriNex.MainUI
 {
 	public class UI_AffordanceNotification_slot : MonoBehaviour { public enum MoveToDest { character, enchant, skill, sub_quest, summon, guardian_growth_with_elemental } }
+	public class UI_Rival : MonoBehaviour { public static UI_Rival instance; public static bool IsShowed(){return false;} public void SetSponsorMessage(string m){} }
 	public static class PhRaidExt { public static void Show(this UI_RaidBattle r){} }
 	public class UI_AffordanceNotification : MonoBehaviour { static UI_AffordanceNotification i; public static UI_AffordanceNotification instance { get { if (i == null) i = new GameObject("UI_AffordanceNotification").AddComponent<UI_AffordanceNotification>(); return i; } } public Texture[] tx_icons = new Texture[6]; public void SetReservedMove(UI_AffordanceNotification_slot.MoveToDest d, int p){} }
 }

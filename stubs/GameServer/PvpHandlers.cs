@@ -61,7 +61,8 @@ namespace GameServer
                 ["update_time"] = State.Time(me.MercenaryUpdate),
                 ["reset_minutes"] = minutes,
                 ["server_time"] = State.Time(s.Now),
-                ["opponents"] = me.MercenaryBucket.DeepClone()
+                ["opponents"] = me.MercenaryBucket.DeepClone(),
+                ["mercenary"] = new JsonObject { ["npcid"] = (int)rule["sponsor_npc"], ["level"] = me.MercenaryBucket.Count(o => (int)o["is_victory"] != 0) }
             };
         }
 

@@ -13,6 +13,13 @@ namespace A
 		public int jng;
 		public BattleTeam jnh;
 		public BattleTeam jni;
+		// 라이벌 전의 상대 (라이벌 전이 아니면 null)
+		public GarriNex.SandBox.MercenaryOpponent mercenary_opponent;
+
+		public GarriNex.SandBox.MercenaryOpponent mercenaryOpponent_0
+		{
+			get { return mercenary_opponent; }
+		}
 
 		/// <summary>
 		/// The PVP opponent's defence (jnh).

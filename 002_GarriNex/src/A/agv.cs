@@ -307,6 +307,9 @@ namespace A
 		}
 
 		public atj method_49() { return svf(); }
+
+		// 라이벌 (용병): 후원 NPC와 레벨
+		public GarriNex.SandBox.User_Mercenary mercenary = new GarriNex.SandBox.User_Mercenary();
 		public GarriNex.SandBox.Guild method_38() { return GarriNex.GuildData_Manager.instance.guild; }
 
 		/// <summary>

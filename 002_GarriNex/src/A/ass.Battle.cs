@@ -263,6 +263,22 @@ namespace A
 
 		public List<object> dropped_items = new List<object>();
 
+		// 결과: 이겼나, 라이벌 전의 보상 (골드는 gold)
+		public bool won;
+		public long cash;
+		public int friendship_point;
+		public List<agq> reward_items = new List<agq>();
+		public List<agw> reward_guardians = new List<agw>();
+
+		// 2nd decompiler dialect (GClass50: UI_BattleResult_Rival)
+		public bool bool_1 { get { return won; } }
+		public long Int64_0 { get { return gold; } }
+		public long Int64_9 { get { return cash; } }
+		public int Int32_0 { get { return friendship_point; } }
+		public agq[] method_21() { return reward_items.ToArray(); }
+		public agw[] method_22() { return reward_guardians.ToArray(); }
+		public agc gclass150_0 { get { return jod; } }
+
 		public int GetCurrentScore()
 		{
 			return score;

@@ -18,6 +18,9 @@ namespace A
 			this.skill_level = skill_level;
 		}
 
+		public string SkillIcon() { return this.Texture; }
+		public string SkillName() { return this.Name; }
+
 		public int ref_id
 		{
 			get { return this.ref_data.ref_id; }

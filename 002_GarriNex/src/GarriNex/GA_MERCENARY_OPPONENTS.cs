@@ -33,6 +33,7 @@ namespace GarriNex
 					bucket.Add(opponent);
 				}
 				info.SetMercenaryBucket(bucket.ToArray());
+				A.ahb.kxx().sws().mercenary.Parse(result.GetDic("mercenary"));
 			}
 		}
 	}

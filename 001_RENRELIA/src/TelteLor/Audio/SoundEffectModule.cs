@@ -23,10 +23,13 @@ namespace TelteLor.Audio
 			return instance;
 		}
 
-		public static void Play(AudioClip clip, float delay = 0f)
+		/// <summary>
+		/// Plays the clip after delay; gives the seconds until it has played (0 with no clip).
+		/// </summary>
+		public static float Play(AudioClip clip, float delay = 0f)
 		{
 			if(clip == null)
-				return;
+				return 0f;
 
 			SoundEffectModule m = GetInstance();
 			AudioSource src = m.sources.Find(s => !s.isPlaying);
@@ -38,6 +41,7 @@ namespace TelteLor.Audio
 			src.clip = clip;
 			src.loop = false;
 			src.PlayDelayed(delay);
+			return delay + clip.length;
 		}
 
 		public static void PlayFromResources(string path, float delay = 0f)

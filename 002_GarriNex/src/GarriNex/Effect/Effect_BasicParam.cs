@@ -152,7 +152,7 @@ namespace GarriNex.Effect
 		/// Puts an instance of the prefab under parent at pivot's position, showing the attack
 		/// given (or none).
 		/// </summary>
-		public static Effect_BasicParam Spawn(GameObject pfb, Transform parent, Transform pivot, A.acc attack_result)
+		public static Effect_BasicParam Spawn(GameObject pfb, Transform parent, Transform pivot, A.acc attack_result = null)
 		{
 			if(pfb == null)
 				return null;

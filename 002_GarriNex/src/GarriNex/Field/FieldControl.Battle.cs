@@ -75,7 +75,11 @@ namespace GarriNex.Field
         protected string associate_data;
         protected string retry_chapter_post_cour;
         protected RaidData raid_data = new RaidData();
-        protected bool battle_won;
+        protected bool battle_won
+        {
+            get { return battle_context.won; }
+            set { battle_context.won = value; }
+        }
 
         /// <summary>
         /// The raid monsters' HP and fever gauge when the battle started, and what the battle took
@@ -637,11 +641,17 @@ namespace GarriNex.Field
         }
 
         /// <summary>
-        /// The rival result screen's answer (0 the town, 1 the map).
+        /// The rival result screen's answer: 0 back to the Pub, where the rivals are; else the town.
         /// </summary>
-        public void End_EndBattleRival(int type)
+        public IEnumerator End_EndBattleRival(int type)
         {
-            StartCoroutine(End_EndBattle(type == 0 ? EndBattleType.Town : EndBattleType.Map));
+            if (type != 0)
+            {
+                yield return End_EndBattle(EndBattleType.Town);
+                yield break;
+            }
+            GarriNex.MainUI.UI_Chat.instance.HideChatWnd();
+            EnterToMain.Spawn(first_pass_release_objects, battle_mode_index, SceneChangeHint.MoveToMain_Pub);
         }
 
         /// <summary>

@@ -40,6 +40,24 @@ namespace GarriNex.Field
 			}
 		}
 
+		// 보상 상자에서 날아와 자리 잡는 보상 슬롯들 (라이벌 전 결과)
+		List<GarriNex.MainUI.UI_Booties_Item> booties_slots = new List<GarriNex.MainUI.UI_Booties_Item>();
+
+		public GarriNex.MainUI.UI_Booties_Item[] BootiesSlots
+		{
+			get { return booties_slots.ToArray(); }
+		}
+
+		public void ClearBootiesSlot()
+		{
+			booties_slots.Clear();
+		}
+
+		public void AddBootiesSlot(GarriNex.MainUI.UI_Booties_Item slot)
+		{
+			booties_slots.Add(slot);
+		}
+
 		public static bool IsCreated()
 		{
 			return _instance != null;

@@ -10,6 +10,7 @@ using TelteLor.UI;
 using GarriNex.Effect;
 using GarriNex.SandBox;
 using GarriNex.MainUI;
+using Util = TelteLor.Util;
 
 namespace GarriNex.Field
 {
@@ -103,7 +104,7 @@ namespace GarriNex.Field
 
         #endregion
 
-        private A.GClass50 battle_context;
+        private A.ass battle_context;
 
         #region Bonus Setting
 
@@ -464,11 +465,11 @@ namespace GarriNex.Field
 
         IEnumerator StartStep_Item()
         {
-            A.GClass55[] array = battle_context.method_21();
+            A.agq[] array = battle_context.method_21();
 
             booties_count = 0;
 
-            A.GClass38[] array2 = battle_context.method_22();
+            A.agw[] array2 = battle_context.method_22();
 
             List<UI_Booties_Item> item_col = new List<UI_Booties_Item>();
             float slotOffset = 0;

@@ -83,7 +83,7 @@ public class UI_GarriNex : PopupPanel {
 			talent_point = pc_level.talent_succescount;
 		}
 
-		A.PcSkill showPcSkill = null;
+		A.skill_active_data showPcSkill = null;
 
 		// Talent point
 		var list_active = new System.Collections.Generic.List<UI_GarriNex_Slot>();

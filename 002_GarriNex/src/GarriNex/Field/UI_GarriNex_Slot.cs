@@ -34,7 +34,7 @@ public class UI_GarriNex_Slot : PopupPanel {
 						 transform.TransformPoint (new Vector3 (width, 10, 0)));
 	}
 
-	public void Setup_ActiveSkill (A.PcSkill pc_skill) {
+	public void Setup_ActiveSkill (A.skill_active_data pc_skill) {
 		new_icon.gameObject.SetActive (true);
 	
 		icon.SetTexture (pc_skill.SkillIcon (), TelteLor.Scene.AssetType.Light);

@@ -29,6 +29,7 @@ namespace GarriNex.MainUI
 		int			reward_type;
 		long		reward_value;
 		A.agq		item;
+		A.agw		guardian;
 
 		public void SetupCoin(long value)
 		{
@@ -84,6 +85,48 @@ namespace GarriNex.MainUI
 			{
 				stock_count.gameObject.SetActive(false);
 			}
+		}
+
+		/// <summary>
+		/// A guardian: one, with no count.
+		/// </summary>
+		public void Setup(A.agw g)
+		{
+			reward_type = 0;
+			reward_value = 1;
+			item = null;
+			guardian = g;
+
+			overlap_frame.gameObject.SetActive(true);
+			stock_count.gameObject.SetActive(false);
+		}
+
+		/// <summary>
+		/// The same reward as another slot's.
+		/// </summary>
+		public void Setup(UI_Booties_Item other)
+		{
+			if (other.item != null)
+				Setup(other.item);
+			else if (other.guardian != null)
+				Setup(other.guardian);
+			else if (other.reward_type == (int)PayType.Coin)
+				SetupCoin(other.reward_value);
+			else if (other.reward_type == (int)PayType.Cash)
+				SetupRuby(other.reward_value);
+			else if (other.reward_type == (int)PayType.FriendshipPoint)
+				SetupFriendshipPoint(other.reward_value);
+			else if (other.reward_type == (int)PayType.PremiumPoint)
+				SetupPremiumPoint(other.reward_value);
+		}
+
+		/// <summary>
+		/// The slot keeps its place but is not drawn (while its reward is on the way to it).
+		/// </summary>
+		public void SetInvisibleMode(bool invisible)
+		{
+			foreach (TelteLor.UI.RenderBase r in GetComponentsInChildren<TelteLor.UI.RenderBase>(true))
+				r.enabled = !invisible;
 		}
 
 		public void Setup(UserCoupon coupon)

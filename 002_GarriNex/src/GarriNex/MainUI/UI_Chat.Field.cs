@@ -8,6 +8,8 @@ namespace GarriNex.MainUI
 	public partial class UI_Chat
 	{
 		public bool minimized;
+		// 후원 NPC가 채팅창에 한 말 (NPC, 말)
+		public System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<int, string>> sponsor_messages = new System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<int, string>>();
 
 		public void OnBtnMinus(ButtonControl b)
 		{
@@ -18,6 +20,11 @@ namespace GarriNex.MainUI
 		/// The window goes a layer below the current input layer, so the popup raised over it
 		/// takes the touches.
 		/// </summary>
+		public void MercenarySponsorMessage(int npc_id, string message)
+		{
+			sponsor_messages.Add(new System.Collections.Generic.KeyValuePair<int, string>(npc_id, message));
+		}
+
 		public void SetCurrentInputLayerDown()
 		{
 			BaseControl.SetInputLayer(transform, TelteLor.InputModule.layer - 1);

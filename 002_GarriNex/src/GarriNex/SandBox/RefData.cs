@@ -79,6 +79,7 @@ namespace GarriNex.SandBox
 			new KeyValuePair<string, Type>("ref_monster", typeof(RefMonster)),
 			new KeyValuePair<string, Type>("ref_base_param", typeof(GarriNex.Field.AMU_BaseParam)),
 			new KeyValuePair<string, Type>("ref_user_conf", typeof(GarriNex.Field.user_conf_ptbl)),
+			new KeyValuePair<string, Type>("ref_pc_level", typeof(A.PcLevelTable)),
 			new KeyValuePair<string, Type>("ref_vip", typeof(RefVip)),
 			new KeyValuePair<string, Type>("ref_vip_benefit", typeof(RefVipBenefit)),
 			new KeyValuePair<string, Type>("ref_enchant_level_exp", typeof(RefEnchantLevelExp)),
