@@ -23,25 +23,6 @@ namespace A
 	public sealed partial class agv { public axg stw(){return null;} }
 }
 
-// ===== helper: quest (the field's quest names) =====
-namespace GarriNex.Field
-{
-	public class ABO_QuestSubData { public string[] GetTalk(int s) { return null; } }
-	public class ABO_UpdateCondition {}
-	public class ABR_QuestData { public bool isQuestScriptStarted(){return false;} public bool isEnd(){return false;} public QRef quest_ref_data; public ABO_QuestSubData GetSubData(int a, A.OfflineGameMode m, int c){return null;} public class QRef { public int quest_ref_id; public string[] _scripts; } }
-	public class QuestDataManager { public static QuestDataManager GetInstance(){return new QuestDataManager();} public ABR_QuestData GetCurQuestData(int i){return null;} }
-	public class AVJ_QuestSeriesMapData { public static AVJ_QuestSeriesMapData getQuestSeriesMapDataByMapId(int i){return null;} public int GetOpenLevel(){return 0;} }
-	public class QuestInfo { public bool IsReady(){return false;} }
-	public class Main_GameEvent { public static void ResultStage(int a, long b, int c){} public static Main_GameEvent GetInstance(){return new Main_GameEvent();} public QuestInfo GetQuest(int i){return null;} }
-	public class UI_QuestScript : MonoBehaviour { public static UI_QuestScript instance; public IEnumerator ProcessQuestScript(ABR_QuestData q, FieldMonster m){yield break;} }
-	public class UI_MonsterSpeech : MonoBehaviour { public static UI_MonsterSpeech instance; public void Show(FieldMonster m, string[] s, int step){} }
-}
-namespace A
-{
-	public class MissionData { public int GetMissionCount(){return 0;} }
-	public sealed partial class agv { public MissionData GetMissionData(){return null;} }
-}
-
 // ===== helper: reward (reward image, find feature, shop info) =====
 namespace GarriNex.MainUI
 {
@@ -54,19 +35,6 @@ namespace A
 	public class ShopData { public Shop GetNewShop(){return null;} public class Shop { public bool isOpend(){return false;} } }
 	public sealed partial class atj { public ShopData GetShopData(){return new ShopData();} }
 	public sealed partial class agv { public ShopInfo GetShopInfo(){return new ShopInfo();} }
-}
-
-// ===== helper: pvp (the PvP lobby's own parts) =====
-namespace GarriNex.Field { public class AVA_PVPGateway {} }
-namespace GarriNex.MainUI
-{
-	public partial class UI_PvP { public GarriNex.Field.AVA_PVPGateway GetNextGateway(){return null;} }
-	public class UI_PvP_Revenge : MonoBehaviour { public void Setup(){} }
-	public class UI_Challenge_DeckInfo : MonoBehaviour { public enum ShowType { PvP } public GameObject root_guardian_info; public void Init(){} public void Hide(){} public void Show(string a, string b, int c, ShowType t){} }
-	public class UI_LoadingIndicator : MonoBehaviour {}
-	public class UI_Challenge_Reward_Info : MonoBehaviour { public static UI_Challenge_Reward_Info instance; public enum RewardType { PvP } public void Show(RewardType t){} }
-	public class UI_Challenge_Reward : MonoBehaviour { public static UI_Challenge_Reward instance; public enum RewardType { PvP } public void Show(RewardType t){} }
-	public partial class UI_Stage_Deck_Select { public void ShowPvpBattle(DS.NetworkProtocol p, string a, string b){} }
 }
 
 // ===== helper: common (profile, chat, shop category, not-enough-money popup) =====
@@ -85,13 +53,7 @@ namespace A { public sealed partial class atj { public Lv1 GetLv1CharId(){return
 
 // ===== helper: skill (the skill slot's names) =====
 namespace GarriNex.MainUI { public class UI_SkillBox : MonoBehaviour { public static UI_SkillBox instance; public bool IsEnchantMode(){return false;} } }
-public class AssetBundle_Manager { public enum GuardianIconForm { Normal } }
-namespace A
-{
-	public sealed partial class agw { public int star_level; public int cost; public string icon_small_texture; public static string GetBoardTexture(AssetBundle_Manager.GuardianIconForm f){return "";} public static string GetTexture_TypeFrame(int g){return "";} }
-	public sealed partial class skill_active_data { public string Name{get{return "";}} public TelteLor.UI.TextLabel.TextBlock[] Desc{get{return null;}} public string Texture{get{return "";}} public int cool_turn; public int player_cool_turn; }
-}
-// ===== helper: dd (names h-mi writes on the items base: the notices, the guild buffs) =====
+// ===== helper: dd (names other helpers write: the notices and guild buffs h-mi, UI_Rival the rival helper, UI_RaidBattle.Show h-ch) =====
 namespace GarriNex.MainUI
 {
 	public class UI_AffordanceNotification_slot : MonoBehaviour { public enum MoveToDest { character, enchant, skill, sub_quest, summon, guardian_growth_with_elemental } }
