@@ -301,6 +301,25 @@ namespace A
 			return this.process_tip;
 		}
 
+		public GarriNex.SandBox.UIProcessTip UIProcessTip_0
+		{
+			get { return this.process_tip; }
+			set { this.process_tip = value; }
+		}
+
+		public atj method_49() { return svf(); }
+
+		// 라이벌 (용병): 후원 NPC와 레벨
+		public GarriNex.SandBox.User_Mercenary mercenary = new GarriNex.SandBox.User_Mercenary();
+		public GarriNex.SandBox.Guild method_38() { return GarriNex.GuildData_Manager.instance.guild; }
+
+		/// <summary>
+		/// The raid's schedule as the server last gave it, or null before any.
+		/// </summary>
+		public GClass111 raid_schedule;
+
+		public GClass111 method_4() { return this.raid_schedule; }
+
 		/// <summary>
 		/// Contents that open with the current character's level (the level each needs).
 		/// </summary>
