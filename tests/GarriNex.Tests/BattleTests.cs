@@ -81,6 +81,24 @@ namespace GarriNex.Tests
         }
 
         [Fact]
+        public void ALostBattleShowsTheDeadScreenWhoseExitGoesBackToTheTown()
+        {
+            Net.Boot(server, 4100000101L);
+            Assert.True(Ui.Until(() => MainControl.instance != null));
+            OpenFirstStage();
+            Tap(UI_Stage_Deck_Select.instance.btn_start);
+            Assert.True(Ui.Until(() => FieldControl.instance != null && FieldControl.instance.GetStep() == FieldControl.Step.SelectSkill));
+            FieldControl.instance.GetMainPC().char_data.cur_hp = 1;
+            Assert.True(Ui.Until(() =>
+            {
+                if (FieldControl.instance.GetStep() == FieldControl.Step.SelectSkill) Tap(UI_SelectSkill.instance.pc_icons[0]);
+                return UnityEngine.Object.FindObjectOfType<UI_DeadV2>() is UI_DeadV2 dead && dead.gameObject.activeInHierarchy;
+            }, 120000));
+            Tap(UI_DeadV2.instance.btn_exit);
+            Assert.True(Ui.Until(() => FieldControl.instance == null && BgManager.instance != null));
+        }
+
+        [Fact]
         public void AStageRefusedForEnergyShowsTheServersAnswerAndStaysInTheTown()
         {
             Net.Boot(server, 4100000101L);
