@@ -255,6 +255,50 @@ namespace A
 			cur_shield = max_shield;
 		}
 
+		/// <summary>
+		/// Where its field object stands (an attacker runs up to it).
+		/// </summary>
+		public Vector3 RootPos()
+		{
+			return view.transform.position;
+		}
+
+		/// <summary>
+		/// Where an effect aimed at it plays: its field object.
+		/// </summary>
+		public Transform Waist()
+		{
+			return view.transform;
+		}
+
+		public Transform GetHitTransform()
+		{
+			return Waist();
+		}
+
+		public Transform GetBodyTransform()
+		{
+			return Waist();
+		}
+
+		/// <summary>
+		/// Where a projectile at it flies: the weapon bone of its rig, else its field object.
+		/// </summary>
+		public Transform GetWeaponTransform()
+		{
+			TelteLor.Scene.RigManager rig = view.GetComponent<TelteLor.Scene.RigManager>();
+			Transform weapon = rig != null ? rig.FindChild("weapon") : null;
+			return weapon != null ? weapon : view.transform;
+		}
+
+		/// <summary>
+		/// How long its field object plays a hit.
+		/// </summary>
+		public float AttackResultPlayTime()
+		{
+			return GarriNex.Field.FieldPC.HIT_TIME;
+		}
+
 		void Send(string message, object value)
 		{
 			if(view != null)

@@ -239,10 +239,15 @@ namespace A
 		}
 
 		/// <summary>
-		/// Texts of the status effects the character's attacks put on: the effect and its marker.
+		/// Texts of the status effects the character's attacks put on: the effect and its marker;
+		/// those of the attack expression playing when it replaces them.
 		/// </summary>
 		public string[] tgl()
 		{
+			GarriNex.Field.FieldPC fpc = view as GarriNex.Field.FieldPC;
+			string[] replace = fpc != null ? fpc.GetCurAttackExpressReplaceEff() : null;
+			if (replace != null)
+				return replace;
 			return new string[] { "eff_status_pc", "marker_status_pc" };
 		}
 	}

@@ -150,9 +150,9 @@ namespace GarriNex.Effect
 
 		/// <summary>
 		/// Puts an instance of the prefab under parent at pivot's position, showing the attack
-		/// given (or none).
+		/// given (or none); its events go to parent's object (the caster).
 		/// </summary>
-		public static Effect_BasicParam Spawn(GameObject pfb, Transform parent, Transform pivot, A.acc attack_result)
+		public static Effect_BasicParam Spawn(GameObject pfb, Transform parent, Transform pivot, A.acc attack_result = null)
 		{
 			if(pfb == null)
 				return null;
@@ -163,7 +163,39 @@ namespace GarriNex.Effect
 			if(ebp == null)
 				ebp = go.AddComponent<Effect_BasicParam>();
 			ebp.attack_result = attack_result;
+			ebp.event_callback = parent.gameObject;
 			return ebp;
+		}
+
+		/// <summary>
+		/// The hits the effect lands on its caster's target: one for each projectile.
+		/// </summary>
+		public int GetHitEventCount()
+		{
+			return GetComponentsInChildren<Effect_Grab_n_Shoot>(true).Length;
+		}
+
+		/// <summary>
+		/// Each of the effect's parts named after a bone of the caster's rig goes onto that bone,
+		/// keeping its local place.
+		/// </summary>
+		public void Attach_To_Bone_All()
+		{
+			if(event_callback == null || event_callback.GetComponent<RigManager>() == null)
+				return;
+			foreach(Transform part in GetComponentsInChildren<Transform>(true))
+			{
+				if(part == transform)
+					continue;
+				Transform bone = FindBone(part.name);
+				if(bone == null)
+					continue;
+				Vector3 local_pos = part.localPosition;
+				Quaternion local_rot = part.localRotation;
+				part.parent = bone;
+				part.localPosition = local_pos;
+				part.localRotation = local_rot;
+			}
 		}
 
 		/// <summary>

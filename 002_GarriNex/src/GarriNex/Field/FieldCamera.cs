@@ -47,6 +47,15 @@ namespace GarriNex.Field
 			interpolation_speed = speed;
 		}
 
+		/// <summary>
+		/// The follow speed along and across; the camera follows the character along x only, so
+		/// the first is the one it takes.
+		/// </summary>
+		public void SetInterpolationSpeed(float speed, float cross_speed)
+		{
+			SetInterpolationSpeed(speed);
+		}
+
 		void LateUpdate()
 		{
 			if (scroll_enable == false || target_pc == null)

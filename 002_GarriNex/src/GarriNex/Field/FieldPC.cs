@@ -1,6 +1,8 @@
 using UnityEngine;
 using System.Collections;
+using System.Collections.Generic;
 using A;
+using GarriNex.SandBox;
 using TelteLor.Scene;
 
 namespace GarriNex.Field
@@ -25,6 +27,8 @@ namespace GarriNex.Field
 			Attack,
 			Victory,
 			Hit,
+			Event,
+			Custom1,
 		}
 
 		public atj char_data;
@@ -39,6 +43,23 @@ namespace GarriNex.Field
 		protected acm target_battle_object;
 		protected float hit_time;
 		protected bool hit_done;
+
+		// The model's parts the classes play their attacks with: the transform and its local
+		// position while the attack moves it, the clips, the clips with their events, the rig.
+		protected Transform tr;
+		protected Vector3 cur_pos;
+		protected Animation ani;
+		protected AniModule ds_ani;
+		protected RigManager rig_man;
+
+		protected virtual void Awake()
+		{
+			tr = transform;
+			cur_pos = tr.localPosition;
+			ani = animation;
+			ds_ani = GetComponent<AniModule>();
+			rig_man = GetComponent<RigManager>();
+		}
 
 		/// <summary>
 		/// Loads the character's field object under the parent, offset from it, and links it to
@@ -58,6 +79,13 @@ namespace GarriNex.Field
 			FieldPC fpc = go.GetComponent<FieldPC>();
 			fpc.char_data = pc;
 			pc.view = fpc;
+			// The class's attack expressions, one for each of its skills (by the skill's resource).
+			List<string> skill_res_list = new List<string>();
+			foreach (RefSkillActive.RefSkillActive_Record r in RefSkillActive.GetInstance().GetList((byte)pc.class_type))
+			{
+				skill_res_list.Add(r.res_obj);
+			}
+			yield return fpc.StartCoroutine(fpc.LoadSkillDatas(skill_res_list.ToArray()));
 			result.obj_result = go;
 		}
 

@@ -1,11 +1,12 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using GarriNex.Battle;
+using BattleSkill = A.auz;
+using AttackData = A.acu;
+using BattleObject = A.acm;
 using TelteLor.Scene;
 using TelteLor.MiniJSON;
 using GarriNex.Effect;
-using GarriNex.UI;
 
 namespace GarriNex.Field
 {

@@ -5,9 +5,7 @@ using System.Collections.Generic;
 using TelteLor.Scene;
 using TelteLor.UI;
 using TelteLor.MiniJSON;
-using TelteLor.Sound;
 
-using GarriNex.Character;
 using GarriNex.Effect;
 
 using Skill = A.auz;
@@ -61,7 +59,7 @@ namespace GarriNex.Field
 				if (eff_name != "null")
 				{
 					AssetLoadResult result = new AssetLoadResult();
-					yield return AssetManager.LoadCharEffectData(eff_name.Replace(".prefab", string.Empty), AssetDownloaderType.IngameBackground, result);
+					yield return AssetManager.LoadCharEffectData(eff_name.Replace(".prefab", string.Empty), 2, result);
 					if (result.obj_result != null)
 					{
 						effect_data = result.obj_result as GameObject;
@@ -481,7 +479,7 @@ namespace GarriNex.Field
 		public override IEnumerator LoadSkillDatas(string[] skill_res_list)
 		{
 			AssetLoadResult result = new AssetLoadResult();
-			yield return AssetManager.LoadCharData("wizard_skill_data", AssetDownloaderType.IngameBackground, typeof(TextAsset), result);
+			yield return AssetManager.LoadCharData("wizard_skill_data", 2, typeof(TextAsset), result);
 			if (result.obj_result == null)
 			{
 				Debug.LogError("can't load wizard_skill_data.txt");
@@ -501,7 +499,7 @@ namespace GarriNex.Field
 				// The load result is reused, so it is cleared to keep the previous asset from
 				// passing the null check.
 				result.obj_result = null;
-				yield return AssetManager.LoadCharAnimationData(ae.ani_name, AssetDownloaderType.IngameBackground, result);
+				yield return AssetManager.LoadCharAnimationData(ae.ani_name, 2, result);
 				if(result.obj_result != null)
 				{
 					animation.AddClip((AnimationClip)result.obj_result, ae.ani_name);
