@@ -59,7 +59,8 @@ namespace GameServer
 
         /// <summary>
         /// The stage is won in `turn` turns: its rewards, and a trophy for each of its
-        /// trophy_turns the turns reach (the best count stays). An instant clear (quick 1) needs
+        /// trophy_turns the turns reach (the best count stays; a map without them, an event map,
+        /// has none). An instant clear (quick 1) needs
         /// the stage cleared before.
         /// </summary>
         public JsonObject stage_battle_won_req(Call c)
@@ -70,7 +71,7 @@ namespace GameServer
             if (c.Int("quick") == 1 && !me.ClearCounts.ContainsKey(mapRef)) throw new Fail("not cleared yet");
             JsonObject map = s.Maps[mapRef];
             int turn = c.Int("turn");
-            int trophies = map["trophy_turns"].AsArray().Count(t => turn <= (int)t);
+            int trophies = map["trophy_turns"]?.AsArray().Count(t => turn <= (int)t) ?? 0;
             me.Trophies.TryGetValue(mapRef, out int best);
             me.Trophies[mapRef] = Math.Max(best, trophies);
             me.LastMapNormal = mapRef;
