@@ -239,6 +239,9 @@ namespace GarriNex.Field
 
         protected void Start_Attack()
         {
+            // Taken before the attack plays: a class whose effect has no hit events lands the hit
+            // at once, and it may beat the last monster.
+            acm target = GetAttackTarget();
             step = Step.Attack;
             if (_tutorial_guide != null)
             {
@@ -256,7 +259,7 @@ namespace GarriNex.Field
 
             if (UI_BattleSkillInfo.IsCreated())
             {
-                UI_BattleSkillInfo.instance.ShowCharSkillInfo(cur_pc, GetAttackTarget(), UI_SelectSkill.instance.GetSelectedSkill(), cur_attack_result);
+                UI_BattleSkillInfo.instance.ShowCharSkillInfo(cur_pc, target, UI_SelectSkill.instance.GetSelectedSkill(), cur_attack_result);
             }
         }
 
