@@ -59,8 +59,9 @@ namespace GameServer
 
         /// <summary>
         /// The stage is won in `turn` turns: its rewards, and a trophy for each of its
-        /// trophy_turns the turns reach (the best count stays), its intruder if it breaks in, and the package of a
-        /// level reached. An instant clear (quick 1) needs the stage cleared before.
+        /// trophy_turns the turns reach (the best count stays; a map without them, an event map, has none), its
+        /// intruder if it breaks in, and the package of a level reached. An instant clear (quick 1) needs the stage
+        /// cleared before.
         /// </summary>
         public JsonObject stage_battle_won_req(Call c)
         {

@@ -243,6 +243,9 @@ namespace GarriNex.Field
 
         protected void Start_Attack()
         {
+            // Taken before the attack plays: a class whose effect has no hit events lands the hit
+            // at once, and it may beat the last monster.
+            acm target = GetAttackTarget();
             step = Step.Attack;
             if (_tutorial_guide != null)
             {
@@ -260,7 +263,7 @@ namespace GarriNex.Field
 
             if (UI_BattleSkillInfo.IsCreated())
             {
-                UI_BattleSkillInfo.instance.ShowCharSkillInfo(cur_pc, GetAttackTarget(), UI_SelectSkill.instance.GetSelectedSkill(), cur_attack_result);
+                UI_BattleSkillInfo.instance.ShowCharSkillInfo(cur_pc, target, UI_SelectSkill.instance.GetSelectedSkill(), cur_attack_result);
             }
         }
 
