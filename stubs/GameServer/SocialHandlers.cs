@@ -40,6 +40,41 @@ namespace GameServer
             return new JsonObject { ["pc_list"] = list };
         }
 
+        // ---- friend invitation rewards ----
+
+        /// <summary>The users who came in on the account's invitation, and the rewards it took (by their count).</summary>
+        public JsonObject load_friend_invite_reward_req(Call c)
+        {
+            Account me = c.Me;
+            JsonArray invited = new JsonArray();
+            foreach (Account a in s.Accounts.Values.Where(a => a.EventInvitedBy == me.Key))
+                invited.Add(new JsonObject { ["account_id"] = a.Id, ["name"] = a.Nickname });
+            return new JsonObject { ["invited_list"] = invited, ["rewarded_list"] = new JsonArray(me.InviteRewarded.Select(n => (JsonNode)n).ToArray()) };
+        }
+
+        /// <summary>The reward of a count of invited friends, once the invited users reach it, once.</summary>
+        public JsonObject claim_friend_invite_reward_req(Call c)
+        {
+            Account me = c.Me;
+            int count = c.Int("invite_count");
+            JsonNode row = Social["friend_invitation_rewards"].AsArray().FirstOrDefault(r => (int)r["count"] == count);
+            if (row == null) throw new Fail("no such reward");
+            if (me.InviteRewarded.Contains(count)) throw new Fail("already received");
+            if (s.Accounts.Values.Count(a => a.EventInvitedBy == me.Key) < count) throw new Fail("not enough invited friends");
+            int amount = (int)row["amount"];
+            switch ((int)row["reward_type"])
+            {
+                case 10: me.Gold += amount; break;
+                case 30: me.Cash += amount; break;
+                case 70: me.FriendshipPoint += amount; break;
+                default: throw new Fail("unknown reward");
+            }
+            me.InviteRewarded.Add(count);
+            JsonObject answer = load_friend_invite_reward_req(c);
+            answer["_user_game"] = me.UserGame();
+            return answer;
+        }
+
         // ---- guilds ----
 
         /// <summary>The guild that has the account as a member, or null.</summary>

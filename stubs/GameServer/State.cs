@@ -156,6 +156,8 @@ namespace GameServer
         public Dictionary<string, DateTime> CoolTimeUntil = new Dictionary<string, DateTime>();
         public string EventInvitedBy;
         public int EventInviteCount;
+        /// <summary>The friend invitation rewards taken, by their count of invited friends.</summary>
+        public List<int> InviteRewarded = new List<int>();
         /// <summary>Dormancy invitations sent: accepted and reward_received flags.</summary>
         public Dictionary<string, JsonObject> DormancySent = new Dictionary<string, JsonObject>();
         public string Settings;
@@ -194,6 +196,7 @@ namespace GameServer
             foreach (JsonNode f in a["friends"]?.AsArray() ?? new JsonArray()) Friends.Add((string)f);
             foreach (JsonNode f in a["invitations_received"]?.AsArray() ?? new JsonArray()) InvitationsReceived.Add((string)f);
             foreach (JsonNode f in a["invitations_sent"]?.AsArray() ?? new JsonArray()) InvitationsSent.Add((string)f);
+            EventInvitedBy = (string)a["event_invited_by"];
         }
 
         public Pc AddPc(State s, JsonObject data)

@@ -250,5 +250,39 @@ namespace GarriNex.Tests
             server.State.ClockOffset = TimeSpan.FromDays(4);
             Assert.Equal("expired", Run(r => UserSession.instance.RequestMessageOpen(3, r)).GetString("result"));
         }
+    
+        [Fact]
+        public void TheInviteRewardsGoalAndGaugeFollowTheInvitedFriendsAndAReachedRewardIsClaimedOnce()
+        {
+            // Chan and Dami came in on Areum's invitation: the reward for 1 is claimable, 3 is the goal.
+            BootAs();
+            GameServer.Account me = server.State.Accounts["4100000101:android"];
+            Tap(UI_MenuShortCut.instance.btn_friend);
+            Tap(UI_FriendInfo.instance.btn_invite_reward);
+            UI_FriendInviteReward ev = UI_FriendInfo.instance.invite_reward;
+            Assert.True(Ui.Until(() => ev.gameObject.activeSelf));
+            // A guest's invitations are not counted until the account is mapped to Facebook.
+            Assert.Equal("2/1", ev.txt_invite_counting.text);
+            Assert.Equal(UI_FriendInviteReward.InviteRewardSlot.slot_state.Unreached, ev.slots[0].State);
+            Tap(ev.btn_login_facebook);
+            Assert.True(Ui.Until(() => RENRELIACore.GetInstance().GetLoginType() == RENRELIACore.RENRELIALoginType.FACEBOOK && !UI_FriendInfo.instance.gameObject.activeSelf));
+            Tap(UI_MenuShortCut.instance.btn_friend);
+            Tap(UI_FriendInfo.instance.btn_invite_reward);
+            Assert.True(Ui.Until(() => ev.btn_go_to_invite.gameObject.activeSelf));
+            Assert.Equal(new[] { UI_FriendInviteReward.InviteRewardSlot.slot_state.Claimable, UI_FriendInviteReward.InviteRewardSlot.slot_state.Unreached },
+                ev.slots.Take(2).Select(o => o.State));
+            Assert.Equal("2/3", ev.txt_invite_counting.text);
+            Assert.Equal(2f / 3f, ev.invite_gauge.cur_gauge, 3);
+
+            int gold = me.Gold;
+            Tap(ev.slots[0].btn_claim);
+            Assert.True(Ui.Until(() => UI_Popup_CommonReward.instance.gameObject.activeSelf));
+            Assert.Equal(gold + 50, me.Gold);
+            Assert.Equal(UI_FriendInviteReward.InviteRewardSlot.slot_state.Claimed, ev.slots[0].State);
+            Assert.False(ev.slots[0].btn_claim.gameObject.activeSelf);
+            Assert.Equal("already received", Run(r => AccountManager.GetInstance().ClaimInviteReward(1, r)).GetString("result"));
+            Assert.Equal("not enough invited friends", Run(r => AccountManager.GetInstance().ClaimInviteReward(3, r)).GetString("result"));
+            Assert.Equal(gold + 50, me.Gold);
+        }
     }
 }

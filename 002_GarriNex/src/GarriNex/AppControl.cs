@@ -180,6 +180,17 @@ namespace GarriNex
 		}
 
 		/// <summary>
+		/// The invitation of SNS friends to the game: the platform's view of the member's SNS
+		/// follows ("social.follow").
+		/// </summary>
+		public void SpawnFacebookInviteUI()
+		{
+			RENRELIAUiUri uri = RENRELIAUiFactory.GetUiUri("social.follow");
+			if (uri != null)
+				RENRELIAUiLauncher.GetInstance().Launch(uri);
+		}
+
+		/// <summary>
 		/// Makes the app object when a scene starts without the boot scene before it.
 		/// </summary>
 		public static void PrepareSingleton()

@@ -32,6 +32,9 @@ namespace GarriNex.MainUI
 
 		public ButtonControl btn_close;
 		public ButtonControl btn_search;
+		// 친구 초대 보상
+		public ButtonControl btn_invite_reward;
+		public UI_FriendInviteReward invite_reward;
 
 		TouchScreenKeyboard keyboard;
 
@@ -39,6 +42,8 @@ namespace GarriNex.MainUI
 		{
 			btn_close.SetCallback(gameObject, "OnBtnClose");
 			btn_search.SetCallback(gameObject, "OnBtnSearch");
+			btn_invite_reward.SetCallback(gameObject, "OnBtnInviteReward");
+			invite_reward.gameObject.SetActive(false);
 			gameObject.SetActive(false);
 		}
 
@@ -63,6 +68,21 @@ namespace GarriNex.MainUI
 		void OnBtnClose(ButtonControl b)
 		{
 			Hide();
+		}
+
+		/// <summary>
+		/// The invitation rewards: the invited friends and the rewards taken come from the server first.
+		/// </summary>
+		IEnumerator OnBtnInviteReward(ButtonControl b)
+		{
+			JsonDic result = new JsonDic();
+			yield return AccountManager.GetInstance().LoadInviteReward(result);
+			if (result.GetString("result") != "ok")
+			{
+				UI_Popup.Spawn_CommonSendReqError(result.GetString("result"));
+				yield break;
+			}
+			invite_reward.Show();
 		}
 
 		void OnBtnSearch(ButtonControl b)

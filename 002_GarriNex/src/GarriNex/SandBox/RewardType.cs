@@ -12,5 +12,13 @@ namespace GarriNex.SandBox
 		Coupon = 50,
 		FriendshipPoint = 70,
 		PromotionPoint = 90,
+
+		// 친구 초대 보상의 이름 (같은 코드): 토큰 = 골드, 캐시 = 루비, 문스톤 = 우정 포인트, 아이템 = 쿠폰;
+		// 가디언은 메시지의 보상 코드 (UI_ScrollMessage.REWARD_GUARDIAN)
+		TOKEN = Gold,
+		CASH = Ruby,
+		ITEM = Coupon,
+		MOON_STONE = FriendshipPoint,
+		GUARDIAN = 90,
 	}
 }

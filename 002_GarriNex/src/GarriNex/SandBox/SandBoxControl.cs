@@ -1,0 +1,23 @@
+namespace GarriNex.SandBox
+{
+	/// <summary>
+	/// The guardian badges' textures (star, element type, class), as the guardian model names them.
+	/// </summary>
+	public static class SandBoxControl
+	{
+		public static string GetStarTexture(int grade)
+		{
+			return A.agw.GetStarResourcePath(grade);
+		}
+
+		public static string GetTypeTexture(int element_type)
+		{
+			return A.agw.GetTypeIcon(element_type);
+		}
+
+		public static string GetGuardianClassTexture(int guardian_class)
+		{
+			return A.agw.GetClassIcon(guardian_class);
+		}
+	}
+}
