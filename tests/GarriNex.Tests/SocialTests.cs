@@ -283,6 +283,17 @@ namespace GarriNex.Tests
             Assert.Equal("already received", Run(r => AccountManager.GetInstance().ClaimInviteReward(1, r)).GetString("result"));
             Assert.Equal("not enough invited friends", Run(r => AccountManager.GetInstance().ClaimInviteReward(3, r)).GetString("result"));
             Assert.Equal(gold + 50, me.Gold);
+
+            // A third friend comes in: the reward for 3 (30 cash) is claimed, and the money bar shows it once the pop-up closes.
+            Tap(UI_Popup_CommonReward.instance.btn_ok);
+            server.State.Accounts["4100000105:android"].EventInvitedBy = me.Key;
+            Tap(UI_FriendInfo.instance.btn_invite_reward);
+            Assert.True(Ui.Until(() => ev.slots[1].State == UI_FriendInviteReward.InviteRewardSlot.slot_state.Claimable));
+            Assert.Equal("3/5", ev.txt_invite_counting.text);
+            Tap(ev.slots[1].btn_claim);
+            Assert.True(Ui.Until(() => UI_Popup_CommonReward.instance.gameObject.activeSelf));
+            Tap(UI_Popup_CommonReward.instance.btn_ok);
+            Assert.True(Ui.Until(() => UI_MoneyInfo.instance.cash.GetComponent<TextLabel>().text == "130"));
         }
     }
 }

@@ -116,8 +116,16 @@ namespace GarriNex.Popup
 			}
 		}
 
+		/// <summary>
+		/// The rewards reach the money bar as the pop-up closes: the callers lock its counters while
+		/// the reward is claimed.
+		/// </summary>
 		void OnBtnOk(ButtonControl b)
 		{
+			UI_MoneyInfo.instance.coin.Unlock();
+			UI_MoneyInfo.instance.cash.Unlock();
+			UI_MoneyInfo.instance.friendship_point.Unlock();
+			UI_MoneyInfo.instance.SetVipRankUpdateLock(false);
 			InputModule.LayerDown();
 			FadeOut();
 		}
