@@ -24,7 +24,14 @@ namespace GarriNex.Tests
     /// <summary>TelteLor's touch controls and text field driven by injected touches and typing.</summary>
     public class TelteInputTests
     {
-        public TelteInputTests() { Engine.Reset(); Ui.Camera(); InputModule.layer = 0; }
+        public TelteInputTests()
+        {
+            Engine.Reset();
+            Ui.Camera();
+            InputModule.layer = 0;
+            // Panels of earlier tests, destroyed with their scene, leave no back button behind.
+            ((System.Collections.Generic.Stack<ButtonControl>)typeof(AlphaFader).GetField("synced_backbuttons", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
+        }
 
         static ButtonControl Button(string name, Callbacks screen, string method)
         {
