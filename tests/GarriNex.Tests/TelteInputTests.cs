@@ -29,7 +29,8 @@ namespace GarriNex.Tests
             Engine.Reset();
             Ui.Camera();
             InputModule.layer = 0;
-            // Panels of earlier tests, destroyed with their scene, leave no back button behind.
+            // Panels and scene changes of earlier tests, destroyed with their scene, leave no back button or lock behind.
+            AlphaFader.SceneChangeBackButtonLock = false;
             ((System.Collections.Generic.Stack<ButtonControl>)typeof(AlphaFader).GetField("synced_backbuttons", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
         }
 
