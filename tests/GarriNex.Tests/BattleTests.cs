@@ -42,6 +42,7 @@ namespace GarriNex.Tests
                 Tap(BgManager.instance.col_quest);
                 Tap(UI_QuestList.instance.icons[0]);
                 Tap(UI_Quest.instance.control.btn);
+                Assert.True(Ui.Until(() => !UI_Quest.instance.gameObject.activeSelf));
             }
             long gold = ahb.kxx().sws().kbv();
             Tap(UI_Stage_Deck_Select.instance.btn_start);
