@@ -22,7 +22,9 @@ namespace GameServer
                 ["grade"] = Grade(me.BestScore),
                 ["next_grade"] = NextGrade(me.BestScore)?["grade"]?.GetValue<int>() ?? 0,
                 ["next_grade_min_score"] = NextGrade(me.BestScore)?["min_score"]?.GetValue<int>() ?? 0,
-                ["grades"] = s.ChallengeMode["grades"].DeepClone()
+                ["grades"] = s.ChallengeMode["grades"].DeepClone(),
+                ["rank"] = RankOf(me),
+                ["top_rate"] = RankOf(me) == 0 ? 0.0 : RankOf(me) * 100.0 / Ranking().Count
             };
         }
 
@@ -167,7 +169,7 @@ namespace GameServer
             return Ranking().IndexOf(me) + 1;
         }
 
-        /// <summary>A page of the mode's ranking; ref id 0 asks for the week's ranking (the ranking screen's first tab), the same best scores.</summary>
+        /// <summary>A page of the mode's ranking (empty past the last: the screen takes it as the end); ref id 0 asks for the week's ranking (the ranking screen's first tab), the same best scores.</summary>
         public JsonObject get_new_challenge_mode_ranking_req(Call c)
         {
             Account me = c.Me;
@@ -176,12 +178,12 @@ namespace GameServer
             int size = (int)s.ChallengeMode["ranking_page_size"];
             List<Account> ranking = Ranking();
             int pages = Math.Max(1, (ranking.Count + size - 1) / size);
-            if (page < 1 || page > pages) throw new Fail("invalid page");
+            if (page < 1) throw new Fail("invalid page");
             JsonArray list = new JsonArray();
             for (int i = (page - 1) * size; i < Math.Min(ranking.Count, page * size); i++)
             {
                 Account a = ranking[i];
-                list.Add(new JsonObject { ["rank"] = i + 1, ["account_id"] = a.Id, ["account_type"] = a.Type, ["nickname"] = a.Nickname, ["best_score"] = a.BestScore, ["class_type"] = a.Pcs.Count == 0 ? 0 : a.FindPc(a.LastPlayedPc)["class_type"] });
+                list.Add(new JsonObject { ["rank"] = i + 1, ["account_id"] = a.Id, ["account_type"] = a.Type, ["nickname"] = a.Nickname, ["best_score"] = a.BestScore, ["class_type"] = a.Pcs.Count == 0 ? 0 : a.FindPc(a.LastPlayedPc)["class_type"], ["pc_uid"] = a.LastPlayedPc });
             }
             return new JsonObject { ["rankers"] = new JsonObject { ["page"] = page, ["total_page"] = pages, ["my_rank"] = RankOf(me), ["list"] = list } };
         }

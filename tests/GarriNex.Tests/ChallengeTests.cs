@@ -40,7 +40,7 @@ namespace GarriNex.Tests
             Engine.Step(30);
             Tap(BgManager.instance.col_new_challenge);
             UI_NewChallenge lobby = UI_NewChallenge.instance;
-            Assert.True(Ui.Until(() => lobby.gameObject.activeSelf && lobby.boss_info.btn_challenge.btn_enable));
+            Assert.True(Ui.Until(() => lobby.gameObject.activeSelf && lobby.boss_info.btn_challenge.btn_enable && lobby.challenge_ranking.GetCurTab() == 0 && !lobby.challenge_ranking.IsUpdatingState()));
             Assert.Equal(("4000", "3/5"), (lobby.boss_info.text_high_score.text, lobby.boss_info.text_count.text));
             // Best score 4000 is grade 1: the mission is grade 2 at 5000.
             A.awl.Mission mission = A.ahb.kxx().sws().GetChallengeData().GetMission(lobby.GetCurChallengeID());
@@ -55,6 +55,33 @@ namespace GarriNex.Tests
             // The server takes a try and the challenge's field opens.
             Assert.True(Ui.Until(() => Me.ChallengeCount == 2 && GarriNex.Field.FieldControl.instance != null));
             Assert.Equal(SceneChangeHint.MoveToField_Challenge, SceneChanger.base_instance.hint);
+        }
+
+        [Fact]
+        public void TheLobbysRankingListsThePageOfRankersWithTheUsersRankAndTopRate()
+        {
+            BgManager.instance.MoveToTarget(SectionPos.Sky);
+            Engine.Step(30);
+            Tap(BgManager.instance.col_new_challenge);
+            UI_NewChallenge_Ranking ranking = UI_NewChallenge.instance.challenge_ranking;
+            Func<string[]> rows = () => ranking.GetComponentsInChildren<UI_NewChallenge_Ranking_Item>().Where(i => i.gameObject.activeSelf).Select(i => i.ranking.text + ":" + i.score.text).ToArray();
+            // Pages of 2: the best scores 12000 and 6000 first; the user (4000) is 3rd of 4, the top 75%.
+            Assert.True(Ui.Until(() => rows().Length == 2 && !ranking.IsUpdatingState()));
+            Assert.Equal(new[] { "1:12,000", "2:6,000" }, rows());
+            Assert.Equal(("3", "4,000"), (ranking.txt_rank.text, ranking.txt_score.text));
+            Assert.Contains("75", ranking.txt_top_rate.text);
+            // Scrolled past its end, the list loads the next page; past the last, it keeps it.
+            Vector3 p = ranking.clipper.transform.position;
+            Ui.Drag(p, p + Vector3.up * 2, 4);
+            Assert.True(Ui.Until(() => rows().FirstOrDefault() == "3:4,000" && !ranking.IsUpdatingState()));
+            Assert.Equal(new[] { "3:4,000", "4:2,500" }, rows());
+            Engine.Step(200);
+            Ui.Drag(p, p + Vector3.up * 2, 4);
+            Engine.Step(200);
+            Assert.Equal(new[] { "3:4,000", "4:2,500" }, rows());
+            Tap(ranking.tabs[1]);
+            Assert.True(Ui.Until(() => ranking.GetCurTab() == 1 && !ranking.IsUpdatingState()));
+            Assert.Equal(new[] { "1:12,000", "2:6,000" }, rows());
         }
 
         [Fact]

@@ -201,7 +201,7 @@ namespace GarriNex.Tests
             Assert.Equal(new object[] { Areum, Eunji }, list.ConvertAll(x => (object)((JsonDic)x).GetString("account_id")));
             Assert.Equal(3, Me.rankers.GetInt("my_rank"));
             Assert.Equal(new[] { 3, 4 }, Me.sug().sak().ConvertAll(r => r.saa()).ToArray());
-            Assert.Equal("invalid page", Run(r => client.GetChallengeRanking(1, 3, r)).GetString("result"));
+            Assert.Equal("invalid page", Run(r => client.GetChallengeRanking(1, 0, r)).GetString("result"));
             Assert.Equal(2, Me.sug().page);
         }
 

@@ -27,5 +27,15 @@ namespace A
 		{
 			return this.GetChallengeRanking(challenge_mode_ref_id, page, result);
 		}
+
+		/// <summary>
+		/// A challenge ranker's battle record kept for its replay (load_challenge_replay_req).
+		/// </summary>
+		public IEnumerator LoadChallengeReplay(long replay_uid, JsonDic result)
+		{
+			JsonDic request = new JsonDic();
+			request.Add("replay_uid", replay_uid);
+			yield return this.kye("load_challenge_replay_req", request, result);
+		}
 	}
 }

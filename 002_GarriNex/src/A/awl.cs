@@ -100,10 +100,53 @@ namespace A
 			return mission;
 		}
 
+		// 최고 점수
+		public long rza()
+		{
+			return this.challenge_info.GetLong("best_score");
+		}
+
+		// 나의 순위 (0: 순위 없음)
+		public int rzb()
+		{
+			return this.challenge_info.GetInt("rank");
+		}
+
+		/// <summary>
+		/// The user's rank as a percentage of the ranked (the top rate).
+		/// </summary>
+		public double GetTopRate()
+		{
+			return this.challenge_info.GetDouble("top_rate");
+		}
+
+		/// <summary>
+		/// The user's record in a challenge mode's ranking (its boss): best score, rank and top
+		/// rate; all 0 for a mode the challenge info is not of.
+		/// </summary>
+		public awl.awm rzd(int challenge_mode_ref_id)
+		{
+			awl.awm grp = new awl.awm();
+			if (this.ryx() == challenge_mode_ref_id)
+			{
+				grp.rzh = this.rza();
+				grp.rzn = this.rzb();
+				grp.rzo = this.GetTopRate();
+			}
+			return grp;
+		}
+
 		public sealed class Mission
 		{
 			public int mission_target_value;
 			public int next_floor;
+		}
+
+		public sealed class awm
+		{
+			public long rzh;
+			public int rzn;
+			public double rzo;
 		}
 	}
 }

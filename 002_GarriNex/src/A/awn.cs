@@ -11,6 +11,10 @@ namespace A
 		private int best_score;
 		private string nickname;
 		private int class_type;
+		private string account_id;
+		private string account_type;
+		private int pc_uid;
+		private long replay_uid;
 
 		public awn(JsonDic ranker)
 		{
@@ -18,6 +22,10 @@ namespace A
 			this.best_score = ranker.GetInt("best_score");
 			this.nickname = ranker.GetString("nickname");
 			this.class_type = ranker.GetInt("class_type");
+			this.account_id = ranker.GetString("account_id");
+			this.account_type = ranker.GetString("account_type");
+			this.pc_uid = ranker.GetInt("pc_uid");
+			this.replay_uid = ranker.GetLong("replay_uid");
 		}
 
 		// 순위
@@ -42,6 +50,27 @@ namespace A
 		public int sad()
 		{
 			return this.class_type;
+		}
+
+		// 다시보기 uid (0: 없음)
+		public long sae()
+		{
+			return this.replay_uid;
+		}
+
+		public string GetAccountId()
+		{
+			return this.account_id;
+		}
+
+		public string GetAccountType()
+		{
+			return this.account_type;
+		}
+
+		public int GetPcUid()
+		{
+			return this.pc_uid;
 		}
 	}
 }

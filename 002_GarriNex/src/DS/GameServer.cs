@@ -94,5 +94,17 @@ namespace DS
 			request.Add("pc_uid", pc_uid);
 			yield return A.ahb.kxx().kye("get_user_deck_req", request, result);
 		}
+
+		/// <summary>
+		/// The challenge mode's rewards waiting: the week's ranking reward (ChallengeRewardData).
+		/// </summary>
+		public IEnumerator RequestChallengeModeReward(JsonDic result)
+		{
+			yield return A.ahb.kxx().CheckWeeklyReward(result);
+			if (result.GetString("result") == "ok")
+			{
+				GarriNex.ChallengeRewardData.GetInstance().Setup(result);
+			}
+		}
 	}
 }

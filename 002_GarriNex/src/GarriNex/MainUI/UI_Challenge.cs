@@ -9,6 +9,7 @@ namespace GarriNex.MainUI
 	using System.Collections;
 	using UnityEngine;
 	using UI_Challenge_Ranking = GarriNex.MainUI.UI_NewChallenge_Ranking;
+	using GameServer = DS.GameServer;
 	public class UI_Challenge : PopupPanel
 	{
 		private static UI_Challenge _instance;

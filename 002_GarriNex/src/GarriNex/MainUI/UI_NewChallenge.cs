@@ -34,6 +34,8 @@ namespace GarriNex.MainUI
 		public ButtonControl btn_close;
 		public ButtonControl btn_rank_reward;
 		public UI_Challenge_BossInfo boss_info;
+		public UI_NewChallenge_Ranking challenge_ranking;
+		public Collider scroll_col;
 
 		void InitSingleton()
 		{
@@ -41,6 +43,7 @@ namespace GarriNex.MainUI
 			btn_close.SetCallback(gameObject, "OnBtnClose");
 			btn_rank_reward.SetCallback(gameObject, "OnBtnRankReward");
 			boss_info.Init();
+			UI_NewChallenge_Ranking.instance = challenge_ranking;
 		}
 
 		/// <summary>
@@ -49,6 +52,15 @@ namespace GarriNex.MainUI
 		public int GetCurChallengeID()
 		{
 			return A.ahb.kxx().sws().suf().ryx();
+		}
+
+		/// <summary>
+		/// The place of the challenge's boss among the bosses the ranking keeps pages for (the
+		/// mode's ref id from 1); -1 with no challenge.
+		/// </summary>
+		public int GetCurrentBossIndex()
+		{
+			return GetCurChallengeID() - 1;
 		}
 
 		public void Show()
@@ -63,6 +75,8 @@ namespace GarriNex.MainUI
 			FadeIn();
 			boss_info.Show();
 			LoadChallengeModInfo();
+			challenge_ranking.SetRefresh();
+			challenge_ranking.Show();
 		}
 
 		/// <summary>

@@ -31,8 +31,6 @@ namespace GarriNex.MainUI
 		public float begin_distance;
 		public float end_distance;
 		public Texture[] tex_char;
-		// 순위 글자 크기: 999까지, 99,999까지, 그 위
-		public Vector3[] rank_size = new Vector3[3];
 
 		public TextLabel txt_score;
 		public TextLabel txt_top_rate;
@@ -77,7 +75,7 @@ namespace GarriNex.MainUI
 					dic_user.Add(ranker.saa(), ranker);
 				}
 
-				last_update_time = A.ahb.kxx().kxx();
+				last_update_time = A.ahb.kxx().ServerTime;
 				is_loaded = true;
 			}
 
@@ -100,7 +98,7 @@ namespace GarriNex.MainUI
 				}
 
 				// 갱신된지 30초가 넘었을 경우
-				if ((A.ahb.kxx().kxx() - last_update_time).TotalSeconds > 30)
+				if ((A.ahb.kxx().ServerTime - last_update_time).TotalSeconds > 30)
 				{
 					return true;
 				}
@@ -407,7 +405,7 @@ namespace GarriNex.MainUI
 			{
 				long score = A.ahb.kxx().sws().suf().rza();
 				int rank = A.ahb.kxx().sws().suf().rzb();
-				double rank_percentage = A.ahb.kxx().sws().suf().ryw();
+				double rank_percentage = A.ahb.kxx().sws().suf().GetTopRate();
 
 				// 점수가 없을때, 처리..
 				if (score == 0 || rank == 0)
@@ -695,18 +693,18 @@ namespace GarriNex.MainUI
 			int reset_hour = A.aub.rei().thr("new_challenge_mode_reset_time");
 
 			// Maps DayOfWeek Sunday=0..Saturday=6 to 1..7 to match the configured reset day.
-			int cur_weekday = (((int)(A.ahb.kxx().kxx().DayOfWeek) % 7) + 1);
+			int cur_weekday = (((int)(A.ahb.kxx().ServerTime.DayOfWeek) % 7) + 1);
 			// 계산.
 			// Weekday 차이
 			int day_diff = reset_weekday - cur_weekday;
 			// 시간 단위 계산.
-			if (day_diff < 0 || (day_diff == 0 && A.ahb.kxx().kxx().Hour > reset_hour))
+			if (day_diff < 0 || (day_diff == 0 && A.ahb.kxx().ServerTime.Hour > reset_hour))
 			{
 				day_diff = day_diff + 7;
 			}
 			DateTime diff_daytime = DateTime.UtcNow.AddDays(day_diff);
 			DateTime final_time = new DateTime(diff_daytime.Year, diff_daytime.Month, diff_daytime.Day).AddHours(reset_hour);
-			TimeSpan wait_time = final_time - A.ahb.kxx().kxx();
+			TimeSpan wait_time = final_time - A.ahb.kxx().ServerTime;
 
 			string reset_time_str = A.afq.jld(wait_time);
 			txt_reset_time.SetText(MultiLangTable.GetString("COMMON_REMAIN_TIME_CALC_RANK", reset_time_str));

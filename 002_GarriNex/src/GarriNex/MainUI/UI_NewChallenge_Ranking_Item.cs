@@ -39,7 +39,7 @@ namespace GarriNex.MainUI
 				// Allows at most one deck-info request every 2 seconds per row.
 				if (send_ready_time < Time.time)
 				{
-					UI_Challenge.instance.ShowDeckInfo(rank_data.saa(), rank_data.sab(), rank_data.sac());
+					UI_Challenge.instance.ShowDeckInfo(rank_data.GetAccountId(), rank_data.GetAccountType(), rank_data.GetPcUid());
 					send_ready_time = Time.time + 2;
 				}
 			}
@@ -47,7 +47,7 @@ namespace GarriNex.MainUI
 
 		void OnBtnReplay(ButtonControl b)
 		{
-			Coroutine r = A.ahb.kxx().kyk(this.rank_data.saa(), rank_data.sab(), this.rank_data.saa());
+			Coroutine r = A.ahb.kxx().StartCoroutine(A.ahb.kxx().LoadChallengeReplay(this.rank_data.sae(), new TelteLor.MiniJSON.JsonDic()));
 		}
 
 		public override void Update()
@@ -87,7 +87,7 @@ namespace GarriNex.MainUI
 			}
 			else
 			{
-				GarriNex.SNS.SNSFriend sns_friend = GarriNex.SNS.SNSFriends.GetAppFriend(rank_data.saa());
+				GarriNex.SNS.SNSFriend sns_friend = GarriNex.SNS.SNSFriends.GetAppFriend(rank_data.GetAccountId());
 				if (sns_friend != null)
 				{
 					picture.Setup(sns_friend.GetProfileImageUrl(), sns_friend.GetProfileImageFilePath());
@@ -99,7 +99,7 @@ namespace GarriNex.MainUI
 				{
 					// 탈퇴하거나, 로컬유저인 경우
 					if (GarriNex.SNS.SNSLocalUser.IsValid() &&
-						ranker.sac() == MainControl.instance.GetCharModel().char_data.qzo())
+						ranker.GetPcUid() == MainControl.instance.GetCharModel().char_data.qzo())
 					{
 						picture.Setup(GarriNex.SNS.SNSLocalUser.GetProfileImageUrl(), GarriNex.SNS.SNSLocalUser.GetProfileImageFilePath());
 						user_name.SetTextBlocks(TextLabel.MakeTextBlocks(GarriNex.SNS.SNSLocalUser.GetNickname(), false));
