@@ -4,6 +4,7 @@ namespace GarriNex.MainUI
     using TelteLor.Scene;
     using TelteLor.UI;
     using UnityEngine;
+    using SkillData = A.auz;
 
     /// <summary>
     /// A skill slot that shows the current skill in full colour. An empty slot can instead show the
