@@ -174,6 +174,7 @@ namespace UnityEngine
             }
             if (t == typeof(Vector3)) return new Vector3(e[0].GetSingle(), e[1].GetSingle(), e[2].GetSingle());
             if (t == typeof(Vector2)) return new Vector2(e[0].GetSingle(), e[1].GetSingle());
+            if (t == typeof(Quaternion)) return new Quaternion(e[0].GetSingle(), e[1].GetSingle(), e[2].GetSingle(), e[3].GetSingle());
             return JsonSerializer.Deserialize(e.GetRawText(), t);
         }
 

@@ -206,6 +206,38 @@ namespace GarriNex.Tests
             Net.Wait(() => pc.skill_point == 4);
             Assert.Equal((0, 85L), (pc.active_skills.used_point, client.sws().cash));
         }
+
+        [Fact]
+        public void TheHousesSkillBookLearnsASkillWithAPointAndRefusesItWithoutOne()
+        {
+            Assert.True(Ui.Until(() => GarriNex.MainUI.MainControl.instance != null));
+            Engine.Step(2);
+            GarriNex.MainUI.BgManager.instance.ForceSwipe(GarriNex.MainUI.SectionPos.House);
+            A.atj pc = A.ahb.kxx().sws().svf();
+            int revision = pc.active_skills.revision;
+            Ui.Tap(GarriNex.MainUI.BgManager.instance.col_training.transform.position);
+            GarriNex.MainUI.UI_SkillBox book = GarriNex.MainUI.UI_SkillBox.instance;
+            Assert.True(book.gameObject.activeSelf);
+            // The book syncs the character from the server as it opens; its board is built again.
+            Net.Wait(() => pc.active_skills.revision != revision);
+            Engine.Step(2);
+            Func<Vector3> slot = () => book.skill.FindSkillSlot(100002).col.transform.position;
+            for (int point = 1; point >= 0; point--)
+            {
+                Ui.Tap(slot());
+                Assert.True(book.skill.desc.btn_add_point.btn_enable);
+                Ui.Tap(book.skill.desc.btn_add_point.transform.position);
+                Ui.Tap(book.traning_confirm.btn_ok.transform.position);
+                Net.Wait(() => pc.GetRemainSkillPoint() == point);
+                Engine.Step(2);
+            }
+            Assert.Equal(2, book.skill.FindSkillSlot(100002).GetSkillActive().GetLevel());
+            Ui.Tap(slot());
+            Assert.False(book.skill.desc.btn_add_point.btn_enable);
+            Assert.Equal(TelteLor.UI.MultiLangTable.GetString("SKILL_TRAINING_NOT_ENOUGH_POINT_DESC"), book.skill.desc.activate_desc.text);
+            Ui.Tap(book.skill.desc.btn_add_point.transform.position);
+            Assert.False(book.traning_confirm.gameObject.activeSelf);
+        }
     }
 }
 

@@ -112,6 +112,8 @@ namespace A {
 				{
 					pc.ParseActiveSkills(recv_info.GetArray("_pc_skill_active"));
 					pc.qzr(recv_info.GetInt("passive_skill_point"));
+					// The skill set is made again from the new list now, so the boards holding it redraw.
+					pc.GetSkillPointInfo();
 				}
 			}
 		}

@@ -183,6 +183,7 @@ namespace GarriNex.MainUI
 			else if (col == col_training)
 			{
 				EnterSection(SectionPos.House, Step.Training);
+				UI_SkillBox.instance.Show();
 			}
 		}
 

@@ -36,9 +36,15 @@ namespace GarriNex.MainUI
 			gameObject.SetActive(true);
 		}
 
-		IEnumerator OnBtnOK(ButtonControl b)
+		void OnBtnOK(ButtonControl b)
 		{
 			gameObject.SetActive(false);
+			// Hidden, this object runs no coroutine: the skill book (still open) sends the request.
+			UI_SkillBox.instance.StartCoroutine(Learn());
+		}
+
+		IEnumerator Learn()
+		{
 			JsonDic result = new JsonDic();
 			yield return A.ahb.kxx().learn_skill_active_req(A.ahb.kxx().sws().svf().qzo(), skill.GetSkillId(), result);
 			if (result.GetString("result") != "ok")
