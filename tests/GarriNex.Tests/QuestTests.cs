@@ -283,3 +283,43 @@ namespace GarriNex.Tests
         }
     }
 }
+
+namespace GarriNex.Tests
+{
+    public class TutorialTests : IDisposable
+    {
+        readonly GameServer.Server server = GameServer.Server.Start();
+
+        public void Dispose() { server.Dispose(); }
+
+        static void Tap(Component c) { Ui.Tap(c.transform.position); Engine.Step(10); }
+
+        [Fact]
+        public void ANewCharactersTutorialGuidesToTheFirstQuestAndEndsOnceItIsAccepted()
+        {
+            Sdk.Boot();
+            Platform.S.DeviceMemberNo = 4100000106L;
+            Platform.S.ServerAddressOverrides["GAMESVR"] = server.Address;
+            new GameObject("AppControl").AddComponent<AppControl>();
+            Assert.True(Ui.Until(() => GarriNex.MainUI.UI_CreateChar.instance != null && GarriNex.MainUI.UI_CreateChar.instance.gameObject.activeSelf));
+            Tap(GarriNex.MainUI.UI_CreateChar.instance.btn_chars[0]);
+            Tap(GarriNex.Popup.UI_Popup_CreateChar.instance.col_input);
+            Input.InjectText("Garri");
+            Input.InjectKeyDown(KeyCode.Return);
+            Engine.Step(2);
+            Tap(GarriNex.Popup.UI_Popup_CreateChar.instance.btn_ok);
+            Assert.True(Ui.Until(() => GarriNex.MainUI.BgManager.instance != null && GarriNex.MainUI.UI_Tutorial.instance.GetCurrentActor() != null));
+
+            GarriNex.MainUI.UI_Tutorial tutorial = GarriNex.MainUI.UI_Tutorial.instance;
+            Assert.IsType<GarriNex.MainUI.TA_AcceptQuest>(tutorial.GetCurrentActor());
+            Assert.True(tutorial.pointer.gameObject.activeSelf);
+            Tap(GarriNex.MainUI.BgManager.instance.col_quest);
+            Tap(GarriNex.MainUI.UI_QuestList.instance.icons[0]);
+            Assert.Equal(GarriNex.MainUI.UI_Quest.instance.GetControlButton().col.transform.position, tutorial.pointer.position);
+            Tap(GarriNex.MainUI.UI_Quest.instance.control.btn);
+            Assert.True(Ui.Until(() => tutorial.GetCurrentActor() == null));
+            Assert.True(A.axa.sgz().tlp(1).rao());
+            Assert.False(tutorial.gameObject.activeSelf);
+        }
+    }
+}
