@@ -97,6 +97,7 @@ namespace A {
 						if (pc.qzo() == data.GetInt("pc_uid"))
 						{
 							pc.Parse(data);
+							pc.GetSkillPointInfo();
 						}
 					}
 				}
@@ -104,6 +105,10 @@ namespace A {
 		}
 
 		// 캐릭터 스킬과 포인트 반영
+		/// <summary>
+		/// The character's new skill list; its skill set is made again from it at once
+		/// (GetSkillPointInfo), so the boards holding the set redraw.
+		/// </summary>
 		private void ApplyPcSkills(int pc_uid, JsonDic recv_info)
 		{
 			foreach (atj pc in this.kxm.pcs)
@@ -112,7 +117,6 @@ namespace A {
 				{
 					pc.ParseActiveSkills(recv_info.GetArray("_pc_skill_active"));
 					pc.qzr(recv_info.GetInt("passive_skill_point"));
-					// The skill set is made again from the new list now, so the boards holding it redraw.
 					pc.GetSkillPointInfo();
 				}
 			}
