@@ -206,6 +206,38 @@ namespace GarriNex.Tests
             Net.Wait(() => pc.skill_point == 4);
             Assert.Equal((0, 85L), (pc.active_skills.used_point, client.sws().cash));
         }
+
+        [Fact]
+        public void TheHousesSkillBookLearnsASkillWithAPointAndRefusesItWithoutOne()
+        {
+            Assert.True(Ui.Until(() => GarriNex.MainUI.MainControl.instance != null));
+            Engine.Step(2);
+            GarriNex.MainUI.BgManager.instance.ForceSwipe(GarriNex.MainUI.SectionPos.House);
+            A.atj pc = A.ahb.kxx().sws().svf();
+            int revision = pc.active_skills.revision;
+            Ui.Tap(GarriNex.MainUI.BgManager.instance.col_training.transform.position);
+            GarriNex.MainUI.UI_SkillBox book = GarriNex.MainUI.UI_SkillBox.instance;
+            Assert.True(book.gameObject.activeSelf);
+            // The book syncs the character from the server as it opens; its board is built again.
+            Net.Wait(() => pc.active_skills.revision != revision);
+            Engine.Step(2);
+            Func<Vector3> slot = () => book.skill.FindSkillSlot(100002).col.transform.position;
+            for (int point = 1; point >= 0; point--)
+            {
+                Ui.Tap(slot());
+                Assert.True(book.skill.desc.btn_add_point.btn_enable);
+                Ui.Tap(book.skill.desc.btn_add_point.transform.position);
+                Ui.Tap(book.traning_confirm.btn_ok.transform.position);
+                Net.Wait(() => pc.GetRemainSkillPoint() == point);
+                Engine.Step(2);
+            }
+            Assert.Equal(2, book.skill.FindSkillSlot(100002).GetSkillActive().GetLevel());
+            Ui.Tap(slot());
+            Assert.False(book.skill.desc.btn_add_point.btn_enable);
+            Assert.Equal(TelteLor.UI.MultiLangTable.GetString("SKILL_TRAINING_NOT_ENOUGH_POINT_DESC"), book.skill.desc.activate_desc.text);
+            Ui.Tap(book.skill.desc.btn_add_point.transform.position);
+            Assert.False(book.traning_confirm.gameObject.activeSelf);
+        }
     }
 }
 
@@ -248,6 +280,46 @@ namespace GarriNex.Tests
             Assert.Equal((3, 4, 100), (g.GetInt("level_before"), g.GetInt("level"), g.GetInt("exp")));
             Assert.Null(exp.rvr(1));
             Assert.Equal((int)A.avw.avx.State.ready, exp.FindMission(102).rwa);
+        }
+    }
+}
+
+namespace GarriNex.Tests
+{
+    public class TutorialTests : IDisposable
+    {
+        readonly GameServer.Server server = GameServer.Server.Start();
+
+        public void Dispose() { server.Dispose(); }
+
+        static void Tap(Component c) { Ui.Tap(c.transform.position); Engine.Step(10); }
+
+        [Fact]
+        public void ANewCharactersTutorialGuidesToTheFirstQuestAndEndsOnceItIsAccepted()
+        {
+            Sdk.Boot();
+            Platform.S.DeviceMemberNo = 4100000106L;
+            Platform.S.ServerAddressOverrides["GAMESVR"] = server.Address;
+            new GameObject("AppControl").AddComponent<AppControl>();
+            Assert.True(Ui.Until(() => GarriNex.MainUI.UI_CreateChar.instance != null && GarriNex.MainUI.UI_CreateChar.instance.gameObject.activeSelf));
+            Tap(GarriNex.MainUI.UI_CreateChar.instance.btn_chars[0]);
+            Tap(GarriNex.Popup.UI_Popup_CreateChar.instance.col_input);
+            Input.InjectText("Garri");
+            Input.InjectKeyDown(KeyCode.Return);
+            Engine.Step(2);
+            Tap(GarriNex.Popup.UI_Popup_CreateChar.instance.btn_ok);
+            Assert.True(Ui.Until(() => GarriNex.MainUI.BgManager.instance != null && GarriNex.MainUI.UI_Tutorial.instance.GetCurrentActor() != null));
+
+            GarriNex.MainUI.UI_Tutorial tutorial = GarriNex.MainUI.UI_Tutorial.instance;
+            Assert.IsType<GarriNex.MainUI.TA_AcceptQuest>(tutorial.GetCurrentActor());
+            Assert.True(tutorial.pointer.gameObject.activeSelf);
+            Tap(GarriNex.MainUI.BgManager.instance.col_quest);
+            Tap(GarriNex.MainUI.UI_QuestList.instance.icons[0]);
+            Assert.Equal(GarriNex.MainUI.UI_Quest.instance.GetControlButton().col.transform.position, tutorial.pointer.position);
+            Tap(GarriNex.MainUI.UI_Quest.instance.control.btn);
+            Assert.True(Ui.Until(() => tutorial.GetCurrentActor() == null));
+            Assert.True(A.axa.sgz().tlp(1).rao());
+            Assert.False(tutorial.gameObject.activeSelf);
         }
     }
 }
