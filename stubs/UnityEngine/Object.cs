@@ -159,6 +159,12 @@ namespace UnityEngine
                 if (pair.Value is Component c && !(c is Transform)) Repoint(c, map);
             copy.name = srcRoot.name + "(Clone)";
             copy.transform.SetParent(parent, false);
+            // With no parent the copy stands where its original stands in the world (a scene object's template).
+            if (parent == null && srcRoot.transform.parent != null)
+            {
+                copy.transform.position = srcRoot.transform.position;
+                copy.transform.rotation = srcRoot.transform.rotation;
+            }
             if (position.HasValue) copy.transform.position = position.Value;
             if (rotation.HasValue) copy.transform.rotation = rotation.Value;
             Engine.Register(copy, true);

@@ -166,6 +166,7 @@ namespace GarriNex.MainUI
 			else if (col == col_enchant)
 			{
 				MoveToEnchant();
+				OpenForge();
 			}
 			else if (col == col_guardian)
 			{
@@ -241,6 +242,16 @@ namespace GarriNex.MainUI
 			EnterSection(SectionPos.Blacksmith, Step.Enchant);
 		}
 
+		/// <summary>
+		/// The Blacksmith's forge over the town: its whole list (type 10), from which it opens the
+		/// enchant, the equipment and the decompose.
+		/// </summary>
+		void OpenForge()
+		{
+			UI_ForgeItemBox.instance.SetItemForgeBoxType(10);
+			UI_ForgeItemBox.instance.Show();
+		}
+
 		public void EndEnchant()
 		{
 			EndSection();
@@ -276,12 +287,27 @@ namespace GarriNex.MainUI
 		}
 
 		/// <summary>
-		/// After the camera reaches the Blacksmith, the enchant step.
+		/// After the camera reaches the Blacksmith, the enchant step with the forge open on the item.
 		/// </summary>
 		public void MoveToEnchantDelay(long item_uid)
 		{
 			MoveToTarget(SectionPos.Blacksmith);
-			StartCoroutine(_AfterMove(Step.Enchant));
+			StartCoroutine(_AfterMoveToForge(item_uid));
+		}
+
+		IEnumerator _AfterMoveToForge(long item_uid)
+		{
+			yield return StartCoroutine(_AfterMove(Step.Enchant));
+			OpenForge();
+			UI_ForgeItemBox.instance.Check_n_Refresh();
+			foreach (UI_ItemSlot slot in UI_ForgeItemBox.instance.GetComponentsInChildren<UI_ItemSlot>())
+			{
+				if (slot.game_item != null && slot.game_item.juj() == item_uid && slot.owner != null)
+				{
+					UI_ForgeItemBox.instance.OnSlotSelChanged(slot);
+					break;
+				}
+			}
 		}
 
 		IEnumerator _AfterMove(Step next)
