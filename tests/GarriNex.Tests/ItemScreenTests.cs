@@ -42,6 +42,21 @@ namespace GarriNex.Tests
 
         static void Tap(Component c) { Ui.Tap(c.transform.position); }
 
+        static TelteLor.MiniJSON.JsonDic Run(Func<TelteLor.MiniJSON.JsonDic, System.Collections.IEnumerator> routine)
+        {
+            TelteLor.MiniJSON.JsonDic result = new TelteLor.MiniJSON.JsonDic();
+            bool done = false;
+            ahb.kxx().StartCoroutine(Then(routine(result), () => done = true));
+            Assert.True(Ui.Until(() => done));
+            return result;
+        }
+
+        static System.Collections.IEnumerator Then(System.Collections.IEnumerator routine, Action done)
+        {
+            yield return routine;
+            done();
+        }
+
         static atb Inventory { get { return MainControl.instance.GetCharModel().char_data.tgo(); } }
 
         static UI_ItemSlot[] Slots(UI_ItemGrid grid)
@@ -49,52 +64,144 @@ namespace GarriNex.Tests
             return grid.scroll_root.GetComponentsInChildren<UI_ItemSlot>().Where(s => s.owner != null && s.game_item != null).ToArray();
         }
 
-        [Fact]
-        public void TheBlacksmithOpensTheForgeWhoseEnchantTakesTheSelectedItem()
+        static void Select(UI_ItemGrid grid, long uid)
+        {
+            Tap(Slots(grid).First(s => s.game_item.juj() == uid).col);
+        }
+
+        /// <summary>The selected item's description button of that kind.</summary>
+        static void TapDesc(UI_ItemGrid grid, UI_ItemGrid_Desc_Button.ButtonType type)
+        {
+            Tap(grid.scroll_root.GetComponentsInChildren<UI_ItemGrid_Desc_Button>().First(b => b.gameObject.activeInHierarchy && b.btn_type == type).btn);
+            Engine.Step(10);
+        }
+
+        static UI_ForgeItemBox OpenForge()
         {
             BgManager.instance.ForceSwipe(SectionPos.Blacksmith);
             Tap(BgManager.instance.col_enchant);
             Engine.Step(20);
-            UI_ForgeItemBox forge = UI_ForgeItemBox.instance;
-            Assert.True(forge.gameObject.activeSelf);
+            return UI_ForgeItemBox.instance;
+        }
+
+        GameServer.Account Account { get { return server.State.Accounts["4100000101:android"]; } }
+
+        static long[] Uids(UI_ItemGrid grid) { return Slots(grid).Select(s => s.game_item.juj()).ToArray(); }
+
+        [Fact]
+        public void TheBlacksmithsForgeListsTheWornItemFirstThenSortsAndTheEnchantFiltersItsMaterials()
+        {
+            UI_ForgeItemBox forge = OpenForge();
             Assert.True(UI_Equip.instance.gameObject.activeSelf);
-            UI_ItemSlot slot = Slots(forge).First(s => s.game_item.juj() == 111);
-            Tap(slot.col);
-            Assert.Same(slot, forge.GetSelectedItemSlot());
+            // The worn sword, then by category: the armour (type 2) before the sword (type 1), the socket material, the stone.
+            Assert.Equal(new long[] { 101, 102, 111, 112, 108 }, Uids(forge));
+            Select(forge, 111);
             Tap(forge.btn_enchant_new);
             Engine.Step(20);
-            Assert.True(UI_Enchant.instance.gameObject.activeSelf);
             Assert.Equal(111, UI_Enchant.instance.equip_slot.game_item.juj());
+            // The enchant's materials: items of the target's type, none worn.
+            Assert.Equal(new long[] { 111 }, Uids(forge));
             Assert.Empty(errors);
         }
 
         [Fact]
-        public void TheMenuOpensTheInventoryWithTheServersItems()
+        public void TheMenusInventoryListsTheBagAndCountsItOverCapacity()
         {
             Tap(UI_MenuShortCut.instance.btn_inven);
             Engine.Step(20);
-            Assert.True(UI_Inventory.instance.gameObject.activeSelf);
-            Assert.NotEmpty(Slots(UI_Inventory.instance));
+            UI_Inventory inventory = UI_Inventory.instance;
+            Assert.Equal(Inventory.tfc().Select(i => i.juj()).OrderBy(u => u), Slots(inventory).Select(s => s.game_item.juj()).OrderBy(u => u));
+            Assert.Equal("12/12", inventory.slot_count.text);
+
+            Tap(inventory.btn_close);
+            Engine.Step(20);
+
+            // A product bought beyond the bag's size: the count turns red.
+            Assert.Equal("ok", Run(r => ahb.kxx().tcz(r)).GetString("result"));
+            Assert.Equal("ok", Run(r => ahb.kxx().BuyGoblinShopItem(1, 1, r)).GetString("result"));
+            Tap(UI_MenuShortCut.instance.btn_inven);
+            Engine.Step(20);
+            Assert.Equal("13/12", inventory.slot_count.text);
+            Assert.Equal((Color32)Color.red, inventory.slot_count.color);
+            Assert.Equal(13, Slots(inventory).Length);
             Assert.Empty(errors);
         }
 
         [Fact]
-        public void TheMenuOpensTheShopWithItsProducts()
+        public void TheForgeEquipsTheSelectedItemAndTheEquipScreenUnequipsIt()
+        {
+            UI_ForgeItemBox forge = OpenForge();
+            Select(forge, 111);
+            Tap(forge.btn_equip);
+            Assert.True(Ui.Until(() => UI_Equip.instance.slots[0].game_item != null && UI_Equip.instance.slots[0].game_item.juj() == 111));
+            Assert.Equal(111L, (long)Account.Pcs[0].Data["equip_slots"].AsArray()[0]["item_uid"]);
+
+            Tap(UI_Equip.instance.slots[0].col);
+            Tap(UI_Equip.instance.btn_unequip);
+            Assert.True(Ui.Until(() => UI_Equip.instance.slots[0].game_item == null));
+            Assert.Empty(Account.Pcs[0].Data["equip_slots"].AsArray());
+            Assert.Empty(errors);
+        }
+
+        /// <summary>The forge's enchant on the worn item 111, with the sword 101 (the same type) as its material.</summary>
+        UI_Enchant EnchantWithTheSword()
+        {
+            Run(r => ahb.kxx().kye(111L, r));
+            UI_ForgeItemBox forge = OpenForge();
+            Select(forge, 111);
+            Tap(forge.btn_enchant_new);
+            Engine.Step(20);
+            Select(forge, 101);
+            TapDesc(forge, UI_ItemGrid_Desc_Button.ButtonType.Select);
+            Tap(UI_Enchant.instance.btn_enchant);
+            return UI_Enchant.instance;
+        }
+
+        [Fact]
+        public void TheForgesEnchantCostsTheMaterialsFeeAndTakesItOnTheServer()
+        {
+            UI_Enchant enchant = EnchantWithTheSword();
+            // 30 x 1.5 = 45
+            Assert.Equal("45", enchant.enchant_cost.text);
+            Assert.True(Ui.Until(() => Inventory.qvz(101) == null));
+            Assert.Equal(1000 - 45, Account.Gold);
+            Assert.Empty(errors);
+        }
+
+        [Fact]
+        public void AnEnchantWithoutEnoughGoldIsRefused()
+        {
+            Account.Gold = 44;
+            EnchantWithTheSword();
+            Assert.True(Ui.Until(() => UI_Popup.instance.gameObject.activeSelf));
+            Assert.NotNull(Inventory.qvz(101));
+            Assert.Equal(44, Account.Gold);
+        }
+
+        [Fact]
+        public void TheMenusShopSellsAProductForItsGoldAndRefusesOneBeyondIt()
         {
             Tap(UI_MenuShortCut.instance.btn_goblin_shop);
-            Assert.True(Ui.Until(() => Slots(UI_Shop.instance).Length > 0));
+            UI_Shop shop = UI_Shop.instance;
+            Assert.True(Ui.Until(() => Slots(shop).Length > 0));
             Engine.Step(20);
-            Assert.NotEmpty(Slots(UI_Shop.instance));
-            Assert.Empty(errors);
-        }
+            UI_ItemSlot[] products = Slots(shop);
+            Assert.Equal(3002, products[0].game_item.item_ref_id);
+            int items = Inventory.tfc().Length;
+            Tap(products[0].col);
+            TapDesc(shop, UI_ItemGrid_Desc_Button.ButtonType.Buy);
+            Tap(UI_Popup_BuyItem.instance.btn_ok);
+            Assert.True(Ui.Until(() => Inventory.tfc().Length == items + 1 && !UI_Popup_BuyItem.instance.gameObject.activeSelf));
+            Assert.Equal(1000 - 120, Account.Gold);
 
-        [Fact]
-        public void TheMenuOpensTheDecomposeOverTheForge()
-        {
-            Tap(UI_MenuShortCut.instance.btn_decompose);
-            Engine.Step(20);
-            Assert.True(UI_Decompose.instance.gameObject.activeSelf);
-            Assert.True(UI_ForgeItemBox.instance.gameObject.activeSelf);
+            // The next product costs 30 cash.
+            Account.Cash = 10;
+            Tap(Slots(shop)[1].col);
+            TapDesc(shop, UI_ItemGrid_Desc_Button.ButtonType.Buy);
+            Tap(UI_Popup_BuyItem.instance.btn_ok);
+            Assert.True(Ui.Until(() => UI_Popup.instance.gameObject.activeSelf));
+            Assert.Contains("not enough cash", UI_Popup.instance.txt_message.text);
+            Assert.Equal(items + 1, Inventory.tfc().Length);
             Assert.Empty(errors);
         }
     }

@@ -46,10 +46,10 @@ namespace A
 			return this.items.Find(item => item.juj() == item_uid);
 		}
 
-		// 모든 아이템 (정렬해도 되는 새 목록)
+		// 입고 있지 않은 아이템 (정렬해도 되는 새 목록): 대장간은 입은 것을 따로 앞에 둔다
 		public List<agq> GetModuleItems()
 		{
-			return new List<agq>(this.items);
+			return this.items.FindAll(item => GetEquipItemFromUniqID(item.juj()) == null);
 		}
 
 		// 입고 있는 그 아이템, 아니면 null

@@ -29,6 +29,15 @@ namespace GarriNex.MainUI
 		{
 		}
 
+		/// <summary>
+		/// Each frame the grid checks its items against the model's revision (Check_n_Refresh).
+		/// </summary>
+		public override void Update()
+		{
+			base.Update();
+			Check_n_Refresh();
+		}
+
 		public virtual void OnClickAddSlot()
 		{
 		}

@@ -43,7 +43,6 @@ namespace GarriNex.MainUI
 			btn_raid.SetCallback(gameObject, "OnBtnRaid");
 			btn_inven.SetCallback(gameObject, "OnBtnInven");
 			btn_goblin_shop.SetCallback(gameObject, "OnBtnGoblinShop");
-			btn_decompose.SetCallback(gameObject, "OnBtnDecompose");
 		}
 
 		public void Show()
@@ -129,26 +128,6 @@ namespace GarriNex.MainUI
 		void OnBtnGoblinShop(ButtonControl b)
 		{
 			UI_Shop.instance.Show();
-		}
-
-		/// <summary>
-		/// The Blacksmith's decompose slots over the forge (the forge's type 4); their view is built
-		/// once, as a view holding it would.
-		/// </summary>
-		public ButtonControl btn_decompose;
-
-		void OnBtnDecompose(ButtonControl b)
-		{
-			if (UI_Decompose.instance == null)
-			{
-				GameObject obj = (GameObject)Instantiate(Resources.Load("ui/UI_Decompose", typeof(GameObject)));
-				obj.name = "UI_Decompose";
-				MainUI_AttachData.AttachToCamera(obj.GetComponent<UI_Decompose>());
-				obj.SendMessage("InitSingleton");
-			}
-			BgManager.instance.MoveToEnchant();
-			UI_ForgeItemBox.instance.Show();
-			UI_Decompose.instance.Show();
 		}
 	}
 }

@@ -83,8 +83,18 @@ namespace GarriNex.MainUI
 			label.SetText(value.ToString("N0"));
 		}
 
+		/// <summary>
+		/// The chest's presentation ends: the inventory and the money bar, held since the chest was
+		/// opened, show the new state.
+		/// </summary>
 		void OnBtnClose(ButtonControl b)
 		{
+			if (UI_Inventory.IsVisible())
+				UI_Inventory.instance.SetUpdateLock(false);
+			UI_MoneyInfo.instance.coin.Unlock();
+			UI_MoneyInfo.instance.cash.Unlock();
+			UI_MoneyInfo.instance.friendship_point.Unlock();
+			UI_MoneyInfo.instance.SetVipRankUpdateLock(false);
 			InputModule.LayerDown();
 			FadeOut();
 		}
