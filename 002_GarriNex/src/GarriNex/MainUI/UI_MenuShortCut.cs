@@ -41,6 +41,8 @@ namespace GarriNex.MainUI
 			btn_op_guardian.SetCallback(gameObject, "OnBtnOpGuardian");
 			btn_vip.SetCallback(gameObject, "OnBtnVip");
 			btn_raid.SetCallback(gameObject, "OnBtnRaid");
+			btn_inven.SetCallback(gameObject, "OnBtnInven");
+			btn_goblin_shop.SetCallback(gameObject, "OnBtnGoblinShop");
 		}
 
 		public void Show()
@@ -112,6 +114,20 @@ namespace GarriNex.MainUI
 		void OnBtnRaid(ButtonControl b)
 		{
 			UI_RaidBattle.instance.Show();
+		}
+
+		public ButtonControl btn_inven;
+
+		void OnBtnInven(ButtonControl b)
+		{
+			UI_Inventory.instance.Show();
+		}
+
+		public ButtonControl btn_goblin_shop;
+
+		void OnBtnGoblinShop(ButtonControl b)
+		{
+			UI_Shop.instance.Show();
 		}
 	}
 }
