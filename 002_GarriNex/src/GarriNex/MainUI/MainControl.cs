@@ -40,6 +40,8 @@ namespace GarriNex.MainUI
 			main_camera.orthographic = true;
 			main_camera.orthographicSize = 5f;
 			cam.AddComponent<MainUI_AttachData>();
+			// The scene's pool, which its effects spawn from.
+			gameObject.AddComponent<TelteLor.Scene.Pool>();
 			first_pass_release_objects = new GameObject[] { gameObject, cam };
 		}
 
