@@ -179,6 +179,9 @@ namespace GarriNex.Tests
         [Fact]
         public void ASkillIsLearnedWithAPointOnceUnlockedAndTheResetPopupGivesThePointsBack()
         {
+            // The popups' taps after the boot's scene change.
+            Assert.True(Ui.Until(() => GarriNex.MainUI.MainControl.instance != null));
+            Engine.Step(2);
             A.ahb client = A.ahb.kxx();
             A.atj pc = client.sws().svf();
             Assert.Equal((2, 2), (pc.skill_point, pc.active_skills.used_point));
