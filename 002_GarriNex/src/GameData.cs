@@ -28,6 +28,11 @@ using TelteLor.MiniJSON;
 			return A.ahb.kxx().sws();
 		}
 
+		// 오버파워 가디언 (투표로 뽑힌 진화 그룹)
+		public GarriNex.SandBox.OverPowerGuardianContext GetOPChecker() {
+			return A.ahb.kxx().SandBox_.OverPowerGuardian_Context_;
+		}
+
 		// 서브 퀘스트 (미션과 일일 퀘스트)
 		public IEnumerator LoadSubQuest( JsonDic reply ) {
 			return A.ahb.kxx().kzn( reply );

@@ -291,6 +291,7 @@ namespace GameServer
             return new JsonObject
             {
                 ["vote_count"] = me.VoteCount, ["server_time"] = State.Time(s.Now),
+                ["over_power_groups"] = new JsonArray(ev["over_power_groups"].AsArray().Select(x => (JsonNode)(int)x).ToArray()),
                 ["event"] = new JsonObject { ["event_ref_id"] = (int)ev["event_ref_id"], ["start_date"] = State.Time(voteStart), ["end_date"] = State.Time(voteEnd) }
             };
         }

@@ -212,6 +212,11 @@ namespace A
 			context.VoteCount = recv_info.GetInt("vote_count");
 			context.VoteEvent = new afq();
 			context.VoteEvent.Parse(recv_info.GetDic("event"));
+			context.OverPowerGroups.Clear();
+			foreach (object group in recv_info.GetArray("over_power_groups"))
+			{
+				context.OverPowerGroups.Add(System.Convert.ToInt32(group));
+			}
 		}
 	}
 }

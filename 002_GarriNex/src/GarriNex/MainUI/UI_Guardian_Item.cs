@@ -259,7 +259,7 @@ namespace GarriNex.MainUI
                 {
                     if ( VersionConfig.IsPatchApplied("over_power") )
                     {
-                        if ( GameData.Instance.GetOPChecker().IsOverPower((int)ref_guardian.guardian_id) )
+                        if ( GameData.Instance.GetOPChecker().IsOverPower((int)ref_guardian.evolution_group) ) // the vote makes evolution groups over-power
                             board.SetTexture(Guardian.GetGradeFrameResourcePath(0), AssetType.Resources);
                         else
                             board.SetTexture( Guardian.GetGradeFrameResourcePath( g.GetExpressionGrade()), AssetType.Resources);
@@ -432,7 +432,7 @@ namespace GarriNex.MainUI
 
             if ( VersionConfig.IsPatchApplied("over_power") )
             {
-                if ( GameData.Instance.GetOPChecker().IsOverPower((int)ref_guardian.guardian_id) )
+                if ( GameData.Instance.GetOPChecker().IsOverPower((int)ref_guardian.evolution_group) ) // the vote makes evolution groups over-power
                     board.SetTexture(Guardian.GetGradeFrameResourcePath(0), AssetType.Resources);
                 else
                     board.SetTexture(Guardian.GetGradeFrameResourcePath((int)ref_guardian.grade), AssetType.Resources);

@@ -1,12 +1,21 @@
+using System.Collections.Generic;
+
 namespace GarriNex.SandBox
 {
 	/// <summary>
 	/// The user's part in the over-power guardian vote: the vote event under way and the votes
-	/// left in it, as the server last told.
+	/// left in it, as the server last told, and the evolution groups the last ended vote made
+	/// over-power.
 	/// </summary>
 	public class OverPowerGuardianContext
 	{
 		public int VoteCount;
 		public A.afq VoteEvent;
+		public List<int> OverPowerGroups = new List<int>();
+
+		public bool IsOverPower(int evolution_group)
+		{
+			return OverPowerGroups.Contains(evolution_group);
+		}
 	}
 }

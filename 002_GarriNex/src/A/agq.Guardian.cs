@@ -1,0 +1,72 @@
+using GarriNex.SandBox;
+
+namespace A
+{
+	/// <summary>
+	/// The item as the guardian screens read it (InventoryItem): a guardian stone, piece or
+	/// material in a guardian slot, its count and enchant level, whether it is picked as a material,
+	/// and the frames and icon the slot draws.
+	/// </summary>
+	public sealed partial class agq
+	{
+		public bool IsChecked;
+
+		public RefItem.RefItem_Record GetRefTable()
+		{
+			return this.GetItemData();
+		}
+
+		public int GetItemId()
+		{
+			return this.item_ref_id;
+		}
+
+		public int GetItemCount()
+		{
+			return this.count;
+		}
+
+		public int GetEnchanceLevel()
+		{
+			return this.enchant;
+		}
+
+		public int GetGrade()
+		{
+			return this.GetItemData().grade;
+		}
+
+		/// <summary>
+		/// A stacked item shows its count.
+		/// </summary>
+		public bool IsCheckable
+		{
+			get { return this.IsStackable(); }
+		}
+
+		public void SetChecked(bool b)
+		{
+			this.IsChecked = b;
+		}
+
+		public string GetGradeFrameResourcePath()
+		{
+			return GetGradeFrameResourcePath(this.GetGrade());
+		}
+
+		public static string GetGradeFrameResourcePath(int grade)
+		{
+			return "ui/guardian/frame_item_grade_" + grade;
+		}
+
+		public static string GetMiniFrameResourcePath(int grade)
+		{
+			return "ui/guardian/frame_mini_grade_" + grade;
+		}
+
+		public static string GetIconResourcePath(RefItem.RefItem_Record ref_item)
+		{
+			return "ui/icon/item_" + ref_item.ref_id;
+		}
+	}
+}
