@@ -205,14 +205,14 @@ namespace GameServer
             return o;
         }
 
-        /// <summary>A page of a guardian's comments in a language, by date (newest first) or likes; the first
-        /// page also gives the best liked ones.</summary>
+        /// <summary>A page of a guardian id's comments in a language ("all": any), by date (newest first) or likes;
+        /// the first page also gives the best liked ones.</summary>
         public JsonObject load_guardian_comment_req(Call c)
         {
             int refId = c.Int("guardian_ref_id"), page = c.Int("page");
             string lang = c.Str("lang"), sort = c.Str("sort");
             int size = (int)GuardianRules["comment_page_size"];
-            List<JsonObject> all = comments.Where(x => (int)x["guardian_ref_id"] == refId && (string)x["lang"] == lang).Reverse().ToList();
+            List<JsonObject> all = comments.Where(x => (int)x["board_id"] == refId && (lang == "all" || (string)x["lang"] == lang)).Reverse().ToList();
             IEnumerable<JsonObject> sorted = sort == "like" ? all.OrderByDescending(x => likes[(long)x["comment_uid"]].Count) : all;
             JsonObject answer = new JsonObject
             {
@@ -226,20 +226,23 @@ namespace GameServer
             return answer;
         }
 
-        /// <summary>Writes on a guardian's board; the writer has to own a guardian of that ref id.</summary>
+        /// <summary>Writes on the board of a guardian id (the guardian's kind, common to its evolutions); a comment
+        /// tagged with the writer's guardian (guardian_uid, else 0) needs one of that kind.</summary>
         public JsonObject post_guardian_comment_req(Call c)
         {
             Account me = c.Me;
-            JsonObject g = me.FindGuardian((long)c.Req["guardian_uid"]);
+            long guardianUid = (long)c.Req["guardian_uid"];
+            JsonObject g = guardianUid == 0 ? null : me.FindGuardian(guardianUid);
             int refId = c.Int("guardian_ref_id");
-            if ((int)g["ref_id"] != refId) throw new Fail("not my guardian");
+            if (g != null && (int)GuardianRef((int)g["ref_id"])["guardian_id"] != refId) throw new Fail("not my guardian");
             string message = c.Str("message").Trim();
             if (message.Length == 0) throw new Fail("empty message");
             long uid = comments.Count == 0 ? 1 : (long)comments[comments.Count - 1]["comment_uid"] + 1;
             JsonObject cm = new JsonObject
             {
-                ["comment_uid"] = uid, ["writer_uid"] = me.UserUid, ["nickname"] = me.Nickname, ["guardian_ref_id"] = refId,
-                ["guardian_level"] = (int)g["level"], ["lang"] = c.Str("lang"), ["message"] = message, ["date"] = State.Time(s.Now)
+                ["comment_uid"] = uid, ["writer_uid"] = me.UserUid, ["nickname"] = me.Nickname, ["user_level"] = me.MainLevel, ["board_id"] = refId,
+                ["guardian_uid"] = guardianUid, ["guardian_ref_id"] = g == null ? 0 : (int)g["ref_id"], ["guardian_level"] = g == null ? 0 : (int)g["level"],
+                ["lang"] = c.Str("lang"), ["message"] = message, ["date"] = State.Time(s.Now)
             };
             comments.Add(cm);
             likes[uid] = new HashSet<string>();

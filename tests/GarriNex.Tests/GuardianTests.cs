@@ -120,27 +120,44 @@ namespace GarriNex.Tests
             Assert.Contains(Me.FindPc(1).Data["items"].AsArray(), i => (int)i["item_ref_id"] == 400001 && (int)i["count"] == 10);
         }
 
-        [Fact]
-        public void CommentsArePostedByOwnersLikedOnceAndPagedByDateOrLikes()
+        /// <summary>The board's rows top down: (message, likes).</summary>
+        static (string, string)[] Rows(UI_GuardianMessageBoard board)
         {
-            A.ahb client = A.ahb.GetInstance();
-            Assert.Equal("not my guardian", Run(r => client.post_guardian_comment_req(800002, "ko", 1, "hi", r)).GetString("result"));
-            foreach (string m in new[] { "first", "second", "third" })
-                Assert.Equal("ok", Run(r => client.post_guardian_comment_req(800001, "ko", 1, m, r)).GetString("result"));
-            Assert.Equal("my comment", Run(r => client.like_guardian_comment_req(1001, 1, r)).GetString("result"));
-            JsonDic page = Run(r => client.load_guardian_comment_req(800001, "ko", 0, "date", r));
-            Assert.Equal(2, page.GetInt("total_page"));
-            Assert.Equal(new[] { "third", "second" }, Messages(page, "_comments"));
+            return board.GetComponentsInChildren<UI_MessageBoard_Item>().OrderByDescending(i => i.transform.position.y)
+                .Select(i => (i.txt_message.text, i.txt_like_count.text)).ToArray();
+        }
 
-            // The same client, now signed in as Bora, likes the first comment, once.
+        [Fact]
+        public void TheCommentBoardPostsOnTheGuardiansKindAndAnotherUsersLikeSortsItFirst()
+        {
+            UI_GuardianMessageBoard board = UI_GuardianMessageBoard.instance;
+            board.Show(GuardianManager.instance.GetGuardian(1));
+            Assert.True(Ui.Until(() => board.txt_empty_message.gameObject.activeSelf));
+            foreach (string m in new[] { "first", "second idiot", "third" })
+            {
+                Tap(board.col_input);
+                Input.InjectText(m);
+                Input.InjectKeyDown(KeyCode.Return);
+                Engine.Step(2);
+                Tap(board.btn_regist);
+                Assert.True(Ui.Until(() => Rows(board).Length > 0 && Rows(board)[0].Item1 == m.Replace("idiot", "*****")));
+            }
+            // Two a page, the newest first, each tagged with the user's guardian of that kind (its detail shows).
+            Assert.Equal(new[] { ("third", "0"), ("second *****", "0") }, Rows(board));
+            Assert.All(board.GetComponentsInChildren<UI_MessageBoard_Item>(), i => Assert.True(i.btn_detail.gameObject.activeSelf));
+
+            // Bora likes "second": once; then the sort by likes pins it as the best one on the first page.
             string session = server.State.Sessions.First(p => p.Value == "4100000101:android").Key;
             server.State.Sessions[session] = "4100000102:android";
-            Assert.Equal("ok", Run(r => client.like_guardian_comment_req(1001, 1, r)).GetString("result"));
-            Assert.Equal("already liked", Run(r => client.like_guardian_comment_req(1001, 1, r)).GetString("result"));
-            page = Run(r => client.load_guardian_comment_req(800001, "ko", 0, "like", r));
-            Assert.Equal(new[] { "first", "third" }, Messages(page, "_comments"));
-            Assert.Equal(new[] { "first" }, Messages(page, "_best_comments"));
-            Assert.Equal(new[] { "second" }, Messages(Run(r => client.load_guardian_comment_req(800001, "ko", 1, "like", r)), "_comments"));
+            UI_MessageBoard_Item second = board.GetComponentsInChildren<UI_MessageBoard_Item>().First(i => i.txt_message.text == "second *****");
+            Tap(second.btn_like);
+            Assert.True(Ui.Until(() => second.txt_like_count.text == "1"));
+            Tap(second.btn_like);
+            Assert.True(Ui.Until(() => UI_Popup.instance.gameObject.activeSelf));
+            Tap(UI_Popup.instance.btn_ok);
+            Tap(board.btn_sort_like);
+            Assert.True(Ui.Until(() => Rows(board).Length > 0 && Rows(board)[0].Item1 == "second *****"));
+            Assert.Equal(new[] { ("second *****", "1"), ("third", "0") }, Rows(board));
         }
 
         [Fact]
@@ -188,11 +205,6 @@ namespace GarriNex.Tests
             Assert.Equal(MultiLangTable.GetString("POPUP_SEND_REQ_ERROR", "vote ended"), UI_Popup.instance.txt_message.text);
             Assert.Equal(0, vote.vote_guardian_items[0].cur_voted_count);
             Assert.Equal(3, Me.VoteCount);
-        }
-
-        static string[] Messages(JsonDic page, string key)
-        {
-            return page.GetArray(key).Select(c => ((JsonDic)c).GetString("message")).ToArray();
         }
     }
 }

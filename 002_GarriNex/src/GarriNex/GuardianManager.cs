@@ -52,6 +52,14 @@ namespace GarriNex
 			return new List<agw>(guardians.Values);
 		}
 
+		/// <summary>
+		/// The user's guardians of a guardian id (the kind, common to its evolutions).
+		/// </summary>
+		public List<agw> GetGuardians(int guardian_id)
+		{
+			return GetGuardians().FindAll(g => g.GetRefRecord() != null && g.GetRefRecord().guardian_id == guardian_id);
+		}
+
 		public agw GetGuardian(long uid)
 		{
 			GetGuardians();

@@ -7,6 +7,8 @@ using TelteLor.MiniJSON;
 using TelteLor.UI;
 using GarriNex.SandBox;
 
+using PaCreatureCollection = A.agw;
+
 namespace GarriNex.MainUI
 {
     /// <summary>

@@ -1,7 +1,7 @@
 using TelteLor.UI;
 using UnityEngine;
 using GarriNex.Popup;
-using GameData;
+using GuardianBoardData = A.agw; // a comment is the guardian's CommentInfo (GameData is a class, no namespace)
 
 namespace GarriNex.MainUI
 {

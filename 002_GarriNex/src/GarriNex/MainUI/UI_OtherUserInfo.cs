@@ -72,6 +72,20 @@ namespace GarriNex.MainUI
 			Hide();
 		}
 
+		/// <summary>
+		/// The guardian a user's comment is tagged with: its name, the user and the levels.
+		/// </summary>
+		public void LoadOtherUserGuardian(A.agw guardian, int user_level, int guardian_level, string user_name)
+		{
+			txt_title.SetText(guardian.GetName());
+			foreach (TextLabel row in txt_users)
+			{
+				row.SetText("");
+			}
+			if (txt_users.Length > 0)
+				txt_users[0].SetText(MultiLangTable.GetString("OTHER_USER_ROW", user_name, user_level, guardian_level));
+		}
+
 		public void LoadUserGuardianSummoned(int guardian_ref_id)
 		{
 			txt_title.SetText(MultiLangTable.GetString("OTHER_USER_GUARDIAN_SUMMONED", SandBox.RefGameText.GetName(guardian_ref_id)));

@@ -137,6 +137,14 @@ namespace GarriNex.Popup
 			instance.Open(MultiLangTable.GetString("POPUP_TITLE_ALERT"), message, false);
 		}
 
+		/// <summary>
+		/// Asks before the user's comment is taken off the guardian's board.
+		/// </summary>
+		public static void Spawn_DeleteComment(long comment_uid)
+		{
+			Confirm(MultiLangTable.GetString("GUARDIAN_COMMENT_BOARD_DELETE_CONFIRM"), () => MainUI.UI_GuardianMessageBoard.instance.DeleteComment(comment_uid));
+		}
+
 		public static void Spawn_CommonConfirm(string message)
 		{
 			instance.Open(MultiLangTable.GetString("POPUP_TITLE_CONFIRM"), message, false);

@@ -48,6 +48,8 @@ namespace GarriNex.SandBox
 			new KeyValuePair<string, Type>("ref_guardian_recipe", typeof(RefGuardianRecipe)),
 			new KeyValuePair<string, Type>("ref_guardian_recipe_material", typeof(RefGuardianRecipeMaterial)),
 			new KeyValuePair<string, Type>("ref_guardian_reinforcement_exp", typeof(RefGuardianReinforcementExp)),
+			new KeyValuePair<string, Type>("ref_sys_language", typeof(RefSysLanguage)),
+			new KeyValuePair<string, Type>("ref_slang", typeof(RefSlang)),
 			new KeyValuePair<string, Type>("ref_item", typeof(RefItem)),
 			new KeyValuePair<string, Type>("ref_map", typeof(RefMap)),
 			new KeyValuePair<string, Type>("ref_mercenary_npc_speech", typeof(RefMercenaryNpcSpeech)),

@@ -78,6 +78,9 @@ namespace GarriNex.SandBox
 			public int skill_ref_3;
 			public string icon_asset;
 			public string hero_icon_path;
+
+			// the guardian's kind, as the comment board finds the user's guardians of it
+			public int java_id { get { return guardian_id; } }
 		}
 	}
 }

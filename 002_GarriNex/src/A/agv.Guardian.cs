@@ -1,0 +1,20 @@
+namespace A
+{
+	/// <summary>
+	/// The session's guardians as the comment board reads them (guardian_data.Value: the guardian
+	/// manager over the session's guardian records) and whose comments are the user's.
+	/// </summary>
+	public sealed partial class agv
+	{
+		public System.Lazy<GarriNex.GuardianManager> guardian_data
+		{
+			get { return new System.Lazy<GarriNex.GuardianManager>(() => GarriNex.GuardianManager.instance); }
+		}
+
+		// the user's uid, as the comment board tells the user's own comments
+		public int UserId
+		{
+			get { return this.user_uid; }
+		}
+	}
+}

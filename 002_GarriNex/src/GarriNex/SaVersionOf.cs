@@ -1,0 +1,13 @@
+namespace GarriNex
+{
+	/// <summary>
+	/// The signed-in user's data (my_data: the session of the game server client).
+	/// </summary>
+	public class SaVersionOf
+	{
+		public A.agv my_data
+		{
+			get { return A.ahb.kxx().sws(); }
+		}
+	}
+}
