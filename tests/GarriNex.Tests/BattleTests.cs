@@ -27,7 +27,7 @@ namespace GarriNex.Tests
                 if (step == FieldControl.Step.QuestScript) Tap(UI_QuestScript.instance.btn_next);
                 else if (step == FieldControl.Step.SelectSkill) Tap(UI_SelectSkill.instance.pc_icons[0]);
                 return UI_BattleResult.IsCreated() && UI_BattleResult.instance.gameObject.activeInHierarchy;
-            }));
+            }, 120000));
         }
 
         [Fact]
@@ -42,6 +42,7 @@ namespace GarriNex.Tests
                 Tap(BgManager.instance.col_quest);
                 Tap(UI_QuestList.instance.icons[0]);
                 Tap(UI_Quest.instance.control.btn);
+                Assert.True(Ui.Until(() => !UI_Quest.instance.gameObject.activeSelf));
             }
             long gold = ahb.kxx().sws().kbv();
             Tap(UI_Stage_Deck_Select.instance.btn_start);
@@ -49,12 +50,68 @@ namespace GarriNex.Tests
             Assert.Equal(12001, FieldControl.instance.GetRefMap().ref_id);
 
             Fight();
+            // The map's gold and exp (800 with the account's exp boost of 1.5: a level passed on the way).
             Assert.Equal(gold + 100, ahb.kxx().sws().kbv());
+            Assert.Equal("1200", UI_BattleResult.instance.result_normal.txt_exp.text);
             Tap(UI_BattleResult.instance.btn_town);
             Assert.True(Ui.Until(() => FieldControl.instance == null && MainControl.instance != null && BgManager.instance != null));
             Engine.Step(5);
             Assert.Equal(BgManager.Step.Swipe, BgManager.instance.GetStep());
             Assert.True(UI_Chat.instance.gameObject.activeSelf);
+        }
+
+        /// <summary>The first stage of the stage map's first floor: its deck shows.</summary>
+        static void OpenFirstStage()
+        {
+            UI_Stage_Normal.instance.Show(false);
+            UI_Stage_Normal.instance.SetShowMap(110100, 1);
+            Tap(UI_Stage_Normal.instance.btn_stages[0]);
+        }
+
+        [Fact]
+        public void WithAutoSelectOnTheBattleIsFoughtWithoutATap()
+        {
+            Net.Boot(server, 4100000101L);
+            Assert.True(Ui.Until(() => MainControl.instance != null));
+            OpenFirstStage();
+            Tap(UI_Stage_Deck_Select.instance.btn_start);
+            Assert.True(Ui.Until(() => FieldControl.instance != null && FieldControl.instance.GetStep() == FieldControl.Step.SelectSkill));
+            Tap(UI_SelectBattleEnv.instance.btn_auto_select);
+            Assert.True(Ui.Until(() => UI_BattleResult.IsCreated() && UI_BattleResult.instance.gameObject.activeInHierarchy, 120000));
+            Assert.Equal(1, PlayerPrefs.GetInt("battle_auto"));
+        }
+
+        [Fact]
+        public void ALostBattleShowsTheDeadScreenWhoseExitGoesBackToTheTown()
+        {
+            Net.Boot(server, 4100000101L);
+            Assert.True(Ui.Until(() => MainControl.instance != null));
+            OpenFirstStage();
+            Tap(UI_Stage_Deck_Select.instance.btn_start);
+            Assert.True(Ui.Until(() => FieldControl.instance != null && FieldControl.instance.GetStep() == FieldControl.Step.SelectSkill));
+            FieldControl.instance.GetMainPC().char_data.cur_hp = 1;
+            Assert.True(Ui.Until(() =>
+            {
+                if (FieldControl.instance.GetStep() == FieldControl.Step.SelectSkill) Tap(UI_SelectSkill.instance.pc_icons[0]);
+                return UnityEngine.Object.FindObjectOfType<UI_DeadV2>() is UI_DeadV2 dead && dead.gameObject.activeInHierarchy;
+            }, 120000));
+            Tap(UI_DeadV2.instance.btn_exit);
+            Assert.True(Ui.Until(() => FieldControl.instance == null && BgManager.instance != null));
+        }
+
+        [Fact]
+        public void AStageRefusedForEnergyShowsTheServersAnswerAndStaysInTheTown()
+        {
+            Net.Boot(server, 4100000101L);
+            Assert.True(Ui.Until(() => MainControl.instance != null));
+            server.State.Accounts["4100000101:android"].Pcs[0]["energy"] = 4;
+            server.State.Accounts["4100000101:android"].Pcs[0].LastEnergyCharged = server.State.Now;
+            OpenFirstStage();
+            Tap(UI_Stage_Deck_Select.instance.btn_start);
+            Assert.True(Ui.Until(() => Popup.UI_Popup.instance != null && Popup.UI_Popup.instance.gameObject.activeInHierarchy));
+            Engine.Step(30);
+            Assert.Null(FieldControl.instance);
+            Assert.True(UI_Stage_Normal.instance.gameObject.activeSelf);
         }
     }
 }

@@ -108,6 +108,11 @@ namespace GarriNex.SandBox
 			return GetGuildBuffActiveRef((int)buff_type, buff_target);
 		}
 
+		public bool IsValid()
+		{
+			return guild_uid != 0;
+		}
+
 		public void MakeAllConfirmed()
 		{
 			foreach (GuildMember m in members)
