@@ -33,6 +33,15 @@ using TelteLor.MiniJSON;
 			return A.ahb.kxx().SandBox_.OverPowerGuardian_Context_;
 		}
 
+		// 덱 슬롯의 이름 (WorldEntrance.GetLocalKeyManager().ws_access)
+		public static GameData GetLocalKeyManager() {
+			return Instance;
+		}
+
+		public GarriNex.SandBox.OverPowerGuardianContext ws_access {
+			get { return GetOPChecker(); }
+		}
+
 		// 서브 퀘스트 (미션과 일일 퀘스트)
 		public IEnumerator LoadSubQuest( JsonDic reply ) {
 			return A.ahb.kxx().kzn( reply );

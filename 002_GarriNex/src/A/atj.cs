@@ -355,5 +355,10 @@ namespace A
 		{
 			get { return string.IsNullOrEmpty(this.nickname) ? ahb.kxx().sws().nickname : this.nickname; }
 		}
+
+		public string GetNickname()
+		{
+			return this.String_2;
+		}
 	}
 }

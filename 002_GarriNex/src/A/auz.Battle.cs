@@ -28,6 +28,14 @@ namespace A
 		}
 
 		/// <summary>
+		/// The skill's icon in the atlas (the deck slots).
+		/// </summary>
+		public string GetIconKey()
+		{
+			return GetRef().icon;
+		}
+
+		/// <summary>
 		/// Who uses the skill.
 		/// </summary>
 		public acm GetOwner()

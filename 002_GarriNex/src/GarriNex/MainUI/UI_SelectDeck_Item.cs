@@ -6,6 +6,8 @@ using UnityEngine;
 using ActiveSkillClass = A.auz;
 using Guardian = A.agw;
 using PlayerCharacter = A.atj;
+using GuardianLockManager = GarriNex.SandBox.GuardianRestriction;
+using WorldEntrance = GameData;
 
 namespace GarriNex.MainUI
 {
@@ -316,7 +318,7 @@ namespace GarriNex.MainUI
             // With use_op_state on, an over-power guardian gets board key 0 in place of its grade
             // board.
             if (use_op_state == true &&
-                WorldEntrance.GetLocalKeyManager().ws_access.IsOverPower(_guardian.GetGuardianID()) == true)
+                WorldEntrance.GetLocalKeyManager().ws_access.IsOverPower(_guardian.GetEvolveGroup()) == true) // the vote makes evolution groups over-power
                 board.SetTexture(Guardian.GetBoardKey(0), AssetType.ATLAS);
             else
                 board.SetTexture(Guardian.GetBoardKey(_guardian.GetGradeData()), AssetType.ATLAS);
