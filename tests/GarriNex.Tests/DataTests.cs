@@ -112,11 +112,11 @@ namespace GarriNex.Tests
             Assert.Null(att.Get(3));
 
             RefMercenaryReward reward = RefMercenaryReward.GetInstance();
-            Assert.Equal(new short[] { 10, 20, 30 }, reward.GetDisplayList().Select(r => r.base_level));
+            Assert.Equal(new short[] { 1, 10, 20, 30 }, reward.GetDisplayList().Select(r => r.base_level));
             int level;
             Assert.Equal(2, reward.FindLeveledReward(25, out level).reward_group_ref_id);
-            Assert.Equal(2, level);
-            Assert.Null(reward.FindLeveledReward(5, out level));
+            Assert.Equal(3, level);
+            Assert.Null(reward.FindLeveledReward(0, out level));
             Assert.Equal(0, level);
             Assert.Null(reward.Get(25));
 

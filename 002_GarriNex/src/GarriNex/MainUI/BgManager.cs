@@ -179,6 +179,7 @@ namespace GarriNex.MainUI
 			else if (col == col_pvp)
 			{
 				EnterSection(SectionPos.Pub, Step.Pvp);
+				UI_SelectPubBattle.instance.Show();
 			}
 			else if (col == col_training)
 			{
