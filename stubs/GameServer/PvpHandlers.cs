@@ -65,6 +65,7 @@ namespace GameServer
                 ["reset_minutes"] = minutes,
                 ["server_time"] = State.Time(s.Now),
                 ["opponents"] = me.MercenaryBucket.DeepClone(),
+                ["map_ref_id"] = s.Rules["pvp"]["map_ref_id"].DeepClone(),
                 ["mercenary"] = new JsonObject { ["npcid"] = (int)rule["sponsor_npc"], ["level"] = me.MercenaryBucket.Count(o => (int)o["is_victory"] != 0) }
             };
         }

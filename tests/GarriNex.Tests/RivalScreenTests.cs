@@ -48,6 +48,16 @@ namespace GarriNex.Tests
             Assert.Equal(new[] { "Chan", "Dami", "Bora", "Eunji", null }, rows.Select(r => r.Data.pc_data?.NickName));
             Assert.Equal(("Lv.4", MultiLangTable.GetString("RIVAL_MATCHED_PC_NAME_BASE", "용병 리나")), (rows[0].txt_level.text, rows[1].txt_name.text));
             Assert.Equal(MultiLangTable.GetString("MERCENARY_WAIT_FOR_ENEMY"), rows[4].txt_name.text);
+
+            // A rival's row opens its deck; the pick for that rival (its challenge button's call) starts a battle in the arena against it.
+            Tap(rows[2]);
+            Assert.True(rows[2].desc.gameObject.activeSelf);
+            UI_Stage_Deck_Select pick = UI_Stage_Deck_Select.instance;
+            pick.ShowRivalBattle(CD_PVP_RULE.Mercenary, rows[2].Data);
+            Tap(pick.btn_start);
+            Assert.True(Ui.Until(() => Field.FieldControl.instance != null));
+            A.ass context = A.ahb.kxx().sws().kcs();
+            Assert.Equal((rows[2].Data, rows[2].Data.pc_data, 1501011), (context.jod.mercenary_opponent, context.jnt, context.jnn.ref_id));
         }
     }
 }

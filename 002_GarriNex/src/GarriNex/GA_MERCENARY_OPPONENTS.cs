@@ -24,6 +24,7 @@ namespace GarriNex
 				GD_MERCENARY_INFO info = game_data.GetMercenaryInfo();
 				info.UpdateTime.SetValue(System.DateTime.Parse(result.GetString("update_time")));
 				GD_MERCENARY_INFO.update_offset_minutes = result.GetInt("reset_minutes");
+				info.map_ref_id = result.GetInt("map_ref_id");
 
 				List<MercenaryOpponent> bucket = new List<MercenaryOpponent>();
 				foreach (object itr in result.GetArray("opponents"))

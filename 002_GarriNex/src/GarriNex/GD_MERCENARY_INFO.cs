@@ -32,6 +32,8 @@ namespace GarriNex
 		}
 
 		public TimeValue UpdateTime = new TimeValue();
+		// 라이벌 전의 맵 (투기장)
+		public int map_ref_id;
 
 		MercenaryOpponent[] bucket = new MercenaryOpponent[0];
 

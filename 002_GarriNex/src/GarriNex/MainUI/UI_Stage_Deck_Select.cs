@@ -13,7 +13,8 @@ namespace GarriNex.MainUI
 	/// The team pick before a stage: the stage, its energy cost, the character and the guardians
 	/// of its deck (slot set 1); the start button enters the stage on the server (ahb.EnterStage),
 	/// which brings the field. Before a PvP battle: the rp a match costs; the start button takes
-	/// the opponent from the server and enters the arena (ahb.EnterPvp).
+	/// the opponent from the server and enters the arena (ahb.EnterPvp); before a rival battle it
+	/// enters the arena against the rival (ahb.EnterRival).
 	/// </summary>
 	public partial class UI_Stage_Deck_Select : PopupPanel
 	{
@@ -68,6 +69,7 @@ namespace GarriNex.MainUI
 		{
 			this.map = map;
 			battle_mode = mode;
+			rival = null;
 			result_value = 0;
 			if (!gameObject.activeSelf)
 			{
@@ -169,6 +171,12 @@ namespace GarriNex.MainUI
 		/// </summary>
 		void OnBtnStart(ButtonControl b)
 		{
+			if (rival != null)
+			{
+				Hide();
+				ahb.kxx().EnterRival(rival, new List<agw>(deck), RefMap.GetInstance().GetMap(HanoiPhase.instance.GetGameData().GetMercenaryInfo().map_ref_id));
+				return;
+			}
 			if (battle_mode == OfflineGameMode.PVP)
 			{
 				StartCoroutine(StartPvp());
