@@ -60,7 +60,8 @@ namespace A
 			return prev == null || this.rrp(prev.ref_id).rrx > 0;
 		}
 
-		static int tju(GarriNex.SandBox.RefMap.RefMap_Record a, GarriNex.SandBox.RefMap.RefMap_Record b)
+		// 맵 순서: season, floor, stage
+		public static int tju(GarriNex.SandBox.RefMap.RefMap_Record a, GarriNex.SandBox.RefMap.RefMap_Record b)
 		{
 			return a.season_id != b.season_id ? a.season_id.CompareTo(b.season_id) : a.floor != b.floor ? a.floor.CompareTo(b.floor) : a.stage.CompareTo(b.stage);
 		}

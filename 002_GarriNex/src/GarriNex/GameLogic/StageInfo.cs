@@ -22,7 +22,7 @@ namespace GarriNex.GameLogic
 					maps.Add(map);
 				}
 			}
-			maps.Sort((a, b) => a.season_id != b.season_id ? a.season_id.CompareTo(b.season_id) : a.floor != b.floor ? a.floor.CompareTo(b.floor) : a.stage.CompareTo(b.stage));
+			maps.Sort(A.avm.tju);
 			return maps;
 		}
 
