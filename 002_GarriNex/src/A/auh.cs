@@ -32,7 +32,21 @@ namespace A
 		}
 
 		/// <summary>
-		/// One guardian row: ref id (rgo), icon (rhi), type group (rgt) and class (rgv).
+		/// The guardian row of the ref id; null when the table has none.
+		/// </summary>
+		public static aui GetGuardian(int ref_id)
+		{
+			RefGuardian.RefGuardian_Record record = RefGuardian.GetGuardian(ref_id);
+			if (record == null)
+			{
+				return null;
+			}
+			return new aui(record);
+		}
+
+		/// <summary>
+		/// One guardian row: ref id (rgo), icon (rhi), grade (rgr), type group (rgt), class (rgv)
+		/// and its three skills (rhe, rhf, rhg).
 		/// </summary>
 		public sealed class aui
 		{
@@ -53,6 +67,11 @@ namespace A
 				get { return this.record.icon_asset; }
 			}
 
+			public int rgr
+			{
+				get { return this.record.grade; }
+			}
+
 			public int rgt
 			{
 				get { return this.record.guardian_group; }
@@ -61,6 +80,21 @@ namespace A
 			public int rgv
 			{
 				get { return this.record.Class; }
+			}
+
+			public int rhe
+			{
+				get { return this.record.skill_ref_1; }
+			}
+
+			public int rhf
+			{
+				get { return this.record.skill_ref_2; }
+			}
+
+			public int rhg
+			{
+				get { return this.record.skill_ref_3; }
 			}
 		}
 	}

@@ -90,6 +90,12 @@ namespace GarriNex.MainUI
 			return count;
 		}
 
+		// 속성·등급별 정수 수
+		public int GetEssenceCount(int essence_type, int grade_type)
+		{
+			return essence_count.GetEssenceCount(essence_type, grade_type);
+		}
+
 		public void ShopOpned()
 		{
 			shop_checked = true;
@@ -180,6 +186,12 @@ namespace GarriNex.MainUI
 			int revision = -1;
 			Dictionary<int, int> counts = new Dictionary<int, int>();
 
+			// 가방이 바뀔 때마다 바뀐다 (보드가 다시 그릴 때를 안다)
+			public int Revision
+			{
+				get { return revision; }
+			}
+
 			public bool check_n_refresh()
 			{
 				atj pc = GetCharacter();
@@ -223,6 +235,37 @@ namespace GarriNex.MainUI
 						return false;
 				}
 				return true;
+			}
+
+			/// <summary>
+			/// A recipe as the evolution board lists it: the guardian it makes, whether the bag
+			/// holds all its materials, and how many of its pieces the bag holds.
+			/// </summary>
+			public class RecipeBuildInfo
+			{
+				public RefGuardianRecipe.RefGuardianRecipe_Record recipe;
+				public auh.aui target_guardian;
+				public bool buildable;
+				public int piece_count;
+			}
+
+			// 만드는 가디언이 가디언 표에 없는 레시피는 null
+			public RecipeBuildInfo GetRecipeBuildInfo(RefGuardianRecipe.RefGuardianRecipe_Record recipe)
+			{
+				auh.aui target = auh.GetGuardian(recipe.target_guardian_ref_id);
+				if (target == null)
+					return null;
+
+				RecipeBuildInfo info = new RecipeBuildInfo();
+				info.recipe = recipe;
+				info.target_guardian = target;
+				info.buildable = IsBuildabeRecipe(recipe);
+				foreach (RefGuardianRecipeMaterial.RefGuardianRecipeMaterial_Record mat in RefGuardianRecipeMaterial.GetGuardianRecipeMaterials(recipe.ref_id))
+				{
+					if (mat.material_type == 300)
+						info.piece_count += GetPieceCount(mat.material_ref_id);
+				}
+				return info;
 			}
 		}
 

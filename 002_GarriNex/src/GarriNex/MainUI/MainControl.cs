@@ -143,6 +143,7 @@ namespace GarriNex.MainUI
 					if (guardian.GetLong("guardian_uid") == slot.GetLong("guardian_uid"))
 					{
 						leader_guardian_model = (GameObject)Instantiate(Resources.Load("model/guardian_" + guardian.GetInt("ref_id"), typeof(GameObject)));
+						leader_guardian_model.AddComponent<GuardianModel>();
 						leader_guardian_model.SetActive(true);
 						leader_guardian_model.transform.SetParent(BgManager.instance.GetSection(SectionPos.Dock), false);
 					}

@@ -48,7 +48,7 @@ public class UI_Isabel_board : ScrollBoardControl
 				ms_class.SetTexture(UI_Guardian_Desc_Isabel.texture_class[4], AssetType.TEX_DATA);
 			
 			txt_class.SetText(UI_Guardian_Desc_Isabel.class_name[g.kfx()]);
-			txt_level.SetText(MultiLangTable.GetString("GUARDIAN_DESC_ICON_LEVEL_MAX_V2", g.kfc()));
+			txt_level.SetText(MultiLangTable.GetString("GUARDIAN_DESC_ICON_LEVEL_MAX_V2", g.GetMaxLevel())); // kfc() is the guardian's uid: the max level is meant
 			txt_cost.SetText(g.kfz().ToString("N0"));
 			txt_basic_attack.SetText(g.smz().ToString("N0"));
 			txt_enchant_attack.SetText(g.kgd().ToString("N0"));
@@ -493,7 +493,7 @@ public class UI_Isabel_board : ScrollBoardControl
 			return;
 		
 		UI_Guardian_Item slot = null;
-		foreach(var row in items)
+		foreach(UI_Guardian_RowV2 row in items) // items are the base board's ScrollBoardItem[]: each is a guardian row
 		{
 			foreach( var item in row.slots )
 			{
@@ -779,7 +779,7 @@ public class UI_Isabel_board : ScrollBoardControl
 	
 	public UI_Guardian_Item FindRecipeSlotByPiece(agq piece)
 	{
-		foreach (var row in items)
+		foreach (UI_Guardian_RowV2 row in items)
 		{
 			foreach (var slot in row.slots)
 			{
@@ -792,7 +792,7 @@ public class UI_Isabel_board : ScrollBoardControl
 	
 	public UI_Guardian_Item FindRecipeSlotByRefItemID(int item_refid)
 	{
-		foreach (var row in items)
+		foreach (UI_Guardian_RowV2 row in items)
 		{
 			foreach (var slot in row.slots)
 			{
@@ -805,7 +805,7 @@ public class UI_Isabel_board : ScrollBoardControl
 	
 	public UI_Guardian_Item FindFirstMakablePieceSlot()
 	{
-		foreach (var row in items)
+		foreach (UI_Guardian_RowV2 row in items)
 		{
 			foreach (var slot in row.slots)
 			{

@@ -8,5 +8,6 @@ namespace GarriNex.SandBox
 		EFFECT = 5,		// 룬
 		MATERIAL = 7,	// 조각
 		GUARDIAN = 8,	// 정령 조각
+		GUARDIAN_ESSENCE = 61,	// 정수 (item_type: the guardian board reads it from RefItem.ria)
 	}
 }

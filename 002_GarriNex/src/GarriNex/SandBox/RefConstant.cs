@@ -42,6 +42,16 @@ namespace GarriNex.SandBox
 			return double.Parse(record.value, CultureInfo.InvariantCulture);
 		}
 
+		public int GetInt(string key)
+		{
+			return (int)GetDouble(key);
+		}
+
+		public float GetFloat(string key)
+		{
+			return (float)GetDouble(key);
+		}
+
 		public class RefConstant_Record : RefDataRecord
 		{
 			public string key;

@@ -74,6 +74,7 @@ namespace GarriNex.SandBox
 			public int ItemClass { get { return class_type; } }
 			public int ItemPart { get { return item_type; } }
 			public int ria { get { return item_type; } }
+			public int rhw { get { return ref_id; } }
 			public int rig { get { return use_level; } }
 			public int rib { get { return tier; } }
 		}

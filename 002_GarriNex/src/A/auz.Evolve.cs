@@ -1,0 +1,40 @@
+using GarriNex.SandBox;
+
+namespace A
+{
+	/// <summary>
+	/// The skill as the evolution board's tooltip reads it: the skill a later grade brings, its
+	/// name, level, passive mark and cool turns.
+	/// </summary>
+	public sealed partial class auz
+	{
+		public void roj(int ref_id, int level)
+		{
+			this.ref_id = ref_id;
+			this.level = level;
+		}
+
+		// 이름
+		public string tif()
+		{
+			return RefGameText.GetName(ref_id);
+		}
+
+		public int tim()
+		{
+			return level;
+		}
+
+		public bool tii()
+		{
+			return IsPassive();
+		}
+
+		// 쿨 턴
+		public int ron()
+		{
+			RefSkillActive.RefSkillActive_Record r = GetRef();
+			return r != null ? r.cooltime_turn : 0;
+		}
+	}
+}

@@ -1,0 +1,92 @@
+using System.Collections;
+using UnityEngine;
+using TelteLor;
+using TelteLor.UI;
+using TelteLor.MiniJSON;
+using GarriNex.SandBox;
+using GarriNex.Popup;
+
+namespace GarriNex.MainUI
+{
+    /// <summary>
+    /// The evolution board's description of a recipe: the guardian it makes, its materials as
+    /// held/needed, the gold, and the build button that makes it on the server.
+    /// </summary>
+    public class UI_Guardian_Desc_Isabel : UI_Guardian_DescBase
+    {
+        // 클래스 아이콘: 4 이상은 4번을 같이 쓴다
+        public static readonly string[] texture_class = { A.agw.GetClassIcon(0), A.agw.GetClassIcon(1), A.agw.GetClassIcon(2), A.agw.GetClassIcon(3), A.agw.GetClassIcon(4) };
+
+        public static string[] class_name
+        {
+            get
+            {
+                string[] names = new string[5];
+                for (int i = 0; i < names.Length; ++i)
+                    names[i] = MultiLangTable.GetString("GUARDIAN_CLASS_" + i);
+                return names;
+            }
+        }
+
+        public TextLabel txt_gold;
+        public ButtonControl btn_build;
+
+        UI_Guardian_BoardV2.ShowType show_type;
+
+        void Awake()
+        {
+            btn_build.SetCallback(gameObject, "OnBtnBuild");
+        }
+
+        public void Setup(UI_Guardian_Item slot, UI_Guardian_BoardV2.ShowType type)
+        {
+            show_type = type;
+            Setup(slot);
+        }
+
+        public override void Setup()
+        {
+            RefGuardianRecipe.RefGuardianRecipe_Record recipe = desc_target_slot.Recipe;
+            txt_name.SetText(RefGameText.GetName(recipe.target_guardian_ref_id));
+            RefreshDesc();
+        }
+
+        /// <summary>
+        /// Each material as held/needed, and the gold.
+        /// </summary>
+        public override void RefreshDesc()
+        {
+            RefGuardianRecipe.RefGuardianRecipe_Record recipe = desc_target_slot.Recipe;
+            AffordanceChecker.cache_essence_count counts = AffordanceChecker.instance.essence_count;
+            System.Collections.Generic.List<string> lines = new System.Collections.Generic.List<string>();
+            foreach (RefGuardianRecipeMaterial.RefGuardianRecipeMaterial_Record mat in RefGuardianRecipeMaterial.GetGuardianRecipeMaterials(recipe.ref_id))
+            {
+                int item_ref_id = mat.material_type == 300 ? mat.material_ref_id : RefEssence.GetRef(mat.material_type / 100, mat.material_type % 100).item_ref;
+                lines.Add(string.Format("{0} {1}/{2}", RefItem.GetItem(item_ref_id).name, counts.GetPieceCount(item_ref_id), mat.material_count));
+            }
+            txt_desc.SetText(string.Join("\n", lines.ToArray()));
+            txt_gold.SetText(recipe.gold.ToString("N0"));
+            RefreshButtonState();
+        }
+
+        public override void RefreshButtonState()
+        {
+            RefGuardianRecipe.RefGuardianRecipe_Record recipe = desc_target_slot.Recipe;
+            btn_build.btn_enable = show_type == UI_Guardian_BoardV2.ShowType.Menu
+                && AffordanceChecker.instance.essence_count.IsBuildabeRecipe(recipe) && A.ahb.kxx().sws().gold >= recipe.gold;
+        }
+
+        IEnumerator OnBtnBuild(ButtonControl b)
+        {
+            RefGuardianRecipe.RefGuardianRecipe_Record recipe = desc_target_slot.Recipe;
+            JsonDic result = new JsonDic();
+            yield return A.ahb.kxx().MakeGuardian(recipe.ref_id, result);
+            if (result.GetString("result") != "ok")
+            {
+                UI_Popup.Spawn_CommonSendReqError(result.GetString("result"));
+                yield break;
+            }
+            UI_Popup_Warning_Notice.instance.PushNotice(MultiLangTable.GetString("GUARDIAN_FORGE_MADE", RefGameText.GetName(recipe.target_guardian_ref_id)));
+        }
+    }
+}
