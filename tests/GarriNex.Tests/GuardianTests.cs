@@ -206,5 +206,30 @@ namespace GarriNex.Tests
             Assert.Equal(0, vote.vote_guardian_items[0].cur_voted_count);
             Assert.Equal(3, Me.VoteCount);
         }
+
+        [Fact]
+        public void TheLeadersSpeechBubbleSaysTheTipOfTheCharactersLevelBandLineByLine()
+        {
+            MainControl.instance.PrepareLeaderGuardianModel();
+            GuardianModel leader = BgManager.instance.GetSection(SectionPos.Dock).GetComponentInChildren<GuardianModel>();
+            UI_GuardianSpeechTooltip bubble = Ui.Add<UI_GuardianSpeechTooltip>("UI_GuardianSpeechTooltip");
+            bubble.msg_pivot = new GameObject("msg_pivot").transform;
+            bubble.txt_speach = Ui.Label("txt_speach", bubble.msg_pivot);
+            bubble.scale_factor = 1;
+            bubble.SendMessage("InitSingleton");
+            A.ahb.kxx().sws().Player.level = 7;
+            bubble.ChangeTarget(leader);
+            bubble.Show();
+            Engine.Step(2);
+            Assert.False(bubble.msg_pivot.gameObject.activeSelf);
+            Assert.True(Ui.Until(() => bubble.msg_pivot.gameObject.activeSelf));
+            Assert.Equal(leader.transform.position, bubble.transform.position);
+            Assert.Equal(MultiLangTable.GetString("GUARDIAN_SPEECH_BUBBLE_TIP_5_10_1"), bubble.txt_speach.text);
+            A.ahb.kxx().sws().Player.level = 1;
+            Assert.True(Ui.Until(() => !bubble.msg_pivot.gameObject.activeSelf));
+            Assert.True(Ui.Until(() => bubble.msg_pivot.gameObject.activeSelf));
+            string[] first_band = { MultiLangTable.GetString("GUARDIAN_SPEECH_BUBBLE_TIP_0_5_1").Split('#')[0].Trim(), MultiLangTable.GetString("GUARDIAN_SPEECH_BUBBLE_TIP_0_5_2") };
+            Assert.Contains(bubble.txt_speach.text, first_band);
+        }
     }
 }

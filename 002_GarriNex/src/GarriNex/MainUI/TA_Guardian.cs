@@ -6,6 +6,9 @@ using TelteLor.UI;
 using A;
 using GarriNex.Popup;
 
+using Guardian = A.agw;
+using GItem = A.agq;
+
 namespace GarriNex.MainUI {
 	public class TA_Guardian : UI_Tutorial_Actor {
 		const int evolve_guardian_ref_id = 851021;
