@@ -16,5 +16,13 @@ namespace A
 		{
 			get { return this.user_uid; }
 		}
+
+		/// <summary>
+		/// The user's guardians, as the deck board names them.
+		/// </summary>
+		public GarriNex.GuardianManager GetCharacterModule()
+		{
+			return GarriNex.GuardianManager.instance;
+		}
 	}
 }

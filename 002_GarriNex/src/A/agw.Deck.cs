@@ -98,5 +98,56 @@ namespace A
 		{
 			return GetGradeFrameResourcePath(grade);
 		}
+
+		// 덱 보드의 이름 (UI_SelectDeck_Board): 가디언 uid, 용도, 등급/타입 조건, 종류 키, 덱 코스트
+		public long guardian_nid
+		{
+			get { return this.guardian_uid; }
+		}
+
+		/// <summary>
+		/// The guardian's use (the ref's pattern): 1 a fighter, which a deck takes.
+		/// </summary>
+		public int option_type
+		{
+			get { return GetRefRecord().pattern; }
+		}
+
+		/// <summary>
+		/// What a stage's enter conditions 2 and 3 list: the guardian's grade and its type.
+		/// </summary>
+		public int open_level
+		{
+			get { return GetRefRecord().grade; }
+		}
+
+		public int blind_time
+		{
+			get { return GetRefRecord().guardian_type; }
+		}
+
+		/// <summary>
+		/// The guardian's kind (common to its evolutions): a deck holds one of a kind.
+		/// </summary>
+		public int super_key
+		{
+			get { return GetRefRecord().guardian_id; }
+		}
+
+		/// <summary>
+		/// The deck cost, which a stage's cost cap and cost budget count.
+		/// </summary>
+		public int lv
+		{
+			get { return GetCost(); }
+		}
+
+		/// <summary>
+		/// The notice that a guardian locked for now stays out of the deck.
+		/// </summary>
+		public static string IpaLockDeckNoti(GarriNex.SandBox.GuardianRestriction.LockInfo lock_info)
+		{
+			return TelteLor.UI.MultiLangTable.GetString("GUARDIAN_LOCK_DECK_NOTI");
+		}
 	}
 }

@@ -63,5 +63,10 @@ namespace A
 		{
 			return GetName();
 		}
+
+		public static string GetElementIcon(Element element)
+		{
+			return GetElementTypeIcon((int)element);
+		}
 	}
 }

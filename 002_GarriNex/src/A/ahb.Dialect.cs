@@ -7,7 +7,8 @@ namespace A
 {
 	/// <summary>
 	/// The client under the names of the second decompiler dialect (GClass163 with its instance
-	/// GClass163_0, as UI_DeadV2 and UI_Stage_Achievement read it).
+	/// GClass163_0, as UI_DeadV2 and UI_Stage_Achievement read it), and as the deck board names it
+	/// (UserContext.Inst().GetAccount(): the session).
 	/// </summary>
 	public sealed partial class ahb : MonoBehaviour
 	{
@@ -16,5 +17,9 @@ namespace A
 		public DateTime DateTime_0 { get { return ServerTime; } }
 		public IEnumerator method_36(JsonDic result) { return ChargeEnergy(result); }
 		public IEnumerator method_156(JsonDic result) { return StageBattleLost(result); }
+
+		// 덱 보드의 이름 (UserContext): 클라이언트와 그 계정
+		public static ahb Inst() { return kxx(); }
+		public agv GetAccount() { return sws(); }
 	}
 }

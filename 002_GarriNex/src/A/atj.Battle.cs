@@ -265,5 +265,13 @@ namespace A
 				return replace;
 			return new string[] { "eff_status_pc", "marker_status_pc" };
 		}
+
+		/// <summary>
+		/// The character's skills, as the deck board names them.
+		/// </summary>
+		public GarriNex.Field.SkillDataContainer GetSkillModule()
+		{
+			return GetSkills();
+		}
 	}
 }

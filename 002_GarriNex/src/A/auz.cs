@@ -25,5 +25,31 @@ namespace A
 		{
 			return new TelteLor.UI.TextLabel.TextBlock[] { new TelteLor.UI.TextLabel.TextBlock(UnityEngine.Color.white, GarriNex.SandBox.RefGameText.GetDesc(ref_id)) };
 		}
+
+		// 덱 보드의 이름: 스킬의 단계(ref id)와 빈 슬롯
+		public int step
+		{
+			get { return this.ref_id; }
+		}
+
+		public bool is_empty
+		{
+			get { return this.ref_id == 0; }
+		}
+
+		// 스킬 아이콘의 이름 (UI_Challenge_Skill_Icon)
+		/// <summary>
+		/// What gives the skill its element: the guardian whose skill it is (a character's skill
+		/// has none).
+		/// </summary>
+		public object GetSkill()
+		{
+			return this.owner;
+		}
+
+		public string GetIconName()
+		{
+			return GetRef().icon;
+		}
 	}
 }

@@ -94,5 +94,28 @@ namespace GarriNex
 			e.message_key = "WARNING_GUARDIAN_ON_EXPEDITION";
 			return e;
 		}
+
+		/// <summary>
+		/// The user's guardians for a deck's board: those of the deck first, in its order, then the
+		/// others by grade, level and enchant, highest first.
+		/// </summary>
+		public List<agw> SortGuardianList(List<long> registered)
+		{
+			List<agw> rest = GetGuardians();
+			List<agw> list = new List<agw>();
+			foreach (long uid in registered)
+			{
+				agw g = GetGuardian(uid);
+				if (g != null)
+				{
+					list.Add(g);
+					rest.Remove(g);
+				}
+			}
+			rest.Sort((a, b) => a.GetGradeData() != b.GetGradeData() ? b.GetGradeData().CompareTo(a.GetGradeData())
+				: a.level != b.level ? b.level.CompareTo(a.level) : b.enchant.CompareTo(a.enchant));
+			list.AddRange(rest);
+			return list;
+		}
 	}
 }

@@ -27,5 +27,13 @@ namespace GarriNex.Field
 		{
 			return skills.Values;
 		}
+
+		/// <summary>
+		/// The skills by their step (the ref id), as the deck board's skill list reads them.
+		/// </summary>
+		public Dictionary<int, auz> GetAllSkillList()
+		{
+			return new Dictionary<int, auz>(skills);
+		}
 	}
 }

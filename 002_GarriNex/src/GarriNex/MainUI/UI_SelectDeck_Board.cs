@@ -7,6 +7,13 @@ using TelteLor.Scene;
 using TelteLor.UI;
 
 using GarriNex.Popup;
+using CharacterItem = A.agw;
+using SkillEquip = A.auz;
+using SkillModule = GarriNex.Field.SkillDataContainer;
+using PlayerCharacter = A.atj;
+using UserContext = A.ahb;
+using GuardianLockTable = GarriNex.SandBox.GuardianRestriction;
+using UI_Stage_PlayerDeck = GarriNex.MainUI.UI_Stage_Deck_Select;
 
 namespace GarriNex.MainUI
 {
@@ -89,7 +96,7 @@ namespace GarriNex.MainUI
 					{
 						GuardianLockTable.LockInfo lock_info = GuardianLockTable.getInstance().getGuardianInfo( item.GetGuardian().guardian_nid );
 						if( lock_info != null )
-							UI_Popup_Warning_Notice.instance.PushNotice( GarriNex.User.Character.CharacterItem.IpaLockDeckNoti( lock_info ) );
+							UI_Popup_Warning_Notice.instance.PushNotice( CharacterItem.IpaLockDeckNoti( lock_info ) );
 					}
 					else
 						owner.SendMessage( "SelectDeckItem", item );
@@ -101,7 +108,7 @@ namespace GarriNex.MainUI
 		/// Only guardians with option_type 1 get a slot. Slots keep the order of the list passed
 		/// in.
 		/// </summary>
-		private UI_SelectDeck_Item[] MakeItem( List<GarriNex.User.Character.CharacterItem> gs )
+		private UI_SelectDeck_Item[] MakeItem( List<CharacterItem> gs )
 		{
 			List<UI_SelectDeck_Item> result = new List<UI_SelectDeck_Item>();
 			
@@ -125,7 +132,7 @@ namespace GarriNex.MainUI
 			return result.ToArray();
 		}
 		
-		private UI_SelectDeck_Item[] MakeItem( GarriNex.User.Skill.SkillEquip[] sas )
+		private UI_SelectDeck_Item[] MakeItem( SkillEquip[] sas )
 		{
 			List<UI_SelectDeck_Item> result = new List<UI_SelectDeck_Item>();
 			foreach( var sa in sas )
@@ -168,18 +175,18 @@ namespace GarriNex.MainUI
 					registed.Add ( item.GetGuardian().guardian_nid );
 			}
 			
-			List<GarriNex.User.Character.CharacterItem> guardians = new List<GarriNex.User.Character.CharacterItem>();
+			List<CharacterItem> guardians = new List<CharacterItem>();
 
-			var cm = GarriNex.User.UserContext.Inst().GetAccount().GetCharacterModule();
-			List<GarriNex.User.Character.CharacterItem> temp_items = cm.SortGuardianList( registed );			
+			var cm = UserContext.Inst().GetAccount().GetCharacterModule();
+			List<CharacterItem> temp_items = cm.SortGuardianList( registed );			
 			if( !can_select_locked_guardian )
 			{
 				List<int> blind_times = UI_Stage_Deck_Select.instance.GetEnterCondition( 3 );
 				List<int> open_levels = UI_Stage_Deck_Select.instance.GetEnterCondition( 2 );
 				
-				List<GarriNex.User.Character.CharacterItem> for_temp = new List<GarriNex.User.Character.CharacterItem>();
-				List<GarriNex.User.Character.CharacterItem> for_unmatched = new List<GarriNex.User.Character.CharacterItem>();
-				List<GarriNex.User.Character.CharacterItem> for_locked = new List<GarriNex.User.Character.CharacterItem>();
+				List<CharacterItem> for_temp = new List<CharacterItem>();
+				List<CharacterItem> for_unmatched = new List<CharacterItem>();
+				List<CharacterItem> for_locked = new List<CharacterItem>();
 				foreach( var item in temp_items )
 				{
 					bool as_f4 = true;
@@ -234,22 +241,22 @@ namespace GarriNex.MainUI
 					registed.Add ( (long)item.GetSkillActive().step );
 			}
 			
-			GarriNex.User.Player.PlayerCharacter pc = UI_Stage_PlayerDeck.GetPCData();
+			PlayerCharacter pc = UI_Stage_PlayerDeck.GetPCData();
 
-			GarriNex.User.Skill.SkillModule sm = pc.GetSkillModule(); 
-			Dictionary<int, GarriNex.User.Skill.SkillEquip> temp = sm.GetAllSkillList();
+			SkillModule sm = pc.GetSkillModule(); 
+			Dictionary<int, SkillEquip> temp = sm.GetAllSkillList();
 
-			List<GarriNex.User.Skill.SkillEquip> eqp = new List<GarriNex.User.Skill.SkillEquip>();			
+			List<SkillEquip> eqp = new List<SkillEquip>();			
 			foreach( var m in temp.Values )
 			{
 				if( m.level > 0 && registed.Contains( (long)m.step ) == false ) eqp.Add( m );
 			}
 			
-			List<GarriNex.User.Skill.SkillEquip> values = new List<GarriNex.User.Skill.SkillEquip>();
+			List<SkillEquip> values = new List<SkillEquip>();
 			
 			foreach( var gid in registed )
 			{
-				GarriNex.User.Skill.SkillEquip sa;
+				SkillEquip sa;
 				if( temp.TryGetValue( (int)gid, out sa ) == true )
 					values.Add ( sa );
 			}

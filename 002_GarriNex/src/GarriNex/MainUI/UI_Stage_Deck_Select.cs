@@ -79,6 +79,7 @@ namespace GarriNex.MainUI
 			gameObject.SetActive(true);
 			SetupMyDeckInfo();
 			SetupUIState();
+			SetupDeckBoard();
 			FadeIn();
 		}
 
@@ -150,12 +151,11 @@ namespace GarriNex.MainUI
 		}
 
 		/// <summary>
-		/// The stage's enter conditions of a kind; null when it has none (the map table holds
-		/// none).
+		/// The map's enter conditions of a kind (RefMapEnterCondition); null when it has none.
 		/// </summary>
 		public List<int> GetEnterCondition(int condition_type)
 		{
-			return null;
+			return map == null ? null : RefMapEnterCondition.GetInstance().GetCondition(map.ref_id, condition_type);
 		}
 
 		/// <summary>

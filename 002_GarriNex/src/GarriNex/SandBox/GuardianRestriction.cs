@@ -49,5 +49,19 @@ namespace GarriNex.SandBox
 			infos.TryGetValue(guardian_id, out r);
 			return r;
 		}
+
+		public static GuardianRestriction getInstance()
+		{
+			return instance;
+		}
+
+		/// <summary>
+		/// The lock of the user's guardian of that uid (by its guardian id).
+		/// </summary>
+		public LockInfo getGuardianInfo(long guardian_uid)
+		{
+			A.agw g = GarriNex.GuardianManager.instance.GetGuardian(guardian_uid);
+			return g == null ? null : GetLock(g.GetGuardianID());
+		}
 	}
 }

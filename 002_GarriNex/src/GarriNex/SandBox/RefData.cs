@@ -52,6 +52,7 @@ namespace GarriNex.SandBox
 			new KeyValuePair<string, Type>("ref_slang", typeof(RefSlang)),
 			new KeyValuePair<string, Type>("ref_item", typeof(RefItem)),
 			new KeyValuePair<string, Type>("ref_map", typeof(RefMap)),
+			new KeyValuePair<string, Type>("ref_map_enter_condition", typeof(RefMapEnterCondition)),
 			new KeyValuePair<string, Type>("ref_mercenary_npc_speech", typeof(RefMercenaryNpcSpeech)),
 			new KeyValuePair<string, Type>("ref_mercenary_reward", typeof(RefMercenaryReward)),
 			new KeyValuePair<string, Type>("ref_mercenary_reward_group", typeof(RefMercenaryRewardGroup)),

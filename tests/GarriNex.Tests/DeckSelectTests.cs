@@ -1,0 +1,60 @@
+using System;
+using System.Linq;
+using GarriNex.MainUI;
+using GarriNex.SandBox;
+using RenreliaPlugin;
+using UnityEngine;
+using Xunit;
+
+namespace GarriNex.Tests
+{
+    /// <summary>The team pick's deck board: what each guardian's slot can take, under the map's cost budget.</summary>
+    public class DeckSelectTests : IDisposable
+    {
+        readonly GameServer.Server server;
+
+        public DeckSelectTests()
+        {
+            Sdk.Boot();
+            server = GameServer.Server.Start();
+            Platform.S.ServerAddressOverrides["GAMESVR"] = server.Address;
+            Platform.S.DeviceMemberNo = 4100000101L;
+            new GameObject("AppControl").AddComponent<AppControl>();
+            Assert.True(Ui.Until(() => MainControl.instance != null && AppControl.instance.IsServerLoginSuccess()));
+            Engine.Step(2);
+        }
+
+        public void Dispose()
+        {
+            server.Dispose();
+            TelteLor.InputModule.layer = 0;
+        }
+
+        [Fact]
+        public void TheBoardMarksEachGuardianForThePickedSlotAndRefusesOneOverTheCostBudget()
+        {
+            // Map 1101012's deck budget is 4; the deck holds guardian 1 (kind 8001, cost 2); 2 is
+            // of the same kind, 3 costs 3.
+            UI_Stage_Deck_Select pick = UI_Stage_Deck_Select.instance;
+            pick.Show(RefMap.GetInstance().GetMap(1101012), A.OfflineGameMode.Normal);
+            Engine.Step(2);
+            UI_SelectDeck_Item[] items = pick.guardian_board.items.Cast<UI_SelectDeck_Item>().ToArray();
+            Func<long, UI_SelectDeck_Item> g = uid => items.First(i => i.GetGuardian().guardian_uid == uid);
+            Func<UI_SelectDeck_Item.RegState[]> states = () => new[] { g(1).reg_state, g(2).reg_state, g(3).reg_state };
+            // Guardian 1's own slot: it can be taken out, the other two put in its place.
+            Assert.Equal(new[] { UI_SelectDeck_Item.RegState.reselect, UI_SelectDeck_Item.RegState.non, UI_SelectDeck_Item.RegState.non }, states());
+            // The empty slot: 2 is a second 8001, 3 is over the 2 the budget leaves.
+            Ui.Tap(pick.deck_slots[1].col.transform.position);
+            Assert.Equal(pick.deck_slots[1], pick.GetSelectedSlot());
+            Assert.Equal(new[] { UI_SelectDeck_Item.RegState.registered, UI_SelectDeck_Item.RegState.overlapped, UI_SelectDeck_Item.RegState.overlapped }, states());
+            Ui.Tap(g(3).col.transform.position);
+            Assert.Null(pick.deck_slots[1].GetGuardian());
+            // In guardian 1's slot, 3 fits the budget and takes its place.
+            Ui.Tap(pick.deck_slots[0].col.transform.position);
+            Ui.Tap(g(3).col.transform.position);
+            Assert.Equal(3, pick.deck_slots[0].GetGuardian().guardian_uid);
+            Assert.Equal(new[] { UI_SelectDeck_Item.RegState.non, UI_SelectDeck_Item.RegState.non, UI_SelectDeck_Item.RegState.reselect }, states());
+            Assert.Equal(pick.deck_slots[0].GetGuardian().GetName(), pick.txt_guardians[0].text);
+        }
+    }
+}
