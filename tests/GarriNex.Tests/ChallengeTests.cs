@@ -95,5 +95,25 @@ namespace GarriNex.Tests
             Assert.True(Ui.Until(() => !raid.gameObject.activeSelf));
             Assert.Equal(1401011, Me.RaidMap);
         }
+
+        [Fact]
+        public void TheRankingsRewardButtonsShowTheWeeklyBandsAndTheUsersOwn()
+        {
+            BgManager.instance.MoveToTarget(SectionPos.Sky);
+            Engine.Step(30);
+            Tap(BgManager.instance.col_new_challenge);
+            UI_NewChallenge_Ranking ranking = UI_NewChallenge.instance.challenge_ranking;
+            Assert.True(Ui.Until(() => ranking.gameObject.activeSelf && !ranking.IsUpdatingState()));
+            // The user is 3rd: the band of ranks 2 to 3, 30 cash.
+            Tap(ranking.btn_my_reward);
+            UI_Challenge_Reward mine = UI_Challenge_Reward.instance;
+            Assert.True(Ui.Until(() => mine.gameObject.activeSelf));
+            Assert.Equal((TelteLor.UI.MultiLangTable.GetString("CHALLENGE_REWARD_REWARD_RANKING_2", 2, 3), "30"), (mine.my_challenge_reward.txt_rank.text, mine.my_challenge_reward.txt_reward.text));
+            Tap(mine.btn_close);
+            Tap(ranking.btn_reward);
+            UI_Challenge_Reward_Info table = UI_Challenge_Reward_Info.instance;
+            Assert.True(Ui.Until(() => table.gameObject.activeSelf));
+            Assert.Equal(new[] { "50", "30", "10" }, table.challenge_rows.Select(r => r.txt_reward.text));
+        }
     }
 }

@@ -68,5 +68,13 @@ namespace A
 		{
 			return "ui/icon/item_" + ref_item.ref_id;
 		}
+
+		/// <summary>
+		/// The base under an item's icon: its grade's frame (the reward rows' ItemGradeHelper).
+		/// </summary>
+		public static string GetGradeBaseTexture(int grade)
+		{
+			return GetGradeFrameResourcePath(grade);
+		}
 	}
 }

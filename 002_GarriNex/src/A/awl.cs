@@ -148,5 +148,25 @@ namespace A
 			public int rzn;
 			public double rzo;
 		}
+
+		/// <summary>
+		/// A band of the weekly ranking rewards (RefNewChallengeModeWeeklyReward), as the reward
+		/// rows read it.
+		/// </summary>
+		public sealed class RankReward
+		{
+			private RefNewChallengeModeWeeklyReward.RefNewChallengeModeWeeklyReward_Record record;
+
+			public RankReward(RefNewChallengeModeWeeklyReward.RefNewChallengeModeWeeklyReward_Record record)
+			{
+				this.record = record;
+			}
+
+			public int GetRankType() { return this.record.rank_type; }
+			public int GetRankMin() { return this.record.rank_min; }
+			public int GetRankMax() { return this.record.rank_max; }
+			public int GetRewardType() { return this.record.reward_type; }
+			public int GetRewardAmount() { return this.record.reward_param1; }
+		}
 	}
 }

@@ -8,7 +8,8 @@ namespace GarriNex.MainUI
 {
 	/// <summary>
 	/// The user's own rewards of the season (the lobby's badge counts them): for PvP, the band
-	/// of the user's rank or top rate and that of the battles joined (UI_PvP.GetMyRewardList).
+	/// of the user's rank or top rate and that of the battles joined (UI_PvP.GetMyRewardList); for
+	/// the challenge, the weekly reward band of the user's rank in its row.
 	/// The reward rows draw their currency icons from reward_icon.
 	/// </summary>
 	public class UI_Challenge_Reward : PopupPanel
@@ -24,6 +25,7 @@ namespace GarriNex.MainUI
 		public Texture[] reward_icon;
 		public TextLabel[] txt_ranks;
 		public TextLabel[] txt_rewards;
+		public UI_Challenge_Reward_Item my_challenge_reward;
 		public ButtonControl btn_close;
 
 		public static UI_Challenge_Reward instance
@@ -56,6 +58,16 @@ namespace GarriNex.MainUI
 				list = UI_PvP.instance.GetMyRewardList();
 			}
 			UI_Challenge_Reward_Info.SetRows(list, txt_ranks, txt_rewards);
+			RefNewChallengeModeWeeklyReward.RefNewChallengeModeWeeklyReward_Record band = null;
+			if (type == RewardType.Challenge)
+			{
+				band = RefNewChallengeModeWeeklyReward.GetInstance().GetRankReward(A.ahb.kxx().sws().GetChallengeData().rzb());
+			}
+			my_challenge_reward.gameObject.SetActive(band != null);
+			if (band != null)
+			{
+				my_challenge_reward.Setup(new A.awl.RankReward(band));
+			}
 
 			if (!gameObject.activeSelf)
 			{

@@ -9,7 +9,8 @@ namespace GarriNex.MainUI
 	/// <summary>
 	/// The season's reward table: each row a band (a rank range, a top rate range, or a number of
 	/// battles joined) and what it gives (an amount of a currency, or an item and its count).
-	/// The PvP table is RefPvpReward's.
+	/// The PvP table is RefPvpReward's; the challenge's, its weekly ranking rewards, goes in the
+	/// reward rows (RefNewChallengeModeWeeklyReward).
 	/// </summary>
 	public class UI_Challenge_Reward_Info : PopupPanel
 	{
@@ -23,6 +24,7 @@ namespace GarriNex.MainUI
 
 		public TextLabel[] txt_ranks;
 		public TextLabel[] txt_rewards;
+		public UI_Challenge_Reward_Item[] challenge_rows;
 		public ButtonControl btn_close;
 
 		public static UI_Challenge_Reward_Info instance
@@ -60,6 +62,13 @@ namespace GarriNex.MainUI
 				list.AddRange(RefPvpReward.GetInstance().GetRewardList(RefPvpReward.RankType.JoinCount));
 			}
 			SetRows(list, txt_ranks, txt_rewards);
+			List<int> weekly = type == RewardType.Challenge ? RefNewChallengeModeWeeklyReward.GetInstance().GetRefIds() : new List<int>();
+			for (int i = 0; i < challenge_rows.Length; i++)
+			{
+				challenge_rows[i].gameObject.SetActive(i < weekly.Count);
+				if (i < weekly.Count)
+					challenge_rows[i].Setup_NewChallenge(weekly[i]);
+			}
 
 			if (!gameObject.activeSelf)
 			{

@@ -5,6 +5,9 @@ namespace GarriNex.MainUI
     using TelteLor.UI;
     using GarriNex.SandBox;
     using UnityEngine;
+    using ChallengeModeData = A.awl;
+    using ItemTable = GarriNex.SandBox.RefItem;
+    using ItemGradeHelper = A.agq;
 
     /// <summary>
     /// One row of the challenge reward list. Each Setup overload fills the rank text and the reward
@@ -77,7 +80,7 @@ namespace GarriNex.MainUI
 
         public void Setup(RefPvpReward.RefPvpReward_Record rprr)
         {
-            ItemTable.ItemRecord item;
+            ItemTable.RefItem_Record item;
             switch (rprr.rank_type)
             {
                 case 1:

@@ -57,6 +57,7 @@ namespace GarriNex.SandBox
 			new KeyValuePair<string, Type>("ref_mercenary_reward", typeof(RefMercenaryReward)),
 			new KeyValuePair<string, Type>("ref_mercenary_reward_group", typeof(RefMercenaryRewardGroup)),
 			new KeyValuePair<string, Type>("ref_mercenary_reward_group_client", typeof(RefMercenaryRewardGroupClient)),
+			new KeyValuePair<string, Type>("ref_new_challenge_mode_weekly_reward", typeof(RefNewChallengeModeWeeklyReward)),
 			new KeyValuePair<string, Type>("ref_new_pvp_season_rank_reward", typeof(RefNewPvpSeasonRankReward)),
 			new KeyValuePair<string, Type>("ref_pvp_reward", typeof(RefPvpReward)),
 			new KeyValuePair<string, Type>("ref_purchase_info", typeof(RefPurchaseInfo)),

@@ -32,6 +32,11 @@ namespace GarriNex.SandBox
 			return record;
 		}
 
+		public static RefItem_Record Find(int ref_id)
+		{
+			return GetItem(ref_id);
+		}
+
 		/// <summary>
 		/// Logs an error and returns null for an unknown id.
 		/// </summary>
@@ -76,6 +81,9 @@ namespace GarriNex.SandBox
 			public int ria { get { return item_type; } }
 			public int rig { get { return use_level; } }
 			public int rib { get { return tier; } }
+			// 보상 목록의 이름 (ItemTable): 이름의 게임 텍스트, 아이콘
+			public int name_id { get { return ref_id; } }
+			public string icon { get { return "ui/icon/icon_item_" + ref_id; } }
 		}
 	}
 }
