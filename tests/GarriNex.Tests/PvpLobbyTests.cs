@@ -64,5 +64,20 @@ namespace GarriNex.Tests
             Assert.Equal(MultiLangTable.GetString("CHALLENGE_REWARD_REWARD_JOIN_COUNT", 10), UI_Challenge_Reward.instance.txt_ranks[1].text);
             Assert.Equal(("300", "30"), (UI_Challenge_Reward.instance.txt_rewards[0].text, UI_Challenge_Reward.instance.txt_rewards[1].text));
         }
+
+        [Fact]
+        public void FromTheLobbyTheReadyScreenShowsBothSidesBeforeTheArena()
+        {
+            UI_PvP.instance.Show();
+            Engine.Step(60);
+            Ui.Tap(UI_PvP.instance.btn_start_battle.transform.position);
+            Assert.True(Ui.Until(() => UI_Stage_Deck_Select.instance.gameObject.activeSelf));
+            Ui.Tap(UI_Stage_Deck_Select.instance.btn_start.transform.position);
+            UI_PvP_Ready ready = UI_PvP_Ready.instance;
+            Assert.True(Ui.Until(() => ready.txt_opponent_name.text == "Bora"));
+            Assert.Equal("Areum", ready.txt_my_pc_name.text);
+            Assert.Equal("guardian_800001(Clone)", ready.my_leader_pos.GetChild(0).name);
+            Assert.True(Ui.Until(() => Field.FieldControl.instance != null));
+        }
     }
 }

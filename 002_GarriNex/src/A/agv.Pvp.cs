@@ -10,5 +10,13 @@ namespace A
 		{
 			return DS.GameServer.GetInstance().GetMyInfo().GetArena();
 		}
+
+		/// <summary>
+		/// The character being played, as the PvP ready screen names it.
+		/// </summary>
+		public atj char_datas
+		{
+			get { return svf(); }
+		}
 	}
 }

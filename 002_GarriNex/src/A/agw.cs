@@ -41,6 +41,11 @@ namespace A
 			return GarriNex.SandBox.RefGameText.GetName(this.ref_id);
 		}
 
+		public string name
+		{
+			get { return GetName(); }
+		}
+
 		/// <summary>
 		/// The frame of a guardian type (its type group).
 		/// </summary>

@@ -360,5 +360,16 @@ namespace A
 		{
 			return this.String_2;
 		}
+
+		// 대전 준비 화면의 이름 (UI_PvP_Ready): 캐릭터 슬롯, 이름
+		public int pc_slot
+		{
+			get { return this.pc_uid; }
+		}
+
+		public string char_name_kr
+		{
+			get { return GetNickname(); }
+		}
 	}
 }

@@ -5,7 +5,7 @@ namespace GarriNex
 {
 	/// <summary>
 	/// The PvP ranking screen's name for the game server client (A.ahb): a page of the PvP
-	/// ranking, kept in PvpRanking.
+	/// ranking, kept in PvpRanking; the user (the session).
 	/// </summary>
 	public class UserClientCore
 	{
@@ -20,6 +20,11 @@ namespace GarriNex
 				}
 				return _instance;
 			}
+		}
+
+		public A.agv user
+		{
+			get { return A.ahb.kxx().sws(); }
 		}
 
 		/// <summary>

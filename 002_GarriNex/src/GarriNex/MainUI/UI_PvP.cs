@@ -29,6 +29,8 @@ namespace GarriNex.MainUI
 						MainUI_AttachData.AttachToCamera( _instance );
 						o.SetActive( true );
 						_instance.SendMessage("InitSingleton");	
+						// The ready screen, a child of the lobby's view, sets its instance there too.
+						_instance.ready.SendMessage("InitSingleton");
 					}
 				}
 

@@ -9,6 +9,11 @@ namespace GarriNex.MainUI
     using GarriNex.SandBox;
     using GarriNex.SNS;
     using UnityEngine;
+    using CharModel = GarriNex.PCModel;
+    using pcdata = A.atj;
+    using GuardianModel = UnityEngine.GameObject;
+    using GuardianData = A.agw;
+    using DataBaseBase = GarriNex.MainUI.UI_PvP;
     public partial class UI_PvP_Ready : PopupPanel
     {
         public static UI_PvP_Ready instance;

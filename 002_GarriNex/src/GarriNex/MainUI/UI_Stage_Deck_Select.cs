@@ -190,7 +190,7 @@ namespace GarriNex.MainUI
 
 		/// <summary>
 		/// The opponent is matched (the one named, or the server's pick); the lobby keeps it for
-		/// the field, and the arena is entered with the deck.
+		/// the field, its ready screen shows both sides, and the arena is entered with the deck.
 		/// </summary>
 		IEnumerator StartPvp()
 		{
@@ -205,6 +205,12 @@ namespace GarriNex.MainUI
 			}
 			GarriNex.Field.AVA_PVPGateway gateway = new GarriNex.Field.AVA_PVPGateway(json.GetDic("opponent"));
 			UI_PvP.instance.SetNextGateway(gateway);
+			if (UI_PvP.IsVisible())
+			{
+				// The lobby's ready screen shows the two sides before the arena.
+				yield return StartCoroutine(UI_PvP_Ready.instance.Show(gateway.pc));
+				UI_PvP_Ready.instance.Hide();
+			}
 			Hide();
 			if (UI_PvP.IsVisible())
 			{
