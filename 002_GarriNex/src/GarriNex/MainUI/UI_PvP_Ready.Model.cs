@@ -4,7 +4,6 @@ using UnityEngine;
 using A;
 using CharModel = GarriNex.PCModel;
 using pcdata = A.atj;
-using GuardianModel = UnityEngine.GameObject;
 
 namespace GarriNex.MainUI
 {
@@ -47,8 +46,8 @@ namespace GarriNex.MainUI
 			GuardianModel leader_model = null;
 			if (leader != null)
 			{
-				leader_model = (GuardianModel)Instantiate(Resources.Load("model/guardian_" + leader.ref_id, typeof(GameObject)));
-				leader_model.SetActive(true);
+				leader_model = ((GameObject)Instantiate(Resources.Load("model/guardian_" + leader.ref_id, typeof(GameObject)))).AddComponent<GuardianModel>();
+				leader_model.gameObject.SetActive(true);
 				leader_model.transform.SetParent(is_mine ? my_leader_pos : oppo_leader_pos, false);
 			}
 
@@ -74,7 +73,7 @@ namespace GarriNex.MainUI
 			}
 			if (leader != null)
 			{
-				Destroy(leader);
+				Destroy(leader.gameObject);
 				leader = null;
 			}
 		}

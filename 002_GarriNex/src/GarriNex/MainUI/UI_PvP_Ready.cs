@@ -11,7 +11,6 @@ namespace GarriNex.MainUI
     using UnityEngine;
     using CharModel = GarriNex.PCModel;
     using pcdata = A.atj;
-    using GuardianModel = UnityEngine.GameObject;
     using GuardianData = A.agw;
     using DataBaseBase = GarriNex.MainUI.UI_PvP;
     public partial class UI_PvP_Ready : PopupPanel
