@@ -117,7 +117,16 @@ namespace GameServer
         /// </summary>
         public JsonObject get_pvp_info_req(Call c)
         {
-            Account me = c.Me;
+            return new JsonObject
+            {
+                ["arena"] = Arena(c.Me),
+                ["game_config"] = s.Rules["pvp"]["game_config"].DeepClone(),
+                ["server_time"] = State.Time(s.Now)
+            };
+        }
+
+        JsonObject Arena(Account me)
+        {
             JsonObject rule = s.Rules["pvp"].AsObject();
             List<Account> ranking = PvpRanking();
             int rank = ranking.IndexOf(me) + 1;
@@ -129,11 +138,63 @@ namespace GameServer
             for (; reset <= s.Now; season++) reset = reset.AddDays((int)rule["reset_days"]);
             arena["next_reset_time"] = State.Time(reset);
             arena["season"] = season;
+            return arena;
+        }
+
+        /// <summary>
+        /// A PvP battle's end against the opponent it started against: a win adds the rule's
+        /// win_point and counts a win in a row, a loss takes lose_point (not below 0) and ends
+        /// the row; the answer is the arena record with its new rank.
+        /// </summary>
+        public JsonObject end_pvp_battle_req(Call c)
+        {
+            Account me = c.Me;
+            if (!s.Accounts.TryGetValue(c.Str("opponent_account_id") + ":" + c.Str("opponent_account_type"), out Account opponent) || !opponent.PvpAttackers.Contains(me.Key)) throw new Fail("battle not started");
+            JsonObject rule = s.Rules["pvp"].AsObject();
+            JsonObject pvp = Pvp(me);
+            if (c.Int("won") != 0)
+            {
+                pvp["point"] = (int)pvp["point"] + (int)rule["win_point"];
+                pvp["win"] = (int)pvp["win"] + 1;
+                pvp["successive"] = (int)pvp["successive"] + 1;
+            }
+            else
+            {
+                pvp["point"] = Math.Max(0, (int)pvp["point"] - (int)rule["lose_point"]);
+                pvp["lose"] = (int)pvp["lose"] + 1;
+                pvp["successive"] = 0;
+            }
+            return new JsonObject { ["arena"] = Arena(me) };
+        }
+
+        /// <summary>
+        /// A rival battle's end against the rival of a bucket slot: a win marks the slot beaten
+        /// (the sponsor's level counts it) and pays the reward of the band (mercenary.rewards)
+        /// of the rival's level: the last whose base_level is at or below it.
+        /// </summary>
+        public JsonObject end_mercenary_battle_req(Call c)
+        {
+            Account me = c.Me;
+            JsonObject slot = me.MercenaryBucket.Select(n => n.AsObject()).FirstOrDefault(o => (int)o["slot_id"] == c.Int("slot_id"));
+            if (slot == null || (string)slot["snapshot_data"] == "" || (int)slot["is_victory"] != 0) throw new Fail("no such rival");
+            JsonObject reward = new JsonObject { ["gold"] = 0, ["cash"] = 0 };
+            if (c.Int("won") != 0)
+            {
+                slot["is_victory"] = 1;
+                foreach (JsonNode band in s.Rules["mercenary"]["rewards"].AsArray())
+                {
+                    if ((int)band["base_level"] <= (int)slot["opponent_level"]) reward = new JsonObject { ["gold"] = (int?)band["gold"] ?? 0, ["cash"] = (int?)band["cash"] ?? 0 };
+                }
+                me.Gold += (int)reward["gold"];
+                me.Cash += (int)reward["cash"];
+            }
             return new JsonObject
             {
-                ["arena"] = arena,
-                ["game_config"] = rule["game_config"].DeepClone(),
-                ["server_time"] = State.Time(s.Now)
+                ["reward"] = reward,
+                ["gold"] = me.Gold,
+                ["cash"] = me.Cash,
+                ["opponents"] = me.MercenaryBucket.DeepClone(),
+                ["mercenary"] = new JsonObject { ["npcid"] = (int)s.Rules["mercenary"]["sponsor_npc"], ["level"] = me.MercenaryBucket.Count(o => (int)o["is_victory"] != 0) }
             };
         }
 
@@ -169,22 +230,27 @@ namespace GameServer
         /// <summary>
         /// A PvP battle starts against the matched opponent (an account with a character): the
         /// character pays the game_config's pvp_rp_to_match ("not enough rp") and the season's
-        /// battles count one more.
+        /// battles count one more. A rival of the bucket (a snapshot, named by no account) only
+        /// costs the rp.
         /// </summary>
         public JsonObject start_pvp_battle_req(Call c)
         {
             Account me = c.Me;
             Pc pc = me.FindPc(c.Int("pc_uid"));
-            if (!s.Accounts.TryGetValue(c.Str("opponent_account_id") + ":" + c.Str("opponent_account_type"), out Account opponent) || opponent == me || opponent.Pcs.Count == 0) throw new Fail("no such opponent");
+            Account opponent = null;
+            if (c.Str("opponent_account_id") != "" && (!s.Accounts.TryGetValue(c.Str("opponent_account_id") + ":" + c.Str("opponent_account_type"), out opponent) || opponent == me || opponent.Pcs.Count == 0)) throw new Fail("no such opponent");
             int cost = (int)s.Rules["pvp"]["game_config"]["pvp_rp_to_match"];
             pc.Recharge(s);
             if (pc["rp"] < cost) throw new Fail("not enough rp");
             if (pc["rp"] >= pc["max_rp"]) pc.LastRpCharged = s.Now;
             pc["rp"] -= cost;
             JsonObject pvp = Pvp(me);
-            pvp["battle_count"] = (int)pvp["battle_count"] + 1;
-            opponent.PvpAttackers.Remove(me.Key);
-            opponent.PvpAttackers.Add(me.Key);
+            if (opponent != null)
+            {
+                pvp["battle_count"] = (int)pvp["battle_count"] + 1;
+                opponent.PvpAttackers.Remove(me.Key);
+                opponent.PvpAttackers.Add(me.Key);
+            }
             return new JsonObject
             {
                 ["rp_info"] = new JsonObject { ["rp"] = pc["rp"], ["last_rp_charged_time"] = State.Time(pc.LastRpCharged) },

@@ -50,6 +50,32 @@ namespace GarriNex.Tests
         }
 
         [Fact]
+        public void ABattleFromTheLobbyIsFoughtOnTheFieldAndItsWinRaisesTheRankBackInTheLobby()
+        {
+            UI_PvP.instance.Show();
+            // The lobby's record and ranking loaded: its layer takes taps again.
+            Assert.True(Ui.Until(() => UI_PvP.instance.txt_rank.text == "2" && TelteLor.InputModule.layer == UI_PvP.instance.btn_start_battle.input_layer));
+            Ui.Tap(UI_PvP.instance.btn_start_battle.transform.position);
+            Engine.Step(20);
+            Ui.Tap(UI_Stage_Deck_Select.instance.btn_start.transform.position);
+            Assert.True(Ui.Until(() => Field.FieldControl.instance != null));
+            // Bora, the first, falls to 1210 points: the win's 30 put the user (1200) first.
+            server.State.Accounts["4100000102:android"].Pvp["point"] = 1210;
+            Assert.True(Ui.Until(() =>
+            {
+                if (Field.FieldControl.instance != null && Field.FieldControl.instance.GetStep() == Field.FieldControl.Step.SelectSkill)
+                {
+                    Field.FieldControl.instance.GetOpponentPC().char_data.cur_hp = 1;
+                    Ui.Tap(Field.UI_SelectSkill.instance.pc_icons[0].transform.position);
+                    Engine.Step(20);
+                }
+                return Field.FieldControl.instance == null && UI_PvP.IsVisible() && UI_PvP.instance.txt_rank.text == "1";
+            }, 120000));
+            Assert.Equal((1230, 13, 4), ((int)server.State.Accounts["4100000101:android"].Pvp["point"], (int)server.State.Accounts["4100000101:android"].Pvp["win"], (int)server.State.Accounts["4100000101:android"].Pvp["successive"]));
+            Assert.Equal(MultiLangTable.GetString("PVP_WIN_LOSE", "13", "5"), UI_PvP.instance.txt_win.text);
+        }
+
+        [Fact]
         public void ARankersDeckAndTheUsersRewardsShowTheServersRecords()
         {
             UI_PvP pvp = UI_PvP.instance;

@@ -49,15 +49,37 @@ namespace GarriNex.Tests
             Assert.Equal(("Lv.4", MultiLangTable.GetString("RIVAL_MATCHED_PC_NAME_BASE", "용병 리나")), (rows[0].txt_level.text, rows[1].txt_name.text));
             Assert.Equal(MultiLangTable.GetString("MERCENARY_WAIT_FOR_ENEMY"), rows[4].txt_name.text);
 
-            // A rival's row opens its deck; the pick for that rival (its challenge button's call) starts a battle in the arena against it.
-            Tap(rows[2]);
-            Assert.True(rows[2].desc.gameObject.activeSelf);
-            UI_Stage_Deck_Select pick = UI_Stage_Deck_Select.instance;
-            pick.ShowRivalBattle(CD_PVP_RULE.Mercenary, rows[2].Data);
-            Tap(pick.btn_start);
+            // A rival's row opens its deck, whose challenge button opens the pick for that rival; its start enters the arena against it.
+            Engine.Step(20);
+            Tap(rows[0]);
+            Assert.True(rows[0].desc.gameObject.activeSelf);
+            Tap(rows[0].desc.btn_challenge);
+            Engine.Step(20);
+            Tap(UI_Stage_Deck_Select.instance.btn_start);
             Assert.True(Ui.Until(() => Field.FieldControl.instance != null));
             A.ass context = A.ahb.kxx().sws().kcs();
-            Assert.Equal((rows[2].Data, rows[2].Data.pc_data, 1501011), (context.jod.mercenary_opponent, context.jnt, context.jnn.ref_id));
+            Assert.Equal((rows[0].Data, rows[0].Data.pc_data, 1501011), (context.jod.mercenary_opponent, context.jnt, context.jnn.ref_id));
+
+            // Won (the rival's character left at 1 hp): Chan's level 4 pays the band of level 1, 1000 gold, which the rival result shows.
+            int gold = server.State.Accounts["4100000101:android"].Gold;
+            Assert.True(Ui.Until(() =>
+            {
+                if (Field.FieldControl.instance.GetStep() == Field.FieldControl.Step.SelectSkill)
+                {
+                    Field.FieldControl.instance.GetOpponentPC().char_data.cur_hp = 1;
+                    Tap(Field.UI_SelectSkill.instance.pc_icons[0]);
+                    Engine.Step(20);
+                }
+                return Field.UI_BattleResult_Rival.instance != null && Field.UI_BattleResult_Rival.instance.CurrentStep == Field.UI_BattleResult_Rival.Step.Control;
+            }, 120000));
+            Assert.Equal((gold + 1000, 1000L), (server.State.Accounts["4100000101:android"].Gold, context.gold));
+            Assert.Equal(MultiLangTable.GetString("BATTLE_RESULT_WIN"), Field.UI_BattleResult_Rival.instance.txt_result_title.text);
+
+            // The Pub's button goes back to the rival screen: the rival beaten, the sponsor's level one up.
+            Tap(Field.UI_BattleResult_Rival.instance.btn_pub);
+            Assert.True(Ui.Until(() => Field.FieldControl.instance == null && UI_Rival.IsShowed() && !UI_Rival.instance.bucket_list.loading.gameObject.activeSelf));
+            Assert.Equal(1, A.ahb.kxx().sws().mercenary.level);
+            Assert.Equal(1, HanoiPhase.instance.GetGameData().GetMercenaryInfo().GetMercenaryBucket()[0].is_victory);
         }
     }
 }

@@ -32,6 +32,23 @@ namespace A
 		}
 
 		/// <summary>
+		/// The PvP battle against the opponent entered ends (won or not): the arena's record
+		/// comes back with the points and rank the server gave.
+		/// </summary>
+		public IEnumerator EndPvpBattle(bool won, JsonDic result)
+		{
+			JsonDic request = new JsonDic();
+			request.Add("opponent_account_id", kxm.kcs().jod.jne);
+			request.Add("opponent_account_type", kxm.kcs().jod.jnf);
+			request.Add("won", won ? 1 : 0);
+			yield return kye("end_pvp_battle_req", request, result);
+			if (result.GetString("result") == "ok")
+			{
+				DS.GameServer.GetInstance().GetMyInfo().GetArena().Parse(result.GetDic("arena"));
+			}
+		}
+
+		/// <summary>
 		/// Enters the arena's map against the opponent matched (gateway) with the character and
 		/// the deck: the battle's sides, the opponent's character, guardians and defence, then the
 		/// field (scene 2). The battle starts on the server once the field is ready (lct).

@@ -1,10 +1,41 @@
+using System.Collections;
 using System.Collections.Generic;
+using TelteLor.MiniJSON;
 using aga = A.OfflineGameMode;
 
 namespace A
 {
 	public sealed partial class ahb
 	{
+		/// <summary>
+		/// The rival battle ends (won or not): a win pays the rival's reward, which the battle's
+		/// result shows (its gold and cash), and the sponsor counts the rival beaten.
+		/// </summary>
+		public IEnumerator EndRivalBattle(bool won, JsonDic result)
+		{
+			ass context = kxm.kcs();
+			JsonDic request = new JsonDic();
+			request.Add("slot_id", (int)context.jod.mercenary_opponent.slot_id);
+			request.Add("won", won ? 1 : 0);
+			yield return kye("end_mercenary_battle_req", request, result);
+			if (result.GetString("result") == "ok")
+			{
+				JsonDic reward = result.GetDic("reward");
+				context.gold = reward.GetLong("gold");
+				context.cash = reward.GetLong("cash");
+				kxm.gold = result.GetInt("gold");
+				kxm.cash = result.GetLong("cash");
+				kxm.mercenary.Parse(result.GetDic("mercenary"));
+				foreach (JsonDic slot in result.GetArray("opponents"))
+				{
+					if (slot.GetInt("slot_id") == context.jod.mercenary_opponent.slot_id)
+					{
+						context.jod.mercenary_opponent.is_victory = (byte)slot.GetInt("is_victory");
+					}
+				}
+			}
+		}
+
 		/// <summary>
 		/// Enters the arena's map against a rival of the bucket with the character and the deck:
 		/// the battle's sides, the rival's character and guardians (its team jni, the rival kept

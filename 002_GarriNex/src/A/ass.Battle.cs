@@ -63,7 +63,7 @@ namespace A
 
 		public agw[] opponent_guardians
 		{
-			get { return opponent_guardian_array; }
+			get { return jnu != null ? jnu : opponent_guardian_array; }
 		}
 
 		public BattleRecord replay_record
@@ -160,6 +160,17 @@ namespace A
 				monsters_hp_full_sum += m.max_hp;
 			}
 			return result;
+		}
+
+		/// <summary>
+		/// A PVP battle's sides as its sequences: 1 the player's record, 2 the opponent's, each
+		/// holding the side's defence (AVH_PVPResultFiled) as the battle fills it.
+		/// </summary>
+		public void BeginPvpRecords()
+		{
+			monster_sequense.Clear();
+			monster_sequense.Add(new ABX_BattleEnemySequence(1, new List<ack> { new ack() }));
+			monster_sequense.Add(new ABX_BattleEnemySequence(2, new List<ack> { new ack() }));
 		}
 
 		/// <summary>

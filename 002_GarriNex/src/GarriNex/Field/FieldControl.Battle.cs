@@ -723,7 +723,11 @@ namespace GarriNex.Field
                 step = Step.EndBattlePVP;
                 battle_won = dead_pc == pvp_opponent_pc;
                 yield return new WaitForSeconds(1f);
-                if (battle_won)
+                if (GetBattleMode() == OfflineGameMode.PVP)
+                {
+                    yield return StartCoroutine(Do_EndBattle_PVP());
+                }
+                else if (battle_won)
                 {
                     yield return StartCoroutine(Do_EndBattle_Win());
                 }
@@ -734,6 +738,44 @@ namespace GarriNex.Field
                 yield break;
             }
             step_end_time = Time.time + 1f;
+        }
+
+        /// <summary>
+        /// A PVP battle's end goes to the server: a rival's pays its reward and shows the rival
+        /// result (its buttons lead on); the arena's gives the points and rank, which the lobby
+        /// shows back at the Pub.
+        /// </summary>
+        protected IEnumerator Do_EndBattle_PVP()
+        {
+            UI_FieldCondition.instance.Hide();
+            UI_SelectSkill.instance.Hide();
+            UI_FieldCondition_OpponentPC.instance_opponent_pc.Hide();
+            SetEndBattleView(true);
+
+            JsonDic result = new JsonDic();
+            if (battle_context.jod.mercenary_opponent != null)
+            {
+                yield return ahb.kxx().EndRivalBattle(battle_won, result);
+            }
+            else
+            {
+                yield return ahb.kxx().EndPvpBattle(battle_won, result);
+            }
+            if (result.GetString("result") != "ok")
+            {
+                UI_Popup.Spawn_InternalError(result.GetString("result"));
+                yield break;
+            }
+
+            if (battle_context.jod.mercenary_opponent != null)
+            {
+                UI_BattleResult.instance.ShowRival();
+            }
+            else
+            {
+                GarriNex.MainUI.UI_Chat.instance.HideChatWnd();
+                EnterToMain.Spawn(first_pass_release_objects, battle_mode_index, SceneChangeHint.MoveToMain_Pub);
+            }
         }
 
         protected IEnumerator _PVP_SpawnGuardians(FieldPC pc)
@@ -794,11 +836,18 @@ namespace GarriNex.Field
             yield return StartCoroutine(SetupFriend(text_id));
         }
 
+        /// <summary>
+        /// The opponent's character; in a live PVP battle also each side's record as a monster
+        /// sequence, and the opponent's defence until its first attack: its default skill.
+        /// </summary>
         private IEnumerator SetupOpponent_PC(string text_id)
         {
             if (battle_context.jnt != null)
             {
                 yield return StartCoroutine(SetupPVPFriendPC(text_id));
+                battle_context.BeginPvpRecords();
+                atj opponent = battle_context.jnt;
+                cur_attack_opponent_skill = opponent.GetSkills().Get(GarriNex.SandBox.SkillConst.GetDefaultSkills()[opponent.GetPCType() - 1]);
             }
             else
             {

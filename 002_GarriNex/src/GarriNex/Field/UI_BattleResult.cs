@@ -18,6 +18,7 @@ namespace GarriNex.Field
 		public TextLabel txt_title;
 		public UI_BattleResult_Normal result_normal;
 		public UI_BattleResult_Challenge result_challenge;
+		public UI_BattleResult_Rival result_rival;
 		public Transform expedition_mark;
 		public Transform new_package_mark;
 		public Transform intruded_mark;
@@ -83,8 +84,29 @@ namespace GarriNex.Field
 			bool challenge = ahb.kxx().sws().kcs().jnk == OfflineGameMode.Challenge;
 			result_normal.gameObject.SetActive(!challenge);
 			result_challenge.gameObject.SetActive(challenge);
+			result_rival.gameObject.SetActive(false);
 			intruded_mark.gameObject.SetActive(intruded == 1);
 			gameObject.SetActive(true);
+			FadeIn();
+		}
+
+		/// <summary>
+		/// A rival battle's result: its own panel (the speeches, the reward box, its buttons to
+		/// the Pub and the town) in place of the stage's and its buttons.
+		/// </summary>
+		public void ShowRival()
+		{
+			result_normal.gameObject.SetActive(false);
+			result_challenge.gameObject.SetActive(false);
+			btn_town.gameObject.SetActive(false);
+			btn_map.gameObject.SetActive(false);
+			btn_retry.gameObject.SetActive(false);
+			intruded_mark.gameObject.SetActive(false);
+			result_rival.gameObject.SetActive(true);
+			// The reward box's slots fly to the result's slots and each tells the rival panel.
+			result_rival.show_box.move_to_param.callback_obj = result_rival.gameObject;
+			gameObject.SetActive(true);
+			result_rival.Setup();
 			FadeIn();
 		}
 

@@ -103,6 +103,13 @@ namespace GarriNex.MainUI
 			if (hint == SceneChangeHint.MoveToMain_Challenge)
 				UI_NewChallenge.instance.Show();
 
+			// 펍의 대전에서 돌아옴: 그 대전의 화면 (라이벌, 또는 PvP 로비)
+			if (hint == SceneChangeHint.MoveToMain_Pub)
+			{
+				UI_SelectPubBattle.instance.SetRedirection(A.ahb.kxx().sws().kcs().jod.mercenary_opponent != null ? UI_SelectPubBattle.Redirect_Mercenary : UI_SelectPubBattle.Redirect_Pvp);
+				UI_SelectPubBattle.instance.Show();
+			}
+
 			// 튜토리얼 (씬 전환이 시작하는 부분)
 			UI_Tutorial.instance.StartTutorial(hint);
 		}

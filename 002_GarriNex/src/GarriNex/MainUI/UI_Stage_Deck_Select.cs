@@ -174,6 +174,10 @@ namespace GarriNex.MainUI
 			if (rival != null)
 			{
 				Hide();
+				if (UI_Rival.IsShowed())
+				{
+					UI_Rival.instance.Hide();
+				}
 				ahb.kxx().EnterRival(rival, new List<agw>(deck), RefMap.GetInstance().GetMap(HanoiPhase.instance.GetGameData().GetMercenaryInfo().map_ref_id));
 				return;
 			}
