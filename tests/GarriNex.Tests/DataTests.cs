@@ -128,6 +128,18 @@ namespace GarriNex.Tests
         }
 
         [Fact]
+        public void TheSponsorsSpeechReadsRoundsUntilAMalformedOneAndRepeatsTheLastUntilItsCount()
+        {
+            global::RivalNpcSpeech.SponsorSpeechData data = new global::RivalNpcSpeech.SponsorSpeechData();
+            data.BuildData(new RefMercenaryNpcSpeech.RefMercenaryNpcSpeech_Record { cycle = 5, count = 4, speech_code = "0:A;1:B,C;x:D;2:E" });
+            Assert.Equal((2, 5), (data.MaxRound, data.max_delay));
+            Assert.Equal(new[] { "B", "C" }, data.GetCurRoundData(1).messages);
+            Assert.Same(data.GetCurRoundData(1), data.GetCurRoundData(3));
+            Assert.Null(data.GetCurRoundData(4));
+            Assert.Contains("not number", errors[0]);
+        }
+
+        [Fact]
         public void PvpSeasonRewardPrefersRankRangesThenTakesTheRateBand()
         {
             RefNewPvpSeasonRankReward t = RefNewPvpSeasonRankReward.GetInstance();

@@ -81,5 +81,27 @@ namespace GarriNex.Tests
             Assert.Equal(1, A.ahb.kxx().sws().mercenary.level);
             Assert.Equal(1, HanoiPhase.instance.GetGameData().GetMercenaryInfo().GetMercenaryBucket()[0].is_victory);
         }
+
+        [Fact]
+        public void TheResetCountdownAtZeroShowsNoWaitAndDrawsTheBucketAgain()
+        {
+            UI_Rival rival = UI_Rival.instance;
+            rival.Show();
+            Assert.True(Ui.Until(() => rival.bucket_list.txt_remain_time.text == MultiLangTable.GetString("RIVAL_RESET_DESC", "01:00:00") || rival.bucket_list.txt_remain_time.text == MultiLangTable.GetString("RIVAL_RESET_DESC", "00:59:59")));
+            GD_MERCENARY_INFO info = HanoiPhase.instance.GetGameData().GetMercenaryInfo();
+            DateTime drawn = info.UpdateTime.GetValue();
+
+            // Two seconds before the reset, a forced reload keeps the bucket and brings the server's clock.
+            server.State.ClockOffset = TimeSpan.FromMinutes(60) - TimeSpan.FromSeconds(2);
+            rival.bucket_list.LoadBucketData(true);
+            bool zero = false;
+            Assert.True(Ui.Until(() =>
+            {
+                zero |= rival.bucket_list.txt_remain_time.text == MultiLangTable.GetString("RIVAL_RESET_DESC", "00:00:00");
+                return info.UpdateTime.GetValue() > drawn;
+            }, 10000));
+            Assert.True(zero);
+            Assert.True(info.UpdateTime.GetValue() >= drawn.AddMinutes(60));
+        }
     }
 }
