@@ -1,5 +1,7 @@
 using System;
 using System.Collections;
+using System.Linq;
+using System.Text.Json.Nodes;
 using GarriNex.MainUI;
 using RenreliaPlugin;
 using TelteLor.MiniJSON;
@@ -73,6 +75,38 @@ namespace GarriNex.Tests
             }, 120000));
             Assert.Equal((1230, 13, 4), ((int)server.State.Accounts["4100000101:android"].Pvp["point"], (int)server.State.Accounts["4100000101:android"].Pvp["win"], (int)server.State.Accounts["4100000101:android"].Pvp["successive"]));
             Assert.Equal(MultiLangTable.GetString("PVP_WIN_LOSE", "13", "5"), UI_PvP.instance.txt_win.text);
+        }
+
+        [Fact]
+        public void TheRankingBoardPagesFiftyRankersAtATimeAndEndsAtRank200()
+        {
+            // 220 more ranked players, 2000 points down, all above the seed's three.
+            JsonObject chan = JsonNode.Parse(System.IO.File.ReadAllText(System.IO.Path.Combine(AppContext.BaseDirectory, "GameServer", "Seed.json")))["accounts"][2].AsObject();
+            for (int i = 0; i < 220; i++)
+            {
+                JsonObject seed = chan.DeepClone().AsObject();
+                seed["account_id"] = "r" + i;
+                seed["user_uid"] = 5000 + i;
+                GameServer.Account a = new GameServer.Account(server.State, seed);
+                a.Pvp = new JsonObject { ["point"] = 2000 - i, ["win"] = 0, ["lose"] = 0, ["successive"] = 0, ["battle_count"] = 0, ["reward"] = 0 };
+                server.State.Accounts[a.Key] = a;
+            }
+            UI_PvP.instance.Show();
+            UI_PvP_Ranking board = UI_PvP.instance.root_ranking;
+            Func<UI_PvP_Ranking_Item[]> rows = () => board.GetComponentsInChildren<UI_PvP_Ranking_Item>().Where(r => r.gameObject.activeSelf).ToArray();
+            Assert.True(Ui.Until(() => rows().Length == 50 && !board.IsUpdating()));
+            Assert.Equal(("1", "50"), (rows()[0].ranking.text, rows()[49].ranking.text));
+            // Scrolled past its end, the board loads the next page from the last rank read; rank 200 ends the list, and it stays.
+            Func<string> span = () => rows()[0].ranking.text + ".." + rows()[rows().Length - 1].ranking.text;
+            foreach (string expected in new[] { "50..99", "99..148", "148..197", "197..200", "197..200" })
+            {
+                Engine.Step(200);
+                Vector3 p = board.clipper.transform.position;
+                Ui.Drag(p, p + Vector3.up * 60, 6);
+                Assert.True(Ui.Until(() => !board.IsUpdating()));
+                Engine.Step(5);
+                Assert.Equal(expected, span());
+            }
         }
 
         [Fact]
