@@ -38,9 +38,14 @@ namespace GameServer
             foreach (long uid in uids) me.Guardians.Remove(me.FindGuardian(uid));
         }
 
+        /// <summary>The guardian, the account's money and guardians, and the playing character's items (materials or goods taken or given).</summary>
         JsonObject GuardianAnswer(Account me, JsonObject g)
         {
-            return new JsonObject { ["_guardian"] = g.DeepClone(), ["_user_game"] = me.UserGame(), ["_guardians"] = me.Guardians.DeepClone() };
+            JsonObject answer = Items(me.FindPc(me.LastPlayedPc));
+            answer["_guardian"] = g?.DeepClone();
+            answer["_user_game"] = me.UserGame();
+            answer["_guardians"] = me.Guardians.DeepClone();
+            return answer;
         }
 
         /// <summary>Each material raises the enchant a step, up to the guardian's capacity; the gold is
@@ -119,7 +124,7 @@ namespace GameServer
             if (points == null) throw new Fail("no points for guardian");
             UseGuardians(me, 0, new[] { uid });
             me.GuardianPoint += (long)points;
-            return new JsonObject { ["guardian_point"] = me.GuardianPoint, ["_guardians"] = me.Guardians.DeepClone() };
+            return GuardianAnswer(me, null);
         }
 
         /// <summary>Buys a point shop slot's product with supply points: a guardian (type 1) or items (type 2).</summary>
@@ -142,7 +147,7 @@ namespace GameServer
             {
                 me.FindPc(me.LastPlayedPc).Data["items"].AsArray().Add(new JsonObject { ["item_uid"] = s.NewItemUid(), ["item_ref_id"] = refId, ["count"] = count });
             }
-            return new JsonObject { ["guardian_point"] = me.GuardianPoint, ["_guardians"] = me.Guardians.DeepClone() };
+            return GuardianAnswer(me, null);
         }
 
         public JsonObject rename_guardian_req(Call c)

@@ -218,7 +218,7 @@ namespace GameServer
 
         public JsonObject UserGame()
         {
-            return new JsonObject { ["gold"] = Gold, ["cash"] = Cash, ["friendship_point"] = FriendshipPoint, ["extra_decompose_slot_count"] = ExtraDecomposeSlots };
+            return new JsonObject { ["gold"] = Gold, ["cash"] = Cash, ["friendship_point"] = FriendshipPoint, ["extra_decompose_slot_count"] = ExtraDecomposeSlots, ["guardian_point"] = GuardianPoint };
         }
 
         public double Boost(string type)

@@ -163,7 +163,7 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>A plain value the file gives: a number, text, truth value, [x, y] or [x, y, z], or an array of them.</summary>
+        /// <summary>A plain value the file gives: a number, text, truth value, [x, y] or [x, y, z], an object's fields, or an array of them.</summary>
         static object Value(JsonElement e, Type t)
         {
             if (t.IsArray)
@@ -175,8 +175,11 @@ namespace UnityEngine
             if (t == typeof(Vector3)) return new Vector3(e[0].GetSingle(), e[1].GetSingle(), e[2].GetSingle());
             if (t == typeof(Vector2)) return new Vector2(e[0].GetSingle(), e[1].GetSingle());
             if (t == typeof(Quaternion)) return new Quaternion(e[0].GetSingle(), e[1].GetSingle(), e[2].GetSingle(), e[3].GetSingle());
-            return JsonSerializer.Deserialize(e.GetRawText(), t);
+            return JsonSerializer.Deserialize(e.GetRawText(), t, FieldOptions);
         }
+
+        /// <summary>A plain serialized object given whole (a sort helper's keys) fills its fields, as the engine's serializer does.</summary>
+        static readonly JsonSerializerOptions FieldOptions = new JsonSerializerOptions { IncludeFields = true };
 
         static bool IsPart(Type t) { return t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t); }
 

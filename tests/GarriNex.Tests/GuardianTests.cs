@@ -106,18 +106,103 @@ namespace GarriNex.Tests
             Assert.Equal("Blaze", (string)Me.FindGuardian(1)["name"]);
         }
 
-        [Fact]
-        public void AGuardianChangedIntoPointsBuysFromThePointShop()
+        /// <summary>The town's Dock building opens the guardian box on the session's guardians (after more given on the server).</summary>
+        UI_GuardianBoxV2 OpenBox(params (long uid, int ref_id)[] more)
         {
-            A.ahb client = A.ahb.GetInstance();
-            Assert.Equal("not enough guardian point", Run(r => client.buy_guardian_point_shop_req(2, r)).GetString("result"));
+            foreach (var g in more)
+                Me.Guardians.Add(new System.Text.Json.Nodes.JsonObject { ["guardian_uid"] = g.uid, ["ref_id"] = g.ref_id, ["level"] = 1, ["enchant"] = 0 });
+            Run(r => A.ahb.kxx().kyk(r, null));
+            BgManager.instance.ForceSwipe(SectionPos.Dock);
+            Tap(BgManager.instance.col_guardian);
+            UI_GuardianBoxV2 box = UI_GuardianBoxV2.instance;
+            Assert.True(box.gameObject.activeSelf);
+            Assert.Equal(BgManager.Step.Guardian, BgManager.instance.GetStep());
+            return box;
+        }
+
+        static int[] Listed(UI_GuardianBoxV2 box) { return box.guardian.GetSlots().Select(s => s.GetGuardian().ref_id).ToArray(); }
+
+        static void Select(UI_GuardianBoxV2 box, long uid) { Tap(box.guardian.GetSlots().First(s => s.GetGuardian().uid == uid).col); }
+
+        [Fact]
+        public void TheDocksBuildingOpensTheBoxWhoseClassSortPutsCraftedGuardiansFirstBothWays()
+        {
+            // 800002 is crafted (its group's first grade is class 2), 800006 class 2 of a class-1 group.
+            UI_GuardianBoxV2 box = OpenBox((4, 800002), (5, 800006));
+            // By grade, then level, then class (crafted first): the guardian 3 (grade 6 leads).
+            Assert.Equal(new[] { 800006, 800003, 800001, 800002, 800001 }, Listed(box));
+            SortHelper.SortButton by_class = box.guardian.sort_manager.btn_sorts[2];
+            Tap(by_class.btn);
+            Assert.Equal(new[] { 800002, 800006, 800003, 800001, 800001 }, Listed(box));
+            Tap(by_class.btn);
+            Assert.Equal(new[] { 800002, 800003, 800001, 800001, 800006 }, Listed(box));
+            Tap(box.btn_close);
+            Assert.True(Ui.Until(() => !box.gameObject.activeSelf && BgManager.instance.GetStep() == BgManager.Step.Swipe));
+        }
+
+        [Fact]
+        public void AnEnchantFromTheBoxCostsEachGradesGoldAndTheServerLevelsTheGuardianWithItsMaterials()
+        {
+            UI_GuardianBoxV2 box = OpenBox((4, 800001));
+            Select(box, 1);
+            Tap(box.btn_enchant);
+            UI_GuardianEnchantV2 enchant = UI_GuardianEnchantV2.instance;
+            Assert.True(enchant.gameObject.activeSelf);
+            // Guardian 1 at enchant 0: one grade previewed, 100 gold; each material another grade (200 more).
+            Assert.Equal("100", enchant.txt_cost.text);
+            foreach (long uid in new long[] { 2, 4 })
+            {
+                Select(box, uid);
+                Tap(box.btn_select_guardian_material);
+            }
+            Assert.Equal("300", enchant.txt_cost.text);
+            Tap(enchant.btn_enchant);
+            Assert.True(Ui.Until(() => Me.Gold == 700));
+            // Enchant 2; guardian 2's 240 exp, same element (x1.5): 360, a level of 300 and 60 over.
+            Assert.Equal((2, 4, 60L), ((int)Me.FindGuardian(1)["enchant"], (int)Me.FindGuardian(1)["level"], (long)Me.FindGuardian(1)["exp"]));
+            Assert.Equal(new long[] { 1, 3 }, Me.Guardians.Select(g => (long)g["guardian_uid"]).ToArray());
+            Assert.True(Ui.Until(() => GuardianManager.instance.GetGuardian(1).enchant_grade == 2));
+        }
+
+        [Fact]
+        public void AnEnchantTheServerRefusesChangesNothing()
+        {
+            UI_GuardianBoxV2 box = OpenBox();
+            Select(box, 1);
+            Tap(box.btn_enchant);
+            Select(box, 2);
+            Tap(box.btn_select_guardian_material);
+            Me.Gold = 50;
+            Tap(UI_GuardianEnchantV2.instance.btn_enchant);
+            Assert.True(Ui.Until(() => UI_Popup.instance.gameObject.activeSelf));
+            Assert.Equal(MultiLangTable.GetString("POPUP_SEND_REQ_ERROR", "not enough gold"), UI_Popup.instance.txt_message.text);
+            Assert.Equal((50, 0, 3), (Me.Gold, (int)Me.FindGuardian(1)["enchant"], Me.Guardians.Count));
+        }
+
+        [Fact]
+        public void AGuardianChangedIntoPointsBuysFromTheCrystalShop()
+        {
             Me.GuardianPoint = 800;
-            // Guardian 3 is grade 4, pattern 1: 400 points.
-            Assert.Equal("ok", Run(r => client.change_guardian_point_req(3, r)).GetString("result"));
-            Assert.Equal(1200, client.sws().guardian_point);
-            Assert.Equal("ok", Run(r => client.buy_guardian_point_shop_req(2, r)).GetString("result"));
-            Assert.Equal(0, client.sws().guardian_point);
-            Assert.Contains(Me.FindPc(1).Data["items"].AsArray(), i => (int)i["item_ref_id"] == 400001 && (int)i["count"] == 10);
+            UI_GuardianBoxV2 box = OpenBox();
+            // Guardian 3 is grade 4, pattern 1: 400 points, after a yes (grade 4 and up ask).
+            Select(box, 3);
+            Tap(box.btn_change_crystal);
+            Tap(UI_Popup_ChangeCrystal.instance.btn_change);
+            Assert.True(Ui.Until(() => UI_Popup.instance.gameObject.activeSelf));
+            Tap(UI_Popup.instance.btn_yes);
+            Assert.True(Ui.Until(() => !UI_Popup_ChangeCrystal.instance.gameObject.activeSelf));
+            Assert.Equal((1200L, 2), (Me.GuardianPoint, Me.Guardians.Count));
+            Assert.Equal(1200, A.ahb.kxx().sws().guardian_point);
+
+            Tap(box.btn_crystal_shop);
+            UI_CrystalShop shop = UI_CrystalShop.instance;
+            UI_Guardian_Item rune = shop.GetComponentsInChildren<UI_Guardian_Item>().First(s => s.GetCrystalShopInfo()?.slot_id == 2);
+            Tap(rune.col);
+            Assert.Equal("1,200", shop.txt_selected_item_price.text);
+            Tap(shop.btn_buy);
+            Tap(UI_Popup_BuyCrystalShop.instance.btn_ok);
+            Assert.True(Ui.Until(() => Me.GuardianPoint == 0 && A.ahb.kxx().sws().guardian_point == 0));
+            Assert.Equal(2, Me.FindPc(1).Data["items"].AsArray().Count(i => (int)i["item_ref_id"] == 5003));
         }
 
         /// <summary>The board's rows top down: (message, likes).</summary>

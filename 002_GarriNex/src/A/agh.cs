@@ -76,7 +76,7 @@ namespace A
 				return this.guardian.kfn();
 			}
 
-			public static explicit operator agw(agi g)
+			public static implicit operator agw(agi g)
 			{
 				return g.guardian;
 			}

@@ -2,7 +2,8 @@ namespace A
 {
 	/// <summary>
 	/// The session's guardians as the comment board reads them (guardian_data.Value: the guardian
-	/// manager over the session's guardian records) and whose comments are the user's.
+	/// manager over the session's guardian records), whose comments are the user's and the crystal
+	/// shop's points.
 	/// </summary>
 	public sealed partial class agv
 	{
@@ -15,6 +16,12 @@ namespace A
 		public int UserId
 		{
 			get { return this.user_uid; }
+		}
+
+		// the supply (crystal) points, as the crystal shop names them
+		public long money_crystalshop
+		{
+			get { return this.guardian_point; }
 		}
 	}
 }

@@ -130,6 +130,7 @@ namespace A
 			this.cash = user_game.GetLong("cash");
 			this.friendship_point = user_game.GetLong("friendship_point");
 			this.extra_decompose_slot_count = user_game.GetInt("extra_decompose_slot_count");
+			this.guardian_point = user_game.GetLong("guardian_point");
 			this.revision++;
 		}
 

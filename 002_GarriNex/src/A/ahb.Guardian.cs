@@ -46,7 +46,7 @@ namespace A
 		}
 
 		/// <summary>
-		/// The guardians and the gold the answer of a guardian request holds.
+		/// The guardians, the money (gold, supply points) and the character's items the answer of a guardian request holds.
 		/// </summary>
 		private void ktg(JsonDic recv_info)
 		{
@@ -61,6 +61,10 @@ namespace A
 			if (recv_info.ContainsKey("guardian_point"))
 			{
 				this.kxm.guardian_point = recv_info.GetLong("guardian_point");
+			}
+			if (recv_info.ContainsKey("items"))
+			{
+				this.kxm.svf().ParseItems(recv_info.GetArray("equip_slots"), recv_info.GetArray("items"));
 			}
 		}
 

@@ -4,7 +4,7 @@ using TelteLor.MiniJSON;
 namespace GarriNex
 {
 	/// <summary>
-	/// Guild requests on the one game server client A.ahb.
+	/// Guild and guardian point requests on the one game server client A.ahb, and its session.
 	/// </summary>
 	public static class BaseServerData
 	{
@@ -22,6 +22,22 @@ namespace GarriNex
 			{
 				GuildData_Manager.instance.guild.ParsePermissions(result.GetArray("permission_list"));
 			}
+		}
+
+		/// <summary>
+		/// The user's session (the guardian points' holder).
+		/// </summary>
+		public static A.agv g_user_data
+		{
+			get { return A.ahb.kxx().sws(); }
+		}
+
+		/// <summary>
+		/// Changes a guardian into supply (crystal) points.
+		/// </summary>
+		public static IEnumerator ChangeGuardian(long guardian_uid, JsonDic result)
+		{
+			return A.ahb.kxx().change_guardian_point_req(guardian_uid, result);
 		}
 	}
 }

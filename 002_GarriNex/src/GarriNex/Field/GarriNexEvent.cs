@@ -46,6 +46,14 @@ namespace GarriNex.Field
 			GA_GarriNexEvent.WriteEvent_Economy_GetRuby_InContents(contents_type, name, ruby);
 		}
 
+		/// <summary>
+		/// A guardian enchanted, with the grade it reached.
+		/// </summary>
+		public static void OnGuardianEnchanted(agw g)
+		{
+			GA.API.Design.NewEvent("Guardian:Enchanted:" + g.GetEnName(), g.enchant_grade);
+		}
+
 		static BattleType ToBattleType(OfflineGameMode mode)
 		{
 			switch (mode)

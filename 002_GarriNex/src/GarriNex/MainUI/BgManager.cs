@@ -171,6 +171,7 @@ namespace GarriNex.MainUI
 			else if (col == col_guardian)
 			{
 				EnterSection(SectionPos.Dock, Step.Guardian);
+				UI_GuardianBoxV2.instance.Show();
 			}
 			else if (col == col_new_challenge)
 			{
@@ -280,12 +281,30 @@ namespace GarriNex.MainUI
 		}
 
 		/// <summary>
-		/// After the camera reaches the Dock, the guardian step.
+		/// After the camera reaches the Dock, the guardian step: the guardian box on the tab, the
+		/// guardian selected (0: none).
 		/// </summary>
 		public void MoveToGuardianDelay(long guardian_uid, int tab)
 		{
 			MoveToTarget(SectionPos.Dock);
-			StartCoroutine(_AfterMove(Step.Guardian));
+			StartCoroutine(_AfterMoveToGuardian(guardian_uid, tab));
+		}
+
+		IEnumerator _AfterMoveToGuardian(long guardian_uid, int tab)
+		{
+			yield return StartCoroutine(_AfterMove(Step.Guardian));
+			UI_GuardianBoxV2.instance.Show();
+			UI_GuardianBoxV2.instance.SetTab(tab, false);
+			A.agw g = GuardianManager.instance.GetGuardian(guardian_uid);
+			if (g != null)
+			{
+				UI_GuardianBoxV2.instance.PostSelectGuardian(g);
+			}
+		}
+
+		public void EndGuardian()
+		{
+			EndSection();
 		}
 
 		/// <summary>

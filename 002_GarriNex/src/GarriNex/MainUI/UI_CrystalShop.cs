@@ -11,6 +11,10 @@ using GarriNex.DataEnum;
 using GarriNex.Popup;
 
 using Popup = GarriNex.Popup;
+using AttitudeGuardian = A.agw;
+using AttitudeItem = A.agq;
+using AttitudeCharacter = A.atj;
+using SPI_FriendGuardian = A.agh.agi;
 
 
 namespace GarriNex.MainUI
@@ -186,7 +190,7 @@ public class UI_CrystalShop : ScrollBoardControl
 
     public void OnBtnInfo(ButtonControl b)
     {
-        GarriNex.UI_ContentsGuide.instance.ShowDirectGuide(2, 5, 1, 0);
+        UI_ContentsGuide.instance.ShowDirectGuide(2, 5, 1, 0);
 
     }
 
@@ -500,10 +504,11 @@ public class SortHelper {
                         return (g2.level - g1.level) * value;
                     break;
                 case SortType.guardian_class:
-                    if(g1.guardian_class != g2.guardian_class) {
+                    if(g1.guardian_class != g2.guardian_class || (g1.base_guardian_class == 2) != (g2.base_guardian_class == 2)) {
                         // A guardian whose base class is 2 (a crafted unit) sorts ahead of one
-                        // whose base class is not, whatever the direction's sign; between two of
-                        // a kind the class decides.
+                        // whose base class is not, whatever the direction's sign and even of the
+                        // same class (so the order stays transitive); between two of a kind the
+                        // class decides.
                         if(g1.base_guardian_class == 2 && g2.base_guardian_class != 2) { //만들기 유닛은 항상 우선
                             return -1;
                         }

@@ -77,6 +77,9 @@ namespace GarriNex.MainUI
         }
 
         public UI_Guardian_BoardV2 guardian;
+        public UI_GuardianEquipManager equip_manager;
+        public UI_CashSummon cash_summon;
+        public UI_Guardian_Item display_slot;
         public UI_TabButton[] tabs;
 
         public ButtonControl btn_close;
@@ -97,6 +100,8 @@ namespace GarriNex.MainUI
         {
             gameObject.SetActive(false);
             guardian.box = this;
+            cash_summon.SendMessage("InitSingleton");
+            equip_manager.Hide();
             btn_close.SetCallback(gameObject, "OnBtnClose");
             btn_enchant.SetCallback(gameObject, "OnBtnEnchant");
             btn_change_crystal.SetCallback(gameObject, "OnBtnChangeCrystal");
@@ -122,6 +127,7 @@ namespace GarriNex.MainUI
             SetShowType(UI_Guardian_BoardV2.ShowType.Menu);
             guardian.Refresh(false);
             RefreshButtons();
+            cash_summon.Show();
         }
 
         public void Hide()
@@ -130,7 +136,7 @@ namespace GarriNex.MainUI
                 return;
 
             InputModule.LayerDown();
-            BgManager.ShowMainHud_Bottom();
+            BgManager.instance.EndGuardian();
             FadeOut();
         }
 
@@ -191,7 +197,25 @@ namespace GarriNex.MainUI
         /// </summary>
         public void OnGuardianSelected(UI_Guardian_Item slot)
         {
+            if (slot.GetGuardian() != null)
+            {
+                equip_manager.Show(slot.GetGuardian());
+                SetDisplayFirstGuardian(slot.GetGuardian());
+            }
             RefreshButtons();
+        }
+
+        /// <summary>
+        /// The guardian (or the guardian stone) shown large beside the list.
+        /// </summary>
+        public void SetDisplayFirstGuardian(Guardian g)
+        {
+            display_slot.Setup(g);
+        }
+
+        public void SetDisplayGuardianStone(InventoryItem item)
+        {
+            display_slot.Setup(item);
         }
 
         public void ShowSummonAndEquip()

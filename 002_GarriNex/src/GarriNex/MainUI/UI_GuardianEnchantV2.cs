@@ -10,6 +10,7 @@ using GarriNex.Popup;
 
 using GuardianDataInfo = A.agw;
 using GuardianItemDataInfo = A.agq;
+using GarriNexEvent = GarriNex.Field.GarriNexEvent;
 
 namespace GarriNex.MainUI
 {
@@ -832,7 +833,7 @@ namespace GarriNex.MainUI
 				return;
 			}
 
-			GuardianItemData.GuardianItemData_Record record = gi.GetRecord();
+			SandBox.RefItem.RefItem_Record record = gi.GetRecord();
 			if (record.item_type != 41) {
 				UI_Popup_Warning_Notice.instance.PushNotice( MultiLangTable.GetString("WARNING_MAT_NOT_ENCHANTSTONE") );
 				return;
@@ -1061,7 +1062,7 @@ namespace GarriNex.MainUI
 
 			effect_slot_move_helper.Restore(false);
 
-			while (effect_slot_move_helper.RunStep != UIMoveAndRestoreHelper.Step.None) {
+			while (effect_slot_move_helper.RunStep != UIMoveAndRestoreHelper.Step.Non) {
 				yield return 0;
 			}
 

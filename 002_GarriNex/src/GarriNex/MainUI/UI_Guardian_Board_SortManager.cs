@@ -104,7 +104,7 @@ namespace GarriNex.MainUI
             CurHelper.LoadUIs(btn_sorts);
         }
 
-        public void Sort(ref List<FriendData.FriendGuardian> fguardians)
+        public void Sort(ref List<A.agh.agi> fguardians)
         {
             CurHelper.Sort(ref fguardians);
         }

@@ -944,5 +944,20 @@ namespace GarriNex.MainUI
         {
             return slot_type == SlotType.AddSlot;
         }
+
+        /// <summary>
+        /// The point shop's slot this slot sells in the crystal shop.
+        /// </summary>
+        RefGuardianPointShop.RefGuardianPointShop_Record crystal_shop_info;
+
+        public void SetCrystalShopInfo(RefGuardianPointShop.RefGuardianPointShop_Record info)
+        {
+            crystal_shop_info = info;
+        }
+
+        public RefGuardianPointShop.RefGuardianPointShop_Record GetCrystalShopInfo()
+        {
+            return crystal_shop_info;
+        }
     }
 }

@@ -60,6 +60,22 @@ namespace GarriNex.MainUI
 			NextActor();
 		}
 
+		/// <summary>
+		/// Runs the one row a screen picked (TutorialManager.StartStep), not a scene change's part.
+		/// </summary>
+		public void StartTutorial()
+		{
+			RefTutorial.RefTutorial_Record row = TutorialManager.instance.GetStartRow();
+			if (row == null)
+			{
+				return;
+			}
+			rows = new List<RefTutorial.RefTutorial_Record> { row };
+			gameObject.SetActive(true);
+			cur_index = -1;
+			NextActor();
+		}
+
 		public UI_Tutorial_Actor GetCurrentActor()
 		{
 			return cur_actor;

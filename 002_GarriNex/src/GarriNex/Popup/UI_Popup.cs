@@ -272,5 +272,16 @@ namespace GarriNex.Popup
 				MainUI.UI_Inventory.instance.ForceUseItem(item);
 			});
 		}
+
+		/// <summary>
+		/// A guardian of a high grade is about to be changed into points; yes changes it.
+		/// </summary>
+		public static void Spawn_ChangeGuardianConfirm(int star_grade)
+		{
+			Confirm(MultiLangTable.GetString("POPUP_CHANGE_GUARDIAN_CONFIRM", star_grade), delegate
+			{
+				UI_Popup_ChangeCrystal.instance.SendMsgChangeCrystal();
+			});
+		}
 	}
 }

@@ -8,6 +8,7 @@ using GarriNex.SandBox;
 using GarriNex.MainUI;
 
 using Guardian = A.agw;
+using StaticInfo = GarriNex.SandBox.RefConstant;
 
 namespace GarriNex.Popup
 {

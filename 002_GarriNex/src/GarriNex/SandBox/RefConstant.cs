@@ -16,6 +16,19 @@ namespace GarriNex.SandBox
 			return (RefConstant)RefData.GetInstance().GetRefTableData("ref_constant");
 		}
 
+		/// <summary>
+		/// The constants as the guardian popups name them (StaticInfo.GetInfo()).
+		/// </summary>
+		public static RefConstant GetInfo()
+		{
+			return GetInstance();
+		}
+
+		public long Get(string key)
+		{
+			return (long)GetDouble(key);
+		}
+
 		public override void StartParse()
 		{
 			_table_data.Clear();

@@ -70,6 +70,7 @@ namespace GarriNex.SandBox
 			public int enchant_money;	// 강화 재료로 쓸 때의 요금
 			public int socket_option;	// 소켓석이 맞는 장비의 item_type
 			public int guardian_group;	// the guardian type a guardian stone or piece belongs to
+			public int side;			// the element a guardian enchant stone (item_type 41) suits, 4: all
 
 			public int ItemClass { get { return class_type; } }
 			public int ItemPart { get { return item_type; } }

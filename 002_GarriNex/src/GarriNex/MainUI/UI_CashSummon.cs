@@ -1,0 +1,37 @@
+using UnityEngine;
+
+using TelteLor.UI;
+
+namespace GarriNex.MainUI
+{
+    /// <summary>
+    /// The guardian box's summon window, beside the list: the user's supply (crystal) points. It is
+    /// a child of the box's view, which sends it InitSingleton; the crystal shop hides it while open.
+    /// </summary>
+    public class UI_CashSummon : MonoBehaviour
+    {
+        static UI_CashSummon _instance;
+        public static UI_CashSummon instance
+        {
+            get { return _instance; }
+        }
+
+        public NumberTextLabel txt_crystal_point;
+
+        void InitSingleton()
+        {
+            _instance = this;
+        }
+
+        public void Show()
+        {
+            gameObject.SetActive(true);
+            txt_crystal_point.SetValueNow(A.ahb.kxx().sws().guardian_point);
+        }
+
+        public void Hide()
+        {
+            gameObject.SetActive(false);
+        }
+    }
+}

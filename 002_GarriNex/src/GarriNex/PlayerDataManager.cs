@@ -1,0 +1,29 @@
+using System.Collections;
+using System.Collections.Generic;
+using TelteLor.MiniJSON;
+
+namespace GarriNex
+{
+	/// <summary>
+	/// The player's data as the guardian enchant reaches it: the session A.agv and the guardian
+	/// enchant request of the one server client A.ahb.
+	/// </summary>
+	public class PlayerDataManager
+	{
+		static PlayerDataManager _instance = new PlayerDataManager();
+		public static PlayerDataManager instance
+		{
+			get { return _instance; }
+		}
+
+		public A.agv GetUserInfo()
+		{
+			return A.ahb.kxx().sws();
+		}
+
+		public IEnumerator SendReqGuardianEnchantV2(long guardian_uid, List<long> material_guardian_uids, List<long> material_item_uids, JsonDic recv_info)
+		{
+			return A.ahb.kxx().enchant_guardian_req(guardian_uid, material_guardian_uids, material_item_uids, recv_info);
+		}
+	}
+}
