@@ -5,11 +5,38 @@ namespace A
 	/// <summary>
 	/// The item as the guardian screens read it (InventoryItem): a guardian stone, piece or
 	/// material in a guardian slot, its count and enchant level, whether it is picked as a material,
-	/// and the frames and icon the slot draws.
+	/// and the frames and icon the slot draws; as a guardian stone (GuardianStone, Item) its kind
+	/// of card (its item type), quality and table id.
 	/// </summary>
 	public sealed partial class agq
 	{
+		public enum GuardianStoneSubType
+		{
+			CARD_SELECT_GUARDIAN_SOUL_STONE = 50,	// a guardian's piece: enough of them make the guardian
+			CARD_EVOLUTION_GUARDIAN = 51,			// a piece that makes an evolution material
+		}
+
 		public bool IsChecked;
+
+		public short GetSubType()
+		{
+			return (short)this.GetItemData().item_type;
+		}
+
+		public int GetQuality()
+		{
+			return this.GetQualityType();
+		}
+
+		public int GetRefId()
+		{
+			return this.item_ref_id;
+		}
+
+		public static string GetQualityString(int quality)
+		{
+			return TelteLor.UI.MultiLangTable.GetString("ITEM_GRADE_" + quality);
+		}
 
 		public RefItem.RefItem_Record GetRefTable()
 		{

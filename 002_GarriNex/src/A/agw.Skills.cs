@@ -53,6 +53,14 @@ namespace A
 			return skills[j - 1];
 		}
 
+		/// <summary>
+		/// The leader skill: the first.
+		/// </summary>
+		public auz GetLeaderSkill()
+		{
+			return GetSkill(1);
+		}
+
 		public auz kfq(int j)
 		{
 			return GetSkill(j);

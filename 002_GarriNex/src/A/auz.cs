@@ -25,5 +25,27 @@ namespace A
 		{
 			return new TelteLor.UI.TextLabel.TextBlock[] { new TelteLor.UI.TextLabel.TextBlock(UnityEngine.Color.white, GarriNex.SandBox.RefGameText.GetDesc(ref_id)) };
 		}
+
+		/// <summary>
+		/// The description as the evolution result shows it (the value and icon tags are the
+		/// text's own).
+		/// </summary>
+		public TelteLor.UI.TextLabel.TextBlock[] GetDescription(string value_tag, string icon_tag)
+		{
+			return tik();
+		}
+
+		/// <summary>
+		/// The skill's icon texture and its cool turns, from its row of the skill table.
+		/// </summary>
+		public string GetIcon()
+		{
+			return "icon/skill/" + GetRef().icon;
+		}
+
+		public int GetCoolTurn()
+		{
+			return GetRef().cooltime_turn;
+		}
 	}
 }

@@ -91,6 +91,8 @@ namespace GarriNex.MainUI
         public StateButton btn_guardian_growth;
         public StateButton btn_guardian_return;
 
+        UI_Tutorial_Actor tutorial_callback;
+
         int cur_tab = 0;
         bool tab_select_enable = true;
         Dictionary<long, bool> used_material_guardians = new Dictionary<long, bool>();
@@ -275,6 +277,19 @@ namespace GarriNex.MainUI
                     return true;
             }
             return false;
+        }
+
+        /// <summary>
+        /// The tutorial's actor the guardian screens tell of their steps.
+        /// </summary>
+        public void SetGuardianTutorialCallback(UI_Tutorial_Actor actor)
+        {
+            tutorial_callback = actor;
+        }
+
+        public UI_Tutorial_Actor GetGuardianTutorialCallback()
+        {
+            return tutorial_callback;
         }
 
         Guardian GetSelectedGuardian()

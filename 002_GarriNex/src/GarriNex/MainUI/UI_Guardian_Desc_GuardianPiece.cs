@@ -2,6 +2,9 @@ using UnityEngine;
 using TelteLor.UI;
 using GarriNex.SandBox;
 
+using Item = A.agq;
+using GuardianStone = A.agq;
+
 namespace GarriNex.MainUI
 {
     public class UI_Guardian_Desc_GuardianPiece : UI_Guardian_DescBase 
