@@ -157,11 +157,10 @@ namespace GarriNex.Tests
             }
             Assert.Equal("300", enchant.txt_cost.text);
             Tap(enchant.btn_enchant);
-            Assert.True(Ui.Until(() => Me.Gold == 700));
-            // Enchant 2; guardian 2's 240 exp, same element (x1.5): 360, a level of 300 and 60 over.
-            Assert.Equal((2, 4, 60L), ((int)Me.FindGuardian(1)["enchant"], (int)Me.FindGuardian(1)["level"], (long)Me.FindGuardian(1)["exp"]));
-            Assert.Equal(new long[] { 1, 3 }, Me.Guardians.Select(g => (long)g["guardian_uid"]).ToArray());
             Assert.True(Ui.Until(() => GuardianManager.instance.GetGuardian(1).enchant_grade == 2));
+            // Enchant 2 for 300 gold; guardian 2's 240 exp, same element (x1.5): 360, a level of 300 and 60 over.
+            Assert.Equal((700, 2, 4, 60L), (Me.Gold, (int)Me.FindGuardian(1)["enchant"], (int)Me.FindGuardian(1)["level"], (long)Me.FindGuardian(1)["exp"]));
+            Assert.Equal(new long[] { 1, 3 }, Me.Guardians.Select(g => (long)g["guardian_uid"]).ToArray());
         }
 
         [Fact]
