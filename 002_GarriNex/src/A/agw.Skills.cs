@@ -8,6 +8,7 @@ namespace A
 	public sealed partial class agw
 	{
 		auz[] skills;
+		int skills_ref_id;
 
 		public int GetElementType()
 		{
@@ -26,13 +27,15 @@ namespace A
 		}
 
 		/// <summary>
-		/// The guardian's skill j (1 to 3), null where its row has none.
+		/// The guardian's skill j (1 to 3), null where its row has none (made again once the
+		/// guardian has evolved into another row).
 		/// </summary>
 		public auz GetSkill(int j)
 		{
-			if (skills == null)
+			if (skills == null || skills_ref_id != ref_id)
 			{
 				skills = new auz[3];
+				skills_ref_id = ref_id;
 				RefGuardian.RefGuardian_Record r = RefGuardian.GetGuardian(ref_id);
 				if (r != null)
 				{

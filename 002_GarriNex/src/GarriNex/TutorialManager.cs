@@ -5,13 +5,14 @@ namespace GarriNex
 {
 	/// <summary>
 	/// The tutorials a screen starts itself (not a scene change): the row of the tutorial table to
-	/// start from, and which of them the user has had (kept in the player prefs, so each runs once).
+	/// start from, and which rows the user has had (kept in the player prefs, so each runs once). A
+	/// tutorial type is the row it starts with; its steps are the rows after it.
 	/// </summary>
 	public class TutorialManager
 	{
 		public enum TutorialType
 		{
-			GuardianEnchant,
+			GuardianEnchant = 5,
 		}
 
 		static TutorialManager _instance = new TutorialManager();
@@ -22,30 +23,23 @@ namespace GarriNex
 
 		int start_ref_id;
 
-		static string Key(TutorialType type, int step)
+		static string Key(int ref_id)
 		{
-			return string.Format("tutorial:{0}:{1}", type, step);
+			return "tutorial:" + ref_id;
 		}
 
 		public bool IsCompleted(TutorialType type, int step)
 		{
-			return PlayerPrefs.GetInt(Key(type, step), 0) == 1;
+			return PlayerPrefs.GetInt(Key((int)type + step), 0) == 1;
 		}
 
 		/// <summary>
-		/// The tutorial's actor marks its step done when it ends.
-		/// </summary>
-		public void Complete(TutorialType type, int step)
-		{
-			PlayerPrefs.SetInt(Key(type, step), 1);
-		}
-
-		/// <summary>
-		/// The tutorial table's row UI_Tutorial.StartTutorial() starts from.
+		/// The tutorial table's row UI_Tutorial.StartTutorial() starts from; once started it is had.
 		/// </summary>
 		public void StartStep(int ref_id)
 		{
 			start_ref_id = ref_id;
+			PlayerPrefs.SetInt(Key(ref_id), 1);
 		}
 
 		public RefTutorial.RefTutorial_Record GetStartRow()
