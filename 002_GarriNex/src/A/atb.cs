@@ -46,6 +46,17 @@ namespace A
 			return this.items.Find(item => item.juj() == item_uid);
 		}
 
+		public agq qvz(int item_uid)
+		{
+			return this.qvz((long)item_uid);
+		}
+
+		// 그 재고 종류 (ssy) 의 아이템 모두
+		public agq[] qvz(short stock_type)
+		{
+			return this.items.FindAll(item => item.ssy() == stock_type).ToArray();
+		}
+
 		// 입고 있지 않은 아이템 (정렬해도 되는 새 목록): 대장간은 입은 것을 따로 앞에 둔다
 		public List<agq> GetModuleItems()
 		{

@@ -95,6 +95,12 @@ namespace GarriNex.MainUI
 			// 퀘스트 진행
 			UI_QuestProcess.instance.Check_n_Show();
 
+			// HUD 가 여는 화면들 (InitSingleton 이 instance 를 둔다)
+			if (UI_SubQuest.instance == null)
+				LoadScreen("ui/UI_SubQuest");
+			if (UI_Training.instance == null)
+				LoadScreen("ui/UI_Training");
+
 			// 신규 유저 출석 이벤트 (로그인 직후)
 			if (hint == SceneChangeHint.MoveToMain_Login)
 				UI_NewUserLoginEvent.Check_n_Show();
@@ -105,6 +111,17 @@ namespace GarriNex.MainUI
 
 			// 튜토리얼 (씬 전환이 시작하는 부분)
 			UI_Tutorial.instance.StartTutorial(hint);
+		}
+
+		/// <summary>
+		/// A screen whose InitSingleton sets its instance: its view under the camera, set up.
+		/// </summary>
+		static void LoadScreen(string path)
+		{
+			GameObject obj = (GameObject)Instantiate(Resources.Load(path, typeof(GameObject)));
+			obj.name = path.Substring(path.LastIndexOf('/') + 1);
+			MainUI_AttachData.AttachToCamera(obj.transform);
+			obj.SendMessage("InitSingleton");
 		}
 
 		public PCModel GetCharModel()

@@ -11,7 +11,7 @@ namespace GarriNex.MainUI
 	/// items and sets updator. Update then runs the chosen flow every frame, moving this.step
 	/// forward one case at a time.
 	/// </summary>
-	public class TA_EnchantItemV2 : UI_Tutorial_Actor
+	public partial class TA_EnchantItemV2 : UI_Tutorial_Actor
 	{
 		public enum EventType
 		{

@@ -41,6 +41,7 @@ namespace GarriNex.MainUI
 		static bool reserved;
 		static UI_AffordanceNotification_slot.MoveToDest reserved_dest;
 		static int reserved_param;
+		UI_Tutorial_Actor tutorial_callback;
 
 		void InitSingleton()
 		{
@@ -62,6 +63,14 @@ namespace GarriNex.MainUI
 
 		public void SetReservedMove(UI_AffordanceNotification_slot.MoveToDest dest, int param)
 		{
+			AddItem(dest, param);
+			reserved = true;
+			reserved_dest = dest;
+			reserved_param = param;
+		}
+
+		void AddItem(UI_AffordanceNotification_slot.MoveToDest dest, int param)
+		{
 			if (FindSectionNotifyItem(dest) == null)
 			{
 				UI_AffordanceNotification_slot slot = Instantiate(slot_source) as UI_AffordanceNotification_slot;
@@ -71,9 +80,30 @@ namespace GarriNex.MainUI
 				slots.Add(slot);
 				Arrange();
 			}
-			reserved = true;
-			reserved_dest = dest;
-			reserved_param = param;
+		}
+
+		/// <summary>
+		/// The notices of the equipment the checker found: a better one than the worn one (to the
+		/// character), a worn one with enchant materials at hand (to the forge).
+		/// </summary>
+		public void builded_equipable_items()
+		{
+			if (AffordanceChecker.instance.GetUpperGradeEquipExistCount() > 0)
+			{
+				AddItem(UI_AffordanceNotification_slot.MoveToDest.character, 0);
+			}
+			if (AffordanceChecker.instance.CheckCanEnchantableCount() > 0)
+			{
+				AddItem(UI_AffordanceNotification_slot.MoveToDest.enchant, 0);
+			}
+		}
+
+		/// <summary>
+		/// The tutorial's actor is told (once) when a notice is followed.
+		/// </summary>
+		public void SetTutrialCallBack(UI_Tutorial_Actor tc)
+		{
+			tutorial_callback = tc;
 		}
 
 		/// <summary>
@@ -113,9 +143,17 @@ namespace GarriNex.MainUI
 			case UI_AffordanceNotification_slot.MoveToDest.enchant:
 				UI_ForgeItemBox.instance.Show();
 				break;
+			case UI_AffordanceNotification_slot.MoveToDest.sub_quest:
+				UI_SubQuest.instance.Show(false);
+				break;
 			default:
 				Debug.Log("affordance notification : no screen for " + dest);
 				break;
+			}
+			if (tutorial_callback != null)
+			{
+				tutorial_callback.TutorialCallback(0);
+				tutorial_callback = null;
 			}
 		}
 

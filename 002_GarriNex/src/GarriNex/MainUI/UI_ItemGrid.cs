@@ -92,6 +92,38 @@ namespace GarriNex.MainUI
 			return null;
 		}
 
+		public UI_ItemSlot FindItem(long item_uid)
+		{
+			if (items == null)
+				return null;
+
+			foreach (ScrollBoardItem _row in items)
+			{
+				foreach (UI_ItemSlot slot in ((UI_ItemGrid_Row)_row).items)
+				{
+					if (slot.game_item != null && slot.game_item.juj() == item_uid)
+						return slot;
+				}
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// The open description's button of that type, if it shows one.
+		/// </summary>
+		public UI_ItemGrid_Desc_Button GetCurDescButton(UI_ItemGrid_Desc_Button.ButtonType type)
+		{
+			if (cur_desc == null)
+				return null;
+
+			foreach (UI_ItemGrid_Desc_Button b in cur_desc.op_btns)
+			{
+				if (b.gameObject.activeSelf && b.btn_type == type)
+					return b;
+			}
+			return null;
+		}
+
 		public UI_ItemSlot GetSelectedItemSlot()
 		{
 			return selected_item_slot;

@@ -21,6 +21,11 @@ namespace GarriNex.MainUI
 		public FrameBoard button_image;
 		public TextLabel button_text;
 
+		public Collider col
+		{
+			get { return btn.col; }
+		}
+
 		public bool btn_enable
 		{
 			get { return btn.btn_enable; }

@@ -43,6 +43,8 @@ namespace GarriNex.MainUI
 			btn_raid.SetCallback(gameObject, "OnBtnRaid");
 			btn_inven.SetCallback(gameObject, "OnBtnInven");
 			btn_goblin_shop.SetCallback(gameObject, "OnBtnGoblinShop");
+			btn_sub_quest.SetCallback(gameObject, "OnBtnSubQuest");
+			btn_training.SetCallback(gameObject, "OnBtnTraining");
 		}
 
 		public void Show()
@@ -128,6 +130,27 @@ namespace GarriNex.MainUI
 		void OnBtnGoblinShop(ButtonControl b)
 		{
 			UI_Shop.instance.Show();
+		}
+
+		/// <summary>
+		/// The sub quests (missions and daily quests), over the town's Square.
+		/// </summary>
+		public ButtonControl btn_sub_quest;
+
+		void OnBtnSubQuest(ButtonControl b)
+		{
+			BgManager.instance.ForceSwipe(SectionPos.Square);
+			UI_SubQuest.instance.Show(false);
+		}
+
+		/// <summary>
+		/// The training (skills and talents); it closes back to the town.
+		/// </summary>
+		public ButtonControl btn_training;
+
+		void OnBtnTraining(ButtonControl b)
+		{
+			UI_Training.instance.Show();
 		}
 	}
 }

@@ -18,6 +18,7 @@ namespace GarriNex.MainUI
 		public Transform pointer;
 
 		static UI_Tutorial _instance;
+		const string NEXT_PART_KEY = "tutorial_next_part";
 		List<RefTutorial.RefTutorial_Record> rows = new List<RefTutorial.RefTutorial_Record>();
 		int cur_index;
 		UI_Tutorial_Actor cur_actor;
@@ -50,10 +51,21 @@ namespace GarriNex.MainUI
 		/// </summary>
 		public void StartTutorial(SceneChangeHint hint)
 		{
+			// The town after the first part: the part it left for the town's next start (kept on
+			// the device).
+			if (hint != SceneChangeHint.Tutorial_Start && PlayerPrefs.HasKey(NEXT_PART_KEY))
+			{
+				hint = (SceneChangeHint)PlayerPrefs.GetInt(NEXT_PART_KEY);
+				PlayerPrefs.DeleteKey(NEXT_PART_KEY);
+			}
 			rows = RefTutorial.GetInstance().GetByStartHint(hint);
 			if (rows.Count == 0)
 			{
 				return;
+			}
+			if (hint == SceneChangeHint.Tutorial_Start)
+			{
+				PlayerPrefs.SetInt(NEXT_PART_KEY, (int)SceneChangeHint.Tutorial_MoveToMain);
 			}
 			gameObject.SetActive(true);
 			cur_index = -1;
