@@ -401,5 +401,30 @@ namespace GarriNex.Tests
             Assert.True(A.axa.sgz().tlp(1).rao());
             Assert.False(tutorial.gameObject.activeSelf);
         }
+
+        [Fact]
+        public void TheTownsPartGuidesTheFirstEnchantFromTheForgesNotice()
+        {
+            // The sword with the higher enchant is the target, the bag's first other sword its material.
+            server.State.Accounts["4100000101:android"].Pcs[0].Data["items"].AsArray().Insert(0, new System.Text.Json.Nodes.JsonObject { ["item_uid"] = 130L, ["item_ref_id"] = 4001, ["count"] = 1 });
+            Net.Boot(server, 4100000101L);
+            Assert.True(Ui.Until(() => GarriNex.MainUI.MainControl.instance != null));
+            Engine.Step(2);
+            GarriNex.MainUI.UI_Tutorial tutorial = GarriNex.MainUI.UI_Tutorial.instance;
+            GarriNex.MainUI.UI_ForgeItemBox forge = GarriNex.MainUI.UI_ForgeItemBox.instance;
+            Action<Component> guided = c => { Assert.True(Ui.Until(() => tutorial.pointer.position == c.transform.position)); Tap(c); };
+            tutorial.StartTutorial(SceneChangeHint.Tutorial_MoveToMain);
+            Assert.True(Ui.Until(() => tutorial.GetCurrentActor() is GarriNex.MainUI.TA_EnchantItemV2));
+
+            guided(GarriNex.MainUI.UI_AffordanceNotification.instance.FindSectionNotifyItem(GarriNex.MainUI.UI_AffordanceNotification_slot.MoveToDest.enchant));
+            guided(forge.FindItem(111L).col);
+            guided(forge.btn_enchant_new);
+            guided(forge.FindItem(130L).col);
+            guided(forge.GetCurDescButton(GarriNex.MainUI.UI_ItemGrid_Desc_Button.ButtonType.Select));
+            guided(GarriNex.MainUI.UI_Enchant.instance.btn_enchant);
+            Assert.True(Ui.Until(() => ahb.kxx().sws().svf().tgo().qvz(130L) == null));
+            // Its last step: the forge's close (the enchant's presentation stops at its effect, which the asset server lacks).
+            Assert.True(Ui.Until(() => tutorial.pointer.position == forge.btn_close.transform.position));
+        }
     }
 }

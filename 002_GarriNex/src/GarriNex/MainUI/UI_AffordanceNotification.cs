@@ -141,6 +141,8 @@ namespace GarriNex.MainUI
 				UI_Shop.instance.Show();
 				break;
 			case UI_AffordanceNotification_slot.MoveToDest.enchant:
+				// 대장간 건물처럼: 전체 목록
+				UI_ForgeItemBox.instance.SetItemForgeBoxType(10);
 				UI_ForgeItemBox.instance.Show();
 				break;
 			case UI_AffordanceNotification_slot.MoveToDest.sub_quest:

@@ -128,7 +128,11 @@ namespace GarriNex.MainUI
 			return null;
 		}
 
-		void Update()
+		/// <summary>
+		/// After the screens' updates of the frame, so an actor sees them as they settled (a list
+		/// rebuilt for the screen just opened).
+		/// </summary>
+		void LateUpdate()
 		{
 			if (cur_actor == null)
 			{

@@ -82,7 +82,7 @@ namespace GarriNex.MainUI
 		}
 
 		/// <summary>
-		/// Open: active, and not fading out.
+		/// Open: active, its fade in done, and not fading out.
 		/// </summary>
 		public bool IsPopupPanel_Opened(Component panel)
 		{
@@ -91,7 +91,7 @@ namespace GarriNex.MainUI
 				return false;
 			}
 			TelteLor.UI.AlphaFader fader = panel as TelteLor.UI.AlphaFader;
-			return fader == null || !fader.IsFadingOut();
+			return fader == null || (!fader.IsFadingIn() && !fader.IsFadingOut());
 		}
 
 		public void ShowTipGuide(Collider target)
