@@ -407,14 +407,16 @@ namespace GarriNex.Tests
         {
             // The sword with the higher enchant is the target, the bag's first other sword its material.
             server.State.Accounts["4100000101:android"].Pcs[0].Data["items"].AsArray().Insert(0, new System.Text.Json.Nodes.JsonObject { ["item_uid"] = 130L, ["item_ref_id"] = 4001, ["count"] = 1 });
-            Net.Boot(server, 4100000101L);
-            Assert.True(Ui.Until(() => GarriNex.MainUI.MainControl.instance != null));
-            Engine.Step(2);
+            Sdk.Boot();
+            Platform.S.DeviceMemberNo = 4100000101L;
+            Platform.S.ServerAddressOverrides["GAMESVR"] = server.Address;
+            // The part the first one left: the town's next start runs it.
+            PlayerPrefs.SetInt("tutorial_next_part", (int)SceneChangeHint.Tutorial_MoveToMain);
+            new GameObject("AppControl").AddComponent<AppControl>();
+            Assert.True(Ui.Until(() => GarriNex.MainUI.BgManager.instance != null && GarriNex.MainUI.UI_Tutorial.instance.GetCurrentActor() is GarriNex.MainUI.TA_EnchantItemV2));
             GarriNex.MainUI.UI_Tutorial tutorial = GarriNex.MainUI.UI_Tutorial.instance;
             GarriNex.MainUI.UI_ForgeItemBox forge = GarriNex.MainUI.UI_ForgeItemBox.instance;
             Action<Component> guided = c => { Assert.True(Ui.Until(() => tutorial.pointer.position == c.transform.position)); Tap(c); };
-            tutorial.StartTutorial(SceneChangeHint.Tutorial_MoveToMain);
-            Assert.True(Ui.Until(() => tutorial.GetCurrentActor() is GarriNex.MainUI.TA_EnchantItemV2));
 
             guided(GarriNex.MainUI.UI_AffordanceNotification.instance.FindSectionNotifyItem(GarriNex.MainUI.UI_AffordanceNotification_slot.MoveToDest.enchant));
             guided(forge.FindItem(111L).col);
