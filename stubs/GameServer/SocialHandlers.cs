@@ -265,6 +265,55 @@ namespace GameServer
             return new JsonObject { ["message"] = msg.DeepClone(), ["_user_game"] = me.UserGame() };
         }
 
+        /// <summary>A message is deleted; a present must be received first.</summary>
+        public JsonObject delete_message_req(Call c)
+        {
+            JsonArray box = Mailbox(c.Me);
+            int id = c.Int("message_id");
+            JsonNode msg = box.FirstOrDefault(m => (int)m["message_id"] == id);
+            if (msg == null) throw new Fail("no such message");
+            if ((int)msg["category"] == 1 && (int)msg["read_state"] != 2) throw new Fail("not received yet");
+            box.Remove(msg);
+            return new JsonObject();
+        }
+
+        /// <summary>
+        /// A sale offer (category 2) is bought once, before it is due, for its price (coin_type 30
+        /// gold, else cash): its products (product_type 0 the item, 10 gold, 20 and 100 cash) are given.
+        /// </summary>
+        public JsonObject buy_call_sales_req(Call c)
+        {
+            Account me = c.Me;
+            int id = c.Int("message_id");
+            JsonObject msg = Mailbox(me).Select(m => m.AsObject()).FirstOrDefault(m => (int)m["message_id"] == id);
+            if (msg == null || (int)msg["category"] != 2) throw new Fail("no such sale");
+            if ((int)msg["read_state"] == 2) throw new Fail("sold out");
+            if (s.Now > DateTime.Parse((string)msg["expire_time"])) throw new Fail("expired");
+            int price = (int)msg["price"];
+            if ((int)msg["coin_type"] == 30)
+            {
+                if (me.Gold < price) throw new Fail("not enough gold");
+                me.Gold -= price;
+            }
+            else
+            {
+                if (me.Cash < price) throw new Fail("not enough cash");
+                me.Cash -= price;
+            }
+            foreach (JsonNode p in msg["products"].AsArray())
+            {
+                int count = (int)p["count"];
+                switch ((int)p["product_type"])
+                {
+                    case 0: GiveItem(me, (int)p["product_target_ref_id"], count); break;
+                    case 10: me.Gold += count; break;
+                    default: me.Cash += count; break;
+                }
+            }
+            msg["read_state"] = 2;
+            return new JsonObject { ["message"] = msg.DeepClone(), ["_user_game"] = me.UserGame() };
+        }
+
         // ---- the new user's login event ----
 
         /// <summary>

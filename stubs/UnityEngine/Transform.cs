@@ -30,6 +30,8 @@ namespace UnityEngine
         public void SetParent(Transform p, bool worldPositionStays)
         {
             if (p == this) return;
+            // As the engine: a transform can't go under its own child (the hierarchy stays a tree).
+            if (p != null && p.IsChildOf(this)) return;
             Vector3 wp = position;
             Quaternion wr = rotation;
             Vector3 ws = lossyScale;

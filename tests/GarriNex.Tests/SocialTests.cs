@@ -234,15 +234,30 @@ namespace GarriNex.Tests
         {
             BootAs();
             GameServer.Account me = server.State.Accounts["4100000101:android"];
-            Assert.Equal("ok", Run(r => UserSession.instance.RequestMessageList(r)).GetString("result"));
-            UserMessageInfo present = A.ahb.kxx().sws().message_db.Get(2);
-            Assert.Equal((UserMessageDB.MessageRecord.Category.PresentItem, 0), (present.message_category, present.read_state));
+            Tap(UI_MenuShortCut.instance.btn_mail);
+            Func<long, UI_Message_Item> row = id => UI_Message.instance.GetComponentsInChildren<UI_Message_Item>().FirstOrDefault(i => i.msg != null && i.msg.message_id == id);
+            Assert.True(Ui.Until(() => row(2) != null && row(2).icon_new.gameObject.activeSelf));
+            Tap(row(2).col);
+            UI_ScrollMessage msg = UI_ScrollMessage.instance;
+            Assert.True(Ui.Until(() => msg.gameObject.activeSelf && msg.frame_msg.gameObject.activeSelf));
+            Assert.Equal("500", msg.reward_item_count.text);
+            // An unreceived present can't be deleted.
+            Assert.False(msg.btn_delete.enabled);
 
-            Assert.Equal("ok", Run(r => UserSession.instance.RequestMessageOpen(2, r)).GetString("result"));
-            Assert.Equal((2, 1500), (present.read_state, me.Gold));
+            Tap(msg.btn_get);
+            Assert.True(Ui.Until(() => me.Gold == 1500 && msg.icon_check.gameObject.activeSelf));
             Assert.Equal(1500, A.ahb.kxx().sws().gold);
-            Assert.Equal("already received", Run(r => UserSession.instance.RequestMessageOpen(2, r)).GetString("result"));
+            Tap(msg.btn_get);
+            Engine.Step(10);
             Assert.Equal(1500, me.Gold);
+            Assert.Equal("already received", Run(r => UserSession.instance.RequestMessageOpen(2, r)).GetString("result"));
+
+            // Received, it is deleted: the list comes back without it.
+            Tap(msg.btn_delete);
+            Tap(UI_Popup.instance.btn_yes);
+            Assert.True(Ui.Until(() => !msg.gameObject.activeSelf && UI_Message.instance.gameObject.activeSelf && row(1) != null));
+            Assert.Null(row(2));
+            Assert.Null(A.ahb.kxx().sws().message_db.Get(2));
 
             // A letter is only read; a present past its time is refused.
             Assert.Equal("ok", Run(r => UserSession.instance.RequestMessageOpen(1, r)).GetString("result"));

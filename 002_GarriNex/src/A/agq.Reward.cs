@@ -11,6 +11,18 @@ namespace A
 			this.jwa(item_ref_id, count);
 		}
 
+		// InvenItem (우편, 패키지): 테이블의 아이템으로 (개수만큼)
+		public void Setup(int item_ref_id, int count)
+		{
+			this.jwa(item_ref_id, count);
+		}
+
+		// InvenItem: 등급의 보드
+		public static string GetBoardTexture(int grade)
+		{
+			return GarriNex.MainUI.BoardTextures.GetBoardTex(grade);
+		}
+
 		// ab_game_item: 테이블의 아이템으로 (개수만큼)
 		public void SetItemData(int item_ref_id, int count)
 		{

@@ -6,5 +6,11 @@ namespace A
 	public sealed partial class agv
 	{
 		public GarriNex.UserMessageDB message_db = new GarriNex.UserMessageDB();
+
+		// 루비 (우편의 판매 제안): 캐시
+		public long ruby
+		{
+			get { return this.cash; }
+		}
 	}
 }

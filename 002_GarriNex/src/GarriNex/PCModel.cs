@@ -14,5 +14,23 @@ namespace GarriNex
 		{
 			GetComponent<Animation>().CrossFade("stand01");
 		}
+
+		public void Start_Quest()
+		{
+			GetComponent<Animation>().CrossFade("quest01");
+		}
+
+		/// <summary>
+		/// The model's bone of that name, at any depth; null when it has none.
+		/// </summary>
+		public Transform FindChild(string bone_name)
+		{
+			foreach (Transform t in GetComponentsInChildren<Transform>(true))
+			{
+				if (t.name == bone_name)
+					return t;
+			}
+			return null;
+		}
 	}
 }

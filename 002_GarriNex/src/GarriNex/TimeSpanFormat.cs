@@ -13,5 +13,11 @@ namespace GarriNex
 				return string.Format("{0}d {1:00}:{2:00}:{3:00}", ts.Days, ts.Hours, ts.Minutes, ts.Seconds);
 			return string.Format("{0:00}:{1:00}:{2:00}", ts.Hours, ts.Minutes, ts.Seconds);
 		}
+
+		// TimeFormat (우편): 남은 시간
+		public static string GetRemainTimeText(TimeSpan ts)
+		{
+			return Format(ts);
+		}
 	}
 }

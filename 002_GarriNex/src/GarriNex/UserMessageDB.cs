@@ -47,6 +47,11 @@ namespace GarriNex
 			return msg;
 		}
 
+		public void Remove(long message_id)
+		{
+			messages.RemoveAll(m => m.message_id == message_id);
+		}
+
 		/// <summary>
 		/// The server's whole list: messages no longer in it are dropped.
 		/// </summary>

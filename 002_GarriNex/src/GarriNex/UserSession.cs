@@ -27,6 +27,14 @@ namespace GarriNex
 		}
 
 		/// <summary>
+		/// The user's money (gold, ruby): the session.
+		/// </summary>
+		public A.agv GetUserAsset()
+		{
+			return A.ahb.kxx().sws();
+		}
+
+		/// <summary>
 		/// The user's messages (load_message_list_req).
 		/// </summary>
 		public IEnumerator RequestMessageList(JsonDic result)
@@ -47,6 +55,37 @@ namespace GarriNex
 			JsonDic send = new JsonDic();
 			send.Add("message_id", message_id);
 			yield return A.ahb.kxx().kye("open_message_req", send, result);
+			if (result.GetString("result") == "ok")
+			{
+				A.agv user = A.ahb.kxx().sws();
+				user.kcr(result.GetDic("_user_game"));
+				user.message_db.Update(result.GetDic("message"));
+			}
+		}
+
+		/// <summary>
+		/// Deletes a message (delete_message_req): a letter, a received present or a sale.
+		/// </summary>
+		public IEnumerator RequestMessageDelete(long message_id, JsonDic result)
+		{
+			JsonDic send = new JsonDic();
+			send.Add("message_id", message_id);
+			yield return A.ahb.kxx().kye("delete_message_req", send, result);
+			if (result.GetString("result") == "ok")
+			{
+				A.ahb.kxx().sws().message_db.Remove(message_id);
+			}
+		}
+
+		/// <summary>
+		/// Buys a sale offer's package (buy_call_sales_req): its price paid, its products given,
+		/// the message sold.
+		/// </summary>
+		public IEnumerator RequestBuyCallSales(long message_id, JsonDic result)
+		{
+			JsonDic send = new JsonDic();
+			send.Add("message_id", message_id);
+			yield return A.ahb.kxx().kye("buy_call_sales_req", send, result);
 			if (result.GetString("result") == "ok")
 			{
 				A.agv user = A.ahb.kxx().sws();

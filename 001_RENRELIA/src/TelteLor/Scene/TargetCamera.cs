@@ -12,6 +12,15 @@ namespace TelteLor.Scene
 
 		Transform		tr;
 
+		/// <summary>
+		/// Follows the action camera's bones (the camera at pos, looking at target); null stops.
+		/// </summary>
+		public void SetFollowActionTarget(Transform pos, Transform target)
+		{
+			camera_pos = pos;
+			camera_target = target;
+		}
+
 		// MonoBehaviour..
 
 		// Use this for initialization

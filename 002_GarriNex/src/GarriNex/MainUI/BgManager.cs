@@ -35,6 +35,10 @@ namespace GarriNex.MainUI
 		public BoxCollider col_pvp;
 		public BoxCollider col_training;
 
+		// 마을 카메라 (퀘스트 포즈에서 캐릭터의 액션 카메라를 따라간다)
+		[System.NonSerialized]
+		public TelteLor.Scene.TargetCamera main_camera;
+
 		public float section_width = 20f;
 		public float move_duration = 0.3f;
 
@@ -47,6 +51,11 @@ namespace GarriNex.MainUI
 		void Awake()
 		{
 			instance = this;
+			main_camera = Camera.main.GetComponent<TelteLor.Scene.TargetCamera>();
+			if (main_camera == null)
+			{
+				main_camera = Camera.main.gameObject.AddComponent<TelteLor.Scene.TargetCamera>();
+			}
 			for (int i = 0; i < sections.Length; i++)
 			{
 				sections[i].localPosition = new Vector3(i * section_width, 0f, 0f);

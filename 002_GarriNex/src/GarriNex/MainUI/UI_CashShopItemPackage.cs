@@ -34,6 +34,17 @@ namespace GarriNex.MainUI
 			btn_buy.SetCallback(gameObject, "OnBtnBuy");
 		}
 
+		/// <summary>
+		/// A package's products in their index order.
+		/// </summary>
+		public class Sort_By_Index : System.Collections.Generic.IComparer<RefShopPackage.RefShopPackage_Record>
+		{
+			public int Compare(RefShopPackage.RefShopPackage_Record x, RefShopPackage.RefShopPackage_Record y)
+			{
+				return x.index.CompareTo(y.index);
+			}
+		}
+
 		void OnBtnBuy(ButtonControl b)
 		{
 			UI_PremiumShop.instance.StartCoroutine(UI_PremiumShop.instance.Purchase(product));

@@ -50,6 +50,14 @@ namespace GarriNex.MainUI
 		}
 
 		/// <summary>
+		/// Only the item, without drawing it (a tooltip's source).
+		/// </summary>
+		public void SetupOnlyGameData(agq gi)
+		{
+			_game_item = gi;
+		}
+
+		/// <summary>
 		/// Shows the item: its name, a count only for a stack of more than one, the new mark until
 		/// the user has seen it.
 		/// </summary>

@@ -43,6 +43,7 @@ namespace GarriNex.MainUI
 			btn_raid.SetCallback(gameObject, "OnBtnRaid");
 			btn_inven.SetCallback(gameObject, "OnBtnInven");
 			btn_goblin_shop.SetCallback(gameObject, "OnBtnGoblinShop");
+			btn_mail.SetCallback(gameObject, "OnBtnMail");
 		}
 
 		public void Show()
@@ -128,6 +129,13 @@ namespace GarriNex.MainUI
 		void OnBtnGoblinShop(ButtonControl b)
 		{
 			UI_Shop.instance.Show();
+		}
+
+		public ButtonControl btn_mail;
+
+		void OnBtnMail(ButtonControl b)
+		{
+			UI_Message.instance.Show();
 		}
 	}
 }

@@ -103,6 +103,8 @@ namespace GarriNex.MainUI
 		/// A category's icon, name and description keys, by the category's number (1 to 4).
 		/// </summary>
 		public Texture[] category_texture;
+		// 재화 아이콘: 골드, 다이아몬드, 루비
+		public Texture[] text_cash;
 		public string[] category_text;
 		public string[] category_desc;
 

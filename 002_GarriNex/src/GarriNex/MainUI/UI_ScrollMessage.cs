@@ -7,6 +7,10 @@ using GarriNex.SandBox;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using CharModel = GarriNex.PCModel;
+using GuardianItem = A.agw;
+using InvenItem = A.agq;
+using TimeFormat = GarriNex.TimeSpanFormat;
 
 namespace GarriNex.MainUI
 {

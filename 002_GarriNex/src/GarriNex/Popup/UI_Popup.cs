@@ -272,5 +272,15 @@ namespace GarriNex.Popup
 				MainUI.UI_Inventory.instance.ForceUseItem(item);
 			});
 		}
+
+		/// <summary>
+		/// Asks before a message is deleted (a sale not sold asks as a sale); yes deletes it from
+		/// the mailbox.
+		/// </summary>
+		public static void Spawn_DeleteMessage(long message_id, UserMessageDB.MessageRecord.Category category)
+		{
+			string key = category == UserMessageDB.MessageRecord.Category.CallOnSales ? "POPUP_DELETE_SALE_MESSAGE" : "POPUP_DELETE_MESSAGE";
+			Confirm(MultiLangTable.GetString(key), () => MainUI.UI_ScrollMessage.instance.StartCoroutine(MainUI.UI_Message.instance.DeleteMessage(message_id)));
+		}
 	}
 }

@@ -43,6 +43,8 @@ namespace GarriNex.Popup
 
 		byte shop_type;
 		short slot;
+		// 우편의 판매 제안 (0: 고블린 상점)
+		long sale_message_id;
 
 		void InitSingleton()
 		{
@@ -57,6 +59,7 @@ namespace GarriNex.Popup
 		public static void Spawn_BuyGoblinShop(byte shop_type, agq item, UI_Shop.ShopType type)
 		{
 			GoblinShopProduct product = item.GetShopProduct();
+			instance.sale_message_id = 0;
 			instance.shop_type = shop_type;
 			instance.slot = product.actual_slot_index;
 			instance.item_slot.Setup(item);
@@ -65,6 +68,23 @@ namespace GarriNex.Popup
 			instance.txt_price.SetText(product.price.ToString("N0"));
 			for (int i = 0; i < instance.coin_icons.Length; ++i)
 				instance.coin_icons[i].gameObject.SetActive(i == product.coin_type - 1);
+			instance.Open();
+		}
+
+		/// <summary>
+		/// A sale offer of the mail: the message's package at its premium product's price (a
+		/// price in gold shows the gold coin, else the cash's).
+		/// </summary>
+		public static void Spawn_BuyCallSales(long message_id, int premium_ref_id)
+		{
+			RefShopPremium.RefShopPremium_Record record = RefShopPremium.GetInstance().GetRefData(premium_ref_id);
+			instance.sale_message_id = message_id;
+			instance.item_slot.MakeEmpty();
+			instance.txt_name.SetText(UserSession.instance.GetUserAsset().message_db.Get(message_id).title);
+			instance.txt_count.SetText(record.count.ToString());
+			instance.txt_price.SetText(record.price.ToString("N0"));
+			for (int i = 0; i < instance.coin_icons.Length; ++i)
+				instance.coin_icons[i].gameObject.SetActive(i == (record.coin_type == 30 ? 0 : 1));
 			instance.Open();
 		}
 
@@ -97,7 +117,18 @@ namespace GarriNex.Popup
 		IEnumerator OnBtnOK(ButtonControl b)
 		{
 			JsonDic result = new JsonDic();
-			yield return ahb.kxx().BuyGoblinShopItem(shop_type, slot, result);
+			if (sale_message_id != 0)
+			{
+				yield return UserSession.instance.RequestBuyCallSales(sale_message_id, result);
+				if (result.GetString("result") == "ok")
+				{
+					UI_ScrollMessage.instance.Setup();
+				}
+			}
+			else
+			{
+				yield return ahb.kxx().BuyGoblinShopItem(shop_type, slot, result);
+			}
 			Close();
 			if (result.GetString("result") != "ok")
 			{

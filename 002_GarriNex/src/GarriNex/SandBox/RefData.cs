@@ -65,6 +65,7 @@ namespace GarriNex.SandBox
 			new KeyValuePair<string, Type>("ref_rate", typeof(RefRate)),
 			new KeyValuePair<string, Type>("ref_rune_grade_info_v1", typeof(RefRuneGradeInfoV1)),
 			new KeyValuePair<string, Type>("ref_shop_bundle", typeof(RefShopBundle)),
+			new KeyValuePair<string, Type>("ref_shop_package", typeof(RefShopPackage)),
 			new KeyValuePair<string, Type>("ref_shop_bundle_product_group", typeof(RefShopBundleProductGroup)),
 			new KeyValuePair<string, Type>("ref_shop_period", typeof(RefShopPeriod)),
 			new KeyValuePair<string, Type>("ref_shop_premium", typeof(RefShopPremium)),

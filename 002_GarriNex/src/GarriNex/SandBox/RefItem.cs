@@ -76,6 +76,11 @@ namespace GarriNex.SandBox
 			public int ria { get { return item_type; } }
 			public int rig { get { return use_level; } }
 			public int rib { get { return tier; } }
+			// 우편의 보상 아이콘
+			public int guardian_ref_id;
+			public int enchant_type;
+			public int star_step { get { return grade; } }
+			public string icon_asset { get { return A.agq.GetIconResourcePath(this); } }
 		}
 	}
 }
