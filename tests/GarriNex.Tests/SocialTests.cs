@@ -267,6 +267,32 @@ namespace GarriNex.Tests
         }
     
         [Fact]
+        public void ASaleOfferOfTheMailIsBoughtOnceForItsPrice()
+        {
+            BootAs();
+            GameServer.Account me = server.State.Accounts["4100000101:android"];
+            Tap(UI_MenuShortCut.instance.btn_mail);
+            Func<UI_Message_Item> sale = () => UI_Message.instance.GetComponentsInChildren<UI_Message_Item>().FirstOrDefault(i => i.msg != null && i.msg.message_id == 4);
+            Assert.True(Ui.Until(() => sale() != null));
+            Tap(sale().col);
+            UI_ScrollMessage msg = UI_ScrollMessage.instance;
+            Assert.True(Ui.Until(() => msg.frame_msg.gameObject.activeSelf));
+            // The package's two products in their slots, at the premium product's price.
+            Assert.Equal(new[] { true, true, false }, msg.product_slot.Select(p => p.gameObject.activeSelf));
+            Assert.Equal("2,000", msg.product_slot[0].item_count.text);
+            Assert.Equal("50", msg.txt_price.text);
+
+            long cash = me.Cash;
+            Tap(msg.btn_buy);
+            Tap(UI_Popup_BuyItem.instance.btn_ok);
+            Assert.True(Ui.Until(() => msg.txt_sold_out.gameObject.activeSelf));
+            Assert.Equal((cash - 50, 3000), (me.Cash, me.Gold));
+            Assert.False(msg.btn_buy.enabled);
+            Assert.Equal("sold out", Run(r => UserSession.instance.RequestBuyCallSales(4, r)).GetString("result"));
+            Assert.Equal(cash - 50, me.Cash);
+        }
+
+        [Fact]
         public void TheInviteRewardsGoalAndGaugeFollowTheInvitedFriendsAndAReachedRewardIsClaimedOnce()
         {
             // Chan and Dami came in on Areum's invitation: the reward for 1 is claimable, 3 is the goal.
