@@ -17,6 +17,18 @@ namespace A
 			this.jwa(item_ref_id, count);
 		}
 
+		/// <summary>
+		/// A reward's star range (packet_info "min:max") in the text of that key; the info as it
+		/// is when it names no range.
+		/// </summary>
+		public static string GetType(string packet_info, string key)
+		{
+			string[] range = packet_info.Split(':');
+			if (range.Length != 2)
+				return packet_info;
+			return TelteLor.UI.MultiLangTable.GetString(key, range[0], range[1]);
+		}
+
 		// InvenItem: 등급의 보드
 		public static string GetBoardTexture(int grade)
 		{

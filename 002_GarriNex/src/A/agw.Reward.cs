@@ -18,5 +18,16 @@ namespace A
 		{
 			return GetStarKey(star_step);
 		}
+
+		// GuardianGradeInfo (출석 보상 칸)
+		public static string GetTexture_Type(int element_type)
+		{
+			return GetTypeIcon(element_type);
+		}
+
+		public static string GetTexture_Star(int star_step)
+		{
+			return GetStarKey(star_step);
+		}
 	}
 }

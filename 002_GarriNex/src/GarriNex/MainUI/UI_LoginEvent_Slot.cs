@@ -2,6 +2,8 @@ using UnityEngine;
 using TelteLor.Scene;
 using TelteLor.UI;
 using GarriNex.SandBox;
+using GuardianGradeInfo = A.agw;
+using GameitemList = A.agq;
 
 namespace GarriNex.MainUI
 {
@@ -93,7 +95,7 @@ namespace GarriNex.MainUI
 					{
 						// reward_param1 is a guardian id here. The record is used without a null
 						// check, so the id must exist.
-						RefGuardianCharacter.RefGuardianCharacter_Record guardian = GarriNex.SandBox.RefGuardianCharacter.GetGuardian(login_reward.reward_param1);
+						RefGuardian.RefGuardian_Record guardian = RefGuardian.GetGuardian(login_reward.reward_param1);
 						reward_icon2.SetTexture(guardian.face_tex_path, AssetType.PACKAGE);
 
 						icon_type.gameObject.SetActive(true);
@@ -108,7 +110,7 @@ namespace GarriNex.MainUI
 					{
 						// reward_param1 is an item ref id here. If the item is missing, the error
 						// is logged and the icon keeps its previous texture.
-						RefGameitem.RefGameitem_Record item = GarriNex.SandBox.RefGameitem.GetInstance().Get(login_reward.reward_param1);
+						RefItem.RefItem_Record item = RefItem.GetItem(login_reward.reward_param1);
 						item_count2.SetValueNow(login_reward.reward_param2);
 						// This is set before the null check, so a missing item always leaves the
 						// frame hidden.
@@ -163,7 +165,7 @@ namespace GarriNex.MainUI
 							{
 								// For packet type 50, packet_value holds a guardian id, and the
 								// cell is drawn like a guardian reward.
-								RefGuardianCharacter.RefGuardianCharacter_Record guardian = GarriNex.SandBox.RefGuardianCharacter.GetGuardian(item.packet_value);
+								RefGuardian.RefGuardian_Record guardian = RefGuardian.GetGuardian(item.packet_value);
 								frame_overlap.gameObject.SetActive(true);
 								
 								icon_type.gameObject.SetActive(true);

@@ -8,6 +8,10 @@ namespace GarriNex.SandBox
 		public const int COM_REWARD_TYPE_GOLD = 10;
 		public const int COM_REWARD_TYPE_CASH = 30;
 		public const int COM_REWARD_TYPE_LIGHT_STONE = 70;
+		public const int COM_REWARD_TYPE_JEWEL = 20;
+		public const int COM_REWARD_TYPE_REFILL_FAITH = 40;
+		public const int COM_REWARD_TYPE_SKILL = 80;
+		public const int COM_REWARD_TYPE_GUARDIAN = 90;
 
 		public Dictionary<string, RefDailyAttendanceReward_Record> table_data	= new Dictionary<string, RefDailyAttendanceReward_Record>();	// 월 별 일차 별로 지급되는 보상
 		public Dictionary<int, List<RefDailyAttendanceReward_Record>> table_data_by_month = new Dictionary<int, List<RefDailyAttendanceReward_Record>>();	// 월별로 1~31날짜에 지급되는 보상

@@ -77,6 +77,10 @@ namespace GarriNex.SandBox
 			public int skill_ref_2;
 			public int skill_ref_3;
 			public string icon_asset;
+			// 출석 보상 칸 (RefGuardianCharacter): 얼굴, 타입, 별
+			public string face_tex_path { get { return icon_asset; } }
+			public int packet_type { get { return element_type; } }
+			public int packet_star { get { return star_step; } }
 			public string hero_icon_path;
 
 			// the guardian's kind, as the comment board finds the user's guardians of it

@@ -81,6 +81,13 @@ namespace GarriNex.SandBox
 			public int enchant_type;
 			public int star_step { get { return grade; } }
 			public string icon_asset { get { return A.agq.GetIconResourcePath(this); } }
+			// 출석 보상 칸 (RefGameitem): 종류, 아이콘, 별 범위 ("최소:최대"), 타입과 별, 가디언
+			public string packet_info;
+			public int packet_type { get { return item_type; } }
+			public string image_path { get { return icon_asset; } }
+			public int option_1 { get { return enchant_type; } }
+			public int option_2 { get { return star_step; } }
+			public int packet_value { get { return guardian_ref_id; } }
 		}
 	}
 }
