@@ -103,7 +103,9 @@ namespace GarriNex.MainUI
 			List<ScrollBoardItem> rows = new List<ScrollBoardItem>();
 			foreach (UserMessageInfo msg in messages)
 			{
-				GameObject obj = Pool.Spawn(item_source.transform).gameObject;
+				// 줄의 이름은 메시지의 id (message_2)
+				GameObject obj = (GameObject)Instantiate(item_source.gameObject);
+				obj.name = "message_" + msg.message_id;
 				obj.SetActive(true);
 				ChildAttachData.AttachToParent(scroll_root, obj);
 				UI_Message_Item item = obj.GetComponent<UI_Message_Item>();
@@ -113,11 +115,6 @@ namespace GarriNex.MainUI
 			}
 			items = rows.ToArray();
 			PostBuildItemList();
-		}
-
-		public override void DeleteItem(ScrollBoardItem item)
-		{
-			Pool.Despawn(item.transform);
 		}
 
 		/// <summary>
