@@ -28,6 +28,11 @@ using TelteLor.MiniJSON;
 			return A.ahb.kxx().sws();
 		}
 
+		// Cs_GameData (우편 보상)
+		public A.agv GetUserData() {
+			return A.ahb.kxx().sws();
+		}
+
 		// 오버파워 가디언 (투표로 뽑힌 진화 그룹)
 		public GarriNex.SandBox.OverPowerGuardianContext GetOPChecker() {
 			return A.ahb.kxx().SandBox_.OverPowerGuardian_Context_;

@@ -138,7 +138,7 @@ namespace UnityEngine
                     }
                     f.SetValue(c, a);
                 }
-                else if (et != null && typeof(Object).IsAssignableFrom(et) && (v == null || ((Array)v).Length == 0))
+                else if (et != null && typeof(Object).IsAssignableFrom(et) && (v == null || ((Array)v).Cast<object>().All(x => x == null)))
                 {
                     int n = entry.TryGetProperty("arrays", out JsonElement arrays) && arrays.TryGetProperty(f.Name, out JsonElement len) ? len.GetInt32() : 0;
                     if (n == 0 || (IsPart(et) ? depth >= MaxDepth : et.IsAbstract || et.GetConstructor(Instance, null, Type.EmptyTypes, null) == null)) continue;

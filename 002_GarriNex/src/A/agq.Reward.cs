@@ -29,6 +29,32 @@ namespace A
 			return TelteLor.UI.MultiLangTable.GetString(key, range[0], range[1]);
 		}
 
+		// Cs_Item (우편 보상)
+		public void SetItem(int item_ref_id, int count)
+		{
+			this.jwa(item_ref_id, count);
+		}
+
+		public int Get_Grade()
+		{
+			return this.jwy();
+		}
+
+		public string Get_Name()
+		{
+			return this.GetName();
+		}
+
+		public UnityEngine.Texture Get_Icon_Tex()
+		{
+			return UnityEngine.Resources.Load<UnityEngine.Texture>(GetIconResourcePath(this.GetItemData()));
+		}
+
+		public static UnityEngine.Texture GetItemGradeBase(int grade)
+		{
+			return UnityEngine.Resources.Load<UnityEngine.Texture>(GetBoardTexture(grade));
+		}
+
 		// InvenItem: 등급의 보드
 		public static string GetBoardTexture(int grade)
 		{

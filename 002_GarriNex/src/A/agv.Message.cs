@@ -7,6 +7,12 @@ namespace A
 	{
 		public GarriNex.UserMessageDB message_db = new GarriNex.UserMessageDB();
 
+		// 내 정보 (우편 보상): 선택한 캐릭터
+		public atj GetMyInfo()
+		{
+			return this.svf();
+		}
+
 		// 루비 (우편의 판매 제안): 캐시
 		public long ruby
 		{

@@ -317,6 +317,12 @@ namespace A
 			get { return this.class_type; }
 		}
 
+		// 우편 보상의 등급: 직업 (1 ~ 3)
+		public int Grade
+		{
+			get { return this.class_type; }
+		}
+
 		public short Level
 		{
 			get { return this.level; }

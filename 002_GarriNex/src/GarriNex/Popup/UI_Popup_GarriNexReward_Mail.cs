@@ -4,6 +4,8 @@ using System.Collections.Generic;
 using TelteLor;
 using TelteLor.UI;
 using GarriNex.SandBox;
+using Cs_GameData = GameData;
+using Cs_Item = A.agq;
 
 namespace GarriNex.Popup
 {
@@ -76,8 +78,8 @@ namespace GarriNex.Popup
             // and names from the last Show, or the prefab defaults.
             int grade = Cs_GameData.Instance.GetUserData().GetMyInfo().Grade;
 
-            GarriNex.SandBox.Cs_Structure.Cs_Item item_01 = new GarriNex.SandBox.Cs_Structure.Cs_Item();
-            GarriNex.SandBox.Cs_Structure.Cs_Item item_02 = new GarriNex.SandBox.Cs_Structure.Cs_Item();
+            Cs_Item item_01 = new Cs_Item();
+            Cs_Item item_02 = new Cs_Item();
 
             switch (grade)
             {
@@ -86,12 +88,12 @@ namespace GarriNex.Popup
                         // Each grade uses a fixed pair of item ids with count 1. Slot 0 gets the
                         // first id and slot 1 the second; the count label is not updated.
                         item_01.SetItem(60002, 1);
-                        reward_base[0].SetTexture(GarriNex.SandBox.Cs_Structure.Cs_Item.GetItemGradeBase(item_01.Get_Grade()));
+                        reward_base[0].SetTexture(Cs_Item.GetItemGradeBase(item_01.Get_Grade()));
                         reward_icon[0].SetTexture(item_01.Get_Icon_Tex());
                         txt_reward_name[0].SetText(item_01.Get_Name());
 
                         item_02.SetItem(60003, 1);
-                        reward_base[1].SetTexture(GarriNex.SandBox.Cs_Structure.Cs_Item.GetItemGradeBase(item_02.Get_Grade()));
+                        reward_base[1].SetTexture(Cs_Item.GetItemGradeBase(item_02.Get_Grade()));
                         reward_icon[1].SetTexture(item_02.Get_Icon_Tex());
                         txt_reward_name[1].SetText(item_02.Get_Name());
                     }
@@ -99,12 +101,12 @@ namespace GarriNex.Popup
                 case 2:
                     {
                         item_01.SetItem(61002, 1);
-                        reward_base[0].SetTexture(GarriNex.SandBox.Cs_Structure.Cs_Item.GetItemGradeBase(item_01.Get_Grade()));
+                        reward_base[0].SetTexture(Cs_Item.GetItemGradeBase(item_01.Get_Grade()));
                         reward_icon[0].SetTexture(item_01.Get_Icon_Tex());
                         txt_reward_name[0].SetText(item_01.Get_Name());
 
                         item_02.SetItem(61003, 1);
-                        reward_base[1].SetTexture(GarriNex.SandBox.Cs_Structure.Cs_Item.GetItemGradeBase(item_02.Get_Grade()));
+                        reward_base[1].SetTexture(Cs_Item.GetItemGradeBase(item_02.Get_Grade()));
                         reward_icon[1].SetTexture(item_02.Get_Icon_Tex());
                         txt_reward_name[1].SetText(item_02.Get_Name());
                     }
@@ -112,12 +114,12 @@ namespace GarriNex.Popup
                 case 3:
                     {
                         item_01.SetItem(62002, 1);
-                        reward_base[0].SetTexture(GarriNex.SandBox.Cs_Structure.Cs_Item.GetItemGradeBase(item_01.Get_Grade()));
+                        reward_base[0].SetTexture(Cs_Item.GetItemGradeBase(item_01.Get_Grade()));
                         reward_icon[0].SetTexture(item_01.Get_Icon_Tex());
                         txt_reward_name[0].SetText(item_01.Get_Name());
 
                         item_02.SetItem(62003, 1);
-                        reward_base[1].SetTexture(GarriNex.SandBox.Cs_Structure.Cs_Item.GetItemGradeBase(item_02.Get_Grade()));
+                        reward_base[1].SetTexture(Cs_Item.GetItemGradeBase(item_02.Get_Grade()));
                         reward_icon[1].SetTexture(item_02.Get_Icon_Tex());
                         txt_reward_name[1].SetText(item_02.Get_Name());
                     }
