@@ -234,15 +234,30 @@ namespace GarriNex.Tests
         {
             BootAs();
             GameServer.Account me = server.State.Accounts["4100000101:android"];
-            Assert.Equal("ok", Run(r => UserSession.instance.RequestMessageList(r)).GetString("result"));
-            UserMessageInfo present = A.ahb.kxx().sws().message_db.Get(2);
-            Assert.Equal((UserMessageDB.MessageRecord.Category.PresentItem, 0), (present.message_category, present.read_state));
+            Tap(UI_MenuShortCut.instance.btn_mail);
+            Func<long, UI_Message_Item> row = id => UI_Message.instance.GetComponentsInChildren<UI_Message_Item>().FirstOrDefault(i => i.msg != null && i.msg.message_id == id);
+            Assert.True(Ui.Until(() => row(2) != null && row(2).icon_new.gameObject.activeSelf));
+            Tap(row(2).col);
+            UI_ScrollMessage msg = UI_ScrollMessage.instance;
+            Assert.True(Ui.Until(() => msg.gameObject.activeSelf && msg.frame_msg.gameObject.activeSelf));
+            Assert.Equal("500", msg.reward_item_count.text);
+            // An unreceived present can't be deleted.
+            Assert.False(msg.btn_delete.enabled);
 
-            Assert.Equal("ok", Run(r => UserSession.instance.RequestMessageOpen(2, r)).GetString("result"));
-            Assert.Equal((2, 1500), (present.read_state, me.Gold));
+            Tap(msg.btn_get);
+            Assert.True(Ui.Until(() => me.Gold == 1500 && msg.icon_check.gameObject.activeSelf));
             Assert.Equal(1500, A.ahb.kxx().sws().gold);
-            Assert.Equal("already received", Run(r => UserSession.instance.RequestMessageOpen(2, r)).GetString("result"));
+            Tap(msg.btn_get);
+            Engine.Step(10);
             Assert.Equal(1500, me.Gold);
+            Assert.Equal("already received", Run(r => UserSession.instance.RequestMessageOpen(2, r)).GetString("result"));
+
+            // Received, it is deleted: the list comes back without it.
+            Tap(msg.btn_delete);
+            Tap(UI_Popup.instance.btn_yes);
+            Assert.True(Ui.Until(() => !msg.gameObject.activeSelf && UI_Message.instance.gameObject.activeSelf && row(1) != null));
+            Assert.Null(row(2));
+            Assert.Null(A.ahb.kxx().sws().message_db.Get(2));
 
             // A letter is only read; a present past its time is refused.
             Assert.Equal("ok", Run(r => UserSession.instance.RequestMessageOpen(1, r)).GetString("result"));
@@ -251,6 +266,32 @@ namespace GarriNex.Tests
             Assert.Equal("expired", Run(r => UserSession.instance.RequestMessageOpen(3, r)).GetString("result"));
         }
     
+        [Fact]
+        public void ASaleOfferOfTheMailIsBoughtOnceForItsPrice()
+        {
+            BootAs();
+            GameServer.Account me = server.State.Accounts["4100000101:android"];
+            Tap(UI_MenuShortCut.instance.btn_mail);
+            Func<UI_Message_Item> sale = () => UI_Message.instance.GetComponentsInChildren<UI_Message_Item>().FirstOrDefault(i => i.msg != null && i.msg.message_id == 4);
+            Assert.True(Ui.Until(() => sale() != null));
+            Tap(sale().col);
+            UI_ScrollMessage msg = UI_ScrollMessage.instance;
+            Assert.True(Ui.Until(() => msg.frame_msg.gameObject.activeSelf));
+            // The package's two products in their slots, at the premium product's price.
+            Assert.Equal(new[] { true, true, false }, msg.product_slot.Select(p => p.gameObject.activeSelf));
+            Assert.Equal("2,000", msg.product_slot[0].item_count.text);
+            Assert.Equal("50", msg.txt_price.text);
+
+            long cash = me.Cash;
+            Tap(msg.btn_buy);
+            Tap(UI_Popup_BuyItem.instance.btn_ok);
+            Assert.True(Ui.Until(() => msg.txt_sold_out.gameObject.activeSelf));
+            Assert.Equal((cash - 50, 3000), (me.Cash, me.Gold));
+            Assert.False(msg.btn_buy.enabled);
+            Assert.Equal("sold out", Run(r => UserSession.instance.RequestBuyCallSales(4, r)).GetString("result"));
+            Assert.Equal(cash - 50, me.Cash);
+        }
+
         [Fact]
         public void TheInviteRewardsGoalAndGaugeFollowTheInvitedFriendsAndAReachedRewardIsClaimedOnce()
         {

@@ -11,6 +11,56 @@ namespace A
 			this.jwa(item_ref_id, count);
 		}
 
+		// InvenItem (우편, 패키지): 테이블의 아이템으로 (개수만큼)
+		public void Setup(int item_ref_id, int count)
+		{
+			this.jwa(item_ref_id, count);
+		}
+
+		/// <summary>
+		/// A reward's star range (packet_info "min:max") in the text of that key; the info as it
+		/// is when it names no range.
+		/// </summary>
+		public static string GetType(string packet_info, string key)
+		{
+			string[] range = packet_info.Split(':');
+			if (range.Length != 2)
+				return packet_info;
+			return TelteLor.UI.MultiLangTable.GetString(key, range[0], range[1]);
+		}
+
+		// Cs_Item (우편 보상)
+		public void SetItem(int item_ref_id, int count)
+		{
+			this.jwa(item_ref_id, count);
+		}
+
+		public int Get_Grade()
+		{
+			return this.jwy();
+		}
+
+		public string Get_Name()
+		{
+			return this.GetName();
+		}
+
+		public UnityEngine.Texture Get_Icon_Tex()
+		{
+			return UnityEngine.Resources.Load<UnityEngine.Texture>(GetIconResourcePath(this.GetItemData()));
+		}
+
+		public static UnityEngine.Texture GetItemGradeBase(int grade)
+		{
+			return UnityEngine.Resources.Load<UnityEngine.Texture>(GetBoardTexture(grade));
+		}
+
+		// InvenItem: 등급의 보드
+		public static string GetBoardTexture(int grade)
+		{
+			return GarriNex.MainUI.BoardTextures.GetBoardTex(grade);
+		}
+
 		// ab_game_item: 테이블의 아이템으로 (개수만큼)
 		public void SetItemData(int item_ref_id, int count)
 		{

@@ -6,5 +6,17 @@ namespace A
 	public sealed partial class agv
 	{
 		public GarriNex.UserMessageDB message_db = new GarriNex.UserMessageDB();
+
+		// 내 정보 (우편 보상): 선택한 캐릭터
+		public atj GetMyInfo()
+		{
+			return this.svf();
+		}
+
+		// 루비 (우편의 판매 제안): 캐시
+		public long ruby
+		{
+			get { return this.cash; }
+		}
 	}
 }

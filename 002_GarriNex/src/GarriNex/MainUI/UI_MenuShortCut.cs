@@ -45,6 +45,7 @@ namespace GarriNex.MainUI
 			btn_goblin_shop.SetCallback(gameObject, "OnBtnGoblinShop");
 			btn_sub_quest.SetCallback(gameObject, "OnBtnSubQuest");
 			btn_training.SetCallback(gameObject, "OnBtnTraining");
+			btn_mail.SetCallback(gameObject, "OnBtnMail");
 		}
 
 		public void Show()
@@ -151,6 +152,13 @@ namespace GarriNex.MainUI
 		void OnBtnTraining(ButtonControl b)
 		{
 			UI_Training.instance.Show();
+		}
+
+		public ButtonControl btn_mail;
+
+		void OnBtnMail(ButtonControl b)
+		{
+			UI_Message.instance.Show();
 		}
 	}
 }
