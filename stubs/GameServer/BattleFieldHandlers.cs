@@ -39,12 +39,15 @@ namespace GameServer
         {
             Account me = c.Me;
             JsonObject map = StageMap(c.Int("map_ref_id"));
+            int restrained = RestrainedType(me, map);
             Pc pc = EnterMap(c, me, map);
+            if (restrained != 0) me.EventEntries[restrained] = me.EventEntries.GetValueOrDefault(restrained) + 1;
             me.StageMap = (int)map["map_ref_id"];
             me.StagePc = pc.Uid;
             me.StageStarted = false;
             JsonObject o = EnterJson(c, me, pc);
             o["_field_monster_info"] = map["monsters"].DeepClone();
+            o["stage_restraints"] = StageRestraints(me);
             return o;
         }
 

@@ -286,7 +286,7 @@ namespace GameServer
                 info.Remove("close");
                 list.Add(info);
             }
-            return new JsonObject { ["events"] = list };
+            return new JsonObject { ["events"] = list, ["stage_restraints"] = StageRestraints(c.Me) };
         }
     }
 }

@@ -21,6 +21,7 @@ namespace A
 				kxm.raid_context = null;
 				kxm.kcs().jnk = aga.Normal;
 				kxm.kcs().jnn = RefMap.GetInstance().GetMap(map_ref_id);
+				kxm.GetStageRestraints().Parse(response.GetArray("stage_restraints"));
 			}
 			result.CopyFrom(response);
 		}

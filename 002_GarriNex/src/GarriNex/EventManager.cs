@@ -24,7 +24,7 @@ namespace GarriNex
 
 		/// <summary>
 		/// Loads the schedules from the server (get_event_schedule_req); on "ok" they replace
-		/// the ones held.
+		/// the ones held, and the user's event dungeon entries left come with them.
 		/// </summary>
 		public IEnumerator LoadEventSchedules(JsonDic result)
 		{
@@ -37,6 +37,7 @@ namespace GarriNex
 				{
 					events.Add(new EventScheduleInfo(info));
 				}
+				A.ahb.kxx().sws().GetStageRestraints().Parse(response.GetArray("stage_restraints"));
 			}
 			result.CopyFrom(response);
 		}

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using TelteLor.MiniJSON;
+using GarriNex.SandBox;
 
 namespace GarriNex
 {
@@ -30,8 +31,8 @@ namespace GarriNex
 		public int event_type;
 		public int event_category;
 		public int season_id;
-		public string name_text_id;
-		public string icon_text_id;
+		public int name_text_id;
+		public int icon_text_id;
 		public Schedule event_schedule;
 		public DayOfWeekSchedule day_of_week;
 		public EnergyReduce energy_reduce;
@@ -42,8 +43,8 @@ namespace GarriNex
 			event_type = info.GetInt("event_type");
 			event_category = info.GetInt("event_category");
 			season_id = info.GetInt("season_id");
-			name_text_id = info.GetString("name_text_id");
-			icon_text_id = info.GetString("icon_text_id");
+			name_text_id = info.GetInt("name_text_id");
+			icon_text_id = info.GetInt("icon_text_id");
 			energy_reduce = new EnergyReduce();
 			energy_reduce.map_type = info.GetInt("map_type");
 			energy_reduce.rate = info.GetInt("reduce_rate");
@@ -82,7 +83,28 @@ namespace GarriNex
 			return event_schedule.open_time;
 		}
 
+		/// <summary>
+		/// Closed for good: the server's clock is past its window.
+		/// </summary>
+		public bool IsClosed()
+		{
+			return A.ahb.kxx().ServerTime >= event_schedule.close_time;
+		}
+
+		/// <summary>
+		/// The time left until it opens (zero once open).
+		/// </summary>
+		public TimeSpan GetTimeToOpen()
+		{
+			TimeSpan left = event_schedule.open_time - A.ahb.kxx().ServerTime;
+			return left < TimeSpan.Zero ? TimeSpan.Zero : left;
+		}
+
 		public bool method_1() { return IsOpened(); }
+		public bool method_4() { return IsClosed(); }
+		public TimeSpan method_8() { return GetTimeToOpen(); }
+		public string method_9() { return GetTimeToOpen().Format(); }
+		public RefMap.RefMap_Floor[] refMap_Floor_0 { get { return floors; } }
 		public EnergyReduce gclass146_0 { get { return energy_reduce; } }
 
 		/// <summary>

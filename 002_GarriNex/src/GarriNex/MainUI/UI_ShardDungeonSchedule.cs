@@ -1,4 +1,3 @@
-using GarriNex.SandBox.LUTable;
 using System.Collections;
 using System.Collections.Generic;
 using System;
@@ -6,6 +5,8 @@ using UnityEngine;
 using TelteLor.UI;
 using TelteLor;
 using TelteLor.Scene;
+using GClass140 = GarriNex.EventScheduleInfo;
+using GClass148 = GarriNex.EventManager;
 
 namespace GarriNex.MainUI
 {
@@ -156,14 +157,14 @@ namespace GarriNex.MainUI
         {
             RemoveAllItems();
 
-            List<A.GClass140> config_datas = new List<A.GClass140>();
+            List<GClass140> config_datas = new List<GClass140>();
             // 샤드 던전 일정 정보를 가져온다.
-            A.GClass140[] EVENT_tmp = A.GClass148.smethod_0().method_6(53);
+            GClass140[] EVENT_tmp = GClass148.smethod_0().method_6(53);
             
             // 열기 시간이 지난 것은 제외.
             if (EVENT_tmp != null && EVENT_tmp.Length > 0)
             {
-                foreach (A.GClass140 data in EVENT_tmp)
+                foreach (GClass140 data in EVENT_tmp)
                 {
                     if(data.method_1())
                         continue;
@@ -178,7 +179,7 @@ namespace GarriNex.MainUI
             config_datas.Sort(new ComparEventOpen());
 
             List<UI_ShardDungeonSchedule_Item> making_items = new List<UI_ShardDungeonSchedule_Item>();
-            foreach (A.GClass140 data in config_datas)
+            foreach (GClass140 data in config_datas)
             {
                 if (data.method_4() == true)
                     continue;
@@ -197,13 +198,13 @@ namespace GarriNex.MainUI
             refresh_count = 0;
         }
 
-        class ComparEventOpen : IComparer<A.GClass140>
+        class ComparEventOpen : IComparer<GClass140>
         {
             /// <summary>
             /// Ascending on method_8, so an entry with 5 minutes left is listed above one with 2
             /// hours left.
             /// </summary>
-            public int Compare(A.GClass140 i1, A.GClass140 i2)
+            public int Compare(GClass140 i1, GClass140 i2)
             {
                 TimeSpan time1 = i1.method_8();
                 TimeSpan time2 = i2.method_8();

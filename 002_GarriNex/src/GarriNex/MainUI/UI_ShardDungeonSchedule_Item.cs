@@ -7,7 +7,11 @@ using A;
 using GarriNex.SandBox;
 using GarriNex;
 using System.Collections.Generic;
-using GarriNex.SandBox.RefGuardianRecipe;
+using static GarriNex.SandBox.RefGuardianRecipe;
+using GClass140 = GarriNex.EventScheduleInfo;
+using GClass55 = A.agq;
+using GClass191 = GarriNex.SandBox.GuardianTable;
+using GClass195 = GarriNex.SandBox.RefMonster;
 
 namespace GarriNex.MainUI 
 {
@@ -91,7 +95,7 @@ namespace GarriNex.MainUI
             RefreshTime();
 
             boss_icon.SetTexture(ref_map._GetRefMonsterImagePath(), TelteLor.Scene.AssetType.BuildIn);
-            GClass195.GClass180 monster_ref = GClass195.smethod_1(ref_map.monster_ref_id);
+            RefMonster.RefMonster_Record monster_ref = GClass195.smethod_1(ref_map.monster_ref_id);
             // Types 4 and 5 map to textures 4 and 3, not in order. Any other type hides the icon.
             // A reused item whose icon was hidden earlier is not turned back on by cases 1 to 5.
             switch (monster_ref.sec_int_6)
@@ -212,7 +216,7 @@ namespace GarriNex.MainUI
                 if(hit == col_boss)
                 {
 				
-					GClass195.GClass180 monster_ref = GClass195.smethod_1( ref_map.monster_ref_id );                    
+					RefMonster.RefMonster_Record monster_ref = GClass195.smethod_1( ref_map.monster_ref_id );                    
 
 					this.desc_skill.Setup(monster_ref, 0);
 					this.desc_skill.gameObject.SetActive(true);
@@ -267,8 +271,8 @@ namespace GarriNex.MainUI
         {
             public int Compare(GClass55 x, GClass55 y)
             {
-                GClass191.GClass176 x_r = GClass191.GetGuardian(x.method_15());
-                GClass191.GClass176 y_r = GClass191.GetGuardian(y.method_15());
+                GuardianTable.GuardianData x_r = GClass191.GetGuardian(x.method_15());
+                GuardianTable.GuardianData y_r = GClass191.GetGuardian(y.method_15());
                 
                 // Ascending on sec_int_3. The int subtraction assumes both values are small enough
                 // not to overflow.

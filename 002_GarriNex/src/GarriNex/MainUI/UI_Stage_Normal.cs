@@ -1,6 +1,8 @@
 using UnityEngine;
+using System.Collections;
 using System.Collections.Generic;
 using TelteLor;
+using TelteLor.MiniJSON;
 using TelteLor.UI;
 using GarriNex.SandBox;
 
@@ -9,7 +11,9 @@ namespace GarriNex.MainUI
 	/// <summary>
 	/// The stage map: the stages of a season's floor (from the map table), one button each; a
 	/// tap opens the team pick for that stage. A stage can't be entered while a lock reason
-	/// shows.
+	/// shows. Its second tab shows the event menu (ui_event_v2) with the server's event
+	/// schedules, whose entries put their dungeons' maps on the buttons; an event's map can't be
+	/// entered while its event is closed.
 	/// </summary>
 	public class UI_Stage_Normal : PopupPanel
 	{
@@ -20,11 +24,18 @@ namespace GarriNex.MainUI
 		public ButtonControl btn_close;
 		public ButtonControl[] btn_stages;
 		public TextLabel[] txt_stages;
+		public UI_Stage_Tab[] tabs;
+		public UI_Stage_Event_MenuV2 ui_event_v2;
+		// 몬스터 타입 아이콘 (1 ~ 5)
+		public Texture[] tex_monster_type;
 
 		protected int show_season;
 		protected int show_floor;
 		protected List<RefMap.RefMap_Record> shown_maps = new List<RefMap.RefMap_Record>();
 		protected string lock_reason = string.Empty;
+		protected bool event_mode = false;
+		// the event of each map shown in event mode (null: no event, as the infinite dungeon)
+		protected List<EventScheduleInfo> shown_events = new List<EventScheduleInfo>();
 
 		public static UI_Stage_Normal instance
 		{
@@ -50,6 +61,11 @@ namespace GarriNex.MainUI
 			{
 				btn_stages[i].SetCallback(gameObject, "OnBtnStage");
 			}
+			foreach (UI_Stage_Tab t in tabs)
+			{
+				t.SetCallback(gameObject, "OnTab");
+			}
+			ui_event_v2.gameObject.SetActive(false);
 		}
 
 		/// <summary>
@@ -101,11 +117,143 @@ namespace GarriNex.MainUI
 			FadeIn();
 		}
 
+		/// <summary>
+		/// A season's floor, out of the event menu.
+		/// </summary>
 		public void SetShowMap(int season_id, int floor)
 		{
+			event_mode = false;
+			ui_event_v2.gameObject.SetActive(false);
 			show_season = season_id;
 			show_floor = floor;
 			Refresh();
+		}
+
+		public bool IsEventMode()
+		{
+			return event_mode;
+		}
+
+		/// <summary>
+		/// Tab 0 the stages, tab 1 the event menu: the server's schedules are loaded, then the
+		/// menu is built; its entries show their maps when tapped.
+		/// </summary>
+		void OnTab(UI_Stage_Tab t)
+		{
+			for (int i = 0; i < tabs.Length; ++i)
+			{
+				tabs[i].SetSelect(tabs[i] == t);
+			}
+			if (t.tab_index == 0)
+			{
+				event_mode = false;
+				ui_event_v2.gameObject.SetActive(false);
+				SetLockReason(string.Empty);
+				Refresh();
+			}
+			else
+			{
+				StartCoroutine(ShowEventMenu());
+			}
+		}
+
+		IEnumerator ShowEventMenu()
+		{
+			JsonDic result = new JsonDic();
+			yield return StartCoroutine(EventManager.GetInstance().LoadEventSchedules(result));
+			if (result.GetString("result") != "ok")
+			{
+				yield break;
+			}
+			event_mode = true;
+			SetLockReason(string.Empty);
+			ShowMaps(new List<RefMap.RefMap_Record>(), new List<EventScheduleInfo>(), string.Empty);
+			ui_event_v2.gameObject.SetActive(true);
+			ui_event_v2.Refresh();
+		}
+
+		/// <summary>
+		/// An event's maps: its first floor's stages.
+		/// </summary>
+		public void SetEventMaps(EventScheduleInfo event_info)
+		{
+			List<RefMap.RefMap_Record> maps = new List<RefMap.RefMap_Record>();
+			List<EventScheduleInfo> events = new List<EventScheduleInfo>();
+			RefMap.RefMap_Floor[] floors = event_info.floors;
+			if (floors.Length > 0)
+			{
+				foreach (RefMap.RefMap_Record r in floors[0].maps)
+				{
+					maps.Add(r);
+					events.Add(event_info);
+				}
+			}
+			ShowMaps(maps, events, RefGameText.GetName(event_info.name_text_id));
+		}
+
+		/// <summary>
+		/// The floor-scheduled dungeons open now, the first map of each; with none open, the one
+		/// that opens first (top_closed_event), locked until it opens.
+		/// </summary>
+		public void SetFloorEventsDungeonMaps(EventScheduleInfo[] opened_events, EventScheduleInfo top_closed_event)
+		{
+			List<RefMap.RefMap_Record> maps = new List<RefMap.RefMap_Record>();
+			List<EventScheduleInfo> events = new List<EventScheduleInfo>();
+			foreach (EventScheduleInfo info in opened_events)
+			{
+				maps.Add(info.floors[0].GetFirstMap());
+				events.Add(info);
+			}
+			string title = opened_events.Length > 0 ? RefGameText.GetName(opened_events[0].name_text_id) : string.Empty;
+			if (top_closed_event != null)
+			{
+				maps.Add(top_closed_event.floors[0].GetFirstMap());
+				events.Add(top_closed_event);
+				title = RefGameText.GetName(top_closed_event.name_text_id);
+				SetLockReason(MultiLangTable.GetString("EVENT_OPEN_REMAIN_TIME", top_closed_event.method_9()));
+			}
+			ShowMaps(maps, events, title);
+		}
+
+		/// <summary>
+		/// The infinite dungeon's first floor.
+		/// </summary>
+		public void SetInfiniteDungeonMaps()
+		{
+			RefMap.RefMap_Season season = RefMap.GetInstance()._infinite_season;
+			RefMap.RefMap_Floor floor = season.GetFloor(1);
+			List<RefMap.RefMap_Record> maps = new List<RefMap.RefMap_Record>(floor.maps);
+			List<EventScheduleInfo> events = new List<EventScheduleInfo>();
+			foreach (RefMap.RefMap_Record r in maps)
+			{
+				events.Add(null);
+			}
+			ShowMaps(maps, events, RefGameText.GetName(season.season));
+		}
+
+		/// <summary>
+		/// The day-of-week dungeons, each its map; a dungeon not open today can't be entered.
+		/// </summary>
+		public void SetDayOfWeekDungeonMaps(EventScheduleInfo[] events)
+		{
+			List<RefMap.RefMap_Record> maps = new List<RefMap.RefMap_Record>();
+			List<EventScheduleInfo> map_events = new List<EventScheduleInfo>();
+			foreach (EventScheduleInfo info in events)
+			{
+				maps.Add(RefMap.GetInstance().GetMap(info.day_of_week.map_id));
+				map_events.Add(info);
+			}
+			ShowMaps(maps, map_events, MultiLangTable.GetString("DUNGEON_DAY_OF_WEEK"));
+		}
+
+		void ShowMaps(List<RefMap.RefMap_Record> maps, List<EventScheduleInfo> events, string title)
+		{
+			shown_maps.Clear();
+			shown_maps.AddRange(maps);
+			shown_events.Clear();
+			shown_events.AddRange(events);
+			txt_title.SetText(title);
+			RefreshButtons();
 		}
 
 		/// <summary>
@@ -138,7 +286,12 @@ namespace GarriNex.MainUI
 		/// </summary>
 		void Refresh()
 		{
+			if (event_mode)
+			{
+				return;
+			}
 			shown_maps.Clear();
+			shown_events.Clear();
 			foreach (RefMap.RefMap_Record r in RefMap.GetInstance()._table_data.Values)
 			{
 				if (r.season_id == show_season && r.floor == show_floor)
@@ -148,6 +301,11 @@ namespace GarriNex.MainUI
 			}
 			shown_maps.Sort((a, b) => a.stage.CompareTo(b.stage));
 			txt_title.SetText(RefGameText.GetName(show_season));
+			RefreshButtons();
+		}
+
+		void RefreshButtons()
+		{
 			for (int i = 0; i < btn_stages.Length; ++i)
 			{
 				bool shown = i < shown_maps.Count;
@@ -168,6 +326,11 @@ namespace GarriNex.MainUI
 			int index = System.Array.IndexOf(btn_stages, b);
 			if (index < 0 || index >= shown_maps.Count)
 			{
+				return;
+			}
+			if (event_mode && shown_events[index] != null && !shown_events[index].IsOpened())
+			{
+				Popup.UI_Popup_Warning_Notice.instance.PushNotice(MultiLangTable.GetString("EVENT_NOT_OPENED"));
 				return;
 			}
 			UI_Stage_Deck_Select.instance.Show(shown_maps[index], A.OfflineGameMode.Normal);

@@ -18,6 +18,8 @@ namespace GarriNex.SandBox
 			public int rarity { get { return record.grade; } }
 			public int type { get { return record.element_type; } }
 			public int guardian_class { get { return record.class_type; } }
+			// 2nd decompiler dialect (GClass176: the event screens)
+			public int sec_int_3 { get { return record.grade; } }
 		}
 
 		public static GuardianData GetGuardian(int ref_id)

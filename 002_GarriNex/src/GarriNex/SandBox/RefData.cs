@@ -29,6 +29,8 @@ namespace GarriNex.SandBox
 			new KeyValuePair<string, Type>("ref_event_scheduled", typeof(RefEventScheduled)),
 			new KeyValuePair<string, Type>("ref_event_scheduled_week", typeof(RefEventScheduledWeek)),
 			new KeyValuePair<string, Type>("ref_stage_trophy", typeof(RefStageTrophy)),
+			new KeyValuePair<string, Type>("ref_map_target_guardian", typeof(A.GClass187)),
+			new KeyValuePair<string, Type>("ref_battle_group", typeof(A.GClass188)),
 			new KeyValuePair<string, Type>("ref_decomposition", typeof(RefDecomposition)),
 			new KeyValuePair<string, Type>("ref_friend_invitation", typeof(RefFriendInvitation)),
 			new KeyValuePair<string, Type>("ref_game_text", typeof(RefGameText)),

@@ -45,6 +45,73 @@ namespace GarriNex.SandBox
 			return record;
 		}
 
+		/// <summary>
+		/// The season of the infinite dungeon: the season of the maps of type 21.
+		/// </summary>
+		public RefMap_Season _infinite_season = new RefMap_Season();
+
+		public override void PostLinkDatas()
+		{
+			_infinite_season = new RefMap_Season();
+			foreach (RefMap_Record r in _table_data.Values)
+			{
+				if (r.map_type == 21)
+				{
+					_infinite_season.season = r.season_id;
+					break;
+				}
+			}
+		}
+
+		/// <summary>
+		/// A floor of an event's season (any season: an event floor is its season's floor);
+		/// null when the season has no maps on that floor.
+		/// </summary>
+		public RefMap_Floor GetFloorEvent(int season_id, int floor)
+		{
+			RefMap_Floor f = new RefMap_Floor();
+			f.season_id = season_id;
+			f.floor = floor;
+			foreach (RefMap_Record r in _table_data.Values)
+			{
+				if (r.season_id == season_id && r.floor == floor)
+				{
+					f.maps.Add(r);
+				}
+			}
+			if (f.maps.Count == 0)
+			{
+				return null;
+			}
+			f.maps.Sort((a, b) => a.stage.CompareTo(b.stage));
+			return f;
+		}
+
+		/// <summary>
+		/// A season's floor: its maps in stage order.
+		/// </summary>
+		public class RefMap_Floor
+		{
+			public int season_id;
+			public int floor;
+			public List<RefMap_Record> maps = new List<RefMap_Record>();
+
+			public RefMap_Record GetFirstMap()
+			{
+				return maps[0];
+			}
+		}
+
+		public class RefMap_Season
+		{
+			public int season;
+
+			public RefMap_Floor GetFloor(int floor)
+			{
+				return RefMap.GetInstance().GetFloorEvent(season, floor);
+			}
+		}
+
 		public class RefMap_Record : RefDataRecord
 		{
 			// ribMapKind 값 (맵 종류)
@@ -91,6 +158,14 @@ namespace GarriNex.SandBox
 			public int		mlv8;
 			public int		mlv9;
 			public int		mlv10;
+
+			/// <summary>
+			/// The boss's portrait: its monster's icon image.
+			/// </summary>
+			public string _GetRefMonsterImagePath()
+			{
+				return RefMonster.GetInstance().GetMonster(monster_ref_id).icon_image;
+			}
 		}
 	}
 }

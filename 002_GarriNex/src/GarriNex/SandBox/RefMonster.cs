@@ -31,6 +31,9 @@ namespace GarriNex.SandBox
 			public int		resurrect_count;
 			public int		quest_id;
 			public sec_int	SCORE;
+
+			// 2nd decompiler dialect (GClass180: the shard dungeon's boss type)
+			public int sec_int_6 { get { return element_type; } }
 		}
 
 		public static RefMonster instance = null;
@@ -55,6 +58,11 @@ namespace GarriNex.SandBox
 			RefMonster_Record record = new RefMonster_Record();
 			_table_data.Add(int.Parse(key), record);
 			return record;
+		}
+
+		public static RefMonster_Record smethod_1(int ref_id)
+		{
+			return GetInstance().GetMonster(ref_id);
 		}
 
 		public RefMonster_Record GetMonster(int ref_id)

@@ -1,0 +1,72 @@
+using System;
+using GarriNex.Field;
+using GarriNex.MainUI;
+using UnityEngine;
+using Xunit;
+
+namespace GarriNex.Tests
+{
+    /// <summary>The event menu on the stage map and its dungeons, with the server's schedules.</summary>
+    public class EventTests : IDisposable
+    {
+        readonly GameServer.Server server;
+
+        public EventTests() { server = GameServer.Server.Start(); }
+
+        public void Dispose() { server.Dispose(); }
+
+        static void Tap(Component c) { Ui.Tap(c.transform.position); Engine.Step(20); }
+
+        /// <summary>The stage map's event tab, then the shard dungeons' entry (the second: the day-of-week dungeon is first).</summary>
+        static UI_Stage_Event_MenuV2_Item OpenShardDungeons()
+        {
+            UI_Stage_Normal.instance.Show(false);
+            Tap(UI_Stage_Normal.instance.tabs[1]);
+            Assert.True(Ui.Until(() => UI_Stage_Normal.instance.IsEventMode()));
+            UI_Stage_Event_MenuV2_Item shard = UI_Stage_Normal.instance.ui_event_v2.menui_item_soruces[1];
+            Assert.Equal(UI_Stage_Event_Item.EventStageType.FLOOR_SCHEDULES_DUNGEON, shard.StageType);
+            Tap(shard.btn_select);
+            return shard;
+        }
+
+        [Fact]
+        public void TheShardDungeonsMenuShowsTheOpenOnesMapsAndItsEntriesLeft()
+        {
+            Net.Boot(server, 4100000101L);
+            Assert.True(Ui.Until(() => MainControl.instance != null));
+            UI_Stage_Event_MenuV2_Item shard = OpenShardDungeons();
+            // Of the two shard dungeons the one open now is shown; the other opens in 2030.
+            Assert.True(UI_Stage_Normal.instance.btn_stages[0].gameObject.activeSelf);
+            Assert.False(UI_Stage_Normal.instance.btn_stages[1].gameObject.activeSelf);
+            Assert.Equal("3/3", shard.notice_count.text);
+            Assert.True(UI_Stage_Normal.instance.ui_event_v2.btn_show_schedule.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void WithNoShardDungeonOpenTheFirstIsShownLocked()
+        {
+            // Past both windows (the second closes on 2030-01-08).
+            server.State.ClockOffset = new DateTime(2030, 1, 10) - DateTime.UtcNow;
+            Net.Boot(server, 4100000101L);
+            Assert.True(Ui.Until(() => MainControl.instance != null));
+            OpenShardDungeons();
+            Assert.True(UI_Stage_Normal.instance.btn_stages[0].gameObject.activeSelf);
+            Assert.NotEqual("", UI_Stage_Normal.instance.txt_lock_reason.text);
+            Tap(UI_Stage_Normal.instance.btn_stages[0]);
+            Assert.False(UI_Stage_Deck_Select.instance.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void AShardDungeonIsEnteredFromItsMenuAndTakesOneOfTheDaysEntries()
+        {
+            Net.Boot(server, 4100000101L);
+            Assert.True(Ui.Until(() => MainControl.instance != null));
+            OpenShardDungeons();
+            Tap(UI_Stage_Normal.instance.btn_stages[0]);
+            Tap(UI_Stage_Deck_Select.instance.btn_start);
+            Assert.True(Ui.Until(() => FieldControl.instance != null && FieldControl.instance.GetRefMap() != null));
+            Assert.Equal(2301011, FieldControl.instance.GetRefMap().ref_id);
+            Assert.Equal(2, GameManager.instance.GetUserData().GetStageRestraints().GetConstraint(41).remain_count);
+        }
+    }
+}
