@@ -39,7 +39,10 @@ namespace GarriNex.Tests
             Assert.True(UI_Stage_Normal.instance.btn_stages[0].gameObject.activeSelf);
             Assert.False(UI_Stage_Normal.instance.btn_stages[1].gameObject.activeSelf);
             Assert.Equal("3/3", shard.notice_count.text);
-            Assert.True(UI_Stage_Normal.instance.ui_event_v2.btn_show_schedule.gameObject.activeSelf);
+            // The schedule lists the shard dungeon not open yet, with its countdown.
+            Tap(UI_Stage_Normal.instance.ui_event_v2.btn_show_schedule);
+            UI_ShardDungeonSchedule_Item next = Assert.Single(UI_ShardDungeonSchedule.instance.scroll_root.GetComponentsInChildren<UI_ShardDungeonSchedule_Item>());
+            Assert.NotEqual("", next.txt_remain_time.text);
         }
 
         [Fact]
