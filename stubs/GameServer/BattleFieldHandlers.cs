@@ -89,6 +89,7 @@ namespace GameServer
             me.StageMap = me.StagePc = 0;
             me.StageStarted = false;
             o["stage_trophy_count"] = me.Trophies[mapRef];
+            o["_user_achievement"] = StageAchievementList(me);
             // A stage's intruder breaks in on every every_clears-th clear.
             JsonNode intruder = map["intruder"];
             bool intruded = intruder != null && me.ClearCounts[mapRef] % (int)intruder["every_clears"] == 0;

@@ -60,6 +60,7 @@ namespace GameServer
             Account me = c.Me;
             JsonArray list = new JsonArray();
             foreach (int id in s.Achievements.Keys) list.Add(me.AchievementJson(s, id));
+            foreach (JsonNode a in StageAchievementList(me)) list.Add(a.DeepClone());
             return new JsonObject { ["_user_achievement"] = list };
         }
 

@@ -71,5 +71,23 @@ namespace GarriNex.Tests
             Assert.Equal(2301011, FieldControl.instance.GetRefMap().ref_id);
             Assert.Equal(2, GameManager.instance.GetUserData().GetStageRestraints().GetConstraint(41).remain_count);
         }
+
+        [Fact]
+        public void AStageAchievementsStepIsRewardedOnceItsTrophiesReachItsGoal()
+        {
+            server.State.Accounts["4100000101:android"].Trophies[1101011] = 3;
+            Net.Boot(server, 4100000101L);
+            Assert.True(Ui.Until(() => MainControl.instance != null));
+            long gold = A.ahb.kxx().sws().kbv();
+            UI_Stage_Normal.instance.Show(false);
+            // As the floor's achievement strip claims a step: on the client, through the stage map.
+            A.ahb.kxx().StartCoroutine(UI_Stage_Normal.instance._RewardAchievementProcess(SandBox.RefAchievement.GetInstance().GetRefData(400001, 1)));
+            Assert.True(Ui.Until(() => A.ahb.kxx().sws().method_71().method_8(400001).sec_int_1 == 2));
+            Assert.Equal(gold + 500, A.ahb.kxx().sws().kbv());
+            // The next step wants 4 trophies: refused, the step stays.
+            A.ahb.kxx().StartCoroutine(UI_Stage_Normal.instance._RewardAchievementProcess(SandBox.RefAchievement.GetInstance().GetRefData(400001, 2)));
+            Assert.True(Ui.Until(() => Popup.UI_Popup.instance != null && Popup.UI_Popup.instance.gameObject.activeInHierarchy));
+            Assert.Equal(2, A.ahb.kxx().sws().method_71().method_8(400001).sec_int_1);
+        }
     }
 }

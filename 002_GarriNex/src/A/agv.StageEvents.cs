@@ -14,5 +14,17 @@ namespace A
 		{
 			return stage_restraints;
 		}
+
+		// 2nd decompiler dialect (the stage achievement strip): the achievements, a record by id
+		public agv method_71() { return this; }
+
+		/// <summary>
+		/// The user's record of that achievement; null before the server gave one.
+		/// </summary>
+		public GClass79 method_8(int achievement_ref_id)
+		{
+			TelteLor.MiniJSON.JsonDic data;
+			return achievements.TryGetValue(achievement_ref_id, out data) ? new GClass79(data) : null;
+		}
 	}
 }

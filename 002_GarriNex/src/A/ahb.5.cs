@@ -97,6 +97,7 @@ namespace A
 					kxm.GetShopInfo().SetNewPackage(response.GetLong("new_package_id"));
 				}
 				kxm.stw().sja(response.GetDic("_user_intruder"));
+				kxm.kdd(response.GetArray("_user_achievement"));
 			}
 			result.CopyFrom(response);
 		}

@@ -1,14 +1,16 @@
 using TelteLor.UI;
-using GarriNex.SandBox.RankingRef;
 using System.Collections;
 using TelteLor;
 using System.Collections.Generic;
 using UnityEngine;
 using GarriNex.SandBox;
-using GarriNex.SandBox.RefAchievement;
+using static GarriNex.SandBox.RefAchievement;
 using A;
-using GarriNex.SandBox.StageRewardRef;
-using GarriNex.SandBox.RefGuardianRecipe;
+using GClass163 = A.ahb;
+using GClass38 = A.agw;
+using GClass55 = A.agq;
+using GClass191 = GarriNex.SandBox.GuardianTable;
+using GClass192 = GarriNex.SandBox.RefItem;
 
 namespace GarriNex.MainUI 
 {    
@@ -360,7 +362,7 @@ namespace GarriNex.MainUI
                     case 90:
                         {
                             // 가디언
-                            GClass191.GClass176 ref_char = GClass191.GetGuardian(this._ref_achieve.reward_param1);
+                            GuardianTable.GuardianData ref_char = GClass191.GetGuardian(this._ref_achieve.reward_param1);
 
                             if (null != ref_char)
                             {
@@ -388,7 +390,7 @@ namespace GarriNex.MainUI
                         }
                     default:
                         {
-                            GClass192.GClass177 itemRef = GClass192.smethod_0(this._ref_achieve.reward_param1);
+                            RefItem.RefItem_Record itemRef = GClass192.smethod_0(this._ref_achieve.reward_param1);
                             if (null != itemRef)
                             {
                                 GClass55 item = new GClass55();

@@ -275,6 +275,21 @@ namespace GarriNex.MainUI
 			}
 		}
 
+		/// <summary>
+		/// Takes the reward of a stage trophy achievement's step from the server (its gold,
+		/// cash and items, and the achievement's next step, come into the session); a refusal
+		/// shows the server's answer.
+		/// </summary>
+		public IEnumerator _RewardAchievementProcess(RefAchievement.RefAchievement_Record achieve)
+		{
+			JsonDic result = new JsonDic();
+			yield return A.ahb.kxx().RewardStageAchievement(achieve.achievement_ref_id, result);
+			if (result.GetString("result") != "ok")
+			{
+				GarriNex.Popup.UI_Popup.Spawn_CommonAlert(result.GetString("result"));
+			}
+		}
+
 		public void SetLockReason(string reason)
 		{
 			lock_reason = reason == null ? string.Empty : reason;

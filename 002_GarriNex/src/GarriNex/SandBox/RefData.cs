@@ -31,6 +31,8 @@ namespace GarriNex.SandBox
 			new KeyValuePair<string, Type>("ref_stage_trophy", typeof(RefStageTrophy)),
 			new KeyValuePair<string, Type>("ref_map_target_guardian", typeof(A.GClass187)),
 			new KeyValuePair<string, Type>("ref_battle_group", typeof(A.GClass188)),
+			new KeyValuePair<string, Type>("ref_achievement", typeof(RefAchievement)),
+			new KeyValuePair<string, Type>("ref_stage_trophy_achievement", typeof(RefStageTrophyAchievement)),
 			new KeyValuePair<string, Type>("ref_decomposition", typeof(RefDecomposition)),
 			new KeyValuePair<string, Type>("ref_friend_invitation", typeof(RefFriendInvitation)),
 			new KeyValuePair<string, Type>("ref_game_text", typeof(RefGameText)),

@@ -32,6 +32,12 @@ namespace GarriNex.SandBox
 			return record;
 		}
 
+		// 2nd decompiler dialect (GClass192: the stage achievement's item reward)
+		public static RefItem_Record smethod_0(int ref_id)
+		{
+			return GetItem(ref_id);
+		}
+
 		/// <summary>
 		/// Logs an error and returns null for an unknown id.
 		/// </summary>
