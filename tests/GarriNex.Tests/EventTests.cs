@@ -24,7 +24,7 @@ namespace GarriNex.Tests
             Tap(UI_Stage_Normal.instance.tabs[1]);
             Assert.True(Ui.Until(() => UI_Stage_Normal.instance.IsEventMode()));
             UI_Stage_Event_MenuV2_Item shard = UI_Stage_Normal.instance.ui_event_v2.menui_item_soruces[1];
-            Assert.Equal(UI_Stage_Event_Item.EventStageType.FLOOR_SCHEDULES_DUNGEON, shard.StageType);
+            Assert.Equal(UI_Stage_Event_Menu_Item.EventStageType.FLOOR_SCHEDULES_DUNGEON, shard.StageType);
             Tap(shard.btn_select);
             return shard;
         }

@@ -10,6 +10,8 @@ namespace A
 	{
 		public StageRestraints stage_restraints = new StageRestraints();
 
+		public StageRestraints _stage_constraint { get { return stage_restraints; } }
+
 		public StageRestraints GetStageRestraints()
 		{
 			return stage_restraints;

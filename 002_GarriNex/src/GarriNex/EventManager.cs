@@ -20,6 +20,20 @@ namespace GarriNex
 			return _instance;
 		}
 
+		/// <summary>
+		/// The menu groups of the old event menu: the single-map event dungeons (type 0), the
+		/// multi-map ones (type 1), the day-of-week dungeons of the first and second map (51, 52).
+		/// </summary>
+		public enum EventContents
+		{
+			SINGLE_MAP = 0,
+			MULTIPLE_MAP = 1,
+			DUNGEON_DAY_OF_WEEK_MAP1 = 51,
+			DUNGEON_DAY_OF_WEEK_MAP2 = 52,
+		}
+
+		public static EventManager instance { get { return GetInstance(); } }
+
 		List<EventScheduleInfo> events = new List<EventScheduleInfo>();
 
 		/// <summary>
@@ -45,6 +59,30 @@ namespace GarriNex
 		public EventScheduleInfo[] GetEventsByType(int event_type)
 		{
 			return events.FindAll(e => e.event_type == event_type).ToArray();
+		}
+
+		/// <summary>
+		/// The events of a menu group that are not over yet.
+		/// </summary>
+		public EventScheduleInfo[] GetActivMapMenus(EventContents contents)
+		{
+			return events.FindAll(e => e.event_type == (int)contents && !e.IsClosed()).ToArray();
+		}
+
+		/// <summary>
+		/// Each event's window, by the event (its dungeon id).
+		/// </summary>
+		public Dictionary<int, EventScheduleInfo.Schedule> localSchedule_AssocMaplevlTable
+		{
+			get
+			{
+				Dictionary<int, EventScheduleInfo.Schedule> table = new Dictionary<int, EventScheduleInfo.Schedule>();
+				foreach (EventScheduleInfo e in events)
+				{
+					table[e.ref_id] = e.event_schedule;
+				}
+				return table;
+			}
 		}
 
 		public static EventManager smethod_0() { return GetInstance(); }

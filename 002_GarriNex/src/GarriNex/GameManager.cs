@@ -18,6 +18,19 @@ namespace GarriNex
 			}
 		}
 
+		public static GameManager GetInstance()
+		{
+			return instance;
+		}
+
+		/// <summary>
+		/// The game's data of that kind (the old event menu's product storage): the user's.
+		/// </summary>
+		public T FindProductStorage<T>() where T : class
+		{
+			return GetUserData() as T;
+		}
+
 		public A.agv GetUserData()
 		{
 			return A.ahb.kxx().sws();

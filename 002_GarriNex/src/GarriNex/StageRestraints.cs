@@ -14,6 +14,15 @@ namespace GarriNex
 			public int map_type;
 			public int remain_count;
 			public int max_count;
+
+			// the old event menu's names
+			public int reward_left { get { return remain_count; } }
+			public int today_total { get { return max_count; } }
+		}
+
+		public Constraint this[int map_type]
+		{
+			get { return GetConstraint(map_type); }
 		}
 
 		Dictionary<int, Constraint> constraints = new Dictionary<int, Constraint>();

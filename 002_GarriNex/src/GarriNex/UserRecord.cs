@@ -16,6 +16,17 @@ namespace GarriNex
 			public const avr.avs LAND_SHADOW_PREVIEW = avr.avs.LAND_SHADOW_PREVIEW;
 		}
 
+		/// <summary>
+		/// The same contents as the old event menu's tutorial check points name them.
+		/// </summary>
+		public static class CheckPoints
+		{
+			public const avr.avs GET_THE_SCRET_KEY = avr.avs.ALL_DUNGEON;
+			public const avr.avs LEARN_HOW_START_DUNGEON = avr.avs.LAND_SILENCE;
+			public const avr.avs GET_LEGENDARY_HERO = avr.avs.LAND_SHADOW;
+			public const avr.avs HOW_TO_DESTROY_INVASION = avr.avs.LAND_SHADOW_PREVIEW;
+		}
+
 		static UserRecord _instance;
 		public static UserRecord instance
 		{
@@ -27,6 +38,16 @@ namespace GarriNex
 				}
 				return _instance;
 			}
+		}
+
+		public static UserRecord GetInstance()
+		{
+			return instance;
+		}
+
+		public bool Cons_Unlock(avr.avs check_point)
+		{
+			return IsOpenMovieCondition(check_point);
 		}
 
 		public bool IsOpenMovieCondition(avr.avs movie_type)

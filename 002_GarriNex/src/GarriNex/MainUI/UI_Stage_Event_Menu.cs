@@ -3,9 +3,11 @@ using System.Collections.Generic;
 using TelteLor;
 using TelteLor.UI;
 using TelteLor.Scene;
-using TelteLor.Contents.Event;
 using GarriNex.SandBox;
 using UnityEngine;
+using EventInfo = GarriNex.EventScheduleInfo;
+using DungeonInfo = GarriNex.EventScheduleInfo.DungeonInfo;
+using Event_EventData = GarriNex.EventManager;
 
 namespace GarriNex.MainUI
 {
@@ -57,19 +59,19 @@ namespace GarriNex.MainUI
             UI_Stage_Event_Menu_Item item;
             // Entries are built in a fixed order: single maps, one grouped day-of-week entry, the
             // infinite dungeon, then one entry for all multi-map events.
-            foreach (Event_EventData.EventInfo ei in Event_EventData.instance.GetActivMapMenus(Event_EventData.EventContents.SINGLE_MAP)) {
+            foreach (EventInfo ei in Event_EventData.instance.GetActivMapMenus(Event_EventData.EventContents.SINGLE_MAP)) {
                 item = MakeItem(1);
                 item.SetupSingleMenu(ei);
                 set_list.Add(item);
             }
-            List<Event_EventData.EventInfo> ev_list_DAY_OF_WEEK = new List<Event_EventData.EventInfo>();
-            foreach (Event_EventData.EventInfo ei in Event_EventData.instance.GetActivMapMenus(Event_EventData.EventContents.DUNGEON_DAY_OF_WEEK_MAP1)) {
+            List<EventInfo> ev_list_DAY_OF_WEEK = new List<EventInfo>();
+            foreach (EventInfo ei in Event_EventData.instance.GetActivMapMenus(Event_EventData.EventContents.DUNGEON_DAY_OF_WEEK_MAP1)) {
                 // Events without dungeon_info are dropped because SetupDayOfWeekDungeon reads
                 // dungeon_info.map_id of every event it is given.
                 if(null != ei.dungeon_info)
                     ev_list_DAY_OF_WEEK.Add(ei);
             }
-            foreach (Event_EventData.EventInfo ei in Event_EventData.instance.GetActivMapMenus(Event_EventData.EventContents.DUNGEON_DAY_OF_WEEK_MAP2)) {
+            foreach (EventInfo ei in Event_EventData.instance.GetActivMapMenus(Event_EventData.EventContents.DUNGEON_DAY_OF_WEEK_MAP2)) {
                 if (null != ei.dungeon_info)
                     ev_list_DAY_OF_WEEK.Add(ei);
             }
@@ -84,7 +86,7 @@ namespace GarriNex.MainUI
             item = MakeItem(1);
             item.SetupInfiniteDungeon();
             set_list.Add(item);
-            Event_EventData.EventInfo[] map_list = Event_EventData.instance.GetActivMapMenus(Event_EventData.EventContents.MULTIPLE_MAP);
+            EventInfo[] map_list = Event_EventData.instance.GetActivMapMenus(Event_EventData.EventContents.MULTIPLE_MAP);
             // The template is chosen by event count, so SetupMultipleMenu has one sub-entry per
             // event.
             item = MakeItem(map_list.Length);
@@ -115,12 +117,12 @@ namespace GarriNex.MainUI
             foreach (UI_Stage_Event_Menu_Item raw in items) {
                 UI_Stage_Event_Menu_Item item = (UI_Stage_Event_Menu_Item)raw;
                 foreach (UI_Stage_Event_Menu_Item.InMenuItem menu in item.menu_items) {
-                    Event_EventData.EventInfo info = menu.event_info;
+                    EventInfo info = menu.event_info;
                     if (null != info) 
                     {
-                        List<Event_EventData.DungeonInfo> dungeon_list = info.dungeon_list;
-                        Event_EventData.DungeonInfo dg_info;
-                        foreach (Event_EventData.DungeonInfo da_loop in dungeon_list) 
+                        List<DungeonInfo> dungeon_list = info.dungeon_list;
+                        DungeonInfo dg_info;
+                        foreach (DungeonInfo da_loop in dungeon_list) 
                         {
                             dg_info = da_loop;
                             if (dg_info.season == season && dg_info.floor == floor)

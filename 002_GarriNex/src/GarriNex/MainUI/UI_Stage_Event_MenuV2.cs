@@ -1,4 +1,5 @@
 using UnityEngine;
+using UI_Stage_Event_Item = GarriNex.MainUI.UI_Stage_Event_Menu_Item;
 using GarriNex;
 using System.Collections;
 using System.Collections.Generic;

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Text;
 
 using UnityEngine;
+using UI_Stage_Event_Item = GarriNex.MainUI.UI_Stage_Event_Menu_Item;
 using GarriNex.SandBox;
 using A;
 using TelteLor.UI;

@@ -1,10 +1,16 @@
 using System;
 using System.Collections.Generic;
 using TelteLor.Scene;
-using TelteLor.Contents.Event;
 using TelteLor.UI;
 using GarriNex.SandBox;
 using UnityEngine;
+using EventInfo = GarriNex.EventScheduleInfo;
+using DungeonInfo = GarriNex.EventScheduleInfo.DungeonInfo;
+using Event_EventData = GarriNex.EventManager;
+using Event_LocalSchedule_Info = GarriNex.EventManager;
+using Logic_EventPeriodData = A.agv;
+using ProductStorage = GarriNex.GameManager;
+using TutorialInfo = GarriNex.UserRecord;
 
 namespace GarriNex.MainUI 
 {
@@ -18,7 +24,7 @@ namespace GarriNex.MainUI
             public MeshSprite ms_icon;
             public TextLabel label;
             public Collider col;
-            public Event_EventData.EventInfo event_info;
+            public EventInfo event_info;
             public EventInfoLnk[] lnked_event_infos;
             public EventStageType event_dungeon_type;
             /// <summary>
@@ -26,7 +32,7 @@ namespace GarriNex.MainUI
             /// </summary>
             string menu_lock_reason = string.Empty;
 
-            public void Setup(Event_EventData.EventInfo ei)
+            public void Setup(EventInfo ei)
             {
                 event_dungeon_type = EventStageType.SCHEDULE_DUNGEON;
                 lnked_event_infos = null;
@@ -77,16 +83,16 @@ namespace GarriNex.MainUI
         public int map_type;
         public ButtonControl btn_help;
         public Transform tr_event_mark;
-        Event_EventData.EventInfo energy_reduce_event;
+        EventInfo energy_reduce_event;
         float next_event_update_time;
         /// <summary>
         /// The lookup is by map_type, so it is only meaningful after a setup method has set
         /// map_type.
         /// </summary>
-        public StageRefreshHelper.StageInfo.Constraint StageConstraint {
+        public StageRestraints.Constraint StageConstraint {
             get {
                 Logic_EventPeriodData evpdata = ProductStorage.GetInstance().FindProductStorage<Logic_EventPeriodData>();
-                StageRefreshHelper.StageInfo info = evpdata._stage_constraint;
+                StageRestraints info = evpdata._stage_constraint;
                 return info[map_type];
             }
         }
@@ -101,7 +107,7 @@ namespace GarriNex.MainUI
                 im.ms_icon.DiscardTexture();
             }
         }
-        public Event_EventData.EventInfo EnergyEvent
+        public EventInfo EnergyEvent
         {
             get { return energy_reduce_event; }
         }
@@ -160,7 +166,7 @@ namespace GarriNex.MainUI
         /// Order matters: BuildData sets map_type, which StageConstraint in RefreshNotiCount looks
         /// up, and RefreshOpenState runs last so it can hide the count when locked.
         /// </summary>
-        public void SetupSingleMenu(TelteLor.Contents.Event.Event_EventData.EventInfo ei)
+        public void SetupSingleMenu(EventInfo ei)
         {
             menu_items[0].Setup(ei);
             BuildData();
@@ -170,9 +176,9 @@ namespace GarriNex.MainUI
         /// <summary>
         /// eis must not be longer than menu_items; surplus sub-entries are left as they were.
         /// </summary>
-        public void SetupMultipleMenu(TelteLor.Contents.Event.Event_EventData.EventInfo[] eis) {
+        public void SetupMultipleMenu(EventInfo[] eis) {
             int i_cnt = 0;
-            foreach (Event_EventData.EventInfo ei in eis) {
+            foreach (EventInfo ei in eis) {
                 menu_items[i_cnt].Setup(ei);
                 i_cnt++;
             }
@@ -180,15 +186,15 @@ namespace GarriNex.MainUI
             RefreshNotiCount();
             RefreshOpenState();
         }
-        public void SetupDayOfWeekDungeon(Event_EventData.EventInfo[] ev_list)
+        public void SetupDayOfWeekDungeon(EventInfo[] ev_list)
         {
             // Events are grouped by map stage, each group is sorted by ascending floor and chained
             // into a list, and groups are ordered by their first map's stage. For example, stage 3
             // floors 2,1 and stage 1 floor 1 give [stage 1: f1] then [stage 3: f1 -> f2].
-            Dictionary<int, List<Event_EventData.EventInfo>> d_map = new Dictionary<int, List<Event_EventData.EventInfo>>();
-            foreach (Event_EventData.EventInfo info in ev_list)
+            Dictionary<int, List<EventInfo>> d_map = new Dictionary<int, List<EventInfo>>();
+            foreach (EventInfo info in ev_list)
             {
-                List<Event_EventData.EventInfo> sub_list;
+                List<EventInfo> sub_list;
                 RefMap.RefMap_Record map = RefMap.GetInstance().GetMap(info.dungeon_info.map_id);
                 if (d_map.TryGetValue(map.stage, out sub_list))
                 {
@@ -196,19 +202,19 @@ namespace GarriNex.MainUI
                 }
                 else
                 {
-                    sub_list = new List<Event_EventData.EventInfo>();
+                    sub_list = new List<EventInfo>();
                     sub_list.Add(info);
                     d_map.Add(map.stage, sub_list);
 				}
 			}
 
 			List<EventInfoLnk> ev_info_list = new List<EventInfoLnk>();
-			foreach (List<Event_EventData.EventInfo> inf_it in d_map.Values)
+			foreach (List<EventInfo> inf_it in d_map.Values)
 			{
 				inf_it.Sort(new CompairEventStagefloor());
 
 				EventInfoLnk lnk = new EventInfoLnk();
-				foreach (Event_EventData.EventInfo inf in inf_it)
+				foreach (EventInfo inf in inf_it)
 				{
 					lnk.push_next(inf);
 				}
@@ -216,7 +222,7 @@ namespace GarriNex.MainUI
 			}
             ev_info_list.Sort(new CompairEventScheduleSecq());
 
-			Event_LocalSchedule_Info.LocalSchedule_Unit lsch_info = null;
+			EventScheduleInfo.Schedule lsch_info = null;
 			menu_items[0].event_dungeon_type = EventStageType.DAYOFWEEK_DUNGEON;
             menu_items[0].lnked_event_infos = ev_info_list.ToArray();
             // The shown event becomes the head of the first group whose head passes IsSrc or
@@ -272,7 +278,7 @@ namespace GarriNex.MainUI
         /// </summary>
         public void RefreshNotiCount()
         {
-            StageRefreshHelper.StageInfo.Constraint sci = this.StageConstraint;
+            StageRestraints.Constraint sci = this.StageConstraint;
             if (sci != null)
             {
                 if (false == string.IsNullOrEmpty(this.menu_items[0].LockReson))
@@ -310,7 +316,7 @@ namespace GarriNex.MainUI
                 this.notice_count.gameObject.SetActive(false);
             }
         }
-        public void SetEnergyReduceEvent(Event_EventData.EventInfo reduce_event)
+        public void SetEnergyReduceEvent(EventInfo reduce_event)
         {
             this.energy_reduce_event = reduce_event;
             UpdateReduceEventActiveState();
@@ -376,12 +382,13 @@ namespace GarriNex.MainUI
             INVALID,
             SCHEDULE_DUNGEON,
             INFINITE_DUNGEON,
-            DAYOFWEEK_DUNGEON
+            DAYOFWEEK_DUNGEON,
+            FLOOR_SCHEDULES_DUNGEON
         }
 
-		private sealed class CompairEventStagefloor : IComparer<Event_EventData.EventInfo>
+		private sealed class CompairEventStagefloor : IComparer<EventInfo>
 		{
-			int IComparer<Event_EventData.EventInfo>.Compare(Event_EventData.EventInfo i1, Event_EventData.EventInfo i2)
+			int IComparer<EventInfo>.Compare(EventInfo i1, EventInfo i2)
 			{
                 RefMap.RefMap_Record map1 = RefMap.GetInstance().GetMap(i1.dungeon_info.map_id);
                 RefMap.RefMap_Record map2 = RefMap.GetInstance().GetMap(i2.dungeon_info.map_id);
@@ -404,7 +411,7 @@ namespace GarriNex.MainUI
 		/// </summary>
 		public class EventInfoLnk
 		{
-			public Event_EventData.EventInfo cur;
+			public EventInfo cur;
 			public EventInfoLnk next;
 			public int lastLnkedMapID
 			{
@@ -417,7 +424,7 @@ namespace GarriNex.MainUI
 						return next.lastLnkedMapID;
 				}
 			}
-			public void push_next(Event_EventData.EventInfo info)
+			public void push_next(EventInfo info)
 			{
 				if (this.cur == null)
 					this.cur = info;
@@ -431,9 +438,9 @@ namespace GarriNex.MainUI
 					this.next.push_next(info);
 				}
 			}
-			public Event_EventData.EventInfo[] ToArray()
+			public EventInfo[] ToArray()
 			{
-				List<Event_EventData.EventInfo> info_list = new List<Event_EventData.EventInfo>();
+				List<EventInfo> info_list = new List<EventInfo>();
 				EventInfoLnk evlnk_iter = this;
 				// The walk stops at the first node with a null cur, so an empty head gives an
 				// empty array.
@@ -450,7 +457,7 @@ namespace GarriNex.MainUI
 			/// floor is a 0-based position in the chain, not a map floor value. Past the tail, or
 			/// for a negative value, it returns null.
 			/// </summary>
-			public Event_EventData.EventInfo GetIndexedEvent(int floor)
+			public EventInfo GetIndexedEvent(int floor)
 			{
 				if (floor == 0)
 					return this.cur;

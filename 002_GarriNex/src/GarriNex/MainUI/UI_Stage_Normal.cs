@@ -34,6 +34,7 @@ namespace GarriNex.MainUI
 		protected List<RefMap.RefMap_Record> shown_maps = new List<RefMap.RefMap_Record>();
 		protected string lock_reason = string.Empty;
 		protected bool event_mode = false;
+		protected StageRestraints.Constraint stage_constraint = null;
 		// the event of each map shown in event mode (null: no event, as the infinite dungeon)
 		protected List<EventScheduleInfo> shown_events = new List<EventScheduleInfo>();
 
@@ -123,6 +124,7 @@ namespace GarriNex.MainUI
 		public void SetShowMap(int season_id, int floor)
 		{
 			event_mode = false;
+			stage_constraint = null;
 			ui_event_v2.gameObject.SetActive(false);
 			show_season = season_id;
 			show_floor = floor;
@@ -246,6 +248,28 @@ namespace GarriNex.MainUI
 			ShowMaps(maps, map_events, MultiLangTable.GetString("DUNGEON_DAY_OF_WEEK"));
 		}
 
+		/// <summary>
+		/// The day-of-week dungeons as the old event menu links them (each stage's floors).
+		/// </summary>
+		public void SetDayOfWeekDungeonMaps(UI_Stage_Event_Menu_Item.EventInfoLnk[] lnked_events)
+		{
+			List<EventScheduleInfo> events = new List<EventScheduleInfo>();
+			foreach (UI_Stage_Event_Menu_Item.EventInfoLnk lnk in lnked_events)
+			{
+				events.AddRange(lnk.ToArray());
+			}
+			SetDayOfWeekDungeonMaps(events.ToArray());
+		}
+
+		/// <summary>
+		/// The entries left today of the maps the old event menu shows: with none left a map is
+		/// refused.
+		/// </summary>
+		public void SetStageConstrain(StageRestraints.Constraint constraint)
+		{
+			stage_constraint = constraint;
+		}
+
 		void ShowMaps(List<RefMap.RefMap_Record> maps, List<EventScheduleInfo> events, string title)
 		{
 			shown_maps.Clear();
@@ -346,6 +370,11 @@ namespace GarriNex.MainUI
 			if (event_mode && shown_events[index] != null && !shown_events[index].IsOpened())
 			{
 				Popup.UI_Popup_Warning_Notice.instance.PushNotice(MultiLangTable.GetString("EVENT_NOT_OPENED"));
+				return;
+			}
+			if (stage_constraint != null && stage_constraint.remain_count <= 0)
+			{
+				Popup.UI_Popup_Warning_Notice.instance.PushNotice(MultiLangTable.GetString("EVENT_NO_ENTRIES_LEFT"));
 				return;
 			}
 			UI_Stage_Deck_Select.instance.Show(shown_maps[index], A.OfflineGameMode.Normal);
