@@ -43,6 +43,11 @@ namespace GarriNex.Tests
             Tap(UI_Stage_Normal.instance.ui_event_v2.btn_show_schedule);
             UI_ShardDungeonSchedule_Item next = Assert.Single(UI_ShardDungeonSchedule.instance.scroll_root.GetComponentsInChildren<UI_ShardDungeonSchedule_Item>());
             Assert.NotEqual("", next.txt_remain_time.text);
+            // Its reward, a guardian's piece: the users who summoned that guardian.
+            Tap(next.btn_slots[0]);
+            Assert.True(UI_OtherUserInfo.instance.gameObject.activeSelf);
+            UI_OtherUserInfo.instance.Hide();
+            Engine.Step(30);
             Tap(UI_ShardDungeonSchedule.instance.btn_close);
             Assert.True(UI_Stage_Normal.instance.ui_event_v2.gameObject.activeSelf);
         }

@@ -227,7 +227,8 @@ namespace GarriNex.MainUI
 		}
 
 		/// <summary>
-		/// The guardian recipe that a guardian's pieces build.
+		/// The guardian recipe that a guardian's pieces build: by the guardian, else by the piece
+		/// item among the recipe's materials.
 		/// </summary>
 		public class recipe_cache
 		{
@@ -237,6 +238,14 @@ namespace GarriNex.MainUI
 				{
 					if (recipe.target_guardian_ref_id == guardian_ref_id)
 						return recipe;
+				}
+				foreach (RefGuardianRecipe.RefGuardianRecipe_Record recipe in RefGuardianRecipe.GetAllGuardianRecipes())
+				{
+					foreach (RefGuardianRecipeMaterial.RefGuardianRecipeMaterial_Record material in RefGuardianRecipeMaterial.GetGuardianRecipeMaterials(recipe.ref_id))
+					{
+						if (material.material_type == 300 && material.material_ref_id == guardian_ref_id)
+							return recipe;
+					}
 				}
 				return null;
 			}
