@@ -21,6 +21,7 @@ namespace A
 				kxm.raid_context = null;
 				kxm.kcs().jnk = aga.Normal;
 				kxm.kcs().jnn = RefMap.GetInstance().GetMap(map_ref_id);
+				kxm.GetStageRestraints().Parse(response.GetArray("stage_restraints"));
 			}
 			result.CopyFrom(response);
 		}
@@ -96,6 +97,7 @@ namespace A
 					kxm.GetShopInfo().SetNewPackage(response.GetLong("new_package_id"));
 				}
 				kxm.stw().sja(response.GetDic("_user_intruder"));
+				kxm.kdd(response.GetArray("_user_achievement"));
 			}
 			result.CopyFrom(response);
 		}
