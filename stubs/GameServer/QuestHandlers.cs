@@ -329,14 +329,14 @@ namespace GameServer
             return m;
         }
 
-        /// <summary>The missions of the opened regions, or only the ones sent.</summary>
+        /// <summary>The missions of the opened regions, or only the ones sent; no friend's guardian is ever out (friend_guardians): only the user's own are sent.</summary>
         JsonObject ExpeditionJson(Account me, bool sentOnly)
         {
             JsonArray missions = new JsonArray();
             foreach (JsonNode mission in Expedition["missions"].AsArray())
                 if ((int)mission["region_index"] <= me.ExpeditionRegion && (!sentOnly || me.ExpeditionMissions.ContainsKey((int)mission["mission_ref_id"])))
                     missions.Add(MissionState(me, mission));
-            return new JsonObject { ["opened_region"] = me.ExpeditionRegion, ["openable_region"] = OpenableRegion(me), ["missions"] = missions };
+            return new JsonObject { ["opened_region"] = me.ExpeditionRegion, ["openable_region"] = OpenableRegion(me), ["missions"] = missions, ["friend_guardians"] = new JsonArray() };
         }
 
         JsonObject ExpeditionAnswer(Account me) { return new JsonObject { ["_user_expedition"] = ExpeditionJson(me, false) }; }
@@ -403,7 +403,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// An ended mission pays its rewards (1 gold, 2 cash, 3 item) and its guardian_exp to each
+        /// An ended mission pays its rewards (1 gold, 2 cash, 3 item; also summed as reward_gold_amount,
+        /// reward_cash_amount and the items by uid, reward_item_count) and its guardian_exp to each
         /// guardian sent, a level for each level * guardian_exp_per_level; the mission is ready again.
         /// </summary>
         public JsonObject complete_expedition_req(Call c)
@@ -431,6 +432,9 @@ namespace GameServer
             }
             JsonObject answer = ExpeditionAnswer(me);
             answer["rewards"] = mission["rewards"].DeepClone();
+            answer["reward_gold_amount"] = mission["rewards"].AsArray().Where(r => (int)r["type"] == 1).Sum(r => (int)r["amount"]);
+            answer["reward_cash_amount"] = mission["rewards"].AsArray().Where(r => (int)r["type"] == 2).Sum(r => (int)r["amount"]);
+            answer["reward_item_count"] = new JsonArray(items.Select(i => (JsonNode)new JsonObject { ["item_uid"] = i["item_uid"].DeepClone(), ["count"] = i["count"].DeepClone() }).ToArray());
             answer["guardians"] = changed;
             answer["reward_items"] = items;
             answer["_guardians"] = me.Guardians.DeepClone();

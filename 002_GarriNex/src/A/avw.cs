@@ -53,7 +53,18 @@ namespace A
 			public string rwl;
 		}
 
+		/// <summary>
+		/// A friend's guardian out on a mission of the user, and when it is back.
+		/// </summary>
+		public sealed class avy
+		{
+			public string account_id;
+			public string account_type;
+			public string rwi;
+		}
+
 		private int opened_region;
+		private List<avy> friend_guardians = new List<avy>();
 		private int openable_region;
 		private List<avx> missions = new List<avx>();
 		private Dictionary<long, avz> guardians = new Dictionary<long, avz>();
@@ -80,6 +91,15 @@ namespace A
 					g.rwl = mission.rwb;
 					this.guardians[uid] = g;
 				}
+			}
+			this.friend_guardians.Clear();
+			foreach (JsonDic f in data.GetArray("friend_guardians"))
+			{
+				avy fg = new avy();
+				fg.account_id = f.GetString("account_id");
+				fg.account_type = f.GetString("account_type");
+				fg.rwi = f.GetString("end_time");
+				this.friend_guardians.Add(fg);
 			}
 			awb.rwr().Setup(this.missions);
 			this.revision += 1;
@@ -110,6 +130,14 @@ namespace A
 			avz g = null;
 			this.guardians.TryGetValue(guardian_uid, out g);
 			return g;
+		}
+
+		/// <summary>
+		/// The friend's guardian on a mission of the user, null when none is.
+		/// </summary>
+		public avy rvr(string account_id, string account_type)
+		{
+			return this.friend_guardians.Find(f => f.account_id == account_id && f.account_type == account_type);
 		}
 
 		public avx FindMission(int mission_ref_id)

@@ -5,6 +5,14 @@ namespace A
 	/// </summary>
 	public sealed class awd
 	{
+		/// <summary>
+		/// The user's guardians (the session's).
+		/// </summary>
+		public System.Collections.Generic.List<agw> tkn()
+		{
+			return GarriNex.GuardianManager.instance.GetGuardians();
+		}
+
 		public static class rxb
 		{
 			static agh.agi friend_guardian;
@@ -23,6 +31,14 @@ namespace A
 			public static agw[] rxc(long[] guardian_uids)
 			{
 				return GarriNex.GuardianManager.instance.GetGuardiansBySlot(guardian_uids);
+			}
+
+			/// <summary>
+			/// The friend's guardian picked, as the friend's (null when none is).
+			/// </summary>
+			public static agh.agi rxe()
+			{
+				return friend_guardian;
 			}
 
 			public static agw rxd()

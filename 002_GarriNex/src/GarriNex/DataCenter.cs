@@ -2,10 +2,34 @@ namespace GarriNex
 {
 	/// <summary>
 	/// Shared kinds of the game's data: the rival NPCs' battle lines (the speech table's types,
-	/// as RivalNpcSpeech reads them).
+	/// as RivalNpcSpeech reads them), the friends' guardians that may assist.
 	/// </summary>
 	public static class DataCenter
 	{
+		/// <summary>
+		/// The friends' guardians that may assist: the friend's guardian the session holds.
+		/// </summary>
+		public class Friend_AssistList_Get2
+		{
+			static Friend_AssistList_Get2 _instance = new Friend_AssistList_Get2();
+
+			public static Friend_AssistList_Get2 instance
+			{
+				get { return _instance; }
+			}
+
+			/// <summary>
+			/// Null when there is none (page -1: all of them).
+			/// </summary>
+			public A.ave DataResult(int page)
+			{
+				A.agh.agi friend = A.awd.rxb.rxe();
+				if (friend == null)
+					return null;
+				return new A.ave(new System.Collections.Generic.List<A.agh.agi> { friend });
+			}
+		}
+
 		public enum NpcMessageType
 		{
 			ReadyNpcMessage = RivalNpcSpeech.mercenary_speech_ready,

@@ -1425,6 +1425,20 @@ namespace TelteLor.UI
 
 
 
+        /// <summary>
+        /// The string table's key of the text: setting it shows that string in the current language.
+        /// </summary>
+        public string text_id
+        {
+            get { return _text_id; }
+            set
+            {
+                _text_id = value;
+                SetText(MultiLangTable.GetString(value));
+            }
+        }
+        string _text_id;
+
         public void SetText(string t)
         {
             CacheComponents();

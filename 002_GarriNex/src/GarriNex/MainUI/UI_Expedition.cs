@@ -471,7 +471,7 @@ namespace GarriNex.MainUI
 				else
 				{
 					RaycastHit	hit = new RaycastHit();
-					if (TelteLor.InputModule.HitCollider(scroll_col, touch.pos, out hit) == true)
+					if (TelteLor.InputModule.HitCollider(scroll_col, touch.pos, ref hit) == true)
 					{
 						scroll_down = true;
 					}

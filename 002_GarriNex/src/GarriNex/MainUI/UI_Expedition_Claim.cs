@@ -10,6 +10,7 @@ using TelteLor.Scene;
 
 using A;
 using GarriNex.Effect;
+using GarriNex.Field;
 using GarriNex.Popup;
 using GarriNex.SandBox;
 using GarriNex.MainUI;
@@ -667,7 +668,7 @@ namespace GarriNex.MainUI
                     agq item_instance = GetPCData().tgo().qvz(item_uniqkey);
 
                     RewardInfo c = new RewardInfo();
-                    c.ref_id = item_instance.juj();
+                    c.ref_id = item_instance.item_ref_id;      // juj() is the item's uid
                     c.type = (int)atj.EnumRewardType.REWARD_TYPE_ITEM;
                     c.amount = amount;
                     c.game_item = item_instance;

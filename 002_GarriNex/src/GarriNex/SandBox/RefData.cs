@@ -39,6 +39,7 @@ namespace GarriNex.SandBox
 			new KeyValuePair<string, Type>("ref_guardian_expedition_mission_reward", typeof(RefGuardianExpeditionMissionReward)),
 			new KeyValuePair<string, Type>("ref_guardian_expedition_mission_reward_synopsis", typeof(RefGuardianExpeditionMissionRewardSynopsis)),
 			new KeyValuePair<string, Type>("ref_guardian_expedition_region_slot", typeof(RefGuardianExpeditionRegionSlot)),
+			new KeyValuePair<string, Type>("ref_guardian_expedition_region", typeof(RefGuardianExpeditionRegion)),
 			new KeyValuePair<string, Type>("ref_guardian_grade_info", typeof(RefGuardianGradeInfo)),
 			new KeyValuePair<string, Type>("ref_guardian_making_evolving_material", typeof(RefGuardianMakingEvolvingMaterial)),
 			new KeyValuePair<string, Type>("ref_guardian_making_soul_stone", typeof(RefGuardianMakingSoulStone)),

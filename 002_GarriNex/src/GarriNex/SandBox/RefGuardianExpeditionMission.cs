@@ -5,7 +5,8 @@ namespace GarriNex.SandBox
 {
 	/// <summary>
 	/// The expedition's missions: the kind (Type), the region slot it stands in, how many minutes
-	/// it takes and how many guardians it takes.
+	/// it takes and how many guardians it takes, and
+	/// what a guardian sent must be (condition_kind, condition_value).
 	/// </summary>
 	public class RefGuardianExpeditionMission : RefDataTable
 	{
@@ -61,6 +62,8 @@ namespace GarriNex.SandBox
 			public int		mission_time;
 			public int		guardian_count;
 			public int		guardian_exp;
+			public int		condition_kind;		// UI_Expedition_GuardianCondition.Kind, 0: none
+			public int		condition_value;
 		}
 	}
 }

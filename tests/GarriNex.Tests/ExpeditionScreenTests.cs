@@ -1,0 +1,94 @@
+using System;
+using System.Collections;
+using System.Reflection;
+using GarriNex.MainUI;
+using RenreliaPlugin;
+using TelteLor.UI;
+using UnityEngine;
+using Xunit;
+
+namespace GarriNex.Tests
+{
+    /// <summary>The expedition from the HUD's menu: regions opened in turn, guardians sent and the rewards taken.</summary>
+    public class ExpeditionScreenTests : IDisposable
+    {
+        readonly GameServer.Server server;
+
+        public ExpeditionScreenTests()
+        {
+            Sdk.Boot();
+            server = GameServer.Server.Start();
+            Platform.S.ServerAddressOverrides["GAMESVR"] = server.Address;
+            Platform.S.DeviceMemberNo = 4100000101L;
+            new GameObject("AppControl").AddComponent<AppControl>();
+            Assert.True(Ui.Until(() => MainControl.instance != null && AppControl.instance.IsServerLoginSuccess()));
+            Engine.Step(2);
+            Tap(UI_MenuShortCut.instance.btn_expedition);
+            Assert.True(Ui.Until(() => UI_Expedition.IsVisible()));
+            Engine.Step(30);
+        }
+
+        public void Dispose()
+        {
+            server.Dispose();
+            TelteLor.InputModule.layer = 0;
+        }
+
+        static void Tap(Component c) { Ui.Tap(c.transform.position); Engine.Step(30); }
+
+        static UI_Expedition_Area Region(int index) { return Array.Find(UI_Expedition.instance.GetRegions(), a => a.region_index == index); }
+
+        static UI_Expedition_Item Mission(int slot) { return UI_Expedition.instance.FindItem(slot); }
+
+        [Fact]
+        public void ARegionOpensOnlyAfterTheOnesBeforeIt()
+        {
+            Assert.Equal(UI_Expedition_Area.RegionState.can_open, Region(1).state);
+            Assert.False(UI_Expedition.instance.CanOpenRegion(2));
+            Tap(Region(1).btn_open);
+            Assert.True(Ui.Until(() => Region(1).state == UI_Expedition_Area.RegionState.opened));
+            Assert.True(UI_Expedition.instance.CanOpenRegion(2));
+            Assert.Equal(UI_Expedition_Area.RegionState.can_open, Region(2).state);
+            Assert.Equal(2, Region(1).items.Count);
+        }
+
+        [Fact]
+        public void AGuardianSentOnAMissionComesBackWithItsRewardAndALevel()
+        {
+            Tap(Region(1).btn_open);
+            Assert.True(Ui.Until(() => Mission(1002) != null && Mission(1002).IsOpened));
+
+            Tap(Mission(1002).col);
+            UI_Expedition_Select select = UI_Expedition_Select.instance;
+            Assert.True(Ui.Until(() => !select.loading.gameObject.activeSelf));
+            UI_Expedition_GuardianSlot slot = select.FindGuardianSlot(GuardianManager.instance.GetGuardian(1));
+            Tap(slot.col);
+            Tap(select.guardian_desc.btn_select_matrial.btn);
+            Tap(GarriNex.Popup.UI_Popup.instance.btn_yes);
+            Assert.True(select.bundle.IsRegister(slot.guardian));
+            Tap(select.bundle.btn_send);
+            Assert.True(Ui.Until(() => Mission(1002).IsRunning));
+
+            Tap(Mission(1002).col);
+            Tap(select.bundle.btn_instant_finish);
+            Assert.True(Ui.Until(() => Mission(1002).UserMission.rwa == (int)A.avw.avx.State.completed));
+
+            Tap(Mission(1002).col);
+            UI_Expedition_Claim claim = UI_Expedition_Claim.instance;
+            Assert.True(Ui.Until(() => claim.scale_pivot.gameObject.activeSelf));
+            IDictionary rewards = (IDictionary)typeof(UI_Expedition_Claim).GetField("ready_datas", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(claim);
+            Assert.True(rewards.Contains("3:3001:1"));
+            Assert.Equal((3, 4), (Level(claim), GuardianManager.instance.GetGuardian(1).kfn()));
+
+            Tap(claim.btn_accept);
+            Assert.True(Ui.Until(() => Mission(1002).IsOpened));
+        }
+
+        static int Level(UI_Expedition_Claim claim)
+        {
+            Array infos = (Array)typeof(UI_Expedition_Claim).GetField("my_member_pre_infos", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(claim);
+            object info = infos.GetValue(0);
+            return (int)info.GetType().GetField("level").GetValue(info);
+        }
+    }
+}
