@@ -10,6 +10,9 @@ using GarriNex.SB.ShareData;
 using GarriNex.SandBox;
 using GarriNex.SNS;
 
+using Guardian = A.agw;
+using GuardianSkillActive = A.auz;
+
 namespace GarriNex.MainUI
 {
     /// <summary>
