@@ -46,6 +46,19 @@ namespace A
 				return this.account_type;
 			}
 
+			/// <summary>
+			/// The friend's account id and type, as the server keys the friend.
+			/// </summary>
+			public string GetSvrRefID()
+			{
+				return this.account_id;
+			}
+
+			public string GetSvrTableID()
+			{
+				return this.account_type;
+			}
+
 			public void kfr(int ref_id, int level, int enchant)
 			{
 				this.guardian.kfr(ref_id, level, enchant);
