@@ -294,15 +294,10 @@ namespace GarriNex.Tests
         [Fact]
         public void TheLeadersSpeechBubbleSaysTheTipOfTheCharactersLevelBandLineByLine()
         {
-            MainControl.instance.PrepareLeaderGuardianModel();
             GuardianModel leader = BgManager.instance.GetSection(SectionPos.Dock).GetComponentInChildren<GuardianModel>();
-            UI_GuardianSpeechTooltip bubble = Ui.Add<UI_GuardianSpeechTooltip>("UI_GuardianSpeechTooltip");
-            bubble.msg_pivot = new GameObject("msg_pivot").transform;
-            bubble.txt_speach = Ui.Label("txt_speach", bubble.msg_pivot);
-            bubble.scale_factor = 1;
-            bubble.SendMessage("InitSingleton");
+            UI_GuardianSpeechTooltip bubble = UI_GuardianSpeechTooltip.instance;
+            bubble.Hide();
             A.ahb.kxx().sws().Player.level = 7;
-            bubble.ChangeTarget(leader);
             bubble.Show();
             Engine.Step(2);
             Assert.False(bubble.msg_pivot.gameObject.activeSelf);

@@ -58,8 +58,8 @@ namespace GarriNex.MainUI
 
 		/// <summary>
 		/// The town on the section the hint names (the Pub after a pub battle, the Sky with the
-		/// challenge's lobby after a challenge, else the Square), the HUD, and the selected
-		/// character's model.
+		/// challenge's lobby after a challenge, else the Square), the HUD, the selected
+		/// character's model and the leader guardian's on the Dock.
 		/// </summary>
 		public void Start_Main(SceneChangeHint hint)
 		{
@@ -86,6 +86,8 @@ namespace GarriNex.MainUI
 			}
 			char_model.char_data = A.ahb.kxx().sws().svf();
 			char_model.Start_Stand();
+			// 독의 리더 가디언 (말풍선과 함께)
+			PrepareLeaderGuardianModel();
 
 			UI_MoneyInfo.instance.Show();
 			UI_MenuShortCut.instance.Show();
@@ -170,6 +172,14 @@ namespace GarriNex.MainUI
 						leader_guardian_model.AddComponent<GuardianModel>();
 						leader_guardian_model.SetActive(true);
 						leader_guardian_model.transform.SetParent(BgManager.instance.GetSection(SectionPos.Dock), false);
+						// 리더 가디언의 말풍선
+						if (UI_GuardianSpeechTooltip.instance == null)
+						{
+							GameObject bubble = (GameObject)Instantiate(Resources.Load("ui/UI_GuardianSpeechTooltip", typeof(GameObject)));
+							bubble.SendMessage("InitSingleton");
+						}
+						UI_GuardianSpeechTooltip.instance.ChangeTarget(leader_guardian_model.GetComponent<GuardianModel>());
+						UI_GuardianSpeechTooltip.instance.Show();
 					}
 				}
 			}
