@@ -56,5 +56,26 @@ namespace GarriNex.Tests
             Assert.Equal(new[] { UI_SelectDeck_Item.RegState.non, UI_SelectDeck_Item.RegState.non, UI_SelectDeck_Item.RegState.reselect }, states());
             Assert.Equal(pick.deck_slots[0].GetGuardian().GetName(), pick.txt_guardians[0].text);
         }
+
+        [Fact]
+        public void TheTeamPickShowsTheMapsBattleGroupsWithTheBossFirstAndItsRageSkillTold()
+        {
+            // Map 1101011: group 10011 (2001, 2002) at level 1, 10012 (2002) at 2; its boss 500001 is no monster of the table.
+            UI_Stage_Deck_Select pick = UI_Stage_Deck_Select.instance;
+            pick.Show(RefMap.GetInstance().GetMap(1101011), A.OfflineGameMode.Normal);
+            Engine.Step(2);
+            Func<string> strip = () => string.Join(" ", pick.monster_deck.items.Cast<UI_Stage_FieldMonsterDeck_Item>().Select(i => i.MonsterRef.ref_id + ":" + i.MonsterLevel));
+            Assert.Equal("2001:1 2002:1 2002:2", strip());
+            Assert.Equal(" ", Ui.Letters(pick.txt_boss_skill_info)); // no boss skill told (an empty label draws a space)
+            // Map 2301011's boss 2101 is in its group 10031 at level 8: a boss item with its skill and rage skill.
+            pick.Show(RefMap.GetInstance().GetMap(2301011), A.OfflineGameMode.Normal);
+            Engine.Step(2);
+            Assert.Equal("2101:8", strip());
+            UI_Stage_FieldMonsterDeck_Item_Boss boss = (UI_Stage_FieldMonsterDeck_Item_Boss)pick.monster_deck.items[0];
+            Assert.Equal(new[] { true, true, false }, boss.boss_skill_item.Select(s => s.gameObject.activeSelf));
+            // (the glyph atlas has 4096 cells: a letter reads back as its code's cell)
+            Assert.Equal(new string(RefGameText.GetDesc(900102).Select(c => (char)(c % 4096)).ToArray()), Ui.Letters(pick.txt_boss_skill_info));
+            pick.Hide();
+        }
     }
 }

@@ -42,6 +42,12 @@ namespace A
 			return null;
 		}
 
+		// 몬스터 덱의 이름 (DeckGroup, UI_Stage_FieldMonsterDeck)
+		public static BattleSet Value(int group_id, int step)
+		{
+			return smethod_1(group_id, step);
+		}
+
 		public class BattleSet : RefDataRecord
 		{
 			public int ref_id;
@@ -65,6 +71,11 @@ namespace A
 					}
 				}
 				return list;
+			}
+
+			public List<int> GetMobRefIDList()
+			{
+				return method_1();
 			}
 		}
 	}

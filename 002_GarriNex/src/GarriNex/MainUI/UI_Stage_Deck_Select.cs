@@ -80,6 +80,7 @@ namespace GarriNex.MainUI
 			SetupMyDeckInfo();
 			SetupUIState();
 			SetupDeckBoard();
+			SetupMonsterDeck();
 			FadeIn();
 		}
 

@@ -1,13 +1,10 @@
 using System.Collections.Generic;
 using UnityEngine;
-using LocalDataTable;
 using TelteLor.Scene;
-using TelteLor.Console;
 using TelteLor.UI;
 using TelteLor;
-using GarriNex.GameModules.DataTable;
-using GarriNex.GameModules;
 using GarriNex.SandBox;
+using DeckGroup = A.GClass188;
 
 namespace GarriNex.MainUI
 {
@@ -60,7 +57,7 @@ namespace GarriNex.MainUI
 		{
 			public int ref_id;
 			public int level;
-			public global::Hanoi.App.Data.Mob.Record record;
+			public RefMonster.RefMonster_Record record;
 			
 			public string GetKey() { return GetKey(ref_id, level); }
 			/// <summary>
@@ -70,7 +67,7 @@ namespace GarriNex.MainUI
 			public static string GetKey(int ref_id, int level) { return ref_id + ":" + level; }
 		}
 
-		private sealed class CompairMobDeck : IComparer<global::Hanoi.App.Data.Mob.Record>
+		private sealed class CompairMobDeck : IComparer<RefMonster.RefMonster_Record>
 		{
 			public CompairMobDeck()
 			{
@@ -80,7 +77,7 @@ namespace GarriNex.MainUI
 			/// A type-11 boss sorts before any other type. Records of equal type, or two non-boss
 			/// types, order by ascending Sort_order.
 			/// </summary>
-			public int Compare(global::Hanoi.App.Data.Mob.Record a, global::Hanoi.App.Data.Mob.Record b)
+			public int Compare(RefMonster.RefMonster_Record a, RefMonster.RefMonster_Record b)
 			{
 				if (a.Type == b.Type)
 				{
@@ -109,7 +106,7 @@ namespace GarriNex.MainUI
 			{
 				boss_mob = new DeckMobInfo();
 				boss_mob.ref_id = boss_refid;
-				boss_mob.record = Hanoi.App.Data.Mob.Value(boss_refid);
+				boss_mob.record = RefMonster.GetInstance().GetMonster(boss_refid);
 			}
 
 			foreach (var dgroup in battle_select_ids)
@@ -132,7 +129,7 @@ namespace GarriNex.MainUI
 							continue;
 						}
 
-						var data = Hanoi.App.Data.Mob.Value(m_id);
+						var data = RefMonster.GetInstance().GetMonster(m_id);
 						if(data.Type == SummonStone_monster1_type || data.Type == SummonStone_monster2_type 
 						   || data.Type == SummonStone_monster3_type) continue;
 						// Challenge bosses are kept even without skills. Other mobs need a nonzero
@@ -163,10 +160,12 @@ namespace GarriNex.MainUI
 				ChildAttachData.AttachToParent(scroll_root, boss_item);
 				var bc = boss_item.GetComponent<UI_Stage_FieldMonsterDeck_Item_Boss>();
 				bc.owner = this;
-				// In raid mode the boss shows the current raid rank instead of the deck level.
-				if (UI_Stage_Deck_Select.instance.battle_mode == Hanoi.App.Mode.Raid)
+				// In raid mode the boss shows the raid's rank instead of the deck level; this version's
+				// raid has no rank (the server's raid info is its map and the damage dealt), so it is the
+				// boss's level in the raid map's groups too.
+				if (UI_Stage_Deck_Select.instance.battle_mode == A.OfflineGameMode.Raid)
 				{
-					bc.Setup(boss_mob.record, (int)GameModule.Object.Creature.RaidManager.GetInstance().GetRaidScene().GetCurrentInfo().rank);
+					bc.Setup(boss_mob.record, boss_mob.level);
 				}
 				else
 				{
@@ -253,7 +252,7 @@ namespace GarriNex.MainUI
 
 		private UI_Stage_FieldMonsterDeck_Item FindItem(UnityEngine.Collider col)
 		{
-			foreach(var item in items)
+			foreach(UI_Stage_FieldMonsterDeck_Item item in items)
 			{
 				if(item.col == col)
 					return item;

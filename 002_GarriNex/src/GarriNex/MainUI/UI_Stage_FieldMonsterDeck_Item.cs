@@ -1,13 +1,10 @@
 using System.Collections.Generic;
 using UnityEngine;
-using LocalDataTable;
 using TelteLor.Scene;
-using TelteLor.Console;
 using TelteLor.UI;
 using TelteLor;
-using GarriNex.GameModules.DataTable;
-using GarriNex.GameModules;
 using GarriNex.SandBox;
+using skill_value = A.skill_active_data;
 
 namespace GarriNex.MainUI
 {
@@ -29,13 +26,13 @@ namespace GarriNex.MainUI
 
 		protected int mob_level;
 		protected int mob_searies;
-		protected global::Hanoi.App.skill_value[] cur_skills;
-		protected global::Hanoi.App.Data.Mob.Record ref_monster_data;
+		protected skill_value[] cur_skills;
+		protected RefMonster.RefMonster_Record ref_monster_data;
 
 		public int MonsterLevel { get { return mob_level; } }
 		public int Searies { get { return mob_searies; } }
-		public global::Hanoi.App.Data.Mob.Record MonsterRef { get { return ref_monster_data; } }
-		public global::Hanoi.App.skill_value[] Skills { get { return cur_skills; } }
+		public RefMonster.RefMonster_Record MonsterRef { get { return ref_monster_data; } }
+		public skill_value[] Skills { get { return cur_skills; } }
 
 		public virtual void Awake()
 		{
@@ -47,14 +44,14 @@ namespace GarriNex.MainUI
 		/// Collects the nonzero skill ids from slots 0 to 8, in slot order. A value of 0 marks an
 		/// empty slot.
 		/// </summary>
-		public virtual void Setup(global::Hanoi.App.Data.Mob.Record ref_mob_data, int lv)
+		public virtual void Setup(RefMonster.RefMonster_Record ref_mob_data, int lv)
 		{
 			ref_monster_data = ref_mob_data;
 			mob_level = lv;
-			// The icon texture is named by the monster's Ref_id.
-			icon.SetTexture((string)ref_monster_data.Ref_id, AssetType.Common);
+			// The icon texture is the monster's icon image.
+			icon.SetTexture(ref_monster_data.icon_image, AssetType.Common);
 			mob_searies = (int)ref_monster_data.Searies;
-			series_type.SetTexture(Hanoi.App.UIHelper.GetSeariesIcon(mob_searies), AssetType.Common);
+			series_type.SetTexture(SandBoxControl.GetTypeTexture(mob_searies), AssetType.Common);
 			level.SetText(string.Format("Level {0}", lv));
 			List<int> array = new List<int>();
 			if(ref_mob_data.Unit_skill0 != 0)
@@ -76,12 +73,12 @@ namespace GarriNex.MainUI
 			if(ref_mob_data.Unit_skill8 != 0)
 				array.Add((int)ref_mob_data.Unit_skill8);
 
-			List<Hanoi.App.skill_value> sklist = new List<global::Hanoi.App.skill_value>();
+			List<skill_value> sklist = new List<skill_value>();
 			foreach(var sk in array)
 			{
 				// Each skill id is wrapped in a skill_value. The result of Setup is not used, and
 				// the skill_value itself is stored.
-				var skvalue = new global::Hanoi.App.skill_value(null);
+				var skvalue = new skill_value(null);
 				var temp = skvalue.Setup(sk);
 				sklist.Add(skvalue);
 			}

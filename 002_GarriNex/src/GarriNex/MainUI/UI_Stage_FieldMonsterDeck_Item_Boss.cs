@@ -1,12 +1,9 @@
 using UnityEngine;
-using LocalDataTable;
 using TelteLor.Scene;
-using TelteLor.Console;
 using TelteLor.UI;
 using TelteLor;
-using GarriNex.GameModules.DataTable;
-using GarriNex.GameModules;
 using GarriNex.SandBox;
+using skill_value = A.skill_active_data;
 
 namespace GarriNex.MainUI
 {
@@ -20,14 +17,14 @@ namespace GarriNex.MainUI
 		public Transform skill_info;
 		public UI_Select_Skill_Item[] boss_skill_item;
 
-		public override void Setup (global::Hanoi.App.Data.Mob.Record ref_mob_data, int level)
+		public override void Setup (RefMonster.RefMonster_Record ref_mob_data, int level)
 		{
 			base.Setup (ref_mob_data, level);
 
 			// The event_skill slot ends up hidden in both branches.
 			if (ref_mob_data.Event_skill > 0)
 			{
-				var sk = new global::Hanoi.App.skill_value(null);
+				var sk = new skill_value(null);
 				var skdata = sk.Setup((int)ref_mob_data.Event_skill);
 				
 				if(event_skill != null)
@@ -82,7 +79,7 @@ namespace GarriNex.MainUI
 		{
 			base.Update ();
 
-			if(UI_Stage_Deck_Select.instance.battle_mode == Hanoi.App.Mode.Challenge)
+			if(UI_Stage_Deck_Select.instance.battle_mode == A.OfflineGameMode.Challenge)
 			{
 				// In Challenge mode the count-based x position is re-applied every frame,
 				// overriding any other move.

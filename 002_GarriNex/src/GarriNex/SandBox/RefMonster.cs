@@ -34,6 +34,31 @@ namespace GarriNex.SandBox
 
 			// 2nd decompiler dialect (GClass180: the shard dungeon's boss type)
 			public int sec_int_6 { get { return element_type; } }
+
+			// The monster strip's dialect (Hanoi.App's Mob record, UI_Stage_FieldMonsterDeck): a boss
+			// is type 11, the others plain mobs (0), in the order of their ids; its series is its
+			// element, its name its id's text. Its unit skills are its skill and its rage skill, none
+			// more, and no event skill; a skill it has is at its first level (the field levels it
+			// with the monster).
+			public int Type { get { return is_boss != 0 ? 11 : 0; } }
+			public int Sort_order { get { return ref_id; } }
+			public int Searies { get { return element_type; } }
+			public int Name { get { return ref_id; } }
+			public int Event_skill { get { return 0; } }
+			public int Unit_skill0 { get { return skill_ref_id; } }
+			public int Unit_skill1 { get { return rage_skill_ref_id; } }
+			public int Unit_skill2 { get { return 0; } }
+			public int Unit_skill3 { get { return 0; } }
+			public int Unit_skill4 { get { return 0; } }
+			public int Unit_skill5 { get { return 0; } }
+			public int Unit_skill6 { get { return 0; } }
+			public int Unit_skill7 { get { return 0; } }
+			public int Unit_skill8 { get { return 0; } }
+			public int Unit_skill0_level { get { return skill_ref_id != 0 ? 1 : 0; } }
+			public int Unit_skill1_level { get { return rage_skill_ref_id != 0 ? 1 : 0; } }
+			public int Unit_skill2_level { get { return 0; } }
+			public int Unit_skill3_level { get { return 0; } }
+			public int Unit_skill4_level { get { return 0; } }
 		}
 
 		public static RefMonster instance = null;
