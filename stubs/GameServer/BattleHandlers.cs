@@ -235,7 +235,8 @@ namespace GameServer
 
         /// <summary>
         /// The character (pc_uid) pays the map's energy and rp; a friend in the team (team_type 1,
-        /// team_member_*) must be a friend and gives friendship points.
+        /// team_member_*: the friend's account and user uid, as the client's atj.qzm gives it) must be a
+        /// friend and gives friendship points.
         /// </summary>
         Pc EnterMap(Call c, Account me, JsonObject map)
         {
@@ -246,7 +247,7 @@ namespace GameServer
             if (teamType == 1)
             {
                 if (!me.Friends.Contains(memberKey)) throw new Fail("not friend");
-                s.Accounts[memberKey].FindPc(memberUid);
+                if (s.Accounts[memberKey].UserUid != memberUid) throw new Fail("no such member");
             }
 
             pc.Recharge(s);

@@ -1,5 +1,5 @@
 // Stand-in for the game's server: in-game friends (lists, recommendations, invitations, energy and
-// its cool time, slots, friend info) and the friend invitation and dormancy events.
+// its cool time, slots, friend info, their guardians that may assist) and the friend invitation and dormancy events.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -284,6 +284,25 @@ namespace GameServer
                     if ((int)g["guardian_uid"] == (int)slot["guardian_uid"]) leaders.Add(g.DeepClone());
             }
             return new JsonObject { ["_guardians"] = leaders, ["account_id"] = friend.Id, ["user_uid"] = friend.UserUid };
+        }
+
+        /// <summary>
+        /// The caller's friends' guardians that may assist: each friend's characters and name, and
+        /// its leader (the first guardian of its slot 1), absent for a friend without one.
+        /// </summary>
+        public JsonObject load_friend_guardian_list_req(Call c)
+        {
+            JsonArray list = new JsonArray();
+            foreach (string key in c.Me.Friends)
+            {
+                Account friend = s.Accounts[key];
+                JsonObject o = new JsonObject { ["account_id"] = friend.Id, ["account_type"] = friend.Type, ["user_uid"] = friend.UserUid, ["nickname"] = friend.Nickname, ["_pc"] = friend.PcList(s) };
+                JsonNode slot = friend.GuardianSlots.FirstOrDefault(x => (int)x["slot"] == 1);
+                JsonNode leader = slot == null ? null : friend.Guardians.FirstOrDefault(g => (int)g["guardian_uid"] == (int)slot["guardian_uid"]);
+                if (leader != null) o["guardian"] = leader.DeepClone();
+                list.Add(o);
+            }
+            return new JsonObject { ["friend_guardians"] = list };
         }
     }
 }

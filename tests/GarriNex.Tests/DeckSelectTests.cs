@@ -77,5 +77,24 @@ namespace GarriNex.Tests
             Assert.Equal(new string(RefGameText.GetDesc(900102).Select(c => (char)(c % 4096)).ToArray()), Ui.Letters(pick.txt_boss_skill_info));
             pick.Hide();
         }
+
+        [Fact]
+        public void AFriendsGuardianPickedIntoTheDeckGoesWithItsFriendIntoTheStage()
+        {
+            // The user's friends: Bora, whose leader is her guardian 800002, and Dami, who has no guardian.
+            UI_Stage_Deck_Select pick = UI_Stage_Deck_Select.instance;
+            pick.Show(RefMap.GetInstance().GetMap(1101011), A.OfflineGameMode.Normal);
+            Assert.True(Ui.Until(() => pick.friend_board.items != null && pick.friend_board.items.Length > 0));
+            UI_SelectDeck_Item bora = (UI_SelectDeck_Item)Assert.Single(pick.friend_board.items);
+            Assert.Equal(800002, bora.GetGuardian().ref_id);
+            Ui.Tap(pick.deck_slots[1].col.transform.position);
+            Ui.Tap(bora.col.transform.position);
+            Assert.Same(bora.GetGuardian(), pick.deck_slots[1].GetGuardian());
+            Assert.Equal(UI_SelectDeck_Item.RegState.registered, bora.reg_state);
+            Ui.Tap(pick.btn_start.transform.position);
+            Assert.True(Ui.Until(() => A.ahb.kxx().sws().kcs().jnp != null));
+            Assert.Equal("Bora", A.ahb.kxx().sws().kcs().jnp.GetNickname());
+            Assert.Same(bora.GetGuardian(), A.awd.rxb.rxd());
+        }
     }
 }

@@ -16,6 +16,17 @@ namespace A
 
 		public List<KeyValuePair<string, string>> accounts = new List<KeyValuePair<string, string>>();
 
+		/// <summary>
+		/// The friends' guardians that may assist (their leaders), by "id:type" (ahb.LoadFriendGuardians).
+		/// </summary>
+		public Dictionary<string, agh.agi> friend_guardians = new Dictionary<string, agh.agi>();
+
+		// 팀 선택의 친구 가디언 (UI_SelectDeck_Board_FriendGuardian: GetFriendPVs)
+		public Dictionary<string, agh.agi> GetFriendPVs()
+		{
+			return this.friend_guardians;
+		}
+
 		// 추가
 		public void jse(string account_id, string account_type)
 		{

@@ -37,6 +37,12 @@ namespace A
 			return this.sent_invitations;
 		}
 
+		// 팀 선택의 이름 (GetFriendInfo): 친구 목록
+		public IngameFriendList GetFriendInfo()
+		{
+			return this.friends;
+		}
+
 		public void jsp(int invitation_count)
 		{
 			this.invitation_count = invitation_count;

@@ -59,6 +59,14 @@ namespace A
 				return this.account_type;
 			}
 
+			/// <summary>
+			/// The friend's key, "id:type", as the friends' characters are kept (IngameFriendStore).
+			/// </summary>
+			public string indigenous_character_id
+			{
+				get { return string.Format("{0}:{1}", this.account_id, this.account_type); }
+			}
+
 			public void kfr(int ref_id, int level, int enchant)
 			{
 				this.guardian.kfr(ref_id, level, enchant);

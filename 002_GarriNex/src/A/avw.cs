@@ -61,6 +61,14 @@ namespace A
 			public string account_id;
 			public string account_type;
 			public string rwi;
+
+			/// <summary>
+			/// Back from the mission by the server's clock: the team pick may take it again.
+			/// </summary>
+			public bool canBeUse
+			{
+				get { return DateTime.Parse(this.rwi) <= ahb.kxx().ServerTime; }
+			}
 		}
 
 		private int opened_region;

@@ -7,7 +7,7 @@ namespace GarriNex
 	public static class DataCenter
 	{
 		/// <summary>
-		/// The friends' guardians that may assist: the friend's guardian the session holds.
+		/// The friends' guardians that may assist: the ones the friend list holds (ahb.LoadFriendGuardians).
 		/// </summary>
 		public class Friend_AssistList_Get2
 		{
@@ -23,10 +23,10 @@ namespace GarriNex
 			/// </summary>
 			public A.ave DataResult(int page)
 			{
-				A.agh.agi friend = A.awd.rxb.rxe();
-				if (friend == null)
+				var guardians = A.ahb.kxx().sws().GetFriendModule().GetFriendInfo().GetFriendPVs();
+				if (guardians.Count == 0)
 					return null;
-				return new A.ave(new System.Collections.Generic.List<A.agh.agi> { friend });
+				return new A.ave(new System.Collections.Generic.List<A.agh.agi>(guardians.Values));
 			}
 		}
 

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using TelteLor;
 using TelteLor.Scene;
 using TelteLor.UI;
+using UserContext = A.ahb;
 
 namespace GarriNex.MainUI
 {
@@ -59,7 +60,7 @@ namespace GarriNex.MainUI
 
 			List<UI_SelectDeck_Item> result = new List<UI_SelectDeck_Item>();
 
-			var npv = GarriNex.User.UserContext.Inst().GetAccount().GetFriendModule().GetFriendInfo().GetFriendPVs();
+			var npv = UserContext.Inst().GetAccount().GetFriendModule().GetFriendInfo().GetFriendPVs();
 			
 			foreach( var npv_data in npv )
 			{

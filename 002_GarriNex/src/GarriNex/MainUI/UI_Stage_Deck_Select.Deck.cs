@@ -72,6 +72,7 @@ namespace GarriNex.MainUI
 		{
 			selected_slot = slot;
 			guardian_board.RefreshDeckRegisterState(selected_slot, deck_slots);
+			friend_board.RefreshDeckRegisterState(selected_slot);
 		}
 
 		/// <summary>
@@ -103,6 +104,7 @@ namespace GarriNex.MainUI
 			}
 			SetupUIState();
 			guardian_board.RefreshDeckRegisterState(selected_slot, deck_slots);
+			friend_board.RefreshDeckRegisterState(selected_slot);
 		}
 
 		/// <summary>
@@ -119,6 +121,7 @@ namespace GarriNex.MainUI
 			{
 				return;
 			}
+			guardian_help.Hide();
 			Collider hit = InputModule.HitCollider(touch.pos);
 			foreach (UI_SelectDeck_Item slot in deck_slots)
 			{

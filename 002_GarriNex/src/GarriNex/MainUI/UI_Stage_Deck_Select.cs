@@ -81,6 +81,7 @@ namespace GarriNex.MainUI
 			SetupUIState();
 			SetupDeckBoard();
 			SetupMonsterDeck();
+			StartCoroutine(SetupFriendBoard());
 			FadeIn();
 		}
 
@@ -168,7 +169,8 @@ namespace GarriNex.MainUI
 		}
 
 		/// <summary>
-		/// The battle's sides are the character with its deck; the stage is entered alone.
+		/// The battle's sides are the character with its deck; the stage is entered with the friend whose
+		/// guardian the deck holds, else alone.
 		/// </summary>
 		void OnBtnStart(ButtonControl b)
 		{
@@ -190,7 +192,8 @@ namespace GarriNex.MainUI
 			atj pc = GetPCData();
 			ahb.kxx().sws().kcs().jpd.Begin(new acw(pc, new List<agw>(deck)), null);
 			Hide();
-			ahb.kxx().StartCoroutine(ahb.kxx().EnterStage(null, null, map, false));
+			agh.agi friend = GetFriendGuardianInDeck();
+			ahb.kxx().StartCoroutine(ahb.kxx().EnterStage(friend, friend != null ? GarriNex.UserManager.Instance.GetFriend(friend.indigenous_character_id) : null, map, false));
 		}
 
 		/// <summary>

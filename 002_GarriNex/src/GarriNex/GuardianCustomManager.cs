@@ -1,0 +1,29 @@
+using A;
+
+namespace GarriNex
+{
+	/// <summary>
+	/// Where a friend's guardian is taken for the user (the team pick's friend board): out on one
+	/// of the user's expedition missions (avw.avy, canBeUse once it is back), by the guardian's
+	/// friend or by the friend's character; null when it is not out.
+	/// </summary>
+	public class GuardianCustomManager
+	{
+		static GuardianCustomManager _instance = new GuardianCustomManager();
+
+		public static GuardianCustomManager Instance
+		{
+			get { return _instance; }
+		}
+
+		public avw.avy GetGuardianCustom(agh.agi guardian)
+		{
+			return ahb.kxx().sws().GetExpedition().rvr(guardian.account_id, guardian.account_type);
+		}
+
+		public avw.avy GetNPCGuardianCustom(atj pc)
+		{
+			return ahb.kxx().sws().GetExpedition().rvr(pc.account_id, pc.qze());
+		}
+	}
+}

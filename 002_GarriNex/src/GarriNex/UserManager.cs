@@ -1,0 +1,36 @@
+using A;
+
+namespace GarriNex
+{
+	/// <summary>
+	/// The friends as the team pick's friend board reads them: a friend's character and its
+	/// guardian that may assist, by the friend's "id:type" (ahb.LoadFriendGuardians loads them).
+	/// </summary>
+	public class UserManager
+	{
+		static UserManager _instance = new UserManager();
+
+		public static UserManager Instance
+		{
+			get { return _instance; }
+		}
+
+		/// <summary>
+		/// The friend's first character; null when none is loaded.
+		/// </summary>
+		public atj GetFriend(string key)
+		{
+			return ahb.kxx().kxn.ssr(key);
+		}
+
+		/// <summary>
+		/// The friend's guardian that may assist; null when the friend has none.
+		/// </summary>
+		public agh.agi GetFriendGuardian(string key)
+		{
+			agh.agi guardian;
+			ahb.kxx().sws().GetFriendModule().GetFriendInfo().GetFriendPVs().TryGetValue(key, out guardian);
+			return guardian;
+		}
+	}
+}
