@@ -66,6 +66,14 @@ namespace GarriNex.Tests
             Engine.Step(2);
             Func<string> strip = () => string.Join(" ", pick.monster_deck.items.Cast<UI_Stage_FieldMonsterDeck_Item>().Select(i => i.MonsterRef.ref_id + ":" + i.MonsterLevel));
             Assert.Equal("2001:1 2002:1 2002:2", strip());
+            // A touch held on a monster shows its skills' tooltip until it is let go.
+            Input.InjectTouches(new Touch { position = Camera.main.WorldToScreenPoint(pick.monster_deck.items[0].col.transform.position), phase = TouchPhase.Began });
+            Engine.Step(2);
+            Assert.True(pick.monster_deck.desc_mob_skills.gameObject.activeSelf);
+            Assert.Equal(RefGameText.GetName(900001), pick.monster_deck.desc_mob_skills.txt_skill.text);
+            Input.InjectTouches(new Touch { position = Camera.main.WorldToScreenPoint(pick.monster_deck.items[0].col.transform.position), phase = TouchPhase.Ended });
+            Engine.Step(2);
+            Assert.False(pick.monster_deck.desc_mob_skills.gameObject.activeSelf);
             Assert.Equal(" ", Ui.Letters(pick.txt_boss_skill_info)); // no boss skill told (an empty label draws a space)
             // Map 2301011's boss 2101 is in its group 10031 at level 8: a boss item with its skill and rage skill.
             pick.Show(RefMap.GetInstance().GetMap(2301011), A.OfflineGameMode.Normal);
