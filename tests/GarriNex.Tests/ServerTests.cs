@@ -221,7 +221,7 @@ namespace GarriNex.Tests
         public void EventBattleStartSpendsEnergyAndRewardsAFriendInTheTeam()
         {
             Login(Areum);
-            JsonDic r1 = Run(r => client.StartEventBattle(12001, 1, Bora, "android", 1, OfflineGameMode.Event, r));
+            JsonDic r1 = Run(r => client.StartEventBattle(12001, 1, Bora, "android", 1002, OfflineGameMode.Event, r));
             Assert.Equal("ok", r1.GetString("result"));
             Assert.Equal(15, Me.svf().energy);
             Assert.Equal(4, Me.svf().rp);

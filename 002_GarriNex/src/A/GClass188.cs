@@ -42,7 +42,7 @@ namespace A
 			return null;
 		}
 
-		// 몬스터 덱의 이름 (DeckGroup, UI_Stage_FieldMonsterDeck)
+		// The monster strip's names (DeckGroup, UI_Stage_FieldMonsterDeck): a group's step and its monsters.
 		public static BattleSet Value(int group_id, int step)
 		{
 			return smethod_1(group_id, step);
