@@ -47,6 +47,24 @@ using TelteLor.MiniJSON;
 			get { return GetOPChecker(); }
 		}
 
+		// main_game: 게임 (유저 데이터와 요청)
+		public GameData main_game {
+			get { return this; }
+		}
+
+		public A.agv user_data {
+			get { return A.ahb.kxx().sws(); }
+		}
+
+		public GameData network_request {
+			get { return this; }
+		}
+
+		// 요청 (GameDataClientPacket) 을 보내고 답을 기다린다
+		public IEnumerator SendToPacket( IEnumerator packet ) {
+			return packet;
+		}
+
 		// 서브 퀘스트 (미션과 일일 퀘스트)
 		public IEnumerator LoadSubQuest( JsonDic reply ) {
 			return A.ahb.kxx().kzn( reply );

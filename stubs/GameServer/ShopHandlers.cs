@@ -1,6 +1,8 @@
 // Stand-in for the game's server: the character's goblin shop (its products drawn in turn from the seed's
 // goblin_shop pool, bought for gold or cash, drawn again at the refresh time or for cash); rules are the seed's goblin_shop.
+// Also the user's bought products per product group and the premium products (a package set's bonus) of social's premium_products.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
 
@@ -114,6 +116,83 @@ namespace GameServer
             DrawShop(shop);
             shop["refresh_count"] = count + 1;
             return ShopAnswer(c, pc);
+        }
+
+        // ---- bought products and premium products ----
+
+        /// <summary>How often the account bought each product group (its cash and premium products counted by product).</summary>
+        JsonArray UserProducts(Account me)
+        {
+            Dictionary<int, int> played = new Dictionary<int, int>();
+            bought.TryGetValue(me.Key, out Dictionary<int, int> mine);
+            foreach (JsonNode p in Social["cash_products"].AsArray().Concat(Social["premium_products"].AsArray()))
+            {
+                if (p["product_group_id"] == null || mine == null || !mine.TryGetValue((int)p["product_ref_id"], out int n)) continue;
+                played.TryGetValue((int)p["product_group_id"], out int sum);
+                played[(int)p["product_group_id"]] = sum + n;
+            }
+            return new JsonArray(played.Select(kv => (JsonNode)new JsonObject { ["product_group_id"] = kv.Key, ["product_play_count"] = kv.Value }).ToArray());
+        }
+
+        /// <summary>Times the account bought the product group, against the limit of its product.</summary>
+        bool SoldOut(Account me, int group)
+        {
+            JsonNode product = Social["cash_products"].AsArray().Concat(Social["premium_products"].AsArray()).First(p => (int?)p["product_group_id"] == group);
+            JsonNode played = UserProducts(me).FirstOrDefault(u => (int)u["product_group_id"] == group);
+            return played != null && (int)played["product_play_count"] >= (int)product["limit"];
+        }
+
+        /// <summary>A product's gold, cash and items (into the character's bag); the items given.</summary>
+        JsonArray GiveProduct(Account me, JsonNode product)
+        {
+            me.Cash += (int?)product["cash"] ?? 0;
+            me.Gold += (int?)product["gold"] ?? 0;
+            JsonArray given = new JsonArray();
+            foreach (JsonNode i in (product["items"] ?? new JsonArray()).AsArray())
+            {
+                GiveItem(me, (int)i["ref_id"], (int)i["count"]);
+                given.Add(new JsonObject { ["ref_id"] = (int)i["ref_id"], ["count"] = (int)i["count"] });
+            }
+            return given;
+        }
+
+        public JsonObject load_user_products_req(Call c)
+        {
+            return new JsonObject { ["user_products"] = UserProducts(c.Me) };
+        }
+
+        /// <summary>
+        /// A premium product for its price (coin_type 30 gold, else cash), up to its limit; a package set's
+        /// bonus only once its bundle_groups are all bought to their limit.
+        /// </summary>
+        public JsonObject purchase_shop_product_req(Call c)
+        {
+            Account me = c.Me;
+            int id = c.Int("product_ref_id");
+            JsonNode product = Social["premium_products"].AsArray().FirstOrDefault(p => (int)p["product_ref_id"] == id);
+            if (product == null || (int)product["category"] != c.Int("category")) throw new Fail("no such product");
+            if (SoldOut(me, (int)product["product_group_id"])) throw new Fail("purchase limit");
+            if (product["bundle_groups"] != null && !product["bundle_groups"].AsArray().All(g => SoldOut(me, (int)g))) throw new Fail("bundle not bought");
+            int price = (int)product["price"];
+            if ((int)product["coin_type"] == 30)
+            {
+                if (me.Gold < price) throw new Fail("not enough gold");
+                me.Gold -= price;
+            }
+            else
+            {
+                if (me.Cash < price) throw new Fail("not enough cash");
+                me.Cash -= price;
+            }
+            if (!bought.TryGetValue(me.Key, out Dictionary<int, int> mine)) bought[me.Key] = mine = new Dictionary<int, int>();
+            mine.TryGetValue(id, out int count);
+            mine[id] = count + 1;
+            JsonArray given = GiveProduct(me, product);
+            JsonObject answer = Items(me.FindPc(me.LastPlayedPc));
+            answer["_items"] = given;
+            answer["_user_game"] = me.UserGame();
+            answer["user_products"] = UserProducts(me);
+            return answer;
         }
     }
 }

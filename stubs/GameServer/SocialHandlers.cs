@@ -179,7 +179,8 @@ namespace GameServer
         /// <summary>
         /// Gives a product the store was paid for (the client asks once the platform's payment
         /// succeeded): its cash and gold, and its VIP points, which raise the VIP level at each
-        /// threshold reached. A product with a limit is refused once bought that often.
+        /// threshold reached, and its items into the character's bag (with the bought products).
+        /// A product with a limit is refused once bought that often.
         /// </summary>
         public JsonObject purchase_cash_product_req(Call c)
         {
@@ -191,13 +192,16 @@ namespace GameServer
             mine.TryGetValue(id, out int count);
             if (product["limit"] != null && count >= (int)product["limit"]) throw new Fail("purchase limit");
             mine[id] = count + 1;
-            me.Cash += (int?)product["cash"] ?? 0;
-            me.Gold += (int?)product["gold"] ?? 0;
+            GiveProduct(me, product);
             me.Vip ??= new JsonObject { ["vip_level"] = 0, ["vip_point"] = 0 };
             int points = (int)me.Vip["vip_point"] + ((int?)product["vip_point"] ?? 0);
             me.Vip["vip_point"] = points;
             me.Vip["vip_level"] = Social["vip_points"].AsArray().Count(t => (int)t <= points) - 1;
-            return new JsonObject { ["_user_game"] = me.UserGame(), ["user_vip"] = UserVip(me) };
+            JsonObject answer = Items(me.FindPc(me.LastPlayedPc));
+            answer["_user_game"] = me.UserGame();
+            answer["user_vip"] = UserVip(me);
+            answer["user_products"] = UserProducts(me);
+            return answer;
         }
 
         /// <summary>The account's VIP record with, per benefit of its level (the rules' vip_benefits), the uses left.</summary>

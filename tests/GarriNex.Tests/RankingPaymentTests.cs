@@ -189,7 +189,7 @@ namespace GarriNex.Tests
         {
             Sdk.Login();
             Assert.True(Call(() => RENRELIAPayment.LoadProductInfos(this)).IsSuccess());
-            Assert.Equal(new[] { "garrinex.crystal.100", "garrinex.starter" }, products.Select(p => p.GetProductID()));
+            Assert.Equal(new[] { "garrinex.crystal.100", "garrinex.starter", "garrinex.set_potion", "garrinex.set_enchant" }, products.Select(p => p.GetProductID()));
             RENRELIAPaymentProductInfo starter = products[1];
             Assert.Equal((5500.0, "₩", "20240101000000", (string)null), (starter.GetPrice(), starter.GetCurrency(), starter.GetValidStartDate(), starter.GetValidEndDate()));
             List<RENRELIAPaymentItemInfo> list = starter.GetItemInfoList();

@@ -146,7 +146,7 @@ namespace GarriNex.Tests
             // The categories are the products' own (1: gems, 3: packages); a tap on one lists its products.
             Assert.Equal(new[] { 1, 3 }, shop.category_board.items.Select(i => ((UI_CashShopCategorySlot)i).category_index));
             Tap(shop.category_board.items[1].col);
-            UI_CashShopItemPackage package = (UI_CashShopItemPackage)shop.product_board.items.Single();
+            UI_CashShopItemPackage package = (UI_CashShopItemPackage)shop.product_board.items[0];
             Assert.Equal(MultiLangTable.GetString("SHOP_PACKAGE_MAIN"), package.txt_name.text);
             Assert.Equal(2, shop.category_board.items.Length);
 

@@ -17,6 +17,12 @@ namespace A
 			this.jwa(item_ref_id, count);
 		}
 
+		// RefItem.Record (패키지 세트의 보너스 보상)
+		public void SetData(int item_ref_id, int count)
+		{
+			this.jwa(item_ref_id, count);
+		}
+
 		/// <summary>
 		/// A reward's star range (packet_info "min:max") in the text of that key; the info as it
 		/// is when it names no range.

@@ -11,5 +11,11 @@ namespace A
 		{
 			return this.shop_info;
 		}
+
+		// UserProductDataCollection: the user's bought products, on the shop's info
+		public ShopInfo GetUserProductDataCollection()
+		{
+			return this.shop_info;
+		}
 	}
 }

@@ -41,6 +41,38 @@ namespace A {
 		}
 
 		/// <summary>
+		/// Loads the user's bought products (how often each product group was bought) into the
+		/// session's shop info.
+		/// </summary>
+		public IEnumerator LoadUserProducts(JsonDic arg_recv_info)
+		{
+			JsonDic recv_info = new JsonDic();
+			yield return this.kye("load_user_products_req", new JsonDic(), recv_info);
+			if ("ok" == recv_info.GetString("result"))
+			{
+				this.kxm.GetShopInfo().ParseUserProducts(recv_info.GetArray("user_products"));
+			}
+			arg_recv_info.CopyFrom(recv_info);
+		}
+
+		/// <summary>
+		/// Buys a premium product of the shop (a package set's bonus) for its coin: its items go
+		/// into the bag (_items: the items given), its gold and cash to the user, and the bought
+		/// products come back.
+		/// </summary>
+		public IEnumerator PurchaseShopProduct(int category, int product_ref_id, JsonDic arg_recv_info)
+		{
+			JsonDic send_msg = new JsonDic();
+			send_msg.Add("category", category);
+			send_msg.Add("product_ref_id", product_ref_id);
+			yield return this.ItemRequest("purchase_shop_product_req", send_msg, arg_recv_info);
+			if ("ok" == arg_recv_info.GetString("result"))
+			{
+				this.kxm.GetShopInfo().ParseUserProducts(arg_recv_info.GetArray("user_products"));
+			}
+		}
+
+		/// <summary>
 		/// Loads the events the server controls (the event shop's event among them) into the
 		/// session.
 		/// </summary>

@@ -13,6 +13,8 @@ namespace GarriNex.MainUI
 		public TextLabel txt_count;
 		public TextLabel txt_price;
 		public ButtonControl btn_buy;
+		// 패키지 구성품 슬롯
+		public UI_CashShopPackageSlot[] package_slots;
 
 		RefShopPurchase.RefShopPurchase_Record product;
 
@@ -32,6 +34,54 @@ namespace GarriNex.MainUI
 				txt_price.SetText(" - ");
 			}
 			btn_buy.SetCallback(gameObject, "OnBtnBuy");
+			btn_buy.gameObject.SetActive(true);
+			SetupPackageSlots(record.product_ref_id);
+		}
+
+		/// <summary>
+		/// A premium product (a package set's bonus): its name, count and contents; it is claimed,
+		/// not bought here.
+		/// </summary>
+		public void Setup(RefShopPremium.RefShopPremium_Record record)
+		{
+			product = null;
+			RefShopProductGroup.RefShopProductGroup_Record group = RefShopProductGroup.GetInstance().Get(record.product_group_id);
+			txt_name.SetText(MultiLangTable.GetString(group.title_script_main));
+			txt_count.SetText(string.Format("x{0}", record.count.ToString("N0")));
+			txt_price.SetText(record.price.ToString("N0"));
+			btn_buy.gameObject.SetActive(false);
+			SetupPackageSlots(record.product_ref_id);
+		}
+
+		/// <summary>
+		/// The package's products (RefShopPackage, in index order) on its slots: an item, or gold,
+		/// diamonds or rubies and their count; the slots left over are hidden.
+		/// </summary>
+		void SetupPackageSlots(int product_ref_id)
+		{
+			System.Collections.Generic.List<RefShopPackage.RefShopPackage_Record> list = RefShopPackage.GetInstance().GetPackageProductList(product_ref_id);
+			list.Sort(new Sort_By_Index());
+			for (int i = 0; i < package_slots.Length; i++)
+			{
+				UI_CashShopPackageSlot slot = package_slots[i];
+				slot.gameObject.SetActive(i < list.Count);
+				if (i >= list.Count)
+				{
+					continue;
+				}
+				slot.SetProductType(list[i].product_type);
+				if (list[i].product_type == 0)
+				{
+					A.agq item = new A.agq();
+					item.SetData(list[i].product_target_ref_id, list[i].count);
+					slot.Setup(item);
+				}
+				else
+				{
+					slot.item_count.gameObject.SetActive(true);
+					slot.item_count.SetText(list[i].count.ToString("N0"));
+				}
+			}
 		}
 
 		/// <summary>
@@ -47,7 +97,8 @@ namespace GarriNex.MainUI
 
 		void OnBtnBuy(ButtonControl b)
 		{
-			UI_PremiumShop.instance.StartCoroutine(UI_PremiumShop.instance.Purchase(product));
+			// run here: the package set buys through the shop while the shop itself is closed
+			StartCoroutine(UI_PremiumShop.instance.Purchase(product));
 		}
 	}
 }

@@ -46,6 +46,7 @@ namespace GarriNex.MainUI
 			btn_sub_quest.SetCallback(gameObject, "OnBtnSubQuest");
 			btn_training.SetCallback(gameObject, "OnBtnTraining");
 			btn_mail.SetCallback(gameObject, "OnBtnMail");
+			btn_package.SetCallback(gameObject, "OnBtnPackage");
 		}
 
 		public void Show()
@@ -159,6 +160,25 @@ namespace GarriNex.MainUI
 		void OnBtnMail(ButtonControl b)
 		{
 			UI_Message.instance.Show();
+		}
+
+		/// <summary>
+		/// The shop's 2+1 package set (its bundle), once the user's bought products are loaded.
+		/// </summary>
+		public ButtonControl btn_package;
+
+		const int PACKAGE_SET_BUNDLE_ID = 5003;
+
+		IEnumerator OnBtnPackage(ButtonControl b)
+		{
+			JsonDic result = new JsonDic();
+			yield return A.ahb.kxx().LoadUserProducts(result);
+			if (result.GetString("result") != "ok")
+			{
+				GarriNex.Popup.UI_Popup.Spawn_CommonSendReqError(result.GetString("result"));
+				yield break;
+			}
+			GarriNex.Popup.UI_Popup_PackageSet.instance.ShowPackageGroups(PACKAGE_SET_BUNDLE_ID);
 		}
 	}
 }

@@ -87,6 +87,11 @@ namespace GarriNex.MainUI
 		public UI_CashShopCategorySlot category_source;
 		public ScrollBoardControlH product_board;
 		public UI_CashShopItemPackage product_source;
+		public TextLabel txt_vip_rank;
+		public TextLabel txt_vip_point;
+
+		// 지금 보이는 카테고리
+		int current_category;
 
 		/// <summary>
 		/// The shop's categories, by their number (a product's category).
@@ -141,6 +146,25 @@ namespace GarriNex.MainUI
 			category_board.items = slots.ToArray();
 			category_board.RearrangeNow();
 			product_board.RemoveAllItems();
+			RefreshVipRank_n_Point();
+		}
+
+		/// <summary>
+		/// The shown category's products again (after a purchase).
+		/// </summary>
+		public void RefreshProductList()
+		{
+			MakeSubShopData(current_category);
+		}
+
+		/// <summary>
+		/// The user's VIP rank and its points.
+		/// </summary>
+		public void RefreshVipRank_n_Point()
+		{
+			GarriNex.ani_premium_club vip = A.ahb.kxx().sws().premium_club;
+			txt_vip_rank.SetText(MultiLangTable.GetString("VIP_RANK", vip.rank));
+			txt_vip_point.SetText(vip.accumulated_point.ToString("N0"));
 		}
 
 		/// <summary>
@@ -216,6 +240,7 @@ namespace GarriNex.MainUI
 		/// </summary>
 		public void MakeSubShopData(int category)
 		{
+			current_category = category;
 			List<RefShopPurchase.RefShopPurchase_Record> records = new List<RefShopPurchase.RefShopPurchase_Record>();
 			foreach (RefShopPurchase.RefShopPurchase_Record r in CashProducts())
 			{
@@ -277,6 +302,17 @@ namespace GarriNex.MainUI
 			A.agv user = A.ahb.kxx().sws();
 			user.kcr(result.GetDic("_user_game"));
 			user.kdl(result.GetDic("user_vip"));
+			user.GetShopInfo().ParseUserProducts(result.GetArray("user_products"));
+			// a package's items come in the character's bag
+			user.svf().ParseItems(result.GetArray("equip_slots"), result.GetArray("items"));
+			if (UI_Popup_PackageSet.IsShow())
+			{
+				UI_Popup_PackageSet.instance.RefreshProductList();
+			}
+			if (gameObject.activeSelf)
+			{
+				RefreshVipRank_n_Point();
+			}
 			double price;
 			prices.TryGetValue(product.resource, out price);
 			GA_GarriNexEvent.WriteEvent_Shop_BuyCashItem(product.category, product.resource, (int)price);

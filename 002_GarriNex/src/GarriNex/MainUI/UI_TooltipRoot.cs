@@ -11,6 +11,19 @@ namespace GarriNex.MainUI
 	{
 		public TextLabel txt_name;
 		public TextLabel txt_desc;
+		public FrameBoard board;
+
+		/// <summary>
+		/// Which side of its anchor the tooltip's board opens to; redrawn at once when asked.
+		/// </summary>
+		public void SetHAlign(FrameBoard.HAlign align, bool update)
+		{
+			board.align_h = align;
+			if (update)
+			{
+				board.SetSize(board.size);
+			}
+		}
 
 		public void OpenTooltip(UI_ItemSlot slot)
 		{

@@ -8,6 +8,7 @@ using TelteLor.MiniJSON;
 using A;
 
 using GarriNex.SandBox;
+using UserProductDataCollection = A.ShopInfo;
 
 namespace GarriNex.Popup
 {
@@ -291,7 +292,8 @@ namespace GarriNex.Popup
 						case 0:
 							if(RefItem.Get(ls_record.product_target_ref_id) != null)
 							{
-								RefItem.Record item_info = new RefItem.Record();
+								// RefItem.Record is the item A.agq (a nested name takes no alias)
+								A.agq item_info = new A.agq();
 								item_info.SetData(ls_record.product_target_ref_id, ls_record.count);
 								
 								UI_Popup_CommonReward.instance.AddReward(item_info);

@@ -74,6 +74,7 @@ namespace GarriNex.SandBox
 			new KeyValuePair<string, Type>("ref_shop_bundle", typeof(RefShopBundle)),
 			new KeyValuePair<string, Type>("ref_shop_package", typeof(RefShopPackage)),
 			new KeyValuePair<string, Type>("ref_shop_bundle_product_group", typeof(RefShopBundleProductGroup)),
+			new KeyValuePair<string, Type>("ref_shop_bought_condition", typeof(RefShopBoughtCondition)),
 			new KeyValuePair<string, Type>("ref_shop_period", typeof(RefShopPeriod)),
 			new KeyValuePair<string, Type>("ref_shop_premium", typeof(RefShopPremium)),
 			new KeyValuePair<string, Type>("ref_shop_product_group", typeof(RefShopProductGroup)),

@@ -37,6 +37,12 @@ namespace GarriNex.SandBox
 			return GetItem(ref_id);
 		}
 
+		// the package set's rewards
+		public static RefItem_Record Get(int ref_id)
+		{
+			return GetItem(ref_id);
+		}
+
 		// 2nd decompiler dialect (GClass192: the stage achievement's item reward)
 		public static RefItem_Record smethod_0(int ref_id)
 		{

@@ -1,0 +1,81 @@
+using System;
+using System.Linq;
+using GarriNex.MainUI;
+using GarriNex.Popup;
+using RenreliaPlugin;
+using TelteLor.UI;
+using UnityEngine;
+using Xunit;
+
+namespace GarriNex.Tests
+{
+    /// <summary>The shop's 2+1 package set from the town's menu: its packages bought through the platform's payment, then its bonus.</summary>
+    public class PackageSetTests : IDisposable
+    {
+        readonly GameServer.Server server;
+        readonly GameServer.Account me;
+
+        public PackageSetTests()
+        {
+            Sdk.Boot();
+            TelteLor.InputModule.layer = 0;
+            server = GameServer.Server.Start();
+            Platform.S.ServerAddressOverrides["GAMESVR"] = server.Address;
+            Platform.S.DeviceMemberNo = 4100000101L;
+            new GameObject("AppControl").AddComponent<AppControl>();
+            Assert.True(Ui.Until(() => MainControl.instance != null && AppControl.instance.IsServerLoginSuccess()));
+            Engine.Step(2);
+            me = server.State.Accounts["4100000101:android"];
+            Tap(UI_MenuShortCut.instance.btn_package);
+            Assert.True(Ui.Until(() => UI_Popup_PackageSet.IsShow()));
+        }
+
+        public void Dispose() { server.Dispose(); TelteLor.InputModule.layer = 0; }
+
+        static void Tap(Component c) { Ui.Tap(c.transform.position); }
+
+        int Held(int refId) { return me.FindPc(me.LastPlayedPc).Data["items"].AsArray().Where(i => (int)i["item_ref_id"] == refId).Sum(i => (int)i["count"]); }
+
+        void Buy(UI_CashShopItemPackage package, string answer)
+        {
+            Tap(package.btn_buy);
+            Assert.True(Ui.Until(() => UI_Popup.instance.gameObject.activeSelf));
+            Assert.Equal(MultiLangTable.GetString(answer), UI_Popup.instance.txt_message.text);
+            Tap(UI_Popup.instance.btn_ok);
+        }
+
+        [Fact]
+        public void APackageOfTheSetIsRefusedUnpaid()
+        {
+            UI_Popup_PackageSet set = UI_Popup_PackageSet.instance;
+            Assert.Equal(MultiLangTable.GetString("SHOP_SET_POTION_MAIN"), set.packages[0].txt_name.text);
+            int potions = Held(3002);
+            Buy(set.packages[0], "POPUP_PURCHASE_FAILED");
+            Assert.Equal((1000, potions), (me.Gold, Held(3002)));
+            Assert.False(set.btn_bonus_claim.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void BothPackagesPaidGiveTheirItemsAndTheBonusIsClaimedOnce()
+        {
+            UI_Popup_PackageSet set = UI_Popup_PackageSet.instance;
+            int potions = Held(3002), stones = Held(5001), summons = Held(5002);
+            Platform.S.PurchasesSucceed = true;
+            Buy(set.packages[0], "POPUP_PURCHASE_COMPLETE");
+            Assert.Equal((2000, potions + 2), (me.Gold, Held(3002)));
+            // One package bought: the bonus still asks for both.
+            Assert.False(set.btn_bonus_claim.gameObject.activeSelf);
+            Buy(set.packages[1], "POPUP_PURCHASE_COMPLETE");
+            Assert.Equal(stones + 3, Held(5001));
+            Assert.True(set.btn_bonus_claim.gameObject.activeSelf && set.btn_bonus_claim.btn_enable);
+
+            Tap(set.btn_bonus_claim);
+            Assert.True(Ui.Until(() => UI_Popup_CommonReward.instance.gameObject.activeSelf));
+            Assert.Equal(summons + 1, Held(5002));
+            Tap(UI_Popup_CommonReward.instance.btn_ok);
+            // Claimed: the button stays, greyed and off.
+            Assert.True(Ui.Until(() => !set.btn_bonus_claim.btn_enable));
+            Assert.True(set.btn_bonus_claim.gameObject.activeSelf);
+        }
+    }
+}
