@@ -71,7 +71,10 @@ namespace GarriNex.Tests
 
             Tap(set.btn_bonus_claim);
             Assert.True(Ui.Until(() => UI_Popup_CommonReward.instance.gameObject.activeSelf));
-            Assert.Equal(summons + 1, Held(5002));
+            // The summon stone, and 500 gold (product type 10) shown as gold.
+            UI_Popup_CommonReward reward = UI_Popup_CommonReward.instance;
+            Assert.Equal((summons + 1, 2500), (Held(5002), me.Gold));
+            Assert.Equal((reward.reward_icons[0], "500"), (reward.slots[1].icon.texture, reward.slots[1].stock_count.text));
             Tap(UI_Popup_CommonReward.instance.btn_ok);
             // Claimed: the button stays, greyed and off.
             Assert.True(Ui.Until(() => !set.btn_bonus_claim.btn_enable));

@@ -280,13 +280,14 @@ namespace GarriNex.Popup
 				{
 					switch(ls_record.product_type)
 					{
-						// Product types 20 and 10 grant gold and cash, and type 0 grants an item.
+						// Product types 10 and 20 grant gold and cash (diamonds, as the package
+						// slots read them; the labels stood swapped), and type 0 grants an item.
 						// Items unknown to RefItem and any other type are not added to the rewards
 						// shown.
-						case 20:
+						case 10:
 							UI_Popup_CommonReward.instance.AddReward(ItemCategory.Gold, (long)ls_record.count);
 						break;
-						case 10:
+						case 20:
 							UI_Popup_CommonReward.instance.AddReward(ItemCategory.Cash, (long)ls_record.count);
 						break;
 						case 0:
