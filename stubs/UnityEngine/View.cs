@@ -106,7 +106,10 @@ namespace UnityEngine
                     // A clipper, and a field the file gives as null, are links a view makes only on purpose.
                     if (given ? child.ValueKind == JsonValueKind.Null : ft.Name == "Clipper") continue;
                     Component owner = given || ft == typeof(GameObject) || ft == typeof(Transform) ? null : Ancestor(tr, ft);
-                    if (owner != null) f.SetValue(c, owner);
+                    // A child the file gives is one object: another component's field of its name links the one built.
+                    Transform built = given ? tr.Find(f.Name) : null;
+                    if (built != null && Part(built.gameObject, ft) != null) f.SetValue(c, Part(built.gameObject, ft));
+                    else if (owner != null) f.SetValue(c, owner);
                     else if (depth < MaxDepth) f.SetValue(c, Part(Build(f.Name, child, tr, ft, depth + 1), ft));
                 }
                 else if (entry.TryGetProperty("values", out JsonElement values) && values.TryGetProperty(f.Name, out JsonElement value))

@@ -56,6 +56,22 @@ namespace GarriNex.Tests
         }
 
         [Fact]
+        public void AHeldSlotOpensItsTooltipUntilReleased()
+        {
+            UI_Popup_PackageSet set = UI_Popup_PackageSet.instance;
+            Touch At(TouchPhase phase) { return new Touch { position = Camera.main.WorldToScreenPoint(set.packages[0].package_slots[0].board.transform.position), phase = phase, tapCount = 1 }; }
+            Input.InjectTouches(At(TouchPhase.Began));
+            Engine.Step(2);
+            Assert.True(set.tooltip_root.gameObject.activeSelf);
+            A.agq potions = new A.agq();
+            potions.SetData(3002, 2);
+            Assert.Equal((potions.GetName(), "x2"), (set.tooltip_root.txt_name.text, set.tooltip_root.txt_desc.text));
+            Input.InjectTouches(At(TouchPhase.Ended));
+            Engine.Step(2);
+            Assert.False(set.tooltip_root.gameObject.activeSelf);
+        }
+
+        [Fact]
         public void BothPackagesPaidGiveTheirItemsAndTheBonusIsClaimedOnce()
         {
             UI_Popup_PackageSet set = UI_Popup_PackageSet.instance;
