@@ -8,6 +8,7 @@ using TelteLor.MiniJSON;
 using A;
 
 using GarriNex.SandBox;
+using UserProductDataCollection = A.ShopInfo;
 
 namespace GarriNex.Popup
 {
@@ -279,19 +280,21 @@ namespace GarriNex.Popup
 				{
 					switch(ls_record.product_type)
 					{
-						// Product types 20 and 10 grant gold and cash, and type 0 grants an item.
+						// Product types 10 and 20 grant gold and cash (diamonds, as the package
+						// slots read them; the labels stood swapped), and type 0 grants an item.
 						// Items unknown to RefItem and any other type are not added to the rewards
 						// shown.
-						case 20:
+						case 10:
 							UI_Popup_CommonReward.instance.AddReward(ItemCategory.Gold, (long)ls_record.count);
 						break;
-						case 10:
+						case 20:
 							UI_Popup_CommonReward.instance.AddReward(ItemCategory.Cash, (long)ls_record.count);
 						break;
 						case 0:
 							if(RefItem.Get(ls_record.product_target_ref_id) != null)
 							{
-								RefItem.Record item_info = new RefItem.Record();
+								// RefItem.Record is the item A.agq (a nested name takes no alias)
+								A.agq item_info = new A.agq();
 								item_info.SetData(ls_record.product_target_ref_id, ls_record.count);
 								
 								UI_Popup_CommonReward.instance.AddReward(item_info);
