@@ -31,8 +31,10 @@ namespace GameServer
                 }
             }
             me.Gold -= (int)recipe["gold"];
-            me.Guardians.Add(new JsonObject { ["guardian_uid"] = me.NewGuardianUid(), ["ref_id"] = (int)recipe["target_guardian_ref_id"], ["level"] = 1, ["enchant"] = 0 });
+            long uid = me.NewGuardianUid();
+            me.Guardians.Add(new JsonObject { ["guardian_uid"] = uid, ["ref_id"] = (int)recipe["target_guardian_ref_id"], ["level"] = 1, ["enchant"] = 0 });
             JsonObject answer = Items(pc);
+            answer["guardian_uid"] = uid;
             answer["_guardians"] = me.Guardians.DeepClone();
             answer["_user_game"] = me.UserGame();
             return answer;

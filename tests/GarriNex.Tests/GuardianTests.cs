@@ -292,6 +292,35 @@ namespace GarriNex.Tests
         }
 
         [Fact]
+        public void TheIsabelTabListsTheBuildableRecipeFirstAndItsBuildMakesTheGuardianOnTheServer()
+        {
+            Me.FindPc(1).Data["items"].AsArray().Add(new System.Text.Json.Nodes.JsonObject { ["item_uid"] = 113, ["item_ref_id"] = 5007, ["count"] = 1 });
+            Run(r => A.ahb.kxx().lby(r));
+            UI_GuardianBoxV2 box = OpenBox();
+            Tap(box.tabs[UI_GuardianBoxV2.TAB_ISABEL]);
+            Engine.Step(2);
+            UI_Isabel_board isabel = box.isabel;
+            // Recipe 1 (its pieces 5006 and the essence held) before the higher grade's recipe 2 (pieces 5010, none held).
+            UI_Guardian_Item first = isabel.FindRecipeSlotByRefItemID(5006);
+            Assert.Equal(new[] { 1, 2 }, first.owner2.slots.Take(2).Select(s => s.Recipe.ref_id).ToArray());
+            Assert.Same(first, isabel.FindFirstMakablePieceSlot());
+            Assert.True(box.trigger_tab_isabel.gameObject.activeSelf);
+            Tap(first.col);
+            Engine.Step(2);
+            Assert.True(isabel.desc.gameObject.activeSelf);
+            Assert.Equal(800004, box.display_slot.GetGuardian().ref_id);
+            Tap(isabel.desc.btn_build);
+            Assert.True(Ui.Until(() => UI_GuardianName.instance.gameObject.activeSelf));
+            // The server made guardian 800004 for its pieces, essence and 500 gold; the result names it.
+            Assert.Equal((500, 800004), (Me.Gold, (int)Me.Guardians.Last()["ref_id"]));
+            Assert.Equal(RefGameTextName(800004), UI_GuardianName.instance.txt_guardian_name.text);
+            Assert.True(Ui.Until(() => !box.trigger_tab_isabel.gameObject.activeSelf));
+            Assert.Null(isabel.FindFirstMakablePieceSlot());
+        }
+
+        static string RefGameTextName(int ref_id) { return GarriNex.SandBox.RefGameText.GetName(ref_id); }
+
+        [Fact]
         public void TheLeadersSpeechBubbleSaysTheTipOfTheCharactersLevelBandLineByLine()
         {
             MainControl.instance.PrepareLeaderGuardianModel();

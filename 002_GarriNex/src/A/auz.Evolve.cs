@@ -30,6 +30,21 @@ namespace A
 			return IsPassive();
 		}
 
+		/// <summary>
+		/// The description's figures: each attribute's value at the skill's level (its first
+		/// parameter, more by the second for each level, as the power grows).
+		/// </summary>
+		public object[] tib()
+		{
+			RefSkillActiveSub.RefSkillActiveSub_Record[] subs = GetActiveSubRecords();
+			object[] values = new object[subs.Length];
+			for (int i = 0; i < subs.Length; ++i)
+			{
+				values[i] = (int)(subs[i].attr_param1 + subs[i].attr_param2 * (level - 1));
+			}
+			return values;
+		}
+
 		// 쿨 턴
 		public int ron()
 		{

@@ -19,11 +19,11 @@ namespace A
 		}
 
 		/// <summary>
-		/// The skill's description from the game texts, as text blocks for a label.
+		/// The skill's description from the game texts with its figures, as text blocks for a label.
 		/// </summary>
 		public TelteLor.UI.TextLabel.TextBlock[] tik()
 		{
-			return new TelteLor.UI.TextLabel.TextBlock[] { new TelteLor.UI.TextLabel.TextBlock(UnityEngine.Color.white, GarriNex.SandBox.RefGameText.GetDesc(ref_id)) };
+			return new TelteLor.UI.TextLabel.TextBlock[] { new TelteLor.UI.TextLabel.TextBlock(UnityEngine.Color.white, GarriNex.SandBox.RefGameText.GetDesc(ref_id, tib())) };
 		}
 
 		// 덱 보드의 이름: 스킬의 단계(ref id)와 빈 슬롯

@@ -189,7 +189,11 @@ namespace GarriNex.MainUI
 			// 가방이 바뀔 때마다 바뀐다 (보드가 다시 그릴 때를 안다)
 			public int Revision
 			{
-				get { return revision; }
+				get
+				{
+					check_n_refresh();
+					return revision;
+				}
 			}
 
 			public bool check_n_refresh()

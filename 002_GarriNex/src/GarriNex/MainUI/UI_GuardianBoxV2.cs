@@ -81,6 +81,10 @@ namespace GarriNex.MainUI
         public UI_CashSummon cash_summon;
         public UI_Guardian_Item display_slot;
         public UI_TabButton[] tabs;
+        // 이사벨 탭: 레시피로 가디언을 만드는 진화 보드, 만들 수 있는 레시피가 있으면 탭에 표시
+        public UI_Isabel_board isabel;
+        public MeshSprite trigger_tab_isabel;
+        public const int TAB_ISABEL = 2;
 
         public ButtonControl btn_close;
         public ButtonControl btn_enchant;
@@ -102,6 +106,8 @@ namespace GarriNex.MainUI
         {
             gameObject.SetActive(false);
             guardian.box = this;
+            isabel.parent_obj = gameObject;
+            isabel.gameObject.SetActive(false);
             cash_summon.SendMessage("InitSingleton");
             equip_manager.Hide();
             btn_close.SetCallback(gameObject, "OnBtnClose");
@@ -156,6 +162,17 @@ namespace GarriNex.MainUI
             cur_tab = index;
             for (int i = 0; i < tabs.Length; i++)
                 tabs[i].SetCheck(i == index);
+
+            // The isabel tab shows the evolution board in place of the list.
+            isabel.gameObject.SetActive(index == TAB_ISABEL);
+            guardian.gameObject.SetActive(index != TAB_ISABEL);
+            if (index == TAB_ISABEL)
+            {
+                equip_manager.Hide();
+                isabel.Init();
+                RefreshButtons();
+                return;
+            }
 
             guardian.list_type = index;
             guardian.SetShowType(guardian.GetShowType());
@@ -290,6 +307,43 @@ namespace GarriNex.MainUI
         public UI_Tutorial_Actor GetGuardianTutorialCallback()
         {
             return tutorial_callback;
+        }
+
+        /// <summary>
+        /// The pieces and essences the bag holds, as the evolution board counts them.
+        /// </summary>
+        public AffordanceChecker.cache_essence_count EssenceCache
+        {
+            get { return AffordanceChecker.instance.essence_count; }
+        }
+
+        /// <summary>
+        /// The isabel tab's mark: a recipe can be built now.
+        /// </summary>
+        public void RefrshAffordanceTriggerTabIsabel(bool b)
+        {
+            trigger_tab_isabel.gameObject.SetActive(b);
+        }
+
+        // 이사벨 보드의 선택: 레시피의 가디언이나 정수를 크게 보인다
+        void OnSelChangeRecipe(UI_Guardian_Item slot)
+        {
+            SetDisplayFirstGuardian(slot.GetGuardian());
+        }
+
+        void OnSelChangeEssence(UI_Guardian_Item slot)
+        {
+            SetDisplayGuardianStone(slot.GetGuardianStone());
+        }
+
+        void OnSelectSameRecipe()
+        {
+            display_slot.Init();
+        }
+
+        void OnSelectSameEssence()
+        {
+            display_slot.Init();
         }
 
         Guardian GetSelectedGuardian()

@@ -90,6 +90,20 @@ namespace GarriNex.SandBox
 			return record.desc.Split('\n');
 		}
 
+		/// <summary>
+		/// A skill's description as text blocks: each of its figures (the skill's at its level)
+		/// set in the description between the value mark and the end mark (the text's colours).
+		/// </summary>
+		public static TelteLor.UI.TextLabel.TextBlock[] GetDesc_TextBlock(int ref_id, int level, string value_mark, string end_mark, object[] desc_params)
+		{
+			object[] args = new object[desc_params.Length];
+			for(int i = 0; i < desc_params.Length; ++i)
+			{
+				args[i] = value_mark + desc_params[i] + end_mark;
+			}
+			return TelteLor.UI.TextLabel.MakeTextBlocks(GetDesc(ref_id, args), false);
+		}
+
 		public class RefGameText_Record : RefDataRecord
 		{
 			public int		ref_id;
