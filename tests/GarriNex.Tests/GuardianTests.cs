@@ -316,6 +316,7 @@ namespace GarriNex.Tests
             Assert.Equal(RefGameTextName(800004), UI_GuardianName.instance.txt_guardian_name.text);
             Assert.True(Ui.Until(() => !box.trigger_tab_isabel.gameObject.activeSelf));
             Assert.Null(isabel.FindFirstMakablePieceSlot());
+            Assert.True(Ui.Until(() => UI_GuardianName.instance.CanHide));
         }
 
         static string RefGameTextName(int ref_id) { return GarriNex.SandBox.RefGameText.GetName(ref_id); }

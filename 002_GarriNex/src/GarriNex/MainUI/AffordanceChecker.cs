@@ -184,6 +184,9 @@ namespace GarriNex.MainUI
 		public class cache_essence_count
 		{
 			int revision = -1;
+			// 센 가방과 그 revision (캐릭터를 다시 받으면 가방이 바뀐다)
+			atb inventory;
+			int inventory_revision;
 			Dictionary<int, int> counts = new Dictionary<int, int>();
 
 			// 가방이 바뀔 때마다 바뀐다 (보드가 다시 그릴 때를 안다)
@@ -199,10 +202,12 @@ namespace GarriNex.MainUI
 			public bool check_n_refresh()
 			{
 				atj pc = GetCharacter();
-				if (pc == null || pc.GetInventory().revision == revision)
+				if (pc == null || (pc.GetInventory() == inventory && pc.GetInventory().revision == inventory_revision))
 					return false;
 
-				revision = pc.GetInventory().revision;
+				inventory = pc.GetInventory();
+				inventory_revision = inventory.revision;
+				++revision;
 				counts.Clear();
 				foreach (agq item in pc.GetInventory().tfc())
 				{
