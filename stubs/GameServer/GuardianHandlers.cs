@@ -300,6 +300,7 @@ namespace GameServer
             {
                 ["vote_count"] = me.VoteCount, ["server_time"] = State.Time(s.Now),
                 ["over_power_groups"] = new JsonArray(ev["over_power_groups"].AsArray().Select(x => (JsonNode)(int)x).ToArray()),
+                ["over_power_season_id"] = (int)ev["over_power_season_id"],
                 ["event"] = new JsonObject { ["event_ref_id"] = (int)ev["event_ref_id"], ["start_date"] = State.Time(voteStart), ["end_date"] = State.Time(voteEnd) }
             };
         }

@@ -67,11 +67,11 @@ namespace GarriNex.Tests
             Tap(GarriNex.Popup.UI_Popup.instance.btn_yes);
             Assert.True(select.bundle.IsRegister(slot.guardian));
             Tap(select.bundle.btn_send);
-            Assert.True(Ui.Until(() => Mission(1002).IsRunning));
+            Assert.True(Ui.Until(() => Mission(1002).IsRunning && !select.gameObject.activeSelf));
 
             Tap(Mission(1002).col);
             Tap(select.bundle.btn_instant_finish);
-            Assert.True(Ui.Until(() => Mission(1002).UserMission.rwa == (int)A.avw.avx.State.completed));
+            Assert.True(Ui.Until(() => Mission(1002).UserMission.rwa == (int)A.avw.avx.State.completed && !select.gameObject.activeSelf));
 
             Tap(Mission(1002).col);
             UI_Expedition_Claim claim = UI_Expedition_Claim.instance;

@@ -216,6 +216,7 @@ namespace A
 			context.VoteCount = recv_info.GetInt("vote_count");
 			context.VoteEvent = new afq();
 			context.VoteEvent.Parse(recv_info.GetDic("event"));
+			context.OverPowerSeasonId = recv_info.GetInt("over_power_season_id");
 			context.OverPowerGroups.Clear();
 			foreach (object group in recv_info.GetArray("over_power_groups"))
 			{

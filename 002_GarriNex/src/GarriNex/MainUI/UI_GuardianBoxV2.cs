@@ -90,6 +90,7 @@ namespace GarriNex.MainUI
         public ButtonControl btn_select_guardian_material;
         public StateButton btn_guardian_growth;
         public StateButton btn_guardian_return;
+        public StateButton btn_guardian_sell;
 
         UI_Tutorial_Actor tutorial_callback;
 
@@ -274,6 +275,49 @@ namespace GarriNex.MainUI
             foreach (Guardian other in GuardianManager.instance.GetGuardians())
             {
                 if (other.uid != g.uid && other.GetEvolveGroup() == g.GetEvolveGroup() && GuardianManager.instance.CheckUsable(other.uid) == null)
+                    return true;
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// At its enchant capacity, a higher grade of its evolution group is next and another
+        /// guardian of its grade can be the evolution's material.
+        /// </summary>
+        public bool IsGuardianEvolveTriggered(Guardian g)
+        {
+            if (Guardian.CanReinforce(g))
+                return false;
+            if (GarriNex.SandBox.RefGuardian.GetInstance().GetGuardianByEvolutionGroup(g.GetEvolveGroup(), g.GetGrade() + 1) == null)
+                return false;
+
+            return HasUsableOther(g, other => other.GetGrade() == g.GetGrade());
+        }
+
+        /// <summary>
+        /// Below its level cap, with another guardian of its evolution group to feed it exp.
+        /// </summary>
+        public bool IsGuardianGrowthTriggered(Guardian g)
+        {
+            return Guardian.IsGrowable(g) && HasUsableOther(g, other => other.GetEvolveGroup() == g.GetEvolveGroup());
+        }
+
+        /// <summary>
+        /// At the level cap of its last grade, with another guardian of the same kind to exceed it.
+        /// </summary>
+        public bool IsGuardianExceedTriggered(Guardian g)
+        {
+            if (Guardian.IsGrowable(g) || Guardian.IsExceedBlocked(g))
+                return false;
+
+            return HasUsableOther(g, other => other.GetRefId() == g.GetRefId());
+        }
+
+        bool HasUsableOther(Guardian g, System.Predicate<Guardian> match)
+        {
+            foreach (Guardian other in GuardianManager.instance.GetGuardians())
+            {
+                if (other.uid != g.uid && match(other) && GuardianManager.instance.CheckUsable(other.uid) == null)
                     return true;
             }
             return false;

@@ -47,5 +47,34 @@ namespace GarriNex.MainUI
         {
             return board.size.y;
         }
+
+        /// <summary>
+        /// The panel describes a material to pick: its board lists the enchant's materials.
+        /// </summary>
+        public bool IsMaterialMenu
+        {
+            get
+            {
+                UI_Guardian_BoardV2 b = GetComponentInParent<UI_Guardian_BoardV2>();
+                return b != null && b.GetShowType() != UI_Guardian_BoardV2.ShowType.Menu;
+            }
+        }
+
+        /// <summary>
+        /// The board reaches down to the lowest part shown on the panel, with its corner as margin.
+        /// </summary>
+        public void RefreshBoardSize()
+        {
+            if (board == null)
+                return;
+
+            float bottom = 0f;
+            foreach (Transform part in transform)
+            {
+                if (part.gameObject.activeSelf && part != board.transform)
+                    bottom = Mathf.Min(bottom, part.localPosition.y);
+            }
+            board.SetSize(new Vector2(board.size.x, board.corner.y - bottom));
+        }
     }
 }

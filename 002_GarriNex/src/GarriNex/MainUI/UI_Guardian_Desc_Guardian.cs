@@ -12,6 +12,7 @@ using GarriNex.SNS;
 
 using Guardian = A.agw;
 using GuardianSkillActive = A.auz;
+using FriendUserInfo = A.atj;
 
 namespace GarriNex.MainUI
 {

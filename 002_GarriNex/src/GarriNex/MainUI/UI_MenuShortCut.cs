@@ -46,6 +46,7 @@ namespace GarriNex.MainUI
 			btn_sub_quest.SetCallback(gameObject, "OnBtnSubQuest");
 			btn_training.SetCallback(gameObject, "OnBtnTraining");
 			btn_mail.SetCallback(gameObject, "OnBtnMail");
+			btn_expedition.SetCallback(gameObject, "OnBtnExpedition");
 		}
 
 		public void Show()
@@ -159,6 +160,23 @@ namespace GarriNex.MainUI
 		void OnBtnMail(ButtonControl b)
 		{
 			UI_Message.instance.Show();
+		}
+
+		/// <summary>
+		/// The guardian expedition: the user's expedition loaded, then its map.
+		/// </summary>
+		public ButtonControl btn_expedition;
+
+		IEnumerator OnBtnExpedition(ButtonControl b)
+		{
+			JsonDic result = new JsonDic();
+			yield return GarriNex.SandBox.SandBoxManager.instance.RequestRefreshUserExpedition(result);
+			if (result.GetString("result") != "ok")
+			{
+				GarriNex.Popup.UI_Popup.Spawn_CommonSendReqError(result.GetString("result"));
+				yield break;
+			}
+			UI_Expedition.instance.Show();
 		}
 	}
 }

@@ -53,6 +53,22 @@ namespace GarriNex.MainUI
 			return vote_event;
 		}
 
+		/// <summary>
+		/// The options an over-power guardian gains, one line each (the game text of the stat ref);
+		/// with_color keeps the lines' colour tags. Empty when the text has none.
+		/// </summary>
+		public static System.Collections.Generic.List<TextLabel.TextBlock> GetOpGuardianOptions(int over_power_stat_ref_id, bool with_color)
+		{
+			System.Collections.Generic.List<TextLabel.TextBlock> blocks = new System.Collections.Generic.List<TextLabel.TextBlock>();
+			string[] lines = GarriNex.SandBox.RefGameText.GetDescLines(over_power_stat_ref_id);
+			if (lines == null)
+			{
+				return blocks;
+			}
+			blocks.AddRange(TextLabel.MakeTextBlocks(string.Join("\n", lines), !with_color));
+			return blocks;
+		}
+
 		public void Show()
 		{
 			if (gameObject.activeSelf)

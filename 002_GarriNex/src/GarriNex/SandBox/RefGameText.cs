@@ -78,6 +78,27 @@ namespace GarriNex.SandBox
 		}
 
 		/// <summary>
+		/// The description of a skill of that level as text blocks: the text in text_tag's colour,
+		/// each parameter ({0}, {1}, ...) in value_tag's (tags are "^" and a palette code). The id
+		/// itself as text when the table has no such row.
+		/// </summary>
+		public static TelteLor.UI.TextLabel.TextBlock[] GetDesc_TextBlock(int ref_id, int level, string text_tag, string value_tag, object[] args)
+		{
+			RefGameText_Record record = GetInstance().Get(ref_id);
+			string desc = record != null ? record.desc : ref_id.ToString();
+			if(args != null && args.Length > 0)
+			{
+				object[] marked = new object[args.Length];
+				for(int i = 0; i < args.Length; i++)
+				{
+					marked[i] = value_tag + args[i] + text_tag;
+				}
+				desc = string.Format(desc, marked);
+			}
+			return TelteLor.UI.TextLabel.MakeTextBlocks(text_tag + desc);
+		}
+
+		/// <summary>
 		/// The description's lines (a script or a talk); null when the table has no such row.
 		/// </summary>
 		public static string[] GetDescLines(int ref_id)

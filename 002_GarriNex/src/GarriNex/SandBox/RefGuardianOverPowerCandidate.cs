@@ -58,6 +58,7 @@ namespace GarriNex.SandBox
 			public int candidate_4;
 			public int candidate_5;
 			public int candidate_6;
+			public int over_power_stat_ref_id;	// 선정된 가디언의 능력 (game text: 한 줄에 하나)
 		}
 	}
 }
