@@ -80,8 +80,9 @@ namespace GarriNex.Tests
             Assert.True(rewards.Contains("3:3001:1"));
             Assert.Equal((3, 4), (Level(claim), GuardianManager.instance.GetGuardian(1).kfn()));
 
+            Assert.True(Ui.Until(() => claim.btn_accept.gameObject.activeSelf));
             Tap(claim.btn_accept);
-            Assert.True(Ui.Until(() => Mission(1002).IsOpened));
+            Assert.True(Ui.Until(() => Mission(1002).IsOpened && !claim.gameObject.activeSelf));
         }
 
         static int Level(UI_Expedition_Claim claim)

@@ -163,6 +163,48 @@ namespace GarriNex.Tests
             Assert.Equal(new long[] { 1, 3 }, Me.Guardians.Select(g => (long)g["guardian_uid"]).ToArray());
         }
 
+        static void Touch(Component c, TouchPhase phase)
+        {
+            Input.InjectTouches(new Touch { position = Camera.main.WorldToScreenPoint(c.transform.position), phase = phase, tapCount = 1 });
+            Engine.Step(3);
+        }
+
+        [Fact]
+        public void TheBoxDescribesTheSelectedGuardianAndItsNextGradesSkillWhileTouched()
+        {
+            UI_GuardianBoxV2 box = OpenBox();
+            Select(box, 1);
+            UI_Guardian_Desc_Guardian desc = Assert.IsType<UI_Guardian_Desc_Guardian>(box.guardian.desc_guardian);
+            UI_Guardian_Desc_Guardian.GuardianCommonInfo info = desc.common_info;
+            // Guardian 1 (800001: grade 3, level 3 of 30, enchant 0): attack 8 + 4 x 3, shield half of 50 + 20 x 3.
+            Assert.Equal(("Lv 3 / 30", "20", "0", "55", "5.00%", "50.00%"), (info.txt_level.text, info.txt_base_attack.text, info.txt_enchant_attack.text,
+                info.txt_base_shield.text, info.txt_critical_rate.text, info.txt_critical_damage.text));
+            // Below its cap it grows, with guardian 2 of its group to feed it.
+            Assert.Equal(MultiLangTable.GetString("BTN_GUARDIAN_GROWTH"), desc.btn_growth.label.text);
+            Assert.True(desc.btn_growth.trigger.gameObject.activeSelf);
+            // Its skill, and locked beside it the one its grade 4 (800004) opens; no third.
+            UI_Equip_Guardian_Skill[] slots = desc.skill_info.skill_slots;
+            Assert.Equal((7201, 7202, 4, false), (slots[0].GetSkillActive().GetRefId(), slots[1].GetNextSkillActive().GetRefId(), slots[1].GetNextOpenGrade(), slots[2].gameObject.activeSelf));
+            Touch(slots[1].col, TouchPhase.Began);
+            Assert.True(desc.skill_info.root_tooltip.gameObject.activeSelf);
+            Assert.Equal((GarriNex.SandBox.RefGameText.GetName(7202), MultiLangTable.GetString("INVENTORY_ITEM_INFO_COOLTURN", 3)), (desc.skill_info.txt_skill_name.text, desc.skill_info.txt_skill_cool.text));
+            TextLabel.TextBlock[] tip = (TextLabel.TextBlock[])typeof(TextLabel).GetField("text_blocks", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(desc.skill_info.txt_skill_desc);
+            Assert.Equal((GarriNex.SandBox.RefGameText.GetDesc(7202), "\n" + MultiLangTable.GetString("NEED_EVOLUTION_SKILL", 4), (Color32)Color.red), (string.Concat(tip.SkipLast(1).Select(b => b.text)), tip.Last().text, tip.Last().color));
+            Touch(slots[1].col, TouchPhase.Ended);
+            Assert.False(desc.skill_info.root_tooltip.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void AGuardianAtItsLastGradesLevelCapOffersTheExceedInsteadOfTheGrowth()
+        {
+            // 800006 is the last grade (6) of group 81; its cap is level 60.
+            Me.Guardians.Add(new System.Text.Json.Nodes.JsonObject { ["guardian_uid"] = 4, ["ref_id"] = 800006, ["level"] = 60, ["enchant"] = 0 });
+            UI_GuardianBoxV2 box = OpenBox();
+            Select(box, 4);
+            UI_Guardian_Desc_Guardian desc = (UI_Guardian_Desc_Guardian)box.guardian.desc_guardian;
+            Assert.Equal((MultiLangTable.GetString("GUARDIAN_DESC_ICON_LEVEL_MAX_V2", 60), MultiLangTable.GetString("GUARDIAN_EXCEED_BTN")), (desc.common_info.txt_level.text, desc.btn_growth.label.text));
+        }
+
         [Fact]
         public void AnEnchantTheServerRefusesChangesNothing()
         {

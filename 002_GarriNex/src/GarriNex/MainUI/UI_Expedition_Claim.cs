@@ -1108,6 +1108,8 @@ namespace GarriNex.MainUI
                 
                 yield return SlotShow(info);
             }
+            // The rewards shown, the accept button comes (nothing else brings it back after PrepareSetup).
+            btn_accept.gameObject.SetActive(true);
         }
         
         #region Expedition
