@@ -30,6 +30,7 @@ namespace GarriNex.Tests
 
         public void Dispose()
         {
+            A.awd.rxb.rxc((A.agh.agi)null);
             server.Dispose();
             TelteLor.InputModule.layer = 0;
         }
@@ -83,6 +84,23 @@ namespace GarriNex.Tests
             Assert.True(Ui.Until(() => claim.btn_accept.gameObject.activeSelf));
             Tap(claim.btn_accept);
             Assert.True(Ui.Until(() => Mission(1002).IsOpened && !claim.gameObject.activeSelf));
+        }
+
+        [Fact]
+        public void AFriendsGuardianInThePickIsDescribedWithItsOwnersNickname()
+        {
+            // Bora's guardian, the one picked for the last battle, may assist; her data comes with the friend request.
+            A.awd.rxb.rxc(new A.agh.agi("4100000102", "android", new TelteLor.MiniJSON.JsonDic { { "guardian_uid", 1.0 }, { "ref_id", 800002.0 }, { "level", 5.0 }, { "enchant", 1.0 } }));
+            A.ahb.kxx().StartCoroutine(A.ahb.kxx().load_friend_info_player_characters_req("4100000102", "android", new TelteLor.MiniJSON.JsonDic()));
+            Assert.True(Ui.Until(() => A.ahb.kxx().kxn.additional_info.ContainsKey("4100000102:android")));
+            Tap(Region(1).btn_open);
+            Assert.True(Ui.Until(() => Mission(1002) != null && Mission(1002).IsOpened));
+            Tap(Mission(1002).col);
+            UI_Expedition_Select select = UI_Expedition_Select.instance;
+            Assert.True(Ui.Until(() => !select.loading.gameObject.activeSelf));
+            UI_Expedition_GuardianSlot friend = Array.Find(select.GetComponentsInChildren<UI_Expedition_GuardianSlot>(), s => s.friends != null);
+            Tap(friend.col);
+            Assert.Equal(MultiLangTable.GetString("FRIEND_GUARDIAN_OWNER_DESC", "Bora"), select.guardian_desc.friend_desc.text);
         }
 
         static int Level(UI_Expedition_Claim claim)

@@ -1,10 +1,7 @@
-using FriendUserInfo = A.atj;
-
 namespace GarriNex
 {
 	/// <summary>
-	/// The friends' data the friend requests loaded (ahb.kxn), by the friend's account id: the
-	/// friend's character (FriendUserInfo), whose nickname names the friend.
+	/// The friends the friend requests loaded (ahb.kxn), by the friend's account id.
 	/// </summary>
 	public class FriendUserTable
 	{
@@ -20,10 +17,10 @@ namespace GarriNex
 		/// </summary>
 		public FriendUserInfo GetTableData(string account_id)
 		{
-			foreach (string key in A.ahb.kxx().kxn.pcs.Keys)
+			foreach (var pair in A.ahb.kxx().kxn.additional_info)
 			{
-				if (key.StartsWith(account_id + ":"))
-					return A.ahb.kxx().kxn.ssr(key);
+				if (pair.Key.StartsWith(account_id + ":"))
+					return new FriendUserInfo(pair.Value);
 			}
 			return null;
 		}

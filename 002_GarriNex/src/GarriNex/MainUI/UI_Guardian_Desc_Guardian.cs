@@ -12,7 +12,6 @@ using GarriNex.SNS;
 
 using Guardian = A.agw;
 using GuardianSkillActive = A.auz;
-using FriendUserInfo = A.atj;
 
 namespace GarriNex.MainUI
 {
