@@ -30,6 +30,7 @@ namespace GarriNex.Tests
 
         public void Dispose()
         {
+            A.awd.rxb.rxc((A.agh.agi)null);
             server.Dispose();
             TelteLor.InputModule.layer = 0;
         }
@@ -67,11 +68,11 @@ namespace GarriNex.Tests
             Tap(GarriNex.Popup.UI_Popup.instance.btn_yes);
             Assert.True(select.bundle.IsRegister(slot.guardian));
             Tap(select.bundle.btn_send);
-            Assert.True(Ui.Until(() => Mission(1002).IsRunning));
+            Assert.True(Ui.Until(() => Mission(1002).IsRunning && !select.gameObject.activeSelf));
 
             Tap(Mission(1002).col);
             Tap(select.bundle.btn_instant_finish);
-            Assert.True(Ui.Until(() => Mission(1002).UserMission.rwa == (int)A.avw.avx.State.completed));
+            Assert.True(Ui.Until(() => Mission(1002).UserMission.rwa == (int)A.avw.avx.State.completed && !select.gameObject.activeSelf));
 
             Tap(Mission(1002).col);
             UI_Expedition_Claim claim = UI_Expedition_Claim.instance;
@@ -80,8 +81,27 @@ namespace GarriNex.Tests
             Assert.True(rewards.Contains("3:3001:1"));
             Assert.Equal((3, 4), (Level(claim), GuardianManager.instance.GetGuardian(1).kfn()));
 
+            Assert.True(Ui.Until(() => claim.btn_accept.gameObject.activeSelf));
             Tap(claim.btn_accept);
-            Assert.True(Ui.Until(() => Mission(1002).IsOpened));
+            Assert.True(Ui.Until(() => Mission(1002).IsOpened && !claim.gameObject.activeSelf));
+        }
+
+        [Fact]
+        public void AFriendsGuardianInThePickIsDescribedWithItsOwnersNickname()
+        {
+            // Bora's leader guardian may assist (the friends' guardians loaded); her data comes with the friend request.
+            A.ahb.kxx().StartCoroutine(A.ahb.kxx().LoadFriendGuardians(new TelteLor.MiniJSON.JsonDic()));
+            Assert.True(Ui.Until(() => A.ahb.kxx().sws().GetFriendModule().GetFriendInfo().GetFriendPVs().Count > 0));
+            A.ahb.kxx().StartCoroutine(A.ahb.kxx().load_friend_info_player_characters_req("4100000102", "android", new TelteLor.MiniJSON.JsonDic()));
+            Assert.True(Ui.Until(() => A.ahb.kxx().kxn.additional_info.ContainsKey("4100000102:android")));
+            Tap(Region(1).btn_open);
+            Assert.True(Ui.Until(() => Mission(1002) != null && Mission(1002).IsOpened));
+            Tap(Mission(1002).col);
+            UI_Expedition_Select select = UI_Expedition_Select.instance;
+            Assert.True(Ui.Until(() => !select.loading.gameObject.activeSelf));
+            UI_Expedition_GuardianSlot friend = Array.Find(select.GetComponentsInChildren<UI_Expedition_GuardianSlot>(), s => s.friends != null);
+            Tap(friend.col);
+            Assert.Equal(MultiLangTable.GetString("FRIEND_GUARDIAN_OWNER_DESC", "Bora"), select.guardian_desc.friend_desc.text);
         }
 
         static int Level(UI_Expedition_Claim claim)

@@ -47,6 +47,7 @@ namespace GarriNex.MainUI
 			btn_training.SetCallback(gameObject, "OnBtnTraining");
 			btn_mail.SetCallback(gameObject, "OnBtnMail");
 			btn_package.SetCallback(gameObject, "OnBtnPackage");
+			btn_expedition.SetCallback(gameObject, "OnBtnExpedition");
 		}
 
 		public void Show()
@@ -179,6 +180,23 @@ namespace GarriNex.MainUI
 				yield break;
 			}
 			GarriNex.Popup.UI_Popup_PackageSet.instance.ShowPackageGroups(PACKAGE_SET_BUNDLE_ID);
+		}
+
+		/// <summary>
+		/// The guardian expedition: the user's expedition loaded, then its map.
+		/// </summary>
+		public ButtonControl btn_expedition;
+
+		IEnumerator OnBtnExpedition(ButtonControl b)
+		{
+			JsonDic result = new JsonDic();
+			yield return GarriNex.SandBox.SandBoxManager.instance.RequestRefreshUserExpedition(result);
+			if (result.GetString("result") != "ok")
+			{
+				GarriNex.Popup.UI_Popup.Spawn_CommonSendReqError(result.GetString("result"));
+				yield break;
+			}
+			UI_Expedition.instance.Show();
 		}
 	}
 }

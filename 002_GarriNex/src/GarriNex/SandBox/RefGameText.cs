@@ -78,6 +78,27 @@ namespace GarriNex.SandBox
 		}
 
 		/// <summary>
+		/// The description of a skill of that level as text blocks: the text in text_tag's colour,
+		/// each parameter ({0}, {1}, ...) in value_tag's (tags are "^" and a palette code). The id
+		/// itself as text when the table has no such row.
+		/// </summary>
+		public static TelteLor.UI.TextLabel.TextBlock[] GetDesc_TextBlock(int ref_id, int level, string text_tag, string value_tag, object[] args)
+		{
+			RefGameText_Record record = GetInstance().Get(ref_id);
+			string desc = record != null ? record.desc : ref_id.ToString();
+			if(args != null && args.Length > 0)
+			{
+				object[] marked = new object[args.Length];
+				for(int i = 0; i < args.Length; i++)
+				{
+					marked[i] = value_tag + args[i] + text_tag;
+				}
+				desc = string.Format(desc, marked);
+			}
+			return TelteLor.UI.TextLabel.MakeTextBlocks(text_tag + desc);
+		}
+
+		/// <summary>
 		/// The description's lines (a script or a talk); null when the table has no such row.
 		/// </summary>
 		public static string[] GetDescLines(int ref_id)
@@ -88,20 +109,6 @@ namespace GarriNex.SandBox
 				return null;
 			}
 			return record.desc.Split('\n');
-		}
-
-		/// <summary>
-		/// A skill's description as text blocks: each of its figures (the skill's at its level)
-		/// set in the description between the value mark and the end mark (the text's colours).
-		/// </summary>
-		public static TelteLor.UI.TextLabel.TextBlock[] GetDesc_TextBlock(int ref_id, int level, string value_mark, string end_mark, object[] desc_params)
-		{
-			object[] args = new object[desc_params.Length];
-			for(int i = 0; i < desc_params.Length; ++i)
-			{
-				args[i] = value_mark + desc_params[i] + end_mark;
-			}
-			return TelteLor.UI.TextLabel.MakeTextBlocks(GetDesc(ref_id, args), false);
 		}
 
 		public class RefGameText_Record : RefDataRecord
