@@ -80,21 +80,52 @@ namespace GarriNex.Tests
         }
 
         [Fact]
-        public void AStageAchievementsStepIsRewardedOnceItsTrophiesReachItsGoal()
+        public void TheFloorsAchievementStripTakesTheDueStepsRewardOnceItsTrophiesReachItsGoal()
         {
             server.State.Accounts["4100000101:android"].Trophies[1101011] = 3;
             Net.Boot(server, 4100000101L);
             Assert.True(Ui.Until(() => MainControl.instance != null));
             long gold = A.ahb.kxx().sws().kbv();
             UI_Stage_Normal.instance.Show(false);
-            // As the floor's achievement strip claims a step: on the client, through the stage map.
-            A.ahb.kxx().StartCoroutine(UI_Stage_Normal.instance._RewardAchievementProcess(SandBox.RefAchievement.GetInstance().GetRefData(400001, 1)));
+            UI_Stage_Achievement strip = UI_Stage_Normal.instance.ui_achievement;
+            Assert.Equal("3/6", strip.txt_acc_count.text);
+            // The first step (2 trophies) is due: its tap takes its reward and the strip moves on.
+            Tap(strip.slots[0].btn);
             Assert.True(Ui.Until(() => A.ahb.kxx().sws().method_71().method_8(400001).sec_int_1 == 2));
             Assert.Equal(gold + 500, A.ahb.kxx().sws().kbv());
-            // The next step wants 4 trophies: refused, the step stays.
+            Assert.True(Ui.Until(() => strip.slots[0].complete_check.gameObject.activeSelf));
+            // The next step wants 4 trophies: the server refuses it, the step stays.
             A.ahb.kxx().StartCoroutine(UI_Stage_Normal.instance._RewardAchievementProcess(SandBox.RefAchievement.GetInstance().GetRefData(400001, 2)));
             Assert.True(Ui.Until(() => Popup.UI_Popup.instance != null && Popup.UI_Popup.instance.gameObject.activeInHierarchy));
             Assert.Equal(2, A.ahb.kxx().sws().method_71().method_8(400001).sec_int_1);
+        }
+
+        [Fact]
+        public void AStepNotDueOnTheStripOpensTheAchievementScreenOnIt()
+        {
+            Net.Boot(server, 4100000101L);
+            Assert.True(Ui.Until(() => MainControl.instance != null));
+            UI_Stage_Normal.instance.Show(false);
+            Tap(UI_Stage_Normal.instance.ui_achievement.slots[1].btn);
+            Assert.True(UI_Achievement.instance.gameObject.activeSelf);
+            // No trophies yet: the count against the first step's goal, the three steps listed.
+            Assert.Equal("0/2", UI_Achievement.instance.txt_progress.text);
+            Assert.True(UI_Achievement.instance.txt_steps[2].gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void TheGarriNexRewardsShowTheLevelStepsRewardsAndLeadToTheirAchievement()
+        {
+            Net.Boot(server, 4100000101L);
+            Assert.True(Ui.Until(() => MainControl.instance != null));
+            Popup.UI_Popup_GarriNexReward popup = Popup.UI_Popup_GarriNexReward.instance;
+            popup.Show(true);
+            // Steps 1 and 3 of achievement 3000080: a guardian piece, two summon stones; none taken.
+            Assert.Equal(new[] { "x1", "x2" }, Array.ConvertAll(popup.txt_reward_count, t => t.text));
+            Assert.False(popup.reward_check[0].gameObject.activeSelf);
+            Tap(popup.btn_achievement);
+            Assert.True(UI_Achievement.instance.gameObject.activeSelf);
+            Assert.Equal("0/10", UI_Achievement.instance.txt_progress.text);
         }
     }
 }

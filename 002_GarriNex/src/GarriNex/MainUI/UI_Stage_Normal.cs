@@ -13,7 +13,8 @@ namespace GarriNex.MainUI
 	/// tap opens the team pick for that stage. A stage can't be entered while a lock reason
 	/// shows. Its second tab shows the event menu (ui_event_v2) with the server's event
 	/// schedules, whose entries put their dungeons' maps on the buttons; an event's map can't be
-	/// entered while its event is closed.
+	/// entered while its event is closed. Above the stages, the floor's trophy achievement strip:
+	/// its steps' rewards, taken when due.
 	/// </summary>
 	public class UI_Stage_Normal : PopupPanel
 	{
@@ -26,6 +27,8 @@ namespace GarriNex.MainUI
 		public TextLabel[] txt_stages;
 		public UI_Stage_Tab[] tabs;
 		public UI_Stage_Event_MenuV2 ui_event_v2;
+		// the floor's stage trophy achievement (none: hidden)
+		public UI_Stage_Achievement ui_achievement;
 		// 몬스터 타입 아이콘 (1 ~ 5)
 		public Texture[] tex_monster_type;
 
@@ -168,6 +171,7 @@ namespace GarriNex.MainUI
 				yield break;
 			}
 			event_mode = true;
+			ui_achievement.gameObject.SetActive(false);
 			SetLockReason(string.Empty);
 			ShowMaps(new List<RefMap.RefMap_Record>(), new List<EventScheduleInfo>(), string.Empty);
 			ui_event_v2.gameObject.SetActive(true);
@@ -341,6 +345,8 @@ namespace GarriNex.MainUI
 			shown_maps.Sort((a, b) => a.stage.CompareTo(b.stage));
 			txt_title.SetText(RefGameText.GetName(show_season));
 			RefreshButtons();
+			ui_achievement.gameObject.SetActive(true);
+			ui_achievement.Setup(show_season, show_floor);
 		}
 
 		void RefreshButtons()

@@ -6,6 +6,7 @@ using TelteLor.UI;
 using TelteLor.Scene;
 using GarriNex.SandBox;
 using GarriNex.MainUI;
+using Cs_Item = A.agq;
 
 namespace GarriNex.Popup
 {
@@ -141,7 +142,7 @@ namespace GarriNex.Popup
                         // For plain currency rewards, reward_param1 is the amount. N0 adds digit
                         // grouping with no decimals, for example 12500 becomes "x12,500".
                         txt_reward_count[slot_index].SetText("x" + ra.reward_param1.ToString("N0"));
-                        reward_base[slot_index].SetTexture(Cs_Structure.Cs_Item.GetItemGradeBase(1), AssetType.Atlas);
+                        reward_base[slot_index].SetTexture(Cs_Item.GetBoardTexture(1), AssetType.Atlas);
                         // Reading UI_Achievement.instance here can create that popup just to
                         // borrow its reward textures. Index 0 to 5 depends on the reward type.
                         reward_icon[slot_index].SetTexture(UI_Achievement.instance.tex_reward[0]);
@@ -152,7 +153,7 @@ namespace GarriNex.Popup
                     {
                         txt_reward_name[slot_index].SetText(TelteLor.UI.MultiLangTable.GetString("ACHIEVEMENT_REWARD_EXP"));
                         txt_reward_count[slot_index].SetText("x" + ra.reward_param1.ToString("N0"));
-                        reward_base[slot_index].SetTexture(Cs_Structure.Cs_Item.GetItemGradeBase(1), AssetType.Atlas);
+                        reward_base[slot_index].SetTexture(Cs_Item.GetBoardTexture(1), AssetType.Atlas);
                         reward_icon[slot_index].SetTexture(UI_Achievement.instance.tex_reward[1]);
                     }
                     break;
@@ -161,7 +162,7 @@ namespace GarriNex.Popup
                     {
                         txt_reward_name[slot_index].SetText(TelteLor.UI.MultiLangTable.GetString("ACHIEVEMENT_REWARD_CASH"));
                         txt_reward_count[slot_index].SetText("x" + ra.reward_param1.ToString("N0"));
-                        reward_base[slot_index].SetTexture(Cs_Structure.Cs_Item.GetItemGradeBase(1), AssetType.Atlas);
+                        reward_base[slot_index].SetTexture(Cs_Item.GetBoardTexture(1), AssetType.Atlas);
                         reward_icon[slot_index].SetTexture(UI_Achievement.instance.tex_reward[2]);
                     }
                     break;
@@ -170,7 +171,7 @@ namespace GarriNex.Popup
                     {
                         txt_reward_name[slot_index].SetText(TelteLor.UI.MultiLangTable.GetString("ACHIEVEMENT_REWARD_ENERGY"));
                         txt_reward_count[slot_index].SetText("x" + ra.reward_param1.ToString("N0"));
-                        reward_base[slot_index].SetTexture(Cs_Structure.Cs_Item.GetItemGradeBase(1), AssetType.Atlas);
+                        reward_base[slot_index].SetTexture(Cs_Item.GetBoardTexture(1), AssetType.Atlas);
                         reward_icon[slot_index].SetTexture(UI_Achievement.instance.tex_reward[3]);
                     }
                     break;
@@ -179,7 +180,7 @@ namespace GarriNex.Popup
                     {
                         txt_reward_name[slot_index].SetText(TelteLor.UI.MultiLangTable.GetString("ACHIEVEMENT_REWARD_FRIEND"));
                         txt_reward_count[slot_index].SetText("x" + ra.reward_param1.ToString("N0"));
-                        reward_base[slot_index].SetTexture(Cs_Structure.Cs_Item.GetItemGradeBase(1), AssetType.Atlas);
+                        reward_base[slot_index].SetTexture(Cs_Item.GetBoardTexture(1), AssetType.Atlas);
                         reward_icon[slot_index].SetTexture(UI_Achievement.instance.tex_reward[4]);
                     }
                     break;
@@ -188,7 +189,7 @@ namespace GarriNex.Popup
                     {
                         // For type 90, reward_param1 is a guardian id, not an amount. The count
                         // label is cleared because a guardian has no quantity.
-                        RefGuardian.GuardianRecord rg = RefGuardian.GetGuardian(ra.reward_param1);
+                        RefGuardian.RefGuardian_Record rg = RefGuardian.GetGuardian(ra.reward_param1);
                         // guadian name
                         txt_reward_name[slot_index].SetText(RefGameText.GetName(rg.name));
                         reward_star[slot_index].gameObject.SetActive(true);
@@ -213,7 +214,7 @@ namespace GarriNex.Popup
                     {
                         txt_reward_name[slot_index].SetText(TelteLor.UI.MultiLangTable.GetString("ACHIEVEMENT_REWARD_PREMIUM_POINT"));
                         txt_reward_count[slot_index].SetText("x" + ra.reward_param1.ToString("N0"));
-                        reward_base[slot_index].SetTexture(Cs_Structure.Cs_Item.GetItemGradeBase(1), AssetType.Atlas);
+                        reward_base[slot_index].SetTexture(Cs_Item.GetBoardTexture(1), AssetType.Atlas);
                         reward_icon[slot_index].SetTexture(UI_Achievement.instance.tex_reward[5]);
                     }
                     break;
@@ -235,7 +236,7 @@ namespace GarriNex.Popup
                                 // For a guardian item, uniqe_param holds the guardian id. The
                                 // essence board and overlap frame mark it as an item rather than
                                 // the guardian itself.
-                                RefGuardian.GuardianRecord rg = RefGuardian.GetGuardian(item_ref.uniqe_param);
+                                RefGuardian.RefGuardian_Record rg = RefGuardian.GetGuardian(item_ref.uniqe_param);
                                 // guardian icon
                                 reward_icon[slot_index].SetTexture(rg.icon_tex);
                                 //item background
@@ -260,9 +261,9 @@ namespace GarriNex.Popup
                                 }
 
                                 // item icon
-                                reward_icon[slot_index].SetTexture(item_ref.icon_asset_name);
+                                reward_icon[slot_index].SetTexture(item_ref.icon_asset_name, AssetType.Resources);
                                 // item_base
-                                reward_base[slot_index].SetTexture(Cs_Structure.Cs_Item.GetItemGradeBase(item_ref.grade));
+                                reward_base[slot_index].SetTexture(Cs_Item.GetItemGradeBase(item_ref.grade));
                                 reward_overlap_base[slot_index].gameObject.SetActive(false);
                             }
 

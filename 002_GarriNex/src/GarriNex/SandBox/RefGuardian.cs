@@ -85,6 +85,11 @@ namespace GarriNex.SandBox
 
 			// the guardian's kind, as the comment board finds the user's guardians of it
 			public int java_id { get { return guardian_id; } }
+			// 가르넥스 보상 칸 (GuardianRecord): 이름, 별, 아이콘, 타입
+			public int name { get { return ref_id; } }
+			public int star { get { return grade; } }
+			public Texture icon_tex { get { return Resources.Load<Texture>(hero_icon_path); } }
+			public int series { get { return guardian_group; } }
 		}
 	}
 }

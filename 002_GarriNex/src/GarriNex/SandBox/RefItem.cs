@@ -56,6 +56,27 @@ namespace GarriNex.SandBox
 			return record;
 		}
 
+		// 가르넥스 보상 칸: 가디언의 별, 등급 바탕, 타입, 클래스 그림
+		public static Texture GetStarGrade(int grade)
+		{
+			return Resources.Load<Texture>(A.agw.GetStarResourcePath(grade));
+		}
+
+		public static Texture GetItemGradeBase(int grade)
+		{
+			return Resources.Load<Texture>(A.agw.GetGradeFrameResourcePath(grade));
+		}
+
+		public static Texture GetSeriesType(int guardian_group)
+		{
+			return Resources.Load<Texture>(A.agw.GetGuardianTypeFrameResourcePath(guardian_group));
+		}
+
+		public static Texture GetGuardianClass(int class_type)
+		{
+			return Resources.Load<Texture>(A.agw.GetGuardianClassFrameResourcePath(class_type));
+		}
+
 		public class RefItem_Record : RefDataRecord
 		{
 			public int ref_id;
