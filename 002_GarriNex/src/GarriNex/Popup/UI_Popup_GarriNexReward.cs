@@ -6,6 +6,7 @@ using TelteLor.UI;
 using TelteLor.Scene;
 using GarriNex.SandBox;
 using GarriNex.MainUI;
+// Cs_Structure.Cs_Item: the item A.agq (a board by grade as a path: GetBoardTexture; as a texture: GetItemGradeBase)
 using Cs_Item = A.agq;
 
 namespace GarriNex.Popup
