@@ -88,6 +88,7 @@ namespace UnityEngine
     {
         public bool loop = true;
         public float duration = 5f;
+        public float startSize = 1f;
         public float startDelay;
         public bool enableEmission = true;
         public bool playOnAwake = true;

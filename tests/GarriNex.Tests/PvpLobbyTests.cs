@@ -126,6 +126,37 @@ namespace GarriNex.Tests
         }
 
         [Fact]
+        public void ARankersMemberViewShowsTheCharacterAndTheGuardiansOfTheServer()
+        {
+            UI_PvP pvp = UI_PvP.instance;
+            pvp.gameObject.SetActive(true);
+            pvp.ShowDeckInfo("4100000102", "android", 1);
+            Assert.True(Ui.Until(() => pvp.deck_info.root_guardian_info.gameObject.activeSelf));
+            UI_MemberView member = pvp.deck_info.member_view;
+            Ui.Tap(pvp.deck_info.btn_member.transform.position);
+            Assert.Equal(MultiLangTable.GetString("GUARDIAN_DESC_ICON_LEVEL_MAX_V2", "7 Bora"), member.txt_pc_lv_name.text);
+
+            // Bora's character first: its model, the armor it wears in the armor slot, its chosen skill.
+            UI_MemberModelInfoView info = member.char_model_view;
+            Assert.True(Ui.Until(() => info.model_viewer.stand_pivot_char.childCount == 1));
+            Assert.Equal((4002, 200002), (info.equiped_slots[1].game_item.item_ref_id, info.skill_slots[0].skill_data.ref_id));
+
+            // Its first guardian: the model in the character's place, its level, the rune it wears.
+            Ui.Tap(member.guardian_board.slots[0].transform.position);
+            Assert.True(Ui.Until(() => info.model_viewer.stand_pivot_guardian.childCount == 1 && info.model_viewer.stand_pivot_char.childCount == 0));
+            Assert.Equal(("guardian_800002(Clone)", "Lv.5"), (info.model_viewer.stand_pivot_guardian.GetChild(0).name, info.info_guardian.txt_level.text));
+            Assert.Equal(5003, info.equiped_slots[0].game_item.item_ref_id);
+
+            // A tap on the rune opens its description, a second closes it; the close button closes the view.
+            Ui.Tap(info.equiped_slots[0].transform.position);
+            Assert.True(info.desc_rune.gameObject.activeSelf);
+            Ui.Tap(info.equiped_slots[0].transform.position);
+            Assert.False(info.desc_rune.gameObject.activeSelf);
+            Ui.Tap(member.btn_close.transform.position);
+            Assert.False(member.gameObject.activeSelf);
+        }
+
+        [Fact]
         public void FromTheLobbyTheReadyScreenShowsBothSidesBeforeTheArena()
         {
             UI_PvP.instance.Show();

@@ -29,6 +29,7 @@ namespace A
 			this.level = guardian.GetInt("level");
 			this.enchant = guardian.GetInt("enchant");
 			this.exp = guardian.GetLong("exp");
+			ParseRunes(guardian.GetArray("runes"));
 			this.exp_gain = again ? GetTotalExp() - total_before : 0;
 			++this.revision;
 		}

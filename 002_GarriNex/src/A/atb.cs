@@ -108,6 +108,20 @@ namespace A
 			return equips;
 		}
 
+		/// <summary>
+		/// The worn items by the part they are worn on (agq.equip_type()), as a member view reads
+		/// them.
+		/// </summary>
+		public Dictionary<short, agq> equips()
+		{
+			Dictionary<short, agq> by_part = new Dictionary<short, agq>();
+			foreach (agq item in this.tes().Values)
+			{
+				by_part[item.equip_type()] = item;
+			}
+			return by_part;
+		}
+
 		// 장착 (슬롯별)
 		public Dictionary<short, agq> GetMountingPoints()
 		{

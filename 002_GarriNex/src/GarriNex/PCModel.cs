@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 namespace GarriNex
@@ -9,6 +10,20 @@ namespace GarriNex
 	public partial class PCModel : MonoBehaviour
 	{
 		public A.atj char_data;
+
+		/// <summary>
+		/// A character's model wearing its items, for a viewer; it comes back in result.
+		/// </summary>
+		public static IEnumerator CreateModel(A.atj pc, TelteLor.Scene.AssetLoadResult result)
+		{
+			PCModel model = new GameObject("pc_" + pc.class_type).AddComponent<PCModel>();
+			model.char_data = pc;
+			foreach (A.agq item in pc.GetEquipments().tes().Values)
+			{
+				yield return model.StartCoroutine(model.EquipItem(item));
+			}
+			result.obj_result = model.gameObject;
+		}
 
 		public void Start_Stand()
 		{

@@ -23,6 +23,11 @@ namespace GarriNex.Field
 			return skill;
 		}
 
+		public auz GetSkillById(int ref_id)
+		{
+			return Get(ref_id);
+		}
+
 		public IEnumerable<auz> GetAll()
 		{
 			return skills.Values;

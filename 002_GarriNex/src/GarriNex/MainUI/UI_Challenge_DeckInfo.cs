@@ -9,7 +9,8 @@ namespace GarriNex.MainUI
 	/// <summary>
 	/// A ranked player's deck, in the place of the lobby's own set info: the player's name, its
 	/// character's level, its PvP points (on the PvP lobby) and the guardians it defends with,
-	/// loaded from the server.
+	/// loaded from the server; its member button opens the player's member view (its character
+	/// and guardians as the deck holds them).
 	/// </summary>
 	public class UI_Challenge_DeckInfo : MonoBehaviour
 	{
@@ -25,12 +26,36 @@ namespace GarriNex.MainUI
 		public TextLabel txt_score;
 		public TextLabel[] txt_guardians;
 		public UI_LoadingIndicator loading;
+		public ButtonControl btn_member;
+		public UI_MemberView member_view;
 
 		private ShowType show_type;
+		private AVA_PVPGateway deck;
 
 		public void Init()
 		{
 			gameObject.SetActive( false );
+			member_view.gameObject.SetActive( false );
+			btn_member.SetCallback( gameObject, "OnBtnMember" );
+			member_view.btn_close.SetCallback( gameObject, "OnBtnCloseMember" );
+		}
+
+		private void OnBtnMember( ButtonControl b )
+		{
+			if( deck == null )
+			{
+				return;
+			}
+			TelteLor.InputModule.LayerUp();
+			BaseControl.SetInputLayer( member_view.transform, TelteLor.InputModule.layer );
+			member_view.gameObject.SetActive( true );
+			member_view.LoadMember( deck.pc, deck.guardians.ToArray() );
+		}
+
+		private void OnBtnCloseMember( ButtonControl b )
+		{
+			TelteLor.InputModule.LayerDown();
+			member_view.gameObject.SetActive( false );
 		}
 
 		public void Hide()
@@ -54,6 +79,7 @@ namespace GarriNex.MainUI
 		{
 			root_guardian_info.gameObject.SetActive( false );
 			loading.gameObject.SetActive( true );
+			deck = null;
 
 			JsonDic jd = new JsonDic();
 			yield return DS.GameServer.GetInstance().d_user_deck( account_id, account_type, pc_uid, jd );
@@ -64,7 +90,7 @@ namespace GarriNex.MainUI
 				yield break;
 			}
 
-			AVA_PVPGateway deck = new AVA_PVPGateway( jd.GetDic( "deck" ) );
+			deck = new AVA_PVPGateway( jd.GetDic( "deck" ) );
 			txt_name.SetText( deck.nickname );
 			txt_level.SetText( MultiLangTable.GetString( "PVP_PRESENT_LEVEL", deck.pc.qza() ) );
 			txt_score.gameObject.SetActive( show_type == ShowType.PvP );

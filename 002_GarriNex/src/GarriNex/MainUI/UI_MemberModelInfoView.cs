@@ -2,6 +2,11 @@ using A;
 using TelteLor.UI;
 using System.Collections.Generic;
 using UnityEngine;
+using PlayerCharacter = A.atj;
+using Guardian = A.agw;
+using Item = A.agq;
+using Skill = A.auz;
+using EquipSlotsBag = A.atb;
 
 namespace GarriNex.MainUI
 {

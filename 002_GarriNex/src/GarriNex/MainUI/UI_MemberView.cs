@@ -1,6 +1,8 @@
 using A;
 using TelteLor.UI;
 using UnityEngine;
+using PlayerCharacter = A.atj;
+using Guardian = A.agw;
 
 namespace GarriNex.MainUI
 {

@@ -3,6 +3,9 @@ using TelteLor;
 using TelteLor.Scene;
 using System.Collections;
 using UnityEngine;
+using PlayerCharacter = A.atj;
+using Guardian = A.agw;
+using CharModel = GarriNex.PCModel;
 
 namespace GarriNex.MainUI
 {
@@ -32,8 +35,8 @@ namespace GarriNex.MainUI
 		int						setted_revision			= 0;
 		int						loaded_revision			= 0;
 
-		A.Guardian				load_guardian			= null;
-		A.PlayerCharacter		load_pc					= null;
+		Guardian				load_guardian			= null;
+		PlayerCharacter		load_pc					= null;
 
 		CharModel				cur_char_model			= null;
 		GuardianModel			cur_guardian_model		= null;
