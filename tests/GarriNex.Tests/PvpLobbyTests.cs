@@ -128,6 +128,7 @@ namespace GarriNex.Tests
         [Fact]
         public void ARankersMemberViewShowsTheCharacterAndTheGuardiansOfTheServer()
         {
+            // Bora's deck, as the ranking's row asks it (its info button); the deck's member button opens the member view.
             UI_PvP pvp = UI_PvP.instance;
             pvp.gameObject.SetActive(true);
             pvp.ShowDeckInfo("4100000102", "android", 1);
@@ -139,7 +140,7 @@ namespace GarriNex.Tests
             // Bora's character first: its model, the armor it wears in the armor slot, its chosen skill.
             UI_MemberModelInfoView info = member.char_model_view;
             Assert.True(Ui.Until(() => info.model_viewer.stand_pivot_char.childCount == 1));
-            Assert.Equal((4002, 200002), (info.equiped_slots[1].game_item.item_ref_id, info.skill_slots[0].skill_data.ref_id));
+            Assert.Equal((4002, 200002, "55"), (info.equiped_slots[1].game_item.item_ref_id, info.skill_slots[0].skill_data.ref_id, info.info_character.attack.text));
 
             // Its first guardian: the model in the character's place, its level, the rune it wears.
             Ui.Tap(member.guardian_board.slots[0].transform.position);

@@ -31,6 +31,8 @@ namespace GarriNex.MainUI
 			external = true;
 			character = pc;
 			revision = -1;
+			// 다른 유저의 캐릭터: 보일 때 바로 채운다 (멤버 뷰)
+			Setup();
 		}
 
 		public void Setup()
