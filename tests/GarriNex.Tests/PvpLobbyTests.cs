@@ -128,10 +128,11 @@ namespace GarriNex.Tests
         [Fact]
         public void ARankersMemberViewShowsTheCharacterAndTheGuardiansOfTheServer()
         {
-            // Bora's deck, as the ranking's row asks it (its info button); the deck's member button opens the member view.
+            // The ranking's first row, Bora: its info button shows the deck, the deck's member button the member view.
             UI_PvP pvp = UI_PvP.instance;
-            pvp.gameObject.SetActive(true);
-            pvp.ShowDeckInfo("4100000102", "android", 1);
+            pvp.Show();
+            Assert.True(Ui.Until(() => pvp.txt_rank.text == "2" && TelteLor.InputModule.layer == pvp.btn_start_battle.input_layer && !pvp.root_ranking.IsUpdating()));
+            Ui.Tap(pvp.root_ranking.GetComponentsInChildren<UI_PvP_Ranking_Item>().First(r => r.gameObject.activeSelf && r.ranking.text == "1").btn_info.transform.position);
             Assert.True(Ui.Until(() => pvp.deck_info.root_guardian_info.gameObject.activeSelf));
             UI_MemberView member = pvp.deck_info.member_view;
             Ui.Tap(pvp.deck_info.btn_member.transform.position);
