@@ -162,7 +162,7 @@ namespace GarriNex.Tests
         public void FromTheLobbyTheReadyScreenShowsBothSidesBeforeTheArena()
         {
             UI_PvP.instance.Show();
-            Engine.Step(60);
+            Assert.True(Ui.Until(() => UI_PvP.instance.txt_rank.text == "2" && TelteLor.InputModule.layer == UI_PvP.instance.btn_start_battle.input_layer));
             Ui.Tap(UI_PvP.instance.btn_start_battle.transform.position);
             Assert.True(Ui.Until(() => UI_Stage_Deck_Select.instance.gameObject.activeSelf));
             Ui.Tap(UI_Stage_Deck_Select.instance.btn_start.transform.position);
