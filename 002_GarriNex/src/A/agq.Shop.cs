@@ -25,6 +25,12 @@ namespace A
 		/// <summary>
 		/// The table's row, as the guardian enchant reads a stone's type and element.
 		/// </summary>
+		// 가디언 튜토리얼의 옛 이름 (refItem)
+		public RefItem.RefItem_Record refItem
+		{
+			get { return GetRecord(); }
+		}
+
 		public RefItem.RefItem_Record GetRecord()
 		{
 			return GetItemData();

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using GarriNex.SandBox;
 
 namespace A
@@ -17,6 +18,40 @@ namespace A
 		public RefGuardian.RefGuardian_Record GetRefRecord()
 		{
 			return RefGuardian.GetGuardian(this.ref_id);
+		}
+
+		/// <summary>
+		/// Where the guardian stands in the user's team slots (the tutorial's old names).
+		/// </summary>
+		public enum GuardianSlotType
+		{
+			kNormal,	// in no slot
+			kLeader,	// the first slot
+			kSlot,		// another slot
+		}
+
+		public int refID
+		{
+			get { return this.ref_id; }
+		}
+
+		public static bool IsGuardian(agw g)
+		{
+			return g != null && g.GetRefRecord() != null;
+		}
+
+		public GuardianSlotType GetSlotType()
+		{
+			List<object> records = ahb.kxx().sws().guardian_slots;
+			if (records != null)
+			{
+				foreach (TelteLor.MiniJSON.JsonDic r in records)
+				{
+					if (r.GetLong("guardian_uid") == this.uid)
+						return r.GetInt("slot") == 1 ? GuardianSlotType.kLeader : GuardianSlotType.kSlot;
+				}
+			}
+			return GuardianSlotType.kNormal;
 		}
 
 		public int GetRefId()

@@ -57,6 +57,12 @@ namespace A
 			return this.items.FindAll(item => item.ssy() == stock_type).ToArray();
 		}
 
+		// 가디언 튜토리얼의 옛 이름 (getGItems)
+		public agq[] getGItems(short stock_type)
+		{
+			return this.qvz(stock_type);
+		}
+
 		// 입고 있지 않은 아이템 (정렬해도 되는 새 목록): 대장간은 입은 것을 따로 앞에 둔다
 		public List<agq> GetModuleItems()
 		{

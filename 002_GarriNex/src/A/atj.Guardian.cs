@@ -5,6 +5,12 @@ namespace A
 	/// </summary>
 	public sealed partial class atj
 	{
+		// 가디언 튜토리얼이 읽는 옛 이름: 유저의 가디언들
+		public GarriNex.GuardianManager pGuardians
+		{
+			get { return GarriNex.GuardianManager.instance; }
+		}
+
 		public AtcGuardianData GetGuardian()
 		{
 			return new AtcGuardianData(this.tgo());

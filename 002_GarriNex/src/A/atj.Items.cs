@@ -7,6 +7,17 @@ namespace A
 	{
 		private ata goblin_shop = new ata();
 
+		// 가디언 튜토리얼이 읽는 옛 이름: 가방, 계정의 골드
+		public atb pInventory
+		{
+			get { return this.tgo(); }
+		}
+
+		public int gold
+		{
+			get { return ahb.kxx().sws().gold; }
+		}
+
 		// 고블린 상점
 		public ata tgy()
 		{

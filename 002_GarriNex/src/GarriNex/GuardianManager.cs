@@ -60,6 +60,22 @@ namespace GarriNex
 			return GetGuardians().FindAll(g => g.GetRefRecord() != null && g.GetRefRecord().guardian_id == guardian_id);
 		}
 
+		/// <summary>
+		/// The guardians as the tutorial reads them (the old model's Value).
+		/// </summary>
+		public List<agw> Value
+		{
+			get { return GetGuardians(); }
+		}
+
+		/// <summary>
+		/// The user's first guardian of a table id at the level or above, null without one.
+		/// </summary>
+		public agw GetGuardian(int ref_id, int level)
+		{
+			return GetGuardians().Find(g => g.ref_id == ref_id && g.level >= level);
+		}
+
 		public agw GetGuardian(long uid)
 		{
 			GetGuardians();

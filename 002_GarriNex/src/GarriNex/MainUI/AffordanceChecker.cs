@@ -57,6 +57,26 @@ namespace GarriNex.MainUI
 		}
 
 		// 착용한 것보다 좋은 장비가 있는 부위 수
+		// 유저의 가디언들 (가디언 튜토리얼의 옛 이름)
+		public static GuardianManager _user_guardians
+		{
+			get { return GuardianManager.instance; }
+		}
+
+		// 진화할 수 있는 가디언: 강화가 다 찼고, 다음 등급이 있고, 같은 등급의 다른 가디언이 재료로 쉬고 있다
+		public bool CheckGuardianEvolveMatEnough(agw g)
+		{
+			RefGuardian.RefGuardian_Record r = g.GetRefRecord();
+			if (agw.CanReinforce(g) || RefGuardian.GetInstance().GetGuardianByEvolutionGroup(r.evolution_group, r.grade + 1) == null)
+				return false;
+			foreach (agw other in GuardianManager.instance.GetGuardians())
+			{
+				if (other.uid != g.uid && other.GetRefRecord().grade == r.grade && GuardianManager.instance.CheckUsable(other.uid) == null)
+					return true;
+			}
+			return false;
+		}
+
 		public int GetUpperGradeEquipExistCount()
 		{
 			equipable_item.check_n_refresh();

@@ -8,6 +8,10 @@ using GarriNex.Popup;
 
 using Guardian = A.agw;
 using GItem = A.agq;
+using PlayerData = A.atj;
+using UI_GuardianEnchant = GarriNex.MainUI.UI_GuardianEnchantV2;
+using UI_GuardianEvolution = GarriNex.MainUI.UI_GuardianEnchantV2;
+using UI_Guardian_Evolve_Enchant = GarriNex.MainUI.UI_GuardianEnchantV2;
 
 namespace GarriNex.MainUI {
 	public class TA_Guardian : UI_Tutorial_Actor {

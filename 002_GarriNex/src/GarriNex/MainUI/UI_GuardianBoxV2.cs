@@ -86,6 +86,12 @@ namespace GarriNex.MainUI
         public MeshSprite trigger_tab_isabel;
         public const int TAB_ISABEL = 2;
 
+        // The list's tabs (guardians, runes) as the tutorial names them.
+        public UI_TabButton[] tab_list_sel
+        {
+            get { return tabs; }
+        }
+
         public ButtonControl btn_close;
         public ButtonControl btn_enchant;
         public ButtonControl btn_change_crystal;

@@ -239,6 +239,9 @@ namespace GarriNex.MainUI
 				txt_enchat_abilaty_rate.SetText( string.Format("{0} %", rate.ToString("N0") ));
 			}
 
+			// The next grade's rate as the tutorial names it (on the preview slot).
+			public TextLabel val_next_enchanced_rate { get { return txt_enchat_abilaty_rate; } }
+
 			public GuardianDataInfo guardian 
 			{
 				get {
@@ -650,6 +653,14 @@ namespace GarriNex.MainUI
 		public GuardianDataInfo TargetGuardian {
 			get { return slot_from.guardian; }
 		}
+
+		// The tutorial actor's names of this screen (as the growth, exceed and enchant steps read
+		// it): the target, the preview of the next grade, the material slots, the enchant button.
+		public EnchantSlot target_info { get { return slot_from; } }
+		public EnchantSlot info { get { return slot_from; } }
+		public EnchantSlot guardian_info { get { return slot_to; } }
+		public UI_Guardian_Item[] mat_slots { get { return material_info.materials; } }
+		public ButtonControl btn_growth { get { return btn_enchant; } }
 
 		/// <summary>
 		/// Rebuilds the preview guardian shown in slot_to from the target plus the current

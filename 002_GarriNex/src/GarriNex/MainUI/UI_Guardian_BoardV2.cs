@@ -119,6 +119,81 @@ namespace GarriNex.MainUI
             return null;
         }
 
+        /// <summary>
+        /// The slots of a guardian table id (and of a place in the team slots), as the tutorial
+        /// finds them.
+        /// </summary>
+        public List<UI_Guardian_Item> FindGuardianByRefID(int ref_id)
+        {
+            return slots.FindAll(slot => slot.GetGuardian() != null && slot.GetGuardian().ref_id == ref_id);
+        }
+
+        public List<UI_Guardian_Item> FindGuardianByRefID(int ref_id, GuardianData.GuardianSlotType type)
+        {
+            return FindGuardianByRefID(ref_id).FindAll(slot => slot.GetGuardian().GetSlotType() == type);
+        }
+
+        public UI_Guardian_Item FindLeaderGuardianSlot()
+        {
+            return slots.Find(slot => slot.GetGuardian() != null && slot.GetGuardian().GetSlotType() == GuardianData.GuardianSlotType.kLeader);
+        }
+
+        /// <summary>
+        /// The slot of the guardian stone of an item uid (a list of stones shows them).
+        /// </summary>
+        public UI_Guardian_Item FindItemSlotUid(long item_uid)
+        {
+            return slots.Find(slot => slot.GetGuardianStone() != null && slot.GetGuardianStone().uid == item_uid);
+        }
+
+        /// <summary>
+        /// A guardian of the table id that can evolve now, and a free one of the table id outside
+        /// the team slots to be its material.
+        /// </summary>
+        public UI_Guardian_Item FindTutorialEvolveGuardian(int ref_id)
+        {
+            return FindGuardianByRefID(ref_id).Find(slot => AffordanceChecker.instance.CheckGuardianEvolveMatEnough(slot.GetGuardian()));
+        }
+
+        public UI_Guardian_Item FindTutorialEvolveMatrialGuardian(int ref_id)
+        {
+            return FindGuardianByRefID(ref_id, GuardianData.GuardianSlotType.kNormal).Find(slot => slot != selected_slot && GuardianManager.instance.CheckUsable(slot.GetGuardian().uid) == null);
+        }
+
+        /// <summary>
+        /// Finds the slot and scrolls its row to the top; null when the list does not hold it.
+        /// </summary>
+        public UI_Guardian_Item FindSlotAndScrollup(GuardianData g)
+        {
+            return ScrollUp(FindSlot(g));
+        }
+
+        public UI_Guardian_Item FindSlotAndScrollup(A.agq item)
+        {
+            return ScrollUp(FindItemSlotUid(item.uid));
+        }
+
+        /// <summary>
+        /// The first guardian of a type (its table's guardian_group), scrolled to the top.
+        /// </summary>
+        public UI_Guardian_Item FindTypedGuardianAndScrollup(int guardian_group)
+        {
+            return ScrollUp(slots.Find(slot => slot.GetGuardian() != null && slot.GetGuardian().GetRefRecord().guardian_group == guardian_group));
+        }
+
+        UI_Guardian_Item ScrollUp(UI_Guardian_Item slot)
+        {
+            if (slot != null)
+                SetForceScrollToTop(slot.owner2);
+            return slot;
+        }
+
+        public void SetForceScrollToTop(UI_Guardian_RowV2 row)
+        {
+            force_scroll_to_item = row;
+            force_scroll_to_top = true;
+        }
+
         public void PostSelectGuardian(GuardianData g)
         {
             UI_Guardian_Item slot = FindSlot(g);

@@ -90,6 +90,7 @@ namespace GarriNex.SandBox
 			public int side;			// the element a guardian enchant stone (item_type 41) suits, 4: all
 
 			public int ItemClass { get { return class_type; } }
+			public int part { get { return guardian_group; } }	// the guardian type a rune suits, as the guardian tutorial names it
 			public int ItemPart { get { return item_type; } }
 			public int ria { get { return item_type; } }
 			public int rhw { get { return ref_id; } }

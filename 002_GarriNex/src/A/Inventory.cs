@@ -1,0 +1,30 @@
+namespace A
+{
+	/// <summary>
+	/// The character's bag (atb) under the old model's name the guardian tutorial reads: its items
+	/// of a kind, each as a GItem.
+	/// </summary>
+	public class Inventory
+	{
+		atb bag;
+
+		public Inventory(atb bag)
+		{
+			this.bag = bag;
+		}
+
+		public static implicit operator Inventory(atb bag)
+		{
+			return new Inventory(bag);
+		}
+
+		public GItem[] getGItems(short stock_type)
+		{
+			agq[] items = bag.qvz(stock_type);
+			GItem[] list = new GItem[items.Length];
+			for (int i = 0; i < items.Length; i++)
+				list[i] = new GItem(items[i]);
+			return list;
+		}
+	}
+}
