@@ -106,6 +106,18 @@ namespace GarriNex.Tests
             Assert.Equal("Blaze", (string)Me.FindGuardian(1)["name"]);
         }
 
+        [Fact]
+        public void AGuardianCanEvolveOnceItsEnchantIsFullAndAFreeGuardianOfItsGradeIsThere()
+        {
+            Func<bool> can = () => { Run(r => A.ahb.kxx().kyk(r, null)); return AffordanceChecker.instance.CheckGuardianEvolveMatEnough(GuardianManager.instance.GetGuardian(1)); };
+            Assert.False(can());
+            Me.FindGuardian(1)["enchant"] = 3;
+            Assert.True(can());
+            // Guardian 2 was the only other grade 3 (guardian 3 is grade 4).
+            Me.Guardians.Remove(Me.FindGuardian(2));
+            Assert.False(can());
+        }
+
         /// <summary>The town's Dock building opens the guardian box on the session's guardians (after more given on the server).</summary>
         UI_GuardianBoxV2 OpenBox(params (long uid, int ref_id)[] more)
         {
