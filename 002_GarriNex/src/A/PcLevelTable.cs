@@ -28,6 +28,9 @@ namespace A
 			public int class_type;
 			public int level;
 			public int talent_succescount;
+
+			// 공통 결과: a row is its level's
+			public int id { get { return level; } }
 		}
 	}
 }

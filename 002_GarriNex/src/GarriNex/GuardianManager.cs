@@ -68,6 +68,12 @@ namespace GarriNex
 			return g;
 		}
 
+		// 공통 결과 (guard.GetGuardianByID)
+		public agw GetGuardianByID(long uid)
+		{
+			return GetGuardian(uid);
+		}
+
 		public agw[] GetGuardiansBySlot(long[] uids)
 		{
 			List<agw> list = new List<agw>();

@@ -4,15 +4,20 @@ using System.Collections;
 using A;
 using TelteLor;
 using TelteLor.UI;
-using TelteLor.GameMessage;
-using TelteLor.Message;
 using TelteLor.Scene;
 
 using GarriNex.Popup;
 using GarriNex.Effect;
 using GarriNex.Field;
-using GarriNex.TableData;
 using System.Collections.Generic;
+using PC_Data = A.atj;
+using Account = A.agv;
+using MemberGuardian = A.ath;
+using Guardian = A.agw;
+using BootyItem = A.agq;
+using GameDB = GarriNex.SandBox.ItemCategory;
+using TableSystem = GarriNex.SandBox.RefData;
+using UI_PackageShop = GarriNex.MainUI.UI_PremiumShop;
 
 namespace GarriNex.MainUI
 {

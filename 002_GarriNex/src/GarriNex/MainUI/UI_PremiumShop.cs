@@ -177,6 +177,21 @@ namespace GarriNex.MainUI
 		}
 
 		/// <summary>
+		/// Opens the shop on its packages when the server offered a new package (the package
+		/// shop, as the common result names it); the offer is shown once.
+		/// </summary>
+		public void Check_n_Open()
+		{
+			A.ShopInfo shop = A.ahb.kxx().sws().GetShopInfo();
+			if (shop.new_package_id == 0)
+			{
+				return;
+			}
+			shop.SetNewPackage(0);
+			Show(Category_Type.Package);
+		}
+
+		/// <summary>
 		/// The cash products of every product group.
 		/// </summary>
 		static List<RefShopPurchase.RefShopPurchase_Record> CashProducts()

@@ -139,6 +139,20 @@ namespace GarriNex.MainUI
 			return event_mode;
 		}
 
+		// the event menu, as the common result names it
+		public UI_Stage_Event_MenuV2 ui_event
+		{
+			get { return ui_event_v2; }
+		}
+
+		/// <summary>
+		/// The floor's stages and its trophy strip again (after a result); nothing in event mode.
+		/// </summary>
+		public void RefrshConditionBoard()
+		{
+			Refresh();
+		}
+
 		/// <summary>
 		/// Tab 0 the stages, tab 1 the event menu: the server's schedules are loaded, then the
 		/// menu is built; its entries show their maps when tapped.

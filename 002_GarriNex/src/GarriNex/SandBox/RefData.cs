@@ -227,6 +227,18 @@ namespace GarriNex.SandBox
 			return table;
 		}
 
+		// 공통 결과 (TableSystem.Tables)
+		public static RefData Tables
+		{
+			get { return GetInstance(); }
+		}
+
+		// the character's levels, as the common result reads them
+		public Dictionary<string, A.PcLevelTable.PcLevel> player_garrinex
+		{
+			get { return ((A.PcLevelTable)GetRefTableData("ref_pc_level")).dataList; }
+		}
+
 		public int GetTableCount()
 		{
 			return tables.Count;
