@@ -56,7 +56,7 @@ namespace GameServer
             if (me.ChallengeCount <= 0) throw new Fail("not enough challenge count");
             me.ChallengeCount--;
             me.InChallenge = true;
-            return new JsonObject { ["challenge_info"] = ChallengeJson(me) };
+            return new JsonObject { ["challenge_info"] = ChallengeJson(me), ["_field_monster_info"] = s.Maps[(int)s.ChallengeMode["map_ref_id"]]["monsters"].DeepClone() };
         }
 
         JsonObject ChallengeStep2(Account me, string achievementKey)

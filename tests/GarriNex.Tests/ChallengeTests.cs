@@ -7,7 +7,7 @@ using Xunit;
 
 namespace GarriNex.Tests
 {
-    /// <summary>The challenge lobby from the Sky's building, into the challenge; the raid's screen from the menu.</summary>
+    /// <summary>The challenge lobby from the Sky's building, its battle and back; the raid's screen from the menu.</summary>
     public class ChallengeTests : IDisposable
     {
         readonly GameServer.Server server;
@@ -55,6 +55,22 @@ namespace GarriNex.Tests
             // The server takes a try and the challenge's field opens.
             Assert.True(Ui.Until(() => Me.ChallengeCount == 2 && GarriNex.Field.FieldControl.instance != null));
             Assert.Equal(SceneChangeHint.MoveToField_Challenge, SceneChanger.base_instance.hint);
+            // The boss (score 1000) is fought until the character falls; the dead screen's exit ends the
+            // challenge: the server's best score (500 here, below grade 1) is raised to grade 1 with its rewards.
+            Me.BestScore = 500;
+            Assert.True(Ui.Until(() =>
+            {
+                if (GarriNex.Field.FieldControl.instance.GetStep() == GarriNex.Field.FieldControl.Step.SelectSkill) Tap(GarriNex.Field.UI_SelectSkill.instance.pc_icons[0]);
+                if (GarriNex.Field.FieldControl.instance.GetStep() == GarriNex.Field.FieldControl.Step.PCDead) Tap(GarriNex.Field.UI_DeadV2.instance.btn_exit);
+                return GarriNex.Field.UI_BattleResult.IsCreated() && GarriNex.Field.UI_BattleResult.instance.gameObject.activeInHierarchy;
+            }, 120000));
+            GarriNex.Field.UI_BattleResult_Challenge result = GarriNex.Field.UI_BattleResult.instance.result_challenge;
+            Assert.Equal(("1000", "1000", "5"), (result.txt_score.text, result.txt_best_score.text, result.txt_best_score_cash.text));
+            Assert.True(result.best_score_reward.gameObject.activeSelf);
+            // Its button goes back to the Sky's lobby with the server's count and best score.
+            Tap(GarriNex.Field.UI_BattleResult.instance.btn_map);
+            Assert.True(Ui.Until(() => MainControl.instance != null && UI_NewChallenge.instance.gameObject.activeSelf && !UI_NewChallenge.instance.challenge_ranking.IsUpdatingState()));
+            Assert.Equal(("1000", "2/5"), (UI_NewChallenge.instance.boss_info.text_high_score.text, UI_NewChallenge.instance.boss_info.text_count.text));
         }
 
         [Fact]

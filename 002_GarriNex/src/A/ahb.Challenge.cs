@@ -6,7 +6,7 @@ namespace A
 {
 	/// <summary>
 	/// Entering the challenge mode's map (the first step of its battle: the session's battle becomes
-	/// the challenge on that map) and its ranking pages.
+	/// the challenge on that map, the character with its deck against the boss) and its ranking pages.
 	/// </summary>
 	public sealed partial class ahb
 	{
@@ -19,6 +19,9 @@ namespace A
 				this.kxm.raid_context = null;
 				this.kxm.kcs().jnk = OfflineGameMode.Challenge;
 				this.kxm.kcs().jnn = map;
+				// The boss from the server's answer; the player's side: the character with the deck of its slot set 1.
+				this.kxm.kcx(null, result.GetArray("_field_monster_info"), null);
+				this.kxm.kcs().jpd.Begin(new acw(this.kxm.svf(), new System.Collections.Generic.List<agw>(GarriNex.GuardianManager.instance.GetGuardiansBySlot(this.kxm.svf().tgx().GetGuardianSlot(1).ToArray()))), null);
 			}
 		}
 

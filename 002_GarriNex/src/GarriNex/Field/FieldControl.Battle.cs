@@ -529,7 +529,7 @@ namespace GarriNex.Field
 
         /// <summary>
         /// The dead screen's answer: true fights on with the character revived, false gives the
-        /// battle up.
+        /// battle up (a challenge ends with its result).
         /// </summary>
         public void OnEnd_UIDead(bool revive)
         {
@@ -546,7 +546,8 @@ namespace GarriNex.Field
                 return;
             }
 
-            StartCoroutine(Do_EndBattle_Lose());
+            // A challenge ends as given up: its score goes to the server and its result shows.
+            StartCoroutine(GetBattleMode() == OfflineGameMode.Challenge ? Start_EndBattle_GiveUp(true) : Do_EndBattle_Lose());
         }
 
         protected IEnumerator Do_EndBattle_Lose()
