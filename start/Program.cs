@@ -1,9 +1,12 @@
 // The host's part of the game: starts the game server stand-in, builds the boot scene (or a named
 // sample's scene), runs the player loop, and takes typed lines as the device's touch screen and
-// keyboard: tap <object path or GUI control text>, drag <object path> <dx> (a finger from the
-// object moved dx pixels sideways), wait <seconds>, type <text> (then Enter), type-cancel, screen
-// (the active objects, with their labels' texts, and the GUI controls), quit.
+// keyboard: tap <object path or GUI control text>, drag <object path> <dx> [<dy>] (a finger from the
+// object moved dx pixels sideways, dy up), wait <seconds>, type <text> (then Enter), type-cancel,
+// screen (the active objects, with their labels' texts, and the GUI controls), quit. A path's part
+// is a name, name#n (the n-th active sibling of that name, as screen lists them) or *#n (the n-th
+// active sibling of any name).
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using EVDANO.Renrelia;
 using GarriNex;
@@ -26,7 +29,7 @@ static class Program
         string sample = Array.Find(args, a => !a.StartsWith("--") && (member < 0 || a != args[member + 1]));
         if (sample != null) Boot.BuildSampleScene(sample);
         else Play();
-        Console.WriteLine("ready: tap <object path | GUI control text> | drag <object path> <dx> | wait <seconds> | type <text> | type-cancel | screen | quit");
+        Console.WriteLine("ready: tap <object path | GUI control text> | drag <object path> <dx> [<dy>] | wait <seconds> | type <text> | type-cancel | screen | quit");
         string line;
         while ((line = Console.ReadLine()) != null && !Application.quitRequested)
         {
@@ -46,10 +49,15 @@ static class Program
                         System.Threading.Thread.Sleep(1);
                     }
                     break;
-                case "tap": Tap(arg, 0f); break;
+                case "tap": Tap(arg, Vector3.zero); break;
                 case "drag":
-                    int cut = arg.LastIndexOf(' ');
-                    Tap(arg.Substring(0, cut), float.Parse(arg.Substring(cut + 1), CultureInfo.InvariantCulture));
+                    // The path, then dx and an optional dy.
+                    string[] d = arg.Split(' ');
+                    bool dy = d.Length > 2 && float.TryParse(d[d.Length - 1], NumberStyles.Float, CultureInfo.InvariantCulture, out float y)
+                        && float.TryParse(d[d.Length - 2], NumberStyles.Float, CultureInfo.InvariantCulture, out _);
+                    int n = dy ? 2 : 1;
+                    Tap(string.Join(" ", d, 0, d.Length - n), new Vector3(float.Parse(d[d.Length - n], CultureInfo.InvariantCulture),
+                        dy ? float.Parse(d[d.Length - 1], CultureInfo.InvariantCulture) : 0f));
                     break;
                 case "type": Type(arg, KeyCode.Return); break;
                 case "type-cancel": Type("", KeyCode.Escape); break;
@@ -80,10 +88,13 @@ static class Program
         Engine.Step(10);
     }
 
-    /// <summary>A touch on the object (down on one frame, up on the next, dx pixels to the side), else on the GUI control of that text.</summary>
-    static void Tap(string path, float dx)
+    /// <summary>
+    /// A touch on the object (down on one frame, moved by d over the next frames, up), else on the
+    /// GUI control of that text.
+    /// </summary>
+    static void Tap(string path, Vector3 d)
     {
-        GameObject go = GameObject.Find(path);
+        GameObject go = Find(path);
         if (go == null && GUI.InjectPress(path))
         {
             Engine.Step(3);
@@ -99,8 +110,51 @@ static class Program
         Vector3 p = col != null ? col.bounds.center : go.transform.position;
         if (Camera.main != null) p = Camera.main.WorldToScreenPoint(p);
         Input.InjectTouches(new Touch { position = p, phase = TouchPhase.Began, tapCount = 1 });
-        Input.InjectTouches(new Touch { position = p + new Vector3(dx, 0f), phase = TouchPhase.Ended, tapCount = 1 });
-        Engine.Step(3);
+        int steps = d == Vector3.zero ? 0 : 5;
+        for (int i = 1; i <= steps; i++)
+            Input.InjectTouches(new Touch { position = p + d * i / steps, deltaPosition = d / steps, phase = TouchPhase.Moved, tapCount = 1 });
+        Input.InjectTouches(new Touch { position = p + d, phase = TouchPhase.Ended, tapCount = 1 });
+        Engine.Step(steps + 3);
+    }
+
+    /// <summary>The active object at the path (its parts as screen lists them; see the top).</summary>
+    static GameObject Find(string path)
+    {
+        bool rooted = path.StartsWith("/");
+        string[] parts = path.Trim('/').Split('/');
+        foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>())
+        {
+            Transform t = go.transform;
+            bool match = Matches(t, parts[parts.Length - 1]);
+            for (int i = parts.Length - 2; i >= 0 && match; i--)
+            {
+                t = t.parent;
+                match = t != null && Matches(t, parts[i]);
+            }
+            if (match && (!rooted || t.parent == null)) return go;
+        }
+        return null;
+    }
+
+    static bool Matches(Transform t, string part)
+    {
+        int hash = part.LastIndexOf('#');
+        string name = hash >= 0 ? part.Substring(0, hash) : part;
+        if (name != "*" && name != t.name) return false;
+        int n = hash >= 0 && int.TryParse(part.Substring(hash + 1), out int k) ? k : 1;
+        List<Transform> same = Siblings(t).FindAll(s => name == "*" || s.name == t.name);
+        return same.IndexOf(t) == n - 1;
+    }
+
+    /// <summary>The object's active siblings, itself among them, in order.</summary>
+    static List<Transform> Siblings(Transform t)
+    {
+        List<Transform> list = new List<Transform>();
+        if (t.parent != null)
+            foreach (Transform s in t.parent) { if (s.gameObject.activeSelf) list.Add(s); }
+        else
+            foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>()) { if (go.transform.parent == null) list.Add(go.transform); }
+        return list;
     }
 
     /// <summary>Text typed on the device's keyboard (the open touch keyboard, else the focused field), then the key.</summary>
@@ -120,11 +174,23 @@ static class Program
         foreach (GUIControl c in GUI.Controls) Console.WriteLine("  " + c.kind + " \"" + c.text + "\"");
     }
 
+    static readonly System.Reflection.FieldInfo textBlocks = typeof(TextLabel).GetField("text_blocks", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+
+    /// <summary>An active object as a line: its name (name#n where active siblings share it) and the text its label shows.</summary>
     static void Print(Transform t, int depth)
     {
         if (!t.gameObject.activeSelf) return;
+        List<Transform> same = Siblings(t).FindAll(s => s.name == t.name);
+        string name = same.Count > 1 ? t.name + "#" + (same.IndexOf(t) + 1) : t.name;
         TextLabel label = t.GetComponent<TextLabel>();
-        Console.WriteLine(new string(' ', depth * 2) + t.name + (label != null && label.enabled ? " \"" + label.text + "\"" : ""));
+        string text = null;
+        if (label != null && label.enabled)
+        {
+            // Text set as blocks (SetTextBlocks) shows the blocks, else the plain text.
+            TextLabel.TextBlock[] blocks = (TextLabel.TextBlock[])textBlocks.GetValue(label);
+            text = blocks != null ? string.Concat(Array.ConvertAll(blocks, b => b.text)) : label.text;
+        }
+        Console.WriteLine(new string(' ', depth * 2) + name + (text != null ? " \"" + text + "\"" : ""));
         foreach (Transform child in t) Print(child, depth + 1);
     }
 }
