@@ -27,8 +27,8 @@ static class Program
         Console.WriteLine("game server stand-in on " + server.Address);
         // A sample named (a component class, e.g. SampleScript): its scene instead of the game's.
         string sample = Array.Find(args, a => !a.StartsWith("--") && (member < 0 || a != args[member + 1]));
-        if (sample != null) Boot.BuildSampleScene(sample);
-        else Play();
+        if (sample == null) Play();
+        else if (!Boot.BuildSampleScene(sample)) return;
         Console.WriteLine("ready: tap <object path | GUI control text> | drag <object path> <dx> [<dy>] | wait <seconds> | type <text> | type-cancel | screen | quit");
         string line;
         while ((line = Console.ReadLine()) != null && !Application.quitRequested)
@@ -103,6 +103,14 @@ static class Program
         if (go == null)
         {
             Console.WriteLine("no active object " + path);
+            return;
+        }
+        // A UI kit button is clicked by the event system.
+        UnityEngine.UI.Button button = go.GetComponent<UnityEngine.UI.Button>();
+        if (button != null)
+        {
+            button.onClick.Invoke();
+            Engine.Step(3);
             return;
         }
         // Through the main camera onto the object's collider, as a finger lands on it.
@@ -190,6 +198,8 @@ static class Program
             TextLabel.TextBlock[] blocks = (TextLabel.TextBlock[])textBlocks.GetValue(label);
             text = blocks != null ? string.Concat(Array.ConvertAll(blocks, b => b.text)) : label.text;
         }
+        UnityEngine.UI.Text uiText = t.GetComponent<UnityEngine.UI.Text>();
+        if (uiText != null && uiText.enabled) text = uiText.text;
         Console.WriteLine(new string(' ', depth * 2) + name + (text != null ? " \"" + text + "\"" : ""));
         foreach (Transform child in t) Print(child, depth + 1);
     }
@@ -207,21 +217,42 @@ public static class Boot
 
     /// <summary>
     /// A sample's scene: the platform plugin controller and one object holding the sample's
-    /// component (the platform samples: the sample app's main screen, which opens the UI sample).
+    /// component (the platform samples: the sample app's main screen, which opens the UI sample;
+    /// the web view sample: its web view, its text and a button for each of its handlers, its
+    /// pages beside the program). False, with a line, for a name that is no sample class.
     /// </summary>
-    public static void BuildSampleScene(string sample)
+    public static bool BuildSampleScene(string sample)
     {
-        BuildPlugin();
         Type type = Array.Find(typeof(AppControl).Assembly.GetTypes(), t => t.Name == sample && typeof(MonoBehaviour).IsAssignableFrom(t));
-        if (type == null) throw new ArgumentException("no sample class " + sample);
+        if (type == null)
+        {
+            Console.WriteLine("no sample class " + sample);
+            return false;
+        }
+        BuildPlugin();
         GameObject go = new GameObject(sample);
         if (type == typeof(RENRELIAUiExample) || type == typeof(RENRELIAExample))
         {
             go.AddComponent<RENRELIAExample>();
             go.AddComponent<RENRELIAUiExample>();
         }
+        else if (type == typeof(SampleWebView))
+        {
+            SampleWebView.sample_root = new Uri(System.IO.Path.Combine(AppContext.BaseDirectory, "Resources", "web_sample")).AbsoluteUri;
+            go.AddComponent<CustomWebView>();
+            SampleWebView web = go.AddComponent<SampleWebView>();
+            web.text = new GameObject("text").AddComponent<UnityEngine.UI.Text>();
+            web.text.transform.SetParent(go.transform, false);
+            foreach (string handler in new[] { "OnUrlClicked", "OnDataClicked", "OnClose" })
+            {
+                GameObject b = new GameObject(handler);
+                b.transform.SetParent(go.transform, false);
+                b.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(() => go.SendMessage(handler));
+            }
+        }
         else go.AddComponent(type);
         Engine.Step(10);
+        return true;
     }
 
     static void BuildPlugin()

@@ -1,4 +1,4 @@
-// Stand-in for the AdX ad-tracking SDK (its Unity class AdXTracking): app opens and events kept in memory, the install referral answered from it.
+// Stand-in for the AdX ad-tracking SDK (its Unity class AdXTracking): app opens and events kept in memory and logged as lines, the install referral answered from it.
 using System.Collections.Generic;
 
 public static class AdXTracking
@@ -18,11 +18,13 @@ public static class AdXTracking
     public static void reportAppOpen(string appKey, string clientId, string appleId)
     {
         AppOpens.Add(new Report { AppKey = appKey, ClientId = clientId, AppleId = appleId });
+        System.Console.WriteLine("[adx] app open " + appKey);
     }
 
     public static void SendAdXEvent(string appKey, string clientId, string eventName, string data, string currency)
     {
         Events.Add(new Report { AppKey = appKey, ClientId = clientId, Event = eventName, Data = data, Currency = currency });
+        System.Console.WriteLine("[adx] event " + eventName + " " + data + " " + currency);
     }
 
     public static string GetReferral() { return Referral; }

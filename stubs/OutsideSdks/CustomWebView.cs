@@ -1,5 +1,6 @@
 // Stand-in for the RENRELIA web view's Android object (com.nhnent.renrelia.unitywebview.CustomWebView): each view's
 // page (read from file:// or over HTTP), margins and visibility in memory; a page's message reaches the script by UnitySendMessage.
+// Each page and message is logged as a line.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -41,6 +42,7 @@ namespace OutsideSdks
             Url = null;
             Page = data;
             Visible = visible;
+            Console.WriteLine("[web view] page data " + mimeType + ", " + data.Length + " characters");
         }
 
         /// <summary>The page is read at once from a file, on another thread over HTTP; a failure is kept as the view's error.</summary>
@@ -49,6 +51,7 @@ namespace OutsideSdks
             Url = url;
             Page = Error = null;
             Visible = visible;
+            Console.WriteLine("[web view] page " + url);
             Uri uri = new Uri(url);
             if (uri.IsFile)
             {
@@ -61,6 +64,7 @@ namespace OutsideSdks
         /// <summary>The page's script sends a message to the script that owns the view.</summary>
         public void PageSends(string message)
         {
+            Console.WriteLine("[web view] message " + message);
             AndroidJava.UnitySendMessage(ObjectName, "OnSendWebMessage", message);
         }
     }

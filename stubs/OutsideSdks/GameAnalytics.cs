@@ -1,4 +1,4 @@
-// Stand-in for the Toast analytics SDK's Android class com.toast.android.analytics.GameAnalytics: the settings it was started with and the events it was given, in memory.
+// Stand-in for the Toast analytics SDK's Android class com.toast.android.analytics.GameAnalytics: the settings it was started with and the events it was given, in memory, each event logged as a line.
 using System.Collections.Generic;
 
 namespace OutsideSdks
@@ -36,6 +36,7 @@ namespace OutsideSdks
         {
             if (AppId == null) return E_NOT_INITIALIZED;
             Events.Add(new Event { Type = eventType, Code = eventCode, Param1 = param1, Param2 = param2, Value = value, Level = level });
+            System.Console.WriteLine("[analytics] " + eventType + " " + eventCode + " " + param1 + " " + param2 + " " + value + " level " + level);
             return S_SUCCESS;
         }
     }

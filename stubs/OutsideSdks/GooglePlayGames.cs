@@ -1,7 +1,7 @@
 // Stand-in for Google Play games on the device (com.google.android.gms.games.Games), the game's activity that holds its
 // Google API client (com.unity3d.player.UnityPlayer.currentActivity) and the RENRELIA Google helper
 // (com.toastgamenew.renrelia.google.RENRELIAGoogle): the signed-in player's achievements and leaderboard scores in memory,
-// seeded from GooglePlayGames.json.
+// seeded from GooglePlayGames.json; each step count and score it takes is logged as a line.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -83,15 +83,17 @@ namespace OutsideSdks
             public void increment(GoogleApiClient client, string id, int numSteps)
             {
                 Achievement a = Find(client, id);
-                if (a != null) a.CurrentSteps = Math.Min(a.TotalSteps, a.CurrentSteps + numSteps);
+                if (a != null) Log(id, a.CurrentSteps = Math.Min(a.TotalSteps, a.CurrentSteps + numSteps), a);
             }
 
             /// <summary>Steps only grow: a lower count leaves the achievement as it is.</summary>
             public void setSteps(GoogleApiClient client, string id, int numSteps)
             {
                 Achievement a = Find(client, id);
-                if (a != null) a.CurrentSteps = Math.Min(a.TotalSteps, Math.Max(a.CurrentSteps, numSteps));
+                if (a != null) Log(id, a.CurrentSteps = Math.Min(a.TotalSteps, Math.Max(a.CurrentSteps, numSteps)), a);
             }
+
+            static void Log(string id, int steps, Achievement a) { Console.WriteLine("[play games] achievement " + id + " " + steps + "/" + a.TotalSteps); }
         }
 
         public class LeaderboardsApi
@@ -108,6 +110,7 @@ namespace OutsideSdks
                 client.Check();
                 if (!BestScores.TryGetValue(leaderboardId, out long? best)) Debug.LogWarning("Play games: no leaderboard " + leaderboardId);
                 else if (best == null || score > best) BestScores[leaderboardId] = score;
+                Console.WriteLine("[play games] leaderboard " + leaderboardId + " score " + score);
             }
         }
 

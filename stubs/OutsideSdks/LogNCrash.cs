@@ -1,4 +1,4 @@
-// Stand-in for the LogNCrash crash reporter's Android side and its collector (com.toast.android.logncrash.LogNCrash): each log the facade sends, its fields kept in memory.
+// Stand-in for the LogNCrash crash reporter's Android side and its collector (com.toast.android.logncrash.LogNCrash): each log the facade sends, its fields kept in memory and logged as a line.
 using System.Collections.Generic;
 using System.Text.Json;
 
@@ -17,7 +17,9 @@ namespace OutsideSdks
 
         public void sendLog(string json)
         {
-            Logs.Add(JsonSerializer.Deserialize<Dictionary<string, string>>(json));
+            Dictionary<string, string> log = JsonSerializer.Deserialize<Dictionary<string, string>>(json);
+            Logs.Add(log);
+            System.Console.WriteLine("[logncrash] " + (log.TryGetValue("logLevel", out string level) ? level : "") + " " + (log.TryGetValue("body", out string body) ? body : ""));
         }
     }
 }

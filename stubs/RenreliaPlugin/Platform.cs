@@ -112,14 +112,17 @@ namespace RenreliaPlugin
         static Dictionary<long, Member> SeedMembers()
         {
             Dictionary<long, Member> members = new Dictionary<long, Member>();
-            foreach (JsonElement e in Platform.Seed("Members.json").GetProperty("members").EnumerateArray())
+            // One list for both stand-ins: each account of the game server's seed is a member (its
+            // "member" part; the nickname the account's unless the member's differs).
+            foreach (JsonElement e in Platform.Seed("Seed.json").GetProperty("accounts").EnumerateArray())
             {
+                JsonElement p = e.GetProperty("member");
                 Member m = new Member
                 {
-                    MemberNo = e.GetProperty("memberNo").GetInt64(),
-                    Nickname = e.GetProperty("nickname").GetString(),
-                    LoginType = e.GetProperty("loginType").GetInt32(),
-                    IdpId = e.GetProperty("idpId").GetString()
+                    MemberNo = long.Parse(e.GetProperty("account_id").GetString()),
+                    Nickname = (p.TryGetProperty("nickname", out JsonElement n) ? n : e.GetProperty("nickname")).GetString(),
+                    LoginType = p.GetProperty("loginType").GetInt32(),
+                    IdpId = p.GetProperty("idpId").GetString()
                 };
                 members[m.MemberNo] = m;
             }

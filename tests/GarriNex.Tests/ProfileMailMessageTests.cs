@@ -105,7 +105,7 @@ namespace GarriNex.Tests
             long me = Sdk.Login();
             RENRELIAMyProfile my = (RENRELIAMyProfile)Call(c => RENRELIAMyProfile.LoadMyProfile(c)).Value;
             Assert.Equal(me, my.GetMemberNo());
-            Assert.True(Call(c => my.ReportNickname("Eunji", c)).Result.IsSuccess());
+            Assert.True(Call(c => my.ReportNickname("Garam", c)).Result.IsSuccess());
             Assert.True(Call(c => my.ReportTodayWords("Looking for a guild", c)).Result.IsSuccess());
             RENRELIADetailedProfile detailed = (RENRELIADetailedProfile)Call(c => Profiles(me)[0].LoadDetailedProfile(c)).Value;
             Assert.Equal("Looking for a guild", detailed.GetTodayWords());
