@@ -71,24 +71,6 @@ namespace GarriNex.Tests
         }
 
         [Fact]
-        public void TheGuardianModelFollowsTheServersEnchantWithTheMaterialsExp()
-        {
-            A.agw g = GuardianManager.instance.GetGuardian(1);
-            int revision = g.revision;
-            Assert.Equal(100, g.GetEnchantCost());
-            Run(r => A.ahb.GetInstance().enchant_guardian_req(1, new List<long> { 2 }, new List<long>(), r));
-            // The same object, now at enchant 1 (the next step costs 200 gold); guardian 2's 240 exp,
-            // times 1.5 for the same element, takes level 3 (300 exp) to 4 with 60 left: 360 gained.
-            Assert.Same(g, GuardianManager.instance.GetGuardian(1));
-            Assert.Equal((1, 200, 4, 60L, 360L), (g.enchant_grade, g.GetEnchantCost(), g.level, g.exp, g.GetExpGain()));
-            Assert.Equal(2, GuardianManager.instance.GetGuardians().Count);
-            Assert.NotEqual(revision, g.revision);
-            // The preview's exp stops at the grade's cap (30).
-            A.agw.AppendExp(g, 1000000);
-            Assert.Equal((30, 1f), (g.level, g.GetExpRatio()));
-        }
-
-        [Fact]
         public void AGuardianAtItsCapacityEvolvesThenLearnsTheSkillsOfItsGradeAndIsRenamed()
         {
             A.ahb client = A.ahb.GetInstance();

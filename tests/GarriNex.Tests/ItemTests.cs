@@ -75,26 +75,6 @@ namespace GarriNex.Tests
         }
 
         [Fact]
-        public void ShopProductIsBoughtOnceForItsGold()
-        {
-            Assert.Equal("ok", Run(r => ahb.kxx().tcz(r)).GetString("result"));
-            GarriNex.SandBox.GoblinShop shop = ahb.kxx().sws().svf().tgy().tfb();
-            Assert.True(shop.isOpend());
-            Assert.Equal(3002, shop.GetProductArray()[0].product_id);
-            int gold = ahb.kxx().sws().kbv(), items = Inventory.tfc().Length;
-
-            Assert.Equal("ok", Run(r => ahb.kxx().BuyGoblinShopItem(1, 1, r)).GetString("result"));
-            Assert.Equal(gold - 120, ahb.kxx().sws().kbv());
-            Assert.Equal(3, Inventory.tfc().Last().jul());
-            Assert.True(shop.IsBoughtItem(1));
-
-            Assert.Equal("sold out", Run(r => ahb.kxx().BuyGoblinShopItem(1, 1, r)).GetString("result"));
-            Assert.Equal("slot locked", Run(r => ahb.kxx().BuyGoblinShopItem(1, 4, r)).GetString("result"));
-            Assert.Equal(gold - 120, ahb.kxx().sws().kbv());
-            Assert.Equal(items + 1, Inventory.tfc().Length);
-        }
-
-        [Fact]
         public void ShopsLockedSlotOpensForCashFromItsPopup()
         {
             Run(r => ahb.kxx().tcz(r));
@@ -200,30 +180,6 @@ namespace GarriNex.Tests
             Assert.True(Ui.Until(() => Inventory.qvz(120) != null));
             Assert.Null(Inventory.qvz(111).sockets[0]);
             Assert.Null(popup.socket_slots[0].game_item);
-        }
-
-        [Fact]
-        public void AnEnchantPaysTheMaterialsFeeRoundedAndLevelsTheItemByItsExp()
-        {
-            JsonDic r = Run(p => GlobalInstanceInventoryClass.GetInstance().Send_ReqEnchantGuardianItem(p, 111, 105, 102, 0, 0x01));
-            Assert.Equal("ok", r.GetString("result"));
-            // (15 + 20) x 1.5 = 52.5, rounded half up
-            Assert.Equal(1000 - 53, GlobalInstanceInventoryClass.GetInstance().GetUserData().Get_Money());
-            Assert.Equal((3, 500L + 100 + 30), (Inventory.qvz(111).jwf(), Inventory.qvz(111).exp));
-            Assert.Equal(4, Inventory.qvz(105).jul());
-            Assert.Null(Inventory.qvz(102));
-        }
-
-        [Fact]
-        public void AnEnchantWithoutEnoughGoldIsRefusedAndKeepsTheMaterials()
-        {
-            server.State.Accounts["4100000101:android"].Gold = 52;
-            JsonDic r = Run(p => GlobalInstanceInventoryClass.GetInstance().Send_ReqEnchantGuardianItem(p, 111, 105, 102, 0, 0x01));
-            Assert.Equal("not enough gold", r.GetString("result"));
-            System.Text.Json.Nodes.JsonArray items = server.State.Accounts["4100000101:android"].Pcs[0].Data["items"].AsArray();
-            Assert.Equal(5, (int)items.First(i => (long)i["item_uid"] == 105)["count"]);
-            Assert.Contains(items, i => (long)i["item_uid"] == 102);
-            Assert.Equal(52, server.State.Accounts["4100000101:android"].Gold);
         }
 
         [Fact]

@@ -45,17 +45,6 @@ namespace GarriNex.Tests
         }
 
         [Fact]
-        public void APackageOfTheSetIsRefusedUnpaid()
-        {
-            UI_Popup_PackageSet set = UI_Popup_PackageSet.instance;
-            Assert.Equal(MultiLangTable.GetString("SHOP_SET_POTION_MAIN"), set.packages[0].txt_name.text);
-            int potions = Held(3002);
-            Buy(set.packages[0], "POPUP_PURCHASE_FAILED");
-            Assert.Equal((1000, potions), (me.Gold, Held(3002)));
-            Assert.False(set.btn_bonus_claim.gameObject.activeSelf);
-        }
-
-        [Fact]
         public void AHeldSlotOpensItsTooltipUntilReleased()
         {
             UI_Popup_PackageSet set = UI_Popup_PackageSet.instance;

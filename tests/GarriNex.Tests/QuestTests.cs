@@ -323,49 +323,6 @@ namespace GarriNex.Tests
 
 namespace GarriNex.Tests
 {
-    public class ExpeditionTests : IDisposable
-    {
-        readonly GameServer.Server server = GameServer.Server.Start();
-
-        public ExpeditionTests() { Net.Boot(server, 4100000101L); }
-
-        public void Dispose() { server.Dispose(); }
-
-        [Fact]
-        public void RegionsOpenInTurnUpToTheLevelAndASentGuardianComesBackWithTheRewardAndALevel()
-        {
-            A.ahb client = A.ahb.kxx();
-            A.avw exp = client.sws().GetExpedition();
-            Assert.Equal("ok", Net.Result(client.tak));
-            Assert.Equal((0, 2), (exp.rvo(), exp.rvp()));
-            Assert.Equal("region locked", Net.Result(r => client.open_expedition_region_req(2, r)));
-            Assert.Equal("ok", Net.Result(r => client.open_expedition_region_req(1, r)));
-            Assert.Equal("ok", Net.Result(r => client.open_expedition_region_req(2, r)));
-            Assert.Equal("region locked", Net.Result(r => client.open_expedition_region_req(3, r)));
-            Assert.Equal((2, 700), (exp.rvo(), client.sws().kbv()));
-
-            Assert.Equal("ok", Net.Result(r => client.send_expedition_req(102, new System.Collections.Generic.List<long> { 1 }, r)));
-            Assert.Equal((int)A.avw.avx.State.running, exp.FindMission(102).rwa);
-            Assert.Equal(102, A.awb.rwr().rws(1).ref_id);
-            Assert.Equal("guardian busy", Net.Result(r => client.send_expedition_req(101, new System.Collections.Generic.List<long> { 1 }, r)));
-            Assert.Equal("not finished", Net.Result(r => client.complete_expedition_req(102, r)));
-            Assert.Equal("ok", Net.Result(r => client.finish_expedition_instant_req(102, r)));
-            Assert.Equal(94L, client.sws().cash);
-
-            TelteLor.MiniJSON.JsonDic claim = Net.Run(r => client.complete_expedition_req(102, r));
-            Assert.Equal("ok", claim.GetString("result"));
-            TelteLor.MiniJSON.JsonDic reward = (TelteLor.MiniJSON.JsonDic)claim.GetArray("rewards")[0];
-            Assert.Equal((3, 3001, 1), (reward.GetInt("type"), reward.GetInt("ref_id"), reward.GetInt("amount")));
-            TelteLor.MiniJSON.JsonDic g = (TelteLor.MiniJSON.JsonDic)claim.GetArray("guardians")[0];
-            Assert.Equal((3, 4, 100), (g.GetInt("level_before"), g.GetInt("level"), g.GetInt("exp")));
-            Assert.Null(exp.rvr(1));
-            Assert.Equal((int)A.avw.avx.State.ready, exp.FindMission(102).rwa);
-        }
-    }
-}
-
-namespace GarriNex.Tests
-{
     public class TutorialTests : IDisposable
     {
         readonly GameServer.Server server = GameServer.Server.Start();

@@ -74,17 +74,19 @@ namespace GarriNex.Tests
         public void RankingsLoadWithTheirPeriodsAndResetDates()
         {
             Sdk.Login();
+            // The stand-in's clock at noon of its day, far from the day's turn.
+            Platform.S.ServerClockOffset = DateTime.UtcNow.Date.AddHours(12) - DateTime.UtcNow;
+            DateTime today = Platform.S.ServerNow.Date;
             Assert.True(Call(() => RENRELIARanking.LoadRankings(Game, this)).IsSuccess());
             Assert.Equal(new[] { 1, 2 }, rankings.Select(r => r.GetFactor()));
             Assert.Equal((1, Period.RENRELIA_RANKINGPERIOD_DAILY), (repFactor, repPeriod));
             RENRELIARanking stage = rankings[0];
             Assert.Equal(("Stage score", "pt"), (stage.GetName(), stage.GetUnit()));
             Assert.Equal(new[] { Period.RENRELIA_RANKINGPERIOD_DAILY, Period.RENRELIA_RANKINGPERIOD_WEEKLY, Period.RENRELIA_RANKINGPERIOD_TOTAL }, stage.GetPeriods());
-            Assert.Equal(DateTime.UtcNow.Date.AddDays(1), stage.GetResetDate(Period.RENRELIA_RANKINGPERIOD_DAILY));
+            Assert.Equal(today.AddDays(1), stage.GetResetDate(Period.RENRELIA_RANKINGPERIOD_DAILY));
             Assert.Equal(default(DateTime), stage.GetResetDate(Period.RENRELIA_RANKINGPERIOD_TOTAL));
 
             Assert.True(Call(() => RENRELIARanking.LoadRanking(Game, 2, this)).IsSuccess());
-            DateTime today = DateTime.UtcNow.Date;
             Assert.Equal(new DateTime(today.Year, today.Month, 1).AddMonths(1), ranking.GetResetDate(Period.RENRELIA_RANKINGPERIOD_MONTHLY));
             Assert.Equal(default(DateTime), ranking.GetResetDate(Period.RENRELIA_RANKINGPERIOD_DAILY));
 

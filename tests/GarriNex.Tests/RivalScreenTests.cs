@@ -87,19 +87,22 @@ namespace GarriNex.Tests
         {
             UI_Rival rival = UI_Rival.instance;
             rival.Show();
-            Assert.True(Ui.Until(() => rival.bucket_list.txt_remain_time.text == MultiLangTable.GetString("RIVAL_RESET_DESC", "01:00:00") || rival.bucket_list.txt_remain_time.text == MultiLangTable.GetString("RIVAL_RESET_DESC", "00:59:59")));
+            Assert.True(Ui.Until(() => !rival.bucket_list.loading.gameObject.activeSelf));
             GD_MERCENARY_INFO info = HanoiPhase.instance.GetGameData().GetMercenaryInfo();
             DateTime drawn = info.UpdateTime.GetValue();
 
-            // Two seconds before the reset, a forced reload keeps the bucket and brings the server's clock.
-            server.State.ClockOffset = TimeSpan.FromMinutes(60) - TimeSpan.FromSeconds(2);
+            // A second before the reset on the server's clock, a forced reload keeps the bucket and
+            // brings that clock; the reload at zero finds the server past the reset.
+            server.State.ClockOffset = TimeSpan.FromMinutes(60) - TimeSpan.FromSeconds(1);
             rival.bucket_list.LoadBucketData(true);
+            Assert.True(Ui.Until(() => !rival.bucket_list.loading.gameObject.activeSelf));
+            server.State.ClockOffset = TimeSpan.FromMinutes(61);
             bool zero = false;
             Assert.True(Ui.Until(() =>
             {
                 zero |= rival.bucket_list.txt_remain_time.text == MultiLangTable.GetString("RIVAL_RESET_DESC", "00:00:00");
                 return info.UpdateTime.GetValue() > drawn;
-            }, 10000));
+            }));
             Assert.True(zero);
             Assert.True(info.UpdateTime.GetValue() >= drawn.AddMinutes(60));
         }
