@@ -218,6 +218,28 @@ namespace GarriNex.Tests
         }
 
         [Fact]
+        public void TheFirstEnchantRunsTheGuardianTutorialsRowOverThePreviewAndTheMaterials()
+        {
+            UI_GuardianBoxV2 box = OpenBox();
+            Select(box, 1);
+            // Guardian 2 of its group can feed it, so the enchant starts the tutorial's row 5.
+            Tap(box.btn_enchant);
+            UI_Tutorial tutorial = UI_Tutorial.instance;
+            Assert.IsType<TA_Guardian>(tutorial.GetCurrentActor());
+            UI_GuardianEnchantV2 enchant = UI_GuardianEnchantV2.instance;
+            Component[] steps = { enchant.guardian_info.val_next_enchanced_rate, enchant.material_info.materials[0], enchant.material_info.materials[0] };
+            for (int i = 0; i < steps.Length; i++)
+            {
+                Assert.True(Ui.Until(() => tutorial.pointer.position == steps[i].transform.position));
+                Assert.Equal(GarriNex.SandBox.RefGameText.GetDesc(910041 + i), tutorial.tip_text.text);
+                Tap(steps[i]);
+            }
+            // The touch after the last text ends the row, the last of this run: the tutorial closes.
+            Assert.Null(tutorial.GetCurrentActor());
+            Assert.False(tutorial.gameObject.activeSelf);
+        }
+
+        [Fact]
         public void AnEnchantTheServerRefusesChangesNothing()
         {
             UI_GuardianBoxV2 box = OpenBox();

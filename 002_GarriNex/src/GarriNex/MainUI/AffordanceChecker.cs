@@ -63,6 +63,13 @@ namespace GarriNex.MainUI
 			get { return GuardianManager.instance; }
 		}
 
+		// 무료 가디언 소환이 지금 되는지 (가디언 튜토리얼의 소환 단계가 본다): 이 버전의 소환 창은 포인트만
+		// 보이고 소환이 없어서 늘 아니다
+		public static bool IsFreeGuardianGachaAvailable()
+		{
+			return false;
+		}
+
 		// 진화할 수 있는 가디언: 강화가 다 찼고, 다음 등급이 있고, 같은 등급의 다른 가디언이 재료로 쉬고 있다
 		public bool CheckGuardianEvolveMatEnough(agw g)
 		{

@@ -12,6 +12,7 @@ using PlayerData = A.atj;
 using UI_GuardianEnchant = GarriNex.MainUI.UI_GuardianEnchantV2;
 using UI_GuardianEvolution = GarriNex.MainUI.UI_GuardianEnchantV2;
 using UI_Guardian_Evolve_Enchant = GarriNex.MainUI.UI_GuardianEnchantV2;
+using AffordanceWatcher = GarriNex.MainUI.AffordanceChecker;
 
 namespace GarriNex.MainUI {
 	public class TA_Guardian : UI_Tutorial_Actor {

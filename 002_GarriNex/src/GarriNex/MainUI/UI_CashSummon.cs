@@ -17,6 +17,9 @@ namespace GarriNex.MainUI
         }
 
         public NumberTextLabel txt_crystal_point;
+        // The summon button the guardian tutorial's summon steps show: this version summons
+        // nothing here, so the view keeps it hidden and it has no callback.
+        public ButtonControl btn_summon_guardian;
 
         void InitSingleton()
         {

@@ -101,6 +101,16 @@ namespace GarriNex.MainUI
         public StateButton btn_guardian_growth;
         public StateButton btn_guardian_return;
         public StateButton btn_guardian_sell;
+        // The guardian tutorial's buttons for an enchant stone and a rune taken from the list: the
+        // list holds guardians only, so the view keeps them hidden and they have no callback.
+        public ButtonControl btn_select_ston_material;
+        public ButtonControl btn_rune_mat_equip;
+
+        // The selected guardian's evolve button (its description's) as the guardian tutorial names it.
+        public StateButton btn_guardian_evolve
+        {
+            get { return ((UI_Guardian_Desc_Guardian)guardian.desc_guardian).btn_evolve; }
+        }
 
         UI_Tutorial_Actor tutorial_callback;
 

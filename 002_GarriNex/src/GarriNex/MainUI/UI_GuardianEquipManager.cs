@@ -16,6 +16,12 @@ namespace GarriNex.MainUI
     {
         public UI_Guardian_Item[] slots;
         public MeshSprite select_frame;
+        // The leader set, the way to the guardian book and the menu over a worn rune, as the
+        // guardian tutorial reads them: this version has no leader set nor book, and its slots show
+        // no runes, so the view keeps them hidden and the buttons have no callback.
+        public ButtonControl btn_leader_set;
+        public ButtonControl btn_move_to_dic;
+        public UI_PopupMenuEnchant popup_menu_enchant;
 
         Guardian target;
 
