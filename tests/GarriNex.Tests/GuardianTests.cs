@@ -216,9 +216,8 @@ namespace GarriNex.Tests
                 Assert.Equal(GarriNex.SandBox.RefGameText.GetDesc(910041 + i), tutorial.tip_text.text);
                 Tap(steps[i]);
             }
-            // The touch after the last text ends the row, the last of this run: the tutorial closes.
-            Assert.Null(tutorial.GetCurrentActor());
-            Assert.False(tutorial.gameObject.activeSelf);
+            // The touch after the last text ends the row, and the part goes on to its next row.
+            Assert.IsType<TA_Challenge>(tutorial.GetCurrentActor());
         }
 
         [Fact]

@@ -73,7 +73,7 @@ namespace GarriNex.MainUI
 		}
 
 		/// <summary>
-		/// Runs the one row a screen picked (TutorialManager.StartStep), not a scene change's part.
+		/// Runs from the row a screen picked (TutorialManager.StartStep) on to the end of its part.
 		/// </summary>
 		public void StartTutorial()
 		{
@@ -82,7 +82,8 @@ namespace GarriNex.MainUI
 			{
 				return;
 			}
-			rows = new List<RefTutorial.RefTutorial_Record> { row };
+			rows = RefTutorial.GetInstance().GetByStartHint((SceneChangeHint)Enum.Parse(typeof(SceneChangeHint), row.start_hint));
+			rows.RemoveAll(r => r.order < row.order);
 			gameObject.SetActive(true);
 			cur_index = -1;
 			NextActor();
