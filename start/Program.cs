@@ -24,6 +24,8 @@ static class Program
         RenreliaPlugin.Platform.S.DeviceMemberNo = member >= 0 ? long.Parse(args[member + 1]) : 4100000101L;
         GameServer.Server server = GameServer.Server.Start();
         RenreliaPlugin.Platform.S.ServerAddressOverrides["GAMESVR"] = server.Address;
+        // The asset server stand-in serves the pictures: the notices' and the members' (the platform's MFS).
+        RenreliaPlugin.Platform.S.ServerAddressOverrides["MFS"] = server.State.AssetAddress = AssetServer.Server.Start().Address;
         Console.WriteLine("game server stand-in on " + server.Address);
         // A sample named (a component class, e.g. SampleScript): its scene instead of the game's.
         string sample = Array.Find(args, a => !a.StartsWith("--") && (member < 0 || a != args[member + 1]));

@@ -1,19 +1,69 @@
 // Stand-in for the asset download server: a local folder that AssetManager reaches through file://
 // (its download_root setting). It holds ab_ver.json (version per bundle category), checksum.json
 // (MD5 per bundle) and asset_bundles/<name>: a zip of one entry, a 512-byte header and a plain
-// bundle, with nothing hidden (no password, no encryption, plain names).
+// bundle, with nothing hidden (no password, no encryption, plain names). Its pictures (the
+// notices', the members' profile pictures) over HTTP on 127.0.0.1: the art is missing, so a .png
+// path answers a blank placeholder image.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
+using System.Net;
+using System.Net.Sockets;
 using System.Security.Cryptography;
 using System.Text;
 using System.Text.Json;
+using System.Threading.Tasks;
 
 namespace AssetServer
 {
-    public static class Server
+    public sealed class Server : IDisposable
     {
+        /// <summary>A blank (transparent) 1x1 PNG.</summary>
+        static readonly byte[] blank = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAAC0lEQVR4nGNgAAIAAAUAAXpeqz8AAAAASUVORK5CYII=");
+        readonly HttpListener listener = new HttpListener();
+
+        public int Port { get; private set; }
+        /// <summary>host:port, as the server address settings take it.</summary>
+        public string Address { get { return "127.0.0.1:" + Port; } }
+
+        /// <summary>Starts serving the pictures on 127.0.0.1 at a free port.</summary>
+        public static Server Start() { return new Server(); }
+
+        Server()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            Port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            listener.Prefixes.Add("http://127.0.0.1:" + Port + "/");
+            listener.Start();
+            Task.Run(Loop);
+        }
+
+        async Task Loop()
+        {
+            while (listener.IsListening)
+            {
+                HttpListenerContext ctx;
+                try { ctx = await listener.GetContextAsync(); }
+                catch (Exception) { return; }
+                try { Answer(ctx); }
+                catch (Exception) { }
+            }
+        }
+
+        static void Answer(HttpListenerContext ctx)
+        {
+            bool picture = ctx.Request.Url.AbsolutePath.EndsWith(".png");
+            ctx.Response.StatusCode = picture ? 200 : 404;
+            ctx.Response.ContentType = "image/png";
+            if (picture) ctx.Response.OutputStream.Write(blank);
+            ctx.Response.Close();
+        }
+
+        public void Dispose() { listener.Close(); }
+
         /// <summary>
         /// The bundle file names of a category: name_android.dlu_0, or _0 to _9 when it is divided
         /// into hash buckets.

@@ -13,9 +13,12 @@ namespace GameServer
         /// <summary>The seed's social rules, copied once: guilds and messages change as requests come.</summary>
         JsonObject Social { get { return social ??= s.Rules["social"].DeepClone().AsObject(); } }
 
+        /// <summary>The notices, each image's path (the seed's) on the asset server.</summary>
         public JsonObject get_notice_list_req(Call c)
         {
-            return new JsonObject { ["notice_list"] = Social["notices"].DeepClone() };
+            JsonArray list = Social["notices"].DeepClone().AsArray();
+            foreach (JsonNode n in list) n["subject_url"] = "http://" + s.AssetAddress + "/" + (string)n["subject_url"];
+            return new JsonObject { ["notice_list"] = list };
         }
 
         // ---- friends ----
@@ -266,7 +269,7 @@ namespace GameServer
                 msg["read_state"] = 2;
             }
             else if ((int)msg["read_state"] == 0) msg["read_state"] = 1;
-            return new JsonObject { ["message"] = msg.DeepClone(), ["_user_game"] = me.UserGame() };
+            return MessageAnswer(me, msg);
         }
 
         /// <summary>A message is deleted; a present must be received first.</summary>
@@ -315,7 +318,16 @@ namespace GameServer
                 }
             }
             msg["read_state"] = 2;
-            return new JsonObject { ["message"] = msg.DeepClone(), ["_user_game"] = me.UserGame() };
+            return MessageAnswer(me, msg);
+        }
+
+        /// <summary>The message with its new state, the user's totals and the bag a present or a sale filled.</summary>
+        JsonObject MessageAnswer(Account me, JsonObject msg)
+        {
+            JsonObject answer = Items(me.FindPc(me.LastPlayedPc));
+            answer["message"] = msg.DeepClone();
+            answer["_user_game"] = me.UserGame();
+            return answer;
         }
 
         // ---- the new user's login event ----

@@ -21,6 +21,8 @@ namespace GameServer
         /// <summary>Server time runs with this machine's clock from the offset.</summary>
         public TimeSpan ClockOffset = TimeSpan.Zero;
         public DateTime Now { get { return DateTime.UtcNow + ClockOffset; } }
+        /// <summary>The asset server's host:port (the host sets it), where the notices' images are.</summary>
+        public string AssetAddress = "";
         int nextUserUid = 1;
         int nextItemUid = 1;
 

@@ -259,7 +259,7 @@ namespace RenreliaPlugin
 
         public int renreliaLncGetMaxRankingSize() { return S.ServiceProperties.GetProperty("maxRankingSize").GetInt32(); }
 
-        static string Lookup(string table, string key)
+        internal static string Lookup(string table, string key)
         {
             if (S.ServerAddressOverrides.TryGetValue(key, out string over)) return over;
             return S.ServiceProperties.GetProperty(table).TryGetProperty(key ?? "", out JsonElement v) ? v.GetString() : "";

@@ -46,7 +46,9 @@ namespace RenreliaPlugin
             m.Gender = e.GetProperty("gender").GetInt32();
             m.Age = e.GetProperty("age").GetInt32();
             m.TodayWords = e.GetProperty("todayWords").GetString();
-            m.ProfileImageUrl = e.GetProperty("imageUrl").GetString();
+            // The seed's picture is a path on the platform's media file server (MFS).
+            string image = e.GetProperty("imageUrl").GetString();
+            m.ProfileImageUrl = image.Length == 0 ? "" : "http://" + RenreliaUnityServiceProperty.Lookup("serverAddresses", "MFS") + "/" + image;
             m.LastLoginDate = Date(e.GetProperty("lastLogin").GetString());
             m.Online = e.GetProperty("online").GetBoolean();
             m.ExposeOnline = e.GetProperty("exposeOnline").GetBoolean();

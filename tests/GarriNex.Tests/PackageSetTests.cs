@@ -48,7 +48,9 @@ namespace GarriNex.Tests
         public void APackageOfTheSetIsRefusedUnpaid()
         {
             UI_Popup_PackageSet set = UI_Popup_PackageSet.instance;
-            Assert.Equal(MultiLangTable.GetString("SHOP_SET_POTION_MAIN"), set.packages[0].txt_name.text);
+            // Its name, and the store's price once the store answers, the cash shop never opened.
+            Assert.Equal("물약 패키지", set.packages[0].txt_name.text);
+            Assert.True(Ui.Until(() => set.packages[0].txt_price.text == "3,300"));
             int potions = Held(3002);
             Buy(set.packages[0], "POPUP_PURCHASE_FAILED");
             Assert.Equal((1000, potions), (me.Gold, Held(3002)));

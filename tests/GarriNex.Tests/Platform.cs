@@ -33,6 +33,14 @@ namespace GarriNex.Tests
             new GameObject("GameAnalyticsUnityPlugin").AddComponent<Toast.Analytics.GameAnalyticsUnityPluginController>();
         }
 
+        static readonly AssetServer.Server assets = AssetServer.Server.Start();
+
+        /// <summary>The pictures on the asset server stand-in, as the start points them: the members' (the platform's MFS) and the game server's notices'.</summary>
+        public static void ServeAssets(GameServer.Server server)
+        {
+            Platform.S.ServerAddressOverrides["MFS"] = server.State.AssetAddress = assets.Address;
+        }
+
         /// <summary>Signs in (auto login as the device's member) and waits for the answer.</summary>
         public static long Login()
         {

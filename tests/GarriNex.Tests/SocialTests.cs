@@ -22,6 +22,7 @@ namespace GarriNex.Tests
             TelteLor.InputModule.layer = 0;
             server = GameServer.Server.Start();
             Platform.S.ServerAddressOverrides["GAMESVR"] = server.Address;
+            Sdk.ServeAssets(server);
         }
 
         /// <summary>Boots as the platform member (the seed's guild leader Areum by default) into the town.</summary>
@@ -50,7 +51,7 @@ namespace GarriNex.Tests
             Tap(notice.btn_close);
             Assert.True(Ui.Until(() => !notice.gameObject.activeSelf));
 
-            string key = EncryptUtils.EncryptMD5("notice/event_1.png");
+            string key = EncryptUtils.EncryptMD5("http://" + server.State.AssetAddress + "/notice/event_1.png");
             Tap(UI_MenuShortCut.instance.btn_notice);
             Engine.Step(30);
             Assert.False(notice.gameObject.activeSelf);
@@ -143,8 +144,8 @@ namespace GarriNex.Tests
             GameServer.Account me = server.State.Accounts["4100000101:android"];
             Tap(UI_MenuShortCut.instance.btn_shop);
             UI_PremiumShop shop = UI_PremiumShop.instance;
-            // The categories are the products' own (1: gems, 3: packages); a tap on one lists its products.
-            Assert.Equal(new[] { 1, 3 }, shop.category_board.items.Select(i => ((UI_CashShopCategorySlot)i).category_index));
+            // The categories are the products' own (10: gems, 30: packages), each with its title; a tap on one lists its products.
+            Assert.Equal(new[] { "보석", "패키지" }, shop.category_board.items.Select(i => ((UI_CashShopCategorySlot)i).category_name.text));
             Tap(shop.category_board.items[1].col);
             UI_CashShopItemPackage package = (UI_CashShopItemPackage)shop.product_board.items[0];
             Assert.Equal(MultiLangTable.GetString("SHOP_PACKAGE_MAIN"), package.txt_name.text);
@@ -267,10 +268,14 @@ namespace GarriNex.Tests
         }
     
         [Fact]
-        public void ASaleOfferOfTheMailIsBoughtOnceForItsPrice()
+        public void ASaleOfferIsBoughtOnceForItsPriceAndItsItemsLikeAPresentsReachTheBag()
         {
             BootAs();
             GameServer.Account me = server.State.Accounts["4100000101:android"];
+            A.atb bag = A.ahb.kxx().sws().svf().tgo();
+            int potions = bag.tfh(3002);
+            Assert.Equal("ok", Run(r => UserSession.instance.RequestMessageOpen(3, r)).GetString("result"));
+            Assert.Equal(potions + 3, bag.tfh(3002));
             Tap(UI_MenuShortCut.instance.btn_mail);
             Func<UI_Message_Item> sale = () => UI_Message.instance.GetComponentsInChildren<UI_Message_Item>().FirstOrDefault(i => i.msg != null && i.msg.message_id == 4);
             Assert.True(Ui.Until(() => sale() != null));
@@ -286,7 +291,7 @@ namespace GarriNex.Tests
             Tap(msg.btn_buy);
             Tap(UI_Popup_BuyItem.instance.btn_ok);
             Assert.True(Ui.Until(() => msg.txt_sold_out.gameObject.activeSelf));
-            Assert.Equal((cash - 50, 3000), (me.Cash, me.Gold));
+            Assert.Equal((cash - 50, 3000, potions + 5), (me.Cash, me.Gold, bag.tfh(3002)));
             Assert.False(msg.btn_buy.enabled);
             Assert.Equal("sold out", Run(r => UserSession.instance.RequestBuyCallSales(4, r)).GetString("result"));
             Assert.Equal(cash - 50, me.Cash);

@@ -48,7 +48,7 @@ namespace GarriNex
 
 		/// <summary>
 		/// Opens a message (open_message_req): a letter is read, a present's reward received
-		/// (its totals come back in _user_game); the message comes back with its new state.
+		/// (its totals come back in _user_game, its items in the bag); the message comes back with its new state.
 		/// </summary>
 		public IEnumerator RequestMessageOpen(long message_id, JsonDic result)
 		{
@@ -59,6 +59,7 @@ namespace GarriNex
 			{
 				A.agv user = A.ahb.kxx().sws();
 				user.kcr(result.GetDic("_user_game"));
+				user.svf().ParseItems(result.GetArray("equip_slots"), result.GetArray("items"));
 				user.message_db.Update(result.GetDic("message"));
 			}
 		}
@@ -78,8 +79,8 @@ namespace GarriNex
 		}
 
 		/// <summary>
-		/// Buys a sale offer's package (buy_call_sales_req): its price paid, its products given,
-		/// the message sold.
+		/// Buys a sale offer's package (buy_call_sales_req): its price paid, its products given
+		/// (the items into the bag), the message sold.
 		/// </summary>
 		public IEnumerator RequestBuyCallSales(long message_id, JsonDic result)
 		{
@@ -90,6 +91,7 @@ namespace GarriNex
 			{
 				A.agv user = A.ahb.kxx().sws();
 				user.kcr(result.GetDic("_user_game"));
+				user.svf().ParseItems(result.GetArray("equip_slots"), result.GetArray("items"));
 				user.message_db.Update(result.GetDic("message"));
 			}
 		}

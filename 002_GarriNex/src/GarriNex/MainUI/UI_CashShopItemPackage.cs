@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 using TelteLor.UI;
 using GarriNex.SandBox;
@@ -24,18 +25,25 @@ namespace GarriNex.MainUI
 			RefShopProductGroup.RefShopProductGroup_Record group = RefShopProductGroup.GetInstance().Get(record.product_group_id);
 			txt_name.SetText(MultiLangTable.GetString(group.title_script_main));
 			txt_count.SetText(string.Format("x{0}", record.count.ToString("N0")));
-			double price;
-			if (UI_PremiumShop.instance.prices.TryGetValue(record.resource, out price))
-			{
-				txt_price.SetText(price.ToString("N0"));
-			}
-			else
-			{
-				txt_price.SetText(" - ");
-			}
+			StartCoroutine(SetupPrice(record.resource));
 			btn_buy.SetCallback(gameObject, "OnBtnBuy");
 			btn_buy.gameObject.SetActive(true);
 			SetupPackageSlots(record.product_ref_id);
+		}
+
+		/// <summary>
+		/// The store's price of the product once the shop has loaded the store's prices; " - " until
+		/// then, and for a product the store doesn't sell.
+		/// </summary>
+		IEnumerator SetupPrice(string resource)
+		{
+			txt_price.SetText(" - ");
+			yield return UI_PremiumShop.instance.Check_n_Update_RENRELIA_PriceInfo();
+			double price;
+			if (UI_PremiumShop.instance.prices.TryGetValue(resource, out price))
+			{
+				txt_price.SetText(price.ToString("N0"));
+			}
 		}
 
 		/// <summary>

@@ -98,14 +98,14 @@ namespace GarriNex.MainUI
 		/// </summary>
 		public enum Category_Type
 		{
-			Ruby = 1,		// 보석 (캐시)
-			Gold = 2,
-			Package = 3,
-			Event = 4,
+			Ruby = 10,		// 보석 (캐시)
+			Gold = 20,
+			Package = 30,
+			Event = 100,
 		}
 
 		/// <summary>
-		/// A category's icon, name and description keys, by the category's number (1 to 4).
+		/// A category's icon, name and description keys, by the category slot's number (1 to 4 for 10, 20, 30, 100).
 		/// </summary>
 		public Texture[] category_texture;
 		// 재화 아이콘: 골드, 다이아몬드, 루비
