@@ -64,6 +64,9 @@ namespace GarriNex.Tests
         public void BothPackagesPaidGiveTheirItemsAndTheBonusIsClaimedOnce()
         {
             UI_Popup_PackageSet set = UI_Popup_PackageSet.instance;
+            // Its name, and the store's price once the store answers, the cash shop never opened.
+            Assert.Equal("물약 패키지", set.packages[0].txt_name.text);
+            Assert.True(Ui.Until(() => set.packages[0].txt_price.text == "3,300"));
             int potions = Held(3002), stones = Held(5001), summons = Held(5002);
             Platform.S.PurchasesSucceed = true;
             Buy(set.packages[0], "POPUP_PURCHASE_COMPLETE");
