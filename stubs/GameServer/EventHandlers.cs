@@ -70,7 +70,7 @@ namespace GameServer
 
         /// <summary>
         /// The reward of the achievement's current step, once its trophies reach the step's goal
-        /// (reward_type 10 cash, 30 gold, 90 a guardian, else the item reward_param1 of count
+        /// (reward_type 10 gold, 30 cash, 90 a guardian, else the item reward_param1 of count
         /// reward_param2); the achievement moves to its next step.
         /// </summary>
         public JsonObject get_stage_achievement_reward_req(Call c)
@@ -86,8 +86,8 @@ namespace GameServer
             int type = (int)step["reward_type"], param1 = (int)step["reward_param1"];
             switch (type)
             {
-                case 10: me.Cash += param1; break;
-                case 30: me.Gold += param1; break;
+                case 10: me.Gold += param1; break;
+                case 30: me.Cash += param1; break;
                 case 90: me.Guardians.Add(new JsonObject { ["guardian_uid"] = me.NewGuardianUid(), ["ref_id"] = param1, ["level"] = 1, ["enchant"] = 0 }); break;
                 default: Pay(me, 50, param1, (int?)step["reward_param2"] ?? 1, items); break;
             }

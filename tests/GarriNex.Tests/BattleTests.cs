@@ -64,12 +64,12 @@ namespace GarriNex.Tests
         static void OpenFirstStage()
         {
             UI_Stage_Normal.instance.Show(false);
-            UI_Stage_Normal.instance.SetShowMap(110100, 1);
+            UI_Stage_Normal.instance.SetShowMap(100100, 1);
             Tap(UI_Stage_Normal.instance.btn_stages[0]);
         }
 
         [Fact]
-        public void WithAutoSelectOnTheBattleIsFoughtWithoutATap()
+        public void WithAutoSelectOnTheFirstStageIsWonWithoutATapAndCountsForItsSeasonsFloor()
         {
             Net.Boot(server, 4100000101L);
             Assert.True(Ui.Until(() => MainControl.instance != null));
@@ -79,6 +79,9 @@ namespace GarriNex.Tests
             Tap(UI_SelectBattleEnv.instance.btn_auto_select);
             Assert.True(Ui.Until(() => UI_BattleResult.IsCreated() && UI_BattleResult.instance.gameObject.activeInHierarchy, 120000));
             Assert.Equal(1, PlayerPrefs.GetInt("battle_auto"));
+            // Stage 1-1 of season 100100: the ad tracker's StageClear and the floor's conquer step.
+            Assert.Contains(AdXTracking.Events, e => e.Event == "StageClear_1_1" && e.Data == "1001101");
+            Assert.True(Ui.Until(() => GarriNex.GameLogic.ConquerManager.Instance.GetConquerStep(100100, 1) == 1));
         }
 
         [Fact]

@@ -232,17 +232,17 @@ namespace GarriNex.Tests
         [Fact]
         public void MapsAndGameTextAnswerByRefIdAndLogUnknownIds()
         {
-            RefMap.RefMap_Record map = RefMap.GetInstance().GetMap(1101012);
+            RefMap.RefMap_Record map = RefMap.GetInstance().GetMap(1001102);
             Assert.Equal("map_forest_02", map.res_obj);
             Assert.Equal(RefMap.RefMap_Record.MAP_KIND_STONE, map.ribMapKind);
-            Assert.Equal("S110100.A1.stg02", string.Format("S{0:000000}.A{1:0}.stg{2:00}", map.season_id, map.floor, map.stage));
+            Assert.Equal("S100100.A1.stg02", string.Format("S{0:000000}.A{1:0}.stg{2:00}", map.season_id, map.floor, map.stage));
             Assert.Null(RefMap.GetInstance().GetMap(9));
             Assert.Contains("can't find ref map : 9", errors);
 
-            Assert.Equal("고블린 숲", RefGameText.GetName(map.season_id));
-            Assert.Equal("icon_season_110100", RefGameText.GetName(map.season_id + 1));
+            Assert.Equal("1시즌", RefGameText.GetName(map.season_id));
+            Assert.Equal("icon_season_100100", RefGameText.GetName(map.season_id + 1));
             Assert.Equal("보스 고블린 왕 레벨 5", RefGameText.GetDesc(map.ref_id, "고블린 왕", 5));
-            Assert.Equal("고블린이 길을 막고 있다.", RefGameText.GetDesc(1101011));
+            Assert.Equal("고블린이 길을 막고 있다.", RefGameText.GetDesc(1001101));
             Assert.Equal("9", RefGameText.GetName(9));
             Assert.Contains("can't find game text : 9", errors);
         }
@@ -324,14 +324,14 @@ namespace GarriNex.Tests
             Assert.Equal(new object[] { 77, 2, "부길드장", 511 }, new object[] { gp.GuildUid, gp.Grade, gp.Name, gp.Permission });
             Assert.Equal(0, gp.revision);
 
-            JsonDic mission = (JsonDic)Json.Deserialize("{\"slot_index\": 40000, \"mission_type\": 21, \"map_ref_id\": 1101012, \"target_ref_id\": 500002," +
+            JsonDic mission = (JsonDic)Json.Deserialize("{\"slot_index\": 40000, \"mission_type\": 21, \"map_ref_id\": 1001102, \"target_ref_id\": 500002," +
                 " \"current_count\": 3, \"goal_count\": 5, \"accepted\": 257, \"recieved_reward\": 0, \"reward_type\": 1, \"reward_ref_id\": 0, \"reward_value\": 300}");
             SubQuestMission sqm = new SubQuestMission();
             sqm.Parse(mission);
             sqm.Parse(mission);
             Assert.Equal((short)-25536, sqm.slot_index);
             Assert.Equal((byte)1, sqm.accepted);
-            Assert.Equal(1101012, sqm.map_ref_id);
+            Assert.Equal(1001102, sqm.map_ref_id);
             Assert.Equal(2, sqm.revision);
             SubMissionQuest as_mission = sqm;
             Assert.Equal(300, as_mission.reward_value);

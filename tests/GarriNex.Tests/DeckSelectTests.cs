@@ -33,10 +33,10 @@ namespace GarriNex.Tests
         [Fact]
         public void TheBoardMarksEachGuardianForThePickedSlotAndRefusesOneOverTheCostBudget()
         {
-            // Map 1101012's deck budget is 4; the deck holds guardian 1 (kind 8001, cost 2); 2 is
+            // Map 1001102's deck budget is 4; the deck holds guardian 1 (kind 8001, cost 2); 2 is
             // of the same kind, 3 costs 3.
             UI_Stage_Deck_Select pick = UI_Stage_Deck_Select.instance;
-            pick.Show(RefMap.GetInstance().GetMap(1101012), A.OfflineGameMode.Normal);
+            pick.Show(RefMap.GetInstance().GetMap(1001102), A.OfflineGameMode.Normal);
             Engine.Step(2);
             UI_SelectDeck_Item[] items = pick.guardian_board.items.Cast<UI_SelectDeck_Item>().ToArray();
             Func<long, UI_SelectDeck_Item> g = uid => items.First(i => i.GetGuardian().guardian_uid == uid);
@@ -60,9 +60,9 @@ namespace GarriNex.Tests
         [Fact]
         public void TheTeamPickShowsTheMapsBattleGroupsWithTheBossFirstAndItsRageSkillTold()
         {
-            // Map 1101011: group 10011 (2001, 2002) at level 1, 10012 (2002) at 2; its boss 500001 is no monster of the table.
+            // Map 1001101: group 10011 (2001, 2002) at level 1, 10012 (2002) at 2; its boss 500001 is no monster of the table.
             UI_Stage_Deck_Select pick = UI_Stage_Deck_Select.instance;
-            pick.Show(RefMap.GetInstance().GetMap(1101011), A.OfflineGameMode.Normal);
+            pick.Show(RefMap.GetInstance().GetMap(1001101), A.OfflineGameMode.Normal);
             Engine.Step(2);
             Func<string> strip = () => string.Join(" ", pick.monster_deck.items.Cast<UI_Stage_FieldMonsterDeck_Item>().Select(i => i.MonsterRef.ref_id + ":" + i.MonsterLevel));
             Assert.Equal("2001:1 2002:1 2002:2", strip());
@@ -91,7 +91,7 @@ namespace GarriNex.Tests
         {
             // The user's friends: Bora, whose leader is her guardian 800002, and Dami, who has no guardian.
             UI_Stage_Deck_Select pick = UI_Stage_Deck_Select.instance;
-            pick.Show(RefMap.GetInstance().GetMap(1101011), A.OfflineGameMode.Normal);
+            pick.Show(RefMap.GetInstance().GetMap(1001101), A.OfflineGameMode.Normal);
             Assert.True(Ui.Until(() => pick.friend_board.items != null && pick.friend_board.items.Length > 0));
             UI_SelectDeck_Item bora = (UI_SelectDeck_Item)Assert.Single(pick.friend_board.items);
             Assert.Equal(800002, bora.GetGuardian().ref_id);

@@ -82,22 +82,28 @@ namespace GarriNex.Tests
         [Fact]
         public void TheFloorsAchievementStripTakesTheDueStepsRewardOnceItsTrophiesReachItsGoal()
         {
-            server.State.Accounts["4100000101:android"].Trophies[1101011] = 3;
+            server.State.Accounts["4100000101:android"].Trophies[1001101] = 4;
             Net.Boot(server, 4100000101L);
             Assert.True(Ui.Until(() => MainControl.instance != null));
-            long gold = A.ahb.kxx().sws().kbv();
+            A.agv me = A.ahb.kxx().sws();
+            int gold = me.kbv();
+            long cash = me.cash;
             UI_Stage_Normal.instance.Show(false);
             UI_Stage_Achievement strip = UI_Stage_Normal.instance.ui_achievement;
-            Assert.Equal("3/6", strip.txt_acc_count.text);
-            // The first step (2 trophies) is due: its tap takes its reward and the strip moves on.
+            Assert.Equal("4/6", strip.txt_acc_count.text);
+            // The first step (2 trophies, reward type 10) is due: its tap pays its gold and the strip moves on.
             Tap(strip.slots[0].btn);
-            Assert.True(Ui.Until(() => A.ahb.kxx().sws().method_71().method_8(400001).sec_int_1 == 2));
-            Assert.Equal(gold + 500, A.ahb.kxx().sws().kbv());
+            Assert.True(Ui.Until(() => me.method_71().method_8(400001).sec_int_1 == 2));
+            Assert.Equal((gold + 500, cash), (me.kbv(), me.cash));
             Assert.True(Ui.Until(() => strip.slots[0].complete_check.gameObject.activeSelf));
-            // The next step wants 4 trophies: the server refuses it, the step stays.
-            A.ahb.kxx().StartCoroutine(UI_Stage_Normal.instance._RewardAchievementProcess(SandBox.RefAchievement.GetInstance().GetRefData(400001, 2)));
+            // The second (4 trophies, type 30) pays its cash.
+            Tap(strip.slots[1].btn);
+            Assert.True(Ui.Until(() => me.method_71().method_8(400001).sec_int_1 == 3));
+            Assert.Equal((gold + 500, cash + 20), (me.kbv(), me.cash));
+            // The last wants 6 trophies: the server refuses it, the step stays.
+            A.ahb.kxx().StartCoroutine(UI_Stage_Normal.instance._RewardAchievementProcess(SandBox.RefAchievement.GetInstance().GetRefData(400001, 3)));
             Assert.True(Ui.Until(() => Popup.UI_Popup.instance != null && Popup.UI_Popup.instance.gameObject.activeInHierarchy));
-            Assert.Equal(2, A.ahb.kxx().sws().method_71().method_8(400001).sec_int_1);
+            Assert.Equal(3, me.method_71().method_8(400001).sec_int_1);
         }
 
         [Fact]

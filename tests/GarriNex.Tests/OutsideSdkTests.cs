@@ -40,11 +40,11 @@ namespace GarriNex.Tests
             Assert.Equal("YOUR_ADX_APP_KEY", open.AppKey);
 
             ADX_Control.instance.WriteEvent_HeroSelect();
-            ADX_Control.instance.WriteEvent_StageClear(new RefMap.RefMap_Record { ref_id = 1001013, season_id = 100100, floor = 1, stage = 3, map_type = 1 });
-            ADX_Control.instance.WriteEvent_StageClear(new RefMap.RefMap_Record { ref_id = 1002013, season_id = 100100, floor = 2, stage = 3, map_type = 1 });
-            ADX_Control.instance.WriteEvent_StageClear(new RefMap.RefMap_Record { ref_id = 1102010, season_id = 110100, floor = 2, stage = 10, map_type = 2 });
+            ADX_Control.instance.WriteEvent_StageClear(new RefMap.RefMap_Record { ref_id = 1001103, season_id = 100100, floor = 1, stage = 3, map_type = 1 });
+            ADX_Control.instance.WriteEvent_StageClear(new RefMap.RefMap_Record { ref_id = 1001203, season_id = 100100, floor = 2, stage = 3, map_type = 1 });
+            ADX_Control.instance.WriteEvent_StageClear(new RefMap.RefMap_Record { ref_id = 1002210, season_id = 100200, floor = 2, stage = 10, map_type = 2 });
             Assert.Equal(new[] { "Launch", "HeroSelect", "StageClear_1_3", "StageClear_2_10" }, AdXTracking.Events.Select(r => r.Event));
-            Assert.Equal("1001013", AdXTracking.Events[2].Data);
+            Assert.Equal("1001103", AdXTracking.Events[2].Data);
         }
 
         [Fact]
@@ -67,9 +67,9 @@ namespace GarriNex.Tests
         {
             GarriNex.SandBox.RefData.GetInstance().LoadAll();
             // The second normal stage won (a trophy), the first not: the furthest cleared counts.
-            A.ahb.kxx().sws().sui().rrq(1101012, 1);
+            A.ahb.kxx().sws().sui().rrq(1001102, 1);
             Assert.Equal(2, GarriNex.GameLogic.UserInfoManager.GetInstance().GetUserInfo().GetStageInfo().GetMaxStageNo());
-            Assert.Equal(1, GarriNex.GameLogic.ConquerManager.Instance.GetConquerStep(110100, 1));
+            Assert.Equal(1, GarriNex.GameLogic.ConquerManager.Instance.GetConquerStep(100100, 1));
             A.ahb.kxx().StartCoroutine(GoogleGame_Achievements._Process_Achievements());
             Engine.Step(200);
             Assert.Equal(2, GooglePlayGames.Achievements[Stage10].CurrentSteps);

@@ -240,6 +240,31 @@ namespace GarriNex.Tests
             Tap(control.btn);
             Assert.True(Ui.Until(() => ahb.kxx().sws().kbv() == gold + 50));
         }
+
+        [Fact]
+        public void ANormalStagesMissionGoesToTheStageMapOnItsFloorWithTheFloorsTrophyStrip()
+        {
+            Assert.True(Ui.Until(() => GarriNex.MainUI.MainControl.instance != null));
+            Engine.Step(2);
+            // The third mission, on stage 1-1: accepted, then its button goes to its map.
+            Action go = () =>
+            {
+                Tap(GarriNex.MainUI.UI_MenuShortCut.instance.btn_sub_quest);
+                Tap(GarriNex.MainUI.UI_SubQuest.instance.tabs[1]);
+                Tap(GarriNex.MainUI.UI_SubQuest.instance.sub_quest_slot[2]);
+                Tap(GarriNex.MainUI.UI_Quest.instance.control.btn);
+            };
+            go();
+            Net.Wait(() => ahb.kxx().sws().sus().slot[3].accepted == 1);
+            Assert.True(Ui.Until(() => TelteLor.InputModule.layer == 0));
+            go();
+            // Season 100100's first floor, with achievement 400001's strip.
+            GarriNex.MainUI.UI_Stage_Normal map = GarriNex.MainUI.UI_Stage_Normal.instance;
+            Assert.True(Ui.Until(() => map.gameObject.activeSelf));
+            Assert.Equal((false, "1시즌", "1-1"), (map.IsEventMode(), map.txt_title.text, map.txt_stages[0].text));
+            Assert.True(map.ui_achievement.gameObject.activeSelf);
+            Assert.Equal("0/6", map.ui_achievement.txt_acc_count.text);
+        }
     }
 }
 
@@ -311,7 +336,7 @@ namespace GarriNex.Tests
                 Net.Wait(() => pc.GetRemainSkillPoint() == point);
                 Engine.Step(2);
             }
-            Assert.Equal(2, book.skill.FindSkillSlot(100002).GetSkillActive().GetLevel());
+            Assert.Equal(4, book.skill.FindSkillSlot(100002).GetSkillActive().GetLevel());
             Ui.Tap(slot());
             Assert.False(book.skill.desc.btn_add_point.btn_enable);
             Assert.Equal(TelteLor.UI.MultiLangTable.GetString("SKILL_TRAINING_NOT_ENOUGH_POINT_DESC"), book.skill.desc.activate_desc.text);

@@ -266,17 +266,17 @@ namespace GarriNex.Tests
         {
             Login(Areum);
             GarriNex.SandBox.RefData.GetInstance().LoadAll();
-            Assert.Equal("ok", Run(r => client.kyh(1101011, 0, "", "", 0, r)).GetString("result"));
+            Assert.Equal("ok", Run(r => client.kyh(1001101, 0, "", "", 0, r)).GetString("result"));
             Assert.Equal(15, Me.svf().energy);
-            Assert.Equal(1101011, Me.kcs().jnn.ref_id);
+            Assert.Equal(1001101, Me.kcs().jnn.ref_id);
             Assert.Equal("battle not started", Run(r => client.kzo(7, 0, r)).GetString("result"));
-            Assert.Equal("ok", Run(r => client.kyi(1101011, 0, "", "", 0, r)).GetString("result"));
+            Assert.Equal("ok", Run(r => client.kyi(1001101, 0, "", "", 0, r)).GetString("result"));
             Assert.Equal("ok", Run(r => client.kzo(7, 0, r)).GetString("result"));
             Assert.Equal(1120, Me.kbv());
             Assert.Equal((100L, (short)6), (Me.svf().qzc(), Me.svf().qza()));
             Assert.Equal(120L, Me.battle_result["gold_gained"]);
-            Assert.Equal(2, Account(Areum).Trophies[1101011]);
-            Assert.Equal(2, Me.sui().rrp(1101011).rrx);
+            Assert.Equal(2, Account(Areum).Trophies[1001101]);
+            Assert.Equal(2, Me.sui().rrp(1001101).rrx);
         }
 
         [Fact]
@@ -286,10 +286,10 @@ namespace GarriNex.Tests
             GarriNex.SandBox.RefData.GetInstance().LoadAll();
             Account(Areum).Pcs[0]["energy"] = 4;
             Account(Areum).Pcs[0].LastEnergyCharged = server.State.Now;
-            Assert.Equal("not enough energy", Run(r => client.kyh(1101011, 0, "", "", 0, r)).GetString("result"));
+            Assert.Equal("not enough energy", Run(r => client.kyh(1001101, 0, "", "", 0, r)).GetString("result"));
             Account(Areum).Pcs[0]["energy"] = 20;
-            Run(r => client.kyh(1101011, 0, "", "", 0, r));
-            Run(r => client.kyi(1101011, 0, "", "", 0, r));
+            Run(r => client.kyh(1001101, 0, "", "", 0, r));
+            Run(r => client.kyi(1001101, 0, "", "", 0, r));
             Assert.Equal("not cleared yet", Run(r => client.kzo(100, 1, r)).GetString("result"));
         }
 
@@ -306,7 +306,7 @@ namespace GarriNex.Tests
             Assert.Equal("ok", Run(r => client.kyk(OfflineGameMode.Raid, 0, "", "", 0, r)).GetString("result"));
             Assert.Equal((OfflineGameMode.Raid, 1401011, 3), (Me.stv().jnk, Me.stv().jnn.ref_id, Me.svf().rp));
             Assert.Equal("ok", Run(r => client.kyl(OfflineGameMode.Raid, 0, "", "", 0, r)).GetString("result"));
-            Run(r => client.kyh(1101011, 0, "", "", 0, r));
+            Run(r => client.kyh(1001101, 0, "", "", 0, r));
             Assert.Null(Me.stv());
         }
 

@@ -4,7 +4,7 @@ namespace GarriNex.SandBox
 {
 	/// <summary>
 	/// The achievements' steps: an achievement's steps from sequence 1 on, each with the count it
-	/// needs (goal_count) and its reward (reward_type: 10 crystals, 30 gold, 90 a guardian, other
+	/// needs (goal_count) and its reward (reward_type: 10 gold, 30 cash, 90 a guardian, other
 	/// types an item reward_param1 of count reward_param2; reward_param1 is the amount else).
 	/// </summary>
 	public class RefAchievement : RefDataTable
