@@ -101,6 +101,25 @@ namespace GarriNex.Tests
         }
 
         [Fact]
+        public void ARankersInfoButtonShowsItsDeckOnTheLobbyAndItsMemberButtonTheMemberView()
+        {
+            BgManager.instance.MoveToTarget(SectionPos.Sky);
+            Engine.Step(30);
+            Tap(BgManager.instance.col_new_challenge);
+            UI_NewChallenge_Ranking ranking = UI_NewChallenge.instance.challenge_ranking;
+            Func<UI_NewChallenge_Ranking_Item> first = () => ranking.GetComponentsInChildren<UI_NewChallenge_Ranking_Item>().FirstOrDefault(i => i.gameObject.activeSelf);
+            Assert.True(Ui.Until(() => first() != null && !ranking.IsUpdatingState()));
+            Tap(first().btn_info);
+            // The old challenge screen stays hidden; its deck panel shows on the lobby.
+            UI_Challenge_DeckInfo deck = UI_Challenge.instance.deck_info;
+            Assert.True(Ui.Until(() => deck.root_guardian_info.gameObject.activeInHierarchy));
+            Assert.Equal("Bora", deck.txt_name.text);
+            Tap(deck.btn_member);
+            Assert.True(deck.member_view.gameObject.activeInHierarchy);
+            Assert.Equal(TelteLor.UI.MultiLangTable.GetString("GUARDIAN_DESC_ICON_LEVEL_MAX_V2", "7 Bora"), deck.member_view.txt_pc_lv_name.text);
+        }
+
+        [Fact]
         public void TheMenusRaidButtonShowsTheRaidsDamageAndEntersTheRaid()
         {
             Tap(UI_MenuShortCut.instance.btn_raid);

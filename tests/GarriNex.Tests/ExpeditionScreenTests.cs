@@ -53,13 +53,13 @@ namespace GarriNex.Tests
             Assert.Equal(2, Region(1).items.Count);
         }
 
-        [Fact]
-        public void AGuardianSentOnAMissionComesBackWithItsRewardAndALevel()
+        /// <summary>The deck's level 3 guardian sent on the first region's mission, finished for cash, and its claim opened.</summary>
+        static UI_Expedition_Claim SendAndClaim(int mission)
         {
             Tap(Region(1).btn_open);
-            Assert.True(Ui.Until(() => Mission(1002) != null && Mission(1002).IsOpened));
+            Assert.True(Ui.Until(() => Mission(mission) != null && Mission(mission).IsOpened));
 
-            Tap(Mission(1002).col);
+            Tap(Mission(mission).col);
             UI_Expedition_Select select = UI_Expedition_Select.instance;
             Assert.True(Ui.Until(() => !select.loading.gameObject.activeSelf));
             UI_Expedition_GuardianSlot slot = select.FindGuardianSlot(GuardianManager.instance.GetGuardian(1));
@@ -68,15 +68,22 @@ namespace GarriNex.Tests
             Tap(GarriNex.Popup.UI_Popup.instance.btn_yes);
             Assert.True(select.bundle.IsRegister(slot.guardian));
             Tap(select.bundle.btn_send);
-            Assert.True(Ui.Until(() => Mission(1002).IsRunning && !select.gameObject.activeSelf));
+            Assert.True(Ui.Until(() => Mission(mission).IsRunning && !select.gameObject.activeSelf));
 
-            Tap(Mission(1002).col);
+            Tap(Mission(mission).col);
             Tap(select.bundle.btn_instant_finish);
-            Assert.True(Ui.Until(() => Mission(1002).UserMission.rwa == (int)A.avw.avx.State.completed && !select.gameObject.activeSelf));
+            Assert.True(Ui.Until(() => Mission(mission).UserMission.rwa == (int)A.avw.avx.State.completed && !select.gameObject.activeSelf));
 
-            Tap(Mission(1002).col);
+            Tap(Mission(mission).col);
             UI_Expedition_Claim claim = UI_Expedition_Claim.instance;
             Assert.True(Ui.Until(() => claim.scale_pivot.gameObject.activeSelf));
+            return claim;
+        }
+
+        [Fact]
+        public void AGuardianSentOnAMissionComesBackWithItsRewardAndALevel()
+        {
+            UI_Expedition_Claim claim = SendAndClaim(1002);
             IDictionary rewards = (IDictionary)typeof(UI_Expedition_Claim).GetField("ready_datas", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(claim);
             Assert.True(rewards.Contains("3:3001:1"));
             Assert.Equal((3, 4), (Level(claim), GuardianManager.instance.GetGuardian(1).kfn()));
@@ -84,6 +91,17 @@ namespace GarriNex.Tests
             Assert.True(Ui.Until(() => claim.btn_accept.gameObject.activeSelf));
             Tap(claim.btn_accept);
             Assert.True(Ui.Until(() => Mission(1002).IsOpened && !claim.gameObject.activeSelf));
+        }
+
+        [Fact]
+        public void AClaimedGoldRewardFliesOnAfterTheClaimClosesAndTheMoneyBarShowsTheServersGold()
+        {
+            UI_Expedition_Claim claim = SendAndClaim(1001);
+            Assert.True(Ui.Until(() => claim.btn_accept.gameObject.activeSelf));
+            Tap(claim.btn_accept);
+            TextLabel coin = UI_MoneyInfo.instance.coin.GetComponent<TextLabel>();
+            Assert.True(Ui.Until(() => !claim.gameObject.activeSelf && coin.text == server.State.Accounts["4100000101:android"].Gold.ToString("N0")));
+            Assert.Equal("1,200", coin.text);
         }
 
         [Fact]

@@ -179,6 +179,19 @@ namespace GarriNex.Tests
         }
 
         [Fact]
+        public void ASummonStonesButtonInTheBagOpensTheGuardianBoxOnItsGuardians()
+        {
+            Tap(UI_MenuShortCut.instance.btn_inven);
+            Engine.Step(20);
+            Select(UI_Inventory.instance, 106);
+            TapDesc(UI_Inventory.instance, UI_ItemGrid_Desc_Button.ButtonType.Summon);
+            UI_GuardianBoxV2 box = UI_GuardianBoxV2.instance;
+            Assert.True(Ui.Until(() => box.gameObject.activeSelf));
+            // The stone's type (30) is no tab: the box lists the guardians, its first tab checked.
+            Assert.Equal((GUARDIAN_INVENTORY_TYPE.Guardian, 2), (box.guardian.list_type, box.tabs[0].board.render_queue_offset));
+        }
+
+        [Fact]
         public void TheMenusShopSellsAProductForItsGoldAndRefusesOneBeyondIt()
         {
             Tap(UI_MenuShortCut.instance.btn_goblin_shop);

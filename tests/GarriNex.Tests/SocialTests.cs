@@ -105,8 +105,10 @@ namespace GarriNex.Tests
             Tap(UI_MenuShortCut.instance.btn_guild);
             Assert.True(Ui.Until(() => UI_GuildSearch.instance.gameObject.activeSelf));
             UI_GuildListBoard board = UI_GuildSearch.instance.page_invited.GetComponent<UI_GuildListBoard>();
-            // The page asks for the user's guild unforced, so it waits for the next polling (5 minutes after the guild screen's load).
-            Assert.True(Engine.RunUntil(() => board.Count == 2, 30000));
+            // Listed at once, not after the guild polling's 5 minutes.
+            float opened = Time.time;
+            Assert.True(Ui.Until(() => board.Count == 2));
+            Assert.True(Time.time - opened < 60);
             Assert.Equal(new[] { "Garri Knights", "Sky Riders" }, board.GetComponentsInChildren<UI_GuildListBoard_Item>().Where(i => i.guild != null).Select(i => i.txt_name.text));
             Assert.False(board.no_list_exist.gameObject.activeSelf);
             Assert.False(UI_Guild.instance.gameObject.activeSelf);
@@ -241,6 +243,9 @@ namespace GarriNex.Tests
             UI_ScrollMessage msg = UI_ScrollMessage.instance;
             Assert.True(Ui.Until(() => msg.gameObject.activeSelf && msg.frame_msg.gameObject.activeSelf));
             Assert.Equal("500", msg.reward_item_count.text);
+            // It opens in the quest pose, without the quest building's list.
+            Assert.Equal(BgManager.Step.Quest, BgManager.instance.GetStep());
+            Assert.Null(GameObject.Find("UI_QuestList"));
             // An unreceived present can't be deleted.
             Assert.False(msg.btn_delete.enabled);
 

@@ -171,6 +171,7 @@ namespace GarriNex.MainUI
 			if (col == col_quest)
 			{
 				Start_Quest();
+				UI_QuestList.instance.gameObject.SetActive(true);
 			}
 			else if (col == col_enchant)
 			{
@@ -237,10 +238,13 @@ namespace GarriNex.MainUI
 			}
 		}
 
+		/// <summary>
+		/// The quest pose on the Square (the message screen opens in it); the quest building adds
+		/// the quest list.
+		/// </summary>
 		public void Start_Quest()
 		{
 			EnterSection(SectionPos.Square, Step.Quest);
-			UI_QuestList.instance.gameObject.SetActive(true);
 		}
 
 		public void End_Quest()
@@ -290,13 +294,14 @@ namespace GarriNex.MainUI
 		}
 
 		/// <summary>
-		/// After the camera reaches the Dock, the guardian step: the guardian box on the tab, the
-		/// guardian selected (0: none).
+		/// After the camera reaches the Dock, the guardian step: the guardian box on the tab of the
+		/// bag's item type (an essence, a recipe's material: the evolution board; else, or 0, the
+		/// guardians), the guardian selected (0: none).
 		/// </summary>
-		public void MoveToGuardianDelay(long guardian_uid, int tab)
+		public void MoveToGuardianDelay(long guardian_uid, int item_type)
 		{
 			MoveToTarget(SectionPos.Dock);
-			StartCoroutine(_AfterMoveToGuardian(guardian_uid, tab));
+			StartCoroutine(_AfterMoveToGuardian(guardian_uid, item_type == (int)A.STOCK_TYPE.STOCK_GUARDIAN_ESSENCE ? UI_GuardianBoxV2.TAB_ISABEL : GUARDIAN_INVENTORY_TYPE.Guardian));
 		}
 
 		IEnumerator _AfterMoveToGuardian(long guardian_uid, int tab)

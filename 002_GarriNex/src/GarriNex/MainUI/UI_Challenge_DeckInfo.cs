@@ -67,6 +67,13 @@ namespace GarriNex.MainUI
 		public void Show( string account_id, string account_type, int pc_uid, ShowType type )
 		{
 			show_type = type;
+			if( type == ShowType.Challenge )
+			{
+				// The old challenge screen that holds the panel stays hidden: the panel shows on the
+				// challenge lobby whose ranking asked for it, at its input layer.
+				transform.SetParent( UI_NewChallenge.instance.transform, false );
+				BaseControl.SetInputLayer( transform, TelteLor.InputModule.layer );
+			}
 			gameObject.SetActive( true );
 			StopAllCoroutines();
 			StartCoroutine( LoadDeck( account_id, account_type, pc_uid ) );

@@ -64,9 +64,11 @@ namespace GarriNex.MainUI
 			yield return loader.LoadSandBoxGuild(GuildData_Loader.JobType.load_guild, true);
 			if (SandBoxUserGuild.guild_uid == 0 || SandBoxUserGuild.join_state != 1)
 			{
-				// No guild: the guilds that invited the user instead.
+				// No guild: the guilds that invited the user instead. Their page asks for the user's
+				// guild unforced (served by the next run of that job): the run forced here serves it.
 				Hide();
 				UI_GuildSearch.instance.Show();
+				loader.LoadSandBoxGuild(GuildData_Loader.JobType.load_userguild, true);
 				yield break;
 			}
 			yield return loader.LoadSandBoxGuild(GuildData_Loader.JobType.load_guild_permission, true);

@@ -26,7 +26,8 @@ namespace GarriNex.MainUI
 			public bool block_scaleing;
 
 			/// <summary>
-			/// A copy of obj_base beside it; null without one.
+			/// A copy of obj_base at its place, under dest_tr's parent (it flies on when the screen it
+			/// comes from closes); null without one.
 			/// </summary>
 			public UI_MoveToObj CreateMoveFader()
 			{
@@ -35,7 +36,7 @@ namespace GarriNex.MainUI
 					return null;
 				}
 				GameObject copy = (GameObject)Object.Instantiate(obj_base.gameObject);
-				copy.transform.SetParent(obj_base.transform.parent, false);
+				copy.transform.SetParent(dest_tr.parent, false);
 				copy.transform.position = obj_base.transform.position;
 				foreach (MeshSprite sprite in copy.GetComponentsInChildren<MeshSprite>(true))
 				{
@@ -50,7 +51,7 @@ namespace GarriNex.MainUI
 			public UI_MoveToObj CreateMoveFaderByCopy(Transform source)
 			{
 				GameObject copy = (GameObject)Object.Instantiate(source.gameObject);
-				copy.transform.SetParent(source.parent, false);
+				copy.transform.SetParent(dest_tr.parent, false);
 				copy.transform.position = source.position;
 				return Setup(copy);
 			}

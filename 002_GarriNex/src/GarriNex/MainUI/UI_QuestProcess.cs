@@ -127,6 +127,7 @@ namespace GarriNex.MainUI
 			if (BgManager.instance != null)
 			{
 				BgManager.instance.Start_Quest();
+				UI_QuestList.instance.gameObject.SetActive(true);
 			}
 		}
 	}
