@@ -11,6 +11,8 @@ namespace GameServer
         public long GuardianPoint;
         /// <summary>The vote event the tokens are for, and the tokens left in it.</summary>
         public int VoteEventRefId, VoteCount;
+        /// <summary>The server, whose accounts share one guardian uid space.</summary>
+        readonly State server;
 
         public JsonObject FindGuardian(long uid)
         {
@@ -30,7 +32,7 @@ namespace GameServer
 
         public long NewGuardianUid()
         {
-            return Guardians.Count == 0 ? 1 : Guardians.Max(x => Num(x["guardian_uid"])) + 1;
+            return server.Accounts.Values.SelectMany(a => a.Guardians).Select(x => Num(x["guardian_uid"])).DefaultIfEmpty(0).Max() + 1;
         }
     }
 }

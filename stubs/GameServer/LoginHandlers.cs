@@ -51,7 +51,9 @@ namespace GameServer
                 ["result"] = result,
                 ["_user"] = new JsonObject { ["account_id"] = me.Id, ["account_type"] = me.Type, ["user_uid"] = me.UserUid, ["nickname"] = me.Nickname },
                 ["_user_game"] = me.UserGame(),
-                ["_user_boost"] = me.Boosts.DeepClone()
+                ["_user_boost"] = me.Boosts.DeepClone(),
+                ["mercenary"] = Sponsor(me),
+                ["game_config"] = s.Rules["pvp"]["game_config"].DeepClone()
             };
         }
 

@@ -66,8 +66,14 @@ namespace GameServer
                 ["server_time"] = State.Time(s.Now),
                 ["opponents"] = me.MercenaryBucket.DeepClone(),
                 ["map_ref_id"] = s.Rules["pvp"]["map_ref_id"].DeepClone(),
-                ["mercenary"] = new JsonObject { ["npcid"] = (int)rule["sponsor_npc"], ["level"] = me.MercenaryBucket.Count(o => (int)o["is_victory"] != 0) }
+                ["mercenary"] = Sponsor(me)
             };
+        }
+
+        /// <summary>The user's sponsor (User_Mercenary): the seed's sponsor npc, its level the rivals of the bucket beaten.</summary>
+        JsonObject Sponsor(Account me)
+        {
+            return new JsonObject { ["npcid"] = (int)s.Rules["mercenary"]["sponsor_npc"], ["level"] = me.MercenaryBucket.Count(o => (int)o["is_victory"] != 0) };
         }
 
         /// <summary>The character as the client unpacks it: its records as JSON, zlib, base64.</summary>
@@ -194,7 +200,7 @@ namespace GameServer
                 ["gold"] = me.Gold,
                 ["cash"] = me.Cash,
                 ["opponents"] = me.MercenaryBucket.DeepClone(),
-                ["mercenary"] = new JsonObject { ["npcid"] = (int)s.Rules["mercenary"]["sponsor_npc"], ["level"] = me.MercenaryBucket.Count(o => (int)o["is_victory"] != 0) }
+                ["mercenary"] = Sponsor(me)
             };
         }
 
@@ -215,16 +221,16 @@ namespace GameServer
             return new JsonObject { ["rank_info"] = new JsonObject { ["page"] = page, ["total_user_count"] = ranking.Count, ["list"] = list } };
         }
 
-        /// <summary>The first attack changes sides for the game_config's cost, paid in cash.</summary>
+        /// <summary>The first attack changes sides for the game_config's cost, paid in gold.</summary>
         public JsonObject change_pvp_first_attack_req(Call c)
         {
             Account me = c.Me;
             int cost = (int)s.Rules["pvp"]["game_config"]["pvp_gold_to_change_attack_first"];
-            if (me.Cash < cost) throw new Fail("not enough cash");
-            me.Cash -= cost;
+            if (me.Gold < cost) throw new Fail("not enough gold");
+            me.Gold -= cost;
             JsonObject pvp = Pvp(me);
             pvp["first_attack_change"] = 1 - (int)pvp["first_attack_change"];
-            return new JsonObject { ["first_attack_change"] = pvp["first_attack_change"].DeepClone(), ["cash"] = me.Cash };
+            return new JsonObject { ["first_attack_change"] = pvp["first_attack_change"].DeepClone(), ["gold"] = me.Gold };
         }
 
         /// <summary>

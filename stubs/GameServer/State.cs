@@ -169,6 +169,7 @@ namespace GameServer
 
         public Account(State s, JsonObject a)
         {
+            server = s;
             Id = (string)a["account_id"];
             Type = (string)a["account_type"];
             UserUid = (int)a["user_uid"];

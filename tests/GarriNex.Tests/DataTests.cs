@@ -124,7 +124,7 @@ namespace GarriNex.Tests
             Assert.Null(RefMercenaryRewardGroup.GetInstance().Get(3));
             Assert.Equal(400001, RefMercenaryRewardGroupClient.GetInstance().Get(2).First.Value.reward_info);
             Assert.Null(RefMercenaryRewardGroupClient.GetInstance().Get(3));
-            Assert.Equal(2, RefMercenaryNpcSpeech.GetInstance().Gets().Length);
+            Assert.Equal(8, RefMercenaryNpcSpeech.GetInstance().Gets().Length);
         }
 
         [Fact]

@@ -35,12 +35,14 @@ namespace GarriNex.Tests
             GA_GarriNexEvent.WriteEvent_Hero(3);
             GA_GarriNexEvent.WriteEvent_RuneEnchant("FireRune", "IceRune");
             GA_GarriNexEvent.WriteEvent_EquipGem("Sword", "Ruby");
+            GA_GarriNexEvent.WriteEvent_DiscardedGuardian("Wolf", 2, DiscardWhy._Sold);
 
             Assert.Equal(new[]
             {
                 "Access:Login", "StageUsage:Regular:Season1:Area005:Stage012", "StageClear:Event(Gold):Stage003",
                 "Economy:Gold:Earn:Sold:Rune:FireRune", "Shop:Package:Starter", "Content:Achi:FirstWin",
                 "Guardian:atBattle:ALL:불꽃 늑대", "Hero:Created:Sorceress", "Rune:Upgrade:FireRune:With:IceRune", "Gem:Set:Ruby:On:Sword",
+                "Guardian:Discarded:Who:Wolf:Why:Sold", "Guardian:Discarded:Type:Moon",
             }, Sent());
             Assert.Equal(100.0, OutsideSdks.GameAnalytics.S.Events[3].Value);
         }

@@ -18,8 +18,9 @@ namespace GarriNex.Tests
             core.IsLoggedIn = false;
             core.MemberNo = 0;
             core.Ticket = null;
-            // A fresh process: the SDK is made anew.
+            // A fresh process: the SDK is made anew, and no PvP settings are given yet.
             typeof(RENRELIACore).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+            typeof(DS.GameConfig).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
             GameObject go = new GameObject("RENRELIAUnityPlugin");
             go.SetActive(false);
             RENRELIAUnityPluginController c = go.AddComponent<RENRELIAUnityPluginController>();

@@ -78,6 +78,17 @@ namespace GarriNex.Tests
         }
 
         [Fact]
+        public void TheFirstAttackIsPaidInGold()
+        {
+            GameServer.Account me = server.State.Accounts["4100000101:android"];
+            UI_PvP.instance.Show();
+            Assert.True(Ui.Until(() => TelteLor.InputModule.layer == UI_PvP.instance.btn_first_attack.input_layer));
+            Ui.Tap(UI_PvP.instance.btn_first_attack.transform.position);
+            Assert.True(Ui.Until(() => UI_PvP.instance.tr_first_attack.gameObject.activeSelf));
+            Assert.Equal((990, 100L, 990), (me.Gold, me.Cash, A.ahb.kxx().sws().gold));
+        }
+
+        [Fact]
         public void TheRankingBoardPagesFiftyRankersAtATimeAndEndsAtRank200()
         {
             // 220 more ranked players, 2000 points down, all above the seed's three.

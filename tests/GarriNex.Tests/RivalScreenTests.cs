@@ -42,6 +42,8 @@ namespace GarriNex.Tests
             Assert.True(Ui.Until(() => hub.gameObject.activeSelf));
             Tap(hub.btnRival);
             UI_Rival rival = UI_Rival.instance;
+            // The header, read before the bucket loads: the user's name and the login's sponsor.
+            Assert.Equal(("Areum", "용병단장 카일"), (rival.bucket_list.pc_name.text, rival.bucket_list.sponsor_name.text));
             Assert.True(Ui.Until(() => rival.gameObject.activeSelf && !rival.bucket_list.loading.gameObject.activeSelf));
             UI_Rival_BucketList_Item[] rows = rival.bucket_list.GetComponentsInChildren<UI_Rival_BucketList_Item>().Where(i => i.gameObject.activeSelf).ToArray();
             // The bucket's five slots: four rivals nearest the user's level, each under its sponsor npc in turn, and one waiting.
@@ -74,12 +76,20 @@ namespace GarriNex.Tests
             }, 120000));
             Assert.Equal((gold + 1000, 1000L), (server.State.Accounts["4100000101:android"].Gold, context.gold));
             Assert.Equal(MultiLangTable.GetString("BATTLE_RESULT_WIN"), Field.UI_BattleResult_Rival.instance.txt_result_title.text);
+            Assert.Equal((MultiLangTable.GetString("RIVAL_NPC_SPEECH_WIN"), MultiLangTable.GetString("RIVAL_NPC_SPEECH_DEFEAT")), (Field.UI_BattleResult_Rival.instance.sponsor.message.text, Field.UI_BattleResult_Rival.instance.matched.message.text));
 
             // The Pub's button goes back to the rival screen: the rival beaten, the sponsor's level one up.
             Tap(Field.UI_BattleResult_Rival.instance.btn_pub);
             Assert.True(Ui.Until(() => Field.FieldControl.instance == null && UI_Rival.IsShowed() && !UI_Rival.instance.bucket_list.loading.gameObject.activeSelf));
             Assert.Equal(1, A.ahb.kxx().sws().mercenary.level);
             Assert.Equal(1, HanoiPhase.instance.GetGameData().GetMercenaryInfo().GetMercenaryBucket()[0].is_victory);
+        }
+
+        [Fact]
+        public void ThePvpLobbyOpensOnTheLoginsSettings()
+        {
+            UI_PvP.instance.Show();
+            Assert.Equal(("2", "10"), (UI_PvP.instance.txt_energy.text, UI_PvP.instance.txt_first_attack_cost.text));
         }
 
         [Fact]

@@ -282,6 +282,12 @@ namespace GarriNex.Tests
             Assert.Equal("2,000", msg.product_slot[0].item_count.text);
             Assert.Equal("50", msg.txt_price.text);
 
+            // Its ruby price is checked against the cash: short of it, the shop is offered instead.
+            A.ahb.kxx().sws().cash = 49;
+            Tap(msg.btn_buy);
+            Assert.Equal(MultiLangTable.GetString("POPUP_RUBY_SHORT_SHOP_DESCRIPTION"), UI_Popup.instance.txt_message.text);
+            Tap(UI_Popup.instance.btn_no);
+            A.ahb.kxx().sws().cash = me.Cash;
             long cash = me.Cash;
             Tap(msg.btn_buy);
             Tap(UI_Popup_BuyItem.instance.btn_ok);

@@ -149,7 +149,8 @@ namespace A {
 		}
 
 		/// <summary>
-		/// The user's account and totals; "created" when the server made the user just now.
+		/// The user's account and totals, the rival sponsor and the PvP settings; "created" when the
+		/// server made the user just now.
 		/// </summary>
 		public IEnumerator kym(JsonDic arg_recv_info)
 		{
@@ -165,6 +166,8 @@ namespace A {
 				this.kxm.user_uid = user.GetInt("user_uid");
 				this.kxm.nickname = user.GetString("nickname");
 				this.kxm.kcr(recv_info.GetDic("_user_game"));
+				this.kxm.mercenary.Parse(recv_info.GetDic("mercenary"));
+				DS.GameConfig.GetInstance().Set(recv_info.GetDic("game_config"));
 				foreach (JsonDic boost_info in recv_info.GetArray("_user_boost"))
 				{
 					axv boost = new axv();

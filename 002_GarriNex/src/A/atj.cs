@@ -311,7 +311,7 @@ namespace A
 
 		public string NickName
 		{
-			get { return this.nickname; }
+			get { return this.String_2; }
 		}
 
 		public int Class

@@ -51,7 +51,7 @@ namespace DS
 		}
 
 		/// <summary>
-		/// Who attacks first in the next battle changes sides, for its cost in cash.
+		/// Who attacks first in the next battle changes sides, for its cost in gold.
 		/// </summary>
 		public IEnumerator d_pvp_change_first_attack(JsonDic result)
 		{
@@ -59,7 +59,7 @@ namespace DS
 			if (result.GetString("result") == "ok")
 			{
 				my_info.GetArena().first_attack_change = result.GetInt("first_attack_change");
-				A.ahb.kxx().sws().cash = result.GetLong("cash");
+				A.ahb.kxx().sws().gold = result.GetInt("gold");
 			}
 		}
 

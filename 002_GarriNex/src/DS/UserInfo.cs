@@ -4,7 +4,7 @@ using GarriNex.SandBox;
 namespace DS
 {
 	/// <summary>
-	/// The user as the PvP screens see it: the arena record, the server's time zone, the cash and
+	/// The user as the PvP screens see it: the arena record, the server's time zone, the balance and
 	/// the screen the user is in.
 	/// </summary>
 	public class UserInfo
@@ -31,9 +31,13 @@ namespace DS
 			diff_timezone = server_time - DateTime.UtcNow;
 		}
 
+		/// <summary>
+		/// The balance the first attack's cost is checked against: the gold (the cost is
+		/// pvp_gold_to_change_attack_first, its shortage the gold's).
+		/// </summary>
 		public long GetBalanceCash()
 		{
-			return A.ahb.kxx().sws().cash;
+			return A.ahb.kxx().sws().gold;
 		}
 
 		public void SetProcessTip(UIProcessTip tip)

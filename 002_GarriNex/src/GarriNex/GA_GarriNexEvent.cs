@@ -541,27 +541,6 @@ namespace GarriNex
 				eventName = string.Format("Guardian:Discarded:Type:{0}", "Sun");
 				break;
 			}
-			switch (why)
-			{
-			case DiscardWhy._Sold:
-				eventName = string.Format("Guardian:Discarded:Who:{0}:Why:{1}", guardian_name, "Sold");
-				break;
-			case DiscardWhy._Material:
-				eventName = string.Format("Guardian:Discarded:Who:{0}:Why:{1}", guardian_name, "Material");
-				break;
-			case DiscardWhy._Fusion:
-				eventName = string.Format("Guardian:Discarded:Who:{0}:Why:{1}", guardian_name, "Fusion");
-				break;
-			case DiscardWhy._SummonAgain:
-				eventName = string.Format("Guardian:Discarded:Who:{0}:Why:{1}", guardian_name, "SummonAgain");
-				break;
-			case DiscardWhy._Material_Exceed:
-				eventName = string.Format("Guardian:Discarded:Who:{0}:Why:{1}", guardian_name, "Ascend");
-				break;
-			case DiscardWhy._Material_Rune:
-				eventName = string.Format("Guardian:Discarded:Who:{0}:Why:{1}", guardian_name, "Rune");
-				break;
-			}
 			GA.API.Design.NewEvent(eventName);
 		}
 

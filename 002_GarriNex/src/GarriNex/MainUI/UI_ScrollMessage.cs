@@ -799,9 +799,9 @@ namespace GarriNex.MainUI
 							{
 								RefShopPremium.RefShopPremium_Record record = RefShopPremium.GetInstance().GetRefData(this.user_new_message.param_2);
 
-								if( record.coin_type == COIN_TYPE_GOLD )
+								if( record.coin_type == COIN_TYPE_RUBY )
 								{
-									// Only COIN_TYPE_GOLD and COIN_TYPE_DIAMOND prices are checked
+									// Only COIN_TYPE_RUBY and COIN_TYPE_GOLD prices are checked
 									// against the player's assets here; any other coin type goes
 									// straight to the purchase popup.
 									if( UserSession.instance.GetUserAsset().ruby < record.price )
@@ -810,7 +810,7 @@ namespace GarriNex.MainUI
 										break;
 									}
 								}
-								else if( record.coin_type == COIN_TYPE_DIAMOND )
+								else if( record.coin_type == COIN_TYPE_GOLD )
 								{
 									if( UserSession.instance.GetUserAsset().gold < record.price )
 									{
