@@ -63,7 +63,7 @@ namespace GameServer
         /// <summary>
         /// The stage is won in `turn` turns: its rewards, and a trophy for each of its
         /// trophy_turns the turns reach (the best count stays; a map without them, an event map, has none), its
-        /// intruder if it breaks in, and the package of a level reached. An instant clear (quick 1) needs the stage
+        /// intruder if it breaks in, the package of a level reached and the quests it counted. An instant clear (quick 1) needs the stage
         /// cleared before.
         /// </summary>
         public JsonObject stage_battle_won_req(Call c)
@@ -90,6 +90,9 @@ namespace GameServer
             me.StageStarted = false;
             o["stage_trophy_count"] = me.Trophies[mapRef];
             o["_user_achievement"] = StageAchievementList(me);
+            o["_user_quest_main"] = QuestList(me);
+            o["_user_sub_quest_mission"] = me.SubQuestMission.DeepClone();
+            o["_user_sub_train_quest"] = me.SubTrainQuest.DeepClone();
             // A stage's intruder breaks in on every every_clears-th clear.
             JsonNode intruder = map["intruder"];
             bool intruded = intruder != null && me.ClearCounts[mapRef] % (int)intruder["every_clears"] == 0;

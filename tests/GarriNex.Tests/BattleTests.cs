@@ -18,25 +18,23 @@ namespace GarriNex.Tests
 
         static void Tap(Component c) { Ui.Tap(c.transform.position); Engine.Step(20); }
 
-        /// <summary>Reads the quest's script through and picks the character's first skill each turn until the result shows.</summary>
+        /// <summary>Reads the quest's script through and picks the character's first skill each turn until the result (a win) shows.</summary>
         static void Fight()
         {
+            Func<bool> won = () => UI_BattleResult.IsCreated() && UI_BattleResult.instance.gameObject.activeInHierarchy;
             Assert.True(Ui.Until(() =>
             {
                 FieldControl.Step step = FieldControl.instance.GetStep();
                 if (step == FieldControl.Step.QuestScript) Tap(UI_QuestScript.instance.btn_next);
                 else if (step == FieldControl.Step.SelectSkill) Tap(UI_SelectSkill.instance.pc_icons[0]);
-                return UI_BattleResult.IsCreated() && UI_BattleResult.instance.gameObject.activeInHierarchy;
+                return won() || UnityEngine.Object.FindObjectOfType<UI_DeadV2>() is UI_DeadV2 dead && dead.gameObject.activeInHierarchy;
             }, 120000));
+            Assert.True(won());
         }
 
-        [Fact]
-        public void TheQuestsMapIsFoughtFromTheQuestBuildingAndTheResultGoesBackToTheTown()
+        /// <summary>The quest building's quest: accepted, then its go button opens its map's deck.</summary>
+        static void AcceptAndGo()
         {
-            Net.Boot(server, 4100000101L);
-            Assert.True(Ui.Until(() => MainControl.instance != null));
-            Engine.Step(2);
-            // The quest building's quest: accepted, then its go button opens its map's deck.
             for (int i = 0; i < 2; i++)
             {
                 Tap(BgManager.instance.col_quest);
@@ -44,6 +42,15 @@ namespace GarriNex.Tests
                 Tap(UI_Quest.instance.control.btn);
                 Assert.True(Ui.Until(() => !UI_Quest.instance.gameObject.activeSelf));
             }
+        }
+
+        [Fact]
+        public void TheQuestsMapIsFoughtFromTheQuestBuildingTheWinCountsTheQuestAndTheTownPaysItsReward()
+        {
+            Net.Boot(server, 4100000101L);
+            Assert.True(Ui.Until(() => MainControl.instance != null));
+            Engine.Step(2);
+            AcceptAndGo();
             long gold = ahb.kxx().sws().kbv();
             Tap(UI_Stage_Deck_Select.instance.btn_start);
             Assert.True(Ui.Until(() => FieldControl.instance != null && FieldControl.instance.GetRefMap() != null));
@@ -53,11 +60,38 @@ namespace GarriNex.Tests
             // The map's gold and exp (800 with the account's exp boost of 1.5: a level passed on the way).
             Assert.Equal(gold + 100, ahb.kxx().sws().kbv());
             Assert.Equal("1200", UI_BattleResult.instance.result_normal.txt_exp.text);
+            Assert.Contains(OutsideSdks.GameAnalytics.S.Events, e => e.Code == "Economy:Gold:Earn:Battle:Regular:Season120100:Area001:Stage001" && e.Value == 100);
             Tap(UI_BattleResult.instance.btn_town);
             Assert.True(Ui.Until(() => FieldControl.instance == null && MainControl.instance != null && BgManager.instance != null));
             Engine.Step(5);
             Assert.Equal(BgManager.Step.Swipe, BgManager.instance.GetStep());
             Assert.True(UI_Chat.instance.gameObject.activeSelf);
+            // The win's answer counted the quest's goblin: the HUD and the quest panel read it, whose button takes the reward.
+            Assert.Equal("고블린 토벌 1/1", UI_QuestProcess.instance.txt_process.text);
+            Tap(BgManager.instance.col_quest);
+            Tap(UI_QuestList.instance.icons[0]);
+            Tap(UI_Quest.instance.control.btn);
+            Assert.True(Ui.Until(() => ahb.kxx().sws().kbv() == gold + 200));
+        }
+
+        [Theory]
+        [InlineData(0)]
+        [InlineData(1)]
+        public void ANewCharacterOfEitherClassWinsTheFirstQuestsMapWithItsFirstSkill(int first_class)
+        {
+            Net.Boot(server, 4100000106L);
+            Assert.True(Ui.Until(() => UI_CreateChar.instance != null && UI_CreateChar.instance.gameObject.activeSelf));
+            Tap(UI_CreateChar.instance.btn_chars[first_class]);
+            Tap(Popup.UI_Popup_CreateChar.instance.col_input);
+            Input.InjectText("Garri");
+            Input.InjectKeyDown(KeyCode.Return);
+            Tap(Popup.UI_Popup_CreateChar.instance.btn_ok);
+            Assert.True(Ui.Until(() => BgManager.instance != null && UI_Tutorial.instance.GetCurrentActor() != null));
+            Assert.Equal((1, 0), (ahb.kxx().sws().svf().qza(), server.State.Accounts["4100000106:android"].Guardians.Count));
+            AcceptAndGo();
+            Tap(UI_Stage_Deck_Select.instance.btn_start);
+            Assert.True(Ui.Until(() => FieldControl.instance != null && FieldControl.instance.GetRefMap() != null));
+            Fight();
         }
 
         /// <summary>The first stage of the stage map's first floor: its deck shows.</summary>

@@ -62,8 +62,8 @@ namespace A
 
 		/// <summary>
 		/// The stage is won in `turn` turns (quick 1: cleared at once, without a battle). The
-		/// character and the gold take the server's values; kcr keeps the before and after
-		/// values for the result screen.
+		/// character, the gold and the quests take the server's values, the battle the gold it
+		/// earned; kcr keeps the before and after values for the result screen.
 		/// </summary>
 		public IEnumerator kzo(int turn, int quick, JsonDic result)
 		{
@@ -89,6 +89,7 @@ namespace A
 				character.qzr(response.GetInt("pc_passive_skill_point"));
 				character.qzf(kxm.kcs().jnn.ref_id);
 				kxm.sui().rrq(kxm.kcs().jnn.ref_id, response.GetInt("stage_trophy_count"));
+				kxm.kcs().gold = kxm.kbv() - previousGold;
 				kxm.kcr(response.GetArray("_user_field_battle_cleared"), droppedItems, null, kxm.kbv() - previousGold, previousExp, character.qzc(), previousLevel, character.qza(), stat1, character.tgn().rmt, stat2, character.tgn().rmh, stat3, character.tgn().rmi, stat4, character.tgn().rmn, kxm.cash, kxm.kbv() - previousGold, response.GetArray("_user_guardian_slot"), response.GetArray("_guardians"));
 				character.raf(droppedItems);
 				// 새 패키지 상품 제안
@@ -98,6 +99,9 @@ namespace A
 				}
 				kxm.stw().sja(response.GetDic("_user_intruder"));
 				kxm.kdd(response.GetArray("_user_achievement"));
+				kxm.GetQuestMain().Parse(response.GetArray("_user_quest_main"));
+				kxm.sus().slv(response.GetArray("_user_sub_quest_mission"));
+				kxm.sut().sml(response.GetArray("_user_sub_train_quest"));
 			}
 			result.CopyFrom(response);
 		}

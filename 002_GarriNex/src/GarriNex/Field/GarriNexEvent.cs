@@ -14,9 +14,21 @@ namespace GarriNex.Field
 			GA_GarriNexEvent.WriteEvent_StageFinished(ToBattleType(mode), map.season_id, map.floor, map.stage, pc != null ? pc.qza() : 0, result);
 		}
 
+		/// <summary>
+		/// Gold earned: in a battle, the field's (its mode and map); else the contents' of that
+		/// name.
+		/// </summary>
 		public static void OnGoldChanged(ContentsType contents_type, string name, int gold)
 		{
-			GA_GarriNexEvent.WriteEvent_Economy_GetGold_InContents(contents_type, name, gold);
+			if (contents_type == ContentsType.Battle)
+			{
+				RefMap.RefMap_Record map = FieldControl.instance.GetRefMap();
+				GA_GarriNexEvent.WriteEvent_Economy_GetGold_InBattle(ToBattleType(FieldControl.instance.GetBattleMode()), map.season_id, map.floor, map.stage, gold);
+			}
+			else
+			{
+				GA_GarriNexEvent.WriteEvent_Economy_GetGold_InContents(contents_type, name, gold);
+			}
 		}
 
 		/// <summary>

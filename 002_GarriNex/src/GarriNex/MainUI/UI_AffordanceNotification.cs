@@ -145,6 +145,9 @@ namespace GarriNex.MainUI
 				UI_ForgeItemBox.instance.SetItemForgeBoxType(10);
 				UI_ForgeItemBox.instance.Show();
 				break;
+			case UI_AffordanceNotification_slot.MoveToDest.skill:
+				UI_SkillBox.instance.Show();
+				break;
 			case UI_AffordanceNotification_slot.MoveToDest.sub_quest:
 				UI_SubQuest.instance.Show(false);
 				break;
