@@ -84,7 +84,7 @@ namespace GameServer
 
         /// <summary>
         /// Gold for the score and boss level; a new best score that reaches a higher grade adds
-        /// that grade's rewards.
+        /// that grade's rewards; the challenge info after it (best score, rank).
         /// </summary>
         JsonObject FinishChallenge(Call c, JsonArray record)
         {
@@ -129,6 +129,7 @@ namespace GameServer
             }
             answer["best_score"] = me.BestScore;
             answer["user_vip"] = me.Vip?.DeepClone() ?? new JsonObject();
+            answer["challenge_info"] = ChallengeJson(me);
             return answer;
         }
 

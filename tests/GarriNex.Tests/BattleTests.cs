@@ -58,6 +58,9 @@ namespace GarriNex.Tests
             Engine.Step(5);
             Assert.Equal(BgManager.Step.Swipe, BgManager.instance.GetStep());
             Assert.True(UI_Chat.instance.gameObject.activeSelf);
+            // Nothing of the field stays: its units went with it, the HUD's quest progress is on the town's camera.
+            Assert.Empty(UnityEngine.Object.FindObjectsOfType<FieldGuardian>());
+            Assert.Equal("MainCamera", UI_QuestProcess.instance.transform.parent.name);
         }
 
         /// <summary>The first stage of the stage map's first floor: its deck shows.</summary>
@@ -82,7 +85,34 @@ namespace GarriNex.Tests
         }
 
         [Fact]
-        public void ALostBattleShowsTheDeadScreenWhoseExitGoesBackToTheTown()
+        public void TheResultsRetryFightsOnANewFieldAndARefusedRetryLeavesTheResult()
+        {
+            Net.Boot(server, 4100000101L);
+            Assert.True(Ui.Until(() => MainControl.instance != null));
+            OpenFirstStage();
+            Tap(UI_Stage_Deck_Select.instance.btn_start);
+            Assert.True(Ui.Until(() => FieldControl.instance != null && FieldControl.instance.GetStep() == FieldControl.Step.SelectSkill));
+            Tap(UI_SelectBattleEnv.instance.btn_auto_select);
+            Func<bool> result = () => UI_BattleResult.IsCreated() && UI_BattleResult.instance.gameObject.activeInHierarchy;
+            Assert.True(Ui.Until(result, 120000));
+            FieldControl first = FieldControl.instance;
+            Tap(UI_BattleResult.instance.btn_retry);
+            Assert.True(Ui.Until(() => first == null && result(), 120000));
+            Assert.Single(UnityEngine.Object.FindObjectsOfType<FieldControl>());
+            Assert.True(FieldUI_Tracker.instance.gameObject.activeSelf);
+            // With no energy left the server refuses the next: its answer shows over the result, whose buttons still lead on.
+            server.State.Accounts["4100000101:android"].Pcs[0]["energy"] = 0;
+            server.State.Accounts["4100000101:android"].Pcs[0].LastEnergyCharged = server.State.Now;
+            Tap(UI_BattleResult.instance.btn_retry);
+            Assert.True(Ui.Until(() => Popup.UI_Popup.instance != null && Popup.UI_Popup.instance.gameObject.activeInHierarchy));
+            Assert.True(result());
+            Tap(Popup.UI_Popup.instance.btn_ok);
+            Tap(UI_BattleResult.instance.btn_town);
+            Assert.True(Ui.Until(() => FieldControl.instance == null && BgManager.instance != null));
+        }
+
+        [Fact]
+        public void ALostBattleShowsTheDeadScreenWhoseExitGoesToTheMapFought()
         {
             Net.Boot(server, 4100000101L);
             Assert.True(Ui.Until(() => MainControl.instance != null));
@@ -97,6 +127,8 @@ namespace GarriNex.Tests
             }, 120000));
             Tap(UI_DeadV2.instance.btn_exit);
             Assert.True(Ui.Until(() => FieldControl.instance == null && BgManager.instance != null));
+            Assert.True(UI_Stage_Normal.instance.gameObject.activeSelf);
+            Assert.Equal(GarriNex.SandBox.RefGameText.GetName(110100), UI_Stage_Normal.instance.txt_title.text);
         }
 
         [Fact]

@@ -66,11 +66,37 @@ namespace GarriNex.Tests
             }, 120000));
             GarriNex.Field.UI_BattleResult_Challenge result = GarriNex.Field.UI_BattleResult.instance.result_challenge;
             Assert.Equal(("1000", "1000", "5"), (result.txt_score.text, result.txt_best_score.text, result.txt_best_score_cash.text));
+            Assert.Equal(TelteLor.UI.MultiLangTable.GetString("BATTLE_RESULT_LOSE"), GarriNex.Field.UI_BattleResult.instance.txt_title.text);
             Assert.True(result.best_score_reward.gameObject.activeSelf);
             // Its button goes back to the Sky's lobby with the server's count and best score.
             Tap(GarriNex.Field.UI_BattleResult.instance.btn_map);
             Assert.True(Ui.Until(() => MainControl.instance != null && UI_NewChallenge.instance.gameObject.activeSelf && !UI_NewChallenge.instance.challenge_ranking.IsUpdatingState()));
             Assert.Equal(("1000", "2/5"), (UI_NewChallenge.instance.boss_info.text_high_score.text, UI_NewChallenge.instance.boss_info.text_count.text));
+            // The header has the new best score's rank: 4th, after 12000, 6000 and 2500.
+            Assert.Equal(("4", "1,000"), (UI_NewChallenge.instance.challenge_ranking.txt_rank.text, UI_NewChallenge.instance.challenge_ranking.txt_score.text));
+        }
+
+        [Fact]
+        public void TheDeadScreensReplayEndsTheChallengeWithItsScoreAndTakesANewTry()
+        {
+            BgManager.instance.MoveToTarget(SectionPos.Sky);
+            Engine.Step(30);
+            Tap(BgManager.instance.col_new_challenge);
+            UI_NewChallenge lobby = UI_NewChallenge.instance;
+            Assert.True(Ui.Until(() => lobby.boss_info.btn_challenge.btn_enable && !lobby.challenge_ranking.IsUpdatingState()));
+            Tap(lobby.boss_info.btn_challenge);
+            Assert.True(Ui.Until(() => GarriNex.Field.FieldControl.instance != null));
+            Me.BestScore = 500;
+            GarriNex.Field.FieldControl first = GarriNex.Field.FieldControl.instance;
+            Assert.True(Ui.Until(() =>
+            {
+                if (first.GetStep() == GarriNex.Field.FieldControl.Step.SelectSkill) Tap(GarriNex.Field.UI_SelectSkill.instance.pc_icons[0]);
+                return first.GetStep() == GarriNex.Field.FieldControl.Step.PCDead && GarriNex.Field.UI_DeadV2.instance.btn_replay.gameObject.activeInHierarchy;
+            }, 120000));
+            Tap(GarriNex.Field.UI_DeadV2.instance.btn_replay);
+            // The lost try's score (1000) is the best; a new try is taken and fought on a new field.
+            Assert.True(Ui.Until(() => first == null && GarriNex.Field.FieldControl.instance != null && GarriNex.Field.FieldControl.instance.GetStep() == GarriNex.Field.FieldControl.Step.SelectSkill, 120000));
+            Assert.Equal((1000, 1), (Me.BestScore, Me.ChallengeCount));
         }
 
         [Fact]
@@ -101,15 +127,28 @@ namespace GarriNex.Tests
         }
 
         [Fact]
-        public void TheMenusRaidButtonShowsTheRaidsDamageAndEntersTheRaid()
+        public void TheMenusRaidButtonEntersTheRaidWithTheDeckAndItsDamageIsCounted()
         {
             Tap(UI_MenuShortCut.instance.btn_raid);
             UI_RaidBattle raid = UI_RaidBattle.instance;
             Assert.True(Ui.Until(() => raid.btn_enter.btn_enable));
             Assert.Equal("0", raid.text_hp_dealt[0].text);
             Tap(raid.btn_enter);
-            Assert.True(Ui.Until(() => !raid.gameObject.activeSelf));
+            // The character with its deck fights the raid's boss until it falls; the exit goes back to the town.
+            Assert.True(Ui.Until(() => GarriNex.Field.FieldControl.instance != null && GarriNex.Field.FieldControl.instance.GetStep() == GarriNex.Field.FieldControl.Step.SelectSkill));
             Assert.Equal(1401011, Me.RaidMap);
+            Assert.Equal("guardian_800001", GarriNex.Field.FieldControl.instance.GetGuardians()[0].name);
+            Assert.True(Ui.Until(() =>
+            {
+                if (GarriNex.Field.FieldControl.instance.GetStep() == GarriNex.Field.FieldControl.Step.SelectSkill) Tap(GarriNex.Field.UI_SelectSkill.instance.pc_icons[0]);
+                return GarriNex.Field.FieldControl.instance.GetStep() == GarriNex.Field.FieldControl.Step.PCDead && GarriNex.Field.UI_DeadV2.instance.btn_exit.gameObject.activeInHierarchy;
+            }, 120000));
+            int hp = GarriNex.Field.FieldControl.instance.GetMonsterAtCurSquad(1).GetBattleMonsterInfo().GetMonsterHP();
+            Tap(GarriNex.Field.UI_DeadV2.instance.btn_exit);
+            Assert.True(Ui.Until(() => GarriNex.Field.FieldControl.instance == null && BgManager.instance != null));
+            // What it took off the boss (5000 HP) is counted on the server.
+            Assert.Equal(5000 - hp, Me.RaidHpDealt[0]);
+            Assert.True(hp < 5000);
         }
 
         [Fact]

@@ -16,7 +16,8 @@ namespace A
 		public agv method_1() { return sws(); }
 		public DateTime DateTime_0 { get { return ServerTime; } }
 		public IEnumerator method_36(JsonDic result) { return ChargeEnergy(result); }
-		public IEnumerator method_156(JsonDic result) { return StageBattleLost(result); }
+		// 패배: 챌린지는 그 점수로 끝나고, 스테이지는 진다
+		public IEnumerator method_156(JsonDic result) { return sws().kcs().jnk == OfflineGameMode.Challenge ? FinishChallengeBattle(sws().kcs().GetCurrentScore(), GarriNex.Field.FieldControl.instance.GetChallengeMonsterInfo().GetLevel(), result) : StageBattleLost(result); }
 
 		// 덱 보드의 이름 (UserContext): 클라이언트와 그 계정
 		public static ahb Inst() { return kxx(); }

@@ -919,6 +919,8 @@ namespace A {
 						// VIP data is applied on every "ok" result, whether or not the grade
 						// changed.
 						this.owner.kxm.kdl(this.response.GetDic("user_vip"));
+						// The challenge info after the finish (best score, rank), as the lobby shows it.
+						this.owner.kxm.kdf(this.response.GetDic("challenge_info"));
 					}
 					this.result.CopyFrom(this.response);
 					this.state = -1;

@@ -23,7 +23,8 @@ namespace GarriNex
 		}
 
 		/// <summary>
-		/// Releases the objects of the scene being left; null entries and a null array are skipped.
+		/// Releases the objects of the scene being left, gone from the next scene's sight at once;
+		/// null entries and a null array are skipped.
 		/// </summary>
 		protected static void Release(GameObject[] release_objects)
 		{
@@ -35,6 +36,7 @@ namespace GarriNex
 			{
 				if (go != null)
 				{
+					go.SetActive(false);
 					Destroy(go);
 				}
 			}

@@ -571,7 +571,8 @@ namespace GarriNex.Field
             }
 
             SetEndBattleView(true);
-            yield return StartCoroutine(End_EndBattle(EndBattleType.Map));
+            // The raid's exit says 마을로 (UI_DeadV2): back to the town.
+            yield return StartCoroutine(End_EndBattle(raid_monster ? EndBattleType.Town : EndBattleType.Map));
         }
 
         /// <summary>
@@ -661,10 +662,15 @@ namespace GarriNex.Field
         }
 
         /// <summary>
-        /// The same battle again: the map is entered anew.
+        /// The same battle again: the map is entered anew (a challenge takes a new try).
         /// </summary>
         protected IEnumerator _StartReplay()
         {
+            if (GetBattleMode() == OfflineGameMode.Challenge)
+            {
+                yield return StartCoroutine(ahb.kxx().EnterChallenge());
+                yield break;
+            }
             yield return StartCoroutine(ahb.kxx().EnterStage(null, game_user.kcs().jnp, ref_map_data, false));
         }
 

@@ -288,11 +288,12 @@ namespace GarriNex.Field
         }
 
         /// <summary>
-        /// The tracker is hidden, not destroyed.
+        /// The tracker is hidden, not destroyed; a replay's new field, already awake, keeps it.
         /// </summary>
         public virtual void OnDestroy()
         {
-            if (instance == this) instance = null;
+            if (instance != this) return;
+            instance = null;
             if (FieldUI_Tracker.instance != null)
             {
                 FieldUI_Tracker.instance.gameObject.SetActive(false);

@@ -32,7 +32,7 @@ namespace GarriNex.Field
 		protected bool seeking;
 
 		/// <summary>
-		/// Loads a guardian's field object; it comes back in result.
+		/// Loads a guardian's field object, on the field's root (it goes with the field); it comes back in result.
 		/// </summary>
 		public static IEnumerator CreateGuardian(agw info, AssetLoadResult result)
 		{
@@ -40,6 +40,7 @@ namespace GarriNex.Field
 			yield return null;
 			GameObject go = Instantiate(pfb) as GameObject;
 			go.name = "guardian_" + info.ref_id;
+			go.transform.parent = FieldRoot.instance.transform;
 			result.obj_result = go;
 		}
 

@@ -52,13 +52,14 @@ namespace GarriNex.Field
 		protected Event cur_event = Event.None;
 
 		/// <summary>
-		/// Loads a monster's field object; it comes back in result.
+		/// Loads a monster's field object, on the field's root (it goes with the field); it comes back in result.
 		/// </summary>
 		public static IEnumerator CreateMonster(ack info, AssetLoadResult result)
 		{
 			GameObject pfb = Resources.Load("field/FieldMonster", typeof(GameObject)) as GameObject;
 			yield return null;
 			GameObject go = Instantiate(pfb) as GameObject;
+			go.transform.parent = FieldRoot.instance.transform;
 			result.obj_result = go;
 		}
 

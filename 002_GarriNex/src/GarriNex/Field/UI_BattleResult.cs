@@ -78,7 +78,8 @@ namespace GarriNex.Field
 		/// </summary>
 		public void Show(int intruded)
 		{
-			txt_title.SetText(MultiLangTable.GetString("BATTLE_RESULT_WIN"));
+			// A challenge given up is lost.
+			txt_title.SetText(MultiLangTable.GetString(FieldControl.instance.GetBattleContext().bool_1 ? "BATTLE_RESULT_WIN" : "BATTLE_RESULT_LOSE"));
 			result_normal.Setup(ahb.kxx().sws().battle_result);
 			// A challenge shows its own result (result_challenge.SetRewardInfo) in place of the stage's.
 			bool challenge = ahb.kxx().sws().kcs().jnk == OfflineGameMode.Challenge;
@@ -140,9 +141,16 @@ namespace GarriNex.Field
 			End(FieldControl.EndBattleType.Replay);
 		}
 
+		/// <summary>
+		/// A replay's entry hides the result once the server takes it (ahb.EnterStage); a refused
+		/// one leaves it.
+		/// </summary>
 		void End(FieldControl.EndBattleType type)
 		{
-			Hide();
+			if (type != FieldControl.EndBattleType.Replay)
+			{
+				Hide();
+			}
 			FieldControl.instance.StartCoroutine(FieldControl.instance._End_EndBattle(type));
 		}
 

@@ -58,7 +58,8 @@ namespace GarriNex.MainUI
 
 		/// <summary>
 		/// The town on the section the hint names (the Pub after a pub battle, the Sky with the
-		/// challenge's lobby after a challenge, else the Square), the HUD, the selected
+		/// challenge's lobby after a challenge, else the Square; the stage map of the map fought
+		/// after a battle left for the map), the HUD, the selected
 		/// character's model and the leader guardian's on the Dock.
 		/// </summary>
 		public void Start_Main(SceneChangeHint hint)
@@ -106,6 +107,14 @@ namespace GarriNex.MainUI
 			// 신규 유저 출석 이벤트 (로그인 직후)
 			if (hint == SceneChangeHint.MoveToMain_Login)
 				UI_NewUserLoginEvent.Check_n_Show();
+
+			// 맵으로 돌아옴: 방금 싸운 맵의 스테이지 맵
+			if (hint == SceneChangeHint.MoveToMain_Map)
+			{
+				GarriNex.SandBox.RefMap.RefMap_Record map = A.ahb.kxx().sws().kcs().jnn;
+				UI_Stage_Normal.instance.Show(false);
+				UI_Stage_Normal.instance.SetShowMap(map.season_id, map.floor);
+			}
 
 			// 챌린지에서 돌아옴: 챌린지 로비
 			if (hint == SceneChangeHint.MoveToMain_Challenge)

@@ -20,10 +20,15 @@ namespace GarriNex.MainUI
 			instance = this;
 		}
 
+		/// <summary>
+		/// Under the main camera; made in the field, under the field's camera, so it goes with the
+		/// field.
+		/// </summary>
 		public static void AttachToCamera(Component panel)
 		{
 			if (instance == null)
 			{
+				GarriNex.Field.FieldUI_AttachData.AttachToCamera(panel);
 				return;
 			}
 			Vector3 local = panel.transform.localPosition;
