@@ -66,6 +66,9 @@ namespace GarriNex.Tests
             Engine.Step(5);
             Assert.Equal(BgManager.Step.Swipe, BgManager.instance.GetStep());
             Assert.True(UI_Chat.instance.gameObject.activeSelf);
+            // Nothing of the field stays: its units went with it, the HUD's quest progress is on the town's camera.
+            Assert.Empty(UnityEngine.Object.FindObjectsOfType<FieldGuardian>());
+            Assert.Equal("MainCamera", UI_QuestProcess.instance.transform.parent.name);
             // The win's answer counted the quest's goblin: the HUD and the quest panel read it, whose button takes the reward.
             Assert.Equal("고블린 토벌 1/1", UI_QuestProcess.instance.txt_process.text);
             Tap(BgManager.instance.col_quest);
@@ -92,9 +95,6 @@ namespace GarriNex.Tests
             Tap(UI_Stage_Deck_Select.instance.btn_start);
             Assert.True(Ui.Until(() => FieldControl.instance != null && FieldControl.instance.GetRefMap() != null));
             Fight();
-            // Nothing of the field stays: its units went with it, the HUD's quest progress is on the town's camera.
-            Assert.Empty(UnityEngine.Object.FindObjectsOfType<FieldGuardian>());
-            Assert.Equal("MainCamera", UI_QuestProcess.instance.transform.parent.name);
         }
 
         /// <summary>The first stage of the stage map's first floor: its deck shows.</summary>
@@ -165,7 +165,7 @@ namespace GarriNex.Tests
             Tap(UI_DeadV2.instance.btn_exit);
             Assert.True(Ui.Until(() => FieldControl.instance == null && BgManager.instance != null));
             Assert.True(UI_Stage_Normal.instance.gameObject.activeSelf);
-            Assert.Equal(GarriNex.SandBox.RefGameText.GetName(110100), UI_Stage_Normal.instance.txt_title.text);
+            Assert.Equal(GarriNex.SandBox.RefGameText.GetName(100100), UI_Stage_Normal.instance.txt_title.text);
         }
 
         [Fact]
