@@ -32,13 +32,16 @@ namespace GarriNex.Tests
             Assert.True(won());
         }
 
-        /// <summary>The quest building's quest: accepted, then its go button opens its map's deck.</summary>
+        static string Label(string key) { return TelteLor.UI.MultiLangTable.GetString(key); }
+
+        /// <summary>The quest building's quest: its button accepts it, then reads go and opens its map's deck.</summary>
         static void AcceptAndGo()
         {
             for (int i = 0; i < 2; i++)
             {
                 Tap(BgManager.instance.col_quest);
                 Tap(UI_QuestList.instance.icons[0]);
+                Assert.Equal(Label(i == 0 ? "TOWN_QUEST_ACCEPT" : "SUB_QEUST_GO_TARGET"), UI_Quest.instance.control.btn_text.text);
                 Tap(UI_Quest.instance.control.btn);
                 Assert.True(Ui.Until(() => !UI_Quest.instance.gameObject.activeSelf));
             }
@@ -73,6 +76,7 @@ namespace GarriNex.Tests
             Assert.Equal("고블린 토벌 1/1", UI_QuestProcess.instance.txt_process.text);
             Tap(BgManager.instance.col_quest);
             Tap(UI_QuestList.instance.icons[0]);
+            Assert.Equal(Label("TOWN_QUEST_REWARD"), UI_Quest.instance.control.btn_text.text);
             Tap(UI_Quest.instance.control.btn);
             Assert.True(Ui.Until(() => ahb.kxx().sws().kbv() == gold + 200));
         }

@@ -182,32 +182,6 @@ namespace GarriNex.Tests
         static string Label(string key) { return TelteLor.UI.MultiLangTable.GetString(key); }
 
         [Fact]
-        public void AMainQuestsButtonAcceptsThenGoesToItsMapThenTakesTheReward()
-        {
-            Assert.True(Ui.Until(() => GarriNex.MainUI.MainControl.instance != null));
-            Engine.Step(2);
-            GarriNex.MainUI.UI_Quest_Control control = GarriNex.MainUI.UI_Quest.instance.control;
-            Func<string> open = () => { Tap(GarriNex.MainUI.BgManager.instance.col_quest); Tap(GarriNex.MainUI.UI_QuestList.instance.icons[0]); return control.btn_text.text; };
-            Assert.Equal(Label("TOWN_QUEST_ACCEPT"), open());
-            Tap(control.btn);
-            Assert.True(Ui.Until(() => !GarriNex.MainUI.UI_Quest.instance.gameObject.activeSelf));
-            Assert.Equal(Label("SUB_QEUST_GO_TARGET"), open());
-            Tap(control.btn);
-            Assert.True(Ui.Until(() => GarriNex.MainUI.UI_Stage_Deck_Select.instance.gameObject.activeSelf));
-            Assert.True(GarriNex.MainUI.UI_Stage_Normal.instance.gameObject.activeSelf);
-            Tap(GarriNex.MainUI.UI_Stage_Deck_Select.instance.btn_close);
-            Tap(GarriNex.MainUI.UI_Stage_Normal.instance.btn_close);
-
-            Net.Battle(12001);
-            Net.Result(ahb.kxx().load_user_quest_main_req);
-            Assert.True(Ui.Until(() => TelteLor.InputModule.layer == 0));
-            Assert.Equal(Label("TOWN_QUEST_REWARD"), open());
-            int gold = ahb.kxx().sws().kbv();
-            Tap(control.btn);
-            Assert.True(Ui.Until(() => ahb.kxx().sws().kbv() == gold + 100));
-        }
-
-        [Fact]
         public void TheMenusSubQuestsGoToTheMissionsMapBeforeItsGoalAndPayItsRewardAtIt()
         {
             Assert.True(Ui.Until(() => GarriNex.MainUI.MainControl.instance != null));

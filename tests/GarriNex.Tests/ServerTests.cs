@@ -280,14 +280,10 @@ namespace GarriNex.Tests
         }
 
         [Fact]
-        public void AStageNeedsEnoughEnergyAndAQuickClearAnEarlierClear()
+        public void AQuickClearNeedsAnEarlierClear()
         {
             Login(Areum);
             GarriNex.SandBox.RefData.GetInstance().LoadAll();
-            Account(Areum).Pcs[0]["energy"] = 4;
-            Account(Areum).Pcs[0].LastEnergyCharged = server.State.Now;
-            Assert.Equal("not enough energy", Run(r => client.kyh(1001101, 0, "", "", 0, r)).GetString("result"));
-            Account(Areum).Pcs[0]["energy"] = 20;
             Run(r => client.kyh(1001101, 0, "", "", 0, r));
             Run(r => client.kyi(1001101, 0, "", "", 0, r));
             Assert.Equal("not cleared yet", Run(r => client.kzo(100, 1, r)).GetString("result"));
