@@ -11,7 +11,8 @@ namespace UnityEngine
     /// <summary>
     /// A view file is JSON: "components" (type names, full or a unique short name) added to the root in
     /// order, "arrays" (field name: length), "children" (field name, or "field[i]": an entry of the same
-    /// shape; null leaves the field empty), "position" ([x, y, z], local), "tag" and "active" (default true).
+    /// shape; null leaves the field empty), "position" ([x, y, z], local), "tag", "active" (default true) and
+    /// "parent" (a path from the root: the object is put under that object of the view once it is built).
     /// Each serialized field of a script left empty, but for clippers, is filled: a font field by the
     /// default font, a
     /// component field by its child entry, else by the object's or an ancestor's component of that type
@@ -27,6 +28,7 @@ namespace UnityEngine
         static readonly JsonElement none = JsonDocument.Parse("{}").RootElement;
 
         readonly string path;
+        readonly List<KeyValuePair<Transform, string>> moves = new List<KeyValuePair<Transform, string>>();
 
         View(string path) { this.path = path; }
 
@@ -53,7 +55,11 @@ namespace UnityEngine
             string file = File(path);
             if (file != null)
                 using (JsonDocument doc = JsonDocument.Parse(System.IO.File.ReadAllText(file)))
-                    prefab = new View(path).Build(Path.GetFileName(path), doc.RootElement, null, null, 0);
+                {
+                    View view = new View(path);
+                    prefab = view.Build(Path.GetFileName(path), doc.RootElement, null, null, 0);
+                    foreach (KeyValuePair<Transform, string> m in view.moves) m.Key.SetParent(prefab.transform.Find(m.Value), false);
+                }
             else if (path.StartsWith("ui/") || path.StartsWith("field/") || path.StartsWith("popup/"))
             {
                 Debug.LogError("Resources.Load: no view for " + path);
@@ -73,6 +79,7 @@ namespace UnityEngine
             go.transform.SetParent(parent, false);
             if (entry.TryGetProperty("active", out JsonElement active)) go.activeSelfValue = active.GetBoolean();
             if (entry.TryGetProperty("tag", out JsonElement tag)) go.tag = tag.GetString();
+            if (entry.TryGetProperty("parent", out JsonElement under)) moves.Add(new KeyValuePair<Transform, string>(go.transform, under.GetString()));
             if (entry.TryGetProperty("position", out JsonElement pos))
                 go.transform.localPosition = new Vector3(pos[0].GetSingle(), pos[1].GetSingle(), pos[2].GetSingle());
             if (entry.TryGetProperty("components", out JsonElement names))

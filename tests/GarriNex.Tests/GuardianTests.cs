@@ -268,8 +268,11 @@ namespace GarriNex.Tests
         [Fact]
         public void TheCommentBoardPostsOnTheGuardiansKindAndAnotherUsersLikeSortsItFirst()
         {
+            // From the box (its way in): the board stands over the box, so its input takes the taps.
+            UI_GuardianBoxV2 box = OpenBox();
+            Select(box, 1);
+            Tap(box.btn_message_board);
             UI_GuardianMessageBoard board = UI_GuardianMessageBoard.instance;
-            board.Show(GuardianManager.instance.GetGuardian(1));
             Assert.True(Ui.Until(() => board.txt_empty_message.gameObject.activeSelf));
             foreach (string m in new[] { "first", "second idiot", "third" })
             {

@@ -95,6 +95,8 @@ namespace GarriNex.Tests
             Assert.True(UI_Equip.instance.gameObject.activeSelf);
             // The worn sword, then by category: the armour (type 2) before the sword (type 1), the socket material, the stone.
             Assert.Equal(new long[] { 101, 102, 111, 112, 108 }, Uids(forge));
+            // The item buttons come with the selected item's description.
+            Assert.False(forge.btn_enchant_new.gameObject.activeInHierarchy);
             Select(forge, 111);
             Tap(forge.btn_enchant_new);
             Engine.Step(20);

@@ -126,6 +126,19 @@ namespace GarriNex.Tests
         }
 
         [Fact]
+        public void TheRevengeTabListsThePlayersWhoAttackedTheUser()
+        {
+            // Chan (900 points) attacked the user.
+            server.State.Accounts["4100000101:android"].PvpAttackers.Add("4100000103:android");
+            UI_PvP pvp = UI_PvP.instance;
+            pvp.Show();
+            Assert.True(Ui.Until(() => TelteLor.InputModule.layer == pvp.btn_start_battle.input_layer && !pvp.root_ranking.IsUpdating()));
+            Ui.Tap(pvp.tabs[1].transform.position);
+            Assert.True(Ui.Until(() => pvp.root_revenge.GetComponentsInChildren<UI_PvP_Ranking_Item>().Any(r => r.score.text == "900")));
+            Assert.False(pvp.root_ranking.gameObject.activeSelf);
+        }
+
+        [Fact]
         public void ARankersMemberViewShowsTheCharacterAndTheGuardiansOfTheServer()
         {
             // The ranking's first row, Bora: its info button shows the deck, the deck's member button the member view.

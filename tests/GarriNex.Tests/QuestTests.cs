@@ -425,8 +425,10 @@ namespace GarriNex.Tests
             guided(forge.GetCurDescButton(GarriNex.MainUI.UI_ItemGrid_Desc_Button.ButtonType.Select));
             guided(GarriNex.MainUI.UI_Enchant.instance.btn_enchant);
             Assert.True(Ui.Until(() => ahb.kxx().sws().svf().tgo().qvz(130L) == null));
-            // Its last step: the forge's close (the enchant's presentation stops at its effect, which the asset server lacks).
-            Assert.True(Ui.Until(() => tutorial.pointer.position == forge.btn_close.transform.position));
+            // Its last step: the forge's close, which takes the tap once the enchant's presentation gives the input back.
+            Assert.True(Ui.Until(() => TelteLor.InputModule.layer == forge.btn_close.input_layer));
+            guided(forge.btn_close);
+            Assert.True(Ui.Until(() => !(tutorial.GetCurrentActor() is GarriNex.MainUI.TA_EnchantItemV2)));
         }
     }
 }

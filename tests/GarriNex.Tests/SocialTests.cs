@@ -127,6 +127,10 @@ namespace GarriNex.Tests
             Assert.Equal(("Dami", 6), (found.search_datas[2].char_name, found.search_datas[2].char_level));
             Assert.Equal(3, found.scroll_root.GetComponentsInChildren<UI_FriendInfo_Item>().Length);
             Assert.Equal("\"a\"", found.searh_name.text);
+            // Its close, beside the clipped list, takes the tap: the friends screen stays.
+            Tap(found.GetComponent<PopupPanel>().synced_back_button);
+            Assert.True(Ui.Until(() => !found.gameObject.activeSelf));
+            Assert.True(UI_FriendInfo.instance.gameObject.activeSelf);
         }
 
         void JsonNodeGrade(int grade, int permission)
@@ -258,6 +262,8 @@ namespace GarriNex.Tests
             Assert.True(Ui.Until(() => !msg.gameObject.activeSelf && UI_Message.instance.gameObject.activeSelf && row(1) != null));
             Assert.Null(row(2));
             Assert.Null(A.ahb.kxx().sws().message_db.Get(2));
+            Tap(UI_Message.instance.btn_close);
+            Assert.True(Ui.Until(() => !UI_Message.instance.gameObject.activeSelf));
 
             // A letter is only read; a present past its time is refused.
             Assert.Equal("ok", Run(r => UserSession.instance.RequestMessageOpen(1, r)).GetString("result"));
@@ -290,6 +296,10 @@ namespace GarriNex.Tests
             Assert.False(msg.btn_buy.enabled);
             Assert.Equal("sold out", Run(r => UserSession.instance.RequestBuyCallSales(4, r)).GetString("result"));
             Assert.Equal(cash - 50, me.Cash);
+            // The window fades in once (the NPC fades in on its own), so its close ends it.
+            Assert.DoesNotContain(true, Enumerable.Range(0, 60).Select(i => { Engine.Step(); return msg.popup_panel.IsFadingIn(); }).ToArray());
+            Tap(msg.btn_close);
+            Assert.True(Ui.Until(() => !msg.gameObject.activeSelf));
         }
 
         [Fact]

@@ -11,7 +11,7 @@ namespace GarriNex.MainUI
 		static MainUI_AttachData instance;
 
 		/// <summary>
-		/// How far in front of the camera the screens stand.
+		/// How far in front of the camera the screens stand; a view's own z is kept on top of it.
 		/// </summary>
 		public float ui_distance = 5f;
 
@@ -28,7 +28,7 @@ namespace GarriNex.MainUI
 			}
 			Vector3 local = panel.transform.localPosition;
 			panel.transform.SetParent(instance.transform, false);
-			panel.transform.localPosition = new Vector3(local.x, local.y, instance.ui_distance);
+			panel.transform.localPosition = new Vector3(local.x, local.y, instance.ui_distance + local.z);
 		}
 	}
 }

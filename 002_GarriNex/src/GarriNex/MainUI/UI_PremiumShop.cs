@@ -210,8 +210,7 @@ namespace GarriNex.MainUI
 
 		static T Spawn<T>(T source, Transform parent) where T : Component
 		{
-			GameObject obj = (GameObject)Instantiate(source.gameObject);
-			obj.transform.SetParent(parent, false);
+			GameObject obj = (GameObject)Instantiate(source.gameObject, parent);
 			obj.SetActive(true);
 			return obj.GetComponent<T>();
 		}
