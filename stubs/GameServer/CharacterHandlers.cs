@@ -25,10 +25,10 @@ namespace GameServer
             if (classType < 1 || classType > 2) throw new Fail("invalid class");
             int guardianRefId = c.Int("guardian_ref_id");
             JsonObject first = s.Rules["first_pc"].DeepClone().AsObject();
-            first["pc_uid"] = 1;
+            first["pc_uid"] = s.NewPcUid();
             first["class_type"] = classType;
             Pc pc = me.AddPc(s, first);
-            me.LastPlayedPc = 1;
+            me.LastPlayedPc = pc.Uid;
             me.Nickname = name;
             if (guardianRefId != 0)
             {

@@ -50,6 +50,9 @@ namespace GameServer
 
         public long NewItemUid() { return nextItemUid++; }
 
+        /// <summary>A new character's uid follows every account's, so uids are unique on the server.</summary>
+        public int NewPcUid() { return Accounts.Values.SelectMany(a => a.Pcs).Select(p => p.Uid).DefaultIfEmpty(0).Max() + 1; }
+
         /// <summary>A new user from the seed's new_account rule, with no character yet.</summary>
         public Account NewAccount(string key)
         {

@@ -82,6 +82,8 @@ namespace GarriNex.Tests
             // Stage 1-1 of season 100100: the ad tracker's StageClear and the floor's conquer step.
             Assert.Contains(AdXTracking.Events, e => e.Event == "StageClear_1_1" && e.Data == "1001101");
             Assert.True(Ui.Until(() => GarriNex.GameLogic.ConquerManager.Instance.GetConquerStep(100100, 1) == 1));
+            // A normal stage (map type 2) is stage mode: its season and floor are the last played.
+            Assert.Equal((100100, 1), (PlayerPrefs.GetInt("last_played_season"), PlayerPrefs.GetInt("last_played_floor")));
         }
 
         [Fact]

@@ -85,6 +85,9 @@ namespace GarriNex.Tests
             // Pages of 2: the best scores 12000 and 6000 first; the user (4000) is 3rd of 4, the top 75%.
             Assert.True(Ui.Until(() => rows().Length == 2 && !ranking.IsUpdatingState()));
             Assert.Equal(new[] { "1:12,000", "2:6,000" }, rows());
+            // Each ranker by its own name (drawn twice: outline, letters): no character uid is the user's.
+            Engine.Step(2);
+            Assert.Equal(new[] { "BoraBora", "ChanChan" }, ranking.GetComponentsInChildren<UI_NewChallenge_Ranking_Item>().Where(i => i.gameObject.activeSelf).Select(i => Ui.Letters(i.user_name)));
             Assert.Equal(("3", "4,000"), (ranking.txt_rank.text, ranking.txt_score.text));
             Assert.Contains("75", ranking.txt_top_rate.text);
             // Scrolled past its end, the list loads the next page; past the last, it keeps it.

@@ -351,8 +351,6 @@ namespace GarriNex.Tests
         [Fact]
         public void TheIsabelTabListsTheBuildableRecipeFirstAndItsBuildMakesTheGuardianOnTheServer()
         {
-            Me.FindPc(1).Data["items"].AsArray().Add(new System.Text.Json.Nodes.JsonObject { ["item_uid"] = 113, ["item_ref_id"] = 5007, ["count"] = 1 });
-            Run(r => A.ahb.kxx().lby(r));
             UI_GuardianBoxV2 box = OpenBox();
             Tap(box.tabs[UI_GuardianBoxV2.TAB_ISABEL]);
             Engine.Step(2);

@@ -111,7 +111,7 @@ namespace GarriNex.Tests
             Engine.Step(20);
             UI_Inventory inventory = UI_Inventory.instance;
             Assert.Equal(Inventory.tfc().Select(i => i.juj()).OrderBy(u => u), Slots(inventory).Select(s => s.game_item.juj()).OrderBy(u => u));
-            Assert.Equal("12/12", inventory.slot_count.text);
+            Assert.Equal("13/13", inventory.slot_count.text);
 
             Tap(inventory.btn_close);
             Engine.Step(20);
@@ -121,9 +121,9 @@ namespace GarriNex.Tests
             Assert.Equal("ok", Run(r => ahb.kxx().BuyGoblinShopItem(1, 1, r)).GetString("result"));
             Tap(UI_MenuShortCut.instance.btn_inven);
             Engine.Step(20);
-            Assert.Equal("13/12", inventory.slot_count.text);
+            Assert.Equal("14/13", inventory.slot_count.text);
             Assert.Equal((Color32)Color.red, inventory.slot_count.color);
-            Assert.Equal(13, Slots(inventory).Length);
+            Assert.Equal(14, Slots(inventory).Length);
             Assert.Empty(errors);
         }
 
@@ -189,6 +189,23 @@ namespace GarriNex.Tests
             Assert.True(Ui.Until(() => box.gameObject.activeSelf));
             // The stone's type (30) is no tab: the box lists the guardians, its first tab checked.
             Assert.Equal((GUARDIAN_INVENTORY_TYPE.Guardian, 2), (box.guardian.list_type, box.tabs[0].board.render_queue_offset));
+        }
+
+        [Fact]
+        public void AnEssencesCombineInTheBagOpensTheGuardianBoxOnTheEvolutionBoard()
+        {
+            Tap(UI_MenuShortCut.instance.btn_inven);
+            Engine.Step(20);
+            Select(UI_Inventory.instance, 113);
+            // Its description opens under the third row, below the list: the list is dragged up to it.
+            Vector3 p = UI_Inventory.instance.clipper.transform.position;
+            Ui.Drag(p, p + Vector3.up * 2, 4);
+            TapDesc(UI_Inventory.instance, UI_ItemGrid_Desc_Button.ButtonType.CombinePiece);
+            UI_GuardianBoxV2 box = UI_GuardianBoxV2.instance;
+            Assert.True(Ui.Until(() => box.gameObject.activeSelf));
+            // The essence's type (61) opens the box on the evolution board.
+            Assert.True(box.isabel.gameObject.activeSelf);
+            Assert.Empty(errors);
         }
 
         [Fact]

@@ -53,7 +53,7 @@ namespace GarriNex.Tests
         [Fact]
         public void EquipReplacesTheSlotsItemAndUnequipEmptiesIt()
         {
-            Assert.Equal(12, Inventory.tfc().Length);
+            Assert.Equal(13, Inventory.tfc().Length);
             Assert.Equal(101, Inventory.tes()[1].juj());
             int revision = Inventory.revision;
 
@@ -163,7 +163,7 @@ namespace GarriNex.Tests
             Engine.Step(5);
             Tap(UI_Popup_Buy.instance.btn_ok);
             Assert.True(Ui.Until(() => UI_Popup.instance.gameObject.activeSelf));
-            Assert.Equal(12, MainControl.instance.GetCharModel().char_data.inventory_size);
+            Assert.Equal(13, MainControl.instance.GetCharModel().char_data.inventory_size);
             Assert.Contains("not enough cash", UI_Popup.instance.txt_message.text);
         }
 

@@ -40,8 +40,8 @@ namespace GarriNex.Tests
             Assert.Equal("YOUR_ADX_APP_KEY", open.AppKey);
 
             ADX_Control.instance.WriteEvent_HeroSelect();
-            ADX_Control.instance.WriteEvent_StageClear(new RefMap.RefMap_Record { ref_id = 1001103, season_id = 100100, floor = 1, stage = 3, map_type = 1 });
-            ADX_Control.instance.WriteEvent_StageClear(new RefMap.RefMap_Record { ref_id = 1001203, season_id = 100100, floor = 2, stage = 3, map_type = 1 });
+            ADX_Control.instance.WriteEvent_StageClear(new RefMap.RefMap_Record { ref_id = 1001103, season_id = 100100, floor = 1, stage = 3, map_type = 2 });
+            ADX_Control.instance.WriteEvent_StageClear(new RefMap.RefMap_Record { ref_id = 1001203, season_id = 100100, floor = 2, stage = 3, map_type = 2 });
             ADX_Control.instance.WriteEvent_StageClear(new RefMap.RefMap_Record { ref_id = 1002210, season_id = 100200, floor = 2, stage = 10, map_type = 2 });
             Assert.Equal(new[] { "Launch", "HeroSelect", "StageClear_1_3", "StageClear_2_10" }, AdXTracking.Events.Select(r => r.Event));
             Assert.Equal("1001103", AdXTracking.Events[2].Data);

@@ -126,7 +126,7 @@ namespace GarriNex.Tests
         {
             UI_PvP pvp = UI_PvP.instance;
             pvp.gameObject.SetActive(true);
-            pvp.ShowDeckInfo("4100000102", "android", 1);
+            pvp.ShowDeckInfo("4100000102", "android", 2);
             Assert.True(Ui.Until(() => pvp.deck_info.root_guardian_info.gameObject.activeSelf));
             Assert.Equal(("Bora", "Lv.7", "1,500"), (pvp.deck_info.txt_name.text, pvp.deck_info.txt_level.text, pvp.deck_info.txt_score.text));
 

@@ -174,7 +174,7 @@ namespace GarriNex.Tests
             Assert.Equal(1000 + 140 + 200, Me.kbv());
             Assert.Equal(120, Me.cash);
             Assert.Equal(32, Me.friendship_point);
-            Assert.Equal(13, Me.svf().items.Count);
+            Assert.Equal(14, Me.svf().items.Count);
             Assert.Single(Account(Areum).BestRecord);
         }
 
@@ -254,8 +254,8 @@ namespace GarriNex.Tests
             Assert.Equal(4200 + 1200 - 5000, pc.qzc());
             Assert.Equal(3, pc.passive_skill_point);
             Assert.Equal(200, pc.hp);
-            Assert.Equal(13, pc.items.Count);
-            Assert.Equal(3001.0, ((JsonDic)pc.items[12])["item_ref_id"]);
+            Assert.Equal(14, pc.items.Count);
+            Assert.Equal(3001.0, ((JsonDic)pc.items[13])["item_ref_id"]);
             Assert.Equal(100L, Me.battle_result["gold_gained"]);
             Assert.Equal((short)6, Me.battle_result["level_after"]);
             Assert.Equal(1, Me.achievements[1].GetInt("progress"));
@@ -442,9 +442,9 @@ namespace GarriNex.Tests
 
             Run(r => client.load_existing_friend_info_once_req(new List<string> { Bora + ":android", Eunji + ":android" }, 1, r));
             Assert.Equal(9, client.kxn.ssr(Eunji + ":android").qza());
-            Run(r => client.load_friend_info_equip_req(Bora, "android", 1, r));
+            Run(r => client.load_friend_info_equip_req(Bora, "android", 2, r));
             Assert.Single(client.kxn.ssr(Bora + ":android").equip_slots);
-            Run(r => client.load_friend_info_skill_active_req(Bora, "android", 1, r));
+            Run(r => client.load_friend_info_skill_active_req(Bora, "android", 2, r));
             Assert.Single(client.kxn.ssr(Bora + ":android").skill_selected);
             Run(r => client.load_friend_info_guardian_leader_req(Bora, "android", r));
             Assert.Single(client.kxn.guardians[Bora + ":android"]);

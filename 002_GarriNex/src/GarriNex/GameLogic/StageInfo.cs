@@ -4,7 +4,7 @@ using GarriNex.SandBox;
 namespace GarriNex.GameLogic
 {
 	/// <summary>
-	/// The user's progress on the normal stage maps (map_type 1), from the session's stage
+	/// The user's progress on the normal stage maps (map_type 2), from the session's stage
 	/// progress: a map counts as cleared once it has won a trophy.
 	/// </summary>
 	public class StageInfo
@@ -17,7 +17,7 @@ namespace GarriNex.GameLogic
 			List<RefMap.RefMap_Record> maps = new List<RefMap.RefMap_Record>();
 			foreach (RefMap.RefMap_Record map in RefMap.GetInstance()._table_data.Values)
 			{
-				if (map.map_type == 1)
+				if (map.map_type == 2)
 				{
 					maps.Add(map);
 				}

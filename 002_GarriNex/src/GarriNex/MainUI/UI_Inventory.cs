@@ -1739,12 +1739,12 @@ namespace GarriNex.MainUI
 						case (int)STOCK_TYPE.STOCK_GUARDIAN_ESSENCE:
 						{
 							// 레벨업 시켜줘야되는 정령 갑옷.
-							UI_Inventory.instance.OnBtnClose( null );
-							
 							BgManager.instance.ForceSwipe(SectionPos.Dock);
 							BgManager.instance.MoveToGuardianDelay( 
 									this.selected_item_slot.game_item.juj(),
 									item_type );
+							
+							UI_Inventory.instance.OnBtnClose( null );
 							
 							TelteLor.UI.AlphaFader.SceneChangeBackButtonLock = true;
 							
