@@ -32,8 +32,9 @@ namespace GameServer
             me.Nickname = name;
             if (guardianRefId != 0)
             {
-                me.Guardians.Add(new JsonObject { ["guardian_uid"] = 1, ["ref_id"] = guardianRefId, ["level"] = 1, ["enchant"] = 0 });
-                me.GuardianSlots.Add(new JsonObject { ["slot"] = 1, ["guardian_uid"] = 1 });
+                long uid = me.NewGuardianUid();
+                me.Guardians.Add(new JsonObject { ["guardian_uid"] = uid, ["ref_id"] = guardianRefId, ["level"] = 1, ["enchant"] = 0 });
+                me.GuardianSlots.Add(new JsonObject { ["slot"] = 1, ["guardian_uid"] = uid });
             }
             return new JsonObject { ["nickname"] = name, ["_pc"] = pc.ToJson() };
         }
