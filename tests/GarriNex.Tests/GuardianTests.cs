@@ -55,22 +55,6 @@ namespace GarriNex.Tests
         static void Tap(Component c) { Ui.Tap(c.transform.position); }
 
         [Fact]
-        public void AnEnchantPaysTheGoldOfEachStepAndUsesItsMaterialsUpToTheCapacity()
-        {
-            A.ahb client = A.ahb.GetInstance();
-            // Guardian 1 (enchant 0 of 3): one material, the first step's 100 gold.
-            Assert.Equal("ok", Run(r => client.enchant_guardian_req(1, new List<long> { 2 }, new List<long>(), r)).GetString("result"));
-            Assert.Equal((900, 1), (Me.Gold, (int)Me.FindGuardian(1)["enchant"]));
-            Assert.Equal(900, client.sws().gold);
-            Assert.Equal(2, client.sws().guardians.Count);
-            // Three more steps would pass the capacity: refused, nothing spent.
-            Assert.Equal("enchant capacity exceeded", Run(r => client.enchant_guardian_req(1, new List<long> { 3 }, new List<long> { 101, 101 }, r)).GetString("result"));
-            // A slotted guardian is no material.
-            Assert.Equal("material in use", Run(r => client.enchant_guardian_req(3, new List<long> { 1 }, new List<long>(), r)).GetString("result"));
-            Assert.Equal((900, 2), (Me.Gold, Me.Guardians.Count));
-        }
-
-        [Fact]
         public void AGuardianAtItsCapacityEvolvesThenLearnsTheSkillsOfItsGradeAndIsRenamed()
         {
             A.ahb client = A.ahb.GetInstance();

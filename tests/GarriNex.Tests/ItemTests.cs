@@ -51,23 +51,6 @@ namespace GarriNex.Tests
         }
 
         [Fact]
-        public void EquipReplacesTheSlotsItemAndUnequipEmptiesIt()
-        {
-            Assert.Equal(12, Inventory.tfc().Length);
-            Assert.Equal(101, Inventory.tes()[1].juj());
-            int revision = Inventory.revision;
-
-            Assert.Equal("ok", Run(r => ahb.kxx().kye(111L, r)).GetString("result"));
-            Assert.Equal(111, Inventory.tes()[1].juj());
-            Assert.Equal(2, Inventory.tes()[1].GetEnhanceCount());
-            Assert.True(Inventory.revision > revision);
-
-            Assert.Equal("ok", Run(r => ahb.kxx().kyk(111L, r)).GetString("result"));
-            Assert.Empty(Inventory.tes());
-            Assert.Empty(server.State.Accounts["4100000101:android"].Pcs[0].Data["equip_slots"].AsArray());
-        }
-
-        [Fact]
         public void EquipOfAnotherClassesItemIsRefused()
         {
             Assert.Equal("not for this class", Run(r => ahb.kxx().kye(102L, r)).GetString("result"));

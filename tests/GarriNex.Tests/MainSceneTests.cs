@@ -44,6 +44,7 @@ namespace GarriNex.Tests
             Assert.True(UI_MenuShortCut.instance.gameObject.activeSelf);
             Assert.Equal(("1,000", "100", "20"), (Text(UI_MoneyInfo.instance.coin), Text(UI_MoneyInfo.instance.cash), Text(UI_MoneyInfo.instance.friendship_point)));
             Assert.Equal(1, MainControl.instance.GetCharModel().char_data.pc_uid);
+            Assert.Contains(AdXTracking.Events, e => e.Event == "Login");
 
             A.ahb.kxx().sws().kbw(1300);
             UI_MoneyInfo.instance.SetUpdateLock(true);

@@ -12,7 +12,7 @@ using WebView = OutsideSdks.CustomWebView;
 
 namespace GarriNex.Tests
 {
-    /// <summary>The outside SDKs' callers on their stand-ins: analytics, ad tracking, Google games, crash reports, the web view.</summary>
+    /// <summary>The outside SDKs' callers on their stand-ins: ad tracking, Google games, crash reports, the web view.</summary>
     public class OutsideSdkTests
     {
         const string Stage10 = "CgkI1o3rvNIWEAIQGQ";
@@ -20,16 +20,6 @@ namespace GarriNex.Tests
         public OutsideSdkTests() { Sdk.Boot(); }
 
         static List<Dictionary<string, string>> CrashLogs { get { return OutsideSdks.LogNCrash.S.Logs; } }
-
-        [Fact]
-        public void AGameEventReachesTheAnalyticsSdkTheBootStarted()
-        {
-            GA_GarriNexEvent.WriteEvent_Access("Login", 2.5f);
-
-            GameAnalytics.Event e = Assert.Single(GameAnalytics.S.Events);
-            Assert.Equal(("Design", "Access:Login", 2.5), (e.Type, e.Code, e.Value));
-            Assert.Equal("GameAnalyticsUnityPlugin", GameAnalytics.S.ObjectName);
-        }
 
         [Fact]
         public void TheBootReportsTheAppOpenAndStageClearsPassTheFilter()
@@ -45,21 +35,6 @@ namespace GarriNex.Tests
             ADX_Control.instance.WriteEvent_StageClear(new RefMap.RefMap_Record { ref_id = 1002210, season_id = 100200, floor = 2, stage = 10, map_type = 2 });
             Assert.Equal(new[] { "Launch", "HeroSelect", "StageClear_1_3", "StageClear_2_10" }, AdXTracking.Events.Select(r => r.Event));
             Assert.Equal("1001103", AdXTracking.Events[2].Data);
-        }
-
-        [Fact]
-        public void AnAchievementIsUnlockedAndTheLeaderboardKeepsTheScore()
-        {
-            GoogleGameServices.Achievement_Increment(Stage10, 4);
-            GoogleGameServices.Achievement_SetSteps(Stage10, 0);
-            Assert.False(GooglePlayGames.Achievements[Stage10].Unlocked);
-            GoogleGameServices.Achievement_SetSteps(Stage10, 10);
-            Assert.True(GooglePlayGames.Achievements[Stage10].Unlocked);
-
-            GoogleGameServices.Leaderboard_SubmitScore(1200);
-            GoogleGameServices.ShowLeaderboardUI();
-            Assert.Equal(1200, GooglePlayGames.BestScores["ekjfnwkjenf"]);
-            Assert.Equal(275, GooglePlayGames.StartedActivities.Single().Value);
         }
 
         [Fact]

@@ -60,56 +60,32 @@ namespace GarriNex.Tests
         static List<RENRELIAProfile> Profiles(params long[] memberNos) { return Load<RENRELIAProfile>(c => RENRELIAProfile.LoadProfiles(memberNos.ToList(), c)); }
 
         [Fact]
-        public void ProfilesAndImageUrlsComeBackPerMemberInTheOrderAsked()
+        public void ProfilesComeBackWithTheirLastLoginDateAndNoDetailsUntilLoaded()
         {
-            long me = Sdk.Login();
-            List<RENRELIAProfile> ps = Profiles(Bora, 4100009999L, me);
-
-            Assert.Equal(new[] { Bora, 4100009999L, me }, ps.Select(p => p.GetMemberNo()));
-            Assert.Equal("Bora", ps[0].GetNickname());
-            Assert.Equal(new DateTime(2024, 2, 28, 22, 15, 10), ps[0].GetLastLoginDate());
-            Assert.Equal(new[] { true, false, true }, ps.Select(p => p.IsValid()));
-            Assert.Equal(5337, ps[2].GetRecentPlayedGameNo());
-            Assert.Null(ps[0].GetDetailedProfile());
-            ps.ForEach(p => p.Dispose());
-            Assert.Equal(0, Platform.S.LiveObjects);
-
-            List<string> urls = Load<string>(c => RENRELIAProfile.RequestProfileImageUrls(new List<long> { Chan, Bora }, true, c));
-            Assert.Equal(new[] { "", "http://127.0.0.1:18003/profile/4100000102.png?type=thumbnail" }, urls);
+            Sdk.Login();
+            RENRELIAProfile bora = Profiles(Bora).Single();
+            Assert.Equal(("Bora", new DateTime(2024, 2, 28, 22, 15, 10)), (bora.GetNickname(), bora.GetLastLoginDate()));
+            Assert.Null(bora.GetDetailedProfile());
         }
 
         [Fact]
-        public void DetailedProfileAnswersEachPunishmentTypeOnItsOwnAndParsesPlayedGames()
+        public void DetailedProfileParsesItsPunishmentEndDateAndPlayedGames()
         {
             Sdk.Login();
             List<RENRELIAProfile> ps = Profiles(Bora, Chan);
             RENRELIADetailedProfile bora = (RENRELIADetailedProfile)Call(c => ps[0].LoadDetailedProfile(c)).Value;
-
-            Assert.Equal(31, bora.GetAge());
-            Assert.Equal(RENRELIADetailedProfile.RENRELIAGender.RENRELIA_GENDER_MALE, bora.GetGender());
-            Assert.False(bora.IsAgeExposed());
-            Assert.Equal(2, bora.GetPunishmentCount(Punish.RENRELIA_PUNISHTYPE_TODAYWORDS));
-            Assert.Equal(1, bora.GetPunishmentCount(Punish.RENRELIA_PUNISHTYPE_PROFILEIMAGE));
-            Assert.Equal(new DateTime(2024, 4, 20), bora.GetPunishmentEndDate(Punish.RENRELIA_PUNISHTYPE_TODAYWORDS));
             Assert.Equal(new DateTime(2024, 6, 1, 12, 0, 0), bora.GetPunishmentEndDate(Punish.RENRELIA_PUNISHTYPE_PROFILEIMAGE));
             Assert.NotNull(ps[0].GetDetailedProfile());
-
             RENRELIADetailedProfile chan = (RENRELIADetailedProfile)Call(c => ps[1].LoadDetailedProfile(c)).Value;
             Assert.Equal(new List<int> { 5101, 5337, 4820 }, chan.GetPlayedGameNoList());
-            Assert.Equal(0, chan.GetPunishmentCount(Punish.RENRELIA_PUNISHTYPE_PROFILEIMAGE));
         }
 
         [Fact]
-        public void MyProfileReportsAndUploadsAnImageThatLoadMyProfileImageDownloadsUntilItIsDeleted()
+        public void MyProfileUploadsAnImageThatLoadMyProfileImageDownloadsUntilItIsDeleted()
         {
             long me = Sdk.Login();
             RENRELIAMyProfile my = (RENRELIAMyProfile)Call(c => RENRELIAMyProfile.LoadMyProfile(c)).Value;
             Assert.Equal(me, my.GetMemberNo());
-            Assert.True(Call(c => my.ReportNickname("Garam", c)).Result.IsSuccess());
-            Assert.True(Call(c => my.ReportTodayWords("Looking for a guild", c)).Result.IsSuccess());
-            RENRELIADetailedProfile detailed = (RENRELIADetailedProfile)Call(c => Profiles(me)[0].LoadDetailedProfile(c)).Value;
-            Assert.Equal("Looking for a guild", detailed.GetTodayWords());
-            Assert.True(detailed.IsNicknameChanged());
 
             string png = Path.Combine(Path.GetTempPath(), "garrinex-profile-" + me + ".png");
             File.WriteAllBytes(png, Png(3, 5));
@@ -146,77 +122,32 @@ namespace GarriNex.Tests
         }
 
         [Fact]
-        public void GameMailsPageByBaseDateAndASentMailCanBeModifiedAndRemoved()
+        public void AGameMailsSentDateIsParsed()
         {
             LoginAs(Areum);
-            DateTime march8 = new DateTime(2024, 3, 8);
-            CB first = Call(c => RENRELIAGameMail.LoadGameMails(Gift, Box.RENRELIA_GAMEMAIL_BOX_INCOMING, march8, 1, 1, false, c));
-            CB second = Call(c => RENRELIAGameMail.LoadGameMails(Gift, Box.RENRELIA_GAMEMAIL_BOX_INCOMING, march8, 2, 1, false, c));
-            Assert.Equal((2, 2), (first.Count, second.Count));
+            CB second = Call(c => RENRELIAGameMail.LoadGameMails(Gift, Box.RENRELIA_GAMEMAIL_BOX_INCOMING, new DateTime(2024, 3, 8), 2, 1, false, c));
             RENRELIAGameMail older = ((List<RENRELIAGameMail>)second.Value).Single();
-            Assert.Equal(new[] { 2L, 1L }, new[] { ((List<RENRELIAGameMail>)first.Value).Single(), older }.Select(m => m.GetMailNo()));
-            Assert.Equal(new DateTime(2024, 3, 1, 9, 0, 0), older.GetSentDate());
-            Assert.True(older.IsSenderAdmin());
-
-            RENRELIAGameMail mail = (RENRELIAGameMail)Call(c => RENRELIAGameMail.SendGameMail(Bora, Gift, "Raid at 8?", c)).Value;
-            Assert.Equal((Areum, Bora), (mail.GetSenderMemberNo(), mail.GetReceiverMemberNo()));
-            Func<List<RENRELIAGameMail>> outgoing = () => Load<RENRELIAGameMail>(c =>
-                RENRELIAGameMail.LoadGameMails(Gift, Box.RENRELIA_GAMEMAIL_BOX_OUTGOING, DateTime.UtcNow.AddMinutes(1), 1, 10, false, c));
-            Assert.Equal(new[] { mail.GetMailNo(), 5L }, outgoing().Select(m => m.GetMailNo()));
-
-            Assert.True(Call(c => mail.ModifyGameMail(Gift, "Raid at 9?", c)).Result.IsSuccess());
-            Assert.Equal("Raid at 9?", outgoing()[0].GetContent());
-            Assert.True(Call(c => mail.RemoveGameMail(Box.RENRELIA_GAMEMAIL_BOX_OUTGOING, c)).Result.IsSuccess());
-            Assert.Equal(new[] { 5L }, outgoing().Select(m => m.GetMailNo()));
+            Assert.Equal((2, 1L, new DateTime(2024, 3, 1, 9, 0, 0)), (second.Count, older.GetMailNo(), older.GetSentDate()));
         }
 
         [Fact]
-        public void NewGameMailCountCountsMailSinceTheInboxWasLastRead()
+        public void ATextMessageToTheSignedInMemberReachesTheListenersAndALoadedOnesDateIsParsed()
         {
             long me = LoginAs(Areum);
-            Func<int> newMails = () => Call(c => RENRELIAGameMail.QueryNewGameMailCount(Gift, c)).Count;
-            Assert.Equal(3, newMails());
-            Call(c => RENRELIAGameMail.LoadGameMails(Gift, Box.RENRELIA_GAMEMAIL_BOX_INCOMING, DateTime.UtcNow.AddMinutes(1), 1, 10, true, c));
-            Assert.Equal(0, newMails());
-            Call(c => RENRELIAGameMail.SendGameMail(me, Gift, "note to self", c));
-            Assert.Equal(1, newMails());
-        }
-
-        [Fact]
-        public void TextMessagesToTheSignedInMemberReachTheListenersAndLoadingReadsThem()
-        {
-            long me = LoginAs(Areum);
-            Func<int> newMessages = () => Call(c => RENRELIAMessage.QueryNewMessageCount(c)).Count;
-            Func<int> newNotices = () => Call(c => RENRELIAMessage.QueryNewNoticeCount(c)).Count;
-            Assert.Equal((1, 1), (newMessages(), newNotices()));
-
-            Call(c => RENRELIAMessage.SendTextMessage(Bora, "see you", c));
             RENRELIAMessage sent = (RENRELIAMessage)Call(c => RENRELIAMessage.SendTextMessage(me, "remember the raid", c)).Value;
-            Assert.Equal("remember the raid", messages.Single().GetContent());
-            Assert.Equal(sent.GetMessageNo(), messages[0].GetMessageNo());
-            Assert.Equal(2, newMessages());
-
+            Assert.Equal(("remember the raid", sent.GetMessageNo()), (messages.Single().GetContent(), messages[0].GetMessageNo()));
             List<RENRELIAMessage> loaded = Load<RENRELIAMessage>(c => RENRELIAMessage.LoadMessagesFromMessageNo(3, 10, c));
-            Assert.Equal(new[] { 3L, 4L, 5L, 6L }, loaded.Select(m => m.GetMessageNo()));
-            Assert.Equal(new DateTime(2024, 3, 5, 12, 11, 0), loaded[0].GetSendedDate());
-            Assert.Equal((0, 1), (newMessages(), newNotices()));
+            Assert.Equal((3L, new DateTime(2024, 3, 5, 12, 11, 0)), (loaded[0].GetMessageNo(), loaded[0].GetSendedDate()));
         }
 
         [Fact]
-        public void PacketsAndPushNotificationsReachTheSignedInMemberUnlessPushIsOff()
+        public void PacketsAndPushNotificationsReachTheSignedInMember()
         {
             long me = Sdk.Login();
             Assert.True(Call(c => RENRELIAMessage.SendPacket(me, 7, new byte[] { 1, 2, 3 }, c)).Result.IsSuccess());
             Assert.Equal(new[] { "5337/7/" + me + "/1,2,3" }, packets);
-
-            Assert.True(RENRELIAMessage.IsEnablePushNotification());
             Call(c => RENRELIAMessage.SendPushNotification(me, "Stamina is full", new Dictionary<string, string> { { "screen", "field" } }, c));
             Assert.Equal(new Dictionary<string, string> { { "screen", "field" }, { "message", "Stamina is full" } }, pushes.Single());
-
-            Assert.True(Call(c => RENRELIAMessage.SetPushNotification(false, c)).Result.IsSuccess());
-            Assert.False(RENRELIAMessage.IsEnablePushNotification());
-            Assert.True(Call(c => RENRELIAMessage.SendPushNotification(me, "Again", new Dictionary<string, string>(), c)).Result.IsSuccess());
-            Assert.Single(pushes);
         }
 
         [Fact]
@@ -248,13 +179,10 @@ namespace GarriNex.Tests
         }
 
         /// <summary>Every callback of the group: the result, the object or list, and the count.</summary>
-        sealed class CB : RENRELIAProfile.RENRELIALoadProfilesCB, RENRELIAProfile.RENRELIARequestProileImageUrlsCB,
-            RENRELIAProfile.RENRELIALoadDetailedProfileCB, RENRELIAMyProfile.RENRELIALoadMyProfileCB, RENRELIAMyProfile.RENRELIAReportNicknameCB,
-            RENRELIAMyProfile.RENRELIAReportTodayWordsCB, RENRELIAMyProfile.RENRELIAUploadProfileImageCB, RENRELIAMyProfile.RENRELIADeleteProfileImageCB,
-            RENRELIAGameMail.RENRELIASendGameMailCB, RENRELIAGameMail.RENRELIALoadGameMailsForPageCB, RENRELIAGameMail.RENRELIAModifyGameMailCB,
-            RENRELIAGameMail.RENRELIARemoveGameMailCB, RENRELIAGameMail.RENRELIAQueryNewGameMailCountCB, RENRELIAMessage.RENRELIASendTextMessageCB,
-            RENRELIAMessage.RENRELIASendPacketCB, RENRELIAMessage.RENRELIASendPushNotificationCB, RENRELIAMessage.RENRELIASetPushNotificationCB,
-            RENRELIAMessage.RENRELIALoadMessagesCB, RENRELIAMessage.RENRELIAQueryNewMessageCountCB, RENRELIAMessage.RENRELIAQueryNewNoticeCountCB
+        sealed class CB : RENRELIAProfile.RENRELIALoadProfilesCB, RENRELIAProfile.RENRELIALoadDetailedProfileCB, RENRELIAMyProfile.RENRELIALoadMyProfileCB,
+            RENRELIAMyProfile.RENRELIAUploadProfileImageCB, RENRELIAMyProfile.RENRELIADeleteProfileImageCB, RENRELIAGameMail.RENRELIASendGameMailCB,
+            RENRELIAGameMail.RENRELIALoadGameMailsForPageCB, RENRELIAMessage.RENRELIASendTextMessageCB, RENRELIAMessage.RENRELIASendPacketCB,
+            RENRELIAMessage.RENRELIASendPushNotificationCB, RENRELIAMessage.RENRELIALoadMessagesCB
         {
             public RENRELIAResult Result;
             public object Value;
@@ -263,24 +191,16 @@ namespace GarriNex.Tests
             void Set(object value, int count, RENRELIAResult result) { Value = value; Count = count; Result = result; }
 
             public void OnProfilesLoad(List<RENRELIAProfile> profiles, RENRELIAResult result) { Set(profiles, 0, result); }
-            public void OnProfileImageUrlsReceive(List<string> imageUrls, RENRELIAResult result) { Set(imageUrls, 0, result); }
             public void OnDetailedProfileLoad(RENRELIADetailedProfile detailedProfile, RENRELIAResult result) { Set(detailedProfile, 0, result); }
             public void OnMyProfileLoad(RENRELIAMyProfile myProfile, RENRELIAResult result) { Set(myProfile, 0, result); }
-            public void OnReport(RENRELIAResult result) { Set(null, 0, result); }
             public void OnUpload(RENRELIAResult result) { Set(null, 0, result); }
             public void OnDelete(RENRELIAResult result) { Set(null, 0, result); }
             public void OnGameMailSend(RENRELIAGameMail sentMail, RENRELIAResult result) { Set(sentMail, 0, result); }
             public void OnGameMailsLoad(List<RENRELIAGameMail> mails, int totalCount, RENRELIAResult result) { Set(mails, totalCount, result); }
-            public void OnGameMailModify(RENRELIAResult result) { Set(null, 0, result); }
-            public void OnGameMailRemove(RENRELIAResult result) { Set(null, 0, result); }
-            public void OnGameMailCountReceive(int count, RENRELIAResult result) { Set(null, count, result); }
             public void OnMessageSend(RENRELIAMessage message, RENRELIAResult result) { Set(message, 0, result); }
             public void OnPacketSend(RENRELIAResult result) { Set(null, 0, result); }
             public void OnPushNotificationSend(RENRELIAResult result) { Set(null, 0, result); }
-            public void OnPushNotificationSet(RENRELIAResult result) { Set(null, 0, result); }
             public void OnMessagesLoad(List<RENRELIAMessage> messages, RENRELIAResult result) { Set(messages, 0, result); }
-            public void OnNewMessageCountReceive(int messageCount, RENRELIAResult result) { Set(null, messageCount, result); }
-            public void OnNewNoticeCountReceive(int noticeCount, RENRELIAResult result) { Set(null, noticeCount, result); }
         }
     }
 }

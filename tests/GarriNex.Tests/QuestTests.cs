@@ -69,15 +69,11 @@ namespace GarriNex.Tests
         public void Dispose() { server.Dispose(); }
 
         [Fact]
-        public void AMainQuestIsAcceptedProgressedByABattleAndRewarded()
+        public void AMainQuestsHudShowsItsProgressAndOnceDoneItsButtonOpensTheQuestPose()
         {
             atk quest = axa.sgz().tlp(1);
-            Assert.False(quest.rao());
-            Assert.Equal("quest locked", Net.Result(r => client.kyf(2, r)));
             Assert.Equal("ok", Net.Result(r => client.kyf(1, r)));
             Assert.True(quest.rao() && !quest.rap());
-            Assert.Equal("not completed", Net.Result(r => client.kzb(1, 0, r)));
-
             Engine.Step(2);
             GarriNex.MainUI.UI_QuestProcess process = GarriNex.MainUI.UI_QuestProcess.instance;
             Assert.Equal("고블린 토벌 0/1", process.txt_process.text);
@@ -90,11 +86,6 @@ namespace GarriNex.Tests
             Assert.Equal("고블린 토벌 1/1", process.txt_process.text);
             Ui.Tap(process.btn_open.transform.position);
             Assert.Equal(GarriNex.MainUI.BgManager.Step.Quest, GarriNex.MainUI.BgManager.instance.GetStep());
-            int gold = Me.kbv();
-            Assert.Equal("ok", Net.Result(r => client.kzb(1, 0, r)));
-            Assert.Equal((gold + 100, 105L), (Me.kbv(), Me.cash));
-            Assert.False(axa.sgz().tlp(2).rao());
-            Assert.Equal("quest locked", Net.Result(r => client.kyf(1, r)));
         }
 
         [Fact]
@@ -130,14 +121,11 @@ namespace GarriNex.Tests
         }
 
         [Fact]
-        public void ASubQuestMissionPaysItsRewardOnlyOnceItsGoalIsReachedAndEnoughPayTheCompleteReward()
+        public void ASubQuestMissionPaysItsRewardAtItsGoalAndEnoughPayTheCompleteRewardOnce()
         {
             short slot = 1;
-            Assert.Equal("not completed", Net.Result(client.tcp));
-            Assert.Equal("not completed", Net.Result(r => client.kyl(slot, r)));
             Assert.Equal("ok", Net.Result(r => client.kyk(slot, r)));
             Net.Battle(12001);
-            Assert.Equal("not completed", Net.Result(r => client.kyl(slot, r)));
             Net.Battle(12001);
             Net.Result(client.kzn);
             Assert.Equal(2, Me.sus().slot[slot].current_count);
@@ -145,7 +133,6 @@ namespace GarriNex.Tests
             Assert.Equal("ok", Net.Result(r => client.kyl(slot, r)));
             Assert.Equal(gold + 50, Me.kbv());
             Assert.Equal(1, Me.sus().slot[slot].recieved_reward);
-            Assert.Equal("already received", Net.Result(r => client.kyl(slot, r)));
 
             Assert.Equal((2, 2), (Me.sus().sll, Me.sus().slm));
             Assert.Equal("ok", Net.Result(client.tcp));

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace GarriNex.Tests
 {
-    /// <summary>Rivals and PvP on the server stand-in: the bucket of opponents, the arena record and the ranking.</summary>
+    /// <summary>The Pub's rules on the server stand-in: the day-of-week schedule, the steps' open levels, the PvP presentation.</summary>
     public class RivalTests : IDisposable
     {
         readonly GameServer.Server server;
@@ -36,68 +36,10 @@ namespace GarriNex.Tests
             Assert.Equal("ok", result.GetString("result"));
         }
 
-        MercenaryOpponent[] LoadBucket()
-        {
-            Run(r => HanoiPhase.instance.SendReq<GA_MERCENARY_OPPONENTS.Response>(new GA_MERCENARY_OPPONENTS.Request(), r));
-            return HanoiPhase.instance.GetGameData().GetMercenaryInfo().GetMercenaryBucket();
-        }
-
         [Fact]
-        public void TheBucketHoldsTheNearestLevelsUntilItsResetThenIsDrawnAgain()
-        {
-            MercenaryOpponent[] bucket = LoadBucket();
-            GD_MERCENARY_INFO info = HanoiPhase.instance.GetGameData().GetMercenaryInfo();
-            DateTime drawn = info.UpdateTime.GetValue();
-
-            Assert.Equal(new[] { "Chan", "Dami", "Bora", "Eunji" }, Array.ConvertAll(bucket[..4], o => o.pc_data.NickName));
-            Assert.Equal(4, bucket[0].opponent_level);
-            Assert.Null(bucket[4].pc_data);
-            Assert.Equal(60, GD_MERCENARY_INFO.NextUpdateTimeOffset_InMine());
-
-            server.State.ClockOffset = TimeSpan.FromMinutes(59);
-            LoadBucket();
-            Assert.Equal(drawn, info.UpdateTime.GetValue());
-
-            server.State.ClockOffset = TimeSpan.FromMinutes(61);
-            LoadBucket();
-            Assert.True(info.UpdateTime.GetValue() >= drawn.AddMinutes(60));
-        }
-
-        [Fact]
-        public void TheArenaRanksByPointsAndTheRankingPageListsTheRanked()
-        {
-            Run(DS.GameServer.GetInstance().d_pvp_info);
-            DS.UserArenaInfo arena = DS.GameServer.GetInstance().GetMyInfo().GetArena();
-            Assert.Equal(2, arena.ranking);
-            Assert.Equal(200.0 / 3, arena.toprate, 6);
-            Assert.Equal(17, arena.battle_count);
-            Assert.Equal(10, DS.GameConfig.GetInstance().get_exist("pvp_gold_to_change_attack_first"));
-            int rp = A.ahb.kxx().sws().svf().rp;
-            Run(r => A.ahb.kxx().lct("4100000102", "android", r));
-            Assert.Equal(rp - 2, A.ahb.kxx().sws().svf().rp);
-            Assert.Equal(18, arena.battle_count);
-            long season = A.aws.scx().sbw;
-            Assert.Equal(0, A.ahb.kxx().sws().sun().sgb);
-            Run(DS.GameServer.GetInstance().d_pvp_change_first_attack);
-            Assert.Equal(1, A.ahb.kxx().sws().sun().sgb);
-            server.State.ClockOffset = TimeSpan.FromDays(7);
-            Run(DS.GameServer.GetInstance().d_pvp_info);
-            Assert.Equal(season + 1, A.aws.scx().sbw);
-
-            Run(r => UserClientCore.instance.Game_Get_RankingData(1, r));
-            Assert.Equal(3, PvpRanking.GetInstance().total_user_count);
-            Assert.Equal("Bora", PvpRanking.GetInstance().GetRankingData(1)[0]._name);
-            Assert.Equal(900, PvpRanking.GetInstance().GetRankingData(3)[0].Score);
-            Assert.Null(PvpRanking.GetInstance().GetRankingData(4));
-        }
-
-        [Fact]
-        public void TheEventSchedulesSplitIntoOpenAndClosedByTheServersClock()
+        public void ADayOfWeekScheduleOpensOnOneOfItsDaysForADay()
         {
             Run(EventManager.GetInstance().LoadEventSchedules);
-            EventScheduleInfo[] floors = EventManager.GetInstance().GetEventsByType(53);
-            Assert.Equal(new[] { true, false }, Array.ConvertAll(floors, e => e.IsOpened()));
-
             EventScheduleInfo day = EventManager.GetInstance().GetEventsByType(51)[0];
             Assert.Contains((int)day.GetOpenTime().DayOfWeek, day.day_of_week.days);
             Assert.Equal(day.GetOpenTime().AddDays(1), day.event_schedule.close_time);

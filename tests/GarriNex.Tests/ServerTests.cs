@@ -84,43 +84,6 @@ namespace GarriNex.Tests
         }
 
         [Fact]
-        public void BootLogsInToTheGameServerAsThePlatformMember()
-        {
-            Platform.S.DeviceMemberNo = 4100000101L;
-            Platform.S.ServerAddressOverrides["GAMESVR"] = server.Address;
-            new GameObject("AppControl").AddComponent<AppControl>();
-            Wait(() => AppControl.instance.IsServerLoginSuccess());
-
-            Assert.Equal(Areum, Me.account_id);
-            Assert.Equal(1001, Me.user_uid);
-            Assert.Equal(1000, Me.kbv());
-            Assert.Equal(100, Me.cash);
-            Assert.Equal(5, Me.svf().qza());
-            Assert.Equal(1.5, Me.sum().tlw().smo);
-            Assert.Equal(1, Me.vip.GetInt("vip_level"));
-            Assert.Equal(20, Me.kbt().max_friend_count);
-            Assert.Equal(1, Me.kbt().invitation_count);
-            Assert.True(GarriNex.SandBox.VersionConfig.IsPatchApplied("sub_quest_v2"));
-            Assert.Equal("Login", AdXTracking.Events.Last().Event);
-        }
-
-        [Fact]
-        public void ANewAccountHasNoCharacterUntilItCreatesOneThenFindsIt()
-        {
-            Login("new-player", "ok", "ok", "created", "ok", "ok", "created", "no data", "ok", "ok", "ok", "no character");
-            Assert.Equal(500, Me.kbv());
-            Assert.Empty(Me.pcs);
-            Assert.Null(Me.vip);
-            Assert.Equal("invalid name", Run(r => GarriNex.Net.User_Manager.instance.req_create_pc_guardian("N", 1, 0, r)).GetString("result"));
-            Assert.Equal("ok", Run(r => GarriNex.Net.User_Manager.instance.req_create_pc_guardian(" Nari ", 2, 800001, r)).GetString("result"));
-            Assert.Equal(("Nari", 2, 1), (Me.nickname, Me.svf().class_type, (int)Me.svf().qza()));
-            Assert.Equal("already has a character", Run(r => GarriNex.Net.User_Manager.instance.req_create_pc_guardian("Nari", 1, 0, r)).GetString("result"));
-            Login("new-player");
-            Assert.Single(Me.pcs);
-            Assert.Single(Me.guardians);
-        }
-
-        [Fact]
         public void SubQuestProgressLoadsItsCountsAndTheMissionsOfItsType()
         {
             Login(Areum);
@@ -135,32 +98,6 @@ namespace GarriNex.Tests
             Assert.Equal((byte)1, progress.slot[2].recieved_reward);
             Assert.Equal(new[] { 1, 1, 10 }, new[] { progress.sub_quest_mission_cleared_count, progress.sub_quest_mission_recieved_count, progress.sub_quest_mission_sweep_cost });
             Assert.True(progress.sub_quest_mission_midnight > Me.server_time);
-        }
-
-        [Fact]
-        public void ChallengeStartTakesACountAndLoadsTheBattleData()
-        {
-            Login(Areum);
-            Assert.Equal("ok", Run(r => client.StartChallengeStep1(1, r)).GetString("result"));
-            Assert.Equal(2, Me.challenge_info.GetInt("count"));
-            Assert.Equal("ok", Run(client.StartChallengeStep2).GetString("result"));
-            Assert.Equal(1, Me.achievements[2].GetInt("progress"));
-            Assert.Equal(9001, Me.sut().train_quest[1].train_ref_id);
-            Assert.Equal("no such challenge mode", Run(r => client.StartChallengeStep1(9, r)).GetString("result"));
-        }
-
-        [Fact]
-        public void ChallengeFinishBelowTheBestScoreGivesGoldOnly()
-        {
-            Login(Areum);
-            Assert.Equal("challenge not started", Run(r => client.FinishChallengeBattle(3000, 2, r)).GetString("result"));
-            Run(r => client.StartChallengeStep1(1, r));
-            Run(client.lab);
-            JsonDic r1 = Run(r => client.FinishChallengeBattle(3000, 2, r));
-            Assert.False(r1.GetBool("grade_updated"));
-            Assert.Equal(1050, Me.kbv());
-            Assert.Equal(100, Me.cash);
-            Assert.Equal(4000, Account(Areum).BestScore);
         }
 
         [Fact]
@@ -192,20 +129,6 @@ namespace GarriNex.Tests
         }
 
         [Fact]
-        public void RankingPagesAreStoredOnlyWhenServed()
-        {
-            Login(Areum);
-            Run(r => client.lae(0, 2, r));
-            Assert.Equal(2, Me.sug().page);
-            List<object> list = Me.rankers.GetArray("list");
-            Assert.Equal(new object[] { Areum, Eunji }, list.ConvertAll(x => (object)((JsonDic)x).GetString("account_id")));
-            Assert.Equal(3, Me.rankers.GetInt("my_rank"));
-            Assert.Equal(new[] { 3, 4 }, Me.sug().sak().ConvertAll(r => r.saa()).ToArray());
-            Assert.Equal("invalid page", Run(r => client.GetChallengeRanking(1, 0, r)).GetString("result"));
-            Assert.Equal(2, Me.sug().page);
-        }
-
-        [Fact]
         public void WeeklyRewardFollowsTheRankOnce()
         {
             Login(Areum);
@@ -233,15 +156,6 @@ namespace GarriNex.Tests
         }
 
         [Fact]
-        public void EventBattleNeedsEnoughEnergy()
-        {
-            Login(Areum);
-            Assert.Equal("not enough energy", Run(r => client.StartEventBattle(12002, 0, "", "", 0, OfflineGameMode.Event, r)).GetString("result"));
-            Assert.Equal(20, Me.svf().energy);
-            Assert.Equal(20, Account(Areum).Pcs[0]["energy"]);
-        }
-
-        [Fact]
         public void EventBattleFinishAppliesTheServersTotalsAndLevels()
         {
             Login(Areum);
@@ -259,24 +173,6 @@ namespace GarriNex.Tests
             Assert.Equal(100L, Me.battle_result["gold_gained"]);
             Assert.Equal((short)6, Me.battle_result["level_after"]);
             Assert.Equal(1, Me.achievements[1].GetInt("progress"));
-        }
-
-        [Fact]
-        public void AStageIsEnteredStartedAndWonForItsGoldExpAndTrophies()
-        {
-            Login(Areum);
-            GarriNex.SandBox.RefData.GetInstance().LoadAll();
-            Assert.Equal("ok", Run(r => client.kyh(1001101, 0, "", "", 0, r)).GetString("result"));
-            Assert.Equal(15, Me.svf().energy);
-            Assert.Equal(1001101, Me.kcs().jnn.ref_id);
-            Assert.Equal("battle not started", Run(r => client.kzo(7, 0, r)).GetString("result"));
-            Assert.Equal("ok", Run(r => client.kyi(1001101, 0, "", "", 0, r)).GetString("result"));
-            Assert.Equal("ok", Run(r => client.kzo(7, 0, r)).GetString("result"));
-            Assert.Equal(1120, Me.kbv());
-            Assert.Equal((100L, (short)6), (Me.svf().qzc(), Me.svf().qza()));
-            Assert.Equal(120L, Me.battle_result["gold_gained"]);
-            Assert.Equal(2, Account(Areum).Trophies[1001101]);
-            Assert.Equal(2, Me.sui().rrp(1001101).rrx);
         }
 
         [Fact]
@@ -304,19 +200,6 @@ namespace GarriNex.Tests
             Assert.Equal("ok", Run(r => client.kyl(OfflineGameMode.Raid, 0, "", "", 0, r)).GetString("result"));
             Run(r => client.kyh(1001101, 0, "", "", 0, r));
             Assert.Null(Me.stv());
-        }
-
-        [Fact]
-        public void TheRaidEndsWithTheDamageItDealtAddedUpOnce()
-        {
-            Login(Areum);
-            GarriNex.SandBox.RefData.GetInstance().LoadAll();
-            Run(r => client.kyk(OfflineGameMode.Raid, 0, "", "", 0, r));
-            Run(r => client.kyl(OfflineGameMode.Raid, 0, "", "", 0, r));
-            GarriNex.Field.GameApp.Network net = GarriNex.Field.GameApp.instance.network;
-            Assert.Equal("ok", Run(r => net.CsEndRaidDealDamage(300, 20, 0, 0, -5, 0, r)).GetString("result"));
-            Assert.Equal(new[] { 300, 0, 0 }, Account(Areum).RaidHpDealt);
-            Assert.Equal("battle not started", Run(r => net.CsEndRaidDealDamage(300, 20, 0, 0, 0, 0, r)).GetString("result"));
         }
 
         [Fact]

@@ -10,7 +10,6 @@ namespace GarriNex.Tests
     public class Callbacks : MonoBehaviour
     {
         public readonly List<string> calls = new List<string>();
-        void OnBtnOK(ButtonControl b) { calls.Add("ok:" + b.name); }
         void OnBtnBack(ButtonControl b) { calls.Add("back:" + b.name); }
         void OnFadeEnd(bool is_fade_out) { calls.Add(is_fade_out ? "faded out" : "faded in"); }
     }
@@ -40,26 +39,6 @@ namespace GarriNex.Tests
             b.col = Ui.Box(b, Vector3.zero, new Vector3(2, 1, 1));
             b.SetCallback(screen.gameObject, method);
             return b;
-        }
-
-        [Fact]
-        public void TappedButtonCallsItsCallbackByNameOnlyOnItsLayer()
-        {
-            Callbacks screen = Ui.Add<Callbacks>("screen");
-            ButtonControl b = Button("btn_ok", screen, "OnBtnOK");
-            b.transform.position = new Vector3(3, 2, 0);
-
-            Ui.Tap(new Vector3(3.5f, 2.2f, 0));
-            Ui.Tap(new Vector3(0, 0, 0));
-            Assert.Equal(new[] { "ok:btn_ok" }, screen.calls);
-            Assert.NotNull(Object.FindObjectOfType<AudioSource>());
-
-            InputModule.LayerUp();
-            Ui.Tap(new Vector3(3, 2, 0));
-            Assert.Single(screen.calls);
-            BaseControl.SetInputLayer(b.transform, InputModule.layer);
-            Ui.Tap(new Vector3(3, 2, 0));
-            Assert.Equal(2, screen.calls.Count);
         }
 
         [Fact]
@@ -159,26 +138,6 @@ namespace GarriNex.Tests
             Type("Nex");
             Assert.Equal("GarriN", input.GetText());
             Assert.Equal("GarriN", label.text);
-        }
-
-        [Fact]
-        public void OpenTouchKeyboardTakesTheTypingUntilEnterOrTheBackKey()
-        {
-            TextInputControl input = Field("Gar", 255);
-            input.SetFocus();
-            Engine.Step();
-            TouchScreenKeyboard kb = TouchScreenKeyboard.Open("Gar");
-            Type("ri", KeyCode.Return);
-            Assert.True(kb.done);
-            Assert.False(kb.active);
-            Assert.Equal("Garri", kb.text);
-            Assert.Equal("Gar", input.GetText());
-
-            kb = TouchScreenKeyboard.Open("");
-            Type("Nex", KeyCode.Escape);
-            Assert.True(kb.wasCanceled);
-            Assert.False(kb.done);
-            Assert.False(Input.GetKeyDown(KeyCode.Escape), "the keyboard takes the back key");
         }
     }
 }

@@ -2,6 +2,8 @@ using System.Text;
 using TelteLor.UI;
 using UnityEngine;
 
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace GarriNex.Tests
 {
     /// <summary>A screen's parts as the game places them: a main camera, objects, touches on them.</summary>
