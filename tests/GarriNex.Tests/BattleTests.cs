@@ -109,8 +109,10 @@ namespace GarriNex.Tests
             Tap(UI_Stage_Normal.instance.btn_stages[0]);
         }
 
-        [Fact]
-        public void WithAutoSelectOnTheFirstStageIsWonWithoutATapAndCountsForItsSeasonsFloor()
+        static bool Result() { return UI_BattleResult.IsCreated() && UI_BattleResult.instance.gameObject.activeInHierarchy; }
+
+        /// <summary>From the town, the first stage with auto select on, until its result shows.</summary>
+        void WinTheFirstStageWithAutoSelect()
         {
             Net.Boot(server, 4100000101L);
             Assert.True(Ui.Until(() => MainControl.instance != null));
@@ -118,7 +120,13 @@ namespace GarriNex.Tests
             Tap(UI_Stage_Deck_Select.instance.btn_start);
             Assert.True(Ui.Until(() => FieldControl.instance != null && FieldControl.instance.GetStep() == FieldControl.Step.SelectSkill));
             Tap(UI_SelectBattleEnv.instance.btn_auto_select);
-            Assert.True(Ui.Until(() => UI_BattleResult.IsCreated() && UI_BattleResult.instance.gameObject.activeInHierarchy, 120000));
+            Assert.True(Ui.Until(Result, 120000));
+        }
+
+        [Fact]
+        public void WithAutoSelectOnTheFirstStageIsWonWithoutATapAndCountsForItsSeasonsFloor()
+        {
+            WinTheFirstStageWithAutoSelect();
             Assert.Equal(1, PlayerPrefs.GetInt("battle_auto"));
             // Stage 1-1 of season 100100: the ad tracker's StageClear and the floor's conquer step.
             Assert.Contains(AdXTracking.Events, e => e.Event == "StageClear_1_1" && e.Data == "1001101");
@@ -130,14 +138,8 @@ namespace GarriNex.Tests
         [Fact]
         public void TheResultsRetryFightsOnANewFieldAndARefusedRetryLeavesTheResult()
         {
-            Net.Boot(server, 4100000101L);
-            Assert.True(Ui.Until(() => MainControl.instance != null));
-            OpenFirstStage();
-            Tap(UI_Stage_Deck_Select.instance.btn_start);
-            Assert.True(Ui.Until(() => FieldControl.instance != null && FieldControl.instance.GetStep() == FieldControl.Step.SelectSkill));
-            Tap(UI_SelectBattleEnv.instance.btn_auto_select);
-            Func<bool> result = () => UI_BattleResult.IsCreated() && UI_BattleResult.instance.gameObject.activeInHierarchy;
-            Assert.True(Ui.Until(result, 120000));
+            WinTheFirstStageWithAutoSelect();
+            Func<bool> result = Result;
             FieldControl first = FieldControl.instance;
             Tap(UI_BattleResult.instance.btn_retry);
             Assert.True(Ui.Until(() => first == null && result(), 120000));
