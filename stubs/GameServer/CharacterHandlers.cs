@@ -32,7 +32,7 @@ namespace GameServer
             me.Nickname = name;
             if (guardianRefId != 0)
             {
-                long uid = me.NewGuardianUid();
+                long uid = s.NewGuardianUid();
                 me.Guardians.Add(new JsonObject { ["guardian_uid"] = uid, ["ref_id"] = guardianRefId, ["level"] = 1, ["enchant"] = 0 });
                 me.GuardianSlots.Add(new JsonObject { ["slot"] = 1, ["guardian_uid"] = uid });
             }

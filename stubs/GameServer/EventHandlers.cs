@@ -88,7 +88,7 @@ namespace GameServer
             {
                 case 10: me.Gold += param1; break;
                 case 30: me.Cash += param1; break;
-                case 90: me.Guardians.Add(new JsonObject { ["guardian_uid"] = me.NewGuardianUid(), ["ref_id"] = param1, ["level"] = 1, ["enchant"] = 0 }); break;
+                case 90: me.Guardians.Add(new JsonObject { ["guardian_uid"] = s.NewGuardianUid(), ["ref_id"] = param1, ["level"] = 1, ["enchant"] = 0 }); break;
                 default: Pay(me, 50, param1, (int?)step["reward_param2"] ?? 1, items); break;
             }
             me.StageAchievementSteps[id] = sequence + 1;

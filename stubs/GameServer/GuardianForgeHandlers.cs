@@ -31,7 +31,7 @@ namespace GameServer
                 }
             }
             me.Gold -= (int)recipe["gold"];
-            long uid = me.NewGuardianUid();
+            long uid = s.NewGuardianUid();
             me.Guardians.Add(new JsonObject { ["guardian_uid"] = uid, ["ref_id"] = (int)recipe["target_guardian_ref_id"], ["level"] = 1, ["enchant"] = 0 });
             JsonObject answer = Items(pc);
             answer["guardian_uid"] = uid;

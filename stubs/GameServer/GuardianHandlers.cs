@@ -141,7 +141,7 @@ namespace GameServer
             if ((int)p["product_type"] == 1)
             {
                 for (int i = 0; i < count; i++)
-                    me.Guardians.Add(new JsonObject { ["guardian_uid"] = me.NewGuardianUid(), ["ref_id"] = refId, ["level"] = 1, ["enchant"] = 0 });
+                    me.Guardians.Add(new JsonObject { ["guardian_uid"] = s.NewGuardianUid(), ["ref_id"] = refId, ["level"] = 1, ["enchant"] = 0 });
             }
             else
             {

@@ -11,8 +11,6 @@ namespace GameServer
         public long GuardianPoint;
         /// <summary>The vote event the tokens are for, and the tokens left in it.</summary>
         public int VoteEventRefId, VoteCount;
-        /// <summary>The server, whose accounts share one guardian uid space.</summary>
-        readonly State server;
 
         public JsonObject FindGuardian(long uid)
         {
@@ -29,10 +27,5 @@ namespace GameServer
 
         /// <summary>A stored number, whichever type it was stored with.</summary>
         public static long Num(JsonNode n) { return long.Parse(n.ToJsonString()); }
-
-        public long NewGuardianUid()
-        {
-            return server.Accounts.Values.SelectMany(a => a.Guardians).Select(x => Num(x["guardian_uid"])).DefaultIfEmpty(0).Max() + 1;
-        }
     }
 }

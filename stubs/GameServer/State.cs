@@ -53,6 +53,9 @@ namespace GameServer
         /// <summary>A new character's uid follows every account's, so uids are unique on the server.</summary>
         public int NewPcUid() { return Accounts.Values.SelectMany(a => a.Pcs).Select(p => p.Uid).DefaultIfEmpty(0).Max() + 1; }
 
+        /// <summary>A new guardian's uid follows every account's, as the characters' do.</summary>
+        public long NewGuardianUid() { return Accounts.Values.SelectMany(a => a.Guardians).Select(x => Account.Num(x["guardian_uid"])).DefaultIfEmpty(0).Max() + 1; }
+
         /// <summary>A new user from the seed's new_account rule, with no character yet.</summary>
         public Account NewAccount(string key)
         {
@@ -174,7 +177,6 @@ namespace GameServer
 
         public Account(State s, JsonObject a)
         {
-            server = s;
             Id = (string)a["account_id"];
             Type = (string)a["account_type"];
             UserUid = (int)a["user_uid"];

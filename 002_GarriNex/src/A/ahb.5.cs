@@ -49,7 +49,7 @@ namespace A
 				ReadEnterInfo(response);
 				kxm.raid_context.jnn = RefMap.GetInstance().GetMap(response.GetInt("map_ref_id"));
 				// The player's side: the character with the deck of its slot set 1, as in a challenge.
-				kxm.raid_context.jpd.Begin(new acw(kxm.svf(), new List<agw>(GarriNex.GuardianManager.instance.GetGuardiansBySlot(kxm.svf().tgx().GetGuardianSlot(1).ToArray()))), null);
+				kxm.raid_context.jpd.Begin(SlotSetOneSide(), null);
 				// The raid monsters as the raid starts (slots 1 to 3): the raid's end measures its damage from them.
 				List<ack> raid_monsters = kxm.raid_context.GetMonsters(response.GetArray("_field_monster_info"));
 				for (int i = 0; i < raid_monsters.Count && i < 3; i++)

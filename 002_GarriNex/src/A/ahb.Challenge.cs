@@ -21,8 +21,16 @@ namespace A
 				this.kxm.kcs().jnn = map;
 				// The boss from the server's answer; the player's side: the character with the deck of its slot set 1.
 				this.kxm.kcx(null, result.GetArray("_field_monster_info"), null);
-				this.kxm.kcs().jpd.Begin(new acw(this.kxm.svf(), new System.Collections.Generic.List<agw>(GarriNex.GuardianManager.instance.GetGuardiansBySlot(this.kxm.svf().tgx().GetGuardianSlot(1).ToArray()))), null);
+				this.kxm.kcs().jpd.Begin(this.SlotSetOneSide(), null);
 			}
+		}
+
+		/// <summary>
+		/// The player's side of a challenge or a raid: the character with the deck of its slot set 1.
+		/// </summary>
+		acw SlotSetOneSide()
+		{
+			return new acw(this.kxm.svf(), new System.Collections.Generic.List<agw>(GarriNex.GuardianManager.instance.GetGuardiansBySlot(this.kxm.svf().tgx().GetGuardianSlot(1).ToArray())));
 		}
 
 		// 챌린지 랭킹 페이지
