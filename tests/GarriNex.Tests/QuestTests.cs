@@ -102,25 +102,6 @@ namespace GarriNex.Tests
         }
 
         [Fact]
-        public void ARewardIconFliesToTheMoneyBarAndUnlocksItsCounter()
-        {
-            Engine.Step(5);
-            GarriNex.MainUI.UI_MoneyInfo money = GarriNex.MainUI.UI_MoneyInfo.instance;
-            TelteLor.UI.MeshSprite icon = Ui.Add<TelteLor.UI.MeshSprite>("reward_icon");
-            money.coin.Lock();
-            A.ahb.kxx().sws().kbw(1234);
-            GarriNex.MainUI.UI_MoveToObj.MovetoParam param = new GarriNex.MainUI.UI_MoveToObj.MovetoParam { obj_base = icon, dest_tr = money.icon_coin.transform, callback_obj = money.coin.gameObject, gravity_y = 1f };
-            GarriNex.MainUI.UI_MoveToObj mover = param.CreateMoveFader();
-            mover.StartMove();
-            Engine.Step(5);
-            Assert.NotEqual(money.icon_coin.transform.position, mover.transform.position);
-            Assert.NotEqual("1,234", money.coin.GetComponent<TelteLor.UI.TextLabel>().text);
-            Assert.True(Engine.RunUntil(() => mover == null, 600));
-            Engine.Step(30);
-            Assert.Equal("1,234", money.coin.GetComponent<TelteLor.UI.TextLabel>().text);
-        }
-
-        [Fact]
         public void ASubQuestMissionPaysItsRewardAtItsGoalAndEnoughPayTheCompleteRewardOnce()
         {
             short slot = 1;

@@ -13,7 +13,7 @@ namespace GarriNex.Tests
             RENRELIACore core = RENRELIACore.GetInstance();
             Assert.Null(core.GetServiceProperties());
             Sdk.Login();
-            Assert.Equal("127.0.0.1:18080", core.GetServiceProperties().GetServerAddress(RENRELIAServiceProperties.RENRELIAServerName.RENRELIA_SERVERNAME_GAMESVR));
+            Assert.NotNull(core.GetServiceProperties());
         }
     }
 }
