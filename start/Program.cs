@@ -1,8 +1,8 @@
 // The host's part of the game: starts the game server stand-in, builds the boot scene (or a named
 // sample's scene), runs the player loop, and takes typed lines as the device's touch screen and
-// keyboard: tap <object path or GUI control text>, drag <object path> <dx> [<dy>] (a finger from the
+// keyboard: tap <object path, GUI control text or a shown web page's link text>, drag <object path> <dx> [<dy>] (a finger from the
 // object moved dx pixels sideways, dy up), wait <seconds>, type <text> (then Enter), type-cancel,
-// screen (the active objects, with their labels' texts, and the GUI controls), quit. A path's part
+// screen (the active objects, with their labels' texts, the shown web pages' links and the GUI controls), quit. A path's part
 // is a name, name#n (the n-th active sibling of that name, as screen lists them) or *#n (the n-th
 // active sibling of any name).
 using System;
@@ -21,17 +21,23 @@ static class Program
         OutsideSdks.Sdks.Install();
         // The platform member the device is signed in as: the seed's first, or --member <no>.
         int member = Array.IndexOf(args, "--member");
-        RenreliaPlugin.Platform.S.DeviceMemberNo = member >= 0 ? long.Parse(args[member + 1]) : 4100000101L;
+        long memberNo = 4100000101L;
+        if (member >= 0 && (member + 1 == args.Length || !long.TryParse(args[member + 1], out memberNo)))
+        {
+            Console.WriteLine("--member takes a member number, e.g. --member 4100000106");
+            return;
+        }
+        RenreliaPlugin.Platform.S.DeviceMemberNo = memberNo;
         GameServer.Server server = GameServer.Server.Start();
         RenreliaPlugin.Platform.S.ServerAddressOverrides["GAMESVR"] = server.Address;
         // The asset server stand-in serves the pictures: the notices' and the members' (the platform's MFS).
         RenreliaPlugin.Platform.S.ServerAddressOverrides["MFS"] = server.State.AssetAddress = AssetServer.Server.Start().Address;
         Console.WriteLine("game server stand-in on " + server.Address);
-        // A sample named (a component class, e.g. SampleScript): its scene instead of the game's.
+        // A sample named (SampleScript, RENRELIAUiExample or RENRELIAExample, SampleWebView): its scene instead of the game's.
         string sample = Array.Find(args, a => !a.StartsWith("--") && (member < 0 || a != args[member + 1]));
         if (sample == null) Play();
         else if (!Boot.BuildSampleScene(sample)) return;
-        Console.WriteLine("ready: tap <object path | GUI control text> | drag <object path> <dx> [<dy>] | wait <seconds> | type <text> | type-cancel | screen | quit");
+        Console.WriteLine("ready: tap <object path | GUI control text | web page link text> | drag <object path> <dx> [<dy>] | wait <seconds> | type <text> | type-cancel | screen | quit");
         string line;
         while ((line = Console.ReadLine()) != null && !Application.quitRequested)
         {
@@ -42,7 +48,11 @@ static class Program
                 case "": break;
                 case "quit": return;
                 case "wait":
-                    float seconds = float.Parse(arg, CultureInfo.InvariantCulture);
+                    if (!float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds))
+                    {
+                        Console.WriteLine("wait takes a number of seconds: " + line);
+                        break;
+                    }
                     float until = Time.time + seconds;
                     // Frame by frame with a breath between, so the servers' answers (their own threads) come in.
                     while (Time.time < until)
@@ -55,11 +65,16 @@ static class Program
                 case "drag":
                     // The path, then dx and an optional dy.
                     string[] d = arg.Split(' ');
-                    bool dy = d.Length > 2 && float.TryParse(d[d.Length - 1], NumberStyles.Float, CultureInfo.InvariantCulture, out float y)
+                    float y = 0f;
+                    bool dy = d.Length > 2 && float.TryParse(d[d.Length - 1], NumberStyles.Float, CultureInfo.InvariantCulture, out y)
                         && float.TryParse(d[d.Length - 2], NumberStyles.Float, CultureInfo.InvariantCulture, out _);
                     int n = dy ? 2 : 1;
-                    Tap(string.Join(" ", d, 0, d.Length - n), new Vector3(float.Parse(d[d.Length - n], CultureInfo.InvariantCulture),
-                        dy ? float.Parse(d[d.Length - 1], CultureInfo.InvariantCulture) : 0f));
+                    if (d.Length <= n || !float.TryParse(d[d.Length - n], NumberStyles.Float, CultureInfo.InvariantCulture, out float x))
+                    {
+                        Console.WriteLine("drag takes <object path> <dx> [<dy>]: " + line);
+                        break;
+                    }
+                    Tap(string.Join(" ", d, 0, d.Length - n), new Vector3(x, dy ? y : 0f));
                     break;
                 case "type": Type(arg, KeyCode.Return); break;
                 case "type-cancel": Type("", KeyCode.Escape); break;
@@ -97,7 +112,7 @@ static class Program
     static void Tap(string path, Vector3 d)
     {
         GameObject go = Find(path);
-        if (go == null && GUI.InjectPress(path))
+        if (go == null && (GUI.InjectPress(path) || OutsideSdks.CustomWebView.Touch(path)))
         {
             Engine.Step(3);
             return;
@@ -179,6 +194,12 @@ static class Program
     {
         foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>())
             if (go.transform.parent == null) Print(go.transform, 0);
+        foreach (OutsideSdks.CustomWebView v in OutsideSdks.CustomWebView.Views)
+        {
+            if (!v.Visible) continue;
+            Console.WriteLine("web view " + (v.Url ?? "page data") + (v.Error != null ? " (can't be read: " + v.Error + ")" : ""));
+            foreach (string link in v.Links()) Console.WriteLine("  link \"" + link + "\"");
+        }
         if (GUI.Controls.Count == 0) return;
         Console.WriteLine("OnGUI");
         foreach (GUIControl c in GUI.Controls) Console.WriteLine("  " + c.kind + " \"" + c.text + "\"");
@@ -225,7 +246,7 @@ public static class Boot
     /// </summary>
     public static bool BuildSampleScene(string sample)
     {
-        Type type = Array.Find(typeof(AppControl).Assembly.GetTypes(), t => t.Name == sample && typeof(MonoBehaviour).IsAssignableFrom(t));
+        Type type = Array.Find(new[] { typeof(Toast.LogNCrash.SampleScript), typeof(RENRELIAUiExample), typeof(RENRELIAExample), typeof(SampleWebView) }, t => t.Name == sample);
         if (type == null)
         {
             Console.WriteLine("no sample class " + sample);

@@ -90,10 +90,8 @@ namespace GarriNex.Tests
         [Fact]
         public void TheSampleWebViewLoadsTheSetPageAndClosesOnItsMessage()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "garrinex-web-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            File.WriteAllText(Path.Combine(dir, "FirstSample.html"), "<html><body>First</body></html>");
-            SampleWebView.sample_root = new Uri(dir).AbsoluteUri;
+            // The sample's pages as the start serves them.
+            SampleWebView.sample_root = new Uri(Path.Combine(AppContext.BaseDirectory, "Resources", "web_sample")).AbsoluteUri;
             GameObject go = new GameObject("WebView");
             go.AddComponent<global::CustomWebView>();
             SampleWebView sample = go.AddComponent<SampleWebView>();
@@ -103,14 +101,13 @@ namespace GarriNex.Tests
             sample.OnUrlClicked();
             WebView view = WebView.Views.Single();
             Assert.Equal(SampleWebView.sample_root + "/FirstSample.html", view.Url);
-            Assert.Equal("<html><body>First</body></html>", view.Page);
             Assert.Equal(new[] { 80, 80, 120, 60 }, view.Margins);
 
-            view.PageSends("closed");
+            // A touch on the page's link sends its message.
+            Assert.True(WebView.Touch("Send"));
             Engine.Step();
-            Assert.Equal("closed", sample.text.text);
+            Assert.Equal("Hello from the first sample", sample.text.text);
             Assert.True(view.Destroyed);
-            Directory.Delete(dir, true);
         }
 
         /// <summary>A touch on the GUI control of that text, seen by the next OnGUI; frames as the start gives a tap.</summary>
