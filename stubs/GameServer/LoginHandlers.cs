@@ -1,5 +1,5 @@
 // Stand-in for the game's server: the login chain (login, server info, user, achievements,
-// challenge mode, friend slots, VIP, sub quests, characters, guardians, last character), and the
+// challenge mode, friend slots, VIP, sub quests, characters, stage progress, guardians, last character), and the
 // sub quest mission progress.
 using System;
 using System.Linq;
@@ -135,6 +135,15 @@ namespace GameServer
         public JsonObject load_user_pc_req(Call c)
         {
             return new JsonObject { ["_pc"] = c.Me.PcList(s) };
+        }
+
+        /// <summary>The user's stage progress: the trophies won per stage map.</summary>
+        public JsonObject load_user_stage_req(Call c)
+        {
+            Account me = c.Me;
+            JsonArray list = new JsonArray();
+            foreach (int map in me.Trophies.Keys) list.Add(new JsonObject { ["map_ref_id"] = map, ["trophy_count"] = me.Trophies[map] });
+            return new JsonObject { ["_user_stage"] = list };
         }
 
         public JsonObject load_user_guardian_req(Call c)

@@ -193,6 +193,7 @@ namespace GameServer
             SubQuestMission = (a["sub_quest_mission"] ?? new JsonArray()).DeepClone().AsArray();
             SubTrainQuest = (a["sub_train_quest"] ?? new JsonArray()).DeepClone().AsArray();
             foreach (int id in s.Achievements.Keys) AchievementProgress[id] = 0;
+            foreach (KeyValuePair<string, JsonNode> t in a["trophies"]?.AsObject() ?? new JsonObject()) Trophies[int.Parse(t.Key)] = (int)t.Value;
             LastMapNormal = (int?)a["last_map_ref_id_normal"] ?? 0;
             LastMapTrain = (int?)a["last_map_ref_id_train"] ?? 0;
             LastLogin = s.Now.AddDays(-((int?)a["last_login_days_ago"] ?? 0));

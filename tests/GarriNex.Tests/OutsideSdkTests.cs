@@ -51,6 +51,19 @@ namespace GarriNex.Tests
         }
 
         [Fact]
+        public void TheLoginLoadsTheStagesWonWhichReachTheStageAchievementsAndOpenTheNextMap()
+        {
+            using (GameServer.Server server = GameServer.Server.Start())
+            {
+                // The seed's 4100000105 has won stages 1-1 and 1-2.
+                Net.Boot(server, 4100000105L);
+                Engine.Step(200);
+                Assert.Equal(2, GooglePlayGames.Achievements[Stage10].CurrentSteps);
+                Assert.True(A.ahb.kxx().sws().sui().tjt(1001201));
+            }
+        }
+
+        [Fact]
         public void AHandledExceptionReachesTheCrashReporterWithTheCustomFieldsOfTheTime()
         {
             Crash.Initialize();

@@ -92,7 +92,7 @@ namespace GarriNex.Tests
         {
             Sdk.Login();
             Assert.True(Call(() => RENRELIAPayment.LoadProductInfos(this)).IsSuccess());
-            Assert.Equal(new[] { "garrinex.crystal.100", "garrinex.starter", "garrinex.set_potion", "garrinex.set_enchant" }, products.Select(p => p.GetProductID()));
+            Assert.Equal(new[] { "garrinex.crystal.100", "garrinex.starter", "garrinex.set_potion", "garrinex.set_enchant", "shop_cash_l" }, products.Select(p => p.GetProductID()));
             RENRELIAPaymentProductInfo starter = products[1];
             List<RENRELIAPaymentItemInfo> list = starter.GetItemInfoList();
             Assert.Equal(new[] { ("crystal", 300), ("hero_ticket", 2) }, list.Select(i => (i.GetItemID(), i.GetItemQuantity())));

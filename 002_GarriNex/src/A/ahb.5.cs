@@ -10,6 +10,21 @@ namespace A
 {
 	public sealed partial class ahb : MonoBehaviour
 	{
+		// 스테이지 진행 (맵별 트로피)
+		public IEnumerator load_user_stage_req(JsonDic result)
+		{
+			JsonDic response = new JsonDic();
+			yield return kye("load_user_stage_req", new JsonDic(), response);
+			if ("ok" == response.GetString("result"))
+			{
+				foreach (JsonDic stage in response.GetArray("_user_stage"))
+				{
+					kxm.sui().rrq(stage.GetInt("map_ref_id"), stage.GetInt("trophy_count"));
+				}
+			}
+			result.CopyFrom(response);
+		}
+
 		// 스테이지 입장
 		public IEnumerator kyh(int map_ref_id, int team_type, string team_member_account_id, string team_member_account_type, int team_member_uid, JsonDic result)
 		{

@@ -4,7 +4,7 @@ namespace A
 {
 	/// <summary>
 	/// The user's progress on the stage maps, kept on the session: the trophies won on each,
-	/// as the server's stage win last told them.
+	/// as the login's stage progress or the server's stage win last told them.
 	/// </summary>
 	public sealed class avm : adq
 	{

@@ -122,8 +122,8 @@ namespace GarriNex
 			}
 
 			// Each step's accepted answers are those the dev login accepts.
-			IEnumerator[] steps = { server.kye(result, null, false, false), server.kym(result), server.kyg(result), server.kyq(result), server.szh(result), server.lbv(result), server.kzn(result), server.lby(result), server.load_user_quest_main_req(result) };
-			string[][] accepted = { new[] { "ok" }, new[] { "ok", "created" }, new[] { "ok" }, null, new[] { "ok", "created" }, new[] { "ok", "no data" }, new[] { "ok" }, new[] { "ok", "created" }, new[] { "ok" } };
+			IEnumerator[] steps = { server.kye(result, null, false, false), server.kym(result), server.kyg(result), server.kyq(result), server.szh(result), server.lbv(result), server.kzn(result), server.lby(result), server.load_user_quest_main_req(result), server.load_user_stage_req(result) };
+			string[][] accepted = { new[] { "ok" }, new[] { "ok", "created" }, new[] { "ok" }, null, new[] { "ok", "created" }, new[] { "ok", "no data" }, new[] { "ok" }, new[] { "ok", "created" }, new[] { "ok" }, new[] { "ok" } };
 			for (int i = 0; i < steps.Length; i++)
 			{
 				result.Clear();

@@ -93,7 +93,6 @@ namespace GarriNex.MainUI
         }
 
         public ButtonControl btn_close;
-        public ButtonControl btn_enchant;
         public ButtonControl btn_change_crystal;
         public ButtonControl btn_crystal_shop;
         public ButtonControl btn_message_board;
@@ -110,6 +109,12 @@ namespace GarriNex.MainUI
         public StateButton btn_guardian_evolve
         {
             get { return ((UI_Guardian_Desc_Guardian)guardian.desc_guardian).btn_evolve; }
+        }
+
+        // The selected guardian's enchant button (its description's).
+        public ButtonControl btn_enchant
+        {
+            get { return ((UI_Guardian_Desc_Guardian)guardian.desc_guardian).btn_enchant.btn; }
         }
 
         UI_Tutorial_Actor tutorial_callback;

@@ -102,9 +102,9 @@ namespace GarriNex.MainUI
 					friend_point.SetText(user.friendship_point.ToString("N0"));
 				}
 			}
-			if (!vip_rank_update_lock && user.vip != null && user.vip.GetInt("vip_level") != shown_vip_level)
+			if (!vip_rank_update_lock && user.premium_club.rank != shown_vip_level)
 			{
-				shown_vip_level = user.vip.GetInt("vip_level");
+				shown_vip_level = user.premium_club.rank;
 				vip_rank.SetText(shown_vip_level.ToString());
 			}
 		}
