@@ -117,9 +117,8 @@ namespace GameServer
                 foreach (JsonNode item in reward["items"].AsArray())
                 {
                     JsonObject given = item.DeepClone().AsObject();
-                    given["item_uid"] = s.NewItemUid();
+                    given["item_uid"] = GiveItem(me, (int)item["item_ref_id"], (int)item["count"])["item_uid"].DeepClone();
                     items.Add(given);
-                    me.FindPc(me.LastPlayedPc).Data["items"].AsArray().Add(given.DeepClone());
                 }
                 answer["gold_to_best_score"] = (int)reward["gold"];
                 answer["cash_to_best_score"] = (int)reward["cash"];
@@ -311,9 +310,8 @@ namespace GameServer
             foreach (JsonNode drop in map["drops"].AsArray())
             {
                 JsonObject item = drop.DeepClone().AsObject();
-                item["item_uid"] = s.NewItemUid();
+                item["item_uid"] = GiveItem(pc, (int)drop["item_ref_id"], (int)drop["count"])["item_uid"].DeepClone();
                 dropped.Add(item);
-                pc.Data["items"].AsArray().Add(item.DeepClone());
             }
             me.ClearCounts.TryGetValue(mapRef, out int clears);
             me.ClearCounts[mapRef] = clears + 1;

@@ -145,7 +145,7 @@ namespace GameServer
             }
             else
             {
-                me.FindPc(me.LastPlayedPc).Data["items"].AsArray().Add(new JsonObject { ["item_uid"] = s.NewItemUid(), ["item_ref_id"] = refId, ["count"] = count });
+                GiveItem(me, refId, count);
             }
             return GuardianAnswer(me, null);
         }

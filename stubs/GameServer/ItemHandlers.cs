@@ -118,25 +118,28 @@ namespace GameServer
             return answer;
         }
 
-        /// <summary>Turns the stone in the item's socket "option" to its next effect (of its item_data socket_effects, in turn), for the
-        /// seed's socket_option_change row of the item and its stone count: its gold and that many change stones.</summary>
+        /// <summary>Turns the stone (in the bag, or in a socket of the bag's item "parent_uid") to its effect "option" (1 to its
+        /// item_data socket_effects), for the seed's socket_option_change row of the stone and its socket count: its gold and that
+        /// many change stones.</summary>
         public JsonObject change_socket_option_req(Call c)
         {
-            JsonObject item = Item(c, out Pc pc);
-            JsonArray sockets = item["sockets"]?.AsArray() ?? new JsonArray();
+            Pc pc = c.Me.FindPc(c.Me.LastPlayedPc);
+            JsonNode parent = c.Req["parent_uid"] == null ? null : pc.Data["items"].AsArray().FirstOrDefault(i => (long)i["item_uid"] == (long)c.Req["parent_uid"]);
+            JsonArray holder = parent == null ? pc.Data["items"].AsArray() : parent["sockets"]?.AsArray() ?? new JsonArray();
+            JsonNode stone = holder.FirstOrDefault(i => (long)i["item_uid"] == (long)c.Req["item_uid"]);
+            if (stone == null) throw new Fail("no such item");
             JsonObject rule = s.Rules["socket_option_change"].AsObject();
-            JsonNode row = rule[(int)item["item_ref_id"] + ":" + sockets.Count];
+            JsonNode row = rule[(int)stone["item_ref_id"] + ":" + (stone["sockets"]?.AsArray().Count ?? 0)];
             if (row == null) throw new Fail("can't change");
-            JsonNode stone = sockets.FirstOrDefault(x => (int)x["slot"] == c.Int("option"));
-            if (stone == null) throw new Fail("empty socket");
+            int option = c.Int("option");
+            if (option < 1 || option > ((int?)ItemData(stone.AsObject())["socket_effects"] ?? 0)) throw new Fail("no such option");
             JsonNode mats = pc.Data["items"].AsArray().FirstOrDefault(i => (int)i["item_ref_id"] == (int)rule["material_ref_id"]);
             int need = (int)row["require_item_count"];
             if (mats == null || ((int?)mats["count"] ?? 1) < need) throw new Fail("not enough material");
             if (c.Me.Gold < (int)row["cost"]) throw new Fail("not enough gold");
             c.Me.Gold -= (int)row["cost"];
             for (int i = 0; i < need; i++) TakeOne(pc, mats);
-            int effects = (int)ItemData(stone.AsObject())["socket_effects"];
-            stone["option"] = ((int?)stone["option"] ?? 1) % effects + 1;
+            stone["option"] = option;
             JsonObject answer = Items(pc);
             answer["_user_game"] = c.Me.UserGame();
             return answer;
@@ -188,8 +191,7 @@ namespace GameServer
             JsonNode makes = ItemData(item)["socket_stone"];
             if (makes == null) throw new Fail("not a stone material");
             TakeOne(pc, item);
-            long uid = s.NewItemUid();
-            pc.Data["items"].AsArray().Add(new JsonObject { ["item_uid"] = uid, ["item_ref_id"] = makes.DeepClone(), ["count"] = 1 });
+            JsonNode uid = GiveItem(pc, (int)makes, 1)["item_uid"].DeepClone();
             JsonObject answer = Items(pc);
             answer["item_uid"] = uid;
             return answer;
@@ -262,8 +264,7 @@ namespace GameServer
             if (have < need) throw new Fail("not enough pieces");
             if (have == need) pc.Data["items"].AsArray().Remove(item);
             else item["count"] = have - need;
-            JsonObject made = new JsonObject { ["item_uid"] = s.NewItemUid(), ["item_ref_id"] = combine["item_ref_id"].DeepClone(), ["count"] = 1 };
-            pc.Data["items"].AsArray().Add(made);
+            JsonObject made = GiveItem(pc, (int)combine["item_ref_id"], 1);
             JsonObject answer = Items(pc);
             answer["result_item"] = made.DeepClone();
             return answer;
@@ -282,6 +283,17 @@ namespace GameServer
             else pc.Data["items"].AsArray().Remove(item);
         }
 
+        /// <summary>Puts count of the item into the bag: a stackable one (item_data "stackable") onto the stack the bag holds, else
+        /// as a new entry; the bag's entry.</summary>
+        JsonObject GiveItem(Pc pc, int refId, int count)
+        {
+            JsonArray bag = pc.Data["items"].AsArray();
+            JsonObject entry = (int?)s.Rules["item_data"][refId.ToString()]?["stackable"] == 1 ? bag.FirstOrDefault(i => (int)i["item_ref_id"] == refId)?.AsObject() : null;
+            if (entry != null) entry["count"] = ((int?)entry["count"] ?? 1) + count;
+            else bag.Add(entry = new JsonObject { ["item_uid"] = s.NewItemUid(), ["item_ref_id"] = refId, ["count"] = count });
+            return entry;
+        }
+
         /// <summary>Opens one chest: its item_data "chest" items go into the bag; "item_count" lists them by uid.</summary>
         public JsonObject open_chest_req(Call c)
         {
@@ -292,9 +304,8 @@ namespace GameServer
             JsonArray given = new JsonArray();
             foreach (JsonNode content in chest.AsArray())
             {
-                long uid = s.NewItemUid();
-                pc.Data["items"].AsArray().Add(new JsonObject { ["item_uid"] = uid, ["item_ref_id"] = content["item_ref_id"].DeepClone(), ["count"] = content["count"].DeepClone() });
-                given.Add(new JsonObject { ["item_uid"] = uid, ["count"] = content["count"].DeepClone() });
+                JsonObject got = GiveItem(pc, (int)content["item_ref_id"], (int)content["count"]);
+                given.Add(new JsonObject { ["item_uid"] = got["item_uid"].DeepClone(), ["count"] = content["count"].DeepClone() });
             }
             JsonObject answer = Items(pc);
             answer["item_count"] = given;
@@ -395,7 +406,7 @@ namespace GameServer
             JsonNode d = pc.Data["decompose"];
             if (d == null) throw new Fail("not decomposing");
             if (DecomposeEnd(d) > s.Now) throw new Fail("not finished");
-            pc.Data["items"].AsArray().Add(new JsonObject { ["item_uid"] = s.NewItemUid(), ["item_ref_id"] = d["result_item_ref_id"].DeepClone(), ["count"] = d["result_count"].DeepClone() });
+            GiveItem(pc, (int)d["result_item_ref_id"], (int)d["result_count"]);
             pc.Data.Remove("decompose");
             return Decompose(c.Me, pc);
         }
@@ -432,9 +443,8 @@ namespace GameServer
             JsonArray bag = pc.Data["items"].AsArray();
             bag.Remove(item);
             JsonArray given = new JsonArray();
-            long uid = s.NewItemUid();
-            bag.Add(new JsonObject { ["item_uid"] = uid, ["item_ref_id"] = row["result_item_ref_id"].DeepClone(), ["count"] = row["result_count"].DeepClone() });
-            given.Add(new JsonObject { ["item_uid"] = uid, ["count"] = row["result_count"].DeepClone() });
+            JsonObject got = GiveItem(pc, (int)row["result_item_ref_id"], (int)row["result_count"]);
+            given.Add(new JsonObject { ["item_uid"] = got["item_uid"].DeepClone(), ["count"] = row["result_count"].DeepClone() });
             foreach (JsonNode stone in item["sockets"]?.AsArray() ?? new JsonArray())
             {
                 JsonObject back = stone.DeepClone().AsObject();

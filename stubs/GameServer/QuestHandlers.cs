@@ -115,9 +115,7 @@ namespace GameServer
                 case 30: me.Cash += count; break;
                 case 70: me.FriendshipPoint += count; break;
                 case 50:
-                    JsonObject item = new JsonObject { ["item_uid"] = s.NewItemUid(), ["item_ref_id"] = refId, ["count"] = count };
-                    me.FindPc(me.LastPlayedPc).Data["items"].AsArray().Add(item.DeepClone());
-                    items.Add(item);
+                    items.Add(new JsonObject { ["item_uid"] = GiveItem(me, refId, count)["item_uid"].DeepClone(), ["item_ref_id"] = refId, ["count"] = count });
                     break;
             }
         }

@@ -84,7 +84,7 @@ namespace GameServer
                 c.Me.Cash -= price;
             }
             product["bought"] = true;
-            pc.Data["items"].AsArray().Add(new JsonObject { ["item_uid"] = s.NewItemUid(), ["item_ref_id"] = product["product_id"].DeepClone(), ["count"] = product["count"].DeepClone() });
+            GiveItem(pc, (int)product["product_id"], (int)product["count"]);
             return ShopAnswer(c, pc);
         }
 

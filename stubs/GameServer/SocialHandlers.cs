@@ -356,10 +356,10 @@ namespace GameServer
             };
         }
 
-        /// <summary>An item of the table onto the account's last played character.</summary>
-        void GiveItem(Account me, int refId, int count)
+        /// <summary>An item of the table onto the account's last played character; the bag's entry.</summary>
+        JsonObject GiveItem(Account me, int refId, int count)
         {
-            me.FindPc(me.LastPlayedPc).Data["items"].AsArray().Add(new JsonObject { ["item_uid"] = s.NewItemUid(), ["item_ref_id"] = refId, ["count"] = count });
+            return GiveItem(me.FindPc(me.LastPlayedPc), refId, count);
         }
     }
 

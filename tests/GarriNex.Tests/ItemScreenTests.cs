@@ -118,9 +118,9 @@ namespace GarriNex.Tests
             Tap(inventory.btn_close);
             Engine.Step(20);
 
-            // A product bought beyond the bag's size: the count turns red.
+            // A product bought beyond the bag's size (the sword of slot 3, which stacks on nothing): the count turns red.
             Assert.Equal("ok", Run(r => ahb.kxx().tcz(r)).GetString("result"));
-            Assert.Equal("ok", Run(r => ahb.kxx().BuyGoblinShopItem(1, 1, r)).GetString("result"));
+            Assert.Equal("ok", Run(r => ahb.kxx().BuyGoblinShopItem(1, 3, r)).GetString("result"));
             Tap(UI_MenuShortCut.instance.btn_inven);
             Engine.Step(20);
             Assert.Equal("14/13", inventory.slot_count.text);
@@ -198,16 +198,64 @@ namespace GarriNex.Tests
         {
             Tap(UI_MenuShortCut.instance.btn_inven);
             Engine.Step(20);
+            // The stone buttons come with a stone's description, not over the bag.
+            Assert.False(UI_Inventory.instance.btn_stone_sell.gameObject.activeInHierarchy);
             Select(UI_Inventory.instance, 113);
-            // Its description opens under the third row, below the list: the list is dragged up to it.
-            Vector3 p = UI_Inventory.instance.clipper.transform.position;
-            Ui.Drag(p, p + Vector3.up * 2, 4);
             TapDesc(UI_Inventory.instance, UI_ItemGrid_Desc_Button.ButtonType.CombinePiece);
             UI_GuardianBoxV2 box = UI_GuardianBoxV2.instance;
             Assert.True(Ui.Until(() => box.gameObject.activeSelf));
             // The essence's type (61) opens the box on the evolution board.
             Assert.True(box.isabel.gameObject.activeSelf);
             Assert.Empty(errors);
+        }
+
+        [Fact]
+        public void TheBagSellsTheFireEssenceForItsPrice()
+        {
+            Tap(UI_MenuShortCut.instance.btn_inven);
+            Engine.Step(20);
+            Select(UI_Inventory.instance, 113);
+            TapDesc(UI_Inventory.instance, UI_ItemGrid_Desc_Button.ButtonType.Sell);
+            Tap(UI_Popup_StackCount.instance.btn_ok);
+            Assert.True(Ui.Until(() => Inventory.qvz(113) == null));
+            Assert.Equal(1000 + 10, Account.Gold);
+        }
+
+        /// <summary>The forge's option change of the sword 111's stone to its second effect, the change stone 112 picked.</summary>
+        UI_Enchant ChangeTheSwordsStoneOption()
+        {
+            UI_ForgeItemBox forge = OpenForge();
+            Select(forge, 111);
+            Tap(forge.desc_equip_new.socket_slots[0].col);
+            Tap(forge.btn_in_equip_change_op);
+            Engine.Step(20);
+            Select(forge, 112);
+            TapDesc(forge, UI_ItemGrid_Desc_Button.ButtonType.Select);
+            Tap(UI_Enchant.instance.col_options_sel[1]);
+            Tap(UI_Enchant.instance.btn_change_op);
+            return UI_Enchant.instance;
+        }
+
+        [Fact]
+        public void TheForgeChangesASocketedStonesOptionForItsGoldAndAChangeStone()
+        {
+            UI_Enchant enchant = ChangeTheSwordsStoneOption();
+            Assert.Equal("200", enchant.open_slot_cost.text);
+            Assert.True(Ui.Until(() => Inventory.qvz(111L).socketOption1 == 2));
+            Assert.Equal((1000 - 200, 2), (Account.Gold, Inventory.GetItemCount(112L)));
+            // Its end gives the input back, and the page's back leaves it for the forge.
+            Assert.True(Ui.Until(() => TelteLor.InputModule.layer == enchant.btn_back2.input_layer));
+            Tap(enchant.btn_back2);
+            Assert.True(Ui.Until(() => !enchant.gameObject.activeSelf));
+        }
+
+        [Fact]
+        public void AStonesOptionChangeWithoutEnoughGoldIsRefused()
+        {
+            Account.Gold = 199;
+            ChangeTheSwordsStoneOption();
+            Assert.True(Ui.Until(() => UI_Popup.instance.gameObject.activeSelf));
+            Assert.Equal((1, 3, 199), (Inventory.qvz(111L).socketOption1, Inventory.GetItemCount(112L), Account.Gold));
         }
 
         [Fact]
@@ -219,11 +267,10 @@ namespace GarriNex.Tests
             Engine.Step(20);
             UI_ItemSlot[] products = Slots(shop);
             Assert.Equal(3002, products[0].game_item.item_ref_id);
-            int items = Inventory.tfc().Length;
             Tap(products[0].col);
             TapDesc(shop, UI_ItemGrid_Desc_Button.ButtonType.Buy);
             Tap(UI_Popup_BuyItem.instance.btn_ok);
-            Assert.True(Ui.Until(() => Inventory.tfc().Length == items + 1 && !UI_Popup_BuyItem.instance.gameObject.activeSelf));
+            Assert.True(Ui.Until(() => Inventory.qvz(104).jul() == 3 + 3 && !UI_Popup_BuyItem.instance.gameObject.activeSelf));
             Assert.Equal(1000 - 120, Account.Gold);
 
             // The next product costs 30 cash.
@@ -233,7 +280,7 @@ namespace GarriNex.Tests
             Tap(UI_Popup_BuyItem.instance.btn_ok);
             Assert.True(Ui.Until(() => UI_Popup.instance.gameObject.activeSelf));
             Assert.Contains("not enough cash", UI_Popup.instance.txt_message.text);
-            Assert.Equal(items + 1, Inventory.tfc().Length);
+            Assert.Equal(3 + 3, Inventory.qvz(104).jul());
             Assert.Empty(errors);
         }
     }

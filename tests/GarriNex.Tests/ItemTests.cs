@@ -83,22 +83,6 @@ namespace GarriNex.Tests
             Assert.Equal("no refresh left", Run(r => ahb.kxx().RefreshGoblinShop(1, r)).GetString("result"));
         }
 
-        [Fact]
-        public void SocketOptionChangeTurnsTheStoneToItsNextEffectForGoldAndChangeStones()
-        {
-            var inventory = GarriNex.GlobalInstanceInventoryClass.GetInstance();
-            Assert.Equal(1, Inventory.qvz(111L).socketOption1);
-            int gold = ahb.kxx().sws().kbv();
-
-            Assert.Equal("ok", Run(r => inventory.Send_ReqChgSocketOption(false, 0, 111L, 1, r)).GetString("result"));
-            Assert.Equal(2, Inventory.qvz(111L).socketOption1);
-            Assert.Equal(gold - 200, ahb.kxx().sws().kbv());
-            Assert.Equal(2, Inventory.GetItemCount(112L));
-
-            Assert.Equal("empty socket", Run(r => inventory.Send_ReqChgSocketOption(false, 0, 111L, 2, r)).GetString("result"));
-            Assert.Equal(gold - 200, ahb.kxx().sws().kbv());
-        }
-
         static void Tap(Component c) { Ui.Tap(c.transform.position); Engine.Step(5); }
 
         [Fact]
@@ -134,8 +118,8 @@ namespace GarriNex.Tests
 
             Assert.Equal("ok", Run(r => ahb.kxx().kzd(r, 111L)).GetString("result"));
             Assert.False(decompose.que());
-            agq result = Inventory.tfc().Last();
-            Assert.Equal((5005, 3), (result.item_ref_id, result.jul()));
+            // The three pieces join the bag's four.
+            Assert.Equal(4 + 3, Inventory.qvz(109).jul());
         }
 
         [Fact]
@@ -175,14 +159,14 @@ namespace GarriNex.Tests
         }
 
         [Fact]
-        public void OpeningAChestPutsItsItemsInTheBagUnderNewUids()
+        public void OpeningAChestPutsAStackableItemOnTheBagsStackAndAnotherUnderANewUid()
         {
             JsonDic r = Run(p => GameRoot.instance.ChestOpen(103, -1, p));
             Assert.Equal("ok", r.GetString("result"));
             Assert.Null(Inventory.qvz(103));
             long[] uids = r.GetArray("item_count").Select(e => ((JsonDic)e).GetLong("item_uid")).ToArray();
-            Assert.All(uids, uid => Assert.True(uid > 120));
-            Assert.Equal((5001, 2), (Inventory.qvz(uids[0]).item_ref_id, Inventory.qvz(uids[0]).jul()));
+            Assert.Equal((105L, 5 + 2), (uids[0], Inventory.qvz(105).jul()));
+            Assert.True(uids[1] > 120);
             Assert.Equal(4002, Inventory.qvz(uids[1]).item_ref_id);
         }
     }

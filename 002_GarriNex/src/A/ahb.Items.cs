@@ -142,12 +142,16 @@ namespace A {
 		}
 
 		/// <summary>
-		/// Turns the stone in the item's socket (option 1 to 3) to its next effect, for the table's
-		/// gold and change stones.
+		/// Turns the stone (in a socket of parent_uid's item when parent_uid is not 0) to its
+		/// effect option (1 to 3), for the table's gold and change stones.
 		/// </summary>
-		public IEnumerator ChangeSocketOption(long item_uid, short option, JsonDic arg_recv_info)
+		public IEnumerator ChangeSocketOption(long item_uid, long parent_uid, short option, JsonDic arg_recv_info)
 		{
 			JsonDic send_msg = this.ItemMsg(item_uid);
+			if (parent_uid != 0)
+			{
+				send_msg.Add("parent_uid", parent_uid);
+			}
 			send_msg.Add("option", (int)option);
 			yield return this.ItemRequest("change_socket_option_req", send_msg, arg_recv_info);
 		}

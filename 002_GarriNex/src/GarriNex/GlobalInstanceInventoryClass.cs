@@ -43,12 +43,12 @@ namespace GarriNex
 		}
 
 		/// <summary>
-		/// Changes the option of the stone in the item's socket sel_option (the server finds the
-		/// item worn or in the bag).
+		/// Turns the stone item_uid (in a socket of parent_uid's item, worn or in the bag, when
+		/// parent_uid is not 0) to its option sel_option.
 		/// </summary>
 		public IEnumerator Send_ReqChgSocketOption(bool is_equip_item, long parent_uid, long item_uid, short sel_option, JsonDic param)
 		{
-			return A.ahb.kxx().ChangeSocketOption(item_uid, sel_option, param);
+			return A.ahb.kxx().ChangeSocketOption(item_uid, parent_uid, sel_option, param);
 		}
 	}
 }

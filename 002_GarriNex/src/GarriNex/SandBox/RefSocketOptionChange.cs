@@ -3,8 +3,8 @@ using System.Collections.Generic;
 namespace GarriNex.SandBox
 {
 	/// <summary>
-	/// What changing a socket option of an equipment costs, by the equipment's kind and how many
-	/// stones it holds: gold and a count of change stones.
+	/// What changing the option of a socket stone costs, by the stone's kind and its socket count:
+	/// gold and a count of change stones.
 	/// </summary>
 	public class RefSocketOptionChange : RefDataTable
 	{
