@@ -1,6 +1,8 @@
 using System;
 using System.Linq;
+using GarriNex.Field;
 using GarriNex.MainUI;
+using GarriNex.Popup;
 using RenreliaPlugin;
 using UnityEngine;
 using Xunit;
@@ -73,12 +75,14 @@ namespace GarriNex.Tests
             Tap(GarriNex.Field.UI_BattleResult.instance.btn_map);
             Assert.True(Ui.Until(() => MainControl.instance != null && UI_NewChallenge.instance.gameObject.activeSelf && !UI_NewChallenge.instance.challenge_ranking.IsUpdatingState()));
             Assert.Equal(("1000", "2/5"), (UI_NewChallenge.instance.boss_info.text_high_score.text, UI_NewChallenge.instance.boss_info.text_count.text));
+            // As from the town: the lobby on the Sky's step, without the HUD's menu under it.
+            Assert.False(UI_MenuShortCut.instance.gameObject.activeSelf);
             // The header has the new best score's rank: 4th, after 12000, 6000 and 2500.
             Assert.Equal(("4", "1,000"), (UI_NewChallenge.instance.challenge_ranking.txt_rank.text, UI_NewChallenge.instance.challenge_ranking.txt_score.text));
         }
 
-        [Fact]
-        public void TheDeadScreensReplayEndsTheChallengeWithItsScoreAndTakesANewTry()
+        /// <summary>The Sky's lobby enters the challenge (best score 500 on the server), fought with the first skill until the character falls.</summary>
+        FieldControl Fall()
         {
             BgManager.instance.MoveToTarget(SectionPos.Sky);
             Engine.Step(30);
@@ -86,18 +90,46 @@ namespace GarriNex.Tests
             UI_NewChallenge lobby = UI_NewChallenge.instance;
             Assert.True(Ui.Until(() => lobby.boss_info.btn_challenge.btn_enable && !lobby.challenge_ranking.IsUpdatingState()));
             Tap(lobby.boss_info.btn_challenge);
-            Assert.True(Ui.Until(() => GarriNex.Field.FieldControl.instance != null));
+            Assert.True(Ui.Until(() => FieldControl.instance != null));
             Me.BestScore = 500;
-            GarriNex.Field.FieldControl first = GarriNex.Field.FieldControl.instance;
+            FieldControl field = FieldControl.instance;
             Assert.True(Ui.Until(() =>
             {
-                if (first.GetStep() == GarriNex.Field.FieldControl.Step.SelectSkill) Tap(GarriNex.Field.UI_SelectSkill.instance.pc_icons[0]);
-                return first.GetStep() == GarriNex.Field.FieldControl.Step.PCDead && GarriNex.Field.UI_DeadV2.instance.btn_replay.gameObject.activeInHierarchy;
+                if (field.GetStep() == FieldControl.Step.SelectSkill) Tap(UI_SelectSkill.instance.pc_icons[0]);
+                return field.GetStep() == FieldControl.Step.PCDead && UI_DeadV2.instance.btn_replay.gameObject.activeInHierarchy;
             }, 120000));
-            Tap(GarriNex.Field.UI_DeadV2.instance.btn_replay);
+            return field;
+        }
+
+        [Fact]
+        public void TheDeadScreensReplayEndsTheChallengeWithItsScoreAndTakesANewTry()
+        {
+            FieldControl first = Fall();
+            Tap(UI_DeadV2.instance.btn_replay);
             // The lost try's score (1000) is the best; a new try is taken and fought on a new field.
-            Assert.True(Ui.Until(() => first == null && GarriNex.Field.FieldControl.instance != null && GarriNex.Field.FieldControl.instance.GetStep() == GarriNex.Field.FieldControl.Step.SelectSkill, 120000));
+            Assert.True(Ui.Until(() => first == null && FieldControl.instance != null && FieldControl.instance.GetStep() == FieldControl.Step.SelectSkill, 120000));
             Assert.Equal((1000, 1), (Me.BestScore, Me.ChallengeCount));
+        }
+
+        [Fact]
+        public void AReplayWithNoTriesLeftIsRefusedAndTheAlertsOkLeavesTheFieldForTheLobby()
+        {
+            Fall();
+            Me.ChallengeCount = 0;
+            Tap(UI_DeadV2.instance.btn_replay);
+            Assert.True(Ui.Until(() => UI_Popup.instance.gameObject.activeInHierarchy));
+            Tap(UI_Popup.instance.btn_ok);
+            Assert.True(Ui.Until(() => FieldControl.instance == null && MainControl.instance != null && UI_NewChallenge.instance.gameObject.activeSelf));
+        }
+
+        [Fact]
+        public void TheDeadScreensSkillTipOpensTheSkillBookInTheTownAfterTheField()
+        {
+            Fall();
+            Tap(UI_DeadV2.instance.how_to_strong.slots[2]);
+            Assert.True(Ui.Until(() => UI_BattleResult.IsCreated() && UI_BattleResult.instance.gameObject.activeInHierarchy));
+            Tap(UI_BattleResult.instance.btn_town);
+            Assert.True(Ui.Until(() => MainControl.instance != null && UI_SkillBox.instance.gameObject.activeSelf));
         }
 
         [Fact]

@@ -53,6 +53,18 @@ namespace GarriNex.Tests
         }
 
         [Fact]
+        public void WithLessRpThanAMatchCostsThePicksStartIsRefusedAndThePickStaysOpen()
+        {
+            A.ahb.kxx().sws().svf().qzv(1);
+            UI_Stage_Deck_Select pick = UI_Stage_Deck_Select.instance;
+            pick.ShowPvpBattle(DS.NetworkProtocol.PVP, string.Empty, string.Empty);
+            Assert.Equal("2/1", pick.txt_energy.text);
+            Ui.Tap(pick.btn_start.transform.position);
+            Assert.Equal(MultiLangTable.GetString("POPUP_ENERGY_SHORT_DESCRIPTION"), Popup.UI_Popup.instance.txt_message.text);
+            Assert.True(pick.gameObject.activeSelf && Popup.UI_Popup.instance.gameObject.activeSelf);
+        }
+
+        [Fact]
         public void ABattleFromTheLobbyIsFoughtOnTheFieldAndItsWinRaisesTheRankBackInTheLobby()
         {
             UI_PvP.instance.Show();

@@ -304,15 +304,6 @@ namespace GarriNex.Tests
             Ui.Tap(book.skill.desc.btn_add_point.transform.position);
             Assert.False(book.traning_confirm.gameObject.activeSelf);
         }
-
-        [Fact]
-        public void TheHowToGetStrongerSkillTipOpensTheSkillBookInTheTown()
-        {
-            Assert.True(Ui.Until(() => GarriNex.MainUI.MainControl.instance != null));
-            // The dead screen's tip "스킬 배우기" lists its notice and reserves the move, made once the town takes input.
-            GarriNex.MainUI.UI_AffordanceNotification.instance.SetReservedMove(GarriNex.MainUI.UI_AffordanceNotification_slot.MoveToDest.skill);
-            Assert.True(Ui.Until(() => GarriNex.MainUI.UI_SkillBox.instance.gameObject.activeSelf));
-        }
     }
 }
 

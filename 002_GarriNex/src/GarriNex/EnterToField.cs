@@ -36,6 +36,11 @@ namespace GarriNex
 				release_objects = MainUI.MainControl.instance != null ? MainUI.MainControl.instance.first_pass_release_objects : Field.FieldControl.instance != null ? Field.FieldControl.instance.first_pass_release_objects : null;
 			}
 			Release(release_objects);
+			// A replay's released field gives FieldControl.instance up (its OnDestroy) before the new one takes it.
+			if (Field.FieldControl.instance != null)
+			{
+				DestroyImmediate(Field.FieldControl.instance);
+			}
 			GameObject field = (GameObject)Instantiate(Resources.Load("field/Field", typeof(GameObject)));
 			field.name = "Background";
 			field.SetActive(true);

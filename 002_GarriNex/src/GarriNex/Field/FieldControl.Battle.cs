@@ -662,16 +662,24 @@ namespace GarriNex.Field
         }
 
         /// <summary>
-        /// The same battle again: the map is entered anew (a challenge takes a new try).
+        /// The same battle again: the map is entered anew (a challenge takes a new try). An entry
+        /// taken releases this field, which ends this; a refused one shows the server's alert
+        /// (ahb.kyf): the result's retry keeps the result, the dead screen's replay (gone) leaves
+        /// by the field's exit once the alert is closed.
         /// </summary>
         protected IEnumerator _StartReplay()
         {
             if (GetBattleMode() == OfflineGameMode.Challenge)
             {
                 yield return StartCoroutine(ahb.kxx().EnterChallenge());
-                yield break;
             }
-            yield return StartCoroutine(ahb.kxx().EnterStage(null, game_user.kcs().jnp, ref_map_data, false));
+            else
+            {
+                yield return StartCoroutine(ahb.kxx().EnterStage(null, game_user.kcs().jnp, ref_map_data, false));
+            }
+            if (step != Step.PCDead) { yield break; }
+            while (UI_Popup.instance.gameObject.activeSelf) { yield return null; }
+            yield return StartCoroutine(End_EndBattle(EndBattleType.Map));
         }
 
         /// <summary>

@@ -288,11 +288,10 @@ namespace GarriNex.Field
         }
 
         /// <summary>
-        /// The tracker is hidden, not destroyed; a replay's new field, already awake, keeps it.
+        /// The tracker is hidden, not destroyed.
         /// </summary>
         public virtual void OnDestroy()
         {
-            if (instance != this) return;
             instance = null;
             if (FieldUI_Tracker.instance != null)
             {

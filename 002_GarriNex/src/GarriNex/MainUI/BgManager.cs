@@ -203,7 +203,7 @@ namespace GarriNex.MainUI
 		/// <summary>
 		/// The section's step: the camera on its section, the HUD's bottom hidden.
 		/// </summary>
-		void EnterSection(SectionPos pos, Step section_step)
+		public void EnterSection(SectionPos pos, Step section_step)
 		{
 			MoveToTarget(pos);
 			step = section_step;

@@ -98,6 +98,9 @@ namespace GarriNex.MainUI
 			// 퀘스트 진행
 			UI_QuestProcess.instance.Check_n_Show();
 
+			// 알림: 필드에서 예약한 이동 (죽음 화면의 팁) 은 마을의 알림이 한다
+			UI_AffordanceNotification.instance.gameObject.SetActive(true);
+
 			// HUD 가 여는 화면들 (InitSingleton 이 instance 를 둔다)
 			if (UI_SubQuest.instance == null)
 				LoadScreen("ui/UI_SubQuest");
@@ -116,9 +119,12 @@ namespace GarriNex.MainUI
 				UI_Stage_Normal.instance.SetShowMap(map.season_id, map.floor);
 			}
 
-			// 챌린지에서 돌아옴: 챌린지 로비
+			// 챌린지에서 돌아옴: 챌린지 로비 (마을에서 열 때처럼, HUD 의 메뉴 없이)
 			if (hint == SceneChangeHint.MoveToMain_Challenge)
+			{
+				BgManager.instance.EnterSection(SectionPos.Sky, BgManager.Step.Challenge);
 				UI_NewChallenge.instance.Show();
+			}
 
 			// 펍의 대전에서 돌아옴: 그 대전의 화면 (라이벌, 또는 PvP 로비)
 			if (hint == SceneChangeHint.MoveToMain_Pub)

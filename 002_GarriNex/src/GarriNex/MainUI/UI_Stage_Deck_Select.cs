@@ -174,6 +174,12 @@ namespace GarriNex.MainUI
 		/// </summary>
 		void OnBtnStart(ButtonControl b)
 		{
+			// A PvP or rival battle is refused here, the pick left open, with less rp than it shows.
+			if (battle_mode == OfflineGameMode.PVP && GetPCData().rp < DS.GameConfig.GetInstance().get_exist("pvp_rp_to_match"))
+			{
+				GarriNex.Popup.UI_Popup.Spawn_NotEnoughEnergy();
+				return;
+			}
 			if (rival != null)
 			{
 				Hide();
