@@ -17,6 +17,18 @@ namespace GameServer
             return item.AsObject();
         }
 
+        /// <summary>The current character's item "item_uid": in the bag, or in a socket of the bag's item "parent_uid".</summary>
+        JsonObject BagOrSocketItem(Call c, out Pc pc)
+        {
+            pc = c.Me.FindPc(c.Me.LastPlayedPc);
+            JsonArray bag = pc.Data["items"].AsArray();
+            JsonNode parent = c.Req["parent_uid"] == null ? null : bag.FirstOrDefault(i => (long)i["item_uid"] == (long)c.Req["parent_uid"]);
+            JsonArray holder = parent == null ? bag : parent["sockets"]?.AsArray() ?? new JsonArray();
+            JsonNode item = holder.FirstOrDefault(i => (long)i["item_uid"] == (long)c.Req["item_uid"]);
+            if (item == null) throw new Fail("no such item");
+            return item.AsObject();
+        }
+
         JsonObject ItemData(JsonObject item)
         {
             return s.Rules["item_data"][((int)item["item_ref_id"]).ToString()].AsObject();
@@ -77,13 +89,9 @@ namespace GameServer
         /// </summary>
         public JsonObject enchant_item_req(Call c)
         {
-            Pc pc = c.Me.FindPc(c.Me.LastPlayedPc);
+            JsonObject target = BagOrSocketItem(c, out Pc pc);
             JsonArray bag = pc.Data["items"].AsArray();
-            long targetUid = (long)c.Req["item_uid"];
-            JsonNode parent = c.Req["parent_uid"] == null ? null : bag.FirstOrDefault(i => (long)i["item_uid"] == (long)c.Req["parent_uid"]);
-            JsonArray holder = parent == null ? bag : parent["sockets"]?.AsArray() ?? new JsonArray();
-            JsonObject target = holder.FirstOrDefault(i => (long)i["item_uid"] == targetUid)?.AsObject();
-            if (target == null) throw new Fail("no such item");
+            long targetUid = (long)target["item_uid"];
             JsonObject data = ItemData(target);
             int level = (int?)target["enchant"] ?? 0;
             if (level >= (int)data["max_enchant"]) throw new Fail("max level");
@@ -123,16 +131,12 @@ namespace GameServer
         /// many change stones.</summary>
         public JsonObject change_socket_option_req(Call c)
         {
-            Pc pc = c.Me.FindPc(c.Me.LastPlayedPc);
-            JsonNode parent = c.Req["parent_uid"] == null ? null : pc.Data["items"].AsArray().FirstOrDefault(i => (long)i["item_uid"] == (long)c.Req["parent_uid"]);
-            JsonArray holder = parent == null ? pc.Data["items"].AsArray() : parent["sockets"]?.AsArray() ?? new JsonArray();
-            JsonNode stone = holder.FirstOrDefault(i => (long)i["item_uid"] == (long)c.Req["item_uid"]);
-            if (stone == null) throw new Fail("no such item");
+            JsonObject stone = BagOrSocketItem(c, out Pc pc);
             JsonObject rule = s.Rules["socket_option_change"].AsObject();
             JsonNode row = rule[(int)stone["item_ref_id"] + ":" + (stone["sockets"]?.AsArray().Count ?? 0)];
             if (row == null) throw new Fail("can't change");
             int option = c.Int("option");
-            if (option < 1 || option > ((int?)ItemData(stone.AsObject())["socket_effects"] ?? 0)) throw new Fail("no such option");
+            if (option < 1 || option > ((int?)ItemData(stone)["socket_effects"] ?? 0)) throw new Fail("no such option");
             JsonNode mats = pc.Data["items"].AsArray().FirstOrDefault(i => (int)i["item_ref_id"] == (int)rule["material_ref_id"]);
             int need = (int)row["require_item_count"];
             if (mats == null || ((int?)mats["count"] ?? 1) < need) throw new Fail("not enough material");
