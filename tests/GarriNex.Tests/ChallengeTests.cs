@@ -18,12 +18,8 @@ namespace GarriNex.Tests
         {
             Sdk.Boot();
             server = GameServer.Server.Start();
-            Platform.S.ServerAddressOverrides["GAMESVR"] = server.Address;
             Sdk.ServeAssets(server);
-            Platform.S.DeviceMemberNo = 4100000101L;
-            new GameObject("AppControl").AddComponent<AppControl>();
-            Assert.True(Ui.Until(() => MainControl.instance != null && AppControl.instance.IsServerLoginSuccess()));
-            Engine.Step(2);
+            Sdk.StartTown(server);
         }
 
         public void Dispose()

@@ -18,11 +18,7 @@ namespace GarriNex.Tests
         {
             Sdk.Boot();
             server = GameServer.Server.Start();
-            Platform.S.ServerAddressOverrides["GAMESVR"] = server.Address;
-            Platform.S.DeviceMemberNo = 4100000101L;
-            new GameObject("AppControl").AddComponent<AppControl>();
-            Assert.True(Ui.Until(() => MainControl.instance != null && AppControl.instance.IsServerLoginSuccess()));
-            Engine.Step(2);
+            Sdk.StartTown(server);
             Tap(UI_MenuShortCut.instance.btn_expedition);
             Assert.True(Ui.Until(() => UI_Expedition.IsVisible()));
             Engine.Step(30);

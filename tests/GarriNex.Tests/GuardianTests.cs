@@ -21,11 +21,7 @@ namespace GarriNex.Tests
         {
             Sdk.Boot();
             server = GameServer.Server.Start();
-            Platform.S.ServerAddressOverrides["GAMESVR"] = server.Address;
-            Platform.S.DeviceMemberNo = 4100000101L;
-            new GameObject("AppControl").AddComponent<AppControl>();
-            Assert.True(Ui.Until(() => MainControl.instance != null && AppControl.instance.IsServerLoginSuccess()));
-            Engine.Step(2);
+            Sdk.StartTown(server);
         }
 
         /// <summary>The screens left open keep the input layers they took: the next test starts at the bottom one.</summary>

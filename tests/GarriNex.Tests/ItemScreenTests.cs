@@ -20,11 +20,7 @@ namespace GarriNex.Tests
         {
             Sdk.Boot();
             server = GameServer.Server.Start();
-            Platform.S.ServerAddressOverrides["GAMESVR"] = server.Address;
-            Platform.S.DeviceMemberNo = 4100000101L;
-            new GameObject("AppControl").AddComponent<AppControl>();
-            Assert.True(Ui.Until(() => MainControl.instance != null && AppControl.instance.IsServerLoginSuccess()));
-            Engine.Step(2);
+            Sdk.StartTown(server);
             Application.logMessageReceived += OnLog;
         }
 

@@ -22,15 +22,6 @@ namespace GarriNex.Tests
 
         public void Dispose() { server.Dispose(); }
 
-        /// <summary>Boots as the platform member until the main scene's control has started.</summary>
-        void BootAs(long memberNo)
-        {
-            Platform.S.DeviceMemberNo = memberNo;
-            new GameObject("AppControl").AddComponent<AppControl>();
-            Assert.True(Ui.Until(() => MainControl.instance != null && AppControl.instance.IsServerLoginSuccess()));
-            Engine.Step(2);
-        }
-
         static void Tap(Component c) { Ui.Tap(c.transform.position); }
 
         static string Text(NumberTextLabel n) { return n.GetComponent<TextLabel>().text; }
@@ -38,7 +29,7 @@ namespace GarriNex.Tests
         [Fact]
         public void BootOpensTheTownWithTheMoneyBarFollowingTheSession()
         {
-            BootAs(4100000101L);
+            Sdk.StartTown(server);
             Assert.Equal(BgManager.Step.Swipe, BgManager.instance.GetStep());
             Assert.Equal(SectionPos.Square, BgManager.instance.GetSwipeSectionPos());
             Assert.True(UI_MenuShortCut.instance.gameObject.activeSelf);
@@ -58,7 +49,7 @@ namespace GarriNex.Tests
         [Fact]
         public void ADragSwipesASectionAndATapOnABuildingEntersItsStep()
         {
-            BootAs(4100000101L);
+            Sdk.StartTown(server);
             BgManager town = BgManager.instance;
             Ui.Drag(new Vector3(3, 0), new Vector3(-3, 0), 2);
             Engine.Step(30);
@@ -87,7 +78,7 @@ namespace GarriNex.Tests
         [Fact]
         public void ConfirmPopupTellsTheAskerYesOrNoAndCloses()
         {
-            BootAs(4100000101L);
+            Sdk.StartTown(server);
             Asker asker = new GameObject("asker").AddComponent<Asker>();
             UI_Popup.Spawn_CommonCallbackConfirm(asker.gameObject, "OnAnswer", "title", "sure?");
             Assert.Equal("sure?", UI_Popup.instance.txt_message.text);
@@ -112,7 +103,7 @@ namespace GarriNex.Tests
         [Fact]
         public void AnAccountWithNoCharacterCreatesOneByNameThenEntersTheTown()
         {
-            BootAs(4100000106L);
+            Sdk.StartTown(server, 4100000106L);
             Assert.True(BgManager.instance == null);
             Tap(UI_CreateChar.instance.btn_chars[1]);
             UI_Popup_CreateChar popup = UI_Popup_CreateChar.instance;

@@ -18,13 +18,8 @@ namespace GarriNex.Tests
         public PackageSetTests()
         {
             Sdk.Boot();
-            TelteLor.InputModule.layer = 0;
             server = GameServer.Server.Start();
-            Platform.S.ServerAddressOverrides["GAMESVR"] = server.Address;
-            Platform.S.DeviceMemberNo = 4100000101L;
-            new GameObject("AppControl").AddComponent<AppControl>();
-            Assert.True(Ui.Until(() => MainControl.instance != null && AppControl.instance.IsServerLoginSuccess()));
-            Engine.Step(2);
+            Sdk.StartTown(server);
             me = server.State.Accounts["4100000101:android"];
             Tap(UI_MenuShortCut.instance.btn_package);
             Assert.True(Ui.Until(() => UI_Popup_PackageSet.IsShow()));

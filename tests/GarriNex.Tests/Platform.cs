@@ -42,6 +42,19 @@ namespace GarriNex.Tests
             Platform.S.ServerAddressOverrides["MFS"] = server.State.AssetAddress = assets.Address;
         }
 
+        /// <summary>
+        /// The game started on the booted platform as the member (the seed's first, Areum, by default),
+        /// through the server's login, until the town's control has started.
+        /// </summary>
+        public static void StartTown(GameServer.Server server, long memberNo = 4100000101L)
+        {
+            Platform.S.ServerAddressOverrides["GAMESVR"] = server.Address;
+            Platform.S.DeviceMemberNo = memberNo;
+            new GameObject("AppControl").AddComponent<AppControl>();
+            Xunit.Assert.True(Ui.Until(() => MainUI.MainControl.instance != null && AppControl.instance.IsServerLoginSuccess()));
+            Engine.Step(2);
+        }
+
         /// <summary>Signs in (auto login as the device's member) and waits for the answer.</summary>
         public static long Login()
         {

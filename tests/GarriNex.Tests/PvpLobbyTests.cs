@@ -20,12 +20,8 @@ namespace GarriNex.Tests
         {
             Sdk.Boot();
             server = GameServer.Server.Start();
-            Platform.S.ServerAddressOverrides["GAMESVR"] = server.Address;
             Sdk.ServeAssets(server);
-            Platform.S.DeviceMemberNo = 4100000101L;
-            new GameObject("AppControl").AddComponent<AppControl>();
-            Assert.True(Ui.Until(() => MainControl.instance != null && AppControl.instance.IsServerLoginSuccess()));
-            Engine.Step(2);
+            Sdk.StartTown(server);
             bool done = false;
             HanoiPhase.instance.StartCoroutine(LoadArena(() => done = true));
             Assert.True(Ui.Until(() => done));

@@ -19,19 +19,9 @@ namespace GarriNex.Tests
         public SocialTests()
         {
             Sdk.Boot();
-            TelteLor.InputModule.layer = 0;
             server = GameServer.Server.Start();
             Platform.S.ServerAddressOverrides["GAMESVR"] = server.Address;
             Sdk.ServeAssets(server);
-        }
-
-        /// <summary>Boots as the platform member (the seed's guild leader Areum by default) into the town.</summary>
-        void BootAs(long memberNo = 4100000101L)
-        {
-            Platform.S.DeviceMemberNo = memberNo;
-            new GameObject("AppControl").AddComponent<AppControl>();
-            Assert.True(Ui.Until(() => MainControl.instance != null && AppControl.instance.IsServerLoginSuccess()));
-            Engine.Step(2);
         }
 
         // The screens a test leaves open keep the input layers they took.
@@ -42,7 +32,7 @@ namespace GarriNex.Tests
         [Fact]
         public void ANoticeHiddenForTodayStaysHiddenWithin24HoursAndShowsAfter()
         {
-            BootAs();
+            Sdk.StartTown(server);
             UI_ImageNotice notice = UI_MenuShortCut.instance.image_notice;
             Tap(UI_MenuShortCut.instance.btn_notice);
             Assert.True(Ui.Until(() => notice.gameObject.activeSelf));
@@ -66,7 +56,7 @@ namespace GarriNex.Tests
         [Fact]
         public void TheLeaderSetsAGradesPermissionsFromTheTickedBoxes()
         {
-            BootAs();
+            Sdk.StartTown(server);
             Tap(UI_MenuShortCut.instance.btn_guild);
             UI_GuildSettingPage_Grade page = UI_Guild.instance.page_grade;
             Assert.True(Ui.Until(() => page.gameObject.activeSelf && !page.is_loading));
@@ -88,7 +78,7 @@ namespace GarriNex.Tests
         [Fact]
         public void TheGuildsEquipmentEnchantBuffGivesItsDiscountUntilItsEndDate()
         {
-            BootAs();
+            Sdk.StartTown(server);
             Assert.Equal(0, UI_Guild.GetEquipEnchantCostDiscountPercent());
             JsonDic result = GuildData_Manager.instance.ReqGetGuildBuff(UI_Guild.SandBoxGuild);
             Assert.True(Ui.Until(() => result.ContainsKey("result")));
@@ -102,7 +92,7 @@ namespace GarriNex.Tests
         [Fact]
         public void AUserWithNoGuildSeesTheGuildsThatInvitedThem()
         {
-            BootAs(4100000103L);
+            Sdk.StartTown(server, 4100000103L);
             Tap(UI_MenuShortCut.instance.btn_guild);
             Assert.True(Ui.Until(() => UI_GuildSearch.instance.gameObject.activeSelf));
             UI_GuildListBoard board = UI_GuildSearch.instance.page_invited.GetComponent<UI_GuildListBoard>();
@@ -118,7 +108,7 @@ namespace GarriNex.Tests
         [Fact]
         public void AFriendSearchListsTheOtherUsersOfTheNameNewestLoginFirst()
         {
-            BootAs();
+            Sdk.StartTown(server);
             Tap(UI_MenuShortCut.instance.btn_friend);
             Tap(UI_FriendInfo.instance.btn_search);
             Input.InjectText("a");
@@ -146,7 +136,7 @@ namespace GarriNex.Tests
         [Fact]
         public void APackageIsRefusedUnpaidAndBoughtOnceWhenThePaymentSucceeds()
         {
-            BootAs();
+            Sdk.StartTown(server);
             GameServer.Account me = server.State.Accounts["4100000101:android"];
             Tap(UI_MenuShortCut.instance.btn_shop);
             UI_PremiumShop shop = UI_PremiumShop.instance;
@@ -191,7 +181,7 @@ namespace GarriNex.Tests
             // Bora's account is a day old: the new user's event is open. The boot attends day 1.
             GameServer.Account me = server.State.Accounts["4100000102:android"];
             (int gold, long cash) = (me.Gold, me.Cash);
-            BootAs(4100000102L);
+            Sdk.StartTown(server, 4100000102L);
             UI_NewUserLoginEvent ev = UI_NewUserLoginEvent.instance;
             Assert.True(Ui.Until(() => UI_Popup_CommonReward.instance.gameObject.activeSelf));
             Assert.Equal((1, cash + 3), (me.EventAttendanceDay, me.Cash));
@@ -215,7 +205,7 @@ namespace GarriNex.Tests
         [Fact]
         public void TheVipScreenShowsTheBenefitsLeftAndEachRanksPointsStillNeeded()
         {
-            BootAs();
+            Sdk.StartTown(server);
             // Areum is VIP 1 with 30 points: rank 1's two benefits with their uses left, rank 2 (40 points) shown first.
             Tap(UI_MenuShortCut.instance.btn_vip);
             UI_PremiumClub club = UI_PremiumClub.instance;
@@ -239,7 +229,7 @@ namespace GarriNex.Tests
         [Fact]
         public void APresentMessageIsReceivedOnceAndRefusedTheSecondTime()
         {
-            BootAs();
+            Sdk.StartTown(server);
             GameServer.Account me = server.State.Accounts["4100000101:android"];
             Tap(UI_MenuShortCut.instance.btn_mail);
             Func<long, UI_Message_Item> row = id => UI_Message.instance.GetComponentsInChildren<UI_Message_Item>().FirstOrDefault(i => i.msg != null && i.msg.message_id == id);
@@ -281,7 +271,7 @@ namespace GarriNex.Tests
         [Fact]
         public void ASaleOfferIsBoughtOnceForItsPriceAndItsItemsLikeAPresentsReachTheBag()
         {
-            BootAs();
+            Sdk.StartTown(server);
             GameServer.Account me = server.State.Accounts["4100000101:android"];
             A.atb bag = A.ahb.kxx().sws().svf().tgo();
             int potions = bag.tfh(3002);
@@ -322,7 +312,7 @@ namespace GarriNex.Tests
         public void TheInviteRewardsGoalAndGaugeFollowTheInvitedFriendsAndAReachedRewardIsClaimedOnce()
         {
             // Chan and Dami came in on Areum's invitation: the reward for 1 is claimable, 3 is the goal.
-            BootAs();
+            Sdk.StartTown(server);
             GameServer.Account me = server.State.Accounts["4100000101:android"];
             Tap(UI_MenuShortCut.instance.btn_friend);
             Tap(UI_FriendInfo.instance.btn_invite_reward);
