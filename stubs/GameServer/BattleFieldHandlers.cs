@@ -93,6 +93,8 @@ namespace GameServer
             o["_user_quest_main"] = QuestList(me);
             o["_user_sub_quest_mission"] = me.SubQuestMission.DeepClone();
             o["_user_sub_train_quest"] = me.SubTrainQuest.DeepClone();
+            o["_user_sub_train_quest_daily"] = SubTrainDaily(me);
+            o["_user_game"] = me.UserGame();
             // A stage's intruder breaks in on every every_clears-th clear.
             JsonNode intruder = map["intruder"];
             bool intruded = intruder != null && me.ClearCounts[mapRef] % (int)intruder["every_clears"] == 0;

@@ -316,6 +316,13 @@ namespace GameServer
             me.ClearCounts.TryGetValue(mapRef, out int clears);
             me.ClearCounts[mapRef] = clears + 1;
             me.BattleQuestProgress(map, dropped);
+            // The battle that does the last daily quest pays the reward for all of them, once.
+            if (!me.SubTrainDailyReceived && me.SubTrainQuest.Count > 0 && me.SubTrainQuest.All(x => (int)x["current_count"] >= (int)x["goal_count"]))
+            {
+                JsonNode daily = s.Rules["sub_train_quest_daily"];
+                Pay(me, (int)daily["reward_type"], (int)daily["reward_ref_id"], (int)daily["reward_value"], dropped);
+                me.SubTrainDailyReceived = true;
+            }
             pc.Recharge(s);
 
             return new JsonObject

@@ -94,7 +94,7 @@ namespace GameServer
         public JsonObject load_user_sub_quest_req(Call c)
         {
             Account me = c.Me;
-            return new JsonObject { ["_user_sub_quest_mission"] = me.SubQuestMission.DeepClone(), ["_user_sub_train_quest"] = me.SubTrainQuest.DeepClone(), ["sub_quest_train_midnight"] = State.Time(s.Now.Date.AddDays(1)), ["_user_sub_train_quest_daily"] = SubTrainDaily(me) };
+            return new JsonObject { ["_user_sub_quest_mission"] = me.SubQuestMission.DeepClone(), ["_user_sub_train_quest"] = me.SubTrainQuest.DeepClone(), ["sub_quest_train_midnight"] = State.Time(s.Now.Date.AddDays(1)), ["_user_sub_train_quest_daily"] = SubTrainDaily(me), ["_user_sub_quest_mission_complete"] = SubMissionComplete(me) };
         }
 
         /// <summary>

@@ -20,7 +20,7 @@ namespace GameServer
         /// <summary>Whether the reward for rewarding enough sub quest missions is taken.</summary>
         public bool SubMissionCompleteReceived;
 
-        /// <summary>Whether the reward for rewarding all the daily quests is taken.</summary>
+        /// <summary>Whether the reward for doing all the daily quests is taken.</summary>
         public bool SubTrainDailyReceived;
 
         /// <summary>
@@ -198,16 +198,10 @@ namespace GameServer
             t["recieved_reward"] = 1;
             JsonArray items = new JsonArray();
             Pay(me, (int?)t["reward_type"] ?? 0, (int?)t["reward_ref_id"] ?? 0, (int?)t["reward_value"] ?? 0, items);
-            if (!me.SubTrainDailyReceived && me.SubTrainQuest.All(x => ((int?)x["recieved_reward"] ?? 0) == 1))
-            {
-                JsonNode daily = s.Rules["sub_train_quest_daily"];
-                Pay(me, (int)daily["reward_type"], (int)daily["reward_ref_id"], (int)daily["reward_value"], items);
-                me.SubTrainDailyReceived = true;
-            }
             return new JsonObject { ["_user_game"] = me.UserGame(), ["reward_items"] = items, ["_user_sub_train_quest"] = me.SubTrainQuest.DeepClone(), ["_user_sub_train_quest_daily"] = SubTrainDaily(me) };
         }
 
-        /// <summary>The reward for rewarding all the daily quests (paid with the last of them) and whether it is taken.</summary>
+        /// <summary>The reward for doing all the daily quests (paid by the battle that does the last of them) and whether it is taken.</summary>
         JsonObject SubTrainDaily(Account me)
         {
             JsonObject daily = s.Rules["sub_train_quest_daily"].DeepClone().AsObject();

@@ -94,8 +94,8 @@ namespace GarriNex.Tests
             short slot = 1;
             Net.Battle(12001);
             Assert.Equal("not completed", Net.Result(r => client.GetDailyQuestReward(slot, r)));
-            Net.Battle(12001);
             long cash = Me.cash;
+            Net.Battle(12001);
             Assert.Equal("ok", Net.Result(r => client.GetDailyQuestReward(slot, r)));
             Assert.Equal((3, 35L), (Me.sut().train_quest[slot].current_count, Me.friendship_point));
             Assert.Equal((1, cash + 5), (DSAPI.user_quest().daily_quest_info.recieved_daily_reward, Me.cash));
@@ -117,7 +117,7 @@ namespace GarriNex.Tests
 
             Assert.Equal((2, 2), (Me.sus().sll, Me.sus().slm));
             Assert.Equal("ok", Net.Result(client.tcp));
-            Assert.Equal((1, 110L), (Me.sus().sln, Me.cash));
+            Assert.Equal((1, 115L), (Me.sus().sln, Me.cash));
             Assert.Equal("already received", Net.Result(client.tcp));
         }
 
@@ -184,6 +184,26 @@ namespace GarriNex.Tests
         }
 
         [Fact]
+        public void AClaimedDailyQuestsRowShowsItsCheckAndNoClaimAtOnceAndAfterTheTabsAndTheAllClearIsPaidWithTheLastDone()
+        {
+            Assert.True(Ui.Until(() => GarriNex.MainUI.MainControl.instance != null));
+            Net.Battle(12001);
+            Net.Battle(12001);
+            Net.Result(ahb.kxx().kzn);
+            Tap(GarriNex.MainUI.UI_MenuShortCut.instance.btn_sub_quest);
+            GarriNex.MainUI.UI_SubQuest sub = GarriNex.MainUI.UI_SubQuest.instance;
+            Func<int, GarriNex.MainUI.UI_DailyQuest_Item> row = i => sub.daily_quest_board.scroll_root.GetComponentsInChildren<GarriNex.MainUI.UI_DailyQuest_Item>()[i];
+            Assert.Equal((Label("DAILY_QUEST_COMPLETE"), false), (row(1).txt_reward.text, row(1).btn_claim.gameObject.activeSelf));
+            Tap(row(0).btn_claim);
+            Assert.True(Ui.Until(() => ahb.kxx().sws().friendship_point == 35));
+            Engine.Step(2);
+            Assert.Equal((true, false), (row(0).ms_check.gameObject.activeSelf, row(0).btn_claim.gameObject.activeSelf));
+            Tap(sub.tabs[1]);
+            Tap(sub.tabs[0]);
+            Assert.Equal((true, false, false), (row(0).ms_check.gameObject.activeSelf, row(0).btn_claim.gameObject.activeSelf, row(0).btn_go_now.gameObject.activeSelf));
+        }
+
+        [Fact]
         public void ANormalStagesMissionGoesToTheStageMapOnItsFloorWithTheFloorsTrophyStrip()
         {
             Assert.True(Ui.Until(() => GarriNex.MainUI.MainControl.instance != null));
@@ -206,6 +226,10 @@ namespace GarriNex.Tests
             Assert.Equal((false, "1시즌", "1-1"), (map.IsEventMode(), map.txt_title.text, map.txt_stages[0].text));
             Assert.True(map.ui_achievement.gameObject.activeSelf);
             Assert.Equal("0/6", map.ui_achievement.txt_acc_count.text);
+            // 1-2 is not open before 1-1 is won: its button opens no team pick.
+            Tap(GarriNex.MainUI.UI_Stage_Deck_Select.instance.btn_close);
+            Tap(map.btn_stages[1]);
+            Assert.False(GarriNex.MainUI.UI_Stage_Deck_Select.instance.gameObject.activeSelf);
         }
     }
 }

@@ -125,6 +125,8 @@ namespace A
 				kxm.GetQuestMain().Parse(response.GetArray("_user_quest_main"));
 				kxm.sus().slv(response.GetArray("_user_sub_quest_mission"));
 				kxm.sut().sml(response.GetArray("_user_sub_train_quest"));
+				kxm.sut().ParseDaily(response.GetDic("_user_sub_train_quest_daily"));
+				kxm.kcr(response.GetDic("_user_game"));
 			}
 			result.CopyFrom(response);
 		}

@@ -271,6 +271,7 @@ namespace A {
 				this.kxm.sut().sml(recv_info.GetArray("_user_sub_train_quest"));
 				this.kxm.sut().sub_quest_train_midnight = DateTime.Parse(recv_info.GetString("sub_quest_train_midnight"));
 				this.kxm.sut().ParseDaily(recv_info.GetDic("_user_sub_train_quest_daily"));
+				this.kxm.sus().ParseComplete(recv_info.GetDic("_user_sub_quest_mission_complete"));
 			}
 
 			arg_recv_info.CopyFrom(recv_info);

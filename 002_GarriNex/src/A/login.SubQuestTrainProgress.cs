@@ -23,7 +23,8 @@ namespace A
         public Dictionary<short, GarriNex.SandBox.SubTrainQuest> train_quest = new Dictionary<short, GarriNex.SandBox.SubTrainQuest>();
 
         /// <summary>
-        /// Replaces the slots the server sent; a null list changes nothing.
+        /// Updates the slots the server sent in place (their revision moves, so their rows redraw);
+        /// a null list changes nothing.
         /// </summary>
         public void sml(List<object> user_sub_train_quest)
         {
@@ -33,7 +34,11 @@ namespace A
             }
             foreach (TelteLor.MiniJSON.JsonDic _data in user_sub_train_quest)
             {
-                GarriNex.SandBox.SubTrainQuest quest = new GarriNex.SandBox.SubTrainQuest();
+                GarriNex.SandBox.SubTrainQuest quest;
+                if (!this.train_quest.TryGetValue((short)_data.GetInt("slot_index"), out quest))
+                {
+                    quest = new GarriNex.SandBox.SubTrainQuest();
+                }
                 quest.Parse(_data);
                 this.train_quest[quest.slot_index] = quest;
             }

@@ -37,11 +37,6 @@ namespace GarriNex.MainUI
 			return item;
 		}
 
-		public override void DeleteItem( ScrollBoardItem item )
-		{
-			Pool.Despawn( item.transform );
-		}
-
 		public void Setup()
 		{
 			HideItem( item_source.transform );

@@ -387,6 +387,10 @@ namespace GarriNex.MainUI
 			{
 				return;
 			}
+			if (!event_mode && !A.ahb.kxx().sws().sui().tjt(shown_maps[index].ref_id))
+			{
+				return;
+			}
 			if (event_mode && shown_events[index] != null && !shown_events[index].IsOpened())
 			{
 				Popup.UI_Popup_Warning_Notice.instance.PushNotice(MultiLangTable.GetString("EVENT_NOT_OPENED"));
