@@ -192,7 +192,7 @@ namespace GarriNex.Tests
         }
 
         [Fact]
-        public void FromTheLobbyTheReadyScreenShowsBothSidesBeforeTheArena()
+        public void FromTheLobbyTheReadyScreenShowsBothSidesAndItsBackCancelsTheMatch()
         {
             UI_PvP.instance.Show();
             Assert.True(Ui.Until(() => UI_PvP.instance.txt_rank.text == "2" && TelteLor.InputModule.layer == UI_PvP.instance.btn_start_battle.input_layer));
@@ -203,7 +203,41 @@ namespace GarriNex.Tests
             Assert.True(Ui.Until(() => ready.txt_opponent_name.text == "Bora"));
             Assert.Equal("Areum", ready.txt_my_pc_name.text);
             Assert.Equal("guardian_800001(Clone)", ready.my_leader_pos.GetChild(0).name);
-            Assert.True(Ui.Until(() => Field.FieldControl.instance != null));
+
+            // Its back: the lobby takes taps again, the pick is closed, nothing is entered or paid.
+            Ui.Tap(ready.btn_back.transform.position);
+            Engine.Step(120);
+            Assert.True(UI_PvP.IsVisible() && !UI_Stage_Deck_Select.instance.gameObject.activeSelf && Field.FieldControl.instance == null);
+            Assert.Equal(UI_PvP.instance.btn_start_battle.input_layer, TelteLor.InputModule.layer);
+            Assert.Equal((17, 5), ((int)server.State.Accounts["4100000101:android"].Pvp["battle_count"], A.ahb.kxx().sws().svf().rp));
+        }
+
+        [Fact]
+        public void AfterALostBattleTheNextStartsTheCharacterWithFullHpAndShield()
+        {
+            UI_PvP.instance.Show();
+            for (int battle = 0; battle < 2; battle++)
+            {
+                Assert.True(Ui.Until(() => Field.FieldControl.instance == null && UI_PvP.IsVisible() && TelteLor.InputModule.layer == UI_PvP.instance.btn_start_battle.input_layer, 120000));
+                Ui.Tap(UI_PvP.instance.btn_start_battle.transform.position);
+                Engine.Step(20);
+                Ui.Tap(UI_Stage_Deck_Select.instance.btn_start.transform.position);
+                Assert.True(Ui.Until(() => Field.FieldControl.instance != null && Field.FieldControl.instance.GetStep() == Field.FieldControl.Step.PresentPVP_My));
+                A.atj pc = A.ahb.kxx().sws().svf();
+                Assert.Equal((180, 90), (pc.cur_hp, pc.cur_shield));
+                // Lost: the character is left at 1 hp on each of its turns, for the opponent's hit.
+                Assert.True(Ui.Until(() =>
+                {
+                    if (Field.FieldControl.instance != null && Field.FieldControl.instance.GetStep() == Field.FieldControl.Step.SelectSkill)
+                    {
+                        pc.cur_hp = 1;
+                        Ui.Tap(Field.UI_SelectSkill.instance.pc_icons[0].transform.position);
+                        Engine.Step(20);
+                    }
+                    return Field.FieldControl.instance == null;
+                }, 120000));
+            }
+            Assert.Equal(1160, (int)server.State.Accounts["4100000101:android"].Pvp["point"]);
         }
     }
 }

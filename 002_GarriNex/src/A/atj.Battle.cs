@@ -200,7 +200,8 @@ namespace A
 		}
 
 		/// <summary>
-		/// The battle values again, from the slot set given (or the one in use).
+		/// The battle values again, from the slot set given (or the one in use), ready for a battle:
+		/// HP and shield full.
 		/// </summary>
 		public void __n1f18d650d205d71d934c3646()
 		{
@@ -210,13 +211,7 @@ namespace A
 		public void __n1f18d650d205d71d934c3646(int slot_set_id)
 		{
 			tgx().current_slot_set_id = slot_set_id;
-			int hp_before = max_hp;
-			RefreshBattleStats();
-			if (hp_before == 0)
-			{
-				cur_hp = max_hp;
-				cur_shield = max_shield;
-			}
+			__n7cb7c4547cf2653590d7a9ac();
 		}
 
 		// The character under the names the first field versions used (CharData, PCData).

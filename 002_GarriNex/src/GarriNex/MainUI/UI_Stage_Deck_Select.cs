@@ -204,7 +204,8 @@ namespace GarriNex.MainUI
 
 		/// <summary>
 		/// The opponent is matched (the one named, or the server's pick); the lobby keeps it for
-		/// the field, its ready screen shows both sides, and the arena is entered with the deck.
+		/// the field, its ready screen shows both sides, and the arena is entered with the deck
+		/// unless the ready screen's back was taken.
 		/// </summary>
 		IEnumerator StartPvp()
 		{
@@ -223,6 +224,15 @@ namespace GarriNex.MainUI
 			{
 				// The lobby's ready screen shows the two sides before the arena.
 				yield return StartCoroutine(UI_PvP_Ready.instance.Show(gateway.pc));
+				if (!UI_PvP_Ready.instance.gameObject.activeSelf || UI_PvP_Ready.instance.IsFadingOut())
+				{
+					// Its back showed the lobby again on a layer of its own: nothing is entered, the
+					// pick closes and the lobby takes back the layer it had.
+					Hide();
+					InputModule.LayerDown();
+					BaseControl.SetInputLayer(UI_PvP.instance.transform, InputModule.layer);
+					yield break;
+				}
 				UI_PvP_Ready.instance.Hide();
 			}
 			Hide();
