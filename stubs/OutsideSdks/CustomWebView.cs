@@ -59,7 +59,7 @@ namespace OutsideSdks
             if (uri.IsFile)
             {
                 try { Page = File.ReadAllText(uri.LocalPath); }
-                catch (IOException e) { Error = e.Message; }
+                catch (Exception e) when (e is IOException || e is UnauthorizedAccessException) { Error = e.Message; }
                 Console.WriteLine("[web view] page " + url + (Error != null ? " can't be read: " + Error : ""));
                 return;
             }

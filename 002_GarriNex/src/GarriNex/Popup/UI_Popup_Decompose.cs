@@ -134,7 +134,12 @@ namespace GarriNex.Popup
 				agq got = i < given.Count ? bag.qvz(((JsonDic)given[i]).GetLong("item_uid")) : null;
 				result_slot[i].gameObject.SetActive(got != null);
 				if (got != null)
-					result_slot[i].Setup(got);
+				{
+					agq gave = new agq();
+					gave.jwa(got, ((JsonDic)given[i]).GetInt("count"));
+					gave.item_uid = got.item_uid;
+					result_slot[i].Setup(gave);
+				}
 			}
 			item_slot.MakeEmpty();
 			btn_confirm.gameObject.SetActive(false);
