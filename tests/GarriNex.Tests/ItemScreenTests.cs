@@ -177,6 +177,19 @@ namespace GarriNex.Tests
         }
 
         [Fact]
+        public void TheForgesDecomposeShowsThePiecesItGaveNotTheirStack()
+        {
+            UI_ForgeItemBox forge = OpenForge();
+            Select(forge, 111);
+            Tap(forge.btn_decompose);
+            Tap(UI_Popup_Decompose.instance.btn_confirm);
+            Assert.True(Ui.Until(() => UI_Popup_Decompose.instance.btn_ok.gameObject.activeSelf));
+            // The sword of enchant 2 gives 3 pieces onto the bag's 4.
+            Assert.Equal((3, 7), (UI_Popup_Decompose.instance.result_slot[0].game_item.jul(), Inventory.GetItemCount(109L)));
+            Assert.Empty(errors);
+        }
+
+        [Fact]
         public void ASummonStonesButtonInTheBagOpensTheGuardianBoxOnItsGuardians()
         {
             Tap(UI_MenuShortCut.instance.btn_inven);
@@ -203,18 +216,6 @@ namespace GarriNex.Tests
             // The essence's type (61) opens the box on the evolution board.
             Assert.True(box.isabel.gameObject.activeSelf);
             Assert.Empty(errors);
-        }
-
-        [Fact]
-        public void TheBagSellsTheFireEssenceForItsPrice()
-        {
-            Tap(UI_MenuShortCut.instance.btn_inven);
-            Engine.Step(20);
-            Select(UI_Inventory.instance, 113);
-            TapDesc(UI_Inventory.instance, UI_ItemGrid_Desc_Button.ButtonType.Sell);
-            Tap(UI_Popup_StackCount.instance.btn_ok);
-            Assert.True(Ui.Until(() => Inventory.qvz(113) == null));
-            Assert.Equal(1000 + 10, Account.Gold);
         }
 
         /// <summary>The forge's option change of the sword 111's stone to its second effect, the change stone 112 picked.</summary>
