@@ -201,6 +201,18 @@ namespace GarriNex.Tests
         }
 
         [Fact]
+        public void ClosingTheBoxClosesItsEnchantAndGivesTheTownBack()
+        {
+            UI_GuardianBoxV2 box = OpenBox();
+            Select(box, 1);
+            Tap(box.btn_enchant);
+            Tap(box.btn_close);
+            Assert.True(Ui.Until(() => !box.gameObject.activeSelf && !UI_GuardianEnchantV2.IsVisible()));
+            Tap(UI_MenuShortCut.instance.btn_inven);
+            Assert.True(Ui.Until(() => UI_Inventory.IsVisible()));
+        }
+
+        [Fact]
         public void AnEnchantTheServerRefusesChangesNothing()
         {
             UI_GuardianBoxV2 box = OpenBox();
@@ -354,7 +366,7 @@ namespace GarriNex.Tests
             Assert.Equal(RefGameTextName(800004), UI_GuardianName.instance.txt_guardian_name.text);
             Assert.True(Ui.Until(() => !box.trigger_tab_isabel.gameObject.activeSelf));
             Assert.Null(isabel.FindFirstMakablePieceSlot());
-            Assert.True(Ui.Until(() => UI_GuardianName.instance.CanHide));
+            Assert.True(Ui.Until(() => !UI_GuardianName.instance.gameObject.activeSelf));
         }
 
         static string RefGameTextName(int ref_id) { return GarriNex.SandBox.RefGameText.GetName(ref_id); }

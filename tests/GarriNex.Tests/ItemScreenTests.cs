@@ -206,6 +206,21 @@ namespace GarriNex.Tests
         }
 
         [Fact]
+        public void TheChestsResultClosesAndGivesTheBagBack()
+        {
+            Tap(UI_MenuShortCut.instance.btn_inven);
+            Engine.Step(20);
+            Select(UI_Inventory.instance, 103);
+            TapDesc(UI_Inventory.instance, UI_ItemGrid_Desc_Button.ButtonType.Open);
+            UI_OpenChest chest = UI_OpenChest.instance;
+            Assert.True(Ui.Until(() => chest.gameObject.activeSelf));
+            Tap(chest.btn_close);
+            Assert.True(Ui.Until(() => !chest.gameObject.activeSelf));
+            Tap(UI_Inventory.instance.btn_close);
+            Assert.True(Ui.Until(() => !UI_Inventory.IsVisible()));
+        }
+
+        [Fact]
         public void TheBagSellsTheFireEssenceForItsPrice()
         {
             Tap(UI_MenuShortCut.instance.btn_inven);

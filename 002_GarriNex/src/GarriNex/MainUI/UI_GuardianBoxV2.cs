@@ -165,6 +165,8 @@ namespace GarriNex.MainUI
             if (!gameObject.activeSelf)
                 return;
 
+            if (UI_GuardianEnchantV2.IsVisible())
+                UI_GuardianEnchantV2.instance.Hide();
             InputModule.LayerDown();
             BgManager.instance.EndGuardian();
             FadeOut();

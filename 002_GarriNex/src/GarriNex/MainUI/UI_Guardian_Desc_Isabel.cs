@@ -90,6 +90,15 @@ namespace GarriNex.MainUI
             // 진화 결과: 만든 가디언의 이름과 등급
             UI_GuardianName.instance.Show();
             UI_GuardianName.instance.SetGuardian(GuardianManager.instance.GetGuardian(result.GetLong("guardian_uid")));
+            UI_GuardianName.instance.StartCoroutine(HideGuardianName());
+        }
+
+        // 결과창은 닫아도 될 때(CanHide) 닫는다. 보드가 다시 그려져도 결과창 위에서 기다린다
+        static IEnumerator HideGuardianName()
+        {
+            while (!UI_GuardianName.instance.CanHide)
+                yield return null;
+            UI_GuardianName.instance.Hide();
         }
     }
 }

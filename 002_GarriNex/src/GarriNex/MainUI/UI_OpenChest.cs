@@ -51,11 +51,19 @@ namespace GarriNex.MainUI
 			txt_cash.gameObject.SetActive(false);
 			txt_friendship_point.gameObject.SetActive(false);
 
-			if (!gameObject.activeSelf)
-				InputModule.LayerUp();
-			BaseControl.SetInputLayer(transform, InputModule.layer);
+			bool shown = gameObject.activeSelf;
 			gameObject.SetActive(true);
 			FadeIn();
+			if (!shown)
+				StartCoroutine(TakeInputLayer());
+		}
+
+		// 호출자(가방의 열기)가 이 프레임에 잡은 레이어를 내린 뒤, 다음 프레임에 올린다
+		System.Collections.IEnumerator TakeInputLayer()
+		{
+			yield return null;
+			InputModule.LayerUp();
+			BaseControl.SetInputLayer(transform, InputModule.layer);
 		}
 
 		public void SetItem(A.agq item)

@@ -6,7 +6,7 @@ using TelteLor.MiniJSON;
 namespace GarriNex.MainUI
 {
 	/// <summary>
-	/// The skill book's question before a skill point goes into a skill: the skill and the level
+	/// The skill book's and the training's question before a skill point goes into a skill: the skill and the level
 	/// it reaches. Yes learns it on the server; the board redraws from the skill's revision.
 	/// </summary>
 	public class UI_Training_Confirm : MonoBehaviour
@@ -31,16 +31,25 @@ namespace GarriNex.MainUI
 			txt_level.SetText(string.Format(MultiLangTable.GetString("SKILL_LEVEL_TEXT"), s.GetLevel() + 1, s.ref_data.max_level));
 		}
 
+		/// <summary>
+		/// Over the screen that asks (the skill book or the training): out of the book's view onto
+		/// the camera the first time, one input layer up until it is answered.
+		/// </summary>
 		public void Show()
 		{
+			if (transform.parent == UI_SkillBox.instance.transform)
+				MainUI_AttachData.AttachToCamera(this);
+			if (!gameObject.activeSelf)
+				TelteLor.InputModule.LayerUp();
+			BaseControl.SetInputLayer(transform, TelteLor.InputModule.layer);
 			gameObject.SetActive(true);
 		}
 
 		void OnBtnOK(ButtonControl b)
 		{
-			gameObject.SetActive(false);
-			// Hidden, this object runs no coroutine: the skill book (still open) sends the request.
-			UI_SkillBox.instance.StartCoroutine(Learn());
+			OnBtnCancel(b);
+			// Hidden, this object runs no coroutine: the client sends the request.
+			A.ahb.kxx().StartCoroutine(Learn());
 		}
 
 		IEnumerator Learn()
@@ -55,6 +64,7 @@ namespace GarriNex.MainUI
 
 		void OnBtnCancel(ButtonControl b)
 		{
+			TelteLor.InputModule.LayerDown();
 			gameObject.SetActive(false);
 		}
 	}
