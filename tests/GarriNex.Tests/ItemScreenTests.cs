@@ -218,6 +218,21 @@ namespace GarriNex.Tests
             Assert.Empty(errors);
         }
 
+        [Fact]
+        public void TheChestsResultClosesAndGivesTheBagBack()
+        {
+            Tap(UI_MenuShortCut.instance.btn_inven);
+            Engine.Step(20);
+            Select(UI_Inventory.instance, 103);
+            TapDesc(UI_Inventory.instance, UI_ItemGrid_Desc_Button.ButtonType.Open);
+            UI_OpenChest chest = UI_OpenChest.instance;
+            Assert.True(Ui.Until(() => chest.gameObject.activeSelf));
+            Tap(chest.btn_close);
+            Assert.True(Ui.Until(() => !chest.gameObject.activeSelf));
+            Tap(UI_Inventory.instance.btn_close);
+            Assert.True(Ui.Until(() => !UI_Inventory.IsVisible()));
+        }
+
         /// <summary>The forge's option change of the sword 111's stone to its second effect, the change stone 112 picked.</summary>
         UI_Enchant ChangeTheSwordsStoneOption()
         {
