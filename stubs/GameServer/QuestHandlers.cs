@@ -44,7 +44,7 @@ namespace GameServer
 
         /// <summary>
         /// A cleared battle on the map: each monster (1), each dropped item (2) and the map itself
-        /// (3) for the quests; one for the daily quests of battles (train_type 1).
+        /// (3) for the quests; one for the daily quests of battles (train_type 6, Story).
         /// </summary>
         public void BattleQuestProgress(JsonObject map, JsonArray dropped)
         {
@@ -53,7 +53,7 @@ namespace GameServer
             foreach (JsonNode d in dropped) QuestProgress(2, id, (int)d["item_ref_id"], (int)d["count"]);
             QuestProgress(3, id, 0, 1);
             foreach (JsonNode t in SubTrainQuest)
-                if (((int?)t["train_type"] ?? 0) == 1 && ((int?)t["recieved_reward"] ?? 0) == 0)
+                if (((int?)t["train_type"] ?? 0) == 6 && ((int?)t["recieved_reward"] ?? 0) == 0)
                     t["current_count"] = Math.Min((int)t["current_count"] + 1, (int)t["goal_count"]);
         }
 

@@ -191,7 +191,7 @@ namespace GameServer
             Guardians = (a["guardians"] ?? new JsonArray()).DeepClone().AsArray();
             GuardianSlots = (a["guardian_slots"] ?? new JsonArray()).DeepClone().AsArray();
             SubQuestMission = (a["sub_quest_mission"] ?? new JsonArray()).DeepClone().AsArray();
-            SubTrainQuest = (a["sub_train_quest"] ?? new JsonArray()).DeepClone().AsArray();
+            SubTrainQuest = (a["sub_train_quest"] ?? s.Rules["sub_train_quest"]).DeepClone().AsArray();
             foreach (int id in s.Achievements.Keys) AchievementProgress[id] = 0;
             foreach (KeyValuePair<string, JsonNode> t in a["trophies"]?.AsObject() ?? new JsonObject()) Trophies[int.Parse(t.Key)] = (int)t.Value;
             LastMapNormal = (int?)a["last_map_ref_id_normal"] ?? 0;

@@ -101,6 +101,19 @@ namespace GarriNex.Tests
             Fight();
         }
 
+        [Fact]
+        public void AMemberTheSeedGaveNoDailyQuestsGetsTheServersWhoseGoOpensTheStageMap()
+        {
+            Net.Boot(server, 4100000105L);
+            Assert.True(Ui.Until(() => MainControl.instance != null));
+            Engine.Step(2);
+            Tap(UI_MenuShortCut.instance.btn_sub_quest);
+            UI_DailyQuest_Item[] rows = UI_SubQuest.instance.daily_quest_board.scroll_root.GetComponentsInChildren<UI_DailyQuest_Item>();
+            Assert.Equal(("전투 3회 승리(0/3)", Label("DAILY_QUEST_COMPLETE_ALL_MISSION") + "(0/1)", false), (rows[0].txt_mission.text, rows[1].txt_mission.text, rows[1].btn_claim.gameObject.activeSelf));
+            Tap(rows[0].btn_go_now);
+            Assert.True(Ui.Until(() => UI_Stage_Normal.instance.gameObject.activeSelf));
+        }
+
         /// <summary>The first stage of the stage map's first floor: its deck shows.</summary>
         static void OpenFirstStage()
         {
