@@ -367,6 +367,9 @@ namespace GarriNex.Tests
             Assert.True(Ui.Until(() => !box.trigger_tab_isabel.gameObject.activeSelf));
             Assert.Null(isabel.FindFirstMakablePieceSlot());
             Assert.True(Ui.Until(() => !UI_GuardianName.instance.gameObject.activeSelf));
+            // The list tab holds the built guardian at once.
+            Tap(box.tabs[0]);
+            Assert.Equal(4, box.guardian.GetSlots().Count);
         }
 
         static string RefGameTextName(int ref_id) { return GarriNex.SandBox.RefGameText.GetName(ref_id); }

@@ -87,6 +87,7 @@ namespace GarriNex.MainUI
                 yield break;
             }
             UI_Popup_Warning_Notice.instance.PushNotice(MultiLangTable.GetString("GUARDIAN_FORGE_MADE", RefGameText.GetName(recipe.target_guardian_ref_id)));
+            UI_GuardianBoxV2.instance.ClearSelectedGuardian();
             // 진화 결과: 만든 가디언의 이름과 등급
             UI_GuardianName.instance.Show();
             UI_GuardianName.instance.SetGuardian(GuardianManager.instance.GetGuardian(result.GetLong("guardian_uid")));
