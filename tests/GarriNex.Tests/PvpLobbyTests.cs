@@ -204,11 +204,15 @@ namespace GarriNex.Tests
             Assert.Equal("Areum", ready.txt_my_pc_name.text);
             Assert.Equal("guardian_800001(Clone)", ready.my_leader_pos.GetChild(0).name);
 
-            // Its back: the lobby takes taps again, the pick is closed, nothing is entered or paid.
-            Ui.Tap(ready.btn_back.transform.position);
-            Engine.Step(120);
+            // Its back, the lobby's reload answered only after the ready screen ended: the lobby takes taps
+            // again, the pick is closed, nothing is entered or paid.
+            lock (server.State)
+            {
+                Ui.Tap(ready.btn_back.transform.position);
+                Engine.Step(120);
+            }
+            Assert.True(Ui.Until(() => !UI_PvP.instance.root_ranking.IsUpdating() && UI_PvP.instance.btn_start_battle.input_layer == TelteLor.InputModule.layer));
             Assert.True(UI_PvP.IsVisible() && !UI_Stage_Deck_Select.instance.gameObject.activeSelf && Field.FieldControl.instance == null);
-            Assert.Equal(UI_PvP.instance.btn_start_battle.input_layer, TelteLor.InputModule.layer);
             Assert.Equal((17, 5), ((int)server.State.Accounts["4100000101:android"].Pvp["battle_count"], A.ahb.kxx().sws().svf().rp));
         }
 
