@@ -17,7 +17,7 @@ namespace GarriNex.MainUI
 
 		public bool IsNormal()
 		{
-			return !is_stat_slot;
+			return !is_stat_slot && game_item != null;
 		}
 
 		public bool IsStatOpen()
