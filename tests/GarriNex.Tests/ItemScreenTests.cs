@@ -190,6 +190,26 @@ namespace GarriNex.Tests
         }
 
         [Fact]
+        public void TheBagDecomposesTheSwordAsTheForgeDoesAndRefusesAGradeOneItem()
+        {
+            // 111 worn: the sword 101 (grade 2, +0) is the bag's; the armour 102 is grade 1.
+            Run(r => ahb.kxx().kye(111L, r));
+            Tap(UI_MenuShortCut.instance.btn_inven);
+            Engine.Step(20);
+            Select(UI_Inventory.instance, 102);
+            TapDesc(UI_Inventory.instance, UI_ItemGrid_Desc_Button.ButtonType.Decompose);
+            Assert.Equal("WARNING_CANNOT_DECOMPOSITION_NORMAL_GRADE", UI_Popup_Warning_Notice.instance.txt_notice.text);
+            Select(UI_Inventory.instance, 101);
+            TapDesc(UI_Inventory.instance, UI_ItemGrid_Desc_Button.ButtonType.Decompose);
+            Assert.True(Ui.Until(() => UI_Popup_Decompose.instance.gameObject.activeSelf));
+            Assert.Equal("50", UI_Popup_Decompose.instance.txt_cost.text);
+            Tap(UI_Popup_Decompose.instance.btn_confirm);
+            Assert.True(Ui.Until(() => Inventory.qvz(101) == null));
+            Assert.Equal((1000 - 50, 4 + 2), (Account.Gold, Inventory.GetItemCount(109L)));
+            Assert.Empty(errors);
+        }
+
+        [Fact]
         public void ASummonStonesButtonInTheBagOpensTheGuardianBoxOnItsGuardians()
         {
             Tap(UI_MenuShortCut.instance.btn_inven);

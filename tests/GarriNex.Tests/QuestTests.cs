@@ -353,7 +353,7 @@ namespace GarriNex.Tests
         [Fact]
         public void TheTownsPartGuidesTheFirstEnchantFromTheForgesNotice()
         {
-            // The sword with the higher enchant is the target, the bag's first other sword its material.
+            // The worn sword is the target (no bag's sword has a higher grade), the bag's first other sword its material.
             server.State.Accounts["4100000101:android"].Pcs[0].Data["items"].AsArray().Insert(0, new System.Text.Json.Nodes.JsonObject { ["item_uid"] = 130L, ["item_ref_id"] = 4001, ["count"] = 1 });
             Sdk.Boot();
             Platform.S.DeviceMemberNo = 4100000101L;
@@ -367,7 +367,7 @@ namespace GarriNex.Tests
             Action<Component> guided = c => { Assert.True(Ui.Until(() => tutorial.pointer.position == c.transform.position)); Tap(c); };
 
             guided(GarriNex.MainUI.UI_AffordanceNotification.instance.FindSectionNotifyItem(GarriNex.MainUI.UI_AffordanceNotification_slot.MoveToDest.enchant));
-            guided(forge.FindItem(111L).col);
+            guided(forge.FindItem(101L).col);
             guided(forge.btn_enchant_new);
             guided(forge.FindItem(130L).col);
             guided(forge.GetCurDescButton(GarriNex.MainUI.UI_ItemGrid_Desc_Button.ButtonType.Select));

@@ -43,7 +43,7 @@ namespace A
 
 		public int Get_Grade()
 		{
-			return this.jwy();
+			return this.jwf();
 		}
 
 		public string Get_Name()

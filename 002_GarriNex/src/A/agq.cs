@@ -70,16 +70,16 @@ namespace A
 			this.jwa(item, count);
 		}
 
-		// 등급
+		// 강화 레벨
 		public int jwy()
 		{
-			return this.GetItemData().grade;
+			return this.enchant;
 		}
 
-		// 강화 레벨
+		// 등급
 		public int jwf()
 		{
-			return this.enchant;
+			return this.GetItemData().grade;
 		}
 
 		// 스킬이 붙은 아이템

@@ -58,7 +58,7 @@ namespace GarriNex.MainUI
 		public void Setup(agq item)
 		{
 			game_item = item;
-			board.SetTexture(agq.GetBoardTexture(item.jwy()), AssetType.UI);
+			board.SetTexture(agq.GetBoardTexture(item.jwf()), AssetType.UI);
 			icon.gameObject.SetActive(true);
 			icon.SetTexture(agq.GetIconResourcePath(item.GetItemData()), AssetType.UI);
 			single_star.gameObject.SetActive(false);
