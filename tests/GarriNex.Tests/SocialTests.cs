@@ -243,6 +243,8 @@ namespace GarriNex.Tests
             Assert.Null(GameObject.Find("UI_QuestList"));
             // An unreceived present can't be deleted.
             Assert.False(msg.btn_delete.enabled);
+            // A present offers its claim, not the sale's buy.
+            Assert.False(msg.btn_buy.gameObject.activeInHierarchy);
 
             Tap(msg.btn_get);
             Assert.True(Ui.Until(() => me.Gold == 1500 && msg.icon_check.gameObject.activeSelf));
@@ -287,6 +289,7 @@ namespace GarriNex.Tests
             Assert.Equal(new[] { true, true, false }, msg.product_slot.Select(p => p.gameObject.activeSelf));
             Assert.Equal("2,000", msg.product_slot[0].item_count.text);
             Assert.Equal("50", msg.txt_price.text);
+            Assert.False(msg.btn_get.gameObject.activeInHierarchy);
 
             // Its ruby price is checked against the cash: short of it, the shop is offered instead.
             A.ahb.kxx().sws().cash = 49;
