@@ -464,7 +464,7 @@ namespace GameServer
 
         /// <summary>
         /// Reforges equipment into the current character's: the best grade not above the item's
-        /// among its class's equipment it can wear at its level (the lowest ref id of that grade),
+        /// among its class's equipment of the same slot it can wear at its level (the lowest ref id of that grade),
         /// for reforge_cost_cash times the item's grade in cash. The item keeps its uid, sockets
         /// and enchant (up to the new item's max).
         /// </summary>
@@ -476,7 +476,7 @@ namespace GameServer
             if (Worn(pc, item)) throw new Fail("equipped item");
             int grade = (int)data["grade"];
             var into = s.Rules["item_data"].AsObject()
-                .Where(e => e.Value["equip_slot"] != null && (int)e.Value["class_type"] == pc["class_type"]
+                .Where(e => e.Value["equip_slot"] != null && (int)e.Value["equip_slot"] == (int)data["equip_slot"] && (int)e.Value["class_type"] == pc["class_type"]
                     && (int)e.Value["use_level"] <= pc.Level && (int)e.Value["grade"] <= grade && e.Key != ((int)item["item_ref_id"]).ToString())
                 .OrderByDescending(e => (int)e.Value["grade"]).ThenBy(e => int.Parse(e.Key)).FirstOrDefault();
             if (into.Value == null) throw new Fail("can't reforge");

@@ -210,6 +210,46 @@ namespace GarriNex.Tests
         }
 
         [Fact]
+        public void TheReforgePopupMakesAnotherClassesArmourTheWarriorsForCashTimesItsGradeAtLevelTen()
+        {
+            // Areum (level 5): the Wizard's armour 102 is sent to the reforge, which opens at level 10.
+            UI_ForgeItemBox forge = OpenForge();
+            Select(forge, 102);
+            Tap(forge.btn_equip);
+            Assert.Equal("레벨 10에 열립니다.", UI_Popup_Warning_Notice.instance.txt_notice.text);
+
+            // Eunji (a level-10 Warrior, 30 cash): the bag's reforge of the Wizard's grade-2 armour 502 (level 12).
+            Sdk.Boot();
+            Sdk.StartTown(server, 4100000105L);
+            GameServer.Account eunji = server.State.Accounts["4100000105:android"];
+            Tap(UI_MenuShortCut.instance.btn_inven);
+            Engine.Step(20);
+            Select(UI_Inventory.instance, 502);
+            TapDesc(UI_Inventory.instance, UI_ItemGrid_Desc_Button.ButtonType.Reforge);
+            UI_Popup_Reforge reforge = UI_Popup_Reforge.instance;
+            Assert.True(Ui.Until(() => reforge.gameObject.activeSelf));
+            Assert.Equal("20", reforge.txt_cost.text);
+            Tap(reforge.btn_confirm);
+            // The Warrior's armour (4011, grade 1), not the grade-2 sword, for 10 x 2 cash.
+            Assert.True(Ui.Until(() => reforge.btn_ok.gameObject.activeSelf));
+            Assert.Equal(("사슬 갑옷", 4011, 10L), (reforge.result_slot.item_name.text, Inventory.qvz(502L).item_ref_id, eunji.Cash));
+            Tap(reforge.btn_ok);
+            Assert.True(Ui.Until(() => !reforge.gameObject.activeSelf));
+
+            // The forge's equip of the Wizard's armour 501 opens the reforge too; its cancel pays nothing.
+            forge = UI_ForgeItemBox.instance;
+            Assert.True(Ui.Until(() => Uids(forge).Contains(501L)));
+            Select(forge, 501);
+            Tap(forge.btn_equip);
+            Assert.True(Ui.Until(() => reforge.gameObject.activeSelf));
+            Assert.Equal("10", reforge.txt_cost.text);
+            Tap(reforge.btn_cancel);
+            Assert.True(Ui.Until(() => !reforge.gameObject.activeSelf));
+            Assert.Equal((4002, 10L), (Inventory.qvz(501L).item_ref_id, eunji.Cash));
+            Assert.Empty(errors);
+        }
+
+        [Fact]
         public void ASummonStonesButtonInTheBagOpensTheGuardianBoxOnItsGuardians()
         {
             Tap(UI_MenuShortCut.instance.btn_inven);

@@ -233,7 +233,7 @@ namespace GarriNex.Tests
             Assert.Empty(Me.kbt().jso().jsa);
             Friend("GetRecommendFriendListOnce");
             Assert.Single(Me.kbt().jso().accounts);
-            Assert.Equal(9, client.kxn.ssr(Eunji + ":android").qza());
+            Assert.Equal(10, client.kxn.ssr(Eunji + ":android").qza());
         }
 
         [Fact]
@@ -320,7 +320,7 @@ namespace GarriNex.Tests
             Assert.Equal("before", untouched.GetString("result"));
 
             Run(r => client.load_existing_friend_info_once_req(new List<string> { Bora + ":android", Eunji + ":android" }, 1, r));
-            Assert.Equal(9, client.kxn.ssr(Eunji + ":android").qza());
+            Assert.Equal(10, client.kxn.ssr(Eunji + ":android").qza());
             Run(r => client.load_friend_info_equip_req(Bora, "android", 2, r));
             Assert.Single(client.kxn.ssr(Bora + ":android").equip_slots);
             Run(r => client.load_friend_info_skill_active_req(Bora, "android", 2, r));
