@@ -28,6 +28,10 @@ namespace GameServer
             first["pc_uid"] = s.NewPcUid();
             first["class_type"] = classType;
             Pc pc = me.AddPc(s, first);
+            // Its class's weapon worn and one more, the forge tutorial's first enchant's target and material.
+            JsonObject weapon = GiveItem(pc, (int)s.Rules["first_pc_weapons"][classType.ToString()], 1);
+            GiveItem(pc, (int)weapon["item_ref_id"], 1);
+            first["equip_slots"].AsArray().Add(new JsonObject { ["slot"] = ItemData(weapon)["equip_slot"].DeepClone(), ["item_uid"] = weapon["item_uid"].DeepClone() });
             me.LastPlayedPc = pc.Uid;
             me.Nickname = name;
             if (guardianRefId != 0)

@@ -84,7 +84,7 @@ namespace GarriNex.Tests
         [Theory]
         [InlineData(0)]
         [InlineData(1)]
-        public void ANewCharacterOfEitherClassWinsTheFirstQuestsMapWithItsFirstSkill(int first_class)
+        public void ANewCharacterOfEitherClassWinsTheFirstQuestsMapWithItsFirstSkillThenIsGuidedToEnchantItsWornWeapon(int first_class)
         {
             Net.Boot(server, 4100000106L);
             Assert.True(Ui.Until(() => UI_CreateChar.instance != null && UI_CreateChar.instance.gameObject.activeSelf));
@@ -99,6 +99,29 @@ namespace GarriNex.Tests
             Tap(UI_Stage_Deck_Select.instance.btn_start);
             Assert.True(Ui.Until(() => FieldControl.instance != null && FieldControl.instance.GetRefMap() != null));
             Fight();
+
+            // The town's part: the quest's reward, then the forge's enchant of the class's worn weapon with the other one.
+            Tap(UI_BattleResult.instance.btn_town);
+            Assert.True(Ui.Until(() => BgManager.instance != null && UI_Tutorial.instance.GetCurrentActor() is TA_CompleteQuest));
+            agq[] weapons = ahb.kxx().sws().svf().tgo().qvz((short)1);
+            Assert.Equal((2, weapons[0], true), (weapons.Length, ahb.kxx().sws().svf().tgo().qvf(1), weapons[0].IsClassifiedEquip(first_class + 1)));
+            Action<Component> guided = c => { Assert.True(Ui.Until(() => UI_Tutorial.instance.pointer.position == c.transform.position)); Tap(c); };
+            Tap(BgManager.instance.col_quest);
+            Tap(UI_QuestList.instance.icons[0]);
+            Tap(UI_Quest.instance.control.btn);
+            guided(Popup.UI_Popup_CommonReward.instance.btn_ok);
+            Assert.True(Ui.Until(() => UI_Tutorial.instance.GetCurrentActor() is TA_EnchantItemV2));
+            GameServer.Account account = server.State.Accounts["4100000106:android"];
+            int gold = account.Gold;
+            guided(UI_AffordanceNotification.instance.FindSectionNotifyItem(UI_AffordanceNotification_slot.MoveToDest.enchant));
+            guided(UI_ForgeItemBox.instance.FindItem(weapons[0].juj()).col);
+            guided(UI_ForgeItemBox.instance.btn_enchant_new);
+            guided(UI_ForgeItemBox.instance.FindItem(weapons[1].juj()).col);
+            guided(UI_ForgeItemBox.instance.GetCurDescButton(UI_ItemGrid_Desc_Button.ButtonType.Select));
+            guided(UI_Enchant.instance.btn_enchant);
+            // The material's 100 exp take the weapon to level 1, for its fee 30 x 1.5.
+            Assert.True(Ui.Until(() => ahb.kxx().sws().svf().tgo().qvz(weapons[1].juj()) == null));
+            Assert.Equal((1, gold - 45), (ahb.kxx().sws().svf().tgo().qvf(1).jwy(), account.Gold));
         }
 
         [Fact]

@@ -198,10 +198,10 @@ namespace GarriNex.MainUI
 				return item.IsEquipment() && item.IsUsableAt(level) && item.grade > WornGrade(item.item_type);
 			}
 
-			// 강화 재료가 있고 최대 강화가 아닌 장비
+			// 강화 재료 (강화석, 아니면 입지 않은 같은 종류의 장비) 가 있고 최대 강화가 아닌 장비
 			public bool CanEnchant(agq item)
 			{
-				return has_enchant_material && item.IsEquipment() && item.enchant_level < item.max_enchant_level;
+				return (has_enchant_material || GetCharacter().GetInventory().GetModuleItems().Exists(m => m.item_type == item.item_type)) && item.IsEquipment() && item.enchant_level < item.max_enchant_level;
 			}
 		}
 
