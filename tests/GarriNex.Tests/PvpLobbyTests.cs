@@ -214,6 +214,17 @@ namespace GarriNex.Tests
             Assert.True(Ui.Until(() => !UI_PvP.instance.root_ranking.IsUpdating() && UI_PvP.instance.btn_start_battle.input_layer == TelteLor.InputModule.layer));
             Assert.True(UI_PvP.IsVisible() && !UI_Stage_Deck_Select.instance.gameObject.activeSelf && Field.FieldControl.instance == null);
             Assert.Equal((17, 5), ((int)server.State.Accounts["4100000101:android"].Pvp["battle_count"], A.ahb.kxx().sws().svf().rp));
+
+            // An early back and at once a new start: only the new start's match is entered, on the layer the field takes.
+            Ui.Tap(UI_PvP.instance.btn_start_battle.transform.position);
+            Ui.Tap(UI_Stage_Deck_Select.instance.btn_start.transform.position);
+            Assert.True(Ui.Until(() => ready.gameObject.activeSelf && TelteLor.InputModule.layer == ready.btn_back.input_layer));
+            Ui.Tap(ready.btn_back.transform.position);
+            Assert.True(Ui.Until(() => TelteLor.InputModule.layer == UI_PvP.instance.btn_start_battle.input_layer));
+            Ui.Tap(UI_PvP.instance.btn_start_battle.transform.position);
+            Ui.Tap(UI_Stage_Deck_Select.instance.btn_start.transform.position);
+            Assert.True(Ui.Until(() => Field.FieldControl.instance != null && Field.FieldControl.instance.GetStep() == Field.FieldControl.Step.SelectSkill));
+            Assert.Equal((TelteLor.eTouchLayer.BACK_UI, UI_PvP.instance.GetNextGateway().pc, 18), (TelteLor.InputModule.layer, A.ahb.kxx().sws().kcs().jnt, (int)server.State.Accounts["4100000101:android"].Pvp["battle_count"]));
         }
 
         [Fact]

@@ -99,6 +99,10 @@ namespace GarriNex.MainUI
         public void OnBtnBack()
         {
             Hide();
+            // The back cancels its own match: closing the pick stops its StartPvp, so nothing is
+            // entered, and the lobby's layer is dropped, as its Show raises one again.
+            UI_Stage_Deck_Select.instance.Hide();
+            InputModule.LayerDown();
             UI_PvP.instance.Show();
         }
 

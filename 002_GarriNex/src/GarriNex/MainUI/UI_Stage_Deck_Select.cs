@@ -205,7 +205,7 @@ namespace GarriNex.MainUI
 		/// <summary>
 		/// The opponent is matched (the one named, or the server's pick); the lobby keeps it for
 		/// the field, its ready screen shows both sides, and the arena is entered with the deck
-		/// unless the ready screen's back was taken.
+		/// unless the ready screen's back was taken (it closes the pick, which stops this).
 		/// </summary>
 		IEnumerator StartPvp()
 		{
@@ -223,18 +223,7 @@ namespace GarriNex.MainUI
 			if (UI_PvP.IsVisible())
 			{
 				// The lobby's ready screen shows the two sides before the arena.
-				int lobby_layer = UI_PvP.instance.btn_start_battle.input_layer;
 				yield return StartCoroutine(UI_PvP_Ready.instance.Show(gateway.pc));
-				if (!UI_PvP_Ready.instance.gameObject.activeSelf || UI_PvP_Ready.instance.IsFadingOut())
-				{
-					// Its back showed the lobby again on a layer of its own: nothing is entered, the
-					// pick closes and the lobby takes back the layer it had before the pick, whatever
-					// its reload still holds.
-					Hide();
-					InputModule.LayerDown();
-					BaseControl.SetInputLayer(UI_PvP.instance.transform, lobby_layer);
-					yield break;
-				}
 				UI_PvP_Ready.instance.Hide();
 			}
 			Hide();
