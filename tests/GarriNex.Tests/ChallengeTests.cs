@@ -69,7 +69,7 @@ namespace GarriNex.Tests
             Assert.True(result.best_score_reward.gameObject.activeSelf);
             // Its button goes back to the Sky's lobby with the server's count and best score.
             Tap(GarriNex.Field.UI_BattleResult.instance.btn_map);
-            Assert.True(Ui.Until(() => MainControl.instance != null && UI_NewChallenge.instance.gameObject.activeSelf && !UI_NewChallenge.instance.challenge_ranking.IsUpdatingState()));
+            Assert.True(Ui.Until(() => MainControl.instance != null && UI_NewChallenge.instance.gameObject.activeSelf && UI_NewChallenge.instance.boss_info.btn_challenge.btn_enable && !UI_NewChallenge.instance.challenge_ranking.IsUpdatingState()));
             Assert.Equal(("1000", "2/5"), (UI_NewChallenge.instance.boss_info.text_high_score.text, UI_NewChallenge.instance.boss_info.text_count.text));
             // As from the town: the lobby on the Sky's step, without the HUD's menu under it.
             Assert.False(UI_MenuShortCut.instance.gameObject.activeSelf);
