@@ -138,6 +138,7 @@ namespace GarriNex.MainUI
 			Dictionary<int, int> worn_grade = new Dictionary<int, int>();
 			Dictionary<int, int> best_grade = new Dictionary<int, int>();
 			bool has_enchant_material;
+			HashSet<int> unworn_types = new HashSet<int>();
 
 			// 갱신했으면 true
 			public bool check_n_refresh()
@@ -151,6 +152,7 @@ namespace GarriNex.MainUI
 				worn_grade.Clear();
 				best_grade.Clear();
 				has_enchant_material = false;
+				unworn_types.Clear();
 
 				Dictionary<short, agq> equips = pc.GetInventory().tes();
 				foreach (agq item in equips.Values)
@@ -160,6 +162,8 @@ namespace GarriNex.MainUI
 				{
 					if (item.IsEnhanceConsumeItem())
 						has_enchant_material = true;
+					if (!equips.ContainsValue(item))
+						unworn_types.Add(item.item_type);
 					if (!item.IsEquipment() || !item.IsUsableAt(level) || equips.ContainsValue(item))
 						continue;
 					int grade;
@@ -201,7 +205,7 @@ namespace GarriNex.MainUI
 			// 강화 재료 (강화석, 아니면 입지 않은 같은 종류의 장비) 가 있고 최대 강화가 아닌 장비
 			public bool CanEnchant(agq item)
 			{
-				return (has_enchant_material || GetCharacter().GetInventory().GetModuleItems().Exists(m => m.item_type == item.item_type)) && item.IsEquipment() && item.enchant_level < item.max_enchant_level;
+				return (has_enchant_material || unworn_types.Contains(item.item_type)) && item.IsEquipment() && item.enchant_level < item.max_enchant_level;
 			}
 		}
 
