@@ -341,6 +341,8 @@ namespace GarriNex.Tests
             Assert.Equal(3002, products[0].game_item.item_ref_id);
             Tap(products[0].col);
             TapDesc(shop, UI_ItemGrid_Desc_Button.ButtonType.Buy);
+            // A second OK while the first one's request runs buys nothing more.
+            Tap(UI_Popup_BuyItem.instance.btn_ok);
             Tap(UI_Popup_BuyItem.instance.btn_ok);
             Assert.True(Ui.Until(() => Inventory.qvz(104).jul() == 3 + 3 && !UI_Popup_BuyItem.instance.gameObject.activeSelf));
             Assert.Equal(1000 - 120, Account.Gold);
@@ -353,6 +355,10 @@ namespace GarriNex.Tests
             Assert.True(Ui.Until(() => UI_Popup.instance.gameObject.activeSelf));
             Assert.Contains("not enough cash", UI_Popup.instance.txt_message.text);
             Assert.Equal(3 + 3, Inventory.qvz(104).jul());
+            // After the refusal the shop still closes.
+            Tap(UI_Popup.instance.btn_ok);
+            Tap(shop.btn_close);
+            Assert.True(Ui.Until(() => !shop.gameObject.activeSelf));
             Assert.Empty(errors);
         }
     }

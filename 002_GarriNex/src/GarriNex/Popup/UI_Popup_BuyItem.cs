@@ -116,6 +116,8 @@ namespace GarriNex.Popup
 
 		IEnumerator OnBtnOK(ButtonControl b)
 		{
+			// The input layer is raised for the length of the server request, so OK runs once.
+			InputModule.LayerUp();
 			JsonDic result = new JsonDic();
 			if (sale_message_id != 0)
 			{
@@ -129,6 +131,7 @@ namespace GarriNex.Popup
 			{
 				yield return ahb.kxx().BuyGoblinShopItem(shop_type, slot, result);
 			}
+			InputModule.LayerDown();
 			Close();
 			if (result.GetString("result") != "ok")
 			{
