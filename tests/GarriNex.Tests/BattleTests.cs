@@ -114,6 +114,8 @@ namespace GarriNex.Tests
             GameServer.Account account = server.State.Accounts["4100000106:android"];
             int gold = account.Gold;
             guided(UI_AffordanceNotification.instance.FindSectionNotifyItem(UI_AffordanceNotification_slot.MoveToDest.enchant));
+            // Only the worn weapon is marked: the spare has no other of its type to feed it.
+            Assert.Equal((true, false), (UI_ForgeItemBox.instance.FindItem(weapons[0].juj()).check_icon.gameObject.activeSelf, UI_ForgeItemBox.instance.FindItem(weapons[1].juj()).check_icon.gameObject.activeSelf));
             guided(UI_ForgeItemBox.instance.FindItem(weapons[0].juj()).col);
             guided(UI_ForgeItemBox.instance.btn_enchant_new);
             guided(UI_ForgeItemBox.instance.FindItem(weapons[1].juj()).col);

@@ -89,16 +89,16 @@ namespace GarriNex.Tests
         {
             UI_ForgeItemBox forge = OpenForge();
             Assert.True(UI_Equip.instance.gameObject.activeSelf);
-            // The worn sword, then by category: the armour (type 2) before the sword (type 1), the socket material, the stone.
-            Assert.Equal(new long[] { 101, 102, 111, 112, 108 }, Uids(forge));
+            // The worn sword, then by category: the armour (type 2) before the sword (type 1), the socket material, the enchant stone, the socket stone.
+            Assert.Equal(new long[] { 101, 102, 111, 112, 105, 108 }, Uids(forge));
             // The item buttons come with the selected item's description.
             Assert.False(forge.btn_enchant_new.gameObject.activeInHierarchy);
             Select(forge, 111);
             Tap(forge.btn_enchant_new);
             Engine.Step(20);
             Assert.Equal(111, UI_Enchant.instance.equip_slot.game_item.juj());
-            // The enchant's materials: items of the target's type, none worn.
-            Assert.Equal(new long[] { 111 }, Uids(forge));
+            // The enchant's materials: items of the target's type, none worn, and the enchant stones.
+            Assert.Equal(new long[] { 111, 105 }, Uids(forge));
             Assert.Empty(errors);
         }
 
@@ -163,6 +163,17 @@ namespace GarriNex.Tests
             Assert.Equal("45", enchant.enchant_cost.text);
             Assert.True(Ui.Until(() => Inventory.qvz(101) == null));
             Assert.Equal(1000 - 45, Account.Gold);
+
+            // Then an enchant stone: its fee 15 x 1.5 rounded, its 100 exp, one of the five spent.
+            Assert.True(Ui.Until(() => TelteLor.InputModule.layer == UI_ForgeItemBox.instance.btn_close.input_layer));
+            System.Text.Json.Nodes.JsonNode sword = Account.Pcs[0].Data["items"].AsArray().First(i => (long)i["item_uid"] == 111);
+            long exp = (long)sword["exp"];
+            Select(UI_ForgeItemBox.instance, 105);
+            TapDesc(UI_ForgeItemBox.instance, UI_ItemGrid_Desc_Button.ButtonType.Select);
+            Tap(enchant.btn_enchant);
+            Assert.Equal("23", enchant.enchant_cost.text);
+            Assert.True(Ui.Until(() => Inventory.GetItemCount(105L) == 4));
+            Assert.Equal((1000 - 45 - 23, exp + 100), (Account.Gold, (long)sword["exp"]));
             Assert.Empty(errors);
         }
 

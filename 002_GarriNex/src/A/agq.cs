@@ -152,10 +152,10 @@ namespace A
 			return this.GetItemData().season;
 		}
 
-		// 강화 재료 (item type 20), 소켓 재료 (item type 21)
+		// 강화 재료 (item type 12), 소켓 재료 (item type 21)
 		public bool IsEnhanceConsumeItem()
 		{
-			return this.GetItemData().item_type == 20;
+			return this.GetItemData().item_type == 12;
 		}
 
 		public bool IsSocketConsumeItem()

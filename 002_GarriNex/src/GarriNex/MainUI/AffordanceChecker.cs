@@ -138,7 +138,7 @@ namespace GarriNex.MainUI
 			Dictionary<int, int> worn_grade = new Dictionary<int, int>();
 			Dictionary<int, int> best_grade = new Dictionary<int, int>();
 			bool has_enchant_material;
-			HashSet<int> unworn_types = new HashSet<int>();
+			Dictionary<int, int> unworn_types = new Dictionary<int, int>();
 
 			// 갱신했으면 true
 			public bool check_n_refresh()
@@ -163,7 +163,7 @@ namespace GarriNex.MainUI
 					if (item.IsEnhanceConsumeItem())
 						has_enchant_material = true;
 					if (!equips.ContainsValue(item))
-						unworn_types.Add(item.item_type);
+						unworn_types[item.item_type] = UnwornCount(item.item_type) + 1;
 					if (!item.IsEquipment() || !item.IsUsableAt(level) || equips.ContainsValue(item))
 						continue;
 					int grade;
@@ -202,10 +202,17 @@ namespace GarriNex.MainUI
 				return item.IsEquipment() && item.IsUsableAt(level) && item.grade > WornGrade(item.item_type);
 			}
 
-			// 강화 재료 (강화석, 아니면 입지 않은 같은 종류의 장비) 가 있고 최대 강화가 아닌 장비
+			int UnwornCount(int item_type)
+			{
+				int count;
+				return unworn_types.TryGetValue(item_type, out count) ? count : 0;
+			}
+
+			// 강화 재료 (강화석, 아니면 입지 않은 같은 종류의 다른 장비) 가 있고 최대 강화가 아닌 장비
 			public bool CanEnchant(agq item)
 			{
-				return (has_enchant_material || unworn_types.Contains(item.item_type)) && item.IsEquipment() && item.enchant_level < item.max_enchant_level;
+				int others = UnwornCount(item.item_type) - (GetCharacter().GetInventory().GetEquipItemFromUniqID(item.juj()) == null ? 1 : 0);
+				return (has_enchant_material || others > 0) && item.IsEquipment() && item.enchant_level < item.max_enchant_level;
 			}
 		}
 
