@@ -138,7 +138,7 @@ namespace GarriNex.MainUI
 			Dictionary<int, int> worn_grade = new Dictionary<int, int>();
 			Dictionary<int, int> best_grade = new Dictionary<int, int>();
 			bool has_enchant_material;
-			Dictionary<int, int> unworn_types = new Dictionary<int, int>();
+			Dictionary<int, int> unworn_count = new Dictionary<int, int>();
 
 			// 갱신했으면 true
 			public bool check_n_refresh()
@@ -152,7 +152,7 @@ namespace GarriNex.MainUI
 				worn_grade.Clear();
 				best_grade.Clear();
 				has_enchant_material = false;
-				unworn_types.Clear();
+				unworn_count.Clear();
 
 				Dictionary<short, agq> equips = pc.GetInventory().tes();
 				foreach (agq item in equips.Values)
@@ -162,9 +162,10 @@ namespace GarriNex.MainUI
 				{
 					if (item.IsEnhanceConsumeItem())
 						has_enchant_material = true;
-					if (!equips.ContainsValue(item))
-						unworn_types[item.item_type] = UnwornCount(item.item_type) + 1;
-					if (!item.IsEquipment() || !item.IsUsableAt(level) || equips.ContainsValue(item))
+					if (equips.ContainsValue(item))
+						continue;
+					unworn_count[item.item_type] = UnwornCount(item.item_type) + 1;
+					if (!item.IsEquipment() || !item.IsUsableAt(level))
 						continue;
 					int grade;
 					if (!best_grade.TryGetValue(item.item_type, out grade) || grade < item.grade)
@@ -205,7 +206,7 @@ namespace GarriNex.MainUI
 			int UnwornCount(int item_type)
 			{
 				int count;
-				return unworn_types.TryGetValue(item_type, out count) ? count : 0;
+				return unworn_count.TryGetValue(item_type, out count) ? count : 0;
 			}
 
 			// 강화 재료 (강화석, 아니면 입지 않은 같은 종류의 다른 장비) 가 있고 최대 강화가 아닌 장비
