@@ -174,6 +174,15 @@ namespace GarriNex.Tests
             Assert.Equal("23", enchant.enchant_cost.text);
             Assert.True(Ui.Until(() => Inventory.GetItemCount(105L) == 4));
             Assert.Equal((1000 - 45 - 23, exp + 100), (Account.Gold, (long)sword["exp"]));
+
+            // The leftover stones go back into their slot with the bag's count: a second enchant
+            // needs no new Select.
+            Assert.True(Ui.Until(() => TelteLor.InputModule.layer == UI_ForgeItemBox.instance.btn_close.input_layer
+                                       && enchant.enchant_cost.text == "23"));
+            Assert.Equal("4", enchant.mat_slots[0].stock_count.text);
+            Tap(enchant.btn_enchant);
+            Assert.True(Ui.Until(() => Inventory.GetItemCount(105L) == 3));
+            Assert.Equal((1000 - 45 - 23 - 23, exp + 200), (Account.Gold, (long)sword["exp"]));
             Assert.Empty(errors);
         }
 

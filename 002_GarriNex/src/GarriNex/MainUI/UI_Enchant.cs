@@ -814,7 +814,7 @@ namespace GarriNex.MainUI
 							{
 								if (stockpile_data.GetItem(item.itemUid) != null)
 								{
-									SetMaterialItem(item);
+									SetMaterialItem(stockpile_data.GetItem(item.itemUid));
 								}
 							}
 						}
@@ -1732,15 +1732,17 @@ namespace GarriNex.MainUI
 
 			if (enchant_type == Enchant_Type.Equip)
 			{
-				// For Equip, a material whose exp is above 1 stays in the slot and shows exp as
-				// its count. Any other material slot is emptied.
-				if (mat_slots[slot_index].game_item.exp > 1)
+				// For Equip, a stack of which the bag still holds more than one stays in the slot
+				// and shows the bag's count. Any other material slot is emptied and its forge-box
+				// selection released, so the leftover stock can be put back after the gauge.
+				int count = cur_character.GetInventory().GetItemCount(mat_slots[slot_index].game_item.itemUid);
+				if (count > 1)
 				{
-					int count = mat_slots[slot_index].game_item.exp;
 					mat_slots[slot_index].stock_count.SetText(count.ToString());
 				}
 				else
 				{
+					UI_ForgeItemBox.instance.DelSelectedItem(mat_slots[slot_index].game_item.itemUid);
 					mat_slots[slot_index].MakeEmpty();
 				}
 			}
