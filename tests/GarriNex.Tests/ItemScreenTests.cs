@@ -352,6 +352,9 @@ namespace GarriNex.Tests
             Assert.Equal(3002, products[0].game_item.item_ref_id);
             Tap(products[0].col);
             TapDesc(shop, UI_ItemGrid_Desc_Button.ButtonType.Buy);
+            // A Cancel followed at once by Buy, inside the popup's fade-out, opens it again on its own layer.
+            Tap(UI_Popup_BuyItem.instance.btn_cancel);
+            TapDesc(shop, UI_ItemGrid_Desc_Button.ButtonType.Buy);
             // A second OK while the first one's request runs buys nothing more.
             Tap(UI_Popup_BuyItem.instance.btn_ok);
             Tap(UI_Popup_BuyItem.instance.btn_ok);

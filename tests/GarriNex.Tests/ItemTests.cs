@@ -69,10 +69,20 @@ namespace GarriNex.Tests
         [Fact]
         public void ShopRefreshDrawsTheNextProductsForCashUntilNoneIsLeft()
         {
-            Run(r => ahb.kxx().tcz(r));
+            Tap(UI_MenuShortCut.instance.btn_goblin_shop);
+            UI_Shop shop = UI_Shop.instance;
+            Assert.True(Ui.Until(() => shop.root_normal_shop.gameObject.activeSelf));
+            Engine.Step(20);
             long cash = ahb.kxx().sws().cash;
-            Assert.Equal("ok", Run(r => ahb.kxx().RefreshGoblinShop(1, r)).GetString("result"));
+            Tap(shop.btn_refresh);
+            // A second OK while the first one's request runs refreshes nothing more.
+            Ui.Tap(UI_Popup_Buy.instance.btn_ok.transform.position);
+            Ui.Tap(UI_Popup_Buy.instance.btn_ok.transform.position);
+            Assert.True(Ui.Until(() => !UI_Popup_Buy.instance.gameObject.activeSelf));
+            Assert.Equal((cash - 10, 1), (ahb.kxx().sws().cash, ahb.kxx().sws().svf().tgy().tfb().refresh_count));
             Assert.Equal(3001, ahb.kxx().sws().svf().tgy().tfb().GetProductArray()[0].product_id);
+            Tap(shop.btn_close);
+            Assert.True(Ui.Until(() => !shop.gameObject.activeSelf));
             Run(r => ahb.kxx().RefreshGoblinShop(1, r));
             Run(r => ahb.kxx().RefreshGoblinShop(1, r));
             Assert.Equal(cash - 10 - 20 - 30, ahb.kxx().sws().cash);

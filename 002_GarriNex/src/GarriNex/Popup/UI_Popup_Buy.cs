@@ -53,6 +53,8 @@ namespace GarriNex.Popup
 		long item_uid;
 		// 상점 슬롯을 열 때의 슬롯
 		short shop_slot;
+		// Whether this popup holds the input layer it raised (it stays active while it fades out).
+		bool holds_layer;
 
 		void InitSingleton()
 		{
@@ -68,10 +70,11 @@ namespace GarriNex.Popup
 			txt_title.SetText(title);
 			txt_message.SetText(message);
 			txt_price.SetText(price.ToString("N0"));
-			if (!gameObject.activeSelf)
+			if (!holds_layer)
 			{
 				InputModule.LayerUp();
 			}
+			holds_layer = true;
 			BaseControl.SetInputLayer(transform, InputModule.layer);
 			gameObject.SetActive(true);
 			FadeIn();
@@ -79,7 +82,11 @@ namespace GarriNex.Popup
 
 		void Close()
 		{
-			InputModule.LayerDown();
+			if (holds_layer)
+			{
+				InputModule.LayerDown();
+			}
+			holds_layer = false;
 			FadeOut();
 		}
 
@@ -98,6 +105,8 @@ namespace GarriNex.Popup
 
 		IEnumerator OnBtnOK(ButtonControl b)
 		{
+			// The input layer is raised for the length of the server request, so OK runs once.
+			InputModule.LayerUp();
 			JsonDic result = new JsonDic();
 			switch (msg_type)
 			{
@@ -126,6 +135,7 @@ namespace GarriNex.Popup
 				yield return ahb.kxx().OpenGoblinShopSlot((byte)item_uid, shop_slot, result);
 				break;
 			}
+			InputModule.LayerDown();
 			Close();
 			if (result.GetString("result") != "ok")
 			{

@@ -45,6 +45,8 @@ namespace GarriNex.Popup
 		short slot;
 		// 우편의 판매 제안 (0: 고블린 상점)
 		long sale_message_id;
+		// Whether this popup holds the input layer it raised (it stays active while it fades out).
+		bool holds_layer;
 
 		void InitSingleton()
 		{
@@ -90,8 +92,9 @@ namespace GarriNex.Popup
 
 		void Open()
 		{
-			if (!gameObject.activeSelf)
+			if (!holds_layer)
 				InputModule.LayerUp();
+			holds_layer = true;
 			BaseControl.SetInputLayer(transform, InputModule.layer);
 			gameObject.SetActive(true);
 			FadeIn();
@@ -99,7 +102,9 @@ namespace GarriNex.Popup
 
 		void Close()
 		{
-			InputModule.LayerDown();
+			if (holds_layer)
+				InputModule.LayerDown();
+			holds_layer = false;
 			FadeOut();
 		}
 
