@@ -72,6 +72,15 @@ namespace GarriNex.Tests
             Engine.Step(10);
         }
 
+        /// <summary>Opens the bag from the menu and taps the item's description button of that kind.</summary>
+        static void TapInTheBag(long uid, UI_ItemGrid_Desc_Button.ButtonType type)
+        {
+            Tap(UI_MenuShortCut.instance.btn_inven);
+            Engine.Step(20);
+            Select(UI_Inventory.instance, uid);
+            TapDesc(UI_Inventory.instance, type);
+        }
+
         static UI_ForgeItemBox OpenForge()
         {
             BgManager.instance.ForceSwipe(SectionPos.Blacksmith);
@@ -214,10 +223,7 @@ namespace GarriNex.Tests
         {
             // 111 worn: the sword 101 (grade 2, +0) is the bag's; the armour 102 is grade 1.
             Run(r => ahb.kxx().kye(111L, r));
-            Tap(UI_MenuShortCut.instance.btn_inven);
-            Engine.Step(20);
-            Select(UI_Inventory.instance, 102);
-            TapDesc(UI_Inventory.instance, UI_ItemGrid_Desc_Button.ButtonType.Decompose);
+            TapInTheBag(102, UI_ItemGrid_Desc_Button.ButtonType.Decompose);
             Assert.Equal("WARNING_CANNOT_DECOMPOSITION_NORMAL_GRADE", UI_Popup_Warning_Notice.instance.txt_notice.text);
             Select(UI_Inventory.instance, 101);
             TapDesc(UI_Inventory.instance, UI_ItemGrid_Desc_Button.ButtonType.Decompose);
@@ -242,10 +248,7 @@ namespace GarriNex.Tests
             Sdk.Boot();
             Sdk.StartTown(server, 4100000105L);
             GameServer.Account eunji = server.State.Accounts["4100000105:android"];
-            Tap(UI_MenuShortCut.instance.btn_inven);
-            Engine.Step(20);
-            Select(UI_Inventory.instance, 502);
-            TapDesc(UI_Inventory.instance, UI_ItemGrid_Desc_Button.ButtonType.Reforge);
+            TapInTheBag(502, UI_ItemGrid_Desc_Button.ButtonType.Reforge);
             UI_Popup_Reforge reforge = UI_Popup_Reforge.instance;
             Assert.True(Ui.Until(() => reforge.gameObject.activeSelf));
             Assert.Equal("20", reforge.txt_cost.text);
@@ -272,10 +275,7 @@ namespace GarriNex.Tests
         [Fact]
         public void ASummonStonesButtonInTheBagOpensTheGuardianBoxOnItsGuardians()
         {
-            Tap(UI_MenuShortCut.instance.btn_inven);
-            Engine.Step(20);
-            Select(UI_Inventory.instance, 106);
-            TapDesc(UI_Inventory.instance, UI_ItemGrid_Desc_Button.ButtonType.Summon);
+            TapInTheBag(106, UI_ItemGrid_Desc_Button.ButtonType.Summon);
             UI_GuardianBoxV2 box = UI_GuardianBoxV2.instance;
             Assert.True(Ui.Until(() => box.gameObject.activeSelf));
             // The stone's type (30) is no tab: the box lists the guardians, its first tab checked.
@@ -301,10 +301,7 @@ namespace GarriNex.Tests
         [Fact]
         public void TheChestsResultClosesAndGivesTheBagBack()
         {
-            Tap(UI_MenuShortCut.instance.btn_inven);
-            Engine.Step(20);
-            Select(UI_Inventory.instance, 103);
-            TapDesc(UI_Inventory.instance, UI_ItemGrid_Desc_Button.ButtonType.Open);
+            TapInTheBag(103, UI_ItemGrid_Desc_Button.ButtonType.Open);
             UI_OpenChest chest = UI_OpenChest.instance;
             Assert.True(Ui.Until(() => chest.gameObject.activeSelf));
             Tap(chest.btn_close);
