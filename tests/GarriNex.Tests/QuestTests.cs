@@ -310,6 +310,38 @@ namespace GarriNex.Tests
             Assert.False(book.traning_confirm.gameObject.activeSelf);
         }
     }
+
+    public class TalentTests : IDisposable
+    {
+        readonly GameServer.Server server = GameServer.Server.Start();
+
+        public TalentTests() { Net.Boot(server, 4100000105L); }
+
+        public void Dispose() { server.Dispose(); }
+
+        static void Tap(Component c) { Ui.Tap(c.transform.position); Engine.Step(10); }
+
+        [Fact]
+        public void TheTalentsTabsResetGivesEunjisTalentPointBackForCashAndASecondIsRefused()
+        {
+            Assert.True(Ui.Until(() => GarriNex.MainUI.MainControl.instance != null));
+            Engine.Step(2);
+            Tap(GarriNex.MainUI.UI_MenuShortCut.instance.btn_training);
+            GarriNex.MainUI.UI_Training training = GarriNex.MainUI.UI_Training.instance;
+            Tap(training.btn_tabs[1]);
+            Assert.Equal("4", training.talent.point_value.text);
+            Tap(training.talent.btn_reset);
+            Tap(GarriNex.Popup.UI_Popup_Buy.instance.btn_ok);
+            Assert.True(Ui.Until(() => training.talent.point_value.text == "5"));
+            Assert.Equal(25L, A.ahb.kxx().sws().cash);
+
+            Tap(training.talent.btn_reset);
+            Tap(GarriNex.Popup.UI_Popup_Buy.instance.btn_ok);
+            Assert.True(Ui.Until(() => GarriNex.Popup.UI_Popup.instance.gameObject.activeSelf));
+            Assert.Contains("nothing to reset", GarriNex.Popup.UI_Popup.instance.txt_message.text);
+            Assert.Equal((25L, "5"), (A.ahb.kxx().sws().cash, training.talent.point_value.text));
+        }
+    }
 }
 
 namespace GarriNex.Tests
