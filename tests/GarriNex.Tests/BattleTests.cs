@@ -134,7 +134,7 @@ namespace GarriNex.Tests
             Engine.Step(2);
             Tap(UI_MenuShortCut.instance.btn_sub_quest);
             UI_DailyQuest_Item[] rows = UI_SubQuest.instance.daily_quest_board.scroll_root.GetComponentsInChildren<UI_DailyQuest_Item>();
-            Assert.Equal(("전투 3회 승리(0/3)", Label("DAILY_QUEST_COMPLETE_ALL_MISSION") + "(0/1)", false), (rows[0].txt_mission.text, rows[1].txt_mission.text, rows[1].btn_claim.gameObject.activeSelf));
+            Assert.Equal(("전투 3회 승리(0/3)", "일일 퀘스트 모두 완료(0/1)", false), (rows[0].txt_mission.text, rows[1].txt_mission.text, rows[1].btn_claim.gameObject.activeSelf));
             Tap(rows[0].btn_go_now);
             Assert.True(Ui.Until(() => UI_Stage_Normal.instance.gameObject.activeSelf));
         }

@@ -224,7 +224,7 @@ namespace GarriNex.Tests
             // 111 worn: the sword 101 (grade 2, +0) is the bag's; the armour 102 is grade 1.
             Run(r => ahb.kxx().kye(111L, r));
             TapInTheBag(102, UI_ItemGrid_Desc_Button.ButtonType.Decompose);
-            Assert.Equal("WARNING_CANNOT_DECOMPOSITION_NORMAL_GRADE", UI_Popup_Warning_Notice.instance.txt_notice.text);
+            Assert.Equal("일반 등급 아이템은 분해할 수 없습니다.", UI_Popup_Warning_Notice.instance.txt_notice.text);
             Select(UI_Inventory.instance, 101);
             TapDesc(UI_Inventory.instance, UI_ItemGrid_Desc_Button.ButtonType.Decompose);
             Assert.True(Ui.Until(() => UI_Popup_Decompose.instance.gameObject.activeSelf));

@@ -193,7 +193,7 @@ namespace GarriNex.Tests
             Tap(GarriNex.MainUI.UI_MenuShortCut.instance.btn_sub_quest);
             GarriNex.MainUI.UI_SubQuest sub = GarriNex.MainUI.UI_SubQuest.instance;
             Func<int, GarriNex.MainUI.UI_DailyQuest_Item> row = i => sub.daily_quest_board.scroll_root.GetComponentsInChildren<GarriNex.MainUI.UI_DailyQuest_Item>()[i];
-            Assert.Equal((Label("DAILY_QUEST_COMPLETE"), false), (row(1).txt_reward.text, row(1).btn_claim.gameObject.activeSelf));
+            Assert.Equal(("완료", false), (row(1).txt_reward.text, row(1).btn_claim.gameObject.activeSelf));
             Tap(row(0).btn_claim);
             Assert.True(Ui.Until(() => ahb.kxx().sws().friendship_point == 35));
             Engine.Step(2);
@@ -305,7 +305,7 @@ namespace GarriNex.Tests
             Assert.Equal(4, book.skill.FindSkillSlot(100002).GetSkillActive().GetLevel());
             Ui.Tap(slot());
             Assert.False(book.skill.desc.btn_add_point.btn_enable);
-            Assert.Equal(TelteLor.UI.MultiLangTable.GetString("SKILL_TRAINING_NOT_ENOUGH_POINT_DESC"), book.skill.desc.activate_desc.text);
+            Assert.Equal("스킬 포인트가 부족합니다.", book.skill.desc.activate_desc.text);
             Ui.Tap(book.skill.desc.btn_add_point.transform.position);
             Assert.False(book.traning_confirm.gameObject.activeSelf);
         }
