@@ -326,6 +326,12 @@ namespace GarriNex.Tests
         {
             Assert.True(Ui.Until(() => GarriNex.MainUI.MainControl.instance != null));
             Engine.Step(2);
+            GarriNex.MainUI.BgManager.instance.ForceSwipe(GarriNex.MainUI.SectionPos.House);
+            Tap(GarriNex.MainUI.BgManager.instance.col_training);
+            GarriNex.MainUI.UI_SkillBox book = GarriNex.MainUI.UI_SkillBox.instance;
+            Assert.True(Ui.Until(() => book.remain_point.text == "4"));
+            Assert.Equal("1", book.used_point.text);
+            Tap(book.btn_close);
             Tap(GarriNex.MainUI.UI_MenuShortCut.instance.btn_training);
             GarriNex.MainUI.UI_Training training = GarriNex.MainUI.UI_Training.instance;
             Tap(training.btn_tabs[1]);
@@ -340,6 +346,13 @@ namespace GarriNex.Tests
             Assert.True(Ui.Until(() => GarriNex.Popup.UI_Popup.instance.gameObject.activeSelf));
             Assert.Contains("nothing to reset", GarriNex.Popup.UI_Popup.instance.txt_message.text);
             Assert.Equal((25L, "5"), (A.ahb.kxx().sws().cash, training.talent.point_value.text));
+
+            // The House's book, opened again, draws the points the reset gave back.
+            Tap(GarriNex.Popup.UI_Popup.instance.btn_ok);
+            Tap(training.btn_close);
+            Tap(GarriNex.MainUI.BgManager.instance.col_training);
+            Assert.True(Ui.Until(() => book.gameObject.activeSelf));
+            Assert.Equal(("5", "0"), (book.remain_point.text, book.used_point.text));
         }
     }
 }

@@ -70,6 +70,8 @@ namespace GarriNex.MainUI {
 
 		public void Show() {
 			this.gameObject.SetActive( true );
+			// Forgets the revision last drawn, so the points redraw on every open.
+			this.revision_id	= -1;
 
 			// Clears any selected slot before OnShow so the board opens without the detail panel.
 			this.skill.OnSameSlotSelClicked();
