@@ -135,6 +135,10 @@ namespace GarriNex.Tests
             // Enchant 2 for 300 gold; guardian 2's 240 exp, same element (x1.5): 360, a level of 300 and 60 over.
             Assert.Equal((700, 2, 4, 60L), (Me.Gold, (int)Me.FindGuardian(1)["enchant"], (int)Me.FindGuardian(1)["level"], (long)Me.FindGuardian(1)["exp"]));
             Assert.Equal(new long[] { 1, 3 }, Me.Guardians.Select(g => (long)g["guardian_uid"]).ToArray());
+            // Its help opens the contents guide at the guardian growth's enchant page.
+            Assert.True(Ui.Until(() => TelteLor.InputModule.layer == enchant.btn_help.input_layer));
+            Tap(enchant.btn_help);
+            Assert.Equal(("가디언 성장", "같은 진화 계열의 가디언을 재료로 넣어 가디언을 강화합니다. 재료 하나마다 강화 단계가 하나 오릅니다."), (UI_ContentsGuide.instance.txt_title.text, UI_ContentsGuide.instance.txt_desc.text));
         }
 
         static void Touch(Component c, TouchPhase phase)

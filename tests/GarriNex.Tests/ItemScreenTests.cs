@@ -289,6 +289,10 @@ namespace GarriNex.Tests
             Engine.Step(20);
             // The stone buttons come with a stone's description, not over the bag.
             Assert.False(UI_Inventory.instance.btn_stone_sell.gameObject.activeInHierarchy);
+            // The rune's description reads its param with its effect value; a second tap closes it.
+            Select(UI_Inventory.instance, 107);
+            Assert.Equal("공격력 +5", UI_Inventory.instance.scroll_root.GetComponentInChildren<UI_ItemGrid_Desc_Rune>().item_desc.text);
+            Select(UI_Inventory.instance, 107);
             Select(UI_Inventory.instance, 113);
             TapDesc(UI_Inventory.instance, UI_ItemGrid_Desc_Button.ButtonType.CombinePiece);
             UI_GuardianBoxV2 box = UI_GuardianBoxV2.instance;

@@ -27,7 +27,7 @@ namespace GarriNex.MainUI
 
             item_name.SetText(game_item.GetName());
             item_type.SetText(game_item.GetTypeName());
-            item_desc.SetText(game_item.GetParam());
+            item_desc.SetText(string.Format(game_item.GetParam(), game_item.GetEffectValue()));
         }
     }
 }
