@@ -303,6 +303,31 @@ namespace GarriNex.Tests
         }
 
         [Fact]
+        public void TheBagCombinesTenEquipmentPiecesIntoASwordAndRefusesFewerOrAFullBag()
+        {
+            // Areum's bag is full (13/13): the pieces' combine asks to expand it.
+            TapInTheBag(109, UI_ItemGrid_Desc_Button.ButtonType.CombinePiece);
+            Assert.True(UI_Popup_Buy.instance.gameObject.activeSelf);
+            Assert.False(UI_GuardianForge.instance.gameObject.activeSelf);
+
+            // Chan's 12 pieces make the sword 4001; the bag redraws after the combine's pause.
+            Sdk.Boot();
+            Sdk.StartTown(server, 4100000103L);
+            TapInTheBag(301, UI_ItemGrid_Desc_Button.ButtonType.CombinePiece);
+            UI_Inventory inventory = UI_Inventory.instance;
+            Assert.True(Ui.Until(() => inventory.slot_count.text == "2/12"));
+            Assert.Equal(("2", 4001), (Slots(inventory).First(s => s.game_item.juj() == 301).stock_count.text, Slots(inventory).Single(s => s.game_item.juj() != 301).game_item.item_ref_id));
+            Assert.False(UI_GuardianForge.instance.gameObject.activeSelf);
+            // Two pieces are too few: the server's refusal, and the bag stays as it is.
+            Select(inventory, 301);
+            TapDesc(inventory, UI_ItemGrid_Desc_Button.ButtonType.CombinePiece);
+            Assert.True(Ui.Until(() => UI_Popup.instance.gameObject.activeInHierarchy));
+            Assert.EndsWith("(not enough pieces)", UI_Popup.instance.txt_message.text);
+            Assert.Equal(2, Inventory.GetItemCount(301L));
+            Assert.Empty(errors);
+        }
+
+        [Fact]
         public void TheChestsResultClosesAndGivesTheBagBack()
         {
             TapInTheBag(103, UI_ItemGrid_Desc_Button.ButtonType.Open);

@@ -1732,9 +1732,15 @@ namespace GarriNex.MainUI
 				{
 					int		item_type = this.selected_item_slot.game_item.ssy();
 					// Need-garrinex and essence items move to the dock and call MoveToGuardianDelay
-					// directly, not through OnFadeEnd. Other types open the guardian forge.
+					// directly, not through OnFadeEnd. Equipment pieces combine in the bag; other
+					// types open the guardian forge.
 					switch( item_type )
 					{
+						case (int)STOCK_TYPE.STOCK_EQUIP_PIECE:
+						{
+							StartCoroutine( TryToCombine( this.selected_item_slot.game_item ) );
+							break;
+						}
 						case (int)STOCK_TYPE.STOCK_NEED_GARRINEX:
 						case (int)STOCK_TYPE.STOCK_GUARDIAN_ESSENCE:
 						{
@@ -1901,6 +1907,7 @@ namespace GarriNex.MainUI
 				
 				// 재료 아이템 소모 연출을 좀더 잘 확인하게 한 후에 닫아준다.
 				yield return new WaitForSeconds(1.0f);
+				this.ResetRevision();
 				TelteLor.InputModule.LayerDown();
 			}
 			else
