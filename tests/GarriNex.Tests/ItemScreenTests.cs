@@ -377,6 +377,54 @@ namespace GarriNex.Tests
         }
 
         [Fact]
+        public void TheSocketsPopupsEnchantLevelsTheSocketedStoneUpWithASocketStoneForItsGoldAndTheForgesCloseClosesIt()
+        {
+            UI_ForgeItemBox forge = OpenForge();
+            Select(forge, 111);
+            Tap(forge.desc_equip_new.socket_slots[0].col);
+            Tap(forge.btn_socket_manage);
+            Engine.Step(10);
+            Tap(UI_Popup_SocketManage.instance.btn_sockets[0]);
+            Tap(UI_Popup_SocketManage.instance.btn_enchant.btn);
+            UI_Enchant enchant = UI_Enchant.instance;
+            Assert.True(Ui.Until(() => enchant.gameObject.activeSelf && enchant.equip_slot.game_item != null));
+            Assert.Equal((120L, "소켓석 강화"), (enchant.equip_slot.game_item.juj(), enchant.txt_title.text));
+            // The bag's socket stone 108 is its material: its enchant money times 1.5.
+            Engine.Step(20);
+            Select(forge, 108);
+            TapDesc(forge, UI_ItemGrid_Desc_Button.ButtonType.Select);
+            Assert.Equal("60", enchant.enchant_cost.text);
+            Tap(enchant.btn_enchant);
+            Assert.True(Ui.Until(() => Inventory.qvz(111L).sockets[0].level == 2));
+            Assert.Equal((1000 - 60, 0), (Account.Gold, Inventory.GetItemCount(108L)));
+            Assert.True(Ui.Until(() => TelteLor.InputModule.layer == forge.btn_close.input_layer));
+            Tap(forge.btn_close);
+            Assert.True(Ui.Until(() => !enchant.gameObject.activeSelf && !forge.gameObject.activeSelf));
+            // Opened again, the sword's stone offers its buttons.
+            OpenForge();
+            Select(forge, 111);
+            Tap(forge.desc_equip_new.socket_slots[0].col);
+            Assert.True(forge.btn_in_equip_enchant_socket.gameObject.activeInHierarchy);
+            Assert.Empty(errors);
+        }
+
+        [Fact]
+        public void TheSocketsPopupsEnchantFromTheBagClosesTheBagForTheStonesEnchant()
+        {
+            Tap(UI_MenuShortCut.instance.btn_inven);
+            Engine.Step(20);
+            Select(UI_Inventory.instance, 111);
+            Tap(UI_Inventory.instance.desc_equip_new.socket_slots[0].col);
+            Tap(UI_Inventory.instance.btn_socket_manage);
+            Engine.Step(10);
+            Tap(UI_Popup_SocketManage.instance.btn_sockets[0]);
+            Tap(UI_Popup_SocketManage.instance.btn_enchant.btn);
+            Assert.True(Ui.Until(() => UI_Enchant.instance.gameObject.activeSelf && UI_Enchant.instance.equip_slot.game_item != null));
+            Assert.Equal(120L, UI_Enchant.instance.equip_slot.game_item.juj());
+            Assert.False(UI_Inventory.IsVisible());
+        }
+
+        [Fact]
         public void TheMenusShopSellsAProductForItsGoldAndRefusesOneBeyondIt()
         {
             Tap(UI_MenuShortCut.instance.btn_goblin_shop);

@@ -34,12 +34,12 @@ namespace GarriNex
 		}
 
 		/// <summary>
-		/// Enchants a socket stone: in a socket of parent_uid's item when is_equip_item, else in
-		/// the bag.
+		/// Enchants a socket stone: in a socket of parent_uid's item (worn or in the bag) when
+		/// parent_uid is not 0, else in the bag.
 		/// </summary>
 		public IEnumerator Send_ReqEnchantSocketItem(bool is_equip_item, long parent_uid, long item_uid, long mat0_uid, long mat1_uid, long mat2_uid, JsonDic param)
 		{
-			return A.ahb.kxx().EnchantItem(item_uid, is_equip_item ? parent_uid : 0, new long[] { mat0_uid, mat1_uid, mat2_uid }, param);
+			return A.ahb.kxx().EnchantItem(item_uid, parent_uid, new long[] { mat0_uid, mat1_uid, mat2_uid }, param);
 		}
 
 		/// <summary>

@@ -335,14 +335,10 @@ namespace GarriNex.MainUI
 			yield return StartCoroutine(_AfterMove(Step.Enchant));
 			OpenForge();
 			UI_ForgeItemBox.instance.Check_n_Refresh();
-			foreach (UI_ItemSlot slot in UI_ForgeItemBox.instance.GetComponentsInChildren<UI_ItemSlot>())
-			{
-				if (slot.game_item != null && slot.game_item.juj() == item_uid && slot.owner != null)
-				{
-					UI_ForgeItemBox.instance.OnSlotSelChanged(slot);
-					break;
-				}
-			}
+			// The grid's own rows: rows a refresh has just let go stay children until the frame ends.
+			UI_ItemSlot slot = UI_ForgeItemBox.instance.FindItem(item_uid);
+			if (slot != null)
+				UI_ForgeItemBox.instance.OnSlotSelChanged(slot);
 		}
 
 		IEnumerator _AfterMove(Step next)

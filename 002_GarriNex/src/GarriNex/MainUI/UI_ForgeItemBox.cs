@@ -283,15 +283,16 @@ namespace GarriNex.MainUI
         /// <param name="b"></param>
         private void OnBtnClose(TelteLor.UI.ButtonControl b)
 		{
-            // The sub-window for the current forge type is closed first. Forge types 5, 10 and 11
-            // have none to close here.
+            // The enchant window is closed whatever the forge type (equipment enchant, the stone's
+            // enchant and its option change), then the sub-window for the current forge type.
+            // Forge types 5, 10 and 11 have no other to close here.
+            if (UI_Enchant.instance != null)
+                UI_Enchant.instance.Hide();
+
             switch (cur_forge_type)
             {
                 case 1:// 강화
                     {
-                        if (UI_Enchant.instance != null)
-                            UI_Enchant.instance.Hide();
-
                         if (UI_MakeSocketStone.instance != null)
                             UI_MakeSocketStone.instance.Hide();
                     }

@@ -124,10 +124,13 @@ namespace GarriNex.Popup
 			Refresh();
 		}
 
-		// 대장간에서 소켓석 강화
+		// 대장간에서 소켓석 강화 (the bag, when the popup came from it, closes first)
 		void OnBtnEnchant(ButtonControl b)
 		{
-			BgManager.instance.MoveToEnchantDelay(item.sockets[selected].juj());
+			if (UI_Inventory.IsVisible())
+				UI_Inventory.instance.OnBtnClose(null);
+			UI_ForgeItemBox.instance.SetPresetPosetSelectJob(UI_ForgeItemBox.PostJobType.enchant_socketsotne);
+			BgManager.instance.MoveToEnchantDelay(item.juj());
 			Close();
 		}
 
