@@ -405,6 +405,9 @@ namespace GarriNex.Tests
             Select(forge, 111);
             Tap(forge.desc_equip_new.socket_slots[0].col);
             Assert.True(forge.btn_in_equip_enchant_socket.gameObject.activeInHierarchy);
+            // Another item's description shows none of the stone's labels.
+            Select(forge, 101);
+            Assert.False(forge.desc_equip_new.detail_name.gameObject.activeInHierarchy);
             Assert.Empty(errors);
         }
 
