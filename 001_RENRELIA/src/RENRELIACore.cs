@@ -12,6 +12,11 @@ public class RENRELIACore {
     /// </summary>
     private static RENRELIACore instance;
 
+    /// <summary>
+    /// Whether native init has succeeded.
+    /// </summary>
+    private static bool initialized;
+
     #region : static member variables
 
     /// <summary>
@@ -41,11 +46,11 @@ public class RENRELIACore {
     /// <param name="gameId">Game identifier.</param>
     /// <param name="gameVersion">Game version.</param>
     public static bool CreateInstance(int gameNo, string gameId, string gameVersion) {
-        // After a first call, every later call to either overload logs a warning and returns true
-        // without initializing again, whatever the first call returned.
+        // After native init has succeeded, every later call to either overload logs a warning and
+        // returns true without initializing again.
         if (instance == null) {
             instance = new RENRELIACore();
-        } else {
+        } else if (initialized) {
             RENRELIALog.Warn ("Already initialized");
             return true;
         }
@@ -78,6 +83,7 @@ public class RENRELIACore {
         RENRELIAUnityPlugin.GameVersion = gameVersion;
 
         bool result = renreliaInit (RENRELIAUnityPlugin.GameNo, RENRELIAUnityPlugin.GameId, RENRELIAUnityPlugin.GameVersion, RENRELIAUnityPlugin.ObjectName);
+        initialized = result;
 
         if (result) {
             RENRELIALog.Info ("Initialize success");
@@ -102,11 +108,11 @@ public class RENRELIACore {
     /// </summary>
     /// <returns><c>true</c>, if instance is created, <c>false</c> otherwise.</returns>
     public static bool CreateInstance() {
-        // The instance rule is the same as in the other overload: the second and later calls
-        // return true at once.
+        // The instance rule is the same as in the other overload: once native init has succeeded,
+        // later calls return true at once.
         if (instance == null) {
             instance = new RENRELIACore();
-        } else {
+        } else if (initialized) {
             RENRELIALog.Warn ("Already initialized");
             return true;
         }
@@ -136,6 +142,7 @@ public class RENRELIACore {
         // This overload sets no game values, so GameNo, GameId and GameVersion must already be on
         // RENRELIAUnityPlugin.
         bool result = renreliaInit (RENRELIAUnityPlugin.GameNo, RENRELIAUnityPlugin.GameId, RENRELIAUnityPlugin.GameVersion, RENRELIAUnityPlugin.ObjectName);
+        initialized = result;
 
 
         if (result) {
