@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 using EVDANO.Renrelia;
 
@@ -122,8 +123,8 @@ public class RENRELIAGameMail : System.IDisposable
         string tempDate = Util.GetSystemString(this.renreliaGetGameMailSentDate(this.gameMailNum));
         DateTime date = new DateTime();
         // The DateTime built on the line above is overwritten here; ParseExact alone sets the
-        // value. A null provider means the current culture.
-        date = DateTime.ParseExact(tempDate, "yyyyMMddHHmmss", null);
+        // value. The invariant culture keeps the Gregorian calendar.
+        date = DateTime.ParseExact(tempDate, "yyyyMMddHHmmss", CultureInfo.InvariantCulture);
 
         return date;
     }
@@ -137,7 +138,7 @@ public class RENRELIAGameMail : System.IDisposable
         // Same 14-digit format as the sent date; any other shape throws.
         string tempDate = Util.GetSystemString(this.renreliaGetGameMailReceivedDate(this.gameMailNum));
         DateTime date = new DateTime();
-        date = DateTime.ParseExact(tempDate, "yyyyMMddHHmmss", null);
+        date = DateTime.ParseExact(tempDate, "yyyyMMddHHmmss", CultureInfo.InvariantCulture);
 
         return date;
     }
@@ -200,7 +201,7 @@ public class RENRELIAGameMail : System.IDisposable
         int callbackHandle = RENRELIACallbackHandler.RegisterCallback(callback);
         // baseDate goes out in the same 14-digit format the getters parse, and the mailbox enum as
         // its integer value (0 for outgoing, 1 for incoming).
-        renreliaLoadGameMails(contentType, (int)targetMailBox, baseDate.ToString("yyyyMMddHHmmss"), pageNo, pageSize, updateReadTime, callbackHandle);
+        renreliaLoadGameMails(contentType, (int)targetMailBox, baseDate.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture), pageNo, pageSize, updateReadTime, callbackHandle);
     }
 
     /// <summary>
