@@ -122,9 +122,9 @@ public class RENRELIAMessage : System.IDisposable
         string sendDate = Util.GetSystemString(renreliaGetMessageSendedDate(messageNum));
 
         DateTime date = new DateTime();
-        // Passing null as the provider makes ParseExact use the current culture; only digits
-        // appear in this format, so the result does not change with culture.
-        date = DateTime.ParseExact(sendDate, "yyyyMMddHHmmss", null);
+        // The invariant culture keeps the Gregorian calendar, so the result does not change with
+        // the device culture.
+        date = DateTime.ParseExact(sendDate, "yyyyMMddHHmmss", System.Globalization.CultureInfo.InvariantCulture);
 
         return date;
     }
