@@ -91,8 +91,8 @@ public class RENRELIAProfile : IDisposable {
     DateTime result = new DateTime();
 
     // Needs exactly 14 digits, for example 20240131235959; an empty, null or malformed value makes
-    // this throw. Parsing uses the current culture and returns an unspecified-kind time.
-    result = DateTime.ParseExact(date, "yyyyMMddHHmmss", null);
+    // this throw. Parsing uses the invariant culture and returns an unspecified-kind time.
+    result = DateTime.ParseExact(date, "yyyyMMddHHmmss", System.Globalization.CultureInfo.InvariantCulture);
 
     return result;
   }
