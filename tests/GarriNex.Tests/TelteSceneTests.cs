@@ -24,6 +24,8 @@ namespace GarriNex.Tests
     public class PacketClient : AsyncSocket
     {
         public readonly List<string> received = new List<string>();
+        public int shutdowns;
+        protected override void ShutdownFinished() { shutdowns++; }
         protected override void ProcessSinglePacket(ref NetReadPacket packet)
         {
             lock (received) received.Add(packet.id + ":" + packet.ReadInt() + ":" + packet.ReadString());
@@ -203,6 +205,19 @@ namespace GarriNex.Tests
                 client.Shutdown();
             }
             listener.Stop();
+        }
+
+        [Fact]
+        public void SocketToAPortNobodyListensOnShutsDown()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            PacketClient client = new PacketClient();
+            client.ConnectToServer("127.0.0.1", port);
+            Assert.True(SpinWait.SpinUntil(() => client.shutdowns == 1, 5000));
+            Assert.False(client.connected);
         }
     }
 }

@@ -193,7 +193,14 @@ namespace TelteLor.Net
             socket = null;
             if (s != null)
             {
-                s.Shutdown(SocketShutdown.Both);
+                try
+                {
+                    s.Shutdown(SocketShutdown.Both);
+                }
+                catch (Exception ex)
+                {
+                    Debug.LogError("Shutdown Exception : " + ex.Message);
+                }
                 s.Close();
                 s = null;
             }
@@ -217,7 +224,7 @@ namespace TelteLor.Net
                 return;
             }
 
-            pending_list.Add(packet);
+            lock (pending_list) { pending_list.Add(packet); }
             if (sending)
             {
                 return;
@@ -233,11 +240,14 @@ namespace TelteLor.Net
             {
                 List<byte> new_list = new List<byte>();
 
-                foreach (NetWritePacket packet in pending_list)
+                lock (pending_list)
                 {
-                    packet.AppendPacketData(ref new_list);
+                    foreach (NetWritePacket packet in pending_list)
+                    {
+                        packet.AppendPacketData(ref new_list);
+                    }
+                    pending_list.Clear();
                 }
-                pending_list.Clear();
 
                 byte[] datas = new_list.ToArray();
 
