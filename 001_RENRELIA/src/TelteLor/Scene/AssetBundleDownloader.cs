@@ -136,6 +136,8 @@ namespace TelteLor.Scene
 						read_size += length;
 						fs.Write (buffer, 0, length);
 						this.download_result.percent = (int)((long)read_size * 100 / body_size);
+					} else if (socket.Poll (0, SelectMode.SelectRead) && !networkStream.DataAvailable) {
+						throw new IOException ("connection closed before body completed : " + read_size + " / " + body_size);
 					} else {
 						can_not_read = true;
 					}
