@@ -572,6 +572,7 @@ namespace TelteLor.Scene
                 if (single_check_n_load_result == false)
                 {
                     Debug.LogError("fail to check and update:" + t);
+                    yield break;
                 }
             }
 
@@ -650,13 +651,15 @@ namespace TelteLor.Scene
                 }
             }
 
+            cancel_predownload = false;
             predownload_complete = true;
         }
 
         //! 미리 다운로드중인 에셋을 취소하는 코루틴 함수
         IEnumerator _Cancel_PreDownload_AssetBundles()
         {
-            cancel_predownload = true;
+            if (!predownload_complete)
+                cancel_predownload = true;
             download_result.check_n_load_status = "Checking...";
 
             while (!predownload_complete)
