@@ -111,7 +111,7 @@ namespace TelteLor.Scene
             {
                 // 마지막으로 찍었던 Field of view 를 다시 사용한다고 가정할때
                 // 이 카메라와의 거리는 다음과 같다.
-                float required_z_distance = (screen_pos.z * Mathf.Tan(camera_fov * Mathf.Deg2Rad)) / Mathf.Tan(Camera.main.fieldOfView * Mathf.Deg2Rad);
+                float required_z_distance = (screen_pos.z * Mathf.Tan(camera_fov * 0.5f * Mathf.Deg2Rad)) / Mathf.Tan(Camera.main.fieldOfView * 0.5f * Mathf.Deg2Rad);
 
                 z_distance_offset = required_z_distance - screen_pos.z;
             }
