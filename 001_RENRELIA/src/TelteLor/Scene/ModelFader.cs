@@ -226,14 +226,14 @@ namespace TelteLor.Scene
                 foreach (Renderer r in all_renderer)
                 {
                     // Renderers whose first material is null are skipped entirely. Null entries
-                    // later in their material list are still added.
+                    // later in their material list are skipped too.
                     if (r.sharedMaterial == null)
                     {
                         continue;
                     }
                     foreach (Material m in r.sharedMaterials)
                     {
-                        if (!mat_dic.ContainsKey(m))
+                        if (m != null && !mat_dic.ContainsKey(m))
                         {
                             mat_dic.Add(m, m.shader);
                         }
@@ -254,7 +254,7 @@ namespace TelteLor.Scene
                         }
                         foreach (Material m in r.sharedMaterials)
                         {
-                            if (!mat_dic.ContainsKey(m))
+                            if (m != null && !mat_dic.ContainsKey(m))
                             {
                                 mat_dic.Add(m, m.shader);
                             }
