@@ -191,9 +191,9 @@ namespace TelteLor
 				if (spread == false)
 				{
 					// While collapsed the target sits past scroll_start by the total length plus
-					// one average item height (averaged over all items, active or not); itemsV
-					// must not be empty here or this divides by zero.
-					smooth_scroll_target_y = scroll_start - current_pos - (current_pos / (float)itemsV.Length) + scroll_start_interval_y;
+					// one average item height (averaged over all items, active or not); an empty
+					// itemsV counts as one item so the average is 0.
+					smooth_scroll_target_y = scroll_start - current_pos - (current_pos / (float)Mathf.Max(1, itemsV.Length)) + scroll_start_interval_y;
 					smooth_scroll = true;
 					smooth_scroll_speed = scroll_page_size * 2f;
 				}
