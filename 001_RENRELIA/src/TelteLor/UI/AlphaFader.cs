@@ -122,9 +122,12 @@ namespace TelteLor.UI
 			{
 				cur_color = Util.MoveTowards(cur_color, target_color, fade_speed * Time.deltaTime);
 
-				foreach (RenderBase render in faders)
+				if (faders != null)
 				{
-					render.SetAlphaFading(cur_color);
+					foreach (RenderBase render in faders)
+					{
+						render.SetAlphaFading(cur_color);
+					}
 				}
 
 				if (target_color == cur_color)
