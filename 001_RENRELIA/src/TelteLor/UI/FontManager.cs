@@ -15,14 +15,16 @@ namespace TelteLor.UI
         private static FontManager instance;
 
         /// <summary>
-        /// If no instance is stored, one is created with new. Nothing in this class assigns
-        /// instance otherwise.
+        /// If no instance is stored, one is added to a new GameObject kept across scene loads.
+        /// Nothing in this class assigns instance otherwise.
         /// </summary>
         public static FontManager GetInstance()
         {
             if (null == instance)
             {
-                instance = new FontManager();
+                GameObject go = new GameObject("FontManager");
+                DontDestroyOnLoad(go);
+                instance = go.AddComponent<FontManager>();
             }
             return instance;
         }
