@@ -20,6 +20,12 @@ namespace GarriNex.Tests
         public void Build(ScrollBoardItem[] rows) { items = rows; PostBuildItemList(); }
     }
 
+    /// <summary>A horizontal list screen: its columns are built and laid out as the game's boards do.</summary>
+    public class ColumnBoard : ScrollBoardControlH
+    {
+        public void Build(ScrollBoardItemH[] columns) { items = columns; PostBuildItemList(); }
+    }
+
     /// <summary>TelteLor's touch controls and text field driven by injected touches and typing.</summary>
     public class TelteInputTests
     {
@@ -73,6 +79,38 @@ namespace GarriNex.Tests
 
             Ui.Tap(rows[4].transform.position + new Vector3(0, -0.5f, 0));
             Assert.Same(rows[4], board.GetSelectedItem());
+        }
+
+        [Fact]
+        public void HorizontalBoardStopsPullingToItsEndOnceTheGlideToItEnds()
+        {
+            Clipper clip = Ui.Add<Clipper>("clip");
+            clip.begin = new Vector2(0, -1);
+            clip.end = new Vector2(3, 1);
+            Ui.Box(clip, new Vector3(1.5f, 0, 1), new Vector3(3, 2, 1));
+            ColumnBoard board = Ui.Add<ColumnBoard>("list");
+            board.clipper = clip;
+            board.scroll_root = new GameObject("root").transform;
+            board.scroll_root.SetParent(board.transform, false);
+            ScrollBoardItemH[] cols = new ScrollBoardItemH[6];
+            for (int i = 0; i < cols.Length; i++)
+            {
+                cols[i] = Ui.Add<ScrollBoardItemH>("col" + i, board.scroll_root);
+                cols[i].col = Ui.Box(cols[i], new Vector3(0.5f, 0, 0), new Vector3(1, 1, 1));
+            }
+            board.Build(cols);
+            Engine.Step();
+            Ui.Drag(new Vector3(2.5f, 0, 0), new Vector3(0.5f, 0, 0), 4);
+            Engine.Step(120);
+            Assert.Equal(-3f, board.scroll_root.localPosition.x, 3);
+            Ui.Tap(cols[5].transform.position + new Vector3(0.5f, 0, 0));
+
+            // Dragged back to the start, the list stays there when its columns are laid out again.
+            Ui.Drag(new Vector3(0.5f, 0, 0), new Vector3(2.5f, 0, 0), 4);
+            Engine.Step(120);
+            board.MarkRearrange();
+            Engine.Step(120);
+            Assert.Equal(0f, board.scroll_root.localPosition.x, 3);
         }
 
         [Fact]

@@ -346,8 +346,8 @@ namespace TelteLor.UI
 					Vector3 t2 = this.scroll_root.InverseTransformPoint( touch.ToWorldPoint( this.scroll_depth ) );
 					Vector3 t_sub = t2 - t1;
 
-					// On release the delta is subtracted, whereas during moves it is added.
-					var new_pos_x = Mathf.Clamp( this.scroll_root.localPosition.x - t_sub.x, this.scroll_start_bounce, this.scroll_end_bounce );
+					// On release the delta is added, as it is during moves.
+					var new_pos_x = Mathf.Clamp( this.scroll_root.localPosition.x + t_sub.x, this.scroll_start_bounce, this.scroll_end_bounce );
 					this.scroll_root.localPosition = new Vector3( new_pos_x, this.scroll_root.localPosition.y, this.scroll_root.localPosition.z );
 
 					this.smooth_scroll_target = Mathf.Clamp( new_pos_x + ( this.last_diff * 10.0f ), this.scroll_start, this.scroll_end );
@@ -373,11 +373,11 @@ namespace TelteLor.UI
 			{
 
 
-				var dist = Mathf.Abs( this.smooth_scroll_target - this.scroll_root.localPosition.x );
-				if ( dist < this.scroll_start_bounce )
-					dist = this.scroll_start_bounce;
+				var dist = Mathf.Abs( this.smooth_scroll_target - this.scroll_root.localPosition.x ) * 10.0f * Time.deltaTime;
+				if ( dist < 0.01f )
+					dist = 0.01f;
 
-				var new_pos = Mathf.MoveTowards( this.scroll_root.localPosition.x, this.smooth_scroll_target, dist * 10.0f * Time.deltaTime );
+				var new_pos = Mathf.MoveTowards( this.scroll_root.localPosition.x, this.smooth_scroll_target, dist );
 				this.scroll_root.localPosition = new Vector3( new_pos, this.scroll_root.localPosition.y, this.scroll_root.localPosition.z );
 
 				this.smooth_scroll = this.smooth_scroll_target != new_pos;
