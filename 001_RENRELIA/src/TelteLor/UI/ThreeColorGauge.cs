@@ -22,6 +22,7 @@ namespace TelteLor.UI {
 		byte[] 					gauge_type;
 		Vector3[] 				scale_value = new Vector3[3];
 		float[]					gauges_ratio = new float[3];
+		float					all_scale;
 
 		void Start () {
 		}
@@ -114,6 +115,7 @@ namespace TelteLor.UI {
 			// The combined x scale is redistributed by share, e.g. scales 1+1+1 with values 2,1,1
 			// give 1.5, 0.75, 0.75.
 			float all_value = gauges[0].transform.localScale.x + gauges[1].transform.localScale.x + gauges[2].transform.localScale.x;
+			if (all_value > 0) all_scale = all_value; else all_value = all_scale;
 
 			scale_value[0].Set(all_value * gauges_ratio[0], gauges[0].transform.localScale.y, gauges[0].transform.localScale.z);
 			scale_value[1].Set(all_value * gauges_ratio[1], gauges[1].transform.localScale.y, gauges[1].transform.localScale.z);
@@ -183,7 +185,7 @@ namespace TelteLor.UI {
 			{
 				if (gauges[i].cur_gauge > 0)
 				{
-					return gauge_type[i];
+					return gauge_type != null ? gauge_type[i] : (byte)0;
 				}
 			}
 
