@@ -321,10 +321,10 @@ public class ThreeDivFrame : RenderBase {
 			// 3개의 파트 (0: 코너,  1: 중앙,  2: 코너)
 			_verts_begin[0] = new Vector2(0, 0) + refine_size;
 			_verts_begin[1] = new Vector2(left_corner, 0) + refine_size;
-			_verts_begin[2] = new Vector2(size - left_corner, 0) + refine_size;
+			_verts_begin[2] = new Vector2(size - (1 - left_corner), 0) + refine_size;
 			
 			_verts_end[0] = new Vector2(left_corner, 1) + refine_size;
-			_verts_end[1] = new Vector2(size - left_corner, 1) + refine_size;
+			_verts_end[1] = new Vector2(size - (1 - left_corner), 1) + refine_size;
 			_verts_end[2] = new Vector2(size, 1) + refine_size;
 			
 			_tex_begin[0] = new Vector2(0, 0);
