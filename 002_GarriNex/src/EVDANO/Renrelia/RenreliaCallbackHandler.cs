@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using EVDANO.Renrelia.NativePluginUtil;
 
 namespace EVDANO.Renrelia {
     public class RENRELIACallbackHandler {
