@@ -20,7 +20,7 @@ namespace GarriNex.Effect
 		
 		private void OnPool_Despawn()
 		{
-			if(target_object != null)
+			if(target_object != null && parent_backup != null)
 			{
 				target_object.parent = parent_backup;
 			}
