@@ -215,6 +215,29 @@ namespace GarriNex.Tests
         }
 
         [Fact]
+        public void AReplayTheServerRefusesShowsItsAnswerOverTheDeadScreenWhoseExitStillGoesToTheMap()
+        {
+            Net.Boot(server, 4100000101L);
+            Assert.True(Ui.Until(() => MainControl.instance != null));
+            OpenFirstStage();
+            Tap(UI_Stage_Deck_Select.instance.btn_start);
+            Assert.True(Ui.Until(() => FieldControl.instance != null && FieldControl.instance.GetStep() == FieldControl.Step.SelectSkill));
+            FieldControl.instance.GetMainPC().char_data.cur_hp = 1;
+            Assert.True(Ui.Until(() =>
+            {
+                if (FieldControl.instance.GetStep() == FieldControl.Step.SelectSkill) Tap(UI_SelectSkill.instance.pc_icons[0]);
+                return UnityEngine.Object.FindObjectOfType<UI_DeadV2>() is UI_DeadV2 dead && dead.btn_replay.gameObject.activeInHierarchy;
+            }, 120000));
+            // The server holds no stage entered for the account: the replay's report of the loss is refused.
+            server.State.Accounts["4100000101:android"].StageMap = 0;
+            Tap(UI_DeadV2.instance.btn_replay);
+            Assert.True(Ui.Until(() => Popup.UI_Popup.instance.gameObject.activeInHierarchy));
+            Tap(Popup.UI_Popup.instance.btn_ok);
+            Tap(UI_DeadV2.instance.btn_exit);
+            Assert.True(Ui.Until(() => FieldControl.instance == null && BgManager.instance != null && UI_Stage_Normal.instance.gameObject.activeSelf));
+        }
+
+        [Fact]
         public void AStageRefusedForEnergyShowsTheServersAnswerAndStaysInTheTown()
         {
             Net.Boot(server, 4100000101L);

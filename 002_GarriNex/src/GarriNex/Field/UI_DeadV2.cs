@@ -362,6 +362,7 @@ namespace GarriNex.Field {
 					}
 	                else {
 						UI_Popup.Spawn_CommonAlert(p.GetString("result"));
+						yield break;
 	                }
 				}
             }
