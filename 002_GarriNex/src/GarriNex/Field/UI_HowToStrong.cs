@@ -214,7 +214,7 @@ namespace GarriNex.Field {
             int noti_count = 0;
 
 			int AvaliableCount = AffordanceChecker.instance.GetElementalGuardianCount();
-			if (AvaliableCount > 0) {
+			if (AvaliableCount > 0 && FieldControl.instance != null) {
 				var guardians = FieldControl.instance.GetDeckGuardians();
 				foreach (var guardian in guardians) {
 					// Counts deck guardians whose Int32_11 is below Int32_5, and only when
