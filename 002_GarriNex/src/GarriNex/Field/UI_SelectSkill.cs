@@ -1432,7 +1432,7 @@ namespace GarriNex.Field
 					friend_pc_skill_active = friend_pc.GetSkills();
 					friend_pc_skill_selected = friend_pc.GetSkillSelectInfo();
 					skillIds = friend_pc_skill_selected.GetCurrentPcSkillSlot().ToArray();
-					for (int i = 1; i <= 3; i++ )
+					for (int i = 1; i <= 3 && i < skillIds.Length; i++ )
 					{
 						SkillInfo si = friend_pc_skill_active.Get((int)skillIds[i]);
 						if (si != null)
