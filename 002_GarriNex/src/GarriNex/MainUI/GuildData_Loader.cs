@@ -368,7 +368,7 @@ namespace GarriNex.MainUI
             while( true )
             {
                 // Each pass spends one frame per queued job.
-                foreach( MemberPcLoadJob job in pc_info_load_dic.Values )
+                foreach( MemberPcLoadJob job in new List<MemberPcLoadJob>( pc_info_load_dic.Values ) )
                     yield return new WaitForEndOfFrame();
 
                 yield return new WaitForEndOfFrame();
