@@ -58,6 +58,7 @@ namespace GarriNex.MainUI
 			{
 				return;
 			}
+			base.HideTipGuide();
 			this.EndActor();
 		}
 
