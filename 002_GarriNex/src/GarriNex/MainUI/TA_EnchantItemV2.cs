@@ -129,13 +129,16 @@ namespace GarriNex.MainUI
 					}
 				}
 
-				// Ends here only when the inventory returned no items of this type.
+				// Ends here when no target item was found. The error is logged only when the
+				// inventory returned no items of this type.
 				if ( this.target_item == null ) {
 					if( such_all_items == null || (such_all_items.Length==0 ) ){
 						Debug.LogError ( "can't find equiped item : " + item_type );
 						this.EndActor();
 						return;
 					}
+					this.EndActor();
+					return;
 				}
 
 				this.material_item = null;
