@@ -582,8 +582,8 @@ namespace GarriNex.MainUI {
 					}else
 					{
 						ShowTipGuide( UI_EvolutionV2.instance.btn_cancel.col);
-						// Not enough gold: cancel is highlighted and the flow jumps to 7.
-						step = 7;
+						// Not enough gold: cancel is highlighted and the flow jumps to the exit step 14.
+						step = 14;
 					}
 				}
 				break;
@@ -607,7 +607,7 @@ namespace GarriNex.MainUI {
 					}else
 						{
 							ShowTipGuide( UI_EvolutionV2.instance.btn_cancel.col);
-							step = 7;
+							step = 14;
 						}
 					}
 				}
