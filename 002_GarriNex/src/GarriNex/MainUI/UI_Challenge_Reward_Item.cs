@@ -200,7 +200,7 @@ namespace GarriNex.MainUI
                     this.txt_rank.SetText(string.Format(MultiLangTable.GetString("CHALLENGE_REWARD_REWARD_TOPRATE_2"), record.rank_min, record.rank_max));
                 }
             }
-            num = record.rank_type;
+            num = record.reward_type;
             switch (num)
             {
                 case 1:
