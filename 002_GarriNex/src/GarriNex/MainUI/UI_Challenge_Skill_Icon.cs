@@ -39,6 +39,10 @@ namespace GarriNex.MainUI
                     this.type_icon.SetTexture(ElementSkill.GetElementIcon(typed.GetElement()), AssetType.AssetBundle);
                     this.type_icon.gameObject.SetActive(true);
                 }
+                else
+                {
+                    this.type_icon.gameObject.SetActive(false);
+                }
             }
             else
             {
