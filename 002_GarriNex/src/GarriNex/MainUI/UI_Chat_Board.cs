@@ -135,6 +135,7 @@ namespace GarriNex.MainUI
 					TelteLor.Scene.Pool.Despawn( item.transform);
 				}
 				items = null;
+				item_list.Clear();
 				
 				PostBuildItemList();
 			}
