@@ -791,6 +791,11 @@ namespace GarriNex.MainUI
             int slot_count = 0;
             foreach (OldGuardianPreInfo info in pre_guardian_info)
             {
+                // Slots that hold no guardian are skipped, so slot_count reaches this guardian's
+                // slot before anything else is done with it.
+                while (guardian_slots[slot_count].slot.GetGuardian() == null)
+                    ++slot_count;
+
                 // A guardian that was already at max level gets no animation but still takes up
                 // its slot index.
                 if (info.level == info.member_guardian.max_level)
@@ -798,12 +803,6 @@ namespace GarriNex.MainUI
                     ++slot_count;
                     continue;
                 }
-
-
-                // If the slot at slot_count holds no guardian, the index moves past one slot
-                // before this guardian's fill starts.
-                if (guardian_slots[slot_count].slot.GetGuardian() == null)
-                    ++slot_count;
 
                 Coroutine process_each_guardian = StartCoroutine(_GuardianExpUp(info, slot_count++));
             }
