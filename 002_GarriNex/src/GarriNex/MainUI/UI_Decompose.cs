@@ -303,6 +303,7 @@ namespace GarriNex.MainUI
 			// after reopening.
 			if(cur_decompose.que()){
 				decompose_state = Decompose_State.WaitingState;
+				time_update = true;
                 complete_time = DateTime.Parse(cur_decompose.quc());
                 complete_time = complete_time.AddMinutes(cur_decompose.qug());
 			}
