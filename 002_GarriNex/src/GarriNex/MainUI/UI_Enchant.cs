@@ -808,7 +808,7 @@ namespace GarriNex.MainUI
 					{
 						if (result_item.level < result_item.maxLevel)
 						{
-							AtjCharData pcData = MainControl.instance.GetCharModel().char_data;
+							AtjCharData pcData = GetPCData();
 							AtcStockpileData stockpile_data = pcData.GetInventory();
 							foreach (AgqItem item in used_items)
 							{
