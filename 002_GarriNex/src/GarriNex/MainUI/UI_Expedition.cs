@@ -767,13 +767,18 @@ namespace GarriNex.MainUI
 					foreach (GarriNex.SandBox.RefGuardianExpeditionRegionSlot.RefGuardianExpeditionRegionSlot_Record slot_info in slot_list)
 					{
 						//	지역과 슬롯정보로 부터 블럭을 얻어온다
+						bool	used = false;
 						foreach (UI_Expedition_Item	item in area.items)
 						{
-							if (item.slot_ref_id != slot_info.ref_id)
+							if (item.slot_ref_id == slot_info.ref_id)
 							{
-								area.AddClosedItem(slot_info);
+								used = true;
 								break;
 							}
+						}
+						if (used == false)
+						{
+							area.AddClosedItem(slot_info);
 						}
 					}
 				}
