@@ -49,8 +49,8 @@ namespace GarriNex.Tests
             Assert.Equal(2, Region(1).items.Count);
         }
 
-        /// <summary>The deck's level 3 guardian sent on the first region's mission, finished for cash, and its claim opened.</summary>
-        static UI_Expedition_Claim SendAndClaim(int mission)
+        /// <summary>The deck's level 3 guardian sent on the first region's mission, finished for cash, and its claim opened (before_claim: run first, the claim not awaited).</summary>
+        static UI_Expedition_Claim SendAndClaim(int mission, Action before_claim = null)
         {
             Tap(Region(1).btn_open);
             Assert.True(Ui.Until(() => Mission(mission) != null && Mission(mission).IsOpened));
@@ -70,9 +70,10 @@ namespace GarriNex.Tests
             Tap(select.bundle.btn_instant_finish);
             Assert.True(Ui.Until(() => Mission(mission).UserMission.rwa == (int)A.avw.avx.State.completed && !select.gameObject.activeSelf));
 
+            before_claim?.Invoke();
             Tap(Mission(mission).col);
             UI_Expedition_Claim claim = UI_Expedition_Claim.instance;
-            Assert.True(Ui.Until(() => claim.scale_pivot.gameObject.activeSelf));
+            Assert.True(before_claim != null || Ui.Until(() => claim.scale_pivot.gameObject.activeSelf));
             return claim;
         }
 
@@ -87,6 +88,16 @@ namespace GarriNex.Tests
             Assert.True(Ui.Until(() => claim.btn_accept.gameObject.activeSelf));
             Tap(claim.btn_accept);
             Assert.True(Ui.Until(() => Mission(1002).IsOpened && !claim.gameObject.activeSelf));
+        }
+
+        [Fact]
+        public void AClaimTheServerRefusesClosesWithItsErrorAndGivesTheMapBack()
+        {
+            int layer = TelteLor.InputModule.layer;
+            UI_Expedition_Claim claim = SendAndClaim(1002, () => server.State.Accounts["4100000101:android"].ExpeditionMissions.Clear());
+            Assert.True(Ui.Until(() => !claim.gameObject.activeSelf && GarriNex.Popup.UI_Popup.instance.gameObject.activeSelf));
+            Tap(GarriNex.Popup.UI_Popup.instance.btn_ok);
+            Assert.True(Ui.Until(() => TelteLor.InputModule.layer == layer));
         }
 
         [Fact]

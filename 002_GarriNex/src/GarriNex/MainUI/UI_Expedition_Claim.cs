@@ -485,9 +485,9 @@ namespace GarriNex.MainUI
             // no known gold or item slot, a reply of gold 500 plus one item puts gold in
             // placeholder 0 and the item in placeholder 1.
             int psk = 0;
-            // real_reward_count restarts at 0 here. It becomes the slot_index of any reward that
-            // matches neither a known slot nor a placeholder.
-            real_reward_count = 0;
+            // real_reward_count restarts after the slots laid out in PrepareSetup here. It becomes
+            // the slot_index of any reward that matches neither a known slot nor a placeholder.
+            real_reward_count = ready_datas.Count;
             reward_gold_amount = result.GetLong("reward_gold_amount");
             if (reward_gold_amount != 0)
             {
@@ -755,7 +755,7 @@ namespace GarriNex.MainUI
             else
             {
                 InputModule.LayerDown();
-                OnBtnOK(null);
+                yield return OnBtnOK(null);
                 UI_Popup.Spawn_CommonSendReqError(result.GetString("result"));
                 yield break;
             }
@@ -807,6 +807,9 @@ namespace GarriNex.MainUI
             foreach (PrePostReward info in ready_datas.Values)
             {
                 if (info.slot_index >= rewards.Length)
+                    continue;
+
+                if (info.post_info == null)
                     continue;
 
                 UI_MoveToObj f = null;
