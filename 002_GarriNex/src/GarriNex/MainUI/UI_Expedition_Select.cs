@@ -330,7 +330,7 @@ namespace GarriNex.MainUI
                 return;
             }
 
-            if(this.selected_mission_item.UserMission.rwa != 2)			  //2:진행중
+            if(null == this.selected_mission_item.UserMission || this.selected_mission_item.UserMission.rwa != 2)			  //2:진행중
             {
                 this._next_update_time = 0;
                 txt_subtitle.gameObject.SetActive(false);
@@ -485,7 +485,7 @@ namespace GarriNex.MainUI
                 }
                 else
                 {
-                    cur_conditions.Clear();
+                    cur_conditions = new Dictionary<int, int>();
                     changed = true;
                 }
             }
