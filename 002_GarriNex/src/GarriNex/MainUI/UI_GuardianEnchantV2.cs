@@ -288,9 +288,9 @@ namespace GarriNex.MainUI
 				// level 5 at 0.25, gives 2 + 0.25 = 2.25 gauge lengths to fill.
 				float ratio_depth		= level_diff + _cur_ratio;
 				if (level_diff == 0) {
-					// Within one level only the gained part is animated, e.g. 0.4 to 0.7 gives
-					// 0.3.
-					ratio_depth = _cur_ratio - pre_ratio;
+					// Within one level the gauge fills to the new ratio, e.g. 0.4 to 0.7 gives
+					// 0.7.
+					ratio_depth = _cur_ratio;
 				}
 
 				float glowratio			= ratio_depth - pre_ratio;
