@@ -356,10 +356,10 @@ namespace GarriNex.MainUI
             {
                 // An empty page past the end steps current_page back to the last page that had
                 // rows and keeps its items on screen, so overscrolling forward never blanks the
-                // board. Only when this drops below 0, which is page 0 coming back empty, are the
-                // items cleared.
+                // board. Only when page 0 itself comes back empty is current_page reset to 0 and
+                // the items cleared.
                 current_page--;
-                if (current_page < 0)
+                if (page == 0 || current_page < 0)
                 {
                     current_page = 0;
                     RemoveAllItems();
