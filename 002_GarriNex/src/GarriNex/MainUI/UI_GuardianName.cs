@@ -75,6 +75,8 @@ namespace GarriNex.MainUI
 
         private bool can_hide = false;
 
+        private bool holds_back_lock = false;
+
         byte post_effect = 0;
 
 		private Guardian open_guardian;
@@ -125,6 +127,11 @@ namespace GarriNex.MainUI
 				// again.
 				dic_pre_skill.Clear();
 				dic_post_skill.Clear();
+				if (holds_back_lock)
+				{
+					holds_back_lock = false;
+					AlphaFader.SceneChangeBackButtonLock = false;
+				}
 				gameObject.SetActive(false);
 			}
 			else
@@ -293,6 +300,7 @@ namespace GarriNex.MainUI
 		{
             // Held locked for the whole sequence and released only when it finishes.
             AlphaFader.SceneChangeBackButtonLock = true;
+            holds_back_lock = true;
 			for(int i=0; i < guardian_grade.list_mesh.Count; i++)
 			{
 				
@@ -327,6 +335,9 @@ namespace GarriNex.MainUI
 				root_main.gameObject.SetActive(false);
 				root_result.gameObject.SetActive(true);
 				
+				// Paired with the pop in OnBtnNext. In this branch can_hide is set only by
+				// pressing next.
+				AlphaFader.PushLocalBackButtonDepth( btn_next );
 				btn_next.btn_enable = true;
 				
 				yield return new WaitForSeconds(0.5f);
@@ -346,9 +357,6 @@ namespace GarriNex.MainUI
 					break;
 				}
 				
-				// Paired with the pop in OnBtnNext. In this branch can_hide is set only by
-				// pressing next.
-				AlphaFader.PushLocalBackButtonDepth( btn_next );
 			}else{
 				// Without a skill result the popup becomes closable by itself after 2 s, with next
 				// disabled.
@@ -358,6 +366,7 @@ namespace GarriNex.MainUI
 			}
 
             AlphaFader.SceneChangeBackButtonLock = false;
+            holds_back_lock = false;
 		}
 
 
