@@ -467,7 +467,8 @@ namespace GarriNex.MainUI
 
                 // skill_poses is indexed by the number of shown slots minus one. For example, two
                 // shown slots use skill_poses[1].
-                this.root_skill_slot.localPosition = this.skill_poses[child_count - 1];
+                if(child_count > 0)
+                    this.root_skill_slot.localPosition = this.skill_poses[child_count - 1];
                 for(  ;child_count < this.skill_slots.Length ; child_count ++)
                 {
                     this.skill_slots[child_count].gameObject.SetActive(false);
