@@ -60,15 +60,16 @@ namespace GarriNex.MainUI
                 if ( discard_icon )
                     icon.DiscardTexture();
             }
+
+            guardian = null;
         }
 
         public void Setup(Guardian g)
         {
-            // The same ref id skips the whole setup, so a different Guardian with that id keeps
-            // the earlier stars and the earlier guardian reference.
+            // The same Guardian with the same ref id skips the whole setup.
             if ( guardian != null )
             {
-                if ( guardian.GetRefId() == g.GetRefId() )
+                if ( guardian == g && guardian.GetRefId() == g.GetRefId() )
                     return;
             }
 
