@@ -19,8 +19,8 @@ namespace GarriNex.MainUI
         private UI_GuildListBoard board;
 
         /// <summary>
-        /// -1 never matches a loader revision, so the first Update after Show triggers a load if
-        /// the initial load has not finished.
+        /// -1 never matches a loader revision, so Update triggers a load until one has started and
+        /// stored the loader revision.
         /// </summary>
         private int revision_invite_req = -1;
         private int joiin_requested_guild_uid = 0;
@@ -58,6 +58,7 @@ namespace GarriNex.MainUI
 
         IEnumerator ReloadGuild()
         {
+            user_guild_revision = _user_guild.revision;
             // A guild uid that differs from the user guild's means the cached pair is stale, so
             // both are reloaded before being read.
             if (_guild.guild_uid != _user_guild.guild_uid)
@@ -155,6 +156,7 @@ namespace GarriNex.MainUI
         {
             // Scrolling stays locked until the list is rebuilt; every exit path below unlocks it.
             board.ScrollLock(true);
+            revision_invite_req = GuildData_Loader.instance.revision_invite_req;
 
             yield return GuildData_Loader.instance.LoadSandBoxGuild(GuildData_Loader.JobType.load_userguild, false);
 
@@ -166,6 +168,8 @@ namespace GarriNex.MainUI
             if (_user_guild.guild_uid != _guild.guild_uid)
             {
                 yield return GuildData_Loader.instance.LoadSandBoxGuild(GuildData_Loader.JobType.load_userguild, true);
+
+                yield return GuildData_Loader.instance.LoadSandBoxGuild(GuildData_Loader.JobType.load_guild, true);
             }
             //// uid 체크 끝
 
