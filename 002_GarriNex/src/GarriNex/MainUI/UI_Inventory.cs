@@ -1008,7 +1008,7 @@ namespace GarriNex.MainUI
 						{
 							MainControl.instance.GetCharModel().Start_WeaponChange();
 						}
-						else
+						else if( MainControl.instance != null )
 						{
 							MainControl.instance.GetCharModel().Start_EquipChange();
 						}
@@ -1297,7 +1297,7 @@ namespace GarriNex.MainUI
 					// ForceUseItem with the lock still set, and that coroutine releases it.
 					SetUpdateLock( true );
 
-					A.atj pc = MainControl.instance.GetCharModel().char_data;
+					A.atj pc = this.GetPCData();
 
 					int item_type = item.jwh();
 
@@ -1458,10 +1458,10 @@ namespace GarriNex.MainUI
 						}
 						
 						yield return new WaitForSeconds( 1.4f );
-						
-						SetUpdateLock( false );
-						UI_MoneyInfo.instance.SetUpdateLock( false );
 					}
+
+					SetUpdateLock( false );
+					UI_MoneyInfo.instance.SetUpdateLock( false );
 
 					// 락을 해제해준다. item slot info 반영 이후에 unlock 해도 새로운 인벤토리
 					// 정보는 다음 프레임에 확인하므로 괜찮다.
