@@ -470,7 +470,7 @@ public class UI_Isabel_board : ScrollBoardControl
 			if (essence_desc.gameObject.activeSelf)
 			{
 				parent_obj.SendMessage("OnSelectSameEssence");
-				essence_desc.gameObject.SetActive(true);
+				essence_desc.gameObject.SetActive(false);
 			}
 			else if (desc.gameObject.activeSelf)
 			{
