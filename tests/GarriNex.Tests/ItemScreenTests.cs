@@ -412,6 +412,17 @@ namespace GarriNex.Tests
         }
 
         [Fact]
+        public void TheSwordsDescriptionListsTheEffectsOfEachOfItsStones()
+        {
+            // The bag's stone 108 in the sword 111's second socket, beside its stone 120 (enchant 1); the third stays empty.
+            Inventory.qvz(111L).sockets[1] = Inventory.qvz(108L);
+            UI_ForgeItemBox forge = OpenForge();
+            Select(forge, 111);
+            TelteLor.UI.TextLabel.TextBlock[] blocks = (TelteLor.UI.TextLabel.TextBlock[])typeof(TelteLor.UI.TextLabel).GetField("text_blocks", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(forge.desc_equip_new.txt_socket_ops);
+            Assert.Equal("공격력 +12\n치명타 +2\n공격력 +10\n치명타 +1\n", string.Concat(blocks.Select(b => b.text)));
+        }
+
+        [Fact]
         public void TheSocketsPopupsEnchantFromTheBagClosesTheBagForTheStonesEnchant()
         {
             Tap(UI_MenuShortCut.instance.btn_inven);

@@ -393,6 +393,8 @@ namespace GarriNex.MainUI
             {
                 // Stone indices are 1-based, so array position 0 holds stone 1.
                 short idx = 1;
+                List<TextLabel.TextBlock> socket_desc = new List<TextLabel.TextBlock>();
+                UpdateSocketDesc(null, txt_socket_ops);
                 foreach(var i in socket_slots)
                 {
                     AGameItem item = game_item.GetSocketedStone(idx);
@@ -404,9 +406,9 @@ namespace GarriNex.MainUI
                         // Filled slots become tappable only when this panel has a stone view to
                         // open.
                         i.col.enabled = (null != detail_base);
-                    }
 
-                    UpdateSocketDesc(i.game_item, txt_socket_ops);
+                        UpdateSocketDesc(item, txt_socket_ops, socket_desc);
+                    }
 
                     ++idx;
                 }
@@ -583,9 +585,10 @@ namespace GarriNex.MainUI
 
         /// <summary>
         /// A null item writes a single space rather than empty text. Each present effect from 1 to
-        /// 3 is followed by a newline block, so the text ends in a newline.
+        /// 3 is followed by a newline block, so the text ends in a newline. Given text_blocks, the
+        /// effects follow those already in it, so one label lists several stones.
         /// </summary>
-        private void UpdateSocketDesc(AGameItem game_item, TextLabel label)
+        private void UpdateSocketDesc(AGameItem game_item, TextLabel label, List<TextLabel.TextBlock> text_blocks = null)
         {
             if (null == game_item)
             {
@@ -598,7 +601,8 @@ namespace GarriNex.MainUI
             if (null == label)
                 return;
 
-            List<TextLabel.TextBlock> text_blocks = new List<TextLabel.TextBlock>();
+            if (null == text_blocks)
+                text_blocks = new List<TextLabel.TextBlock>();
 
             for (int i = 1; i <= 3; ++i)
             {
