@@ -49,6 +49,7 @@ namespace GarriNex.MainUI
             }
             else
             {
+                this.item_type.gameObject.SetActive(true);
                 this.item_type.SetText(game_item.GetTypeName());
             }
 
