@@ -60,14 +60,15 @@ namespace GarriNex.MainUI
                 // the row position in root_mat_poses, which is position 0 when there is no recipe.
                 int idx = 1;
                 int idx2 = 0;
+                // All slots are hidden first so only this recipe's materials show.
+                buildable = false;
+                foreach(var i in mat_slots)
+                {
+                    i.gameObject.SetActive(false);
+                }
                 if (recipe_ref != null)
                 {
-                    // All slots are hidden first so only this recipe's materials show. buildable
-                    // starts true and drops on any shortfall.
-                    foreach(var i in mat_slots)
-                    {
-                        i.gameObject.SetActive(false);
-                    }
+                    // buildable starts true and drops on any shortfall.
                     
                     //제작 재료 세팅
                     buildable = true;
