@@ -176,6 +176,10 @@ namespace GarriNex.MainUI
 				loaded_revision = rev;
 				LoadingModel = false;
 			}
+			else
+			{
+				LoadingModel = false;
+			}
 		}
 
 		IEnumerator LoadGuardianModel(Guardian guardian, int rev)
@@ -216,6 +220,10 @@ namespace GarriNex.MainUI
 				SetModelRenderQueueOffset(queue_script);
 
 				loaded_revision = rev;
+				LoadingModel = false;
+			}
+			else
+			{
 				LoadingModel = false;
 			}
 		}
@@ -337,6 +345,9 @@ namespace GarriNex.MainUI
 		public void Hide()
 		{
 			Clear();
+			// The model is gone, so the current target loads again when the viewer is shown.
+			if(load_pc != null || load_guardian != null)
+				++setted_revision;
 			gameObject.SetActive(false);
 		}
 
