@@ -235,8 +235,8 @@ namespace GarriNex.MainUI
 				}
 				else
 				{
-					// Stops the per-second refresh after this update.
-					next_update_time = 0;
+					// Keeps the per-second refresh running for the countdown.
+					next_update_time = Time.time + 1;
 					System.TimeSpan reward_remain = next_rewardable_time - System.DateTime.UtcNow;
 					if (reward_remain.TotalSeconds >= 0)
 						txt_remain_time_to_next_reward.SetText(reward_remain.Format());
