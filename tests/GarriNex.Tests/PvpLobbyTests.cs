@@ -130,6 +130,15 @@ namespace GarriNex.Tests
         }
 
         [Fact]
+        public void WithTheServerUnreachedTheLobbysLoadingGoesAndTheErrorIsTold()
+        {
+            server.Dispose();
+            UI_PvP.instance.Show();
+            Assert.True(Ui.Until(() => !UI_PvP.instance.loading.gameObject.activeSelf, 5000));
+            Assert.True(Popup.UI_Popup.instance.gameObject.activeSelf);
+        }
+
+        [Fact]
         public void ARankersDeckAndTheUsersRewardsShowTheServersRecords()
         {
             UI_PvP pvp = UI_PvP.instance;

@@ -123,7 +123,8 @@ namespace GarriNex.MainUI
 		public IEnumerator SetMyPvpInfo()
 		{
 			// Input stays blocked while the server request is pending. On a failed result the
-			// loading overlay stays up and the expiry timer is not re-armed.
+			// loading overlay is hidden, the error is shown and the expiry timer is re-armed when
+			// an earlier answer gave the reset time.
 			TelteLor.InputModule.LayerUp();
 
 			TelteLor.MiniJSON.JsonDic jd = new TelteLor.MiniJSON.JsonDic();
@@ -133,7 +134,10 @@ namespace GarriNex.MainUI
 
 			if( jd.GetString( "result" ) != "ok" )
 			{
-				
+				loading.gameObject.SetActive( false );
+				GarriNex.Popup.UI_Popup.Spawn_CommonSendReqError( jd.GetString( "result" ) );
+				if( DS.GameServer.GetInstance().GetMyInfo().GetArena().next_rest_time != null )
+					next_update_time = Time.time + 1f;
 			}
 			else
 			{
