@@ -202,9 +202,13 @@ namespace GarriNex.MainUI
                         }
                         // Set only when some data exists for the rank, so a page that ends on
                         // empty ranks still hands over the last rank that had data.
-                        cur_last_item_num = p;
                         if (temp_rank_data.Count > 0)
+                        {
+                            cur_last_item_num = p;
                             j = j + temp_rank_data.Count;
+                        }
+                        else
+                            j = j + 1;
                     }
                     else {
                         j = j + 1;
