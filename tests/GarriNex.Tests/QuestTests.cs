@@ -184,6 +184,33 @@ namespace GarriNex.Tests
         }
 
         [Fact]
+        public void AMainQuestsRewardToChooseKeepsItsButtonUntilOneIsChosen()
+        {
+            Assert.True(Ui.Until(() => GarriNex.MainUI.MainControl.instance != null));
+            Assert.Equal("ok", Net.Result(r => ahb.kxx().kyf(1, r)));
+            Net.Battle(12001);
+            Net.Result(ahb.kxx().load_user_quest_main_req);
+            // Quest 1's cash is made a reward to choose: the button refused without a choice stays.
+            GarriNex.SandBox.RefQuestReward.RefQuestReward_Record cash = GarriNex.SandBox.RefQuestReward.GetRewards(1)[1];
+            cash.is_select = 1;
+            try
+            {
+                GarriNex.MainUI.UI_Quest quest = GarriNex.MainUI.UI_Quest.instance;
+                Tap(GarriNex.MainUI.BgManager.instance.col_quest);
+                Tap(GarriNex.MainUI.UI_QuestList.instance.icons[0]);
+                Tap(quest.control.btn);
+                Assert.Equal(Label("POPUP_MUST_SELECT_REWARD_ITEM"), GarriNex.Popup.UI_Popup.instance.txt_message.text);
+                Tap(GarriNex.Popup.UI_Popup.instance.btn_ok);
+                Assert.True(quest.gameObject.activeSelf && quest.control.btn.gameObject.activeSelf);
+                int gold = ahb.kxx().sws().kbv();
+                Tap(quest.reward_slots[1].btn);
+                Tap(quest.control.btn);
+                Assert.True(Ui.Until(() => ahb.kxx().sws().kbv() == gold + 100));
+            }
+            finally { cash.is_select = 0; }
+        }
+
+        [Fact]
         public void AClaimedDailyQuestsRowShowsItsCheckAndNoClaimAtOnceAndAfterTheTabsAndTheAllClearIsPaidWithTheLastDone()
         {
             Assert.True(Ui.Until(() => GarriNex.MainUI.MainControl.instance != null));

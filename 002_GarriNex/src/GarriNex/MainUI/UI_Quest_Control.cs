@@ -647,6 +647,7 @@ namespace GarriNex.MainUI
 						if(selected_item_slot == null)
 						{
 							GarriNex.Popup.UI_Popup.Spawn_MustSelectRewardItem();
+							btn.gameObject.SetActive(true);
 							yield break;
 						}
 						else
