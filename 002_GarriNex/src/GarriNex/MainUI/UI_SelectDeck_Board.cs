@@ -587,6 +587,8 @@ namespace GarriNex.MainUI
 						smooth_scroll = smooth_scroll_target != scroll_root.localPosition.x;
 			
 						scroll_right = false;
+						deep_press_time = 0;
+						first_touch = null;
 						owner.SendMessage( "SelectDeepTouched", dk );
 					}
 				}
