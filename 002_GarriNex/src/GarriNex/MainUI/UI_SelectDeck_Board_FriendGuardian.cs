@@ -126,8 +126,8 @@ namespace GarriNex.MainUI
 			if( cur_items == null )
 				return;
 
-			// With a guardian in the slot, the matching nid is marked registered and every other
-			// item is set to non. With an empty slot, only registered items are cleared and others
+			// With a guardian in the slot, the matching nid is marked registered and other registered
+			// items are set to non. With an empty slot, only registered items are cleared and others
 			// keep their state.
 			if( registered_decks.guardian != null )
 			{
@@ -137,7 +137,7 @@ namespace GarriNex.MainUI
 				{
 					if( registered == item.guardian.guardian_nid )
 						item.reg_state = UI_SelectDeck_Item.RegState.registered;
-					else
+					else if( item.reg_state == UI_SelectDeck_Item.RegState.registered )
 						item.reg_state = UI_SelectDeck_Item.RegState.non;
 				}
 			}
