@@ -623,8 +623,8 @@ namespace GarriNex.MainUI
 		public void RefreshRemainItem()
 		{
 			if (pay_item_slot.gameObject.activeSelf) {
-				atj pc = MainControl.instance.GetCharModel().char_data;
-				// The count falls to 0 when the main control has no character data.
+				atj pc = GetPCData();
+				// The count falls to 0 when no character data is found.
 				int count = pc == null ? 0 : pc.tgo().tfh (pay_item_slot.game_item.item_ref_id);
 				pay_item_slot.stock_count.SetText (count.ToString());
 				pay_item_slot.stock_count.gameObject.SetActive (true);
@@ -1167,7 +1167,9 @@ namespace GarriNex.MainUI
 						Collider hit_col = InputModule.HitCollider (td.pos);
 						if (pay_item_slot.col == hit_col) {
 							afq shop_event = cur_goblin_shop.qvp().FindShopEvent();
-							pay_item_tooltip.Setup (pay_item_slot.game_item,shop_event);
+							if (shop_event != null) {
+								pay_item_tooltip.Setup (pay_item_slot.game_item,shop_event);
+							}
 						}
 					}
 
