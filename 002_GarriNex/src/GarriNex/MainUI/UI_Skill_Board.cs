@@ -211,7 +211,7 @@ namespace GarriNex.MainUI {
 		/// character switch or by ResetRevision, forces a rebuild.
 		/// </summary>
 		public virtual void Check_n_Refresh() {
-			if( MainControl.instance.GetCharModel() == null)
+			if( MainControl.instance.GetCharModel() == null || MainControl.instance.GetCharModel().char_data == null )
 				return;
 
 			//데이터가 바뀌었으면
