@@ -89,9 +89,12 @@ namespace GarriNex.MainUI
             EventInfo[] map_list = Event_EventData.instance.GetActivMapMenus(Event_EventData.EventContents.MULTIPLE_MAP);
             // The template is chosen by event count, so SetupMultipleMenu has one sub-entry per
             // event.
-            item = MakeItem(map_list.Length);
-            item.SetupMultipleMenu(map_list);
-            set_list.Add(item);
+            if (map_list.Length > 0 && map_list.Length <= this.item_num_soruces.Length)
+            {
+                item = MakeItem(map_list.Length);
+                item.SetupMultipleMenu(map_list);
+                set_list.Add(item);
+            }
 
             // items must be assigned before PostBuildItemList, which works on the built list.
             items = set_list.ToArray();
