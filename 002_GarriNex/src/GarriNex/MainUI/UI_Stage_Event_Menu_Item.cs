@@ -225,6 +225,7 @@ namespace GarriNex.MainUI
 			EventScheduleInfo.Schedule lsch_info = null;
 			menu_items[0].event_dungeon_type = EventStageType.DAYOFWEEK_DUNGEON;
             menu_items[0].lnked_event_infos = ev_info_list.ToArray();
+            menu_items[0].event_info = null;
             // The shown event becomes the head of the first group whose head passes IsSrc or
             // IsActivated.
             foreach (EventInfoLnk e_inf in menu_items[0].lnked_event_infos)
