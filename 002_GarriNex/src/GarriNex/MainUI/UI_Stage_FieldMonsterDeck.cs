@@ -337,7 +337,9 @@ namespace GarriNex.MainUI
 			{
 				// Only the first item is searched. It is a boss item whenever a fixed or challenge
 				// boss is present.
-				return ((UI_Stage_FieldMonsterDeck_Item_Boss)_items[0]).FindSkillSlot(col);
+				var boss_item = _items[0] as UI_Stage_FieldMonsterDeck_Item_Boss;
+				if(boss_item != null)
+					return boss_item.FindSkillSlot(col);
 			}
 			return null;
 		}
