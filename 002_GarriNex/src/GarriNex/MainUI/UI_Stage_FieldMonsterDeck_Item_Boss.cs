@@ -21,7 +21,7 @@ namespace GarriNex.MainUI
 		{
 			base.Setup (ref_mob_data, level);
 
-			// The event_skill slot ends up hidden in both branches.
+			// The event_skill slot is shown only when the boss has an event skill.
 			if (ref_mob_data.Event_skill > 0)
 			{
 				var sk = new skill_value(null);
@@ -29,7 +29,8 @@ namespace GarriNex.MainUI
 				
 				if(event_skill != null)
 				{
-					event_skill.gameObject.SetActive(false);
+					event_skill.gameObject.SetActive(true);
+					event_skill.Setup(sk);
 				}
 			}
 			else if (event_skill != null)
