@@ -56,6 +56,8 @@ namespace GarriNex.MainUI
 		int sub_mission_quest_revision = -1;
 		float next_time;
 		float next_time_train;
+		bool train_reload_started = false;
+		bool mission_reload_started = false;
 
 		/// <summary>
 		/// Runs once to register the popup. It starts hidden, and the callbacks are bound by method
@@ -325,6 +327,8 @@ namespace GarriNex.MainUI
 
 			// Hidden by default. Only the v2 branch of RefreshResetTime shows it again.
 			txt_train_quest_reset_time.gameObject.SetActive(false);
+			train_reload_started = false;
+			mission_reload_started = false;
 			Setup();
 			RefreshResetTime();
 		}
@@ -395,6 +399,7 @@ namespace GarriNex.MainUI
 			}
 			
 			if (reply.GetString ("result") == "ok") {
+				mission_reload_started = false;
 				Setup ();
 			}
 			else {
@@ -408,6 +413,7 @@ namespace GarriNex.MainUI
 			yield return GameData.Instance.LoadSubTrainQuest(reply);
 			
 			if (reply.GetString ("result") == "ok") {
+				train_reload_started = false;
 				Setup ();
 			}
 			else {
@@ -441,12 +447,13 @@ namespace GarriNex.MainUI
 					txt_train_quest_reset_time.SetText(MultiLangTable.GetString("SUB_QUEST_MISSION_RESET_TIME", Misc.GetTimespanString(span)));
 					next_time_train = Time.time + 1;
 				}
-				else
+				else if (!train_reload_started)
 				{
 					txt_train_quest_reset_time.gameObject.SetActive(false);
-					// Set to zero before the reload starts, so Update does not call this again and
-					// start more loads while the request is pending.
+					// Set to zero before the reload starts; the flag keeps later calls from starting
+					// more loads while the request is pending or after it fails.
 					next_time_train = 0;
+					train_reload_started = true;
 					StartCoroutine(_LoadSubTrainQuestData());
 				}
 
@@ -456,10 +463,11 @@ namespace GarriNex.MainUI
 					txt_reset_time.SetText(MultiLangTable.GetString("SUB_QUEST_MISSION_RESET_TIME", Misc.GetTimespanString(span2)));
 					next_time = Time.time + 1;
 				}
-				else
+				else if (!mission_reload_started)
 				{
 					txt_reset_time.gameObject.SetActive(false);
 					next_time = 0;
+					mission_reload_started = true;
 					StartCoroutine(_LoadSubQuestData());
 				}
 			}
