@@ -279,6 +279,8 @@ namespace GarriNex.Popup {
 
 				yield break;
 			}
+			btn_ok.gameObject.SetActive( true );
+			btn_cancel.gameObject.SetActive( true );
 			UI_Popup.Spawn_CommonSendReqError( dic_result.GetString( "result" ) );
 			StartCoroutine( User_Manager.instance.enter_char_naming_finish( MainControl.instance.ks, LogFormat.Build().UI( "CreateChar:" + char_type.ToString() + ":LoadCharacterData:" + dic_result.GetString( "result" ) ) ) );
 		}
