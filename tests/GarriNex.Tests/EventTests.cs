@@ -133,5 +133,21 @@ namespace GarriNex.Tests
             Assert.True(UI_Achievement.instance.gameObject.activeSelf);
             Assert.Equal("0/10", UI_Achievement.instance.txt_progress.text);
         }
+
+        [Fact]
+        public void TheGarriNexRewardsAskedForWhileFadingOutShowOnceTheFadeEnds()
+        {
+            Net.Boot(server, 4100000101L);
+            Assert.True(Ui.Until(() => MainControl.instance != null));
+            Popup.UI_Popup_GarriNexReward popup = Popup.UI_Popup_GarriNexReward.instance;
+            popup.Show(false);
+            Engine.Step(20);
+            // Closed, and asked for again before the fade-out ends: it opens again, not a wait on a hidden popup.
+            popup.Hide();
+            A.ahb.kxx().StartCoroutine(popup.Show_n_Waiting(false));
+            Assert.True(Ui.Until(() => popup.IsFadingIn(), 5000));
+            Tap(popup.btn_ok);
+            Assert.False(popup.gameObject.activeSelf);
+        }
     }
 }

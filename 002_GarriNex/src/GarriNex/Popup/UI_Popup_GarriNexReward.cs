@@ -311,6 +311,13 @@ namespace GarriNex.Popup
         {
             is_waiting = true;
 
+            // A popup still fading out is shown again only after OnFadeEnd has hidden it.
+            if (this.gameObject.activeSelf && IsFadingOut())
+            {
+                while (this.gameObject.activeSelf)
+                    yield return null;
+            }
+
             Show(show_achievement_btn);
 
             while (is_waiting)
