@@ -140,6 +140,9 @@ namespace GarriNex.Popup
         /// </summary>
         public IEnumerator Show_n_Waiting()
         {
+            while (this.gameObject.activeSelf && IsFadingOut())
+                yield return null;
+
             is_waiting = true;
 
             Show();
