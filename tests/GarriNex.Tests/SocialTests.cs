@@ -73,6 +73,8 @@ namespace GarriNex.Tests
             Assert.True(Ui.Until(() => !popup.gameObject.activeSelf));
             JsonNodeGrade(2, 2 | 8);
             Assert.Equal(10, GuildData_Loader.instance.GetGradePermission(2));
+            // The request's loading mark went with it.
+            Assert.False(popup.tr_loading.gameObject.activeSelf);
         }
 
         [Fact]

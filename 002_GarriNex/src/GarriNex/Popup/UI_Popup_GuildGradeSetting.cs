@@ -224,6 +224,8 @@ namespace GarriNex.Popup
 
       TelteLor.InputModule.LayerDown();
 
+      tr_loading.gameObject.SetActive(false);
+
       if (jd.GetString("result") == "ok")
       {
         // On success the local grade info is rebuilt and the permission job is marked for polling
