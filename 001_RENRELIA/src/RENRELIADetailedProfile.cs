@@ -138,9 +138,9 @@ public class RENRELIADetailedProfile : IDisposable {
         string dateText = Util.GetSystemString(renreliaGetPunishmentEndDate (detailedProfileNum, (int)type));
         DateTime date;
         // The text must be exactly 14 digits with no separators: four-digit year, month, day,
-        // 24-hour hour, minute and second. A null provider means the current culture. Any other
-        // length or layout throws, and the result has an unspecified DateTimeKind.
-        date = DateTime.ParseExact (dateText, "yyyyMMddHHmmss", null);
+        // 24-hour hour, minute and second, in the Gregorian calendar (invariant culture). Any
+        // other length or layout throws, and the result has an unspecified DateTimeKind.
+        date = DateTime.ParseExact (dateText, "yyyyMMddHHmmss", System.Globalization.CultureInfo.InvariantCulture);
         return date;
     }
 

@@ -144,8 +144,8 @@ public class RENRELIARanking : IDisposable
 			return rdate;
 
 		// The format must match exactly, for example "20240131235959". Any other shape throws
-		// FormatException. A null provider means the current culture is used.
-		rdate = DateTime.ParseExact (date, "yyyyMMddHHmmss", null);
+		// FormatException. The invariant culture keeps the Gregorian calendar.
+		rdate = DateTime.ParseExact (date, "yyyyMMddHHmmss", System.Globalization.CultureInfo.InvariantCulture);
 		return rdate;
 	}
 

@@ -81,7 +81,7 @@ namespace RenreliaPlugin
             DateTime until;
             if (S.LoggedIn == null) r = new Msg().Int(0).Int(0).Result(1, "Not logged in");
             else if (targetMailBox != OUTGOING && targetMailBox != INCOMING || pageNo < 1 || pageSize < 1
-                || !DateTime.TryParseExact(baseDate, "yyyyMMddHHmmss", null, System.Globalization.DateTimeStyles.None, out until))
+                || !DateTime.TryParseExact(baseDate, "yyyyMMddHHmmss", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out until))
                 r = new Msg().Int(0).Int(0).Result(4099, "Invalid mailbox, page or base date");
             else
             {

@@ -131,6 +131,19 @@ namespace GarriNex.Tests
         }
 
         [Fact]
+        public void PlatformDatesReadTheSameOnADeviceWithAnotherCalendar()
+        {
+            LoginAs(Areum);
+            RENRELIAGameMail mail = ((List<RENRELIAGameMail>)Call(c => RENRELIAGameMail.LoadGameMails(Gift, Box.RENRELIA_GAMEMAIL_BOX_INCOMING, new DateTime(2024, 3, 8), 2, 1, false, c)).Value).Single();
+            RENRELIAMessage message = Load<RENRELIAMessage>(c => RENRELIAMessage.LoadMessagesFromMessageNo(3, 10, c))[0];
+            RENRELIAProfile bora = Profiles(Bora).Single();
+            System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("th-TH");  // Buddhist years
+            try { Assert.Equal((new DateTime(2024, 3, 1, 9, 0, 0), new DateTime(2024, 3, 5, 12, 11, 0), new DateTime(2024, 2, 28, 22, 15, 10)), (mail.GetSentDate(), message.GetSendedDate(), bora.GetLastLoginDate())); }
+            finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+        }
+
+        [Fact]
         public void ATextMessageToTheSignedInMemberReachesTheListenersAndALoadedOnesDateIsParsed()
         {
             long me = LoginAs(Areum);
