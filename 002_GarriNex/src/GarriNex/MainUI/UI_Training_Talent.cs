@@ -233,7 +233,7 @@ namespace GarriNex.MainUI
 
 		public virtual void Check_n_Refresh()
 		{
-			if (MainControl.instance.GetCharModel() == null)
+			if (MainControl.instance.GetCharModel() == null || MainControl.instance.GetCharModel().char_data == null)
 				return;
 				
 			// A different character: cache its passives and force both revision checks to fire.
