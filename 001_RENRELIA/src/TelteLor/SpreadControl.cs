@@ -222,11 +222,11 @@ namespace TelteLor
 				{
 					float curposy = scroll_root_V.localPosition.y;
 					float target = smooth_scroll_target_y;
-					float length = Mathf.Abs(target - curposy);
-					// Uses scroll_start_bounce as a floor on the step distance, so the move keeps
-					// going near the target instead of slowing to nothing.
-					if (length < scroll_start_bounce) length = scroll_start_bounce;
-					curposy = Mathf.MoveTowards(curposy, target, length * 10f * Time.deltaTime);
+					float length = Mathf.Abs(target - curposy) * 10f * Time.deltaTime;
+					// A floor of 0.01 per frame on the step keeps the move going near the target
+					// instead of slowing to nothing.
+					if (length < 0.01f) length = 0.01f;
+					curposy = Mathf.MoveTowards(curposy, target, length);
 
 					scroll_root_V.localPosition = new Vector3(scroll_root_V.localPosition.x, curposy, scroll_root_V.localPosition.z);
 					// MoveTowards lands exactly on the target, so this equality test does end the

@@ -496,7 +496,7 @@ namespace GarriNex.MainUI
 					
 					Vector3 pos_diff = cur_scroll_pos - old_scroll_pos;
 					
-					float new_x = Mathf.Clamp( scroll_root.localPosition.x - pos_diff.x, scroll_start_bounce, scroll_end_bounce );
+					float new_x = Mathf.Clamp( scroll_root.localPosition.x + pos_diff.x, scroll_start_bounce, scroll_end_bounce );
 					
 					scroll_root.localPosition = new Vector3( new_x, scroll_root.localPosition.y, scroll_root.localPosition.z );
 					

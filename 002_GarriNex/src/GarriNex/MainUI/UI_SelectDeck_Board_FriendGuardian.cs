@@ -271,7 +271,7 @@ namespace GarriNex.MainUI
 					
 					Vector3 pos_diff = cur_scroll_pos - old_scroll_pos;
 					
-					float new_x = Mathf.Clamp( scroll_root.localPosition.x - pos_diff.x, scroll_start_bounce, scroll_end_bounce );
+					float new_x = Mathf.Clamp( scroll_root.localPosition.x + pos_diff.x, scroll_start_bounce, scroll_end_bounce );
 					
 					scroll_root.localPosition = new Vector3( new_x, scroll_root.localPosition.y, scroll_root.localPosition.z );
 					
@@ -294,12 +294,12 @@ namespace GarriNex.MainUI
 			
 			if( smooth_scroll )
 			{
-				float diff = Mathf.Abs( smooth_scroll_target - scroll_root.localPosition.x );
+				float diff = Mathf.Abs( smooth_scroll_target - scroll_root.localPosition.x ) * 10f * Time.deltaTime;
 				
-				if( diff < scroll_start_bounce )
-					diff = scroll_start_bounce;
+				if( diff < 0.03f )
+					diff = 0.03f;
 				
-				float new_x = Mathf.MoveTowards( scroll_root.localPosition.x, smooth_scroll_target, diff * 10f * Time.deltaTime );
+				float new_x = Mathf.MoveTowards( scroll_root.localPosition.x, smooth_scroll_target, diff );
 					
 				scroll_root.localPosition = new Vector3( new_x, scroll_root.localPosition.y, scroll_root.localPosition.z );
 				
