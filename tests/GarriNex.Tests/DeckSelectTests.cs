@@ -54,6 +54,30 @@ namespace GarriNex.Tests
         }
 
         [Fact]
+        public void AGuardianHeldLongTellsItsTypeAndClassAndIsNotPicked()
+        {
+            // Guardian 2 could take guardian 1's slot; held for 1.5 s it is only told, until let go.
+            UI_Stage_Deck_Select pick = UI_Stage_Deck_Select.instance;
+            pick.Show(RefMap.GetInstance().GetMap(1001102), A.OfflineGameMode.Normal);
+            Assert.True(Ui.Until(() => pick.friend_board.items != null && pick.friend_board.items.Length > 0));
+            Engine.Step(60);
+            UI_SelectDeck_Item two = pick.guardian_board.items.Cast<UI_SelectDeck_Item>().First(i => i.GetGuardian().guardian_uid == 2);
+            foreach (UI_SelectDeck_Item held in new[] { two, (UI_SelectDeck_Item)pick.friend_board.items[0] })
+            {
+                Touch touch = new Touch { position = Camera.main.WorldToScreenPoint(held.col.transform.position), phase = TouchPhase.Began };
+                Input.InjectTouches(touch);
+                touch.phase = TouchPhase.Stationary;
+                for (int i = 0; i < 90; i++) Input.InjectTouches(touch);
+                Engine.Step(91);
+                Assert.True(pick.guardian_help.gameObject.activeSelf);
+                touch.phase = TouchPhase.Ended;
+                Input.InjectTouches(touch);
+                Engine.Step(2);
+                Assert.Equal((false, 1L), (pick.guardian_help.gameObject.activeSelf, pick.deck_slots[0].GetGuardian().guardian_uid));
+            }
+        }
+
+        [Fact]
         public void TheTeamPickShowsTheMapsBattleGroupsWithTheBossFirstAndItsRageSkillTold()
         {
             // Map 1001101: group 10011 (2001, 2002) at level 1, 10012 (2002) at 2; its boss 500001 is no monster of the table.

@@ -183,6 +183,8 @@ namespace GarriNex.MainUI
 				{
 					if( owner != null )
 					{
+						deep_press_time = 0;
+						first_touch = null;
 						owner.SelectDeepTouched( dk );
 					}
 				}
