@@ -60,7 +60,7 @@ namespace GarriNex.Tests
             return result;
         }
 
-        /// <summary>One of ahb's private friend routines (ahb.2.cs), with the result last.</summary>
+        /// <summary>One of ahb's private friend routines (ahb.IngameFriends.cs), with the result last.</summary>
         JsonDic Friend(string routine, params object[] args)
         {
             MethodInfo m = typeof(ahb).GetMethod(routine, BindingFlags.Instance | BindingFlags.NonPublic);
