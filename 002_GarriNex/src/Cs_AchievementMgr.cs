@@ -1,6 +1,6 @@
 	/// <summary>
 	/// The user's achievements under the name the GarriNex rewards use, on the one session model
-	/// (A.agv: the achievements' records from the server).
+	/// (A.GameSession: the achievements' records from the server).
 	/// </summary>
 	public class Cs_AchievementMgr {
 		private static Cs_AchievementMgr _instance;
@@ -15,7 +15,7 @@
 		/// record, none.
 		/// </summary>
 		public bool GetAchievement( int achievement_ref_id, int sequence ) {
-			A.GClass79 record = A.ahb.kxx().sws().method_71().method_8( achievement_ref_id );
+			A.GClass79 record = A.GameServerClient.kxx().sws().method_71().method_8( achievement_ref_id );
 			return record != null && record.sec_int_1 > sequence;
 		}
 	}

@@ -1,9 +1,9 @@
 	/// <summary>
-	/// The screens' older name of the game server client: its parts are the one client A.ahb.
+	/// The screens' older name of the game server client: its parts are the one client A.GameServerClient.
 	/// </summary>
 	public static class DSAPI {
 		// 퀘스트 (일일 퀘스트 보상)
-		public static A.ahb user_quest() {
-			return A.ahb.kxx();
+		public static A.GameServerClient user_quest() {
+			return A.GameServerClient.kxx();
 		}
 	}

@@ -3,7 +3,7 @@ using TelteLor.MiniJSON;
 
 	/// <summary>
 	/// The user's data and its requests under the name the screens use, on the one game server
-	/// client A.ahb and its session model (A.agv).
+	/// client A.GameServerClient and its session model (A.GameSession).
 	/// </summary>
 	public class GameData {
 		private static GameData _instance;
@@ -20,22 +20,22 @@ using TelteLor.MiniJSON;
 		}
 
 		// 유저 데이터 (세션)
-		public A.agv UserControlData {
-			get { return A.ahb.kxx().sws(); }
+		public A.GameSession UserControlData {
+			get { return A.GameServerClient.kxx().sws(); }
 		}
 
-		public A.agv get_user() {
-			return A.ahb.kxx().sws();
+		public A.GameSession get_user() {
+			return A.GameServerClient.kxx().sws();
 		}
 
 		// Cs_GameData (우편 보상)
-		public A.agv GetUserData() {
-			return A.ahb.kxx().sws();
+		public A.GameSession GetUserData() {
+			return A.GameServerClient.kxx().sws();
 		}
 
 		// 오버파워 가디언 (투표로 뽑힌 진화 그룹)
 		public GarriNex.SandBox.OverPowerGuardianContext GetOPChecker() {
-			return A.ahb.kxx().SandBox_.OverPowerGuardian_Context_;
+			return A.GameServerClient.kxx().SandBox_.OverPowerGuardian_Context_;
 		}
 
 		// 덱 슬롯의 이름 (WorldEntrance.GetLocalKeyManager().ws_access)
@@ -52,8 +52,8 @@ using TelteLor.MiniJSON;
 			get { return this; }
 		}
 
-		public A.agv user_data {
-			get { return A.ahb.kxx().sws(); }
+		public A.GameSession user_data {
+			get { return A.GameServerClient.kxx().sws(); }
 		}
 
 		public GameData network_request {
@@ -67,11 +67,11 @@ using TelteLor.MiniJSON;
 
 		// 서브 퀘스트 (미션과 일일 퀘스트)
 		public IEnumerator LoadSubQuest( JsonDic reply ) {
-			return A.ahb.kxx().kzn( reply );
+			return A.GameServerClient.kxx().kzn( reply );
 		}
 
 		public IEnumerator LoadSubTrainQuest( JsonDic reply ) {
-			return A.ahb.kxx().kzn( reply );
+			return A.GameServerClient.kxx().kzn( reply );
 		}
 
 		/// <summary>
@@ -79,15 +79,15 @@ using TelteLor.MiniJSON;
 		/// reset. The progress is asked for no mission type, so it sends no missions again.
 		/// </summary>
 		public IEnumerator LoadDailyQuest( JsonDic reply ) {
-			yield return A.ahb.kxx().kzn( reply );
+			yield return A.GameServerClient.kxx().kzn( reply );
 			if( reply.GetString( "result" ) != "ok" )
 				yield break;
 			reply.Clear();
-			yield return A.ahb.kxx().kyn( 0, reply );
+			yield return A.GameServerClient.kxx().kyn( 0, reply );
 		}
 
 		// 서브 퀘스트 완료 보상
 		public IEnumerator ReceiveRewardSubQuest( JsonDic reply ) {
-			return A.ahb.kxx().tcp( reply );
+			return A.GameServerClient.kxx().tcp( reply );
 		}
 	}

@@ -1,4 +1,4 @@
-// Stand-in for the game's server (the one A.ahb talks to): plain HTTP on 127.0.0.1. The client posts
+// Stand-in for the game's server (the one A.GameServerClient talks to): plain HTTP on 127.0.0.1. The client posts
 // a request's JSON to /<request name>; the answer is JSON with "result" ("ok", "created", "no data"
 // or the reason it failed) and the keys the client reads. The login gives a session key that later
 // requests carry in the "Session" header. All state is in memory, seeded from Seed.json beside this

@@ -288,7 +288,7 @@ namespace GarriNex.Tests
             Assert.Null(mo.guardians[1]);
             Assert.Equal(new[] { 200002 }, mo.skills.Select(k => k.ref_id));
 
-            A.atj pc = mo.pc_data;
+            A.PlayerCharacter pc = mo.pc_data;
             mo.Parse(Slot(""));
             Assert.Same(pc, mo.pc_data);
             Assert.Equal(2, mo.revision);
@@ -306,7 +306,7 @@ namespace GarriNex.Tests
             used.Update((List<object>)Json.Deserialize("[{\"guardian_uid\": 41}, {\"guardian_uid\": 42}, {\"guardian_uid\": 41}]"));
             used.Update((List<object>)Json.Deserialize("[{\"guardian_uid\": 43}]"));
             Assert.Equal(3, used.set_used_guardian_uid.Count);
-            A.agw g = new A.agw();
+            A.Guardian g = new A.Guardian();
             g.Parse((JsonDic)Json.Deserialize("{\"guardian_uid\": 42, \"ref_id\": 800002, \"level\": 5, \"enchant\": 1}"));
             Assert.True(used.IsUsedGuardian(g));
 

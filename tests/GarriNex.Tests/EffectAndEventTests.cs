@@ -31,7 +31,7 @@ namespace GarriNex.Tests
             GA_GarriNexEvent.WriteEvent_Economy_GetGold_InContents(ContentsType.SoldRune, "FireRune", 100);
             GA_GarriNexEvent.WriteEvent_Shop_BuyCashItem(3, "Starter", 100);
             GA_GarriNexEvent.WriteEvent_CompleteContent(2, "FirstWin");
-            GA_GarriNexEvent.WriteEvent_atBattleALL(new[] { new A.agw { ref_id = 800001 } });
+            GA_GarriNexEvent.WriteEvent_atBattleALL(new[] { new A.Guardian { ref_id = 800001 } });
             GA_GarriNexEvent.WriteEvent_Hero(3);
             GA_GarriNexEvent.WriteEvent_RuneEnchant("FireRune", "IceRune");
             GA_GarriNexEvent.WriteEvent_EquipGem("Sword", "Ruby");

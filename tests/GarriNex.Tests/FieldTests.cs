@@ -32,7 +32,7 @@ namespace GarriNex.Tests
             Ui.Add<Pool>("pool");
             Ui.Camera();
             FieldPC pc = Ui.Add<FieldPC>("pc");
-            pc.char_data = new atj();
+            pc.char_data = new PlayerCharacter();
             pc.status_head_dummy = pc.transform;
             pc.gameObject.AddComponent<FieldStatusEffectManager_PC>();
             Engine.Step(2);
@@ -56,7 +56,7 @@ namespace GarriNex.Tests
             Ui.Add<Pool>("pool");
             Ui.Camera();
             FieldPC pc = Ui.Add<FieldPC>("pc");
-            pc.char_data = new atj();
+            pc.char_data = new PlayerCharacter();
             FieldStatusEffectManager_PC mgr = pc.gameObject.AddComponent<FieldStatusEffectManager_PC>();
             Engine.Step(2);
             mgr.AddCustomEffect(7001, 200, "status_sturn", "");
@@ -73,7 +73,7 @@ namespace GarriNex.Tests
         public void AHitTakesHpByAttackSkillPowerDefenceAndElement()
         {
             GarriNex.SandBox.RefData.GetInstance().LoadAll();
-            atj pc = new atj(Data("{\"pc_uid\":1,\"class_type\":1,\"level\":5,\"attack\":40,\"defense\":20,\"max_hp\":180,\"critical\":0}"));
+            PlayerCharacter pc = new PlayerCharacter(Data("{\"pc_uid\":1,\"class_type\":1,\"level\":5,\"attack\":40,\"defense\":20,\"max_hp\":180,\"critical\":0}"));
             ack goblin = new ack(Data("{\"monster_ref_id\":2001,\"level\":1,\"hp\":60}"));
             ack archer = new ack(Data("{\"monster_ref_id\":2002,\"level\":1}"));
             goblin.ibc(301);
@@ -90,7 +90,7 @@ namespace GarriNex.Tests
         public void ASkillsStatusEffectStartsStacksOnRefreshAndEndsAsTurnsPass()
         {
             GarriNex.SandBox.RefData.GetInstance().LoadAll();
-            atj pc = new atj(Data("{\"pc_uid\":1,\"class_type\":1,\"attack\":40,\"max_hp\":180}"));
+            PlayerCharacter pc = new PlayerCharacter(Data("{\"pc_uid\":1,\"class_type\":1,\"attack\":40,\"max_hp\":180}"));
             ack goblin = new ack(Data("{\"monster_ref_id\":2001,\"level\":1}"));
             aca hit = BattleCalculator.CalcDamage(pc, null, goblin, new auz(pc, 100004, 1), 0, 1, false).hwl(goblin.ibb()).hwb;
             int revision = goblin.iaz().revision;

@@ -47,7 +47,7 @@ namespace GarriNex.Tests
             Input.InjectTouches(At(TouchPhase.Began));
             Engine.Step(2);
             Assert.True(set.tooltip_root.gameObject.activeSelf);
-            A.agq potions = new A.agq();
+            A.GameItem potions = new A.GameItem();
             potions.SetData(3002, 2);
             Assert.Equal((potions.GetName(), "x2"), (set.tooltip_root.txt_name.text, set.tooltip_root.txt_desc.text));
             Input.InjectTouches(At(TouchPhase.Ended));

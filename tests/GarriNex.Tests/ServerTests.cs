@@ -17,19 +17,19 @@ namespace GarriNex.Tests
     {
         const string Areum = "4100000101", Bora = "4100000102", Chan = "4100000103", Dami = "4100000104", Eunji = "4100000105";
         readonly GameServer.Server server;
-        readonly ahb client;
+        readonly GameServerClient client;
 
         public ServerTests()
         {
             Sdk.Boot();
             server = GameServer.Server.Start();
-            client = ahb.kxx();
+            client = GameServerClient.kxx();
             client.kya(server.Address);
         }
 
         public void Dispose() { server.Dispose(); }
 
-        agv Me { get { return client.sws(); } }
+        GameSession Me { get { return client.sws(); } }
         GameServer.Account Account(string id) { return server.State.Accounts[id + ":android"]; }
 
         /// <summary>Runs the loop in real time (the server answers on its own threads) until the condition holds.</summary>
@@ -60,10 +60,10 @@ namespace GarriNex.Tests
             return result;
         }
 
-        /// <summary>One of ahb's private friend routines (ahb.IngameFriends.cs), with the result last.</summary>
+        /// <summary>One of GameServerClient's private friend routines (GameServerClient.IngameFriends.cs), with the result last.</summary>
         JsonDic Friend(string routine, params object[] args)
         {
-            MethodInfo m = typeof(ahb).GetMethod(routine, BindingFlags.Instance | BindingFlags.NonPublic);
+            MethodInfo m = typeof(GameServerClient).GetMethod(routine, BindingFlags.Instance | BindingFlags.NonPublic);
             return Run(r => (IEnumerator)m.Invoke(client, new List<object>(args) { r }.ToArray()));
         }
 
@@ -162,7 +162,7 @@ namespace GarriNex.Tests
             Assert.Equal("battle not started", Run(client.FinishEventBattle).GetString("result"));
             Run(r => client.StartEventBattle(12001, 0, "", "", 0, OfflineGameMode.Event, r));
             Assert.Equal("ok", Run(client.FinishEventBattle).GetString("result"));
-            atj pc = Me.svf();
+            PlayerCharacter pc = Me.svf();
             Assert.Equal(1100, Me.kbv());
             Assert.Equal(6, pc.qza());
             Assert.Equal(4200 + 1200 - 5000, pc.qzc());
@@ -282,7 +282,7 @@ namespace GarriNex.Tests
             Login(Areum);
             Friend("LoadIngameFriendList");
             Assert.Equal("ok", Friend("SendEnergyToIngameFriend", Bora, "android").GetString("result"));
-            atj bora = client.kxn.ssr(Bora + ":android");
+            PlayerCharacter bora = client.kxn.ssr(Bora + ":android");
             Assert.False(bora.energy_sendable);
             Assert.NotEqual(default(DateTime), bora.last_energy_sent_time);
             Assert.Equal(11, Account(Bora).Pcs[0]["energy"]);

@@ -2,7 +2,7 @@ namespace A
 {
 	/// <summary>
 	/// The signed-in account under the old model's name the guardian tutorial reads: its playing
-	/// character (the session's, agv.svf()).
+	/// character (the session's, GameSession.svf()).
 	/// </summary>
 	public class AccountManager
 	{
@@ -12,9 +12,9 @@ namespace A
 			get { return _instance; }
 		}
 
-		public atj GetPlayerData()
+		public PlayerCharacter GetPlayerData()
 		{
-			return ahb.kxx().sws().svf();
+			return GameServerClient.kxx().sws().svf();
 		}
 	}
 }

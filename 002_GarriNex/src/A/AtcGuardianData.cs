@@ -15,13 +15,13 @@ namespace A
 			this.inventory = inventory;
 		}
 
-		public Dictionary<short, agq> items
+		public Dictionary<short, GameItem> items
 		{
 			get { return this.inventory.tes(); }
 		}
 
 		// 입고 있는 그 아이템, 아니면 null
-		public agq GetEquipByUid(long item_uid)
+		public GameItem GetEquipByUid(long item_uid)
 		{
 			return this.inventory.GetEquipItemFromUniqID(item_uid);
 		}

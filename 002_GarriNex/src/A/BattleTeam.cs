@@ -8,10 +8,10 @@ namespace A
 	/// </summary>
 	public sealed class BattleTeam
 	{
-		public List<agw> list_guardian = new List<agw>();
+		public List<Guardian> list_guardian = new List<Guardian>();
 		public long cur_defense_slot_set_id = 1;
 
-		public List<agw> sec
+		public List<Guardian> sec
 		{
 			get { return list_guardian; }
 		}

@@ -1,7 +1,7 @@
 namespace A
 {
 	/// <summary>
-	/// The user's reward boosts (agv.sum()); each is null while the user has none.
+	/// The user's reward boosts (GameSession.sum()); each is null while the user has none.
 	/// </summary>
 	public sealed class BoostInfo
 	{

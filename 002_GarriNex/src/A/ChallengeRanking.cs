@@ -4,7 +4,7 @@ using TelteLor.MiniJSON;
 namespace A
 {
 	/// <summary>
-	/// The challenge mode ranking the user is looking at (agv.sug()): its page and the page's
+	/// The challenge mode ranking the user is looking at (GameSession.sug()): its page and the page's
 	/// rankers.
 	/// </summary>
 	public sealed class ChallengeRanking

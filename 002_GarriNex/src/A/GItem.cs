@@ -1,18 +1,18 @@
 namespace A
 {
 	/// <summary>
-	/// A bag's item (agq) under the old model's name the guardian tutorial reads.
+	/// A bag's item (GameItem) under the old model's name the guardian tutorial reads.
 	/// </summary>
 	public class GItem
 	{
-		agq item;
+		GameItem item;
 
-		public GItem(agq item)
+		public GItem(GameItem item)
 		{
 			this.item = item;
 		}
 
-		public static implicit operator agq(GItem g)
+		public static implicit operator GameItem(GItem g)
 		{
 			return g.item;
 		}

@@ -17,7 +17,7 @@ namespace A
 		public List<KeyValuePair<string, string>> accounts = new List<KeyValuePair<string, string>>();
 
 		/// <summary>
-		/// The friends' guardians that may assist (their leaders), by "id:type" (ahb.LoadFriendGuardians).
+		/// The friends' guardians that may assist (their leaders), by "id:type" (GameServerClient.LoadFriendGuardians).
 		/// </summary>
 		public Dictionary<string, agh.agi> friend_guardians = new Dictionary<string, agh.agi>();
 

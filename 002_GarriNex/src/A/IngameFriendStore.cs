@@ -4,11 +4,11 @@ using TelteLor.MiniJSON;
 namespace A
 {
 	/// <summary>
-	/// Other accounts' data as the friend requests load it (ahb.kxn), keyed by "id:type".
+	/// Other accounts' data as the friend requests load it (GameServerClient.kxn), keyed by "id:type".
 	/// </summary>
 	public sealed class IngameFriendStore
 	{
-		public Dictionary<string, List<atj>> pcs = new Dictionary<string, List<atj>>();
+		public Dictionary<string, List<PlayerCharacter>> pcs = new Dictionary<string, List<PlayerCharacter>>();
 		public Dictionary<string, int> user_uids = new Dictionary<string, int>();
 		public Dictionary<string, List<object>> guardians = new Dictionary<string, List<object>>();
 		public Dictionary<string, JsonDic> additional_info = new Dictionary<string, JsonDic>();
@@ -21,10 +21,10 @@ namespace A
 		// 친구 캐릭터
 		public void jrh(List<object> pc_list, string account_id, string account_type)
 		{
-			List<atj> list = new List<atj>();
+			List<PlayerCharacter> list = new List<PlayerCharacter>();
 			foreach (JsonDic pc in pc_list)
 			{
-				list.Add(new atj(pc));
+				list.Add(new PlayerCharacter(pc));
 			}
 			this.pcs[Key(account_id, account_type)] = list;
 		}
@@ -39,7 +39,7 @@ namespace A
 		// 친구 캐릭터 장비
 		public void jrh(string account_id, string account_type, int pc_uid, List<object> equip_slots, List<object> items)
 		{
-			atj pc = this.FindPC(account_id, account_type, pc_uid);
+			PlayerCharacter pc = this.FindPC(account_id, account_type, pc_uid);
 			pc.equip_slots = equip_slots;
 			pc.items = items;
 		}
@@ -52,7 +52,7 @@ namespace A
 		// 친구 캐릭터 스킬
 		public void jrj(string account_id, string account_type, int pc_uid, List<object> skill_active, List<object> skill_selected)
 		{
-			atj pc = this.FindPC(account_id, account_type, pc_uid);
+			PlayerCharacter pc = this.FindPC(account_id, account_type, pc_uid);
 			pc.skill_active = skill_active;
 			pc.skill_selected = skill_selected;
 		}
@@ -60,9 +60,9 @@ namespace A
 		/// <summary>
 		/// The friend's first character, by "id:type"; null when none is loaded.
 		/// </summary>
-		public atj ssr(string key)
+		public PlayerCharacter ssr(string key)
 		{
-			List<atj> list;
+			List<PlayerCharacter> list;
 			if (this.pcs.TryGetValue(key, out list) == false || list.Count == 0)
 			{
 				return null;
@@ -73,18 +73,18 @@ namespace A
 		/// <summary>
 		/// The friend's character of that uid, added when it is not loaded yet.
 		/// </summary>
-		private atj FindPC(string account_id, string account_type, int pc_uid)
+		private PlayerCharacter FindPC(string account_id, string account_type, int pc_uid)
 		{
-			List<atj> list;
+			List<PlayerCharacter> list;
 			if (this.pcs.TryGetValue(Key(account_id, account_type), out list) == false)
 			{
-				list = new List<atj>();
+				list = new List<PlayerCharacter>();
 				this.pcs[Key(account_id, account_type)] = list;
 			}
-			atj pc = list.Find(x => x.pc_uid == pc_uid);
+			PlayerCharacter pc = list.Find(x => x.pc_uid == pc_uid);
 			if (pc == null)
 			{
-				pc = new atj();
+				pc = new PlayerCharacter();
 				pc.pc_uid = pc_uid;
 				list.Add(pc);
 			}

@@ -1,7 +1,7 @@
 namespace A
 {
 	/// <summary>
-	/// A character's four stats, as its _pc record gives them (atj.tgn()).
+	/// A character's four stats, as its _pc record gives them (PlayerCharacter.tgn()).
 	/// </summary>
 	public sealed class PcStats
 	{

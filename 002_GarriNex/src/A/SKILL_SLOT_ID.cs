@@ -1,7 +1,7 @@
 namespace A
 {
 	/// <summary>
-	/// A guardian's skill slots, 1 to 3 (agw.GetSkill); __COUNT ends them.
+	/// A guardian's skill slots, 1 to 3 (Guardian.GetSkill); __COUNT ends them.
 	/// </summary>
 	public enum SKILL_SLOT_ID
 	{

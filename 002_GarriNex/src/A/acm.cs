@@ -1,7 +1,7 @@
 namespace A
 {
 	/// <summary>
-	/// What takes part in a battle (BattleLoginData.login_data); a character is one (atj).
+	/// What takes part in a battle (BattleLoginData.login_data); a character is one (PlayerCharacter).
 	/// </summary>
 	public partial class acm
 	{

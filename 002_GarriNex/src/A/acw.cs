@@ -7,21 +7,21 @@ namespace A
 	/// </summary>
 	public sealed class acw
 	{
-		public atj pc;
-		public List<agw> guardians = new List<agw>();
+		public PlayerCharacter pc;
+		public List<Guardian> guardians = new List<Guardian>();
 
-		public acw(atj pc, List<agw> guardians)
+		public acw(PlayerCharacter pc, List<Guardian> guardians)
 		{
 			this.pc = pc;
 			this.guardians = guardians;
 		}
 
-		public atj GetPCData()
+		public PlayerCharacter GetPCData()
 		{
 			return pc;
 		}
 
-		public List<agw> igg()
+		public List<Guardian> igg()
 		{
 			return guardians;
 		}

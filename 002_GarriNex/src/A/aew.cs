@@ -20,7 +20,7 @@ namespace A
 			return r;
 		}
 
-		public static afj iyd(RefMap.RefMap_Record map, agw[] guardians, agq[] items, auz[] skills)
+		public static afj iyd(RefMap.RefMap_Record map, Guardian[] guardians, GameItem[] items, auz[] skills)
 		{
 			afj r = new afj("battle_started");
 			r.data.Add("map_ref_id", map != null ? map.ref_id : 0);
@@ -28,7 +28,7 @@ namespace A
 			return r;
 		}
 
-		public static afj iyd(RefMap.RefMap_Record map, agw[] guardians, agq[] items, auz[] skills, List<aup.auq> monsters)
+		public static afj iyd(RefMap.RefMap_Record map, Guardian[] guardians, GameItem[] items, auz[] skills, List<aup.auq> monsters)
 		{
 			afj r = iyd(map, guardians, items, skills);
 			List<object> list = new List<object>();
@@ -40,7 +40,7 @@ namespace A
 			return r;
 		}
 
-		public static afj iye(agw[] guardians, agq[] items, auz[] skills, agw[] opponent_guardians)
+		public static afj iye(Guardian[] guardians, GameItem[] items, auz[] skills, Guardian[] opponent_guardians)
 		{
 			afj r = new afj("pvp_started");
 			AddTeam(r, guardians, items, skills);
@@ -48,11 +48,11 @@ namespace A
 			return r;
 		}
 
-		static void AddTeam(afj r, agw[] guardians, agq[] items, auz[] skills)
+		static void AddTeam(afj r, Guardian[] guardians, GameItem[] items, auz[] skills)
 		{
 			r.data.Add("guardians", RefIds(guardians));
 			List<object> item_ids = new List<object>();
-			foreach (agq item in items)
+			foreach (GameItem item in items)
 			{
 				if (item != null)
 				{
@@ -71,10 +71,10 @@ namespace A
 			r.data.Add("skills", skill_ids);
 		}
 
-		static List<object> RefIds(agw[] guardians)
+		static List<object> RefIds(Guardian[] guardians)
 		{
 			List<object> ids = new List<object>();
-			foreach (agw g in guardians)
+			foreach (Guardian g in guardians)
 			{
 				if (g != null)
 				{

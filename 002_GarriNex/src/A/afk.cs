@@ -22,12 +22,12 @@ namespace A
 		/// <summary>
 		/// Sends the entry; the answer is not waited for.
 		/// </summary>
-		public Coroutine jiw(agv user, afj record)
+		public Coroutine jiw(GameSession user, afj record)
 		{
 			JsonDic request = new JsonDic();
 			request.Add("account_id", user.account_id);
 			request.Add("log", record.data);
-			return ahb.kxx().StartCoroutine(ahb.kxx().kye("write_battle_log_req", request, new JsonDic()));
+			return GameServerClient.kxx().StartCoroutine(GameServerClient.kxx().kye("write_battle_log_req", request, new JsonDic()));
 		}
 	}
 }

@@ -6,13 +6,13 @@ namespace A
 	public sealed class agh
 	{
 		/// <summary>
-		/// A friend's guardian: the friend (account id and type) and the guardian, a friend's agw.
+		/// A friend's guardian: the friend (account id and type) and the guardian, a friend's Guardian.
 		/// </summary>
 		public sealed class agi
 		{
 			public string account_id;
 			public string account_type;
-			readonly agw guardian = new agw();
+			readonly Guardian guardian = new Guardian();
 
 			public agi()
 			{
@@ -97,7 +97,7 @@ namespace A
 				return this.guardian.kfn();
 			}
 
-			public static implicit operator agw(agi g)
+			public static implicit operator Guardian(agi g)
 			{
 				return g.guardian;
 			}

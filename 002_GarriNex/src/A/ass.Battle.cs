@@ -12,14 +12,14 @@ namespace A
 	/// </summary>
 	public sealed partial class ass
 	{
-		public atj jnt;					// the PVP opponent's character
-		public agw[] jnu;				// the PVP opponent's guardians
-		public agw[] jnv;				// the guardians of the PVP slot set
+		public PlayerCharacter jnt;					// the PVP opponent's character
+		public Guardian[] jnu;				// the PVP opponent's guardians
+		public Guardian[] jnv;				// the guardians of the PVP slot set
 		public ABY_BattleFieldManager jpe = new ABY_BattleFieldManager();
 
-		public agw[] guardian_array = new agw[0];
-		public agw[] opponent_guardian_array = new agw[0];
-		public agw friend_guardian;
+		public Guardian[] guardian_array = new Guardian[0];
+		public Guardian[] opponent_guardian_array = new Guardian[0];
+		public Guardian friend_guardian;
 		public List<ABX_BattleEnemySequence> monster_sequense = new List<ABX_BattleEnemySequence>();
 		public List<acu> battle_record_array = new List<acu>();
 		public PVPReplayScene replay_scene;
@@ -51,17 +51,17 @@ namespace A
 			get { return jnk; }
 		}
 
-		public atj friendPC
+		public PlayerCharacter friendPC
 		{
 			get { return jno; }
 		}
 
-		public atj opponent_pc
+		public PlayerCharacter opponent_pc
 		{
 			get { return jnt; }
 		}
 
-		public agw[] opponent_guardians
+		public Guardian[] opponent_guardians
 		{
 			get { return jnu != null ? jnu : opponent_guardian_array; }
 		}
@@ -278,16 +278,16 @@ namespace A
 		public bool won;
 		public long cash;
 		public int friendship_point;
-		public List<agq> reward_items = new List<agq>();
-		public List<agw> reward_guardians = new List<agw>();
+		public List<GameItem> reward_items = new List<GameItem>();
+		public List<Guardian> reward_guardians = new List<Guardian>();
 
 		// 2nd decompiler dialect (GClass50: UI_BattleResult_Rival)
 		public bool bool_1 { get { return won; } }
 		public long Int64_0 { get { return gold; } }
 		public long Int64_9 { get { return cash; } }
 		public int Int32_0 { get { return friendship_point; } }
-		public agq[] method_21() { return reward_items.ToArray(); }
-		public agw[] method_22() { return reward_guardians.ToArray(); }
+		public GameItem[] method_21() { return reward_items.ToArray(); }
+		public Guardian[] method_22() { return reward_guardians.ToArray(); }
 		public agc gclass150_0 { get { return jod; } }
 
 		public int GetCurrentScore()

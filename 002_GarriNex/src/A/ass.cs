@@ -3,7 +3,7 @@ using aga = A.OfflineGameMode;
 namespace A
 {
 	/// <summary>
-	/// The battle the user is entering (agv.kcs()): its mode and its record.
+	/// The battle the user is entering (GameSession.kcs()): its mode and its record.
 	/// </summary>
 	public sealed partial class ass
 	{
@@ -19,8 +19,8 @@ namespace A
 		/// used) and how it was entered.
 		/// </summary>
 		public GarriNex.SandBox.RefMap.RefMap_Record jnn;
-		public atj jno;
-		public atj jnp;
+		public PlayerCharacter jno;
+		public PlayerCharacter jnp;
 		public agc jod = new agc();
 	}
 }

@@ -9,7 +9,7 @@ namespace A
 	/// </summary>
 	public sealed class asy
 	{
-		private agq item;
+		private GameItem item;
 		private string start_time;
 		private double minutes;
 		private int result_item_ref_id;
@@ -22,7 +22,7 @@ namespace A
 			{
 				return;
 			}
-			this.item = new agq(decompose.GetDic("item"));
+			this.item = new GameItem(decompose.GetDic("item"));
 			this.start_time = decompose.GetString("start_time");
 			this.minutes = decompose.GetDouble("minutes");
 			this.result_item_ref_id = decompose.GetInt("result_item_ref_id");
@@ -35,7 +35,7 @@ namespace A
 			return this.item != null;
 		}
 
-		public agq tep()
+		public GameItem tep()
 		{
 			return this.item;
 		}

@@ -11,7 +11,7 @@ namespace A
 	{
 		public int revision;
 
-		private List<agq> items = new List<agq>();
+		private List<GameItem> items = new List<GameItem>();
 		private Dictionary<short, long> equip_slots = new Dictionary<short, long>();
 
 		public void Parse(List<object> items, List<object> equip_slots)
@@ -21,7 +21,7 @@ namespace A
 			{
 				foreach (JsonDic item in items)
 				{
-					this.items.Add(new agq(item));
+					this.items.Add(new GameItem(item));
 				}
 			}
 			if (equip_slots != null)
@@ -36,43 +36,43 @@ namespace A
 		}
 
 		// 모든 아이템
-		public agq[] tfc()
+		public GameItem[] tfc()
 		{
 			return this.items.ToArray();
 		}
 
-		public agq qvz(long item_uid)
+		public GameItem qvz(long item_uid)
 		{
 			return this.items.Find(item => item.juj() == item_uid);
 		}
 
-		public agq qvz(int item_uid)
+		public GameItem qvz(int item_uid)
 		{
 			return this.qvz((long)item_uid);
 		}
 
 		// 그 재고 종류 (ssy) 의 아이템 모두
-		public agq[] qvz(short stock_type)
+		public GameItem[] qvz(short stock_type)
 		{
 			return this.items.FindAll(item => item.ssy() == stock_type).ToArray();
 		}
 
 		// 가디언 튜토리얼의 옛 이름 (getGItems)
-		public agq[] getGItems(short stock_type)
+		public GameItem[] getGItems(short stock_type)
 		{
 			return this.qvz(stock_type);
 		}
 
 		// 입고 있지 않은 아이템 (정렬해도 되는 새 목록): 대장간은 입은 것을 따로 앞에 둔다
-		public List<agq> GetModuleItems()
+		public List<GameItem> GetModuleItems()
 		{
 			return this.items.FindAll(item => GetEquipItemFromUniqID(item.juj()) == null);
 		}
 
 		// 입고 있는 그 아이템, 아니면 null
-		public agq GetEquipItemFromUniqID(long item_uid)
+		public GameItem GetEquipItemFromUniqID(long item_uid)
 		{
-			foreach (agq item in this.tes().Values)
+			foreach (GameItem item in this.tes().Values)
 			{
 				if (item.juj() == item_uid)
 					return item;
@@ -80,12 +80,12 @@ namespace A
 			return null;
 		}
 
-		public agq GetItemInfo(long item_uid)
+		public GameItem GetItemInfo(long item_uid)
 		{
 			return this.qvz(item_uid);
 		}
 
-		public agq GetItem(long item_uid)
+		public GameItem GetItem(long item_uid)
 		{
 			return this.qvz(item_uid);
 		}
@@ -93,19 +93,19 @@ namespace A
 		// 그 아이템의 개수 (없으면 0)
 		public int GetItemCount(long item_uid)
 		{
-			agq item = this.qvz(item_uid);
+			GameItem item = this.qvz(item_uid);
 			return item == null ? 0 : item.jul();
 		}
 
 		/// <summary>
 		/// The worn items by slot.
 		/// </summary>
-		public Dictionary<short, agq> tes()
+		public Dictionary<short, GameItem> tes()
 		{
-			Dictionary<short, agq> equips = new Dictionary<short, agq>();
+			Dictionary<short, GameItem> equips = new Dictionary<short, GameItem>();
 			foreach (KeyValuePair<short, long> slot in this.equip_slots)
 			{
-				agq item = this.qvz(slot.Value);
+				GameItem item = this.qvz(slot.Value);
 				if (item != null)
 				{
 					equips[slot.Key] = item;
@@ -115,13 +115,13 @@ namespace A
 		}
 
 		/// <summary>
-		/// The worn items by the part they are worn on (agq.equip_type()), as a member view reads
+		/// The worn items by the part they are worn on (GameItem.equip_type()), as a member view reads
 		/// them.
 		/// </summary>
-		public Dictionary<short, agq> equips()
+		public Dictionary<short, GameItem> equips()
 		{
-			Dictionary<short, agq> by_part = new Dictionary<short, agq>();
-			foreach (agq item in this.tes().Values)
+			Dictionary<short, GameItem> by_part = new Dictionary<short, GameItem>();
+			foreach (GameItem item in this.tes().Values)
 			{
 				by_part[item.equip_type()] = item;
 			}
@@ -129,34 +129,34 @@ namespace A
 		}
 
 		// 장착 (슬롯별)
-		public Dictionary<short, agq> GetMountingPoints()
+		public Dictionary<short, GameItem> GetMountingPoints()
 		{
 			return this.tes();
 		}
 
-		public Dictionary<short, agq> GetEquipDic()
+		public Dictionary<short, GameItem> GetEquipDic()
 		{
 			return this.tes();
 		}
 
-		public agq[] GetItems()
+		public GameItem[] GetItems()
 		{
 			return this.tfc();
 		}
 
-		public agq[] method_2()
+		public GameItem[] method_2()
 		{
 			return this.tfc();
 		}
 
 		// 그 종류들의 아이템
-		public agq[] method_7(List<short> item_types)
+		public GameItem[] method_7(List<short> item_types)
 		{
 			return this.items.FindAll(item => item_types.Contains(item.GetItemType())).ToArray();
 		}
 
 		// 슬롯의 장착 아이템 (없으면 null)
-		public agq qvf(int slot)
+		public GameItem qvf(int slot)
 		{
 			long item_uid;
 			if (!this.equip_slots.TryGetValue((short)slot, out item_uid))
@@ -170,7 +170,7 @@ namespace A
 		public int tfh(long item_ref_id)
 		{
 			int n = 0;
-			foreach (agq item in this.items)
+			foreach (GameItem item in this.items)
 			{
 				if (item.item_ref_id == item_ref_id)
 					n += item.jul();
@@ -179,7 +179,7 @@ namespace A
 		}
 
 		// 그 종류의 물약들
-		public agq[] GetPotions(int potion_type)
+		public GameItem[] GetPotions(int potion_type)
 		{
 			return this.items.FindAll(item => item.jwj() == (int)AD.GameConst.ENUM_ITEM_TYPE_ID.POTION && item.jwh() == potion_type).ToArray();
 		}

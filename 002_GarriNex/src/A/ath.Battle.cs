@@ -90,7 +90,7 @@ namespace A
 		/// <summary>
 		/// The guardian at a place of the set in use (0 the first), or null.
 		/// </summary>
-		public agw GetSlotGuardian(int index)
+		public Guardian GetSlotGuardian(int index)
 		{
 			List<long> uids = qxf();
 			if (index >= uids.Count)
@@ -100,12 +100,12 @@ namespace A
 			return GarriNex.GuardianManager.instance.GetGuardian(uids[index]);
 		}
 
-		public agw tfv()
+		public Guardian tfv()
 		{
 			return GetSlotGuardian(1);
 		}
 
-		public agw tga()
+		public Guardian tga()
 		{
 			return GetSlotGuardian(2);
 		}

@@ -4,7 +4,7 @@ using TelteLor.MiniJSON;
 namespace A
 {
 	/// <summary>
-	/// A character's selected skills by slot set (atj.GetSkillSlotData()), read from its
+	/// A character's selected skills by slot set (PlayerCharacter.GetSkillSlotData()), read from its
 	/// skill_selected entries: slot_set_id, slot and skill_ref_id.
 	/// </summary>
 	public sealed partial class ath

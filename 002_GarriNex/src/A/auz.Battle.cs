@@ -17,7 +17,7 @@ namespace A
 		public auz(acm owner_object, int ref_id, int level)
 		{
 			this.owner_object = owner_object;
-			this.owner = owner_object as agw;
+			this.owner = owner_object as Guardian;
 			this.ref_id = ref_id;
 			this.level = level;
 		}

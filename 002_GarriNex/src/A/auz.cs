@@ -5,10 +5,10 @@ namespace A
 	/// </summary>
 	public sealed partial class auz
 	{
-		public agw owner;
+		public Guardian owner;
 		public int ref_id;
 
-		public auz(agw owner)
+		public auz(Guardian owner)
 		{
 			this.owner = owner;
 		}

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 namespace A
 {
 	/// <summary>
-	/// What the user's guardians are out doing (training sip: the kind of job, atj.EnumTrainingSip,
+	/// What the user's guardians are out doing (training sip: the kind of job, PlayerCharacter.EnumTrainingSip,
 	/// and the job's ref id), as the last expedition record gave it.
 	/// </summary>
 	public sealed class awb
@@ -19,7 +19,7 @@ namespace A
 
 		public static awb rwr()
 		{
-			return ahb.kxx().sws().GetGuardianJobs();
+			return GameServerClient.kxx().sws().GetGuardianJobs();
 		}
 
 		public void Setup(List<avw.avx> missions)
@@ -31,7 +31,7 @@ namespace A
 				{
 					awc job = new awc();
 					job.rwu = uid;
-					job.sip = (int)atj.EnumTrainingSip.EXPEDITION;
+					job.sip = (int)PlayerCharacter.EnumTrainingSip.EXPEDITION;
 					job.ref_id = mission.rvz;
 					this.jobs.Add(job);
 				}

@@ -8,7 +8,7 @@ namespace A
 		/// <summary>
 		/// The user's guardians (the session's).
 		/// </summary>
-		public System.Collections.Generic.List<agw> tkn()
+		public System.Collections.Generic.List<Guardian> tkn()
 		{
 			return GarriNex.GuardianManager.instance.GetGuardians();
 		}
@@ -28,7 +28,7 @@ namespace A
 			/// <summary>
 			/// The user's guardians of the deck's uids, in the deck's order.
 			/// </summary>
-			public static agw[] rxc(long[] guardian_uids)
+			public static Guardian[] rxc(long[] guardian_uids)
 			{
 				return GarriNex.GuardianManager.instance.GetGuardiansBySlot(guardian_uids);
 			}
@@ -41,9 +41,9 @@ namespace A
 				return friend_guardian;
 			}
 
-			public static agw rxd()
+			public static Guardian rxd()
 			{
-				return friend_guardian != null ? (agw)friend_guardian : null;
+				return friend_guardian != null ? (Guardian)friend_guardian : null;
 			}
 		}
 	}

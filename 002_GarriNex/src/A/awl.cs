@@ -4,16 +4,16 @@ using GarriNex.SandBox;
 namespace A
 {
 	/// <summary>
-	/// The user's challenge mode (agv.suf(), also GetChallengeData() and GetCampaignData()), over
+	/// The user's challenge mode (GameSession.suf(), also GetChallengeData() and GetCampaignData()), over
 	/// the challenge info the server gave last: its ref id, its map, the turns a fight of it gives
 	/// and the mission of its next grade; and the challenge battle's score and record, kept on the
-	/// session's battle (agv.kcs(): its score and its record jpd, which the finish sends).
+	/// session's battle (GameSession.kcs(): its score and its record jpd, which the finish sends).
 	/// </summary>
 	public sealed class awl
 	{
-		private agv session;
+		private GameSession session;
 
-		public awl(agv session)
+		public awl(GameSession session)
 		{
 			this.session = session;
 		}

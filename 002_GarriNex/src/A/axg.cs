@@ -3,7 +3,7 @@ using TelteLor.MiniJSON;
 namespace A
 {
 	/// <summary>
-	/// The unique monster that broke into the stage last won (agv.stw()): sjb, null when none
+	/// The unique monster that broke into the stage last won (GameSession.stw()): sjb, null when none
 	/// came, as the stage win's _user_intruder gave it.
 	/// </summary>
 	public sealed class axg

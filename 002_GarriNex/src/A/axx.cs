@@ -1,7 +1,7 @@
 namespace A
 {
 	/// <summary>
-	/// The user's VIP record (agv.suy()): its level, the battle-finish charges used and the arena
+	/// The user's VIP record (GameSession.suy()): its level, the battle-finish charges used and the arena
 	/// tries left; the same record the VIP screens read as premium_club.
 	/// </summary>
 	public sealed class axx : GarriNex.ani_premium_club

@@ -37,7 +37,7 @@ namespace DS
 		/// </summary>
 		public long GetBalanceCash()
 		{
-			return A.ahb.kxx().sws().gold;
+			return A.GameServerClient.kxx().sws().gold;
 		}
 
 		public void SetProcessTip(UIProcessTip tip)

@@ -5,8 +5,8 @@ using GarriNex.SNS;
 namespace GarriNex
 {
 	/// <summary>
-	/// The account's side of the server client (A.ahb) as the friend screens name it: the friend
-	/// invitation rewards, over the session's record (A.agv.invite_rewarded).
+	/// The account's side of the server client (A.GameServerClient) as the friend screens name it: the friend
+	/// invitation rewards, over the session's record (A.GameSession.invite_rewarded).
 	/// </summary>
 	public class AccountManager
 	{
@@ -21,7 +21,7 @@ namespace GarriNex
 
 		public InviteRewardedInfo GetInvitationRewarded()
 		{
-			return A.ahb.kxx().sws().invite_rewarded;
+			return A.GameServerClient.kxx().sws().invite_rewarded;
 		}
 
 		/// <summary>
@@ -30,7 +30,7 @@ namespace GarriNex
 		/// </summary>
 		public IEnumerator LoadInviteReward(JsonDic result)
 		{
-			yield return A.ahb.kxx().kye("load_friend_invite_reward_req", new JsonDic(), result);
+			yield return A.GameServerClient.kxx().kye("load_friend_invite_reward_req", new JsonDic(), result);
 			if (result.GetString("result") == "ok")
 				Apply(result);
 		}
@@ -39,10 +39,10 @@ namespace GarriNex
 		{
 			JsonDic send = new JsonDic();
 			send.Add("invite_count", invite_count);
-			yield return A.ahb.kxx().kye("claim_friend_invite_reward_req", send, result);
+			yield return A.GameServerClient.kxx().kye("claim_friend_invite_reward_req", send, result);
 			if (result.GetString("result") == "ok")
 			{
-				A.ahb.kxx().sws().kcr(result.GetDic("_user_game"));
+				A.GameServerClient.kxx().sws().kcr(result.GetDic("_user_game"));
 				Apply(result);
 			}
 		}

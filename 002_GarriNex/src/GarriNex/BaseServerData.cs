@@ -4,7 +4,7 @@ using TelteLor.MiniJSON;
 namespace GarriNex
 {
 	/// <summary>
-	/// Guild and guardian point requests on the one game server client A.ahb, and its session.
+	/// Guild and guardian point requests on the one game server client A.GameServerClient, and its session.
 	/// </summary>
 	public static class BaseServerData
 	{
@@ -17,7 +17,7 @@ namespace GarriNex
 			send.Add("grade", grade);
 			send.Add("name", name);
 			send.Add("permission", permission);
-			yield return A.ahb.kxx().kye("update_guild_grade_req", send, result);
+			yield return A.GameServerClient.kxx().kye("update_guild_grade_req", send, result);
 			if (result.GetString("result") == "ok")
 			{
 				GuildData_Manager.instance.guild.ParsePermissions(result.GetArray("permission_list"));
@@ -27,9 +27,9 @@ namespace GarriNex
 		/// <summary>
 		/// The user's session (the guardian points' holder).
 		/// </summary>
-		public static A.agv g_user_data
+		public static A.GameSession g_user_data
 		{
-			get { return A.ahb.kxx().sws(); }
+			get { return A.GameServerClient.kxx().sws(); }
 		}
 
 		/// <summary>
@@ -37,7 +37,7 @@ namespace GarriNex
 		/// </summary>
 		public static IEnumerator ChangeGuardian(long guardian_uid, JsonDic result)
 		{
-			return A.ahb.kxx().change_guardian_point_req(guardian_uid, result);
+			return A.GameServerClient.kxx().change_guardian_point_req(guardian_uid, result);
 		}
 	}
 }

@@ -7,7 +7,7 @@ namespace GarriNex
 	public static class DataCenter
 	{
 		/// <summary>
-		/// The friends' guardians that may assist: the ones the friend list holds (ahb.LoadFriendGuardians).
+		/// The friends' guardians that may assist: the ones the friend list holds (GameServerClient.LoadFriendGuardians).
 		/// </summary>
 		public class Friend_AssistList_Get2
 		{
@@ -23,7 +23,7 @@ namespace GarriNex
 			/// </summary>
 			public A.ave DataResult(int page)
 			{
-				var guardians = A.ahb.kxx().sws().GetFriendModule().GetFriendInfo().GetFriendPVs();
+				var guardians = A.GameServerClient.kxx().sws().GetFriendModule().GetFriendInfo().GetFriendPVs();
 				if (guardians.Count == 0)
 					return null;
 				return new A.ave(new System.Collections.Generic.List<A.agh.agi>(guardians.Values));

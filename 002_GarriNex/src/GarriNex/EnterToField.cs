@@ -30,7 +30,7 @@ namespace GarriNex
 			instance.hint = hint;
 			instance.scene_id = scene_id;
 			instance.res_obj = res_obj;
-			// The raid is entered with none named (ahb.EnterRaid): the scene being left goes.
+			// The raid is entered with none named (GameServerClient.EnterRaid): the scene being left goes.
 			if (release_objects == null)
 			{
 				release_objects = MainUI.MainControl.instance != null ? MainUI.MainControl.instance.first_pass_release_objects : Field.FieldControl.instance != null ? Field.FieldControl.instance.first_pass_release_objects : null;

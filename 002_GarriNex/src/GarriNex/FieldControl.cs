@@ -13,11 +13,11 @@ using TelteLor.Scene;
 using TelteLor.UI;
 using TelteLor.MiniJSON;
 using BattleType_Type = A.OfflineGameMode;
-using CharData = A.atj;
-using PCData = A.atj;
+using CharData = A.PlayerCharacter;
+using PCData = A.PlayerCharacter;
 using MAT_Control = GarriNex.ADX_Control;
 using ItemData = A.atb;
-using ItemInfo = A.agq;
+using ItemInfo = A.GameItem;
 using Main_GameEvent = A.axa;
 using QuestInfo = A.atk;
 

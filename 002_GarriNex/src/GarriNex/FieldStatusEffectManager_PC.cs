@@ -8,7 +8,7 @@ namespace Field
 {
 	public class FieldStatusEffectManager_PC : FieldStatusEffectManager
 	{
-		atj pc_data;
+		PlayerCharacter pc_data;
 		ass battle_context;
 
 

@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-using GuardianInfo = A.agw;
+using GuardianInfo = A.Guardian;
 
 namespace GarriNex
 {

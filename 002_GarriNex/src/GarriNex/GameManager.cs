@@ -1,7 +1,7 @@
 namespace GarriNex
 {
 	/// <summary>
-	/// The game's data as the event menus ask it: the user is the client's session (A.ahb's A.agv).
+	/// The game's data as the event menus ask it: the user is the client's session (A.GameServerClient's A.GameSession).
 	/// </summary>
 	public class GameManager
 	{
@@ -31,9 +31,9 @@ namespace GarriNex
 			return GetUserData() as T;
 		}
 
-		public A.agv GetUserData()
+		public A.GameSession GetUserData()
 		{
-			return A.ahb.kxx().sws();
+			return A.GameServerClient.kxx().sws();
 		}
 	}
 }

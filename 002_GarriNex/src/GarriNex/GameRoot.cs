@@ -4,7 +4,7 @@ using TelteLor.MiniJSON;
 namespace GarriNex
 {
 	/// <summary>
-	/// The forge's item requests, on the one game server client A.ahb.
+	/// The forge's item requests, on the one game server client A.GameServerClient.
 	/// </summary>
 	public class GameRoot
 	{
@@ -29,22 +29,22 @@ namespace GarriNex
 
 		public IEnumerator ItemEquip(long serial, JsonDic result)
 		{
-			return A.ahb.kxx().kye(serial, result);
+			return A.GameServerClient.kxx().kye(serial, result);
 		}
 
 		public IEnumerator ItemStorage(long serial, JsonDic result)
 		{
-			return A.ahb.kxx().kyk(serial, result);
+			return A.GameServerClient.kxx().kyk(serial, result);
 		}
 
 		public IEnumerator ItemUseConsumables(long serial, JsonDic result)
 		{
-			return A.ahb.kxx().kym(serial, result);
+			return A.GameServerClient.kxx().kym(serial, result);
 		}
 
 		public IEnumerator ChestOpen(long serial, long empty_serial, JsonDic result)
 		{
-			return A.ahb.kxx().kzc(serial, empty_serial, result);
+			return A.GameServerClient.kxx().kzc(serial, empty_serial, result);
 		}
 	}
 }

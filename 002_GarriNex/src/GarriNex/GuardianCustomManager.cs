@@ -18,12 +18,12 @@ namespace GarriNex
 
 		public avw.avy GetGuardianCustom(agh.agi guardian)
 		{
-			return ahb.kxx().sws().GetExpedition().rvr(guardian.account_id, guardian.account_type);
+			return GameServerClient.kxx().sws().GetExpedition().rvr(guardian.account_id, guardian.account_type);
 		}
 
-		public avw.avy GetNPCGuardianCustom(atj pc)
+		public avw.avy GetNPCGuardianCustom(PlayerCharacter pc)
 		{
-			return ahb.kxx().sws().GetExpedition().rvr(pc.account_id, pc.qze());
+			return GameServerClient.kxx().sws().GetExpedition().rvr(pc.account_id, pc.qze());
 		}
 	}
 }

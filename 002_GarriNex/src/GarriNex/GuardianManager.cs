@@ -22,26 +22,26 @@ namespace GarriNex
 			get { return _instance; }
 		}
 
-		Dictionary<long, agw> guardians = new Dictionary<long, agw>();
+		Dictionary<long, Guardian> guardians = new Dictionary<long, Guardian>();
 		List<object> parsed = null;
 
 		/// <summary>
 		/// The session's guardians, parsed again when the server has sent new records.
 		/// </summary>
-		public List<agw> GetGuardians()
+		public List<Guardian> GetGuardians()
 		{
-			List<object> records = ahb.kxx().sws().guardians;
+			List<object> records = GameServerClient.kxx().sws().guardians;
 			if (records != parsed)
 			{
-				Dictionary<long, agw> now = new Dictionary<long, agw>();
+				Dictionary<long, Guardian> now = new Dictionary<long, Guardian>();
 				if (records != null)
 				{
 					foreach (JsonDic record in records)
 					{
 						long uid = record.GetLong("guardian_uid");
-						agw g;
+						Guardian g;
 						if (!guardians.TryGetValue(uid, out g))
-							g = new agw();
+							g = new Guardian();
 						g.Parse(record);
 						now[uid] = g;
 					}
@@ -49,13 +49,13 @@ namespace GarriNex
 				guardians = now;
 				parsed = records;
 			}
-			return new List<agw>(guardians.Values);
+			return new List<Guardian>(guardians.Values);
 		}
 
 		/// <summary>
 		/// The user's guardians of a guardian id (the kind, common to its evolutions).
 		/// </summary>
-		public List<agw> GetGuardians(int guardian_id)
+		public List<Guardian> GetGuardians(int guardian_id)
 		{
 			return GetGuardians().FindAll(g => g.GetRefRecord() != null && g.GetRefRecord().guardian_id == guardian_id);
 		}
@@ -63,7 +63,7 @@ namespace GarriNex
 		/// <summary>
 		/// The guardians as the tutorial reads them (the old model's Value).
 		/// </summary>
-		public List<agw> Value
+		public List<Guardian> Value
 		{
 			get { return GetGuardians(); }
 		}
@@ -71,31 +71,31 @@ namespace GarriNex
 		/// <summary>
 		/// The user's first guardian of a table id at the level or above, null without one.
 		/// </summary>
-		public agw GetGuardian(int ref_id, int level)
+		public Guardian GetGuardian(int ref_id, int level)
 		{
 			return GetGuardians().Find(g => g.ref_id == ref_id && g.level >= level);
 		}
 
-		public agw GetGuardian(long uid)
+		public Guardian GetGuardian(long uid)
 		{
 			GetGuardians();
-			agw g;
+			Guardian g;
 			guardians.TryGetValue(uid, out g);
 			return g;
 		}
 
 		// 공통 결과 (guard.GetGuardianByID)
-		public agw GetGuardianByID(long uid)
+		public Guardian GetGuardianByID(long uid)
 		{
 			return GetGuardian(uid);
 		}
 
-		public agw[] GetGuardiansBySlot(long[] uids)
+		public Guardian[] GetGuardiansBySlot(long[] uids)
 		{
-			List<agw> list = new List<agw>();
+			List<Guardian> list = new List<Guardian>();
 			foreach (long uid in uids)
 			{
-				agw g = GetGuardian(uid);
+				Guardian g = GetGuardian(uid);
 				if (g != null)
 					list.Add(g);
 			}
@@ -121,13 +121,13 @@ namespace GarriNex
 		/// The user's guardians for a deck's board: those of the deck first, in its order, then the
 		/// others by grade, level and enchant, highest first.
 		/// </summary>
-		public List<agw> SortGuardianList(List<long> registered)
+		public List<Guardian> SortGuardianList(List<long> registered)
 		{
-			List<agw> rest = GetGuardians();
-			List<agw> list = new List<agw>();
+			List<Guardian> rest = GetGuardians();
+			List<Guardian> list = new List<Guardian>();
 			foreach (long uid in registered)
 			{
-				agw g = GetGuardian(uid);
+				Guardian g = GetGuardian(uid);
 				if (g != null)
 				{
 					list.Add(g);

@@ -14,7 +14,7 @@ namespace GarriNex
 		/// The guardian's model (model/guardian_&lt;ref id&gt;) for a viewer; it comes back in
 		/// result.
 		/// </summary>
-		public static IEnumerator CreateModel(A.agw guardian, TelteLor.Scene.AssetLoadResult result)
+		public static IEnumerator CreateModel(A.Guardian guardian, TelteLor.Scene.AssetLoadResult result)
 		{
 			GameObject model = (GameObject)Instantiate(Resources.Load("model/guardian_" + guardian.ref_id, typeof(GameObject)));
 			model.AddComponent<GuardianModel>();

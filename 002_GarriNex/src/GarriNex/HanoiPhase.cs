@@ -7,7 +7,7 @@ namespace GarriNex
 {
 	/// <summary>
 	/// The rival and PvP screens' game phase: their game data, the server's clock and their
-	/// requests on the one game server client (A.ahb).
+	/// requests on the one game server client (A.GameServerClient).
 	/// </summary>
 	public class HanoiPhase : MonoBehaviour
 	{
@@ -43,7 +43,7 @@ namespace GarriNex
 			{
 				if (base_realtime < 0f)
 				{
-					SetServerTime(A.ahb.kxx().sws().server_time);
+					SetServerTime(A.GameServerClient.kxx().sws().server_time);
 				}
 				return base_server_time.AddSeconds(Time.realtimeSinceStartup - base_realtime);
 			}
@@ -58,7 +58,7 @@ namespace GarriNex
 		/// <summary>
 		/// The user's character.
 		/// </summary>
-		public A.atj AccountData
+		public A.PlayerCharacter AccountData
 		{
 			get { return GarriNex.MainUI.MainControl.instance.GetCharModel().char_data; }
 		}
@@ -68,7 +68,7 @@ namespace GarriNex
 		/// </summary>
 		public IEnumerator SendReq<T>(GA_Request request, JsonDic result) where T : GA_Response, new()
 		{
-			yield return A.ahb.kxx().kye(request.ReqName, request.MakeSend(), result);
+			yield return A.GameServerClient.kxx().kye(request.ReqName, request.MakeSend(), result);
 			if (result.GetString("result") != "ok")
 			{
 				yield break;

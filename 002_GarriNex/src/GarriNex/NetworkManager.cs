@@ -5,7 +5,7 @@ using TelteLor.MiniJSON;
 namespace GarriNex
 {
 	/// <summary>
-	/// The equipment screen's request, on the one game server client A.ahb.
+	/// The equipment screen's request, on the one game server client A.GameServerClient.
 	/// </summary>
 	public class NetworkManager
 	{
@@ -27,8 +27,8 @@ namespace GarriNex
 		/// </summary>
 		public IEnumerator UnequipItemReq(short slot, JsonDic result)
 		{
-			Dictionary<short, A.agq> equips = A.ahb.kxx().sws().svf().tgo().tes();
-			return A.ahb.kxx().kyk(equips.ContainsKey(slot) ? equips[slot].juj() : 0, result);
+			Dictionary<short, A.GameItem> equips = A.GameServerClient.kxx().sws().svf().tgo().tes();
+			return A.GameServerClient.kxx().kyk(equips.ContainsKey(slot) ? equips[slot].juj() : 0, result);
 		}
 	}
 }

@@ -26,7 +26,7 @@ namespace GarriNex
 		}
 
 		// 그 부위의 모델을 바꿔 단다
-		public IEnumerator EquipItem(A.agq item)
+		public IEnumerator EquipItem(A.GameItem item)
 		{
 			RemovePart(item.item_type);
 			GameObject part = (GameObject)Instantiate(Resources.Load("model/item_" + item.item_ref_id, typeof(GameObject)));
@@ -37,7 +37,7 @@ namespace GarriNex
 		}
 
 		// 벗은 뒤: 바꾸는 동작이 끝날 때까지
-		public IEnumerator UnequipItem(A.agq item)
+		public IEnumerator UnequipItem(A.GameItem item)
 		{
 			RemovePart(item.item_type);
 			Start_EquipChange();

@@ -9,16 +9,16 @@ namespace GarriNex
 	[RequireComponent(typeof(Animation))]
 	public partial class PCModel : MonoBehaviour
 	{
-		public A.atj char_data;
+		public A.PlayerCharacter char_data;
 
 		/// <summary>
 		/// A character's model wearing its items, for a viewer; it comes back in result.
 		/// </summary>
-		public static IEnumerator CreateModel(A.atj pc, TelteLor.Scene.AssetLoadResult result)
+		public static IEnumerator CreateModel(A.PlayerCharacter pc, TelteLor.Scene.AssetLoadResult result)
 		{
 			PCModel model = new GameObject("pc_" + pc.class_type).AddComponent<PCModel>();
 			model.char_data = pc;
-			foreach (A.agq item in pc.GetEquipments().tes().Values)
+			foreach (A.GameItem item in pc.GetEquipments().tes().Values)
 			{
 				yield return model.StartCoroutine(model.EquipItem(item));
 			}

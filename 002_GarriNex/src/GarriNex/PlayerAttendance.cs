@@ -6,7 +6,7 @@ namespace GarriNex
 {
 	/// <summary>
 	/// The user's attendance events (the new user's 7-day login event, ...) as the server's
-	/// event attendance answer gives them; the session (A.agv.record_attendance) holds the record.
+	/// event attendance answer gives them; the session (A.GameSession.record_attendance) holds the record.
 	/// </summary>
 	public class PlayerAttendance
 	{
@@ -59,7 +59,7 @@ namespace GarriNex
 				/// </summary>
 				public bool Is_Available()
 				{
-					return A.ahb.kxx().ServerTime < DateTime.Parse(dtEnd);
+					return A.GameServerClient.kxx().ServerTime < DateTime.Parse(dtEnd);
 				}
 
 				/// <summary>

@@ -5,8 +5,8 @@ using TelteLor.MiniJSON;
 namespace GarriNex
 {
 	/// <summary>
-	/// The player's data as the guardian enchant reaches it: the session A.agv and the guardian
-	/// enchant request of the one server client A.ahb.
+	/// The player's data as the guardian enchant reaches it: the session A.GameSession and the guardian
+	/// enchant request of the one server client A.GameServerClient.
 	/// </summary>
 	public class PlayerDataManager
 	{
@@ -16,14 +16,14 @@ namespace GarriNex
 			get { return _instance; }
 		}
 
-		public A.agv GetUserInfo()
+		public A.GameSession GetUserInfo()
 		{
-			return A.ahb.kxx().sws();
+			return A.GameServerClient.kxx().sws();
 		}
 
 		public IEnumerator SendReqGuardianEnchantV2(long guardian_uid, List<long> material_guardian_uids, List<long> material_item_uids, JsonDic recv_info)
 		{
-			return A.ahb.kxx().enchant_guardian_req(guardian_uid, material_guardian_uids, material_item_uids, recv_info);
+			return A.GameServerClient.kxx().enchant_guardian_req(guardian_uid, material_guardian_uids, material_item_uids, recv_info);
 		}
 	}
 }

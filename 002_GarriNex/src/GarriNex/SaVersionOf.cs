@@ -5,9 +5,9 @@ namespace GarriNex
 	/// </summary>
 	public class SaVersionOf
 	{
-		public A.agv my_data
+		public A.GameSession my_data
 		{
-			get { return A.ahb.kxx().sws(); }
+			get { return A.GameServerClient.kxx().sws(); }
 		}
 	}
 }

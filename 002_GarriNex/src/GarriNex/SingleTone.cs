@@ -2,7 +2,7 @@ namespace GarriNex
 {
 	/// <summary>
 	/// The older screens' way to the logged-in session: get_main_instance() is the one session
-	/// model (A.agv) of the one server client.
+	/// model (A.GameSession) of the one server client.
 	/// </summary>
 	public class SingleTone
 	{
@@ -17,9 +17,9 @@ namespace GarriNex
 			}
 		}
 
-		public A.agv get_main_instance()
+		public A.GameSession get_main_instance()
 		{
-			return A.ahb.kxx().sws();
+			return A.GameServerClient.kxx().sws();
 		}
 	}
 }

@@ -4,7 +4,7 @@ using TelteLor.MiniJSON;
 namespace GarriNex
 {
 	/// <summary>
-	/// The PvP ranking screen's name for the game server client (A.ahb): a page of the PvP
+	/// The PvP ranking screen's name for the game server client (A.GameServerClient): a page of the PvP
 	/// ranking, kept in PvpRanking; the user (the session).
 	/// </summary>
 	public class UserClientCore
@@ -22,9 +22,9 @@ namespace GarriNex
 			}
 		}
 
-		public A.agv user
+		public A.GameSession user
 		{
-			get { return A.ahb.kxx().sws(); }
+			get { return A.GameServerClient.kxx().sws(); }
 		}
 
 		/// <summary>
@@ -34,7 +34,7 @@ namespace GarriNex
 		{
 			JsonDic send = new JsonDic();
 			send.Add("page", page);
-			yield return A.ahb.kxx().kye("get_pvp_ranking_req", send, result);
+			yield return A.GameServerClient.kxx().kye("get_pvp_ranking_req", send, result);
 			if (result.GetString("result") == "ok")
 			{
 				PvpRanking.GetInstance().Parse(page, result.GetDic("rank_info"));

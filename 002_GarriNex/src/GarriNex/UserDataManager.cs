@@ -12,9 +12,9 @@ namespace GarriNex
 			get { return _instance; }
 		}
 
-		public A.agv GetMyInfo()
+		public A.GameSession GetMyInfo()
 		{
-			return A.ahb.kxx().sws();
+			return A.GameServerClient.kxx().sws();
 		}
 	}
 }

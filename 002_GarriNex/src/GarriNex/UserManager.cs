@@ -4,7 +4,7 @@ namespace GarriNex
 {
 	/// <summary>
 	/// The friends as the team pick's friend board reads them: a friend's character and its
-	/// guardian that may assist, by the friend's "id:type" (ahb.LoadFriendGuardians loads them).
+	/// guardian that may assist, by the friend's "id:type" (GameServerClient.LoadFriendGuardians loads them).
 	/// </summary>
 	public class UserManager
 	{
@@ -18,9 +18,9 @@ namespace GarriNex
 		/// <summary>
 		/// The friend's first character; null when none is loaded.
 		/// </summary>
-		public atj GetFriend(string key)
+		public PlayerCharacter GetFriend(string key)
 		{
-			return ahb.kxx().kxn.ssr(key);
+			return GameServerClient.kxx().kxn.ssr(key);
 		}
 
 		/// <summary>
@@ -29,7 +29,7 @@ namespace GarriNex
 		public agh.agi GetFriendGuardian(string key)
 		{
 			agh.agi guardian;
-			ahb.kxx().sws().GetFriendModule().GetFriendInfo().GetFriendPVs().TryGetValue(key, out guardian);
+			GameServerClient.kxx().sws().GetFriendModule().GetFriendInfo().GetFriendPVs().TryGetValue(key, out guardian);
 			return guardian;
 		}
 	}

@@ -4,7 +4,7 @@ using TelteLor.MiniJSON;
 namespace GarriNex
 {
 	/// <summary>
-	/// The user's mailbox (the session's, A.agv.message_db): the messages by id, as the server's
+	/// The user's mailbox (the session's, A.GameSession.message_db): the messages by id, as the server's
 	/// list and its answers to an open give them.
 	/// </summary>
 	public class UserMessageDB

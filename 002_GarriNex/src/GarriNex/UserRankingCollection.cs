@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using TelteLor.MiniJSON;
 
-using PaCreatureCollection = A.agw;
+using PaCreatureCollection = A.Guardian;
 
 namespace GarriNex
 {
@@ -59,7 +59,7 @@ namespace GarriNex
 
 		public IEnumerator _GetGuardianBoardInfo(JsonDic ret, int guardian_id, string lang_code, int page, PaCreatureCollection.GuardianCommentSortType sort)
 		{
-			yield return A.ahb.GetInstance().load_guardian_comment_req(guardian_id, lang_code, page, sort.ToString(), ret);
+			yield return A.GameServerClient.GetInstance().load_guardian_comment_req(guardian_id, lang_code, page, sort.ToString(), ret);
 			guardian_user_comment.Set(ret.GetArray("_comments"));
 			if (page == 0)
 				guardian_user_best_comment.Set(ret.GetArray("_best_comments"));
@@ -67,12 +67,12 @@ namespace GarriNex
 
 		public IEnumerator _SendGuardianComment(JsonDic ret, int guardian_id, string lang_code, long guardian_uid, string message)
 		{
-			return A.ahb.GetInstance().post_guardian_comment_req(guardian_id, lang_code, guardian_uid, message, ret);
+			return A.GameServerClient.GetInstance().post_guardian_comment_req(guardian_id, lang_code, guardian_uid, message, ret);
 		}
 
 		public IEnumerator _DeleteComment(JsonDic ret, long comment_uid)
 		{
-			return A.ahb.GetInstance().delete_guardian_comment_req(comment_uid, ret);
+			return A.GameServerClient.GetInstance().delete_guardian_comment_req(comment_uid, ret);
 		}
 
 		/// <summary>
@@ -80,7 +80,7 @@ namespace GarriNex
 		/// </summary>
 		public IEnumerator _SendLove(JsonDic ret, int writer_uid, long comment_uid)
 		{
-			yield return A.ahb.GetInstance().like_guardian_comment_req(writer_uid, comment_uid, ret);
+			yield return A.GameServerClient.GetInstance().like_guardian_comment_req(writer_uid, comment_uid, ret);
 			JsonDic liked = ret.GetDic("_comment");
 			PaCreatureCollection.GuardianUserComment comment = guardian_user_comment.Find(writer_uid, comment_uid);
 			if (liked != null && comment != null)

@@ -5,8 +5,8 @@ using TelteLor.MiniJSON;
 namespace GarriNex
 {
 	/// <summary>
-	/// The mail screens' name for the game server client: the user's messages through A.ahb into
-	/// the session's mailbox (A.agv.message_db), and the server's clock.
+	/// The mail screens' name for the game server client: the user's messages through A.GameServerClient into
+	/// the session's mailbox (A.GameSession.message_db), and the server's clock.
 	/// </summary>
 	public class UserSession
 	{
@@ -23,15 +23,15 @@ namespace GarriNex
 
 		public DateTime server_time
 		{
-			get { return A.ahb.kxx().ServerTime; }
+			get { return A.GameServerClient.kxx().ServerTime; }
 		}
 
 		/// <summary>
 		/// The user's money (gold, ruby): the session.
 		/// </summary>
-		public A.agv GetUserAsset()
+		public A.GameSession GetUserAsset()
 		{
-			return A.ahb.kxx().sws();
+			return A.GameServerClient.kxx().sws();
 		}
 
 		/// <summary>
@@ -39,10 +39,10 @@ namespace GarriNex
 		/// </summary>
 		public IEnumerator RequestMessageList(JsonDic result)
 		{
-			yield return A.ahb.kxx().kye("load_message_list_req", new JsonDic(), result);
+			yield return A.GameServerClient.kxx().kye("load_message_list_req", new JsonDic(), result);
 			if (result.GetString("result") == "ok")
 			{
-				A.ahb.kxx().sws().message_db.Parse(result.GetArray("message_list"));
+				A.GameServerClient.kxx().sws().message_db.Parse(result.GetArray("message_list"));
 			}
 		}
 
@@ -54,10 +54,10 @@ namespace GarriNex
 		{
 			JsonDic send = new JsonDic();
 			send.Add("message_id", message_id);
-			yield return A.ahb.kxx().kye("open_message_req", send, result);
+			yield return A.GameServerClient.kxx().kye("open_message_req", send, result);
 			if (result.GetString("result") == "ok")
 			{
-				A.agv user = A.ahb.kxx().sws();
+				A.GameSession user = A.GameServerClient.kxx().sws();
 				user.kcr(result.GetDic("_user_game"));
 				user.svf().ParseItems(result.GetArray("equip_slots"), result.GetArray("items"));
 				user.message_db.Update(result.GetDic("message"));
@@ -71,10 +71,10 @@ namespace GarriNex
 		{
 			JsonDic send = new JsonDic();
 			send.Add("message_id", message_id);
-			yield return A.ahb.kxx().kye("delete_message_req", send, result);
+			yield return A.GameServerClient.kxx().kye("delete_message_req", send, result);
 			if (result.GetString("result") == "ok")
 			{
-				A.ahb.kxx().sws().message_db.Remove(message_id);
+				A.GameServerClient.kxx().sws().message_db.Remove(message_id);
 			}
 		}
 
@@ -86,10 +86,10 @@ namespace GarriNex
 		{
 			JsonDic send = new JsonDic();
 			send.Add("message_id", message_id);
-			yield return A.ahb.kxx().kye("buy_call_sales_req", send, result);
+			yield return A.GameServerClient.kxx().kye("buy_call_sales_req", send, result);
 			if (result.GetString("result") == "ok")
 			{
-				A.agv user = A.ahb.kxx().sws();
+				A.GameSession user = A.GameServerClient.kxx().sws();
 				user.kcr(result.GetDic("_user_game"));
 				user.svf().ParseItems(result.GetArray("equip_slots"), result.GetArray("items"));
 				user.message_db.Update(result.GetDic("message"));

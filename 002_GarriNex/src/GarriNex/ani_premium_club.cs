@@ -5,7 +5,7 @@ namespace GarriNex
 {
 	/// <summary>
 	/// The user's VIP (premium club) as the VIP screens read it: a view over the session's
-	/// user_vip record (A.agv.vip): the rank, the points bought so far and, per benefit of the
+	/// user_vip record (A.GameSession.vip): the rank, the points bought so far and, per benefit of the
 	/// rank, the uses left.
 	/// </summary>
 	public class ani_premium_club

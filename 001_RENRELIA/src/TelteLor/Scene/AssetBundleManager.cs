@@ -7,7 +7,7 @@ namespace TelteLor.Scene
 	public class AssetBundleManager
 	{
 		/// <summary>
-		/// The forms a guardian's icon is drawn in (A.agw.GetBoardTexture).
+		/// The forms a guardian's icon is drawn in (A.Guardian.GetBoardTexture).
 		/// </summary>
 		public enum GuardianIconForm
 		{

@@ -15,7 +15,7 @@ namespace GarriNex.Field
 			{
 				instance = new ACX_GameUserManager();
 			}
-			GameUser.was_loaded_this_app_lifetime = ahb.kxx().sws().svf() != null;
+			GameUser.was_loaded_this_app_lifetime = GameServerClient.kxx().sws().svf() != null;
 		}
 
 		public static ACX_GameUserManager GetInstance()
@@ -23,9 +23,9 @@ namespace GarriNex.Field
 			return instance;
 		}
 
-		public agv GetUser()
+		public GameSession GetUser()
 		{
-			return ahb.kxx().sws();
+			return GameServerClient.kxx().sws();
 		}
 
 		/// <summary>
@@ -33,7 +33,7 @@ namespace GarriNex.Field
 		/// </summary>
 		public static string GetAssetTag()
 		{
-			ass context = ahb.kxx().sws().kcs();
+			ass context = GameServerClient.kxx().sws().kcs();
 			return context.jnn != null ? context.jnn.res_obj : null;
 		}
 	}

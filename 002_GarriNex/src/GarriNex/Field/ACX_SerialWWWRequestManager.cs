@@ -23,13 +23,13 @@ namespace GarriNex.Field
 		/// <summary>
 		/// The sequence of the map the user has reached.
 		/// </summary>
-		public Coroutine ReqSendPvE_Status(agv user, MapSequenceRecord s)
+		public Coroutine ReqSendPvE_Status(GameSession user, MapSequenceRecord s)
 		{
 			JsonDic request = new JsonDic();
 			request.Add("account_id", user.account_id);
 			request.Add("map_ref_id", s.map_ref_id);
 			request.Add("sequence", s.sequence);
-			return ahb.kxx().StartCoroutine(ahb.kxx().kye("send_pve_status_req", request, new JsonDic()));
+			return GameServerClient.kxx().StartCoroutine(GameServerClient.kxx().kye("send_pve_status_req", request, new JsonDic()));
 		}
 	}
 }

@@ -24,7 +24,7 @@ namespace GarriNex.Field
 
 		public void Send(ASX_WebService.Channel channel, ScStageExBattle packet)
 		{
-			ahb.kxx().StartCoroutine(_Send(channel, packet));
+			GameServerClient.kxx().StartCoroutine(_Send(channel, packet));
 		}
 
 		IEnumerator _Send(ASX_WebService.Channel channel, ScStageExBattle packet)

@@ -20,8 +20,8 @@ namespace GarriNex.Field
 		public string nickname;
 		public long point;
 		public int defense_slot_set_id;
-		public A.atj pc;
-		public List<A.agw> guardians = new List<A.agw>();
+		public A.PlayerCharacter pc;
+		public List<A.Guardian> guardians = new List<A.Guardian>();
 
 		public AVA_PVPGateway(JsonDic opponent)
 		{
@@ -43,7 +43,7 @@ namespace GarriNex.Field
 			// The deck: the snapshot's guardians in the order of the deck's uids.
 			foreach (object uid in opponent.GetArray("deck"))
 			{
-				foreach (A.agw g in snapshot.guardians)
+				foreach (A.Guardian g in snapshot.guardians)
 				{
 					if (g != null && g.guardian_uid == Convert.ToInt64(uid))
 					{

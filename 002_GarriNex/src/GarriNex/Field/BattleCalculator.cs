@@ -39,7 +39,7 @@ namespace GarriNex.Field
 			}
 
 			// A character of class 2 (the wizard) deals spirit damage; everyone else physical.
-			atj pc = attacker as atj;
+			PlayerCharacter pc = attacker as PlayerCharacter;
 			hit.hue = pc == null || pc.class_type != 2;
 
 			foreach (RefSkillActiveSub.RefSkillActiveSub_Record r in skill.GetActiveSubRecords())

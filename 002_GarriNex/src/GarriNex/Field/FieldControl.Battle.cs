@@ -279,7 +279,7 @@ namespace GarriNex.Field
         /// </summary>
         protected void Start_AttackGuardian()
         {
-            agw info = UI_SelectSkill.instance.GetSelectedGuardian();
+            Guardian info = UI_SelectSkill.instance.GetSelectedGuardian();
             cur_attack_guardian = null;
             foreach (FieldGuardian g in guardians)
             {
@@ -563,7 +563,7 @@ namespace GarriNex.Field
             }
             else
             {
-                yield return ahb.kxx().StageBattleLost(result);
+                yield return GameServerClient.kxx().StageBattleLost(result);
             }
             if (result.GetString("result") != "ok")
             {
@@ -664,18 +664,18 @@ namespace GarriNex.Field
         /// <summary>
         /// The same battle again: the map is entered anew (a challenge takes a new try). An entry
         /// taken releases this field, which ends this; a refused one shows the server's alert
-        /// (ahb.kyf): the result's retry keeps the result, the dead screen's replay (gone) leaves
+        /// (GameServerClient.kyf): the result's retry keeps the result, the dead screen's replay (gone) leaves
         /// by the field's exit once the alert is closed.
         /// </summary>
         protected IEnumerator _StartReplay()
         {
             if (GetBattleMode() == OfflineGameMode.Challenge)
             {
-                yield return StartCoroutine(ahb.kxx().EnterChallenge());
+                yield return StartCoroutine(GameServerClient.kxx().EnterChallenge());
             }
             else
             {
-                yield return StartCoroutine(ahb.kxx().EnterStage(null, game_user.kcs().jnp, ref_map_data, false));
+                yield return StartCoroutine(GameServerClient.kxx().EnterStage(null, game_user.kcs().jnp, ref_map_data, false));
             }
             if (step != Step.PCDead) { yield break; }
             while (UI_Popup.instance.gameObject.activeSelf) { yield return null; }
@@ -770,11 +770,11 @@ namespace GarriNex.Field
             JsonDic result = new JsonDic();
             if (battle_context.jod.mercenary_opponent != null)
             {
-                yield return ahb.kxx().EndRivalBattle(battle_won, result);
+                yield return GameServerClient.kxx().EndRivalBattle(battle_won, result);
             }
             else
             {
-                yield return ahb.kxx().EndPvpBattle(battle_won, result);
+                yield return GameServerClient.kxx().EndPvpBattle(battle_won, result);
             }
             if (result.GetString("result") != "ok")
             {
@@ -861,7 +861,7 @@ namespace GarriNex.Field
             {
                 yield return StartCoroutine(SetupPVPFriendPC(text_id));
                 battle_context.BeginPvpRecords();
-                atj opponent = battle_context.jnt;
+                PlayerCharacter opponent = battle_context.jnt;
                 cur_attack_opponent_skill = opponent.GetSkills().Get(GarriNex.SandBox.SkillConst.GetDefaultSkills()[opponent.GetPCType() - 1]);
             }
             else
@@ -909,7 +909,7 @@ namespace GarriNex.Field
         /// </summary>
         private IEnumerator PostSetup()
         {
-            battle_context.guardian_array = current_deck_guardians != null ? current_deck_guardians : new agw[0];
+            battle_context.guardian_array = current_deck_guardians != null ? current_deck_guardians : new Guardian[0];
             yield return StartCoroutine(RefreshCharacterData());
             FieldCamera.instance.SetPC(cur_pc);
             yield return null;

@@ -10,7 +10,7 @@ namespace GarriNex.Field {
 
         private IEnumerator SetupPC(string text_id) {
 	        if (EnterToField.instance != null) { EnterToField.instance.SetText(MultiLangTable.GetString(text_id)); }
-	        A.atj pc_data = A.ahb.kxx().sws().svf();
+	        A.PlayerCharacter pc_data = A.GameServerClient.kxx().sws().svf();
 	        if (pc_data != null) {
 		        int slot_set_id = 1;
 		        // PVP and FriendBattle use slot set 5. The same id goes to both qzk and
@@ -46,7 +46,7 @@ namespace GarriNex.Field {
         }
 
         private IEnumerator SetupFriend(string text_id) {
-	        A.atj friend_data = this.battle_context.jno;
+	        A.PlayerCharacter friend_data = this.battle_context.jno;
 	        if (friend_data != null) {
 		        if (EnterToField.instance != null) {
 			        EnterToField.instance.SetText(MultiLangTable.GetString(text_id));
@@ -71,7 +71,7 @@ namespace GarriNex.Field {
 
         private IEnumerator SetupPVPOpponentPC(string text_id) {
 	        A.acw opponent = this.battle_context.jpd.igy();
-	        A.atj opponent_data = this.battle_context.jpd.igy().pc;
+	        A.PlayerCharacter opponent_data = this.battle_context.jpd.igy().pc;
 	        if (EnterToField.instance != null) {
 		        EnterToField.instance.SetText(MultiLangTable.GetString(text_id));
 	        }
@@ -95,7 +95,7 @@ namespace GarriNex.Field {
         }
 
         private IEnumerator SetupPVPFriendPC(string text_id) {
-	        A.atj pvp_friend_data = this.battle_context.jnt;
+	        A.PlayerCharacter pvp_friend_data = this.battle_context.jnt;
 	        if (pvp_friend_data != null) {
 		        if (EnterToField.instance != null) {
 			        EnterToField.instance.SetText(MultiLangTable.GetString(text_id));
@@ -134,7 +134,7 @@ namespace GarriNex.Field {
 
         private IEnumerator SetupGuardians(string text_id) {
 	        A.acw player = this.battle_context.jpd.igx();
-	        A.agw[] deck_guardians = player.igg().ToArray();
+	        A.Guardian[] deck_guardians = player.igg().ToArray();
 	        // This keeps the full deck array, nulls and entries past the third included, not just
 	        // the guardians that loaded.
 	        this.current_deck_guardians = deck_guardians;
@@ -148,7 +148,7 @@ namespace GarriNex.Field {
 				        // length, e.g. "2" of "3".
 				        EnterToField.instance.SetText(MultiLangTable.GetString(text_id, new object [] {(i + 1), deck_guardians.Length}));
 			        }
-			        A.agw guardian_data;
+			        A.Guardian guardian_data;
 			        guardian_data = deck_guardians[i];
 			        guardian_data.__n7cb7c4547cf2653590d7a9ac();
 			        guardian_data.kfq(player.igg());
@@ -180,7 +180,7 @@ namespace GarriNex.Field {
 	        this.friend_guardian = null;
 	        List<FieldGuardian> guardian_list = new List<FieldGuardian>();
 	        int index = 0;
-	        A.agw[] deck_guardians;
+	        A.Guardian[] deck_guardians;
 	        if (this.GetBattleMode() == aga.PVP) {
 		        // This uses main_pc, so SetupPC must have finished with a loaded model first. PVP
 		        // reads slot set 5, matching the slot set SetupPC used in PVP.
@@ -194,13 +194,13 @@ namespace GarriNex.Field {
     	    // and the PVP friend units.
     	    int object_serial = 4;
     	    this.current_deck_guardians = deck_guardians;
-    	    foreach (A.agw guardian_data in deck_guardians) {
+    	    foreach (A.Guardian guardian_data in deck_guardians) {
     	        if (guardian_data != null) {
     		        if (EnterToField.instance != null) {
     			        EnterToField.instance.SetText(MultiLangTable.GetString(text_id, new object [] {(index + 1), deck_guardians.Length}));
     		        }
     		        guardian_data.__n7cb7c4547cf2653590d7a9ac();
-    		        guardian_data.kfq(A.ahb.kxx().sws().svf());
+    		        guardian_data.kfq(A.GameServerClient.kxx().sws().svf());
     		        AssetLoadResult load_result;
     		        load_result = new AssetLoadResult();
     		        yield return StartCoroutine(FieldGuardian.CreateGuardian(guardian_data, load_result));
@@ -226,7 +226,7 @@ namespace GarriNex.Field {
     	        index++;
     	    }
     	    this.friend_guardian = null;
-    	    A.agw friend_guardian_data;
+    	    A.Guardian friend_guardian_data;
     	    friend_guardian_data = A.awd.rxb.rxd();
     	    if (friend_guardian_data != null) {
     		    // jnp is given the friend guardian only when jno is null. Otherwise jnp is used as
@@ -235,7 +235,7 @@ namespace GarriNex.Field {
     			    if (this.battle_context.jnp.tgx().tfs() == null) {
     				    this.battle_context.jnp.tgx().qxc(4, friend_guardian_data.kfc());
     			    }
-    			    this.battle_context.jnp.qzk(new A.agw[]{friend_guardian_data});
+    			    this.battle_context.jnp.qzk(new A.Guardian[]{friend_guardian_data});
     		    }
     		    friend_guardian_data.__n7cb7c4547cf2653590d7a9ac();
     		    friend_guardian_data.kfq(this.battle_context.jnp);
@@ -275,13 +275,13 @@ namespace GarriNex.Field {
 	    private IEnumerator SetupPVPOpponentGuardians(string text_id) {
 		    A.acw opponent = this.battle_context.jpd.igy();
             List<FieldGuardian> guardian_list = new List<FieldGuardian>();
-            A.agw[] deck_guardians = opponent.igg().ToArray();
+            A.Guardian[] deck_guardians = opponent.igg().ToArray();
 		    for (int i = 0; i < 3; i++) {
 			    if (i < deck_guardians.Length && deck_guardians[i] != null) {
 				    if (EnterToField.instance != null) {
 					    EnterToField.instance.SetText(MultiLangTable.GetString(text_id, new object [] {(i + 1), deck_guardians.Length}));
 				    }
-				    A.agw guardian_data;
+				    A.Guardian guardian_data;
 				    guardian_data = deck_guardians[i];
 				    guardian_data.__n7cb7c4547cf2653590d7a9ac();
 				    guardian_data.kfq(opponent.igg());
@@ -316,12 +316,12 @@ namespace GarriNex.Field {
 
 	    private IEnumerator SetupPVPFriendGuardians(string text_id) {
             List<FieldGuardian> guardian_list = new List<FieldGuardian>();
-		    A.agw[] deck_guardians = this.battle_context.jnu;
+		    A.Guardian[] deck_guardians = this.battle_context.jnu;
    	        // A null jnu loads nothing and leaves pvp_opponent_guardians empty.
    	        if (deck_guardians != null) {
    	            int object_serial = 4;
    	            int index = 0;
-    	        foreach (A.agw guardian_data in deck_guardians) {
+    	        foreach (A.Guardian guardian_data in deck_guardians) {
 			        if (guardian_data != null) {
 				        if (EnterToField.instance != null) {
 					        EnterToField.instance.SetText(MultiLangTable.GetString(text_id, new object [] {(index + 1), deck_guardians.Length}));
@@ -374,20 +374,20 @@ namespace GarriNex.Field {
         /// </summary>
         private IEnumerator RefreshCharacterData() {
 	        if (this.GetBattleMode() == aga.Replay_PVP) {
-		        A.atj player_data = this.battle_context.jpd.igx().pc;
-		        A.atj opponent_data = this.battle_context.jpd.igy().pc;
+		        A.PlayerCharacter player_data = this.battle_context.jpd.igx().pc;
+		        A.PlayerCharacter opponent_data = this.battle_context.jpd.igy().pc;
 		        player_data.__n1f18d650d205d71d934c3646();
 		        opponent_data.__n1f18d650d205d71d934c3646();
 	        } else if (this.GetBattleMode() == aga.Replay_Challenge) {
-		        A.atj player_data = this.battle_context.jpd.igx().pc;
+		        A.PlayerCharacter player_data = this.battle_context.jpd.igx().pc;
 		        player_data.__n1f18d650d205d71d934c3646();
 	        } else if (this.GetBattleMode() == aga.PVP) {
-		        A.atj pc_data = A.ahb.kxx().sws().svf();
+		        A.PlayerCharacter pc_data = A.GameServerClient.kxx().sws().svf();
 		        if (pc_data != null) {
 			        // This slot set must match the 5 that SetupPC uses in PVP.
 			        pc_data.__n1f18d650d205d71d934c3646(5);
 		        }
-		        A.atj pvp_friend_data = this.battle_context.jnt;
+		        A.PlayerCharacter pvp_friend_data = this.battle_context.jnt;
 		        if (pvp_friend_data != null) {
 			        if (this.battle_context.jod.jnh != null) {
 				        pvp_friend_data.__n1f18d650d205d71d934c3646((int)this.battle_context.jod.jnh.cur_defense_slot_set_id);
@@ -396,24 +396,24 @@ namespace GarriNex.Field {
 			        }
 		        }
 	        } else if (this.GetBattleMode() == aga.FriendBattle) {
-		        A.atj pc_data = A.ahb.kxx().sws().svf();
+		        A.PlayerCharacter pc_data = A.GameServerClient.kxx().sws().svf();
 		        if (pc_data != null) {
 			        pc_data.__n1f18d650d205d71d934c3646();
 		        }
-		        A.atj pvp_friend_data = this.battle_context.jnt;
+		        A.PlayerCharacter pvp_friend_data = this.battle_context.jnt;
 		        if (pvp_friend_data != null) {
 			        pvp_friend_data.__n1f18d650d205d71d934c3646();
 		        }
 	        } else {
-		        A.atj pc_data = A.ahb.kxx().sws().svf();
+		        A.PlayerCharacter pc_data = A.GameServerClient.kxx().sws().svf();
 		        if (pc_data != null) {
 			        pc_data.__n1f18d650d205d71d934c3646();
 		        }
-		        A.atj friend_data = this.battle_context.jno;
+		        A.PlayerCharacter friend_data = this.battle_context.jno;
 		        if (friend_data != null) {
 			        friend_data.__n1f18d650d205d71d934c3646();
 		        }
-		        A.atj pvp_friend_data = this.battle_context.jnt;
+		        A.PlayerCharacter pvp_friend_data = this.battle_context.jnt;
 		        if (pvp_friend_data != null) {
 			        pvp_friend_data.__n1f18d650d205d71d934c3646();
 		        }

@@ -28,7 +28,7 @@ namespace GarriNex.Field
             ACO_BattleSettings.inst.friend_attack_type.ReloadLocalStorage();
             friend_attack_type = ACO_BattleSettings.inst.friend_attack_type.Value;
 
-            A.ahb.kxx().sws().kbu(UIProcessTip.nothing);
+            A.GameServerClient.kxx().sws().kbu(UIProcessTip.nothing);
 
             // Only in the editor, and only when svf() returns null, a dev login runs first so the
             // field can start without the normal game flow.
@@ -148,14 +148,14 @@ namespace GarriNex.Field
             switch (this.battle_context.jnk)
             {
                 case aga.Challenge:
-                    yield return A.ahb.kxx().lab(result);
+                    yield return A.GameServerClient.kxx().lab(result);
                     A.axa.sgz(600, 0, 0);
                     break;
                 case aga.Raid:
-                    yield return A.ahb.kxx().kyl(aga.Raid, battle_info.jnd, battle_info.jne, battle_info.jnf, battle_info.jng, result);
+                    yield return A.GameServerClient.kxx().kyl(aga.Raid, battle_info.jnd, battle_info.jne, battle_info.jnf, battle_info.jng, result);
                     break;
                 default:
-                    yield return A.ahb.kxx().kyi(battle_info.jnc, battle_info.jnd, battle_info.jne, battle_info.jnf, battle_info.jng, result);
+                    yield return A.GameServerClient.kxx().kyi(battle_info.jnc, battle_info.jnd, battle_info.jne, battle_info.jnf, battle_info.jng, result);
                     break;
             }
 
@@ -186,7 +186,7 @@ namespace GarriNex.Field
 
             // Fixed at three slots: guardians past the third are skipped, and missing slots stay
             // null.
-            A.agw[] guardian_infos = new A.agw[3];
+            A.Guardian[] guardian_infos = new A.Guardian[3];
             for (int i = 0; i < this.guardians.Length; i++)
             {
                 if (i < guardian_infos.Length)
@@ -197,8 +197,8 @@ namespace GarriNex.Field
 
             // Six slots filled from qvf with 1, 2, 3, 5, 8 and 9, in that order; the record gets
             // them in this order.
-            A.agq[] islands = new A.agq[6];
-            A.atj user = A.ahb.kxx().sws().svf();
+            A.GameItem[] islands = new A.GameItem[6];
+            A.PlayerCharacter user = A.GameServerClient.kxx().sws().svf();
             islands[0] = user.tgp().qvf(1);
             islands[1] = user.tgp().qvf(2);
             islands[2] = user.tgp().qvf(3);
@@ -228,7 +228,7 @@ namespace GarriNex.Field
             // other modes pass GetRefMap() and monster_infos.
             if (this.battle_context.jnk == aga.Challenge)
             {
-                A.awl challenge = A.ahb.kxx().sws().suf();
+                A.awl challenge = A.GameServerClient.kxx().sws().suf();
                 A.afj record = A.aew.iyd(challenge.ryw(), guardian_infos, islands, active_skills);
                 A.afk.srp().jiw(this.game_user, record);
             }
@@ -253,7 +253,7 @@ namespace GarriNex.Field
             // never sets result.
             if (mode == aga.PVP)
             {
-                A.agw[] guardian_infos = new A.agw[3];
+                A.Guardian[] guardian_infos = new A.Guardian[3];
                 for (int i = 0; i < this.guardians.Length; i++)
                 {
                     if (i < guardian_infos.Length)
@@ -262,8 +262,8 @@ namespace GarriNex.Field
                     }
                 }
 
-                A.agq[] islands = new A.agq[6];
-                A.atj user = A.ahb.kxx().sws().svf();
+                A.GameItem[] islands = new A.GameItem[6];
+                A.PlayerCharacter user = A.GameServerClient.kxx().sws().svf();
                 islands[0] = user.tgp().qvf(1);
                 islands[1] = user.tgp().qvf(2);
                 islands[2] = user.tgp().qvf(3);
@@ -278,7 +278,7 @@ namespace GarriNex.Field
                     active_skills[i] = equipped_skills[i];
                 }
 
-                yield return A.ahb.kxx().lct(battle_info.jne, battle_info.jnf, result);
+                yield return A.GameServerClient.kxx().lct(battle_info.jne, battle_info.jnf, result);
 
                 // jnh is used when present; jni only when jnh is null. If both are null no record
                 // is written.
@@ -326,7 +326,7 @@ namespace GarriNex.Field
 
             if (UnityEngine.Application.isEditor == true)
             {
-                A.ahb.kxx().kya("10.0.1.51:8080");
+                A.GameServerClient.kxx().kya("10.0.1.51:8080");
             }
 
             // The uid is built from the device identifier, so each editor machine logs in as its
@@ -334,25 +334,25 @@ namespace GarriNex.Field
             string uid = "UnityEditor:" + SystemInfo.deviceUniqueIdentifier;
             string platform = "unityeditor";
 
-            yield return A.ahb.kxx().kye(uid, platform, "RENRELIA_UID", 0, result);
+            yield return A.GameServerClient.kxx().kye(uid, platform, "RENRELIA_UID", 0, result);
             if (result.GetString("result") != "ok")
             {
                 yield break;
             }
 
-            A.ahb.ahf no_callback = null;
+            A.GameServerClient.ahf no_callback = null;
 
             // result is shared between calls; clearing it keeps an earlier "ok" from passing for a
             // reply that set nothing.
             result.Clear();
-            yield return A.ahb.kxx().kye(result, no_callback, false, false);
+            yield return A.GameServerClient.kxx().kye(result, no_callback, false, false);
             if (result.GetString("result") != "ok")
             {
                 yield break;
             }
 
             result.Clear();
-            yield return A.ahb.kxx().kym(result);
+            yield return A.GameServerClient.kxx().kym(result);
             // Besides "ok", "created" also counts as success here.
             if (result.GetString("result") != "ok" && result.GetString("result") != "created")
             {
@@ -360,7 +360,7 @@ namespace GarriNex.Field
             }
 
             result.Clear();
-            yield return A.ahb.kxx().kyg(result);
+            yield return A.GameServerClient.kxx().kyg(result);
             if (result.GetString("result") != "ok")
             {
                 yield break;
@@ -368,17 +368,17 @@ namespace GarriNex.Field
 
             result.Clear();
             // The reply of kyq is not checked.
-            yield return A.ahb.kxx().kyq(result);
+            yield return A.GameServerClient.kxx().kyq(result);
 
             result.Clear();
-            yield return A.ahb.kxx().szh(result);
+            yield return A.GameServerClient.kxx().szh(result);
             if (result.GetString("result") != "ok" && result.GetString("result") != "created")
             {
                 yield break;
             }
 
             result.Clear();
-            yield return A.ahb.kxx().lbv(result);
+            yield return A.GameServerClient.kxx().lbv(result);
             // "no data" also counts as success here.
             if (result.GetString("result") != "ok" && result.GetString("result") != "no data")
             {
@@ -386,20 +386,20 @@ namespace GarriNex.Field
             }
 
             result.Clear();
-            yield return A.ahb.kxx().kzn(result);
+            yield return A.GameServerClient.kxx().kzn(result);
             if (result.GetString("result") != "ok")
             {
                 yield break;
             }
 
             result.Clear();
-            yield return A.ahb.kxx().lby(result);
+            yield return A.GameServerClient.kxx().lby(result);
             if (result.GetString("result") != "ok" && result.GetString("result") != "created")
             {
                 yield break;
             }
 
-            A.agv user_data = A.ahb.kxx().sws();
+            A.GameSession user_data = A.GameServerClient.kxx().sws();
             // The login ends without success when the account has no character.
             if (user_data.pcs.Count == 0)
             {
@@ -409,10 +409,10 @@ namespace GarriNex.Field
 
             result.Clear();
             // The reply of kyk is not checked.
-            yield return A.ahb.kxx().kyk(result, no_callback);
+            yield return A.GameServerClient.kxx().kyk(result, no_callback);
 
             result.Clear();
-            yield return A.ahb.kxx().kzp(result);
+            yield return A.GameServerClient.kxx().kzp(result);
 
             // The guardian is built from guardian_level and guardian_enchanted_level and
             // registered before kzp's reply is checked, so it stays even if that reply fails.

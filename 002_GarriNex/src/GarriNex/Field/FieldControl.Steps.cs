@@ -144,11 +144,11 @@ namespace GarriNex.Field
                 string[] re = null;
                 if(attacker_data.get___n4bf5122f344554c53bde2ebb() == "p") // 파티원
                     {
-                    re = ((atj)attacker_data).tgl();
+                    re = ((PlayerCharacter)attacker_data).tgl();
                     }
                 else if(attacker_data.get___n4bf5122f344554c53bde2ebb() == "g") // 파트너
                     {
-                    re = ((agw)attacker_data).kfq();
+                    re = ((Guardian)attacker_data).kfq();
                     }
                 else if(attacker_data.get___n4bf5122f344554c53bde2ebb() == "m") // 몬스터
                     {
@@ -175,7 +175,7 @@ namespace GarriNex.Field
                         afj result = aew.iyd(GetRefMap(),
                             cur_sequence_index, ((ack)attack_event.hvh).sqf(), UI_SelectBattleEnv.instance.IsAutoSelect);
                         Coroutine nothing = afk.srp().jiw(
-                            ahb.kxx().sws(), result);
+                            GameServerClient.kxx().sws(), result);
                         }
                     }
                 }
@@ -416,7 +416,7 @@ namespace GarriNex.Field
                         if (VersionConfig.IsPatchApplied("challenge_mode_ranking"))
                             {
                             aci skill_info = resurrect_monster.GetBattleMonsterInfo().sqh();
-                            ahb.kxx().sws().GetChallengeData().ift(((acm)resurrect_monster.GetBattleMonsterInfo()).ibb(), skill_info.hxt.thw(), resurrect_monster.GetBattleMonsterInfo().hzg());
+                            GameServerClient.kxx().sws().GetChallengeData().ift(((acm)resurrect_monster.GetBattleMonsterInfo()).ibb(), skill_info.hxt.thw(), resurrect_monster.GetBattleMonsterInfo().hzg());
                             }
                         }
                     }
@@ -500,7 +500,7 @@ namespace GarriNex.Field
         public virtual void End_WaitOppoentSelect(auz op_skill)
             {
             cur_attack_opponent_skill = op_skill;
-            if(op_skill.thv() is agw)
+            if(op_skill.thv() is Guardian)
                 Start_AttackOpponentGuardian(op_skill);
             else
                 Start_AttackOpponentPC(op_skill);
@@ -789,7 +789,7 @@ namespace GarriNex.Field
                     FieldCamera.instance.SetScrollEnable(true);
                     UI_FieldCondition_OpponentPC.instance_opponent_pc.Show();
                     // Same test as IsPvPFirstAttack: 1 means the player attacks first.
-                    if(ahb.kxx().sws().sun().sgb == 1)
+                    if(GameServerClient.kxx().sws().sun().sgb == 1)
                         Start_RoundBegin(cur_pc);
                     else
                         Start_RoundBegin(pvp_opponent_pc);
@@ -799,7 +799,7 @@ namespace GarriNex.Field
 
         public bool IsPvPFirstAttack()
             {
-            return ahb.kxx().sws().sun().sgb == 1;
+            return GameServerClient.kxx().sws().sun().sgb == 1;
             }
         #endregion PVP
 
@@ -927,7 +927,7 @@ namespace GarriNex.Field
                 else
                     {
                     cur_attack_opponent_skill = enemy_attack_data.ifx;
-                    if(cur_attack_opponent_skill.thv() is agw)
+                    if(cur_attack_opponent_skill.thv() is Guardian)
                         {
                         Start_AttackOpponentGuardian(enemy_attack_data.ifx);
                         }

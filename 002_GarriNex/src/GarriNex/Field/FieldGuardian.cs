@@ -20,7 +20,7 @@ namespace GarriNex.Field
 		public Vector3 diff_from_pc;
 		public Transform status_head_dummy;
 
-		protected agw guardian_info;
+		protected Guardian guardian_info;
 		protected int slot_index;
 		protected bool attacking;
 		protected bool hit_done;
@@ -34,7 +34,7 @@ namespace GarriNex.Field
 		/// <summary>
 		/// Loads a guardian's field object, on the field's root (it goes with the field); it comes back in result.
 		/// </summary>
-		public static IEnumerator CreateGuardian(agw info, AssetLoadResult result)
+		public static IEnumerator CreateGuardian(Guardian info, AssetLoadResult result)
 		{
 			GameObject pfb = Resources.Load("field/FieldGuardian", typeof(GameObject)) as GameObject;
 			yield return null;
@@ -44,12 +44,12 @@ namespace GarriNex.Field
 			result.obj_result = go;
 		}
 
-		public void SetGuardianInfo(agw info)
+		public void SetGuardianInfo(Guardian info)
 		{
 			guardian_info = info;
 		}
 
-		public agw GetGuardianInfo()
+		public Guardian GetGuardianInfo()
 		{
 			return guardian_info;
 		}
@@ -60,7 +60,7 @@ namespace GarriNex.Field
 			transform.position = pos;
 		}
 
-		public void Spawn(Vector3 pos, agw info, Vector3 diff, int event_type)
+		public void Spawn(Vector3 pos, Guardian info, Vector3 diff, int event_type)
 		{
 			if (info != null)
 			{

@@ -65,7 +65,7 @@ namespace GarriNex.Field
 		/// Loads the character's field object under the parent, offset from it, and links it to
 		/// the character; the object comes back in result.
 		/// </summary>
-		public static IEnumerator CreateModel(atj pc, Transform parent, Vector3 offset, AssetLoadResult result, int slot_set_id)
+		public static IEnumerator CreateModel(PlayerCharacter pc, Transform parent, Vector3 offset, AssetLoadResult result, int slot_set_id)
 		{
 			GameObject pfb = Resources.Load("field/FieldPC_" + pc.class_type, typeof(GameObject)) as GameObject;
 			yield return null;
@@ -112,7 +112,7 @@ namespace GarriNex.Field
 		/// <summary>
 		/// A friend's character appears with its data.
 		/// </summary>
-		public void Spawn(Vector3 pos, atj data, int event_type)
+		public void Spawn(Vector3 pos, PlayerCharacter data, int event_type)
 		{
 			if (data != null)
 			{

@@ -5,7 +5,7 @@ using TelteLor.MiniJSON;
 namespace GarriNex.Field
 {
 	/// <summary>
-	/// The app as the end of battle reaches it: its network is the server client (A.ahb) and
+	/// The app as the end of battle reaches it: its network is the server client (A.GameServerClient) and
 	/// its user data the session.
 	/// </summary>
 	public class GameApp
@@ -19,9 +19,9 @@ namespace GarriNex.Field
 		/// </summary>
 		public class Network
 		{
-			public agv GetUserData()
+			public GameSession GetUserData()
 			{
-				return ahb.kxx().sws();
+				return GameServerClient.kxx().sws();
 			}
 
 			/// <summary>
@@ -29,7 +29,7 @@ namespace GarriNex.Field
 			/// </summary>
 			public IEnumerator CsStageWin(int turns, int quick, JsonDic result)
 			{
-				return ahb.kxx().kzo(turns, quick, result);
+				return GameServerClient.kxx().kzo(turns, quick, result);
 			}
 
 			/// <summary>
@@ -37,12 +37,12 @@ namespace GarriNex.Field
 			/// </summary>
 			public IEnumerator CsStageEnd(JsonDic result)
 			{
-				return ahb.kxx().StageBattleLost(result);
+				return GameServerClient.kxx().StageBattleLost(result);
 			}
 
 			public IEnumerator ScChallengeEnd(int score, int boss_level, JsonDic result)
 			{
-				return ahb.kxx().FinishChallengeBattle(score, boss_level, result);
+				return GameServerClient.kxx().FinishChallengeBattle(score, boss_level, result);
 			}
 
 			/// <summary>
@@ -50,7 +50,7 @@ namespace GarriNex.Field
 			/// </summary>
 			public IEnumerator ScStageRewardByMission(JsonDic result)
 			{
-				return ahb.kxx().kyn(1, result);
+				return GameServerClient.kxx().kyn(1, result);
 			}
 
 			/// <summary>
@@ -58,7 +58,7 @@ namespace GarriNex.Field
 			/// </summary>
 			public IEnumerator ScPVPSendBattleResult(JsonDic result)
 			{
-				return ahb.kxx().kye("pvp_battle_given_up_req", new JsonDic(), result);
+				return GameServerClient.kxx().kye("pvp_battle_given_up_req", new JsonDic(), result);
 			}
 
 			/// <summary>
@@ -66,7 +66,7 @@ namespace GarriNex.Field
 			/// </summary>
 			public IEnumerator CsEndRaidDealDamage(int hp_diff_1, int fever_diff_1, int hp_diff_2, int fever_diff_2, int hp_diff_3, int fever_diff_3, JsonDic result)
 			{
-				return ahb.kxx().EndRaidDealDamage(new int[] { hp_diff_1, hp_diff_2, hp_diff_3 }, new int[] { fever_diff_1, fever_diff_2, fever_diff_3 }, result);
+				return GameServerClient.kxx().EndRaidDealDamage(new int[] { hp_diff_1, hp_diff_2, hp_diff_3 }, new int[] { fever_diff_1, fever_diff_2, fever_diff_3 }, result);
 			}
 		}
 	}

@@ -10,7 +10,7 @@ namespace GarriNex.Field
 	{
 		public static void OnStageFinished(OfflineGameMode mode, RefMap.RefMap_Record map, string result)
 		{
-			atj pc = ahb.kxx().sws().svf();
+			PlayerCharacter pc = GameServerClient.kxx().sws().svf();
 			GA_GarriNexEvent.WriteEvent_StageFinished(ToBattleType(mode), map.season_id, map.floor, map.stage, pc != null ? pc.qza() : 0, result);
 		}
 
@@ -34,7 +34,7 @@ namespace GarriNex.Field
 		/// <summary>
 		/// The guardians taken into a PVP battle.
 		/// </summary>
-		public static void OnPvpStarted_GuardianUsage(int season, agw[] guardians)
+		public static void OnPvpStarted_GuardianUsage(int season, Guardian[] guardians)
 		{
 			GA_GarriNexEvent.WriteEvent_atBattleALL(System.Array.FindAll(guardians, g => g != null));
 		}
@@ -61,7 +61,7 @@ namespace GarriNex.Field
 		/// <summary>
 		/// A guardian enchanted, with the grade it reached.
 		/// </summary>
-		public static void OnGuardianEnchanted(agw g)
+		public static void OnGuardianEnchanted(Guardian g)
 		{
 			GA.API.Design.NewEvent("Guardian:Enchanted:" + g.GetEnName(), g.enchant_grade);
 		}

@@ -23,12 +23,12 @@ namespace GarriNex.Field
 		/// <summary>
 		/// The battle's outcome goes to the user's battle records.
 		/// </summary>
-		public Coroutine RequestUpdateDB(agv user, SandBoxTable table)
+		public Coroutine RequestUpdateDB(GameSession user, SandBoxTable table)
 		{
 			JsonDic request = new JsonDic();
 			request.Add("account_id", user.account_id);
 			request.Add("record", table.data);
-			return ahb.kxx().StartCoroutine(ahb.kxx().kye("update_battle_record_req", request, new JsonDic()));
+			return GameServerClient.kxx().StartCoroutine(GameServerClient.kxx().kye("update_battle_record_req", request, new JsonDic()));
 		}
 	}
 }

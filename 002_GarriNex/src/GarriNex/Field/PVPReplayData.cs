@@ -15,12 +15,12 @@ namespace GarriNex.Field
 			this.side = side;
 		}
 
-		public atj GetPC()
+		public PlayerCharacter GetPC()
 		{
 			return side.pc;
 		}
 
-		public List<agw> GetGuardians()
+		public List<Guardian> GetGuardians()
 		{
 			return side.igg();
 		}

@@ -14,9 +14,9 @@ namespace GarriNex.Field
 			return instance;
 		}
 
-		public agv GetPCList()
+		public GameSession GetPCList()
 		{
-			return ahb.kxx().sws();
+			return GameServerClient.kxx().sws();
 		}
 	}
 }

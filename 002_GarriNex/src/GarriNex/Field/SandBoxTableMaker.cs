@@ -10,7 +10,7 @@ namespace GarriNex.Field
 	/// </summary>
 	public static class SandBoxTableMaker
 	{
-		public static SandBoxTable UpdatePurchasableData(RefMap.RefMap_Record map, bool auto_select, string result, int sequence_index, int turns, int gold_diff, int gold, int trophy_count, agw[] played_guardians, List<object> reward_items)
+		public static SandBoxTable UpdatePurchasableData(RefMap.RefMap_Record map, bool auto_select, string result, int sequence_index, int turns, int gold_diff, int gold, int trophy_count, Guardian[] played_guardians, List<object> reward_items)
 		{
 			SandBoxTable t = Make("stage", result, auto_select, turns, played_guardians, reward_items);
 			t.data.Add("map_ref_id", map != null ? map.ref_id : 0);
@@ -21,7 +21,7 @@ namespace GarriNex.Field
 			return t;
 		}
 
-		public static SandBoxTable UpdatePurchasableData(int challenge_id, string result, bool auto_select, int turns, int level, int score, long gold, int gold_win, int gold_lose, agw[] played_guardians, List<object> reward_items)
+		public static SandBoxTable UpdatePurchasableData(int challenge_id, string result, bool auto_select, int turns, int level, int score, long gold, int gold_win, int gold_lose, Guardian[] played_guardians, List<object> reward_items)
 		{
 			SandBoxTable t = Make("challenge", result, auto_select, turns, played_guardians, reward_items);
 			t.data.Add("challenge_id", challenge_id);
@@ -33,7 +33,7 @@ namespace GarriNex.Field
 			return t;
 		}
 
-		public static SandBoxTable UpdatePurchasableData(string game_mode, string result, bool auto_select, int turns, int hp_sum, int gold, int score, agw[] played_guardians, List<object> reward_items)
+		public static SandBoxTable UpdatePurchasableData(string game_mode, string result, bool auto_select, int turns, int hp_sum, int gold, int score, Guardian[] played_guardians, List<object> reward_items)
 		{
 			SandBoxTable t = Make(game_mode, result, auto_select, turns, played_guardians, reward_items);
 			t.data.Add("hp_sum", hp_sum);
@@ -42,7 +42,7 @@ namespace GarriNex.Field
 			return t;
 		}
 
-		static SandBoxTable Make(string mode, string result, bool auto_select, int turns, agw[] played_guardians, List<object> reward_items)
+		static SandBoxTable Make(string mode, string result, bool auto_select, int turns, Guardian[] played_guardians, List<object> reward_items)
 		{
 			SandBoxTable t = new SandBoxTable();
 			t.data.Add("mode", mode);
@@ -52,7 +52,7 @@ namespace GarriNex.Field
 			List<object> guardians = new List<object>();
 			if (played_guardians != null)
 			{
-				foreach (agw g in played_guardians)
+				foreach (Guardian g in played_guardians)
 				{
 					if (g != null)
 					{

@@ -80,9 +80,9 @@ namespace GarriNex.Field
 		{
 			// A challenge given up is lost.
 			txt_title.SetText(MultiLangTable.GetString(FieldControl.instance.GetBattleContext().bool_1 ? "BATTLE_RESULT_WIN" : "BATTLE_RESULT_LOSE"));
-			result_normal.Setup(ahb.kxx().sws().battle_result);
+			result_normal.Setup(GameServerClient.kxx().sws().battle_result);
 			// A challenge shows its own result (result_challenge.SetRewardInfo) in place of the stage's.
-			bool challenge = ahb.kxx().sws().kcs().jnk == OfflineGameMode.Challenge;
+			bool challenge = GameServerClient.kxx().sws().kcs().jnk == OfflineGameMode.Challenge;
 			result_normal.gameObject.SetActive(!challenge);
 			result_challenge.gameObject.SetActive(challenge);
 			result_rival.gameObject.SetActive(false);
@@ -142,7 +142,7 @@ namespace GarriNex.Field
 		}
 
 		/// <summary>
-		/// A replay's entry hides the result once the server takes it (ahb.EnterStage); a refused
+		/// A replay's entry hides the result once the server takes it (GameServerClient.EnterStage); a refused
 		/// one leaves it.
 		/// </summary>
 		void End(FieldControl.EndBattleType type)

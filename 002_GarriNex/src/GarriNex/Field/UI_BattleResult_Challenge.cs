@@ -37,7 +37,7 @@ namespace GarriNex.Field
 		/// no mission is shown. The mission is cleared when the best score reaches its target.
 		/// </summary>
 		public void SetRewardInfo(int challenge_id, int mission_target_value, int score, int best_score, int next_floor, int challenge_level, int gold, int reward_xp, int reward_cash,
-			int best_score_gold, int best_score_cash, int best_score_friendship, agq[] reward_items, agq[] best_score_reward_items, int mission_count)
+			int best_score_gold, int best_score_cash, int best_score_friendship, GameItem[] reward_items, GameItem[] best_score_reward_items, int mission_count)
 		{
 			txt_boss_name.SetText(GarriNex.SandBox.RefGameText.GetName(challenge_id));
 			txt_level.SetText(challenge_level.ToString());
@@ -75,9 +75,9 @@ namespace GarriNex.Field
 			gameObject.SetActive(true);
 		}
 
-		void AddItems(agq[] list)
+		void AddItems(GameItem[] list)
 		{
-			foreach (agq item in list)
+			foreach (GameItem item in list)
 			{
 				GameObject go = Instantiate(item_source.gameObject) as GameObject;
 				go.transform.SetParent(transform, false);

@@ -19,7 +19,7 @@ namespace GarriNex.Field
 		protected List<UI_BattleResult_Item> items = new List<UI_BattleResult_Item>();
 
 		/// <summary>
-		/// The values of the last battle (agv.battle_result); nothing shown without one.
+		/// The values of the last battle (GameSession.battle_result); nothing shown without one.
 		/// </summary>
 		public void Setup(JsonDic result)
 		{

@@ -465,11 +465,11 @@ namespace GarriNex.Field
 
         IEnumerator StartStep_Item()
         {
-            A.agq[] array = battle_context.method_21();
+            A.GameItem[] array = battle_context.method_21();
 
             booties_count = 0;
 
-            A.agw[] array2 = battle_context.method_22();
+            A.Guardian[] array2 = battle_context.method_22();
 
             List<UI_Booties_Item> item_col = new List<UI_Booties_Item>();
             float slotOffset = 0;

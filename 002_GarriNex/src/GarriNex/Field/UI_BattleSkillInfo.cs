@@ -48,7 +48,7 @@ namespace GarriNex.Field
 			ShowSkill(skill);
 		}
 
-		public void ShowGuardianSkillInfo(agw guardian, acm target, auz skill, acc result)
+		public void ShowGuardianSkillInfo(Guardian guardian, acm target, auz skill, acc result)
 		{
 			ShowSkill(skill);
 		}

@@ -11,10 +11,10 @@ using GarriNex;
 using GarriNex.Popup;
 using GarriNex.MainUI;
 using GarriNex.SandBox;
-using GClass163 = A.ahb;
+using GClass163 = A.GameServerClient;
 using GClass140 = GarriNex.EventScheduleInfo;
 using GClass148 = GarriNex.EventManager;
-using GClass41 = A.atj;
+using GClass41 = A.PlayerCharacter;
 using GEnum0 = A.OfflineGameMode;
 
 namespace GarriNex.Field {

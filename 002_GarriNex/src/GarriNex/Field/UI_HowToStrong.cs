@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using GEnum0 = A.OfflineGameMode;
-using GClass41 = A.atj;
+using GClass41 = A.PlayerCharacter;
 using GarriNex.MainUI;
 using TelteLor.UI;
 

@@ -39,19 +39,19 @@ namespace GarriNex.Field
 		public TextLabel txt_level;
 		public float show_time = 1.5f;
 
-		protected virtual atj GetCharacter()
+		protected virtual PlayerCharacter GetCharacter()
 		{
-			return ahb.kxx().sws().svf();
+			return GameServerClient.kxx().sws().svf();
 		}
 
 		protected virtual string GetName()
 		{
-			return ahb.kxx().sws().nickname;
+			return GameServerClient.kxx().sws().nickname;
 		}
 
 		public void Show()
 		{
-			atj character = GetCharacter();
+			PlayerCharacter character = GetCharacter();
 			txt_name.SetText(GetName());
 			txt_level.SetText(MultiLangTable.GetString("PVP_PRESENT_LEVEL", character.qza()));
 			gameObject.SetActive(true);

@@ -21,9 +21,9 @@ namespace GarriNex.Field
 			}
 		}
 
-		protected override atj GetCharacter()
+		protected override PlayerCharacter GetCharacter()
 		{
-			return ahb.kxx().sws().kcs().jnt;
+			return GameServerClient.kxx().sws().kcs().jnt;
 		}
 
 		protected override string GetName()

@@ -17,11 +17,11 @@ namespace GarriNex.Field
 		public GameObject effect_series_sun;
 		public GameObject effect_passive_buff;
 
-		public agw guardian;
+		public Guardian guardian;
 
 		public MeshSprite icon { get { return face; } }
 
-		public void Setup(agw g)
+		public void Setup(Guardian g)
 		{
 			guardian = g;
 			face.SetTexture("icon/guardian_" + g.ref_id, AssetType.UI);

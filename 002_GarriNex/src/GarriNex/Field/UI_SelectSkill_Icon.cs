@@ -21,7 +21,7 @@ namespace GarriNex.Field
 		public float width = 100f;
 
 		public auz pc_skill;
-		public agw guardian;
+		public Guardian guardian;
 		public bool is_friend;
 		public int slot_index;
 
@@ -32,21 +32,21 @@ namespace GarriNex.Field
 			ChangeSkill(skill);
 		}
 
-		public void Setup(agw g, auz skill)
+		public void Setup(Guardian g, auz skill)
 		{
 			guardian = g;
 			is_friend = false;
 			ChangeSkill(skill);
 		}
 
-		public void Setup_FriendPC(atj pc)
+		public void Setup_FriendPC(PlayerCharacter pc)
 		{
 			guardian = null;
 			is_friend = true;
 			pc_skill = null;
 		}
 
-		public void Setup_FriendGuardian(agw g)
+		public void Setup_FriendGuardian(Guardian g)
 		{
 			guardian = g;
 			is_friend = true;

@@ -1,7 +1,7 @@
 namespace GarriNex.GameLogic
 {
 	/// <summary>
-	/// The user's info, over the one session of the game server client A.ahb.
+	/// The user's info, over the one session of the game server client A.GameServerClient.
 	/// </summary>
 	public class UserInfoManager
 	{

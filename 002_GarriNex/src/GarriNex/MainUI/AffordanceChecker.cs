@@ -31,9 +31,9 @@ namespace GarriNex.MainUI
 		// 상점을 본 뒤엔 상점 알림을 끈다
 		public bool shop_checked;
 
-		static atj GetCharacter()
+		static PlayerCharacter GetCharacter()
 		{
-			return ahb.kxx().sws().svf();
+			return GameServerClient.kxx().sws().svf();
 		}
 
 		public void Update()
@@ -71,12 +71,12 @@ namespace GarriNex.MainUI
 		}
 
 		// 진화할 수 있는 가디언: 강화가 다 찼고, 다음 등급이 있고, 같은 등급의 다른 가디언이 재료로 쉬고 있다
-		public bool CheckGuardianEvolveMatEnough(agw g)
+		public bool CheckGuardianEvolveMatEnough(Guardian g)
 		{
 			RefGuardian.RefGuardian_Record r = g.GetRefRecord();
-			if (agw.CanReinforce(g) || RefGuardian.GetInstance().GetGuardianByEvolutionGroup(r.evolution_group, r.grade + 1) == null)
+			if (Guardian.CanReinforce(g) || RefGuardian.GetInstance().GetGuardianByEvolutionGroup(r.evolution_group, r.grade + 1) == null)
 				return false;
-			foreach (agw other in GuardianManager.instance.GetGuardians())
+			foreach (Guardian other in GuardianManager.instance.GetGuardians())
 			{
 				if (other.uid != g.uid && other.GetRefRecord().grade == r.grade && GuardianManager.instance.CheckUsable(other.uid) == null)
 					return true;
@@ -94,11 +94,11 @@ namespace GarriNex.MainUI
 		public int CheckCanEnchantableCount()
 		{
 			equipable_item.check_n_refresh();
-			atj pc = GetCharacter();
+			PlayerCharacter pc = GetCharacter();
 			int count = 0;
 			if (pc == null)
 				return 0;
-			foreach (agq item in pc.GetInventory().tes().Values)
+			foreach (GameItem item in pc.GetInventory().tes().Values)
 			{
 				if (equipable_item.CanEnchant(item))
 					count++;
@@ -143,7 +143,7 @@ namespace GarriNex.MainUI
 			// 갱신했으면 true
 			public bool check_n_refresh()
 			{
-				atj pc = GetCharacter();
+				PlayerCharacter pc = GetCharacter();
 				if (pc == null || pc.GetInventory().revision == revision)
 					return false;
 
@@ -154,11 +154,11 @@ namespace GarriNex.MainUI
 				has_enchant_material = false;
 				unworn_count.Clear();
 
-				Dictionary<short, agq> equips = pc.GetInventory().tes();
-				foreach (agq item in equips.Values)
+				Dictionary<short, GameItem> equips = pc.GetInventory().tes();
+				foreach (GameItem item in equips.Values)
 					worn_grade[item.item_type] = item.grade;
 
-				foreach (agq item in pc.GetInventory().tfc())
+				foreach (GameItem item in pc.GetInventory().tfc())
 				{
 					if (item.IsEnhanceConsumeItem())
 						has_enchant_material = true;
@@ -198,7 +198,7 @@ namespace GarriNex.MainUI
 			}
 
 			// 착용한 것보다 등급이 높은 장비
-			public bool IsUpperGradeEquip(agq item)
+			public bool IsUpperGradeEquip(GameItem item)
 			{
 				return item.IsEquipment() && item.IsUsableAt(level) && item.grade > WornGrade(item.item_type);
 			}
@@ -210,7 +210,7 @@ namespace GarriNex.MainUI
 			}
 
 			// 강화 재료 (강화석, 아니면 입지 않은 같은 종류의 다른 장비) 가 있고 최대 강화가 아닌 장비
-			public bool CanEnchant(agq item)
+			public bool CanEnchant(GameItem item)
 			{
 				int others = UnwornCount(item.item_type) - (GetCharacter().GetInventory().GetEquipItemFromUniqID(item.juj()) == null ? 1 : 0);
 				return (has_enchant_material || others > 0) && item.IsEquipment() && item.enchant_level < item.max_enchant_level;
@@ -240,7 +240,7 @@ namespace GarriNex.MainUI
 
 			public bool check_n_refresh()
 			{
-				atj pc = GetCharacter();
+				PlayerCharacter pc = GetCharacter();
 				if (pc == null || (pc.GetInventory() == inventory && pc.GetInventory().revision == inventory_revision))
 					return false;
 
@@ -248,7 +248,7 @@ namespace GarriNex.MainUI
 				inventory_revision = inventory.revision;
 				++revision;
 				counts.Clear();
-				foreach (agq item in pc.GetInventory().tfc())
+				foreach (GameItem item in pc.GetInventory().tfc())
 				{
 					int n;
 					counts.TryGetValue(item.item_ref_id, out n);

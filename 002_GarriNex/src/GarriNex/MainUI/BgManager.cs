@@ -309,7 +309,7 @@ namespace GarriNex.MainUI
 			yield return StartCoroutine(_AfterMove(Step.Guardian));
 			UI_GuardianBoxV2.instance.Show();
 			UI_GuardianBoxV2.instance.SetTab(tab, false);
-			A.agw g = GuardianManager.instance.GetGuardian(guardian_uid);
+			A.Guardian g = GuardianManager.instance.GetGuardian(guardian_uid);
 			if (g != null)
 			{
 				UI_GuardianBoxV2.instance.PostSelectGuardian(g);

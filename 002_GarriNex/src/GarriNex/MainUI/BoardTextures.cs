@@ -7,7 +7,7 @@ namespace GarriNex.MainUI
 	{
 		public static string GetBoardTex(int grade)
 		{
-			return A.agw.GetBoardKey(grade);
+			return A.Guardian.GetBoardKey(grade);
 		}
 	}
 }

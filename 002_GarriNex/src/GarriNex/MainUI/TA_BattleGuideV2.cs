@@ -144,7 +144,7 @@ namespace GarriNex.MainUI
 		public override void Start()
 		{
 			base.Start();
-			atj skillSet = ahb.kxx().sws().svf();
+			PlayerCharacter skillSet = GameServerClient.kxx().sws().svf();
 			this.skill_selected = skillSet.tgx();
 			this.step = 0;
 			switch (this.desc_type)
@@ -174,7 +174,7 @@ namespace GarriNex.MainUI
 		{
 			if (op == 0)
 			{
-				agw skill = this.skill_selected.GetSlotGuardian(0);
+				Guardian skill = this.skill_selected.GetSlotGuardian(0);
 				if (skill == null)
 				{
 					this.EndActor();
@@ -256,7 +256,7 @@ namespace GarriNex.MainUI
 				{
 					break;
 				}
-				agw skill = this.skill_selected.GetSlotGuardian(0);
+				Guardian skill = this.skill_selected.GetSlotGuardian(0);
 				if (skill == null)
 				{
 					this.EndActor();
@@ -309,7 +309,7 @@ namespace GarriNex.MainUI
 					break;
 				}
 				// Steps 7 and later point at other skills of the set than step 3 does.
-				agw skill = this.skill_selected.tfv();
+				Guardian skill = this.skill_selected.tfv();
 				auz skillData = skill.kfq(2);
 				if (skillData == null)
 				{
@@ -332,7 +332,7 @@ namespace GarriNex.MainUI
 			case 9:
 			{
 				// Step 9 needs no tap: it follows as soon as the callback leaves step 8.
-				agw skill = this.skill_selected.tga();
+				Guardian skill = this.skill_selected.tga();
 				auz skillData = skill.kfq(2);
 				if (skillData == null)
 				{
@@ -355,7 +355,7 @@ namespace GarriNex.MainUI
 				{
 					break;
 				}
-				agw skill = this.skill_selected.tga();
+				Guardian skill = this.skill_selected.tga();
 				auz skillData = skill.kfq(2);
 				if (skillData == null)
 				{
@@ -386,7 +386,7 @@ namespace GarriNex.MainUI
 				{
 					break;
 				}
-				agw skill = this.skill_selected.tga();
+				Guardian skill = this.skill_selected.tga();
 				auz skillData = skill.kfq(2);
 				if (skillData == null)
 				{

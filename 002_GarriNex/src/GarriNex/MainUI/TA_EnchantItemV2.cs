@@ -28,8 +28,8 @@ namespace GarriNex.MainUI
 		atb inventory;
 		asz equip_slot; 
 
-		agq target_item;
-		agq material_item;
+		GameItem target_item;
+		GameItem material_item;
 		UI_ItemSlot target_item_slot;
 		public TA_EnchantItemV2(EventType tp, int tar_it)
 		{
@@ -55,7 +55,7 @@ namespace GarriNex.MainUI
 			BgManager.instance.col_enchant.enabled=true;
 
 			// UI_Map으로 넘아간 시점에서 아이템 정보 찾기
-			atj player_data = ahb.kxx ().sws ().svf ();
+			PlayerCharacter player_data = GameServerClient.kxx ().sws ().svf ();
 			if (player_data == null) {
 				Debug.LogError( "Player Data Not Exist!!" );
 				this.EndActor();
@@ -64,7 +64,7 @@ namespace GarriNex.MainUI
 			this.inventory = player_data.tgo(); // 창고
 			this.equip_slot = player_data.tgp(); // 장착에 있는 슬롯이지만, 1개만 표현됨
 
-			agq[] such_all_items = this.inventory.qvz( (short)this.item_type );
+			GameItem[] such_all_items = this.inventory.qvz( (short)this.item_type );
 
 			if (this.enchant_type == EventType.Decomposit) {
 

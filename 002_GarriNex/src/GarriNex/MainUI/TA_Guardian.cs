@@ -6,9 +6,9 @@ using TelteLor.UI;
 using A;
 using GarriNex.Popup;
 
-using Guardian = A.agw;
-using GItem = A.agq;
-using PlayerData = A.atj;
+using Guardian = A.Guardian;
+using GItem = A.GameItem;
+using PlayerData = A.PlayerCharacter;
 using UI_GuardianEnchant = GarriNex.MainUI.UI_GuardianEnchantV2;
 using UI_GuardianEvolution = GarriNex.MainUI.UI_GuardianEnchantV2;
 using UI_Guardian_Evolve_Enchant = GarriNex.MainUI.UI_GuardianEnchantV2;

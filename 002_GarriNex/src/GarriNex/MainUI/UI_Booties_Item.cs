@@ -28,8 +28,8 @@ namespace GarriNex.MainUI
 
 		int			reward_type;
 		long		reward_value;
-		A.agq		item;
-		A.agw		guardian;
+		A.GameItem		item;
+		A.Guardian		guardian;
 
 		public void SetupCoin(long value)
 		{
@@ -69,7 +69,7 @@ namespace GarriNex.MainUI
 		/// <summary>
 		/// An item: the count shows only for more than one.
 		/// </summary>
-		public void Setup(A.agq gi)
+		public void Setup(A.GameItem gi)
 		{
 			reward_type = (int)PayType.Item;
 			reward_value = gi.jul();
@@ -90,7 +90,7 @@ namespace GarriNex.MainUI
 		/// <summary>
 		/// A guardian: one, with no count.
 		/// </summary>
-		public void Setup(A.agw g)
+		public void Setup(A.Guardian g)
 		{
 			reward_type = 0;
 			reward_value = 1;
@@ -140,7 +140,7 @@ namespace GarriNex.MainUI
 			value = reward_value;
 		}
 
-		public A.agq GetItem()
+		public A.GameItem GetItem()
 		{
 			return item;
 		}

@@ -80,7 +80,7 @@ namespace GarriNex.MainUI
 				slot.SetProductType(list[i].product_type);
 				if (list[i].product_type == 0)
 				{
-					A.agq item = new A.agq();
+					A.GameItem item = new A.GameItem();
 					item.SetData(list[i].product_target_ref_id, list[i].count);
 					slot.Setup(item);
 				}

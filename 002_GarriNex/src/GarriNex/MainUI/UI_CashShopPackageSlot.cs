@@ -28,8 +28,8 @@ namespace GarriNex.MainUI
 		public TextLabel item_count;
 
 		int product_type;
-		agq game_item;
-		agw guardian;
+		GameItem game_item;
+		Guardian guardian;
 
 		public void SetProductType(int type)
 		{
@@ -38,29 +38,29 @@ namespace GarriNex.MainUI
 			guardian = null;
 		}
 
-		public void Setup(agw g)
+		public void Setup(Guardian g)
 		{
 			guardian = g;
 			SandBox.RefGuardian.RefGuardian_Record record = g.GetRefRecord();
-			board.SetTexture(agw.GetBoardKey(record.grade), AssetType.UI);
+			board.SetTexture(Guardian.GetBoardKey(record.grade), AssetType.UI);
 			icon.gameObject.SetActive(true);
 			icon.SetTexture(record.icon_asset, AssetType.UI);
 			single_star.gameObject.SetActive(true);
-			single_star.SetTexture(agw.GetStarIcon(record.star_step), AssetType.UI);
+			single_star.SetTexture(Guardian.GetStarIcon(record.star_step), AssetType.UI);
 			type_icon.gameObject.SetActive(true);
-			type_icon.SetTexture(agw.GetTypeIcon(record.element_type), AssetType.UI);
+			type_icon.SetTexture(Guardian.GetTypeIcon(record.element_type), AssetType.UI);
 			txt_level.gameObject.SetActive(true);
 			txt_level.SetText(MultiLangTable.GetString("GUARDIAN_DESC_ICON_LEVEL", g.level.ToString()));
 			txt_enchant.gameObject.SetActive(false);
 			item_count.gameObject.SetActive(false);
 		}
 
-		public void Setup(agq item)
+		public void Setup(GameItem item)
 		{
 			game_item = item;
-			board.SetTexture(agq.GetBoardTexture(item.jwf()), AssetType.UI);
+			board.SetTexture(GameItem.GetBoardTexture(item.jwf()), AssetType.UI);
 			icon.gameObject.SetActive(true);
-			icon.SetTexture(agq.GetIconResourcePath(item.GetItemData()), AssetType.UI);
+			icon.SetTexture(GameItem.GetIconResourcePath(item.GetItemData()), AssetType.UI);
 			single_star.gameObject.SetActive(false);
 			type_icon.gameObject.SetActive(false);
 			txt_level.gameObject.SetActive(false);
@@ -69,7 +69,7 @@ namespace GarriNex.MainUI
 			item_count.SetText(item.count.ToString("N0"));
 		}
 
-		public agq GetGameItem()
+		public GameItem GetGameItem()
 		{
 			return game_item;
 		}

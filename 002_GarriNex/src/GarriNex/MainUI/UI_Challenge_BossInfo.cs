@@ -44,11 +44,11 @@ namespace GarriNex.MainUI
 		}
 
 		/// <summary>
-		/// The challenge mode record the server gave last (agv.challenge_mode); nothing before one.
+		/// The challenge mode record the server gave last (GameSession.challenge_mode); nothing before one.
 		/// </summary>
 		public void Refresh()
 		{
-			A.agv session = A.ahb.kxx().sws();
+			A.GameSession session = A.GameServerClient.kxx().sws();
 			JsonDic mode = session.challenge_mode;
 			if (mode == null)
 			{
@@ -63,7 +63,7 @@ namespace GarriNex.MainUI
 
 		void OnBtnChallenge(ButtonControl b)
 		{
-			A.ahb.kxx().StartCoroutine(A.ahb.kxx().EnterChallenge());
+			A.GameServerClient.kxx().StartCoroutine(A.GameServerClient.kxx().EnterChallenge());
 		}
 
 		void OnBtnRecharge(ButtonControl b)
@@ -74,7 +74,7 @@ namespace GarriNex.MainUI
 		IEnumerator Recharge()
 		{
 			JsonDic recv = new JsonDic();
-			yield return A.ahb.kxx().RechargeChallengeCount(recv);
+			yield return A.GameServerClient.kxx().RechargeChallengeCount(recv);
 			if (recv.GetString("result") != "ok")
 			{
 				GarriNex.Popup.UI_Popup.Spawn_CommonSendReqError(recv.GetString("result"));

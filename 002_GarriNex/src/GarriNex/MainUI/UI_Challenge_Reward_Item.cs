@@ -7,7 +7,7 @@ namespace GarriNex.MainUI
     using UnityEngine;
     using ChallengeModeData = A.awl;
     using ItemTable = GarriNex.SandBox.RefItem;
-    using ItemGradeHelper = A.agq;
+    using ItemGradeHelper = A.GameItem;
 
     /// <summary>
     /// One row of the challenge reward list. Each Setup overload fills the rank text and the reward

@@ -5,7 +5,7 @@ namespace GarriNex.MainUI
     using TelteLor.UI;
     using UnityEngine;
     using SkillData = A.auz;
-    using ElementSkill = A.agw;
+    using ElementSkill = A.Guardian;
 
     /// <summary>
     /// A skill slot that shows the current skill in full colour. An empty slot can instead show the

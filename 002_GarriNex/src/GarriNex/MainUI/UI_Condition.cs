@@ -39,14 +39,14 @@ namespace GarriNex.MainUI
 			set
 			{
 				update_locked = value;
-				A.atj pc = A.ahb.kxx().sws().svf();
+				A.PlayerCharacter pc = A.GameServerClient.kxx().sws().svf();
 				locked_revision = pc != null ? pc.tgo().revision : 0;
 			}
 		}
 
 		void Update()
 		{
-			A.atj pc = A.ahb.kxx().sws().svf();
+			A.PlayerCharacter pc = A.GameServerClient.kxx().sws().svf();
 			if (pc == null)
 			{
 				return;

@@ -11,9 +11,9 @@ using GarriNex.DataEnum;
 using GarriNex.Popup;
 
 using Popup = GarriNex.Popup;
-using AttitudeGuardian = A.agw;
-using AttitudeItem = A.agq;
-using AttitudeCharacter = A.atj;
+using AttitudeGuardian = A.Guardian;
+using AttitudeItem = A.GameItem;
+using AttitudeCharacter = A.PlayerCharacter;
 using SPI_FriendGuardian = A.agh.agi;
 
 

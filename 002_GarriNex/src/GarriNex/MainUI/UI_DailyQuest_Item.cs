@@ -80,7 +80,7 @@ namespace GarriNex.MainUI
                 reward_slot.SetupPremiumPoint(reward_value);
                 break;
 			case (int)PayType.Item:
-				A.agq itemInfo = new A.agq ();
+				A.GameItem itemInfo = new A.GameItem ();
 				itemInfo.jwa(reward_ref_id, reward_value);
 				reward_slot.Setup(itemInfo);
 				break;

@@ -38,7 +38,7 @@ namespace GarriNex.MainUI
         private ButtonControl select_decompose_btn;
         private int prev_layer;
 
-        private atj cur_character;
+        private PlayerCharacter cur_character;
         private asy cur_decompose;
         private int revision_id;
         private int user_revision_id;
@@ -145,7 +145,7 @@ namespace GarriNex.MainUI
             // Input stays locked for the whole request; both paths reach LayerDown.
             InputModule.LayerUp();
             JsonDic jdic = new JsonDic();
-            yield return ahb.kxx().kzd(jdic, cur_decompose.tep().juj());
+            yield return GameServerClient.kxx().kzd(jdic, cur_decompose.tep().juj());
             // Only an "ok" reply leaves the result page; otherwise it stays shown.
             if (jdic.GetString("result") == "ok")
             {
@@ -210,7 +210,7 @@ namespace GarriNex.MainUI
 
                 // Short gold opens the gold shop before any input lock, so nothing needs
                 // unlocking.
-                if (total_cost > ahb.kxx().sws().kbv())
+                if (total_cost > GameServerClient.kxx().sws().kbv())
                 {
                     UI_Popup.Spawn_NotEnoughMoney(MultiLangTable.GetString("POPUP_GOLD_SHORT_SHOP_DESCRIPTION"), UI_PremiumShop.Category_Type.Gold);
                     yield break;
@@ -220,7 +220,7 @@ namespace GarriNex.MainUI
                 JsonDic mjd = new JsonDic();
                 if (decompose_slot.game_item != null)
                 {
-                    yield return ahb.kxx().kyi(mjd, decompose_slot.game_item.juj(), result_item_count);
+                    yield return GameServerClient.kxx().kyi(mjd, decompose_slot.game_item.juj(), result_item_count);
                     if (mjd.GetString("result") == "ok")
                     {
                         time_update = true;
@@ -255,7 +255,7 @@ namespace GarriNex.MainUI
                 return null;
         }
 
-        atj GetPCData()
+        PlayerCharacter GetPCData()
         {
             if (MainControl.instance != null)
                 return MainControl.instance.GetCharModel().char_data;
@@ -270,13 +270,13 @@ namespace GarriNex.MainUI
         /// </summary>
         public void Check_n_Refresh()
         {
-            if (user_revision_id != ahb.kxx().sws().revision)
+            if (user_revision_id != GameServerClient.kxx().sws().revision)
             {
-                user_revision_id = ahb.kxx().sws().revision;
+                user_revision_id = GameServerClient.kxx().sws().revision;
                 Init();
             }
             
-            atj pc_data = GetPCData();
+            PlayerCharacter pc_data = GetPCData();
 
             if (pc_data == null)
                 return;
@@ -346,7 +346,7 @@ namespace GarriNex.MainUI
                     // shows after a reload. Cancel is hidden so the item cannot be pulled during
                     // the wait.
                     decompose_slot.MakeEmpty();
-                    var gi = new agq();
+                    var gi = new GameItem();
                     gi.jwa(cur_decompose.quf(), cur_decompose.teq());
                     decompose_slot.Setup(gi);
                     decompose_slot.btn_cancel.gameObject.SetActive(false);
@@ -358,7 +358,7 @@ namespace GarriNex.MainUI
                 case Decompose_State.ResultState:
                     if (decompose_slot.game_item == null)
                     {
-                        gi = new agq();
+                        gi = new GameItem();
                         gi.jwa(cur_decompose.quf(), cur_decompose.teq());
                         decompose_slot.Setup(gi);
                     }
@@ -377,7 +377,7 @@ namespace GarriNex.MainUI
         /// Only an empty slot accepts an item; a second item is ignored. Every slot's time is
         /// looked up, including locked and hidden ones, and a missing key throws.
         /// </summary>
-        public void SetEquipmentItem(agq game_item)
+        public void SetEquipmentItem(GameItem game_item)
         {
             if (cur_character != MainControl.instance.GetCharModel().char_data)
                 cur_character = MainControl.instance.GetCharModel().char_data;
@@ -420,7 +420,7 @@ namespace GarriNex.MainUI
             deactivate_type.Add(12);
             UI_ForgeItemBox.instance.deactivate_item_types = deactivate_type;
 
-            int user_decompose_count = ahb.kxx().sws().GetDecomposeSlotCount();
+            int user_decompose_count = GameServerClient.kxx().sws().GetDecomposeSlotCount();
             for(int i = 0; i < btn_decompose.Length; ++i)
             {
                 if (i < user_decompose_count)
@@ -525,7 +525,7 @@ namespace GarriNex.MainUI
 		/// </summary>
 		public void Process_check()
         {
-            atj pc_data = GetPCData();
+            PlayerCharacter pc_data = GetPCData();
             if (pc_data == null)
                 return;
 

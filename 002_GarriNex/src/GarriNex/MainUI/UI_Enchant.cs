@@ -9,8 +9,8 @@ using TelteLor.MiniJSON;
 using TelteLor.Scene;
 
 using A;
-using AgqItem = A.agq;
-using AtjCharData = A.atj;
+using AgqItem = A.GameItem;
+using AtjCharData = A.PlayerCharacter;
 using AtcStockpileData = A.atb;
 using AgqEquipOption = GarriNex.SandBox.RefSocketEffect.RefSocketEffect_Record;
 using GarriNex.Effect;

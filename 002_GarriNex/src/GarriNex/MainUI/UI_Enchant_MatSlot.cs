@@ -55,7 +55,7 @@ public class UI_Enchant_MatSlot : UI_ItemSlot
 		}
 	}
 	
-	public override void Setup (agq gi)
+	public override void Setup (GameItem gi)
 	{
 		base.Setup (gi);
 		

@@ -7,9 +7,9 @@ using TelteLor.MiniJSON;
 using GarriNex.Field;
 using GarriNex.Popup;
 using A;
-using CharacterData = A.atj;
+using CharacterData = A.PlayerCharacter;
 using EquipmentSet = A.atb;
-using GameItem = A.agq;
+using GameItem = A.GameItem;
 
 namespace GarriNex.MainUI
 {

@@ -16,7 +16,7 @@ namespace GarriNex.MainUI
 		public TextLabel max_hp;
 		public TextLabel critical;
 
-		public void Setup(agw g)
+		public void Setup(Guardian g)
 		{
 			txt_name.SetText(g.GetName());
 			txt_level.SetText(MultiLangTable.GetString("GUARDIAN_DESC_ICON_LEVEL", g.level));

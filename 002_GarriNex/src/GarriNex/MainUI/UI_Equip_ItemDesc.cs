@@ -21,7 +21,7 @@ namespace GarriNex.MainUI
 		public void Setup(UI_ItemSlot slot)
 		{
 			_cur_item = slot;
-			A.agq item = slot.game_item;
+			A.GameItem item = slot.game_item;
 			if (item == null)
 				return;
 

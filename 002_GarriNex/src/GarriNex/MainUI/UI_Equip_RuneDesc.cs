@@ -15,9 +15,9 @@ namespace GarriNex.MainUI
 		public TextLabel item_desc;
 
 		[HideInInspector]
-		public agq rune;
+		public GameItem rune;
 
-		public void Setup(agq r, bool show_type)
+		public void Setup(GameItem r, bool show_type)
 		{
 			rune = r;
 			item_name.SetText(r.GetName());

@@ -15,18 +15,18 @@ namespace GarriNex.MainUI
 		public TextLabel max_hp;
 		public TextLabel critical;
 
-		atj character;
+		PlayerCharacter character;
 		bool external;
 		int revision = -1;
 
 		public void SetMyCharacter()
 		{
 			external = false;
-			character = ahb.kxx().sws().svf();
+			character = GameServerClient.kxx().sws().svf();
 			revision = -1;
 		}
 
-		public void SetExternalCharacter(atj pc)
+		public void SetExternalCharacter(PlayerCharacter pc)
 		{
 			external = true;
 			character = pc;
@@ -38,7 +38,7 @@ namespace GarriNex.MainUI
 		public void Setup()
 		{
 			if (!external)
-				character = ahb.kxx().sws().svf();
+				character = GameServerClient.kxx().sws().svf();
 			if (character == null)
 				return;
 

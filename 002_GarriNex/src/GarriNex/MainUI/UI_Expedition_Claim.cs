@@ -53,7 +53,7 @@ namespace GarriNex.MainUI
             public int type;
             public int ref_id;
             public long amount;
-            public agq game_item;
+            public GameItem game_item;
 
             /// <summary>
             /// For a type value t, ref id 0 and amount 500, the key is "t:0:500". Server rewards
@@ -77,22 +77,22 @@ namespace GarriNex.MainUI
                 get {
                     switch (type)
                     {
-                        case (int)atj.EnumRewardType.REWARD_TYPE_ENERGY:
+                        case (int)PlayerCharacter.EnumRewardType.REWARD_TYPE_ENERGY:
                         return string.Format("{0} x {1}", MultiLangTable.GetString("ACHIEVEMENT_REWARD_ENERGY"), amount.ToString("N0"));
 
-                        case (int)atj.EnumRewardType.REWARD_TYPE_ABILITY_POINT:
+                        case (int)PlayerCharacter.EnumRewardType.REWARD_TYPE_ABILITY_POINT:
                         return string.Format("{0} x {1}", MultiLangTable.GetString("ACHIEVEMENT_REWARD_RP"), amount.ToString("N0"));
 
-                        case (int)atj.EnumRewardType.REWARD_TYPE_GOLD:
+                        case (int)PlayerCharacter.EnumRewardType.REWARD_TYPE_GOLD:
                         return string.Format("{0} x {1}", MultiLangTable.GetString("ACHIEVEMENT_REWARD_COIN"), amount.ToString("N0"));
 
-                        case (int)atj.EnumRewardType.REWARD_TYPE_CASH:
+                        case (int)PlayerCharacter.EnumRewardType.REWARD_TYPE_CASH:
                         return string.Format("{0} x {1}", MultiLangTable.GetString("ACHIEVEMENT_REWARD_CASH"), amount.ToString("N0"));
                         
-                        case (int)atj.EnumRewardType.REWARD_TYPE_EXP:
+                        case (int)PlayerCharacter.EnumRewardType.REWARD_TYPE_EXP:
                         return string.Format("{0} x {1}", MultiLangTable.GetString("ACHIEVEMENT_REWARD_EXP"), amount.ToString("N0"));
 
-                        case (int)atj.EnumRewardType.REWARD_TYPE_TOKEN:
+                        case (int)PlayerCharacter.EnumRewardType.REWARD_TYPE_TOKEN:
                         return string.Format("{0} x {1}", MultiLangTable.GetString("ACHIEVEMENT_REWARD_FRIEND"), amount.ToString("N0"));
                     }
 
@@ -166,22 +166,22 @@ namespace GarriNex.MainUI
             // reward_icons needs at least seven entries. User exp and exp share one icon, and any
             // type not listed returns null.
             switch (reward_type) {
-                case (int)atj.EnumRewardType.REWARD_TYPE_ENERGY:
+                case (int)PlayerCharacter.EnumRewardType.REWARD_TYPE_ENERGY:
                 return reward_icons[3];
-                case (int)atj.EnumRewardType.REWARD_TYPE_ABILITY_POINT:
+                case (int)PlayerCharacter.EnumRewardType.REWARD_TYPE_ABILITY_POINT:
                 return reward_icons[4];
-                case (int)atj.EnumRewardType.REWARD_TYPE_GOLD:
+                case (int)PlayerCharacter.EnumRewardType.REWARD_TYPE_GOLD:
                 return reward_icons[0];
-                case (int)atj.EnumRewardType.REWARD_TYPE_CASH:
+                case (int)PlayerCharacter.EnumRewardType.REWARD_TYPE_CASH:
                 return reward_icons[2];
                 
-                case (int)atj.EnumRewardType.REWARD_TYPE_USER_EXP:
-                case (int)atj.EnumRewardType.REWARD_TYPE_EXP:
+                case (int)PlayerCharacter.EnumRewardType.REWARD_TYPE_USER_EXP:
+                case (int)PlayerCharacter.EnumRewardType.REWARD_TYPE_EXP:
                 return reward_icons[1];
                 
-                case (int)atj.EnumRewardType.REWARD_TYPE_TOKEN:
+                case (int)PlayerCharacter.EnumRewardType.REWARD_TYPE_TOKEN:
                 return reward_icons[5];
-                case (int)atj.EnumRewardType.REWARD_TYPE_PREMIUM_POINT:
+                case (int)PlayerCharacter.EnumRewardType.REWARD_TYPE_PREMIUM_POINT:
                 return reward_icons[6];
             }
 
@@ -248,12 +248,12 @@ namespace GarriNex.MainUI
 
             List<OldGuardianPreInfo> infos = new List<OldGuardianPreInfo>();
 
-            awd guardian_owner = ahb.kxx().sws().suc();
-            agw[] member_guardians_onslot = guardian_owner.tkn().ToArray();
+            awd guardian_owner = GameServerClient.kxx().sws().suc();
+            Guardian[] member_guardians_onslot = guardian_owner.tkn().ToArray();
 
             // Pairs each guardian that joined this mission with the on-slot guardian whose kfc()
             // equals its rwu, and keeps that guardian's level and exp ratio as the before values.
-            List<awb.awc> joinguardians = awb.rwr().rws((int)atj.EnumTrainingSip.EXPEDITION, cur_selected_expedition.UserMission.rvz);
+            List<awb.awc> joinguardians = awb.rwr().rws((int)PlayerCharacter.EnumTrainingSip.EXPEDITION, cur_selected_expedition.UserMission.rvz);
 
             foreach (var m in joinguardians)
             {
@@ -310,13 +310,13 @@ namespace GarriNex.MainUI
             int prekey = 0;
             foreach (var ri in ris)
             {
-                if (ri.type == (int)atj.EnumRewardType.REWARD_TYPE_UNKNOWNITEM)
+                if (ri.type == (int)PlayerCharacter.EnumRewardType.REWARD_TYPE_UNKNOWNITEM)
                 {
                     PrePostReward d = new PrePostReward();
 
                     d.pre_info = new RewardInfo();
                     d.pre_info.ref_id = prekey;
-                    d.pre_info.type = (int)atj.EnumRewardType.REWARD_TYPE_NONE;
+                    d.pre_info.type = (int)PlayerCharacter.EnumRewardType.REWARD_TYPE_NONE;
                     d.pre_info.amount = 0;
                     // Hidden rewards become placeholders of type REWARD_TYPE_NONE whose ref_id is
                     // a running counter and whose amount is 0, so their keys run type:0:0,
@@ -328,7 +328,7 @@ namespace GarriNex.MainUI
                     d.slot_index = idx;
                     idx++;
                 }
-                else if (ri.type == (int)atj.EnumRewardType.REWARD_TYPE_MISSION)
+                else if (ri.type == (int)PlayerCharacter.EnumRewardType.REWARD_TYPE_MISSION)
                 {
                     // Only the first record of the mission reward list is read, and an empty list
                     // throws at rs[0].
@@ -342,7 +342,7 @@ namespace GarriNex.MainUI
 
                     switch (rs[0].type)
                     {
-                        case (int)atj.EnumRewardType.REWARD_TYPE_ITEM :
+                        case (int)PlayerCharacter.EnumRewardType.REWARD_TYPE_ITEM :
                         d.pre_info.ref_id = rs[0].item_ref_id;
                         break;
                     }
@@ -366,7 +366,7 @@ namespace GarriNex.MainUI
             UI_MoneyInfo.instance.friendship_point.Lock();
         }
 
-        atj GetPCData()
+        PlayerCharacter GetPCData()
         {
             return MainControl.instance.GetCharModel().char_data;
         }
@@ -378,7 +378,7 @@ namespace GarriNex.MainUI
             int tp;
             int ref_id;
             long amount;
-            agq item_instance = null;
+            GameItem item_instance = null;
 
             if (post_info)
             {
@@ -397,7 +397,7 @@ namespace GarriNex.MainUI
             {
                 if (data.pre_info == null)
                 {
-                    tp = (int)atj.EnumRewardType.REWARD_TYPE_NONE;
+                    tp = (int)PlayerCharacter.EnumRewardType.REWARD_TYPE_NONE;
                     ref_id = 0;
                     amount = 0;
                 }
@@ -412,7 +412,7 @@ namespace GarriNex.MainUI
 
             switch (tp)
             {
-                case (int)atj.EnumRewardType.REWARD_TYPE_NONE:
+                case (int)PlayerCharacter.EnumRewardType.REWARD_TYPE_NONE:
                 {
                     if (!rewards[idx].gameObject.activeSelf)
                         rewards[idx].gameObject.SetActive(true);
@@ -425,13 +425,13 @@ namespace GarriNex.MainUI
                 }
                 break;
 
-                case (int)atj.EnumRewardType.REWARD_TYPE_ENERGY:
-                case (int)atj.EnumRewardType.REWARD_TYPE_EXP:
-                case (int)atj.EnumRewardType.REWARD_TYPE_ABILITY_POINT:
-                case (int)atj.EnumRewardType.REWARD_TYPE_CASH:
-                case (int)atj.EnumRewardType.REWARD_TYPE_GOLD:
-                case (int)atj.EnumRewardType.REWARD_TYPE_USER_EXP:
-                case (int)atj.EnumRewardType.REWARD_TYPE_TOKEN:
+                case (int)PlayerCharacter.EnumRewardType.REWARD_TYPE_ENERGY:
+                case (int)PlayerCharacter.EnumRewardType.REWARD_TYPE_EXP:
+                case (int)PlayerCharacter.EnumRewardType.REWARD_TYPE_ABILITY_POINT:
+                case (int)PlayerCharacter.EnumRewardType.REWARD_TYPE_CASH:
+                case (int)PlayerCharacter.EnumRewardType.REWARD_TYPE_GOLD:
+                case (int)PlayerCharacter.EnumRewardType.REWARD_TYPE_USER_EXP:
+                case (int)PlayerCharacter.EnumRewardType.REWARD_TYPE_TOKEN:
                 {
                     if (!rewards[idx].gameObject.activeSelf)
                         rewards[idx].gameObject.SetActive(true);
@@ -445,7 +445,7 @@ namespace GarriNex.MainUI
                     rewards[idx].col.enabled = true;
                 }
                 break;
-                case (int)atj.EnumRewardType.REWARD_TYPE_ITEM:
+                case (int)PlayerCharacter.EnumRewardType.REWARD_TYPE_ITEM:
                 {
                     if (!rewards[idx].gameObject.activeSelf)
                         rewards[idx].gameObject.SetActive(true);
@@ -454,7 +454,7 @@ namespace GarriNex.MainUI
                     // the ref id and amount.
                     if(item_instance == null)
                     {
-                        item_instance = new agq();
+                        item_instance = new GameItem();
                         item_instance.jwa(ref_id, (int)amount);
                         item_instance.jum(true);
                     }
@@ -493,7 +493,7 @@ namespace GarriNex.MainUI
             {
                 RewardInfo c = new RewardInfo();
                 c.ref_id = 0;
-                c.type = (int)atj.EnumRewardType.REWARD_TYPE_GOLD;
+                c.type = (int)PlayerCharacter.EnumRewardType.REWARD_TYPE_GOLD;
                 c.amount = reward_gold_amount;
 
                 PrePostReward data;
@@ -501,7 +501,7 @@ namespace GarriNex.MainUI
                 {
                     data.post_info = c;
                 }
-                else if (ready_datas.TryGetValue(RewardInfo.Makekey((int)atj.EnumRewardType.REWARD_TYPE_NONE, psk, 0), out data))
+                else if (ready_datas.TryGetValue(RewardInfo.Makekey((int)PlayerCharacter.EnumRewardType.REWARD_TYPE_NONE, psk, 0), out data))
                 {
                     data.post_info = c;
                     psk++;
@@ -523,7 +523,7 @@ namespace GarriNex.MainUI
             {
                 RewardInfo c = new RewardInfo();
                 c.ref_id = 0;
-                c.type = (int)atj.EnumRewardType.REWARD_TYPE_CASH;
+                c.type = (int)PlayerCharacter.EnumRewardType.REWARD_TYPE_CASH;
                 c.amount = reward_cash_amount;
 
                 PrePostReward data;
@@ -531,7 +531,7 @@ namespace GarriNex.MainUI
                 {
                     data.post_info = c;
                 }
-                else if (ready_datas.TryGetValue(RewardInfo.Makekey((int)atj.EnumRewardType.REWARD_TYPE_NONE, psk, 0), out data)) 
+                else if (ready_datas.TryGetValue(RewardInfo.Makekey((int)PlayerCharacter.EnumRewardType.REWARD_TYPE_NONE, psk, 0), out data)) 
                 {
                     data.post_info = c;
                     psk++;
@@ -556,7 +556,7 @@ namespace GarriNex.MainUI
             {
                 RewardInfo c = new RewardInfo();
                 c.ref_id = 0;
-                c.type = (int)atj.EnumRewardType.REWARD_TYPE_TOKEN;
+                c.type = (int)PlayerCharacter.EnumRewardType.REWARD_TYPE_TOKEN;
                 c.amount = reward_token_amount;
 
                 PrePostReward data;
@@ -564,7 +564,7 @@ namespace GarriNex.MainUI
                 {
                     data.post_info = c;
                 }
-                else if (ready_datas.TryGetValue(RewardInfo.Makekey((int)atj.EnumRewardType.REWARD_TYPE_NONE, psk, 0), out data))
+                else if (ready_datas.TryGetValue(RewardInfo.Makekey((int)PlayerCharacter.EnumRewardType.REWARD_TYPE_NONE, psk, 0), out data))
                 {
                     real_reward_count++;
                     data.post_info = c;
@@ -589,7 +589,7 @@ namespace GarriNex.MainUI
             {
                 RewardInfo c = new RewardInfo();
                 c.ref_id = 0;
-                c.type = (int)atj.EnumRewardType.REWARD_TYPE_PREMIUM_POINT;
+                c.type = (int)PlayerCharacter.EnumRewardType.REWARD_TYPE_PREMIUM_POINT;
                 c.amount = reward_premium_point;
 
                 PrePostReward data;
@@ -597,7 +597,7 @@ namespace GarriNex.MainUI
                 {
                     data.post_info = c;
                 }
-                else if (ready_datas.TryGetValue(RewardInfo.Makekey((int)atj.EnumRewardType.REWARD_TYPE_NONE, psk, 0), out data))
+                else if (ready_datas.TryGetValue(RewardInfo.Makekey((int)PlayerCharacter.EnumRewardType.REWARD_TYPE_NONE, psk, 0), out data))
                 {
                     real_reward_count++;
                     data.post_info = c;
@@ -619,7 +619,7 @@ namespace GarriNex.MainUI
             {
                 RewardInfo c = new RewardInfo();
                 c.ref_id = 0;
-                c.type = (int)atj.EnumRewardType.REWARD_TYPE_EXP;
+                c.type = (int)PlayerCharacter.EnumRewardType.REWARD_TYPE_EXP;
                 c.amount = reward_exp_amount;
 
                 PrePostReward data;
@@ -628,7 +628,7 @@ namespace GarriNex.MainUI
                     data.post_info = c;
                     real_reward_count++;
                 }
-                else if (ready_datas.TryGetValue(RewardInfo.Makekey((int)atj.EnumRewardType.REWARD_TYPE_NONE, psk, 0), out data))
+                else if (ready_datas.TryGetValue(RewardInfo.Makekey((int)PlayerCharacter.EnumRewardType.REWARD_TYPE_NONE, psk, 0), out data))
                 {
                     real_reward_count++;
                     data.post_info = c;
@@ -665,11 +665,11 @@ namespace GarriNex.MainUI
                     // The item is looked up by uid in the player's inventory, so it must already
                     // be there when the reply is handled. Its ref id and count then form the match
                     // key.
-                    agq item_instance = GetPCData().tgo().qvz(item_uniqkey);
+                    GameItem item_instance = GetPCData().tgo().qvz(item_uniqkey);
 
                     RewardInfo c = new RewardInfo();
                     c.ref_id = item_instance.item_ref_id;      // juj() is the item's uid
-                    c.type = (int)atj.EnumRewardType.REWARD_TYPE_ITEM;
+                    c.type = (int)PlayerCharacter.EnumRewardType.REWARD_TYPE_ITEM;
                     c.amount = amount;
                     c.game_item = item_instance;
                      
@@ -688,7 +688,7 @@ namespace GarriNex.MainUI
 
                         real_reward_count++;
                     }
-                    else if (ready_datas.TryGetValue(RewardInfo.Makekey((int)atj.EnumRewardType.REWARD_TYPE_NONE, psk, 0), out data))
+                    else if (ready_datas.TryGetValue(RewardInfo.Makekey((int)PlayerCharacter.EnumRewardType.REWARD_TYPE_NONE, psk, 0), out data))
                     {
                         real_reward_count++;
                         data.post_info = c;
@@ -777,7 +777,7 @@ namespace GarriNex.MainUI
             InputModule.LayerUp();
             JsonDic result = new JsonDic();
             
-            yield return ahb.kxx().tak(result);
+            yield return GameServerClient.kxx().tak(result);
 
             if (result.GetString("result") == "ok")
             {
@@ -819,7 +819,7 @@ namespace GarriNex.MainUI
 
                 switch (info.post_info.type)
                 {
-                    case (int)atj.EnumRewardType.REWARD_TYPE_GOLD:
+                    case (int)PlayerCharacter.EnumRewardType.REWARD_TYPE_GOLD:
                     move_param.dest_tr = UI_MoneyInfo.instance.icon_coin.transform;
                     // The flying icon uses a render queue one below the target icon's offset.
                     move_param.apply_render_queue = UI_MoneyInfo.instance.icon_coin.render_queue_offset - 1;
@@ -831,7 +831,7 @@ namespace GarriNex.MainUI
                     }
                     break;
 
-                    case (int)atj.EnumRewardType.REWARD_TYPE_CASH:
+                    case (int)PlayerCharacter.EnumRewardType.REWARD_TYPE_CASH:
                     move_param.dest_tr = UI_MoneyInfo.instance.icon_cash.transform;
                     move_param.apply_render_queue = UI_MoneyInfo.instance.icon_cash.render_queue_offset - 1;
                     move_param.callback_obj = UI_MoneyInfo.instance.cash.gameObject;
@@ -842,7 +842,7 @@ namespace GarriNex.MainUI
                     }
                     break;
 
-                    case (int)atj.EnumRewardType.REWARD_TYPE_TOKEN:
+                    case (int)PlayerCharacter.EnumRewardType.REWARD_TYPE_TOKEN:
                     move_param.dest_tr = UI_MoneyInfo.instance.friend_point.transform;
                     move_param.apply_render_queue = UI_MoneyInfo.instance.friend_point.render_queue_offset - 1;
                     move_param.callback_obj = UI_MoneyInfo.instance.friendship_point.gameObject;
@@ -853,7 +853,7 @@ namespace GarriNex.MainUI
                     }
                     break;
             
-                    case (int)atj.EnumRewardType.REWARD_TYPE_ITEM:
+                    case (int)PlayerCharacter.EnumRewardType.REWARD_TYPE_ITEM:
                     move_param.dest_tr = UI_Inven_Image.instance.target;
                     move_param.apply_render_queue = UI_Inven_Image.instance.board.render_queue_offset - 1;
                     move_param.callback_obj = UI_Inven_Image.instance.gameObject;
@@ -869,9 +869,9 @@ namespace GarriNex.MainUI
                     }
                     break;
 
-                    case (int)atj.EnumRewardType.REWARD_TYPE_USER_EXP:
-                    case (int)atj.EnumRewardType.REWARD_TYPE_EXP:
-                    case (int)atj.EnumRewardType.REWARD_TYPE_ABILITY_POINT:
+                    case (int)PlayerCharacter.EnumRewardType.REWARD_TYPE_USER_EXP:
+                    case (int)PlayerCharacter.EnumRewardType.REWARD_TYPE_EXP:
+                    case (int)PlayerCharacter.EnumRewardType.REWARD_TYPE_ABILITY_POINT:
                     // Exp, user exp and ability point rewards get no fly animation.
                     break;
                 }
@@ -1117,7 +1117,7 @@ namespace GarriNex.MainUI
         
         #region Expedition
 
-        agq[] given_items;
+        GameItem[] given_items;
         private long reward_gold_amount;
         private long reward_cash_amount;
         private int reward_token_amount;
@@ -1138,7 +1138,7 @@ namespace GarriNex.MainUI
 
         class OldGuardianPreInfo
         {
-            public agw member_guardian;
+            public Guardian member_guardian;
             public int level;
             public float pre_exp_ratio;
         }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 using TelteLor.UI;
 
-using Guardian = A.agw;
+using Guardian = A.Guardian;
 
 namespace GarriNex.MainUI
 {

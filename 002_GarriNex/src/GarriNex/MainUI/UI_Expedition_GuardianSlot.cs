@@ -5,7 +5,7 @@ using TelteLor;
 
 using GarriNex.SandBox;
 
-using Guardian = A.agw;
+using Guardian = A.Guardian;
 using FriendGuardian = A.agh.agi;
 
 namespace GarriNex.MainUI

@@ -37,9 +37,9 @@ namespace GarriNex.MainUI
         /// <summary>
         /// Orders owned guardians for display. Used when RefreshGuardians builds the list.
         /// </summary>
-        private sealed class Compare_ExpeditionDisplay : IComparer<A.agw>
+        private sealed class Compare_ExpeditionDisplay : IComparer<A.Guardian>
         {
-            public int Compare(A.agw a, A.agw b)
+            public int Compare(A.Guardian a, A.Guardian b)
             {
                 // A guardian that rws finds a record for gets -1 and one without gets 0. Returning
                 // b minus a then puts the -1 guardians after the 0 ones. For example, a=-1 and b=0
@@ -78,7 +78,7 @@ namespace GarriNex.MainUI
             }
         }
 
-        private sealed class Compare_ExpeditionDisplayWithConditions : IComparer<A.agw>
+        private sealed class Compare_ExpeditionDisplayWithConditions : IComparer<A.Guardian>
         {
             UI_Expedition_GuardianCondition condition;
 
@@ -87,7 +87,7 @@ namespace GarriNex.MainUI
                 condition = con;
             }
 
-            public int Compare(A.agw a, A.agw b)
+            public int Compare(A.Guardian a, A.Guardian b)
             {
                 int history_sort_order_a = ((A.awb.rwr().rws(a.kfc()) != null) ? -1 : 0);
                 int history_sort_order_b = ((A.awb.rwr().rws(b.kfc()) != null) ? -1 : 0);
@@ -207,8 +207,8 @@ namespace GarriNex.MainUI
                     return (history_sort_order_b - history_sort_order_a);
                 }
 
-                int matched_order_a = ((condition.IsConditionMatchedCase((A.agw)a)) ? 0 : 1);
-                int matched_order_b = ((condition.IsConditionMatchedCase((A.agw)b)) ? 0 : 1);
+                int matched_order_a = ((condition.IsConditionMatchedCase((A.Guardian)a)) ? 0 : 1);
+                int matched_order_b = ((condition.IsConditionMatchedCase((A.Guardian)b)) ? 0 : 1);
 
                 if (matched_order_a != matched_order_b)
                 {
@@ -545,11 +545,11 @@ namespace GarriNex.MainUI
         IEnumerator RefreshGuardians()
         {
             A.awb mst = A.awb.rwr();
-            A.atj pcdata = UI_Stage_Deck_Select.GetPCData();
+            A.PlayerCharacter pcdata = UI_Stage_Deck_Select.GetPCData();
 
             A.avw expedition_info = UI_Expedition.instance.GetUserGuardianExpeditionInfo();
 
-            List<A.agw> guardians = new List<A.agw>();
+            List<A.Guardian> guardians = new List<A.Guardian>();
 
             List<A.agh.agi> friends = new List<A.agh.agi>();
 
@@ -563,7 +563,7 @@ namespace GarriNex.MainUI
                 if (guardians.Count == stringdata.PCDATA.rua)
                     break;
 
-                A.agw guardian = item.Value.guardian;
+                A.Guardian guardian = item.Value.guardian;
                 if (null == guardian)
                 {
                     continue;
@@ -583,7 +583,7 @@ namespace GarriNex.MainUI
                     }
                 }
 
-                guardians.Add(new A.agw(guardian.jyd()));
+                guardians.Add(new A.Guardian(guardian.jyd()));
             }
 
             Debug.Log("<color=magenta>GUARDIAN COUNT::::: </color><color=red>" + guardians.Count + "</color>");
@@ -619,7 +619,7 @@ namespace GarriNex.MainUI
         }
 
 
-        void BuildGuardian(List<A.agw> guardians, List<A.agh.agi> friends)
+        void BuildGuardian(List<A.Guardian> guardians, List<A.agh.agi> friends)
         {
             List<UI_Expedition_Guardian_row> rows = new List<UI_Expedition_Guardian_row>();
 
@@ -664,7 +664,7 @@ namespace GarriNex.MainUI
         {
             List<long> deck_seq = new List<long>();
 
-            A.atj pcdata = UI_Stage_Deck_Select.GetPCData();
+            A.PlayerCharacter pcdata = UI_Stage_Deck_Select.GetPCData();
             A.ath deckdata = pcdata.tgx();
 
             List<long> _dk = deckdata.qxc(deck_group_id);
@@ -684,7 +684,7 @@ namespace GarriNex.MainUI
         }
 
 
-        void AttachCategoriedGuardians(ref List<UI_Expedition_Guardian_row> row, string title, A.agw[] categoried_guardians)
+        void AttachCategoriedGuardians(ref List<UI_Expedition_Guardian_row> row, string title, A.Guardian[] categoried_guardians)
         {
             if (categoried_guardians == null)
                 return;
@@ -699,7 +699,7 @@ namespace GarriNex.MainUI
                 {
                     int cnt = 0;
                     UI_Expedition_GuardianCondition con = bundle.GetSelectedSlotCondition();
-                    foreach (A.agw g in categoried_guardians)
+                    foreach (A.Guardian g in categoried_guardians)
                     {
                         if (con.IsConditionMatchedCase(g))
                         {
@@ -725,7 +725,7 @@ namespace GarriNex.MainUI
                 UI_Expedition_GuardianCondition con2 = bundle.GetSelectedSlotCondition();
 
                 UI_Expedition_Guardian_row cur_row = null;
-                foreach (A.agw g in categoried_guardians)
+                foreach (A.Guardian g in categoried_guardians)
                 {
                     // Each row holds slots.Length guardians before a new row is started. With 4
                     // slots and 10 guardians, rows get 4, 4 and 2, and the last 2 slots are hidden
@@ -842,7 +842,7 @@ namespace GarriNex.MainUI
                     // condition.
                     if(expData ==null)
                     {
-                        if (con != null && !con.IsConditionMatchedCase((A.agw)g))
+                        if (con != null && !con.IsConditionMatchedCase((A.Guardian)g))
                         {
                             cur_row.slots[count].State = UI_Expedition_GuardianSlot.SlotState.UnMatched;
                         }
@@ -855,7 +855,7 @@ namespace GarriNex.MainUI
                     {
                         cur_row.slots[count].State = UI_Expedition_GuardianSlot.SlotState.Locked;
 
-                        if (con != null && !con.IsConditionMatchedCase((A.agw)g))
+                        if (con != null && !con.IsConditionMatchedCase((A.Guardian)g))
                         {
                             cur_row.slots[count].SetupTimeToCommon(System.DateTime.Parse(expData.rwi), UI_Expedition_GuardianSlot.SlotState.UnMatched);
                         }
@@ -963,7 +963,7 @@ namespace GarriNex.MainUI
                                 if (!r2.IsFriendGuardian)
                                 {
                                     GarriNex.Popup.UI_Popup_Warning_Notice.instance.PushNotice(
-                                        A.agw.kfq(A.awb.rwr().rws(r2.guardian.kfc())));
+                                        A.Guardian.kfq(A.awb.rwr().rws(r2.guardian.kfc())));
                                 }
                                 else
                                 {
@@ -1053,7 +1053,7 @@ namespace GarriNex.MainUI
         }
 
         
-        public UI_Expedition_GuardianSlot FindGuardianSlot(A.agw g)
+        public UI_Expedition_GuardianSlot FindGuardianSlot(A.Guardian g)
         {
             if (g == null)
                 return null;
@@ -1082,10 +1082,10 @@ namespace GarriNex.MainUI
                             }
 
                             // Friend slots are matched by the kfc of the friend entry cast to
-                            // A.agw. The first slot found is returned.
+                            // A.Guardian. The first slot found is returned.
                             if (_v.friends != null)
                             {
-                                if (((A.agw)_v.friends).kfc() == uid)
+                                if (((A.Guardian)_v.friends).kfc() == uid)
                                 {
                                     return _v;
                                 }
@@ -1150,7 +1150,7 @@ namespace GarriNex.MainUI
         {
             if (confirm)
             {
-                A.agw past;
+                A.Guardian past;
 
                 bundle.SetGuardian(cur_selected_slot, out past);
 

@@ -44,7 +44,7 @@ namespace GarriNex.MainUI
 			btn_close.SetCallback(gameObject, "OnBtnClose");
 		}
 
-		public void Show(agq item)
+		public void Show(GameItem item)
 		{
 			item_slot.Setup(item);
 			txt_name.SetText(item.GetName());
@@ -63,7 +63,7 @@ namespace GarriNex.MainUI
 		IEnumerator LoadWhere(int item_ref_id)
 		{
 			JsonDic result = new JsonDic();
-			yield return ahb.kxx().GetItemFromWhere(item_ref_id, result);
+			yield return GameServerClient.kxx().GetItemFromWhere(item_ref_id, result);
 			if (result.GetString("result") != "ok")
 			{
 				Close();

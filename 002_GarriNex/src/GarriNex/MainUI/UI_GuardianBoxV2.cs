@@ -4,8 +4,8 @@ using System.Collections.Generic;
 using TelteLor;
 using TelteLor.UI;
 
-using Guardian = A.agw;
-using InventoryItem = A.agq;
+using Guardian = A.Guardian;
+using InventoryItem = A.GameItem;
 
 namespace GarriNex.MainUI
 {

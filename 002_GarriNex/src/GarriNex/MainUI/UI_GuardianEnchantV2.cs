@@ -8,8 +8,8 @@ using TelteLor;
 using TelteLor.UI;
 using GarriNex.Popup;
 
-using GuardianDataInfo = A.agw;
-using GuardianItemDataInfo = A.agq;
+using GuardianDataInfo = A.Guardian;
+using GuardianItemDataInfo = A.GameItem;
 using GarriNexEvent = GarriNex.Field.GarriNexEvent;
 
 namespace GarriNex.MainUI

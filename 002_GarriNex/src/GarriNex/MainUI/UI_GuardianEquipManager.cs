@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using TelteLor.MiniJSON;
 using TelteLor.UI;
 
-using Guardian = A.agw;
+using Guardian = A.Guardian;
 
 namespace GarriNex.MainUI
 {
@@ -38,7 +38,7 @@ namespace GarriNex.MainUI
         {
             gameObject.SetActive(true);
             Dictionary<int, long> placed = new Dictionary<int, long>();
-            List<object> records = A.ahb.kxx().sws().guardian_slots;
+            List<object> records = A.GameServerClient.kxx().sws().guardian_slots;
             if (records != null)
             {
                 foreach (JsonDic r in records)

@@ -62,7 +62,7 @@ namespace GarriNex.MainUI
 		/// <summary>
 		/// The recipe of the piece's guardian; none leaves make off.
 		/// </summary>
-		public void Setup(A.agq piece)
+		public void Setup(A.GameItem piece)
 		{
 			recipe = AffordanceChecker.recipe_ref_cash.GetRecipeRefByPiece(piece.GetGuardianId());
 			if (recipe == null)
@@ -83,13 +83,13 @@ namespace GarriNex.MainUI
 			}
 			txt_materials.SetText(string.Join("\n", lines.ToArray()));
 			txt_gold.SetText(recipe.gold.ToString("N0"));
-			btn_make.btn_enable = counts.IsBuildabeRecipe(recipe) && A.ahb.kxx().sws().gold >= recipe.gold;
+			btn_make.btn_enable = counts.IsBuildabeRecipe(recipe) && A.GameServerClient.kxx().sws().gold >= recipe.gold;
 		}
 
 		IEnumerator OnBtnMake(ButtonControl b)
 		{
 			JsonDic result = new JsonDic();
-			yield return A.ahb.kxx().MakeGuardian(recipe.ref_id, result);
+			yield return A.GameServerClient.kxx().MakeGuardian(recipe.ref_id, result);
 			if (result.GetString("result") != "ok")
 			{
 				UI_Popup.Spawn_CommonSendReqError(result.GetString("result"));

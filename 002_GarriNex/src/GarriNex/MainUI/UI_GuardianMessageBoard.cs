@@ -7,7 +7,7 @@ using TelteLor.MiniJSON;
 using TelteLor.UI;
 using GarriNex.SandBox;
 
-using PaCreatureCollection = A.agw;
+using PaCreatureCollection = A.Guardian;
 
 namespace GarriNex.MainUI
 {

@@ -7,7 +7,7 @@ using System.Collections.Generic;
 using GarriNex.Effect;
 using GarriNex.SandBox;
 
-using Guardian = A.agw;
+using Guardian = A.Guardian;
 using GuardianSkill = A.auz;
 
 namespace GarriNex.MainUI

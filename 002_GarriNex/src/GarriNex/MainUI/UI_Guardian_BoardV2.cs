@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using TelteLor;
 using TelteLor.UI;
 
-using GuardianData = A.agw;
+using GuardianData = A.Guardian;
 
 namespace GarriNex.MainUI
 {
@@ -168,7 +168,7 @@ namespace GarriNex.MainUI
             return ScrollUp(FindSlot(g));
         }
 
-        public UI_Guardian_Item FindSlotAndScrollup(A.agq item)
+        public UI_Guardian_Item FindSlotAndScrollup(A.GameItem item)
         {
             return ScrollUp(FindItemSlotUid(item.uid));
         }

@@ -1,8 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-using GuardianData = A.agw;
-using ItemData = A.agq;
+using GuardianData = A.Guardian;
+using ItemData = A.GameItem;
 
 namespace GarriNex.MainUI
 {

@@ -10,7 +10,7 @@ using GarriNex.SB.ShareData;
 using GarriNex.SandBox;
 using GarriNex.SNS;
 
-using Guardian = A.agw;
+using Guardian = A.Guardian;
 using GuardianSkillActive = A.auz;
 
 namespace GarriNex.MainUI

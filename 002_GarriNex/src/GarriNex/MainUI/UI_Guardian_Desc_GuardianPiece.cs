@@ -2,8 +2,8 @@ using UnityEngine;
 using TelteLor.UI;
 using GarriNex.SandBox;
 
-using Item = A.agq;
-using GuardianStone = A.agq;
+using Item = A.GameItem;
+using GuardianStone = A.GameItem;
 
 namespace GarriNex.MainUI
 {

@@ -15,7 +15,7 @@ namespace GarriNex.MainUI
     public class UI_Guardian_Desc_Isabel : UI_Guardian_DescBase
     {
         // 클래스 아이콘: 4 이상은 4번을 같이 쓴다
-        public static readonly string[] texture_class = { A.agw.GetClassIcon(0), A.agw.GetClassIcon(1), A.agw.GetClassIcon(2), A.agw.GetClassIcon(3), A.agw.GetClassIcon(4) };
+        public static readonly string[] texture_class = { A.Guardian.GetClassIcon(0), A.Guardian.GetClassIcon(1), A.Guardian.GetClassIcon(2), A.Guardian.GetClassIcon(3), A.Guardian.GetClassIcon(4) };
 
         public static string[] class_name
         {
@@ -73,14 +73,14 @@ namespace GarriNex.MainUI
         {
             RefGuardianRecipe.RefGuardianRecipe_Record recipe = desc_target_slot.Recipe;
             btn_build.btn_enable = show_type == UI_Guardian_BoardV2.ShowType.Menu
-                && AffordanceChecker.instance.essence_count.IsBuildabeRecipe(recipe) && A.ahb.kxx().sws().gold >= recipe.gold;
+                && AffordanceChecker.instance.essence_count.IsBuildabeRecipe(recipe) && A.GameServerClient.kxx().sws().gold >= recipe.gold;
         }
 
         IEnumerator OnBtnBuild(ButtonControl b)
         {
             RefGuardianRecipe.RefGuardianRecipe_Record recipe = desc_target_slot.Recipe;
             JsonDic result = new JsonDic();
-            yield return A.ahb.kxx().MakeGuardian(recipe.ref_id, result);
+            yield return A.GameServerClient.kxx().MakeGuardian(recipe.ref_id, result);
             if (result.GetString("result") != "ok")
             {
                 UI_Popup.Spawn_CommonSendReqError(result.GetString("result"));

@@ -2,7 +2,7 @@ using UnityEngine;
 
 using TelteLor.UI;
 
-using Guardian = A.agw;
+using Guardian = A.Guardian;
 
 namespace GarriNex.MainUI
 {

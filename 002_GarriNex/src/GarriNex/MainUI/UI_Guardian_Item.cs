@@ -12,8 +12,8 @@ using TelteLor.Scene;
 
 using GarriNex.SandBox;
 
-using Guardian = A.agw;
-using InventoryItem = A.agq;
+using Guardian = A.Guardian;
+using InventoryItem = A.GameItem;
 using RefItemData = GarriNex.SandBox.RefItem;
 
 namespace GarriNex.MainUI

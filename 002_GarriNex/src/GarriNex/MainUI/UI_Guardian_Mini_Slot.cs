@@ -10,8 +10,8 @@ using TelteLor.Scene;
 
 using GarriNex.SandBox;
 
-using Guardian = A.agw;
-using InventoryItem = A.agq;
+using Guardian = A.Guardian;
+using InventoryItem = A.GameItem;
 
 namespace GarriNex.MainUI
 {

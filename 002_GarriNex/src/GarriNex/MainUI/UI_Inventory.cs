@@ -53,7 +53,7 @@ namespace GarriNex.MainUI
 		public TelteLor.UI.FrameBoard frame_btn_in_change;
 		
 		int				prev_layer;
-		A.atj			cur_character;
+		A.PlayerCharacter			cur_character;
 		A.atb			cur_inventory;
 		
 		// 한번이라도 갱신을 시도한 다음 이 값과 다르면 갱신한다.
@@ -163,7 +163,7 @@ namespace GarriNex.MainUI
 			RefreshTrigger();
 			
 			Coroutine		promotion = A.afk.srp().jiw( 
-					A.ahb.kxx().sws(),
+					A.GameServerClient.kxx().sws(),
 					A.aey.jaj()
 			);
 		}
@@ -173,8 +173,8 @@ namespace GarriNex.MainUI
 		/// </summary>
 		void ClearAllNew()
 		{
-			A.agq[] items = cur_inventory.tfc();
-			foreach( A.agq item in items )
+			A.GameItem[] items = cur_inventory.tfc();
+			foreach( A.GameItem item in items )
 			{
 				// 구매로 생성된 세로운 템에 대해서 확인을 한다.
 				if( item.jul() == 1 )
@@ -345,7 +345,7 @@ namespace GarriNex.MainUI
 		private void OnBtnManageSocket( TelteLor.UI.ButtonControl b )
 		{
 			if( selected_item_slot.game_item.std( 
-									(short)A.agq.PartOffset.SOCKET ) == null )
+									(short)A.GameItem.PartOffset.SOCKET ) == null )
 			{
 				TelteLor.UI.AlphaFader.SceneChangeBackButtonLock = true;
 				
@@ -502,7 +502,7 @@ namespace GarriNex.MainUI
 					// 경매장 입장권.
 					ret = desc_etc;
 					
-					A.atj		 pc = GetPCData();
+					A.PlayerCharacter		 pc = GetPCData();
 					A.ata		 park = pc.tgy();
 					GoblinShop	 shop = null;
 					A.afq		 shop_event = null;
@@ -605,7 +605,7 @@ namespace GarriNex.MainUI
 		/// Returns null when neither controller exists, and the callers that check for this return
 		/// early.
 		/// </summary>
-		A.atj GetPCData()
+		A.PlayerCharacter GetPCData()
 		{
 			if( MainControl.instance != null )
 			{
@@ -625,7 +625,7 @@ namespace GarriNex.MainUI
 			// 돌려준다. 그러나 갱신함수에 들어오면 항상 메인 PC(그리고 장착
 			// 아이템)을 대상으로하는 절차가 된다. 따라서 이에 대한 처리를 넣지
 			// 않는다.
-			A.atj char_data = this.GetPCData();
+			A.PlayerCharacter char_data = this.GetPCData();
 			if( char_data == null )
 				return;
 			
@@ -693,7 +693,7 @@ namespace GarriNex.MainUI
 			System.Collections.Generic.List<UI_ItemSlot>		itemslots
 									= new System.Collections.Generic.List<UI_ItemSlot>();
 			
-			A.agq[]		items = cur_inventory.tfc();
+			A.GameItem[]		items = cur_inventory.tfc();
 			int			item_num = items.Length;
 			
 			// 한 줄에 4칸. 인벤토리 크기와 아이템 개수 중 큰 쪽으로 줄 수를 정한다.
@@ -778,15 +778,15 @@ namespace GarriNex.MainUI
 		/// </summary>
 		public void ConfirmInventoryItems()
 		{
-			A.atj		char_data = this.GetPCData();
+			A.PlayerCharacter		char_data = this.GetPCData();
 			if( char_data == null )
 				return;
 			
 			A.atb		inventory_data = char_data.tgo();
 			
-			A.agq[]		items = inventory_data.tfc();
+			A.GameItem[]		items = inventory_data.tfc();
 			
-			foreach( A.agq item in items )
+			foreach( A.GameItem item in items )
 			{
 				// 구매로 생성된 세로운 템에 대해서 확인을 한다.
 				item.jum( true );
@@ -798,7 +798,7 @@ namespace GarriNex.MainUI
 			GarriNex.Popup.UI_Popup_Buy.Spawn_ExpandInventory();
 		}
 		
-		public void ForceUseItem( A.agq target_item )
+		public void ForceUseItem( A.GameItem target_item )
 		{
 			Coroutine		unused = StartCoroutine( _ForceUseItem( target_item ) );
 		}
@@ -808,7 +808,7 @@ namespace GarriNex.MainUI
 		/// The update lock stops Check_n_Refresh from rebuilding the rows while item_slot is being
 		/// edited in place, because a rebuild would replace that slot.
 		/// </summary>
-		IEnumerator _ForceUseItem( A.agq target_item )
+		IEnumerator _ForceUseItem( A.GameItem target_item )
 		{
 			// 락을 걸어준다.
 			TelteLor.InputModule.LayerUp();
@@ -826,12 +826,12 @@ namespace GarriNex.MainUI
 			{
 				// 체력 포션
 				result = new JsonDic();
-				yield return A.ahb.kxx().tbr( target_item.juj(), result );
+				yield return A.GameServerClient.kxx().tbr( target_item.juj(), result );
 			}
 			else
 			{
 				result = new JsonDic();
-				yield return A.ahb.kxx().kym( target_item.juj(), result );
+				yield return A.GameServerClient.kxx().kym( target_item.juj(), result );
 			}
 			
 			// The money panel is locked only after the request returns, and both the ok and
@@ -899,7 +899,7 @@ namespace GarriNex.MainUI
 				// The item is looked up again by uid after the server reply. A null result means
 				// the stack is gone and the slot is emptied in place. A jul() of 1 hides the stack
 				// label, and any other value is written into it.
-				A.agq			item = cur_character.tgo().qvz( target_item.juj() );
+				A.GameItem			item = cur_character.tgo().qvz( target_item.juj() );
 				if( item == null )
 				{
 					item_slot.MakeEmpty();
@@ -945,7 +945,7 @@ namespace GarriNex.MainUI
 			if( this.selected_item_slot == null )
 				yield break;
 			
-			A.agq		item = this.selected_item_slot.game_item;
+			A.GameItem		item = this.selected_item_slot.game_item;
 			if( item == null )
 				yield break;
 			
@@ -961,7 +961,7 @@ namespace GarriNex.MainUI
 				case UI_ItemGrid_Desc_Button.ButtonType.Equip:
 				{
 					// 이미 같은 종류의 것을 장비하고 있진 않다.
-					System.Collections.Generic.Dictionary<short, A.agq> 
+					System.Collections.Generic.Dictionary<short, A.GameItem> 
 						equips = this.GetPCData().tgp().tes();
 					
 					// Equipped items are refused before any request is sent.
@@ -996,7 +996,7 @@ namespace GarriNex.MainUI
 					// 서버에 장착 요청을 한다.
 					TelteLor.MiniJSON.JsonDic		result = new JsonDic();
 					
-					yield return A.ahb.kxx().kye( item.juj(), result );
+					yield return A.GameServerClient.kxx().kye( item.juj(), result );
 					if( result.GetString( "result" ) == "ok" )
 					{
 						A.axa.sgz( 400, 0, 0 );
@@ -1045,7 +1045,7 @@ namespace GarriNex.MainUI
 				case UI_ItemGrid_Desc_Button.ButtonType.Sell:
 				{
 					// 장착 장비는 판매가 불가능
-					System.Collections.Generic.Dictionary<short, A.agq> 
+					System.Collections.Generic.Dictionary<short, A.GameItem> 
 						equips = this.GetPCData().tgp().tes();
 					
 					if( equips.ContainsValue( item ) == true )
@@ -1082,7 +1082,7 @@ namespace GarriNex.MainUI
 				{
 					// 창고에 보관.
 					TelteLor.MiniJSON.JsonDic result = new JsonDic();
-					yield return A.ahb.kxx().kyk(item.juj(), result);
+					yield return A.GameServerClient.kxx().kyk(item.juj(), result);
 				}
 				break;
 				
@@ -1112,7 +1112,7 @@ namespace GarriNex.MainUI
 					{
 						SetUpdateLock( true );
 						
-						yield return A.ahb.kxx().kyh( item.juj(), result );
+						yield return A.GameServerClient.kxx().kyh( item.juj(), result );
 						if( result.GetString( "result" ) == "ok" )
 						{
 							UI_MoneyInfo.instance.ResetRevision();
@@ -1176,7 +1176,7 @@ namespace GarriNex.MainUI
 						UI_Popup_GarriNex.instance.SetPreLevelData( cur_character );
 						UI_Condition.instance.UpdateLocked = true;
 						
-						yield return A.ahb.kxx().kyf( item.juj(), result );
+						yield return A.GameServerClient.kxx().kyf( item.juj(), result );
 						if( result.GetString( "result" ) != "ok" )
 						{
 							UI_Condition.instance.UpdateLocked = false;
@@ -1234,7 +1234,7 @@ namespace GarriNex.MainUI
 					{
 						SetUpdateLock( true );
 						
-						yield return A.ahb.kxx().kyg( item.juj(), result );
+						yield return A.GameServerClient.kxx().kyg( item.juj(), result );
 						if( result.GetString( "result" ) != "ok" )
 						{
 							SetUpdateLock( false );
@@ -1266,7 +1266,7 @@ namespace GarriNex.MainUI
 					if( item.jww() )
 					{
 						// VIP 혜택에 따른 충전 한도 검사.
-						A.axx		vip_info = A.ahb.kxx().sws().suy();
+						A.axx		vip_info = A.GameServerClient.kxx().sws().suy();
 						int			charge_limit = RefVipBenefit.GetInstance()
 										.GetVipBenefit( vip_info.sng(), 11 ).benefit_value;
 						
@@ -1281,7 +1281,7 @@ namespace GarriNex.MainUI
 							break;
 						}
 						
-						yield return A.ahb.kxx().tbr( item.juj(), result );
+						yield return A.GameServerClient.kxx().tbr( item.juj(), result );
 						if( result.GetString( "result" ) != "ok" )
 						{
 							TelteLor.InputModule.LayerDown();
@@ -1297,7 +1297,7 @@ namespace GarriNex.MainUI
 					// ForceUseItem with the lock still set, and that coroutine releases it.
 					SetUpdateLock( true );
 
-					A.atj pc = this.GetPCData();
+					A.PlayerCharacter pc = this.GetPCData();
 
 					int item_type = item.jwh();
 
@@ -1323,7 +1323,7 @@ namespace GarriNex.MainUI
 
 									TelteLor.InputModule.LayerDown();
 
-									A.atj pc_data = this.GetPCData();
+									A.PlayerCharacter pc_data = this.GetPCData();
 									int free_space = pc_data.qzx() - pc_data.qzs();
 									int need_item_count = item.jwi();
 									int min_use_count = UnityEngine.Mathf.Min(free_space, need_item_count);
@@ -1353,7 +1353,7 @@ namespace GarriNex.MainUI
 
 									TelteLor.InputModule.LayerDown();
 
-									A.atj pc_data = this.GetPCData();
+									A.PlayerCharacter pc_data = this.GetPCData();
 									int free_space = pc_data.qzw() - pc_data.qzu();
 									int need_item_count = item.jwi();
 									int min_use_count = UnityEngine.Mathf.Min(free_space, need_item_count);
@@ -1375,7 +1375,7 @@ namespace GarriNex.MainUI
 					}
 
 					// 서버에 사용 요청을 한다.
-					yield return A.ahb.kxx().kym( item.juj(), result );
+					yield return A.GameServerClient.kxx().kym( item.juj(), result );
 					
 					UI_MoneyInfo.instance.SetUpdateLock( true );
 					
@@ -1440,7 +1440,7 @@ namespace GarriNex.MainUI
 										(int)UI_MoneyInfo.EnergyType.RP );
 						}
 						
-						A.agq	item_res =  cur_character.tgo().qvz( item.juj() );
+						A.GameItem	item_res =  cur_character.tgo().qvz( item.juj() );
 						if( item_res == null )
 						{
 							selected_item_slot.MakeEmpty( );
@@ -1493,10 +1493,10 @@ namespace GarriNex.MainUI
 						// Before_count is a snapshot taken before the request. After an ok reply
 						// it is subtracted from the new snh() to get arena_release.
 						long arena_retry = -1;
-						int before_count = A.ahb.kxx().sws().suy().snh();
+						int before_count = A.GameServerClient.kxx().sws().suy().snh();
 
 						// 상자일 경우는 서버에서 처리 후 결과를 받아서 결과창 출력
-						yield return A.ahb.kxx().kzc(item.juj(), arena_retry, result );
+						yield return A.GameServerClient.kxx().kzc(item.juj(), arena_retry, result );
 
 						if (result.GetString("result") == "ok")
 						{
@@ -1505,7 +1505,7 @@ namespace GarriNex.MainUI
 							UI_OpenChest.instance.Show((int)item.jwb().rib);
 
 							System.Collections.Generic.List
-										<A.agq> item_list = new System.Collections.Generic.List<A.agq>();
+										<A.GameItem> item_list = new System.Collections.Generic.List<A.GameItem>();
 							
 							// 내부 상자 보상 아이템 추출...
 							A.atb container = this.GetPCData().tgo();
@@ -1521,7 +1521,7 @@ namespace GarriNex.MainUI
 									
 									long		uid = item_desc.GetInt( "item_uid" );
 									
-									A.agq		gitem = container.qvz( uid );
+									A.GameItem		gitem = container.qvz( uid );
 									
 									// Reward entries whose uid is not in the inventory are logged
 									// and left out of the result list.
@@ -1533,10 +1533,10 @@ namespace GarriNex.MainUI
 									
 									int			count = item_desc.GetInt( "count" );
 									
-									// A separate A.agq is built for each reward entry with
+									// A separate A.GameItem is built for each reward entry with
 									// jwa(gitem, count), rather than passing the inventory's own
 									// object to the result window.
-									A.agq		new_item = new A.agq();
+									A.GameItem		new_item = new A.GameItem();
 									new_item.jwa( gitem, count );
 									
 									item_list.Add( new_item );
@@ -1554,7 +1554,7 @@ namespace GarriNex.MainUI
 							int friendship_point = result.GetInt("friendship_point");
 
 							// 아레나 잔여 횟수의 변경이 없을 경우 Lock 해제
-							int arena_release = A.ahb.kxx().sws().suy().snh() - before_count;
+							int arena_release = A.GameServerClient.kxx().sws().suy().snh() - before_count;
 
 							if (gold == 0)
 								UI_MoneyInfo.instance.coin.Unlock();
@@ -1602,7 +1602,7 @@ namespace GarriNex.MainUI
 				case UI_ItemGrid_Desc_Button.ButtonType.Summon:
 				case UI_ItemGrid_Desc_Button.ButtonType.Enchant:
 				{
-					if( A.agq.ste( this.selected_item_slot.game_item.ssy() )
+					if( A.GameItem.ste( this.selected_item_slot.game_item.ssy() )
 								== (int)STOCK_TYPE_GROUPT.STOCK_ENCHANT )
 					{
 						// 강화한도에 도달한 경우 경고 띄우기
@@ -1627,7 +1627,7 @@ namespace GarriNex.MainUI
 						this.selected_socket_stone_uid 
 								= this.selected_item_slot.game_item.juj();
 					}
-					else if( A.agq.ste( this.selected_item_slot.game_item.ssy() )
+					else if( A.GameItem.ste( this.selected_item_slot.game_item.ssy() )
 								== (int)STOCK_TYPE_GROUPT.STOCK_SUMMON_STONE )
 					{
 						// 스왑 잠금을 풀고, 변경 명령.
@@ -1693,7 +1693,7 @@ namespace GarriNex.MainUI
 				case UI_ItemGrid_Desc_Button.ButtonType.Decompose:
 				{
 					// 장착 장비는 분해가 불가능
-					System.Collections.Generic.Dictionary<short, A.agq> 
+					System.Collections.Generic.Dictionary<short, A.GameItem> 
 						equips = this.GetPCData().tgp().tes();
 					
 					if( equips.ContainsValue( this.selected_item_slot.game_item ) == true )
@@ -1811,15 +1811,15 @@ namespace GarriNex.MainUI
 		/// </summary>
 		public void Confirm_In_List()
 		{
-			A.atj		char_data = this.GetPCData();
+			A.PlayerCharacter		char_data = this.GetPCData();
 			if( char_data == null )
 				return;
 			
 			A.atb		inventory_data = char_data.tgo();
 			
-			A.agq[]		items = inventory_data.tfc();
+			A.GameItem[]		items = inventory_data.tfc();
 			
-			foreach( A.agq item in items )
+			foreach( A.GameItem item in items )
 			{
 				// 구매로 생성된 세로운 템에 대해서 확인을 한다.
 				if( this.confirm_item_list.Contains( item.juj() ) == true )
@@ -1835,7 +1835,7 @@ namespace GarriNex.MainUI
 		/// Fills the first slot with no game_item, scanning rows in order, without rebuilding. This
 		/// needs at least one empty slot; TryToCombine checks capacity before calling it.
 		/// </summary>
-		public void InsertItemLastSlot( A.agq gi )
+		public void InsertItemLastSlot( A.GameItem gi )
 		{
 			// 이건 stock revision을 체크하지 않고 억지로 강제 창 업데이트를
 			// 걸기 위해서 따로 부른 것.
@@ -1873,7 +1873,7 @@ namespace GarriNex.MainUI
 			this.revision_id = cur_inventory.revision;
 		}
 		
-		public IEnumerator TryToCombine( A.agq gi )
+		public IEnumerator TryToCombine( A.GameItem gi )
 		{
 			// No free slot left, for example 40 items with inventory_size 40, so the expand-purchase popup
 			// is shown and no request is sent.
@@ -1888,19 +1888,19 @@ namespace GarriNex.MainUI
 			TelteLor.InputModule.LayerUp();
 				
 			TelteLor.MiniJSON.JsonDic		result = new JsonDic();
-			yield return A.ahb.kxx().kzd( 
+			yield return A.GameServerClient.kxx().kzd( 
 				(int)gi.juj(), result );
 
 			if( result.GetString( "result" ) == "ok" )
 			{
 				// 2. 해당 아이템 1개를 추가해준다.
-				A.agq		new_one = new A.agq();
+				A.GameItem		new_one = new A.GameItem();
 				new_one.jwa( result.GetDic( "result_item" ) );
 				
 				long			uid = new_one.juj();
 				// The slot gets the inventory's own object for the returned uid, not the parsed
 				// new_one.
-				A.agq			modified = cur_inventory.qvz( uid );
+				A.GameItem			modified = cur_inventory.qvz( uid );
 				InsertItemLastSlot( modified );
 				
 				this.ForceRevisionUpdate();

@@ -29,7 +29,7 @@ public class UI_Isabel_board : ScrollBoardControl
 		public TextLabel txt_critical_rate;
 		public TextLabel txt_critical_damage;
 
-		public void Setup(agw g)
+		public void Setup(Guardian g)
 		{
 			root_detail_info.gameObject.SetActive(g != null);
 			if (g == null) return;
@@ -90,7 +90,7 @@ public class UI_Isabel_board : ScrollBoardControl
 			return null;
 		}
 		
-		public void Setup(agw g)
+		public void Setup(Guardian g)
 		{
 			InitSkillWithEvolve(g);
 		}
@@ -100,7 +100,7 @@ public class UI_Isabel_board : ScrollBoardControl
 		/// this slot equals the current one are skipped, so only a real change is offered. An empty
 		/// slot passes 0, so grades that also have 0 there are skipped too.
 		/// </summary>
-		bool GetGuardianNext(agw g, int slotid, long cur_skillid, out auz next_skill, out int grade)
+		bool GetGuardianNext(Guardian g, int slotid, long cur_skillid, out auz next_skill, out int grade)
 		{
 			foreach ( var skillset in evolvable_akills.Values )
 			{
@@ -117,7 +117,7 @@ public class UI_Isabel_board : ScrollBoardControl
 			return false;
 		}
 
-		void BuildEvolvSkill(agw g)
+		void BuildEvolvSkill(Guardian g)
 		{
 			evolvable_akills.Clear();
 
@@ -144,7 +144,7 @@ public class UI_Isabel_board : ScrollBoardControl
 			}
 		}
 		
-		void InitSkillWithEvolve(agw g)
+		void InitSkillWithEvolve(Guardian g)
 		{
 			BuildEvolvSkill(g);
 			
@@ -615,7 +615,7 @@ public class UI_Isabel_board : ScrollBoardControl
 		List<UI_Guardian_RowV2> rows = new List<UI_Guardian_RowV2> ();
 		List<UI_Guardian_Item> maked_rows = null;
 
-		atj v = MainControl.instance.GetCharModel().char_data;
+		PlayerCharacter v = MainControl.instance.GetCharModel().char_data;
 		atb cglist = v.tgo();
 
         if (VersionConfig.IsPatchApplied("combine_essence"))
@@ -628,7 +628,7 @@ public class UI_Isabel_board : ScrollBoardControl
                 for (int i = 1; i < 4; ++i)
                 {
                     var item = auj.rhv(i, ix);
-                    agq item_instance = new agq();
+                    GameItem item_instance = new GameItem();
                     item_instance.jwa(item.rhw, AffordanceChecker.instance.GetEssenceCount(i, ix));
 
                     maked_rows[essence_idx].gameObject.SetActive(true);
@@ -777,7 +777,7 @@ public class UI_Isabel_board : ScrollBoardControl
 		}
 	}
 	
-	public UI_Guardian_Item FindRecipeSlotByPiece(agq piece)
+	public UI_Guardian_Item FindRecipeSlotByPiece(GameItem piece)
 	{
 		foreach (UI_Guardian_RowV2 row in items)
 		{

@@ -76,7 +76,7 @@ namespace GarriNex.MainUI
 			return row;
 		}
 
-		public UI_ItemSlot FindItem(agq item)
+		public UI_ItemSlot FindItem(GameItem item)
 		{
 			if (items == null)
 				return null;

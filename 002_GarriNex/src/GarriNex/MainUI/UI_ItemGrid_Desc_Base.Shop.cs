@@ -8,7 +8,7 @@ namespace GarriNex.MainUI
 	/// </summary>
 	public partial class UI_ItemGrid_Desc_Base
 	{
-		public void SetupPrice(A.agq item, UI_Shop.ShopType shop_type, int product_group_id, int slot_index)
+		public void SetupPrice(A.GameItem item, UI_Shop.ShopType shop_type, int product_group_id, int slot_index)
 		{
 			GoblinShopProduct product = item.GetShopProduct();
 			if (product == null)

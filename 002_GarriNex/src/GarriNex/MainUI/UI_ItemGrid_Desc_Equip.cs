@@ -3,8 +3,8 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using A;
-using AGameItem = A.agq;
-using PC_Data = A.atj;
+using AGameItem = A.GameItem;
+using PC_Data = A.PlayerCharacter;
 using TelteLor;
 using TelteLor.UI;
 

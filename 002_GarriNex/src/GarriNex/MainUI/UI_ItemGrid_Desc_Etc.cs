@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using A;
-using AGameItem = A.agq;
+using AGameItem = A.GameItem;
 
 using TelteLor;
 using TelteLor.UI;

@@ -1,6 +1,6 @@
 using UnityEngine;
 using A;
-using AGameItem = A.agq;
+using AGameItem = A.GameItem;
 
 using TelteLor;
 using TelteLor.UI;

@@ -1,5 +1,5 @@
 using UnityEngine;
-using AGameItem = A.agq;
+using AGameItem = A.GameItem;
 
 using TelteLor.UI;
 

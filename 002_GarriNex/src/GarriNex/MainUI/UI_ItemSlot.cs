@@ -42,8 +42,8 @@ namespace GarriNex.MainUI
 
 		public SlotType slot_type = SlotType.Empty;
 
-		agq _game_item;
-		public agq game_item { get { return _game_item; } }
+		GameItem _game_item;
+		public GameItem game_item { get { return _game_item; } }
 
 		public virtual void Start()
 		{
@@ -52,7 +52,7 @@ namespace GarriNex.MainUI
 		/// <summary>
 		/// Only the item, without drawing it (a tooltip's source).
 		/// </summary>
-		public void SetupOnlyGameData(agq gi)
+		public void SetupOnlyGameData(GameItem gi)
 		{
 			_game_item = gi;
 		}
@@ -61,7 +61,7 @@ namespace GarriNex.MainUI
 		/// Shows the item: its name, a count only for a stack of more than one, the new mark until
 		/// the user has seen it.
 		/// </summary>
-		public virtual void Setup(agq gi)
+		public virtual void Setup(GameItem gi)
 		{
 			_game_item = gi;
 			slot_type = SlotType.Normal;

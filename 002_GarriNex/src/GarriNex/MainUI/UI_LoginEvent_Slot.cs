@@ -2,8 +2,8 @@ using UnityEngine;
 using TelteLor.Scene;
 using TelteLor.UI;
 using GarriNex.SandBox;
-using GuardianGradeInfo = A.agw;
-using GameitemList = A.agq;
+using GuardianGradeInfo = A.Guardian;
+using GameitemList = A.GameItem;
 
 namespace GarriNex.MainUI
 {

@@ -16,7 +16,7 @@ namespace GarriNex.MainUI
 		/// </summary>
 		public UI_Guardian_Item[] slots;
 
-		atj pc_data;
+		PlayerCharacter pc_data;
 
 		void Awake()
 		{
@@ -27,7 +27,7 @@ namespace GarriNex.MainUI
 			}
 		}
 
-		public void LoadGuardian(atj pc, agw[] guardians)
+		public void LoadGuardian(PlayerCharacter pc, Guardian[] guardians)
 		{
 			pc_data = pc;
 			for (int i = 0; i < slots.Length; ++i)

@@ -2,9 +2,9 @@ using A;
 using TelteLor.UI;
 using System.Collections.Generic;
 using UnityEngine;
-using PlayerCharacter = A.atj;
-using Guardian = A.agw;
-using Item = A.agq;
+using PlayerCharacter = A.PlayerCharacter;
+using Guardian = A.Guardian;
+using Item = A.GameItem;
 using Skill = A.auz;
 using EquipSlotsBag = A.atb;
 

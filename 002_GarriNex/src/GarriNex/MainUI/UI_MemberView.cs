@@ -1,8 +1,8 @@
 using A;
 using TelteLor.UI;
 using UnityEngine;
-using PlayerCharacter = A.atj;
-using Guardian = A.agw;
+using PlayerCharacter = A.PlayerCharacter;
+using Guardian = A.Guardian;
 
 namespace GarriNex.MainUI
 {

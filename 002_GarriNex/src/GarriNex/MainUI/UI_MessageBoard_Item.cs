@@ -1,7 +1,7 @@
 using TelteLor.UI;
 using UnityEngine;
 using GarriNex.Popup;
-using GuardianBoardData = A.agw; // a comment is the guardian's CommentInfo (GameData is a class, no namespace)
+using GuardianBoardData = A.Guardian; // a comment is the guardian's CommentInfo (GameData is a class, no namespace)
 
 namespace GarriNex.MainUI
 {

@@ -3,8 +3,8 @@ using TelteLor;
 using TelteLor.Scene;
 using System.Collections;
 using UnityEngine;
-using PlayerCharacter = A.atj;
-using Guardian = A.agw;
+using PlayerCharacter = A.PlayerCharacter;
+using Guardian = A.Guardian;
 using CharModel = GarriNex.PCModel;
 
 namespace GarriNex.MainUI

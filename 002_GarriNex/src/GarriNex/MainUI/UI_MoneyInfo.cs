@@ -92,7 +92,7 @@ namespace GarriNex.MainUI
 
 		void Update()
 		{
-			A.agv user = A.ahb.kxx().sws();
+			A.GameSession user = A.GameServerClient.kxx().sws();
 			if (!update_lock)
 			{
 				Follow(coin, user.kbv(), ref shown_gold);

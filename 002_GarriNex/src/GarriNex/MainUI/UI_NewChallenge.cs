@@ -8,7 +8,7 @@ namespace GarriNex.MainUI
 {
 	/// <summary>
 	/// The challenge mode's lobby (the Sky's building): the challenge's boss with the user's best
-	/// score, grade and tries left (boss_info, whose button enters the challenge: ahb.EnterChallenge),
+	/// score, grade and tries left (boss_info, whose button enters the challenge: GameServerClient.EnterChallenge),
 	/// as the server's challenge mode record gives them (LoadChallengeModInfo); the rank reward
 	/// button shows the grades (UI_NewChallenge_Grade).
 	/// </summary>
@@ -51,7 +51,7 @@ namespace GarriNex.MainUI
 		/// </summary>
 		public int GetCurChallengeID()
 		{
-			return A.ahb.kxx().sws().suf().ryx();
+			return A.GameServerClient.kxx().sws().suf().ryx();
 		}
 
 		/// <summary>
@@ -91,7 +91,7 @@ namespace GarriNex.MainUI
 		{
 			boss_info.SetLoading(true);
 			JsonDic recv = new JsonDic();
-			yield return A.ahb.kxx().kyq(recv);
+			yield return A.GameServerClient.kxx().kyq(recv);
 			boss_info.SetLoading(false);
 			if (recv.GetString("result") != "ok")
 			{

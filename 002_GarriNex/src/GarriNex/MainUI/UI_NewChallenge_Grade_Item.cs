@@ -32,7 +32,7 @@ namespace GarriNex.MainUI
 			if (source_slot.gameObject.activeSelf)
 			{
 				JsonDic first = (JsonDic)rewards[0];
-				A.agq item = new A.agq();
+				A.GameItem item = new A.GameItem();
 				item.jwa(first.GetInt("item_ref_id"), first.GetInt("count"));
 				item.confirmed = true;
 				source_slot.Setup(item);

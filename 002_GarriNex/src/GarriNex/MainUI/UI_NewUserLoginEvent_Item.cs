@@ -2,7 +2,7 @@ using UnityEngine;
 using TelteLor;
 using TelteLor.UI;
 using GarriNex.SandBox;
-using GameitemList = A.agq;
+using GameitemList = A.GameItem;
 
 namespace GarriNex.MainUI
 {

@@ -44,8 +44,8 @@ namespace GarriNex.MainUI
 		/// </summary>
 		public static A.afq GetCurrentActiveOpVoteEvent()
 		{
-			A.afq vote_event = A.ahb.GetInstance().SandBox_.OverPowerGuardian_Context_.VoteEvent;
-			System.DateTime now = A.ahb.GetInstance().ServerTime;
+			A.afq vote_event = A.GameServerClient.GetInstance().SandBox_.OverPowerGuardian_Context_.VoteEvent;
+			System.DateTime now = A.GameServerClient.GetInstance().ServerTime;
 			if (vote_event == null || now < vote_event.start_date_ || now >= vote_event.end_date_)
 			{
 				return null;
@@ -87,7 +87,7 @@ namespace GarriNex.MainUI
 		{
 			btn_vote.btn_enable = false;
 			JsonDic recv = new JsonDic();
-			yield return A.ahb.GetInstance().KR_GetVoteableOverPowerGuardianCount(recv);
+			yield return A.GameServerClient.GetInstance().KR_GetVoteableOverPowerGuardianCount(recv);
 			if (recv.GetString("result") != "ok")
 			{
 				GarriNex.Popup.UI_Popup.Spawn_CommonSendReqError(recv.GetString("result"));
@@ -101,7 +101,7 @@ namespace GarriNex.MainUI
 		/// </summary>
 		public void RefreshVoteCountAndButtonState()
 		{
-			int count = A.ahb.GetInstance().SandBox_.OverPowerGuardian_Context_.VoteCount;
+			int count = A.GameServerClient.GetInstance().SandBox_.OverPowerGuardian_Context_.VoteCount;
 			txt_vote_count.SetText(MultiLangTable.GetString("OPGUARDIAN_VOTE_COUNT", count));
 			btn_vote.btn_enable = count > 0 && GetCurrentActiveOpVoteEvent() != null;
 		}

@@ -201,7 +201,7 @@ namespace GarriNex.MainUI {
 		}
 
 		bool SetupVoteInfo() {
-			GarriNex.SandBox.OverPowerGuardianContext member_oc = A.ahb.GetInstance().SandBox_.OverPowerGuardian_Context_;
+			GarriNex.SandBox.OverPowerGuardianContext member_oc = A.GameServerClient.GetInstance().SandBox_.OverPowerGuardian_Context_;
 			org_votable_count = member_oc.VoteCount;
 			if(org_votable_count == 0)
 				return false;
@@ -268,7 +268,7 @@ namespace GarriNex.MainUI {
 		}
 
 		void RefreshRemainTime() {
-			System.TimeSpan ts = end_date - A.ahb.GetInstance().ServerTime;
+			System.TimeSpan ts = end_date - A.GameServerClient.GetInstance().ServerTime;
 			// Once the end time has passed, the timer stops, a notice is shown and the popup
 			// closes.
 			if(ts.TotalSeconds < 0.0) {
@@ -350,7 +350,7 @@ namespace GarriNex.MainUI {
 			// The input layer is raised during the request, so the popup takes no touches until
 			// the reply arrives.
 			TelteLor.InputModule.LayerUp();
-			yield return A.ahb.GetInstance().KR_VoteOverPowerGuardian(voted_evolutions, root_node);
+			yield return A.GameServerClient.GetInstance().KR_VoteOverPowerGuardian(voted_evolutions, root_node);
 			TelteLor.InputModule.LayerDown();
 
 			if(root_node.GetString("result") == "ok") {
@@ -375,9 +375,9 @@ namespace GarriNex.MainUI {
 				root_node.Clear();
 				// After a failed vote the server count is fetched again, and all local picks are
 				// cleared against the new count.
-				yield return A.ahb.GetInstance().KR_GetVoteableOverPowerGuardianCount(root_node);
+				yield return A.GameServerClient.GetInstance().KR_GetVoteableOverPowerGuardianCount(root_node);
 
-				org_votable_count = A.ahb.GetInstance().SandBox_.OverPowerGuardian_Context_.VoteCount;
+				org_votable_count = A.GameServerClient.GetInstance().SandBox_.OverPowerGuardian_Context_.VoteCount;
 				OnBtnResetVoteCount(b);
 			}
 		}
@@ -478,8 +478,8 @@ namespace GarriNex.MainUI {
 				return;
 			}
 			guardian_icon.SetTexture (ref_rep_guardian.rhi, TelteLor.Scene.AssetType.Resources);
-			guardian_type.SetTexture(A.agw.swn((int)ref_rep_guardian.rgt), TelteLor.Scene.AssetType.Resources);
-			guardian_class.SetTexture(A.agw.kgh((int)ref_rep_guardian.rgv), TelteLor.Scene.AssetType.Resources);
+			guardian_type.SetTexture(A.Guardian.swn((int)ref_rep_guardian.rgt), TelteLor.Scene.AssetType.Resources);
+			guardian_class.SetTexture(A.Guardian.kgh((int)ref_rep_guardian.rgv), TelteLor.Scene.AssetType.Resources);
 		}
 	} // end of UI_OpGuardian_Item
 

@@ -66,13 +66,13 @@ namespace GarriNex.MainUI
 			BaseControl.SetInputLayer(transform, InputModule.layer);
 		}
 
-		public void SetItem(A.agq item)
+		public void SetItem(A.GameItem item)
 		{
-			SetItem(0, 0, 0, 0, new A.agq[] { item });
+			SetItem(0, 0, 0, 0, new A.GameItem[] { item });
 		}
 
 		// 금액이 0 이면 그 줄은 숨긴다
-		public void SetItem(int gold, int cash, int friendship_point, int arena_release, A.agq[] items)
+		public void SetItem(int gold, int cash, int friendship_point, int arena_release, A.GameItem[] items)
 		{
 			for (int i = 0; i < item_slots.Length; ++i)
 			{

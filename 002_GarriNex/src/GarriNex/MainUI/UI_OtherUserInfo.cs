@@ -75,7 +75,7 @@ namespace GarriNex.MainUI
 		/// <summary>
 		/// The guardian a user's comment is tagged with: its name, the user and the levels.
 		/// </summary>
-		public void LoadOtherUserGuardian(A.agw guardian, int user_level, int guardian_level, string user_name)
+		public void LoadOtherUserGuardian(A.Guardian guardian, int user_level, int guardian_level, string user_name)
 		{
 			txt_title.SetText(guardian.GetName());
 			foreach (TextLabel row in txt_users)
@@ -99,7 +99,7 @@ namespace GarriNex.MainUI
 		IEnumerator _LoadUserGuardianSummoned(int guardian_ref_id)
 		{
 			JsonDic recv = new JsonDic();
-			yield return A.ahb.GetInstance().load_guardian_summoned_users_req(guardian_ref_id, recv);
+			yield return A.GameServerClient.GetInstance().load_guardian_summoned_users_req(guardian_ref_id, recv);
 			if (recv.GetString("result") != "ok")
 			{
 				GarriNex.Popup.UI_Popup.Spawn_CommonSendReqError(recv.GetString("result"));

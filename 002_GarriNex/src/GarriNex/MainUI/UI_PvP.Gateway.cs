@@ -28,11 +28,11 @@ namespace GarriNex.MainUI
 		/// The matched opponent's deck by its account and character ("account:pc"), as the ready
 		/// screen reads it (DataBaseBase).
 		/// </summary>
-		public Dictionary<string, List<A.agw>> user_guardians_all
+		public Dictionary<string, List<A.Guardian>> user_guardians_all
 		{
 			get
 			{
-				Dictionary<string, List<A.agw>> all = new Dictionary<string, List<A.agw>>();
+				Dictionary<string, List<A.Guardian>> all = new Dictionary<string, List<A.Guardian>>();
 				if (next_gateway != null)
 					all[next_gateway.account_id + ":" + next_gateway.pc_uid] = next_gateway.guardians;
 				return all;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using A;
 using CharModel = GarriNex.PCModel;
-using pcdata = A.atj;
+using pcdata = A.PlayerCharacter;
 
 namespace GarriNex.MainUI
 {
@@ -33,10 +33,10 @@ namespace GarriNex.MainUI
 			queue.queue_offset = char_render_queue_offset;
 			model.Start_Stand();
 
-			agw leader = null;
+			Guardian leader = null;
 			if (is_mine)
 			{
-				agw[] deck = GuardianManager.instance.GetGuardiansBySlot(pc.tgx().GetGuardianSlot(1).ToArray());
+				Guardian[] deck = GuardianManager.instance.GetGuardiansBySlot(pc.tgx().GetGuardianSlot(1).ToArray());
 				leader = deck.Length > 0 ? deck[0] : null;
 			}
 			else if (UI_PvP.instance.GetNextGateway() != null && UI_PvP.instance.GetNextGateway().guardians.Count > 0)

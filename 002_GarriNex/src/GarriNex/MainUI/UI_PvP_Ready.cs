@@ -10,8 +10,8 @@ namespace GarriNex.MainUI
     using GarriNex.SNS;
     using UnityEngine;
     using CharModel = GarriNex.PCModel;
-    using pcdata = A.atj;
-    using GuardianData = A.agw;
+    using pcdata = A.PlayerCharacter;
+    using GuardianData = A.Guardian;
     using DataBaseBase = GarriNex.MainUI.UI_PvP;
     public partial class UI_PvP_Ready : PopupPanel
     {

@@ -47,7 +47,7 @@ namespace GarriNex.MainUI
 
 		void Update()
 		{
-			A.agv user = A.ahb.kxx().sws();
+			A.GameSession user = A.GameServerClient.kxx().sws();
 			if (quest_revision != user.GetQuestMain().revision || mission_revision != user.sus().revision)
 			{
 				Check_n_Show();
@@ -59,7 +59,7 @@ namespace GarriNex.MainUI
 		/// </summary>
 		public void Check_n_Show()
 		{
-			A.agv user = A.ahb.kxx().sws();
+			A.GameSession user = A.GameServerClient.kxx().sws();
 			quest_revision = user.GetQuestMain().revision;
 			mission_revision = user.sus().revision;
 

@@ -9,7 +9,7 @@ namespace GarriNex.MainUI
 	/// <summary>
 	/// The raid's screen (from the town's menu, and again from the field after a raid fight):
 	/// the raid's boss and what the user's raids took off its monsters (the server's raid info);
-	/// the enter button goes into the raid (ahb.EnterRaid, alone), which hides the screen.
+	/// the enter button goes into the raid (GameServerClient.EnterRaid, alone), which hides the screen.
 	/// </summary>
 	public class UI_RaidBattle : PopupPanel
 	{
@@ -71,7 +71,7 @@ namespace GarriNex.MainUI
 		{
 			btn_enter.btn_enable = false;
 			JsonDic recv = new JsonDic();
-			yield return A.ahb.kxx().LoadRaidInfo(recv);
+			yield return A.GameServerClient.kxx().LoadRaidInfo(recv);
 			if (recv.GetString("result") != "ok")
 			{
 				GarriNex.Popup.UI_Popup.Spawn_CommonSendReqError(recv.GetString("result"));
@@ -112,7 +112,7 @@ namespace GarriNex.MainUI
 
 		void OnBtnEnter(ButtonControl b)
 		{
-			A.ahb.kxx().StartCoroutine(A.ahb.kxx().EnterRaid(null, null, raid_map));
+			A.GameServerClient.kxx().StartCoroutine(A.GameServerClient.kxx().EnterRaid(null, null, raid_map));
 		}
 
 		void OnDestroy()

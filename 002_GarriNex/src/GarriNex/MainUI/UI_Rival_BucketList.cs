@@ -10,7 +10,7 @@ using TelteLor.Scene;
 
 using GarriNex.Popup;
 using GarriNex.SandBox;
-using GD_ACCOUNT = A.atj;
+using GD_ACCOUNT = A.PlayerCharacter;
 
 
 namespace GarriNex.MainUI {

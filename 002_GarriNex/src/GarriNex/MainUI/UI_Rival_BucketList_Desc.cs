@@ -2,7 +2,7 @@ using UnityEngine;
 using TelteLor.UI;
 using GarriNex.SandBox;
 using CD_SKILL = A.auz;
-using CD_ITEM = A.agw;
+using CD_ITEM = A.Guardian;
 
 
 namespace GarriNex.MainUI {

@@ -2,9 +2,9 @@ using UnityEngine;
 using TelteLor.UI;
 using TelteLor.Scene;
 using GarriNex.SandBox;
-using GD_ACCOUNT = A.atj;
+using GD_ACCOUNT = A.PlayerCharacter;
 using CD_SKILL = A.auz;
-using CD_ITEM = A.agw;
+using CD_ITEM = A.Guardian;
 
 
 namespace GarriNex.MainUI {

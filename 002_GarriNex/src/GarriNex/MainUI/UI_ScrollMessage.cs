@@ -8,8 +8,8 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using CharModel = GarriNex.PCModel;
-using GuardianItem = A.agw;
-using InvenItem = A.agq;
+using GuardianItem = A.Guardian;
+using InvenItem = A.GameItem;
 using TimeFormat = GarriNex.TimeSpanFormat;
 
 namespace GarriNex.MainUI

@@ -7,11 +7,11 @@ using TelteLor.Scene;
 using TelteLor.UI;
 
 using GarriNex.Popup;
-using CharacterItem = A.agw;
+using CharacterItem = A.Guardian;
 using SkillEquip = A.auz;
 using SkillModule = GarriNex.Field.SkillDataContainer;
-using PlayerCharacter = A.atj;
-using UserContext = A.ahb;
+using PlayerCharacter = A.PlayerCharacter;
+using UserContext = A.GameServerClient;
 using GuardianLockTable = GarriNex.SandBox.GuardianRestriction;
 using UI_Stage_PlayerDeck = GarriNex.MainUI.UI_Stage_Deck_Select;
 

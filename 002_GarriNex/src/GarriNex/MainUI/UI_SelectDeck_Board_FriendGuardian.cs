@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using TelteLor;
 using TelteLor.Scene;
 using TelteLor.UI;
-using UserContext = A.ahb;
+using UserContext = A.GameServerClient;
 
 namespace GarriNex.MainUI
 {

@@ -4,8 +4,8 @@ using GarriNex.MainUI;
 using System.Text;
 using UnityEngine;
 using ActiveSkillClass = A.auz;
-using Guardian = A.agw;
-using PlayerCharacter = A.atj;
+using Guardian = A.Guardian;
+using PlayerCharacter = A.PlayerCharacter;
 using GuardianLockManager = GarriNex.SandBox.GuardianRestriction;
 using WorldEntrance = GameData;
 

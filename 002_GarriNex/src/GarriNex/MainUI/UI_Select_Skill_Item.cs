@@ -27,10 +27,10 @@ namespace GarriNex.MainUI {
 
 		Vector3					or_scale;
 		A.skill_active_data		pc_skill;
-		A.agw			guardian;
+		A.Guardian			guardian;
 
 		public A.skill_active_data	GetSkillActive() { return this.pc_skill; }
-		public A.agw GetGuardian() { return this.guardian; }
+		public A.Guardian GetGuardian() { return this.guardian; }
 
 
 		void Awake() {
@@ -83,7 +83,7 @@ namespace GarriNex.MainUI {
 		/// board, type_frame and img_select are used without checks. g's cost and enchant_grade are
 		/// read outside the null check, so g must be non-null when those labels exist.
 		/// </summary>
-		public void Setup( A.agw g ) {
+		public void Setup( A.Guardian g ) {
 			this.icon.gameObject.SetActive( true );
 			this.type_frame.gameObject.SetActive( true );
 			this.guardian	= g;
@@ -91,9 +91,9 @@ namespace GarriNex.MainUI {
 				this.glass.gameObject.SetActive( true );
 
 			if( this.guardian != null ) {
-				this.board.SetTexture( A.agw.GetBoardTexture( AssetBundle_Manager.GuardianIconForm.Normal ), TelteLor.Scene.AssetType.Resources );
+				this.board.SetTexture( A.Guardian.GetBoardTexture( AssetBundle_Manager.GuardianIconForm.Normal ), TelteLor.Scene.AssetType.Resources );
             	this.icon.SetTexture( guardian.icon_small_texture, TelteLor.Scene.AssetType.Resources );
-				this.type_frame.SetTexture( A.agw.GetTexture_TypeFrame(g.grade), TelteLor.Scene.AssetType.Resources );
+				this.type_frame.SetTexture( A.Guardian.GetTexture_TypeFrame(g.grade), TelteLor.Scene.AssetType.Resources );
 
                 // The single star sprite, repeated star_level times, takes precedence. The star
                 // array is filled only when no single star sprite is assigned.

@@ -9,7 +9,7 @@ using GarriNex;
 using System.Collections.Generic;
 using static GarriNex.SandBox.RefGuardianRecipe;
 using GClass140 = GarriNex.EventScheduleInfo;
-using GClass55 = A.agq;
+using GClass55 = A.GameItem;
 using GClass191 = GarriNex.SandBox.GuardianTable;
 using GClass195 = GarriNex.SandBox.RefMonster;
 

@@ -43,7 +43,7 @@ namespace GarriNex.MainUI
 			/// the drop list holds a known type. FIELD and BOSS share one name, printed once. Example: FIELD and TRAINING are joined as "A, B" and passed to
 			/// HOWTOGET_TITLE_BASE.
 			/// </summary>
-			TextLabel.TextBlock[] BuildFromWhere(agq gi,int drop_ref_id) {
+			TextLabel.TextBlock[] BuildFromWhere(GameItem gi,int drop_ref_id) {
 
 
 				Color saved = txt_desc.color;
@@ -99,7 +99,7 @@ namespace GarriNex.MainUI
 				return tbs.ToArray ();
 			}
 
-			public void Setup(agq gi,afq shop_event)
+			public void Setup(GameItem gi,afq shop_event)
 			{
 				txt_name.SetText (gi.stl());
 				txt_desc.SetTextBlocks (BuildFromWhere(gi,shop_event.jkz.jmq));
@@ -152,7 +152,7 @@ namespace GarriNex.MainUI
 		}
 		public ShopType shop_type;
 
-		atj cur_character;
+		PlayerCharacter cur_character;
 		ata cur_goblin_shop;
 
 		Dictionary<int,byte> dic_pvp_league_icon_grade = new Dictionary<int, byte>();
@@ -255,7 +255,7 @@ namespace GarriNex.MainUI
 		/// The lobby character comes first, then the field character. Returns null when neither
 		/// exists.
 		/// </summary>
-		atj GetPCData() {
+		PlayerCharacter GetPCData() {
 			if (MainControl.instance != null) {
 				return MainControl.instance.GetCharModel().char_data;
 			} else if (Field.FieldControl.instance != null) {
@@ -295,17 +295,17 @@ namespace GarriNex.MainUI
 			HideSourceItem ();
 			StartCoroutine (_Show ());
 
-			ahb.kxx().sws().kbu(UIProcessTip.nothing);
+			GameServerClient.kxx().sws().kbu(UIProcessTip.nothing);
 		}
 
 		IEnumerator _Show()
 		{
 			JsonDic reqCommon = new JsonDic ();
-			yield return ahb.kxx ().tcz (reqCommon);
+			yield return GameServerClient.kxx ().tcz (reqCommon);
 			if (reqCommon.GetString ("result") == "ok") {
 				GoblinShop gf;
 				afq ev;
-				cur_character = ahb.kxx ().sws().svf();
+				cur_character = GameServerClient.kxx ().sws().svf();
 				cur_goblin_shop = cur_character.tgy ();
 				if (cur_goblin_shop.qvo ().isOpend ()) {
 					// The nested rare and event shops share this shop's character and shop data,
@@ -328,7 +328,7 @@ namespace GarriNex.MainUI
 							// reload is only logged and the shop still opens.
 							if (ev == null) {
 								reqCommon.Clear ();
-								yield return ahb.kxx ().laj (reqCommon);
+								yield return GameServerClient.kxx ().laj (reqCommon);
 								if (reqCommon.GetString ("result") != "ok") {
 									Debug.LogError (
 										string.Format ("EventShop Opened > reload conroled event > result : {0}",
@@ -361,7 +361,7 @@ namespace GarriNex.MainUI
 				UI_Popup.Spawn_CommonSendReqError (reqCommon.GetString ("result"));
 			}
 			AlphaFader.SceneChangeBackButtonLock = false;
-			afk.srp().jiw (ahb.kxx().sws(), aey.jad());
+			afk.srp().jiw (GameServerClient.kxx().sws(), aey.jad());
 		}
 
 		public void Hide()
@@ -394,10 +394,10 @@ namespace GarriNex.MainUI
 			// count, the quota is used up and the time left until reserved_refresh_time is shown
 			// instead. The other shops open the refresh dialog directly.
 			if (shop_type == ShopType.NormalShop) {
-				int next_count = ahb.kxx().sws().svf().tgy().tfb().refresh_count + 1;
+				int next_count = GameServerClient.kxx().sws().svf().tgy().tfb().refresh_count + 1;
 				RefGoblinShopRefresh.RefGoblinShopRefresh_Record re_ref = RefGoblinShopRefresh.GetInstance ().GetRefData ((byte)shop_type, next_count);
 				if (re_ref == null) {
-					TimeSpan remain_time = cur_goblin_shop.tfb ().reserved_refresh_time - ahb.kxx().ServerTime;
+					TimeSpan remain_time = cur_goblin_shop.tfb ().reserved_refresh_time - GameServerClient.kxx().ServerTime;
 					string base_txt = MultiLangTable.GetString ("POPUP_GOBLIN_SHOP_COMPLETE_REFRESH");
 					string total_msg = string.Format (base_txt, afq.jld (remain_time));
 					UI_Popup.Spawn_CommonConfirm (total_msg);
@@ -453,7 +453,7 @@ namespace GarriNex.MainUI
 		public override IEnumerator OnBtnDescOperation (UI_ItemGrid_Desc_Button b)
 		{
 			if (selected_item_slot != null) {
-				agq gi = selected_item_slot.game_item;
+				GameItem gi = selected_item_slot.game_item;
 				if (gi != null) {
 					UI_ItemGrid_Desc_Button.ButtonType type = b.btn_type;
 					switch(type) {
@@ -522,7 +522,7 @@ namespace GarriNex.MainUI
 		/// </summary>
 		public bool RefreshRemainOpenTime()
 		{
-			DateTime create_dt = ahb.kxx().ServerTime;
+			DateTime create_dt = GameServerClient.kxx().ServerTime;
 			if (shop_type == ShopType.NormalShop) {
 				TimeSpan remain_time = cur_goblin_shop.tfb ().reserved_refresh_time - create_dt;
 				next_refresh_time.SetText (MultiLangTable.GetString ("GOBLIN_SHOP_NEXT_REFRESH",afq.jld(remain_time)));
@@ -623,7 +623,7 @@ namespace GarriNex.MainUI
 		public void RefreshRemainItem()
 		{
 			if (pay_item_slot.gameObject.activeSelf) {
-				atj pc = GetPCData();
+				PlayerCharacter pc = GetPCData();
 				// The count falls to 0 when no character data is found.
 				int count = pc == null ? 0 : pc.tgo().tfh (pay_item_slot.game_item.item_ref_id);
 				pay_item_slot.stock_count.SetText (count.ToString());
@@ -637,7 +637,7 @@ namespace GarriNex.MainUI
 				// Only coin_type 50 shows a pay item. Any other type, or no product, hides the
 				// slot.
 				if ((int)product.coin_type == 50) {
-					agq item = new agq ();
+					GameItem item = new GameItem ();
 					item.jwa((int)product.coin_ref_id, 1);
 
 					pay_item_slot.gameObject.SetActive (true);
@@ -676,7 +676,7 @@ namespace GarriNex.MainUI
 			foreach (GoblinShopProduct product in shopItems) {
 				if (product.product_type == AD.GameConst.ENUM_GOBLIN_SHOP_PRODUCT_TYPE.ITEM) {
 					ShopItemInfo info = new ShopItemInfo ();
-					info.item  = new agq ();
+					info.item  = new GameItem ();
 					info.item.jwa ((int)product.product_id, (int)product.count);
 					info.item.jum (true);
 					info.item.juk (product);
@@ -792,7 +792,7 @@ namespace GarriNex.MainUI
 			foreach (GoblinShopProduct product in shopItems) {
 				if (product.product_type == AD.GameConst.ENUM_GOBLIN_SHOP_PRODUCT_TYPE.ITEM) {
 					ShopItemInfo info = new ShopItemInfo ();
-					info.item  = new agq ();
+					info.item  = new GameItem ();
 					info.item.jwa ((int)product.product_id, (int)product.count);
 					info.item.jum (true);
 					info.item.juk (product);
@@ -873,7 +873,7 @@ namespace GarriNex.MainUI
 
 							// A PvP product is locked while its required league ref id is above
 							// the player's current one.
-							if (pvp_items_arr [on_pvp_item_idx].pvp_league_ref_id <= (int)ahb.kxx().sws().suz().scj) {
+							if (pvp_items_arr [on_pvp_item_idx].pvp_league_ref_id <= (int)GameServerClient.kxx().sws().suz().scj) {
 								item_slots[i].new_item.gameObject.SetActive (false);
 							}else{
 								item_slots[i].SetLockType();
@@ -969,8 +969,8 @@ namespace GarriNex.MainUI
 				new_items.Add(nu);
 			}
 
-			int my_premium_club = ahb.kxx().sws().suy().sng();
-			int my_pvp_league = (int)ahb.kxx().sws().suz().scj;
+			int my_premium_club = GameServerClient.kxx().sws().suy().sng();
+			int my_pvp_league = (int)GameServerClient.kxx().sws().suz().scj;
 
 			UI_ItemSlot[] item_slots = list_item_slots.ToArray ();
 
@@ -997,7 +997,7 @@ namespace GarriNex.MainUI
 						continue;
 					}
 				}
-				agq item = i_info.item;
+				GameItem item = i_info.item;
 				GoblinShopProduct product_base = item.GetShopProduct ();
 				item.jwb((int)product_base.product_group_id, (short)(product_base.ref_slot_index));
 				item_slots [item_cnt].sold_out.gameObject.SetActive (false);
@@ -1077,7 +1077,7 @@ namespace GarriNex.MainUI
 			foreach (var product in iterator) {
 				if (product.product_type == AD.GameConst.ENUM_GOBLIN_SHOP_PRODUCT_TYPE.ITEM) {
 					ShopItemInfo info = new ShopItemInfo ();
-					info.item  = new agq ();
+					info.item  = new GameItem ();
 					info.item.jwa ((int)product.product_id, (int)product.count);
 					info.item.jum (true);
 					info.item.juk (product);
@@ -1104,7 +1104,7 @@ namespace GarriNex.MainUI
 				foreach (GoblinShopProduct product in shopItems) {
 					if (product.product_type == AD.GameConst.ENUM_GOBLIN_SHOP_PRODUCT_TYPE.ITEM) {
 						ShopItemInfo info = new ShopItemInfo ();
-						info.item  = new agq ();
+						info.item  = new GameItem ();
 						info.item.jwa ((int)product.product_id, (int)product.count);
 						info.item.jum (true);
 						info.item.juk (product);
@@ -1144,7 +1144,7 @@ namespace GarriNex.MainUI
 		}
 
 		class ShopItemInfo {
-			public agq item;
+			public GameItem item;
 			public int group_id;
 			public short view_slot_index;
 			public short ref_slot_index;

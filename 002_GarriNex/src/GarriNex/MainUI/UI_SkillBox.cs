@@ -29,7 +29,7 @@ namespace GarriNex.MainUI {
 		long										skill_stone_uid;
 		A.skill_active_data							selected_skill_active;
 		A.training_dummy							training_dummy;
-		A.atj							cur_character;
+		A.PlayerCharacter							cur_character;
 		int											revision_id;
 
 		UI_Select_Skill_Item						down_skill_slot;
@@ -110,7 +110,7 @@ namespace GarriNex.MainUI {
 			// 초기화 버튼 색처리
 			if (this.cur_character.active_skills.used_point > 1)
 			{
-				if (A.agv.IsOpenMoonSlot(A.agv.MoonSlot.SkillPointReset))
+				if (A.GameSession.IsOpenMoonSlot(A.GameSession.MoonSlot.SkillPointReset))
 				{
 					this.btn_reset.btn_enable = true;
 					this.frame_reset.SetShader(Shader.Find("DSCommon/UI/Basic"));

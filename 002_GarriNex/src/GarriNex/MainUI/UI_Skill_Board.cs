@@ -20,7 +20,7 @@ namespace GarriNex.MainUI {
 		protected UI_Training_Skill_Row		selected_row;
 		protected UI_Training_Skill_Item	down_item;
 
-		A.atj					cur_character;
+		A.PlayerCharacter					cur_character;
 		A.skill_active						cur_active;		// 캐릭터가 가진 캐릭터 데이터
 		int									active_revision_id	= -1;
 		UI_Training_Skill_Item[]			slots;

@@ -6,9 +6,9 @@ using UnityEngine;
 using GarriNex.SandBox;
 using static GarriNex.SandBox.RefAchievement;
 using A;
-using GClass163 = A.ahb;
-using GClass38 = A.agw;
-using GClass55 = A.agq;
+using GClass163 = A.GameServerClient;
+using GClass38 = A.Guardian;
+using GClass55 = A.GameItem;
 using GClass191 = GarriNex.SandBox.GuardianTable;
 using GClass192 = GarriNex.SandBox.RefItem;
 

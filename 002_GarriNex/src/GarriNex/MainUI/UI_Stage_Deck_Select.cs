@@ -11,10 +11,10 @@ namespace GarriNex.MainUI
 {
 	/// <summary>
 	/// The team pick before a stage: the stage, its energy cost, the character and the guardians
-	/// of its deck (slot set 1); the start button enters the stage on the server (ahb.EnterStage),
+	/// of its deck (slot set 1); the start button enters the stage on the server (GameServerClient.EnterStage),
 	/// which brings the field. Before a PvP battle: the rp a match costs; the start button takes
-	/// the opponent from the server and enters the arena (ahb.EnterPvp); before a rival battle it
-	/// enters the arena against the rival (ahb.EnterRival).
+	/// the opponent from the server and enters the arena (GameServerClient.EnterPvp); before a rival battle it
+	/// enters the arena against the rival (GameServerClient.EnterRival).
 	/// </summary>
 	public partial class UI_Stage_Deck_Select : PopupPanel
 	{
@@ -29,7 +29,7 @@ namespace GarriNex.MainUI
 
 		public OfflineGameMode battle_mode;
 		protected RefMap.RefMap_Record map;
-		protected List<agw> deck = new List<agw>();
+		protected List<Guardian> deck = new List<Guardian>();
 		protected int result_value;
 		protected string pvp_account_id;
 		protected string pvp_account_type;
@@ -60,9 +60,9 @@ namespace GarriNex.MainUI
 		/// <summary>
 		/// The character being played.
 		/// </summary>
-		public static atj GetPCData()
+		public static PlayerCharacter GetPCData()
 		{
-			return ahb.kxx().sws().svf();
+			return GameServerClient.kxx().sws().svf();
 		}
 
 		public void Show(RefMap.RefMap_Record map, OfflineGameMode mode)
@@ -112,7 +112,7 @@ namespace GarriNex.MainUI
 		public void SetupMyDeckInfo()
 		{
 			deck.Clear();
-			agv session = ahb.kxx().sws();
+			GameSession session = GameServerClient.kxx().sws();
 			foreach (long uid in GetPCData().tgx().GetGuardianSlot(1))
 			{
 				if (session.guardians == null)
@@ -123,7 +123,7 @@ namespace GarriNex.MainUI
 				{
 					if (g.GetLong("guardian_uid") == uid)
 					{
-						agw guardian = new agw();
+						Guardian guardian = new Guardian();
 						guardian.Parse(g);
 						deck.Add(guardian);
 						break;
@@ -134,7 +134,7 @@ namespace GarriNex.MainUI
 
 		public void SetupUIState()
 		{
-			atj pc = GetPCData();
+			PlayerCharacter pc = GetPCData();
 			if (battle_mode == OfflineGameMode.PVP)
 			{
 				txt_stage.SetText(string.Empty);
@@ -187,7 +187,7 @@ namespace GarriNex.MainUI
 				{
 					UI_Rival.instance.Hide();
 				}
-				ahb.kxx().EnterRival(rival, new List<agw>(deck), RefMap.GetInstance().GetMap(HanoiPhase.instance.GetGameData().GetMercenaryInfo().map_ref_id));
+				GameServerClient.kxx().EnterRival(rival, new List<Guardian>(deck), RefMap.GetInstance().GetMap(HanoiPhase.instance.GetGameData().GetMercenaryInfo().map_ref_id));
 				return;
 			}
 			if (battle_mode == OfflineGameMode.PVP)
@@ -195,11 +195,11 @@ namespace GarriNex.MainUI
 				StartCoroutine(StartPvp());
 				return;
 			}
-			atj pc = GetPCData();
-			ahb.kxx().sws().kcs().jpd.Begin(new acw(pc, new List<agw>(deck)), null);
+			PlayerCharacter pc = GetPCData();
+			GameServerClient.kxx().sws().kcs().jpd.Begin(new acw(pc, new List<Guardian>(deck)), null);
 			Hide();
 			agh.agi friend = GetFriendGuardianInDeck();
-			ahb.kxx().StartCoroutine(ahb.kxx().EnterStage(friend, friend != null ? GarriNex.UserManager.Instance.GetFriend(friend.indigenous_character_id) : null, map, false));
+			GameServerClient.kxx().StartCoroutine(GameServerClient.kxx().EnterStage(friend, friend != null ? GarriNex.UserManager.Instance.GetFriend(friend.indigenous_character_id) : null, map, false));
 		}
 
 		/// <summary>
@@ -231,7 +231,7 @@ namespace GarriNex.MainUI
 			{
 				UI_PvP.instance.Hide();
 			}
-			ahb.kxx().EnterPvp(gateway, new List<agw>(deck), RefMap.GetInstance().GetMap(json.GetInt("map_ref_id")));
+			GameServerClient.kxx().EnterPvp(gateway, new List<Guardian>(deck), RefMap.GetInstance().GetMap(json.GetInt("map_ref_id")));
 		}
 
 		void OnBtnClose(ButtonControl b)

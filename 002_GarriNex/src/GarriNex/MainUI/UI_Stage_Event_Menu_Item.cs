@@ -8,7 +8,7 @@ using EventInfo = GarriNex.EventScheduleInfo;
 using DungeonInfo = GarriNex.EventScheduleInfo.DungeonInfo;
 using Event_EventData = GarriNex.EventManager;
 using Event_LocalSchedule_Info = GarriNex.EventManager;
-using Logic_EventPeriodData = A.agv;
+using Logic_EventPeriodData = A.GameSession;
 using ProductStorage = GarriNex.GameManager;
 using TutorialInfo = GarriNex.UserRecord;
 

@@ -44,7 +44,7 @@ namespace GarriNex.MainUI
 		public float							board_base_y;
 		public float							line_size_y;
 
-		private A.atj				cur_character				= null;
+		private A.PlayerCharacter				cur_character				= null;
 		private A.skill_active_data				skill_active				= null;
 		private A.training_dummy				skill_training_dummy		= null;
 		/// <summary>

@@ -68,7 +68,7 @@ namespace GarriNex.MainUI
 
 		public void Setup(A.skill_active_data ps)
 		{
-			A.atj	cur_character	= MainControl.instance.GetCharModel().char_data;
+			A.PlayerCharacter	cur_character	= MainControl.instance.GetCharModel().char_data;
 
 			icon.gameObject.SetActive(true);
 			pc_skill				= ps;

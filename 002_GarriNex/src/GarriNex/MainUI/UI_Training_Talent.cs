@@ -22,7 +22,7 @@ namespace GarriNex.MainUI
 		/// touch down.
 		/// </summary>
 		protected UI_Training_Talent_Item			down_item					= null;
-		private A.atj					cur_character				= null;
+		private A.PlayerCharacter					cur_character				= null;
 		private A.skill_active					cur_passive					= null;
 		private int									revision_id					= -1;
 		private int									char_revision_id			= -1;

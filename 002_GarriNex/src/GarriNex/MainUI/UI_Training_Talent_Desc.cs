@@ -43,7 +43,7 @@ namespace GarriNex.MainUI
 		{
 			if (MainControl.instance.GetCharModel() == null)
 				return;
-			A.atj cur_character = MainControl.instance.GetCharModel().char_data;
+			A.PlayerCharacter cur_character = MainControl.instance.GetCharModel().char_data;
 			// With no points left, both buttons are greyed and their colliders disabled so they
 			// can't be tapped. Zero and negative counts are treated alike.
 			if (cur_character.GetRemainSkillPoint() <= 0)

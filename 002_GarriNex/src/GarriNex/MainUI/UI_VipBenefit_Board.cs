@@ -3,7 +3,7 @@ namespace GarriNex.MainUI
 	using TelteLor;
 	using TelteLor.UI;
 	using GameServer = DS.GameServer;
-	using ab_game_item = A.agq;
+	using ab_game_item = A.GameItem;
 	using Scene = TelteLor.Scene;
 	using GarriNex.Popup;
 	using GarriNex.SandBox;

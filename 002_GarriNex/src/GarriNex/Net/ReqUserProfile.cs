@@ -7,7 +7,7 @@ namespace GarriNex.Net
 	{
 		public SetUserInfoPayload Create_SetUserInfoPayload()
 		{
-			A.agv user = A.ahb.kxx().sws();
+			A.GameSession user = A.GameServerClient.kxx().sws();
 			SetUserInfoPayload payload = new SetUserInfoPayload();
 			payload.nickname = user.nickname;
 			payload.class_type = user.svf().class_type;

@@ -6,7 +6,7 @@ namespace GarriNex.Net
 {
 	/// <summary>
 	/// The user's character requests (create, rename, load) and the client logs of naming, on the
-	/// one game server client A.ahb.
+	/// one game server client A.GameServerClient.
 	/// </summary>
 	public class User_Manager
 	{
@@ -51,7 +51,7 @@ namespace GarriNex.Net
 			send.Add("ks", ks);
 			send.Add("what", what);
 			send.Add("log", log);
-			yield return A.ahb.kxx().kye("write_client_log_req", send, new JsonDic());
+			yield return A.GameServerClient.kxx().kye("write_client_log_req", send, new JsonDic());
 		}
 
 		/// <summary>
@@ -65,12 +65,12 @@ namespace GarriNex.Net
 			send.Add("class_type", (int)class_type);
 			send.Add("guardian_ref_id", guardian_ref_id);
 			JsonDic recv = new JsonDic();
-			yield return A.ahb.kxx().kye("create_pc_req", send, recv);
+			yield return A.GameServerClient.kxx().kye("create_pc_req", send, recv);
 			if (recv.GetString("result") == "ok")
 			{
-				A.agv user = A.ahb.kxx().sws();
+				A.GameSession user = A.GameServerClient.kxx().sws();
 				user.nickname = recv.GetString("nickname");
-				A.atj pc = new A.atj(recv.GetDic("_pc"));
+				A.PlayerCharacter pc = new A.PlayerCharacter(recv.GetDic("_pc"));
 				user.pcs.Add(pc);
 				user.cur_pc_uid = pc.pc_uid;
 			}
@@ -86,10 +86,10 @@ namespace GarriNex.Net
 			send.Add("name", name);
 			send.Add("item_uid", item_uid);
 			JsonDic recv = new JsonDic();
-			yield return A.ahb.kxx().kye("change_pc_name_req", send, recv);
+			yield return A.GameServerClient.kxx().kye("change_pc_name_req", send, recv);
 			if (recv.GetString("result") == "ok")
 			{
-				A.ahb.kxx().sws().nickname = recv.GetString("nickname");
+				A.GameServerClient.kxx().sws().nickname = recv.GetString("nickname");
 			}
 			result.CopyFrom(recv);
 		}
@@ -99,7 +99,7 @@ namespace GarriNex.Net
 		/// </summary>
 		public IEnumerator req_LoadCharacterData(JsonDic result)
 		{
-			A.ahb server = A.ahb.kxx();
+			A.GameServerClient server = A.GameServerClient.kxx();
 			yield return server.lby(result);
 			if (result.GetString("result") != "ok")
 			{
@@ -132,11 +132,11 @@ namespace GarriNex.Net
 		public IEnumerator bind_Sync_AttendCountUI(string why)
 		{
 			int day = PlayerPrefs.GetInt("local_attend_count", 1);
-			while (A.ahb.kxx().sws().attendance_day < day)
+			while (A.GameServerClient.kxx().sws().attendance_day < day)
 			{
 				yield return null;
 			}
-			PlayerPrefs.SetInt("local_attend_count", A.ahb.kxx().sws().attendance_day);
+			PlayerPrefs.SetInt("local_attend_count", A.GameServerClient.kxx().sws().attendance_day);
 		}
 	}
 }

@@ -220,7 +220,7 @@ namespace GarriNex.Popup
 		/// <summary>
 		/// Asks whether to throw count of the item away; yes sends it (a refusal shows its error).
 		/// </summary>
-		public static void Spawn_BreakItem(A.agq item, int count)
+		public static void Spawn_BreakItem(A.GameItem item, int count)
 		{
 			Confirm(MultiLangTable.GetString("POPUP_BREAK_ITEM", item.GetName(), count), delegate
 			{
@@ -228,11 +228,11 @@ namespace GarriNex.Popup
 			});
 		}
 
-		static System.Collections.IEnumerator BreakItem(A.agq item, int count)
+		static System.Collections.IEnumerator BreakItem(A.GameItem item, int count)
 		{
 			InputModule.LayerUp();
 			TelteLor.MiniJSON.JsonDic result = new TelteLor.MiniJSON.JsonDic();
-			yield return A.ahb.kxx().BreakItem(item.juj(), count, result);
+			yield return A.GameServerClient.kxx().BreakItem(item.juj(), count, result);
 			InputModule.LayerDown();
 			if (result.GetString("result") != "ok")
 			{
@@ -243,7 +243,7 @@ namespace GarriNex.Popup
 		/// <summary>
 		/// The enchant material outranks the item enchanted; yes puts it in the material slots anyway.
 		/// </summary>
-		public static void Spawn_WarningEnchantItemGrade(A.agq item)
+		public static void Spawn_WarningEnchantItemGrade(A.GameItem item)
 		{
 			Confirm(MultiLangTable.GetString("POPUP_WARNING_ENCHANT_ITEM_GRADE", item.GetName()), delegate
 			{
@@ -254,7 +254,7 @@ namespace GarriNex.Popup
 		/// <summary>
 		/// The enchant material has a stone in its socket, lost with it; yes puts it in the material slots anyway.
 		/// </summary>
-		public static void Spawn_WarningEnchantItemAttached(A.agq item)
+		public static void Spawn_WarningEnchantItemAttached(A.GameItem item)
 		{
 			Confirm(MultiLangTable.GetString("POPUP_WARNING_ENCHANT_ITEM_ATTACHED", item.GetName()), delegate
 			{
@@ -265,7 +265,7 @@ namespace GarriNex.Popup
 		/// <summary>
 		/// The potion gives more than there is room for (only use_count of it counts); yes uses it anyway.
 		/// </summary>
-		public static void Spawn_PotionUseOverflow(A.agq item, int use_count)
+		public static void Spawn_PotionUseOverflow(A.GameItem item, int use_count)
 		{
 			Confirm(MultiLangTable.GetString("POPUP_POTION_USE_OVERFLOW", item.GetName(), use_count), delegate
 			{

@@ -56,9 +56,9 @@ namespace GarriNex.Popup
 		}
 
 		/// <summary>
-		/// The shop item's product (agq.GetShopProduct) names its slot and price.
+		/// The shop item's product (GameItem.GetShopProduct) names its slot and price.
 		/// </summary>
-		public static void Spawn_BuyGoblinShop(byte shop_type, agq item, UI_Shop.ShopType type)
+		public static void Spawn_BuyGoblinShop(byte shop_type, GameItem item, UI_Shop.ShopType type)
 		{
 			GoblinShopProduct product = item.GetShopProduct();
 			instance.sale_message_id = 0;
@@ -134,7 +134,7 @@ namespace GarriNex.Popup
 			}
 			else
 			{
-				yield return ahb.kxx().BuyGoblinShopItem(shop_type, slot, result);
+				yield return GameServerClient.kxx().BuyGoblinShopItem(shop_type, slot, result);
 			}
 			InputModule.LayerDown();
 			Close();

@@ -7,7 +7,7 @@ using GarriNex;
 using GarriNex.SandBox;
 using GarriNex.MainUI;
 
-using Guardian = A.agw;
+using Guardian = A.Guardian;
 using StaticInfo = GarriNex.SandBox.RefConstant;
 
 namespace GarriNex.Popup

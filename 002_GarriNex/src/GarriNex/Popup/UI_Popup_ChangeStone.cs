@@ -38,9 +38,9 @@ namespace GarriNex.Popup
 		public ButtonControl btn_confirm;
 		public ButtonControl btn_close;
 
-		agq stone;
+		GameItem stone;
 
-		public static void Spawn_ChangeSocketStone(agq socket_stone)
+		public static void Spawn_ChangeSocketStone(GameItem socket_stone)
 		{
 			instance.Show(socket_stone);
 		}
@@ -52,11 +52,11 @@ namespace GarriNex.Popup
 			btn_close.SetCallback(gameObject, "OnBtnClose");
 		}
 
-		void Show(agq socket_stone)
+		void Show(GameItem socket_stone)
 		{
 			stone = socket_stone;
-			agq equip = UI_SocketWork.instance.equip_slot.game_item;
-			agq old_stone = equip.GetSocket(1);
+			GameItem equip = UI_SocketWork.instance.equip_slot.game_item;
+			GameItem old_stone = equip.GetSocket(1);
 
 			if (old_stone != null)
 			{

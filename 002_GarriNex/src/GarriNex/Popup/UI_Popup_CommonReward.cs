@@ -3,7 +3,7 @@ using UnityEngine;
 using TelteLor;
 using TelteLor.UI;
 using GarriNex.MainUI;
-using GameitemList = A.agq;
+using GameitemList = A.GameItem;
 
 namespace GarriNex.Popup
 {

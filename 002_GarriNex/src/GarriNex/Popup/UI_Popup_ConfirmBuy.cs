@@ -80,7 +80,7 @@ namespace GarriNex.Popup
 		IEnumerator OnBtnConfirm(ButtonControl b)
 		{
 			JsonDic result = new JsonDic();
-			yield return ahb.kxx().finish_expedition_instant_req(mission_ref_id, result);
+			yield return GameServerClient.kxx().finish_expedition_instant_req(mission_ref_id, result);
 			Close();
 			if (result.GetString("result") != "ok")
 			{
@@ -94,7 +94,7 @@ namespace GarriNex.Popup
 		/// <summary>
 		/// The guardian's mission ended now, so the guardian comes back.
 		/// </summary>
-		public static void Spawn_MaintenanceClear(agw g)
+		public static void Spawn_MaintenanceClear(Guardian g)
 		{
 			avw.avz job = MainUI.UI_Expedition.instance.GetUserGuardianExpeditionInfo().rvr(g.kfc());
 			if (job == null)

@@ -42,10 +42,10 @@ namespace GarriNex.Popup
 		public UI_ItemSlot[] result_slot;
 		public ButtonControl btn_ok;
 
-		agq item;
+		GameItem item;
 		UI_Tutorial_Actor tutorial_callback;
 
-		public static void Spawn_PopupDecompose(agq item)
+		public static void Spawn_PopupDecompose(GameItem item)
 		{
 			instance.Show(item);
 		}
@@ -58,7 +58,7 @@ namespace GarriNex.Popup
 			btn_ok.SetCallback(gameObject, "OnBtnOK");
 		}
 
-		public void Show(agq game_item)
+		public void Show(GameItem game_item)
 		{
 			item = game_item;
 			item_slot.Setup(item);
@@ -118,7 +118,7 @@ namespace GarriNex.Popup
 		{
 			InputModule.LayerUp();
 			JsonDic result = new JsonDic();
-			yield return ahb.kxx().DecomposeItem(item.juj(), result);
+			yield return GameServerClient.kxx().DecomposeItem(item.juj(), result);
 			InputModule.LayerDown();
 			if (result.GetString("result") != "ok")
 			{
@@ -127,15 +127,15 @@ namespace GarriNex.Popup
 				yield break;
 			}
 
-			atb bag = ahb.kxx().sws().svf().tgo();
+			atb bag = GameServerClient.kxx().sws().svf().tgo();
 			List<object> given = result.GetArray("result_items");
 			for (int i = 0; i < result_slot.Length; ++i)
 			{
-				agq got = i < given.Count ? bag.qvz(((JsonDic)given[i]).GetLong("item_uid")) : null;
+				GameItem got = i < given.Count ? bag.qvz(((JsonDic)given[i]).GetLong("item_uid")) : null;
 				result_slot[i].gameObject.SetActive(got != null);
 				if (got != null)
 				{
-					agq gave = new agq();
+					GameItem gave = new GameItem();
 					gave.jwa(got, ((JsonDic)given[i]).GetInt("count"));
 					gave.item_uid = got.item_uid;
 					result_slot[i].Setup(gave);

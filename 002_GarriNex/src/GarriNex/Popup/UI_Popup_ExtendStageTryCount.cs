@@ -37,7 +37,7 @@ namespace GarriNex.Popup
 		public ButtonControl btn_use;
 		public ButtonControl btn_close;
 
-		agq item;
+		GameItem item;
 
 		void InitSingleton()
 		{
@@ -46,7 +46,7 @@ namespace GarriNex.Popup
 			btn_close.SetCallback(gameObject, "OnBtnClose");
 		}
 
-		public void Show(agq game_item)
+		public void Show(GameItem game_item)
 		{
 			item = game_item;
 			item_slot.Setup(item);
@@ -66,7 +66,7 @@ namespace GarriNex.Popup
 		// 남은 도전 횟수 / 최대
 		void RefreshCount()
 		{
-			JsonDic info = ahb.kxx().sws().challenge_info;
+			JsonDic info = GameServerClient.kxx().sws().challenge_info;
 			if (info == null)
 				txt_count.SetText("-");
 			else
@@ -96,7 +96,7 @@ namespace GarriNex.Popup
 		{
 			InputModule.LayerUp();
 			JsonDic result = new JsonDic();
-			yield return ahb.kxx().ExtendStageTryCount(item.juj(), result);
+			yield return GameServerClient.kxx().ExtendStageTryCount(item.juj(), result);
 			InputModule.LayerDown();
 			if (result.GetString("result") != "ok")
 			{
@@ -106,7 +106,7 @@ namespace GarriNex.Popup
 			}
 			RefreshCount();
 			// 다 쓰면 사용 버튼을 숨긴다
-			btn_use.gameObject.SetActive(ahb.kxx().sws().svf().tgo().qvz(item.juj()) != null);
+			btn_use.gameObject.SetActive(GameServerClient.kxx().sws().svf().tgo().qvz(item.juj()) != null);
 		}
 	}
 }

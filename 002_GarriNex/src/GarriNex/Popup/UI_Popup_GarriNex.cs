@@ -39,7 +39,7 @@ namespace GarriNex.Popup
 			btn_ok.SetCallback(gameObject, "OnBtnOk");
 		}
 
-		public void SetPreLevelData(A.atj pc)
+		public void SetPreLevelData(A.PlayerCharacter pc)
 		{
 			pre_level = pc != null ? pc.qza() : 0;
 		}
@@ -47,7 +47,7 @@ namespace GarriNex.Popup
 		/// <summary>
 		/// Shows the popup when the character's level rose since SetPreLevelData.
 		/// </summary>
-		public void Check_n_Show(A.atj pc)
+		public void Check_n_Show(A.PlayerCharacter pc)
 		{
 			if (pc == null || pc.qza() <= pre_level)
 			{

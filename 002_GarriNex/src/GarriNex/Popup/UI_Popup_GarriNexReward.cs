@@ -6,8 +6,8 @@ using TelteLor.UI;
 using TelteLor.Scene;
 using GarriNex.SandBox;
 using GarriNex.MainUI;
-// Cs_Structure.Cs_Item: the item A.agq (a board by grade as a path: GetBoardTexture; as a texture: GetItemGradeBase)
-using Cs_Item = A.agq;
+// Cs_Structure.Cs_Item: the item A.GameItem (a board by grade as a path: GetBoardTexture; as a texture: GetItemGradeBase)
+using Cs_Item = A.GameItem;
 
 namespace GarriNex.Popup
 {

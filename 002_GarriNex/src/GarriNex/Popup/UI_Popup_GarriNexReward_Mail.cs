@@ -5,7 +5,7 @@ using TelteLor;
 using TelteLor.UI;
 using GarriNex.SandBox;
 using Cs_GameData = GameData;
-using Cs_Item = A.agq;
+using Cs_Item = A.GameItem;
 
 namespace GarriNex.Popup
 {

@@ -293,8 +293,8 @@ namespace GarriNex.Popup
 						case 0:
 							if(RefItem.Get(ls_record.product_target_ref_id) != null)
 							{
-								// RefItem.Record is the item A.agq (a nested name takes no alias)
-								A.agq item_info = new A.agq();
+								// RefItem.Record is the item A.GameItem (a nested name takes no alias)
+								A.GameItem item_info = new A.GameItem();
 								item_info.SetData(ls_record.product_target_ref_id, ls_record.count);
 								
 								UI_Popup_CommonReward.instance.AddReward(item_info);

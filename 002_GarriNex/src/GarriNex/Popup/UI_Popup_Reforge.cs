@@ -39,7 +39,7 @@ namespace GarriNex.Popup
 		public UI_ItemSlot result_slot;
 		public ButtonControl btn_ok;
 
-		public static void Spawn_PopupReforge(agq item)
+		public static void Spawn_PopupReforge(GameItem item)
 		{
 			instance.Show(item);
 		}
@@ -52,7 +52,7 @@ namespace GarriNex.Popup
 			btn_ok.SetCallback(gameObject, "OnBtnOK");
 		}
 
-		void Show(agq item)
+		void Show(GameItem item)
 		{
 			Init();
 			reforge_slot.Setup(item);
@@ -129,13 +129,13 @@ namespace GarriNex.Popup
 
 		IEnumerator OnBtnConfirm(ButtonControl b)
 		{
-			agq item = reforge_slot.game_item;
+			GameItem item = reforge_slot.game_item;
 			if (item == null)
 				yield break;
 
 			InputModule.LayerUp();
 			JsonDic result = new JsonDic();
-			yield return ahb.kxx().ReforgeItem(item.juj(), result);
+			yield return GameServerClient.kxx().ReforgeItem(item.juj(), result);
 			InputModule.LayerDown();
 			if (result.GetString("result") != "ok")
 			{
@@ -144,7 +144,7 @@ namespace GarriNex.Popup
 				yield break;
 			}
 
-			result_slot.Setup(ahb.kxx().sws().svf().tgo().qvz(item.juj()));
+			result_slot.Setup(GameServerClient.kxx().sws().svf().tgo().qvz(item.juj()));
 			result_slot.gameObject.SetActive(true);
 			btn_confirm.gameObject.SetActive(false);
 			btn_cancel.gameObject.SetActive(false);

@@ -38,7 +38,7 @@ namespace GarriNex.Popup
 		public UI_ItemGrid_Desc_Button btn_enchant;
 		public ButtonControl btn_close;
 
-		agq item;
+		GameItem item;
 		int selected = -1;
 
 		void InitSingleton()
@@ -53,7 +53,7 @@ namespace GarriNex.Popup
 			btn_close.SetCallback(gameObject, "OnBtnClose");
 		}
 
-		public void Show(agq game_item)
+		public void Show(GameItem game_item)
 		{
 			item = game_item;
 			txt_name.SetText(item.GetName());
@@ -113,14 +113,14 @@ namespace GarriNex.Popup
 		{
 			InputModule.LayerUp();
 			JsonDic result = new JsonDic();
-			yield return ahb.kxx().UnequipSocketStone(item.juj(), selected + 1, result);
+			yield return GameServerClient.kxx().UnequipSocketStone(item.juj(), selected + 1, result);
 			InputModule.LayerDown();
 			if (result.GetString("result") != "ok")
 			{
 				UI_Popup.Spawn_CommonSendReqError(result.GetString("result"));
 				yield break;
 			}
-			item = ahb.kxx().sws().svf().tgo().qvz(item.juj());
+			item = GameServerClient.kxx().sws().svf().tgo().qvz(item.juj());
 			Refresh();
 		}
 

@@ -39,7 +39,7 @@ namespace GarriNex.Popup
 		public ButtonControl btn_ok;
 		public ButtonControl btn_close;
 
-		agq item;
+		GameItem item;
 		int count;
 
 		void InitSingleton()
@@ -52,7 +52,7 @@ namespace GarriNex.Popup
 			btn_close.SetCallback(gameObject, "OnBtnClose");
 		}
 
-		public void Show(agq game_item)
+		public void Show(GameItem game_item)
 		{
 			item = game_item;
 			txt_name.SetText(item.GetName());
@@ -95,7 +95,7 @@ namespace GarriNex.Popup
 		IEnumerator OnBtnOK(ButtonControl b)
 		{
 			JsonDic result = new JsonDic();
-			yield return ahb.kxx().SellItem(item.juj(), count, result);
+			yield return GameServerClient.kxx().SellItem(item.juj(), count, result);
 			Close();
 			if (result.GetString("result") != "ok")
 			{

@@ -1,8 +1,8 @@
 namespace GarriNex.SandBox
 {
 	/// <summary>
-	/// The client's contents as the skill book reaches them: the session (A.agv) holds the user's
-	/// data and the screen tip, the server client (A.ahb) keeps the player's data in sync.
+	/// The client's contents as the skill book reaches them: the session (A.GameSession) holds the user's
+	/// data and the screen tip, the server client (A.GameServerClient) keeps the player's data in sync.
 	/// </summary>
 	public class ClientContents
 	{
@@ -25,19 +25,19 @@ namespace GarriNex.SandBox
 			get { return instance; }
 		}
 
-		public A.agv user_data
+		public A.GameSession user_data
 		{
-			get { return A.ahb.kxx().sws(); }
+			get { return A.GameServerClient.kxx().sws(); }
 		}
 
-		public A.agv GetUIProcessTip()
+		public A.GameSession GetUIProcessTip()
 		{
-			return A.ahb.kxx().sws();
+			return A.GameServerClient.kxx().sws();
 		}
 
-		public A.ahb GetDataSyncManager()
+		public A.GameServerClient GetDataSyncManager()
 		{
-			return A.ahb.kxx();
+			return A.GameServerClient.kxx();
 		}
 	}
 }

@@ -60,7 +60,7 @@ namespace GarriNex.SandBox
 		/// </summary>
 		public LockInfo getGuardianInfo(long guardian_uid)
 		{
-			A.agw g = GarriNex.GuardianManager.instance.GetGuardian(guardian_uid);
+			A.Guardian g = GarriNex.GuardianManager.instance.GetGuardian(guardian_uid);
 			return g == null ? null : GetLock(g.GetGuardianID());
 		}
 	}

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
 using ModelData = A.adq;
-using PcData = A.atj;
-using GuardianData = A.agw;
+using PcData = A.PlayerCharacter;
+using GuardianData = A.Guardian;
 using SkillData = A.auz;
 using SkillSlotData = A.ath;
 

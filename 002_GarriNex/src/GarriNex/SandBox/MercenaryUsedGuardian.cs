@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using ModelData = A.adq;
-using GuardianData = A.agw;
+using GuardianData = A.Guardian;
 
 namespace GarriNex.SandBox
 {

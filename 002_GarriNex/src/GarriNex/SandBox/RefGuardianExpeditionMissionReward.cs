@@ -4,7 +4,7 @@ using UnityEngine;
 namespace GarriNex.SandBox
 {
 	/// <summary>
-	/// The rewards of a mission's reward group: the kind (atj.EnumRewardType), the item for an item
+	/// The rewards of a mission's reward group: the kind (PlayerCharacter.EnumRewardType), the item for an item
 	/// reward, the amount.
 	/// </summary>
 	public class RefGuardianExpeditionMissionReward : RefDataTable

@@ -65,22 +65,22 @@ namespace GarriNex.SandBox
 		// 가르넥스 보상 칸: 가디언의 별, 등급 바탕, 타입, 클래스 그림
 		public static Texture GetStarGrade(int grade)
 		{
-			return Resources.Load<Texture>(A.agw.GetStarResourcePath(grade));
+			return Resources.Load<Texture>(A.Guardian.GetStarResourcePath(grade));
 		}
 
 		public static Texture GetItemGradeBase(int grade)
 		{
-			return Resources.Load<Texture>(A.agw.GetGradeFrameResourcePath(grade));
+			return Resources.Load<Texture>(A.Guardian.GetGradeFrameResourcePath(grade));
 		}
 
 		public static Texture GetSeriesType(int guardian_group)
 		{
-			return Resources.Load<Texture>(A.agw.GetGuardianTypeFrameResourcePath(guardian_group));
+			return Resources.Load<Texture>(A.Guardian.GetGuardianTypeFrameResourcePath(guardian_group));
 		}
 
 		public static Texture GetGuardianClass(int class_type)
 		{
-			return Resources.Load<Texture>(A.agw.GetGuardianClassFrameResourcePath(class_type));
+			return Resources.Load<Texture>(A.Guardian.GetGuardianClassFrameResourcePath(class_type));
 		}
 
 		public class RefItem_Record : RefDataRecord
@@ -124,7 +124,7 @@ namespace GarriNex.SandBox
 			public int guardian_ref_id;
 			public int enchant_type;
 			public int star_step { get { return grade; } }
-			public string icon_asset { get { return A.agq.GetIconResourcePath(this); } }
+			public string icon_asset { get { return A.GameItem.GetIconResourcePath(this); } }
 			// 출석 보상 칸 (RefGameitem): 종류, 아이콘, 별 범위 ("최소:최대"), 타입과 별, 가디언
 			public string packet_info;
 			public int packet_type { get { return item_type; } }

@@ -7,17 +7,17 @@ namespace GarriNex.SandBox
 	{
 		public static string GetStarTexture(int grade)
 		{
-			return A.agw.GetStarResourcePath(grade);
+			return A.Guardian.GetStarResourcePath(grade);
 		}
 
 		public static string GetTypeTexture(int element_type)
 		{
-			return A.agw.GetTypeIcon(element_type);
+			return A.Guardian.GetTypeIcon(element_type);
 		}
 
 		public static string GetGuardianClassTexture(int guardian_class)
 		{
-			return A.agw.GetClassIcon(guardian_class);
+			return A.Guardian.GetClassIcon(guardian_class);
 		}
 	}
 }

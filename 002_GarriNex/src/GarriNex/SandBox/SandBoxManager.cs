@@ -4,8 +4,8 @@ using TelteLor.MiniJSON;
 namespace GarriNex.SandBox
 {
 	/// <summary>
-	/// The expedition screen's name for the one game server client A.ahb and its session model
-	/// (A.agv): the saved session (savesandbox), the screen tip (uiprocesstip) and the expedition's
+	/// The expedition screen's name for the one game server client A.GameServerClient and its session model
+	/// (A.GameSession): the saved session (savesandbox), the screen tip (uiprocesstip) and the expedition's
 	/// loads.
 	/// </summary>
 	public class SandBoxManager
@@ -23,26 +23,26 @@ namespace GarriNex.SandBox
 			}
 		}
 
-		public A.agv savesandbox
+		public A.GameSession savesandbox
 		{
-			get { return A.ahb.kxx().sws(); }
+			get { return A.GameServerClient.kxx().sws(); }
 		}
 
-		public A.agv uiprocesstip
+		public A.GameSession uiprocesstip
 		{
-			get { return A.ahb.kxx().sws(); }
+			get { return A.GameServerClient.kxx().sws(); }
 		}
 
 		// 원정 정보 갱신
 		public IEnumerator RequestRefreshUserExpedition(JsonDic result)
 		{
-			return A.ahb.kxx().tak(result);
+			return A.GameServerClient.kxx().tak(result);
 		}
 
 		// 진행 중인 원정 보기
 		public IEnumerator RequestGuardianExpeditionViewMyMissions(JsonDic result)
 		{
-			return A.ahb.kxx().view_my_expedition_missions_req(result);
+			return A.GameServerClient.kxx().view_my_expedition_missions_req(result);
 		}
 	}
 }

@@ -1,7 +1,7 @@
 namespace GarriNex.SandBox
 {
 	/// <summary>
-	/// Today's session as the crystal shop reads it: the account is the session model A.agv.
+	/// Today's session as the crystal shop reads it: the account is the session model A.GameSession.
 	/// </summary>
 	public class Today
 	{
@@ -11,9 +11,9 @@ namespace GarriNex.SandBox
 			get { return _instance; }
 		}
 
-		public A.agv GetAccount()
+		public A.GameSession GetAccount()
 		{
-			return A.ahb.kxx().sws();
+			return A.GameServerClient.kxx().sws();
 		}
 	}
 }

@@ -31,9 +31,9 @@ namespace GarriNex.SandBox
 		/// <summary>
 		/// The coupon as the item it gives, for the slots that show items.
 		/// </summary>
-		public A.agq GetItem()
+		public A.GameItem GetItem()
 		{
-			A.agq item = new A.agq();
+			A.GameItem item = new A.GameItem();
 			item.jwa(this.ref_id, this.amount);
 			return item;
 		}

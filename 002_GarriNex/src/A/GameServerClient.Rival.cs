@@ -1,0 +1,80 @@
+using System.Collections;
+using System.Collections.Generic;
+using TelteLor.MiniJSON;
+using aga = A.OfflineGameMode;
+
+namespace A
+{
+	public sealed partial class GameServerClient
+	{
+		/// <summary>
+		/// The rival battle ends (won or not): a win pays the rival's reward, which the battle's
+		/// result shows (its gold and cash), and the sponsor counts the rival beaten.
+		/// </summary>
+		public IEnumerator EndRivalBattle(bool won, JsonDic result)
+		{
+			ass context = kxm.kcs();
+			JsonDic request = new JsonDic();
+			request.Add("slot_id", (int)context.jod.mercenary_opponent.slot_id);
+			request.Add("won", won ? 1 : 0);
+			yield return kye("end_mercenary_battle_req", request, result);
+			if (result.GetString("result") == "ok")
+			{
+				JsonDic reward = result.GetDic("reward");
+				context.gold = reward.GetLong("gold");
+				context.cash = reward.GetLong("cash");
+				kxm.gold = result.GetInt("gold");
+				kxm.cash = result.GetLong("cash");
+				kxm.mercenary.Parse(result.GetDic("mercenary"));
+				foreach (JsonDic slot in result.GetArray("opponents"))
+				{
+					if (slot.GetInt("slot_id") == context.jod.mercenary_opponent.slot_id)
+					{
+						context.jod.mercenary_opponent.is_victory = (byte)slot.GetInt("is_victory");
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// Enters the arena's map against a rival of the bucket with the character and the deck:
+		/// the battle's sides, the rival's character and guardians (its team jni, the rival kept
+		/// on the entry), then the field (scene 2).
+		/// </summary>
+		public void EnterRival(GarriNex.SandBox.MercenaryOpponent rival, List<Guardian> deck, GarriNex.SandBox.RefMap.RefMap_Record map)
+		{
+			kxm.raid_context = null;
+			awd.rxb.rxc((agh.agi)null);
+			List<Guardian> guardians = new List<Guardian>();
+			foreach (Guardian g in rival.guardians)
+			{
+				if (g != null)
+				{
+					guardians.Add(g);
+				}
+			}
+			BattleTeam team = new BattleTeam();
+			team.list_guardian.AddRange(guardians);
+			ass context = kxm.kcs();
+			context.jnk = aga.PVP;
+			context.jnn = map;
+			context.jno = null;
+			context.jnt = rival.pc_data;
+			context.jnu = guardians.ToArray();
+			context.jnv = deck.ToArray();
+			context.jod.jnj(map.ref_id, 0, rival.pc_data.account_id, rival.pc_data.account_type, rival.pc_data.pc_uid);
+			context.jod.jnh = null;
+			context.jod.jni = team;
+			context.jod.mercenary_opponent = rival;
+			context.jpd.Begin(new acw(kxm.svf(), deck), new acw(rival.pc_data, guardians));
+
+			UnityEngine.GameObject[] first_pass_release_objects = null;
+			if (GarriNex.MainUI.MainControl.instance != null)
+			{
+				first_pass_release_objects = GarriNex.MainUI.MainControl.instance.first_pass_release_objects;
+				GarriNex.MainUI.BgManager.HideMainHud();
+			}
+			GarriNex.EnterToField.Spawn(map.res_obj, 2, first_pass_release_objects, GarriNex.SceneChangeHint.MoveToField_PVP);
+		}
+	}
+}

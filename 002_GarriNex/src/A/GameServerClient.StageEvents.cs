@@ -1,0 +1,29 @@
+using System.Collections;
+using TelteLor.MiniJSON;
+using UnityEngine;
+
+namespace A
+{
+	public sealed partial class GameServerClient : MonoBehaviour
+	{
+		/// <summary>
+		/// Takes the reward of a stage trophy achievement's current step
+		/// (get_stage_achievement_reward_req): the gold and cash, the items and the achievement's
+		/// next step come with the answer.
+		/// </summary>
+		public IEnumerator RewardStageAchievement(int achievement_ref_id, JsonDic result)
+		{
+			JsonDic request = new JsonDic();
+			JsonDic response = new JsonDic();
+			request.Add("achievement_ref_id", achievement_ref_id);
+			yield return kye("get_stage_achievement_reward_req", request, response);
+			if ("ok" == response.GetString("result"))
+			{
+				kxm.kcr(response.GetDic("_user_game"));
+				kxm.svf().raj(response.GetArray("reward_items"));
+				kxm.kdd(response.GetArray("_user_achievement"));
+			}
+			result.CopyFrom(response);
+		}
+	}
+}

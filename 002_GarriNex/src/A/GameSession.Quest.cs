@@ -1,0 +1,58 @@
+using System;
+
+namespace A
+{
+	/// <summary>
+	/// The sub quests and the user's clock under the names GameData's callers use
+	/// (GameData.Instance.UserControlData); the expedition, the clock and the screen tip under the
+	/// names of SandBoxManager's callers (savesandbox, uiprocesstip).
+	/// </summary>
+	public sealed partial class GameSession
+	{
+		// 서브 퀘스트 미션 (sus(), suu()와 같은 진행)
+		public SubQuestMissionProgress sub_quest
+		{
+			get { return this.sus(); }
+		}
+
+		public SubQuestMissionProgress sub_mission_quest
+		{
+			get { return this.sus(); }
+		}
+
+		// 필드의 이름 (MissionData)
+		public SubQuestMissionProgress GetMissionData()
+		{
+			return this.sus();
+		}
+
+		// 일일 퀘스트 (서브 트레인 퀘스트)
+		public SubQuestTrainProgress sub_train_quest
+		{
+			get { return this.sut(); }
+		}
+
+		/// <summary>
+		/// How far the server's clock is ahead of this machine's (UTC).
+		/// </summary>
+		public TimeSpan GetUserTime()
+		{
+			return GameServerClient.kxx().ServerTime - DateTime.UtcNow;
+		}
+
+		public avw user_expedition
+		{
+			get { return this.GetExpedition(); }
+		}
+
+		public TimeSpan sandbox_delta_sec
+		{
+			get { return this.GetUserTime(); }
+		}
+
+		public void ForceSetProcessType(GarriNex.SandBox.UIProcessTip tip)
+		{
+			this.kbu(tip);
+		}
+	}
+}

@@ -1,0 +1,88 @@
+namespace A
+{
+	/// <summary>
+	/// The character under the names the item screens read it by.
+	/// </summary>
+	public sealed partial class PlayerCharacter
+	{
+		private ata goblin_shop = new ata();
+
+		// 가디언 튜토리얼이 읽는 옛 이름: 가방, 계정의 골드
+		public atb pInventory
+		{
+			get { return this.tgo(); }
+		}
+
+		public int gold
+		{
+			get { return GameServerClient.kxx().sws().gold; }
+		}
+
+		// 고블린 상점
+		public ata tgy()
+		{
+			return this.goblin_shop;
+		}
+
+		public ata GetShopData()
+		{
+			return this.tgy();
+		}
+
+		// 아이템 (가방)
+		public atb GetItemData()
+		{
+			return this.tgp();
+		}
+
+		// 직업 (아이템의 class_type 과 같은 값)
+		public int GetJobId()
+		{
+			return this.class_type;
+		}
+
+		// 그 아이템을 이 직업이 쓸 수 있는가
+		public bool qzk(GameItem item)
+		{
+			return item.IsClassifiedEquip(this.GetJobId());
+		}
+
+		public bool IsCanUse(GameItem item)
+		{
+			return this.qzk(item);
+		}
+
+		// 에너지와 최대치, RP 와 최대치
+		public int qzs()
+		{
+			return this.energy;
+		}
+
+		public int qzx()
+		{
+			return this.max_energy;
+		}
+
+		public int qzu()
+		{
+			return this.rp;
+		}
+
+		public int qzw()
+		{
+			return this.max_rp;
+		}
+
+		// 최고 레벨
+		public bool thd()
+		{
+			return this.level >= aub.rei().thr("pc_max_level");
+		}
+
+		// 장비의 소켓은 요금 없이 연다
+		public bool IsAbleToOpenSocketWithNoFee(GameItem item)
+		{
+			return item.IsEquipment();
+		}
+	}
+}

@@ -1,0 +1,31 @@
+using GarriNex.Field;
+
+namespace A
+{
+	/// <summary>
+	/// The character as a member view reads it: its level, what it wears, its chosen skills and
+	/// the skills it has.
+	/// </summary>
+	public sealed partial class PlayerCharacter
+	{
+		public short char_level()
+		{
+			return this.level;
+		}
+
+		public atb stt_equips()
+		{
+			return this.inventory;
+		}
+
+		public ath stt_skill_groups()
+		{
+			return tgx();
+		}
+
+		public SkillDataContainer stt_skill()
+		{
+			return GetSkills();
+		}
+	}
+}
