@@ -96,7 +96,7 @@ static class Program
             Engine.Step();
             System.Threading.Thread.Sleep(1);
         }
-        A.GameSession user = A.GameServerClient.kxx().sws();
+        A.GameSession user = A.GameServerClient.GetInstance().GetSession();
         if (AppControl.instance.IsServerLoginSuccess())
             Console.WriteLine("game server: account " + user.account_id + ":" + user.account_type + ", user " + user.user_uid
                 + (user.svf() != null ? ", character " + user.svf().qzo() + " (level " + user.svf().qza() + ", energy " + user.svf().energy + ")" : ", no character") + ", gold " + user.kbv() + ", cash " + user.cash);

@@ -4,6 +4,6 @@
 	public static class DSAPI {
 		// 퀘스트 (일일 퀘스트 보상)
 		public static A.GameServerClient user_quest() {
-			return A.GameServerClient.kxx();
+			return A.GameServerClient.GetInstance();
 		}
 	}

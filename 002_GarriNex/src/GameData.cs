@@ -21,21 +21,21 @@ using TelteLor.MiniJSON;
 
 		// 유저 데이터 (세션)
 		public A.GameSession UserControlData {
-			get { return A.GameServerClient.kxx().sws(); }
+			get { return A.GameServerClient.GetInstance().GetSession(); }
 		}
 
 		public A.GameSession get_user() {
-			return A.GameServerClient.kxx().sws();
+			return A.GameServerClient.GetInstance().GetSession();
 		}
 
 		// Cs_GameData (우편 보상)
 		public A.GameSession GetUserData() {
-			return A.GameServerClient.kxx().sws();
+			return A.GameServerClient.GetInstance().GetSession();
 		}
 
 		// 오버파워 가디언 (투표로 뽑힌 진화 그룹)
 		public GarriNex.SandBox.OverPowerGuardianContext GetOPChecker() {
-			return A.GameServerClient.kxx().SandBox_.OverPowerGuardian_Context_;
+			return A.GameServerClient.GetInstance().SandBox_.OverPowerGuardian_Context_;
 		}
 
 		// 덱 슬롯의 이름 (WorldEntrance.GetLocalKeyManager().ws_access)
@@ -53,7 +53,7 @@ using TelteLor.MiniJSON;
 		}
 
 		public A.GameSession user_data {
-			get { return A.GameServerClient.kxx().sws(); }
+			get { return A.GameServerClient.GetInstance().GetSession(); }
 		}
 
 		public GameData network_request {
@@ -67,11 +67,11 @@ using TelteLor.MiniJSON;
 
 		// 서브 퀘스트 (미션과 일일 퀘스트)
 		public IEnumerator LoadSubQuest( JsonDic reply ) {
-			return A.GameServerClient.kxx().kzn( reply );
+			return A.GameServerClient.GetInstance().kzn( reply );
 		}
 
 		public IEnumerator LoadSubTrainQuest( JsonDic reply ) {
-			return A.GameServerClient.kxx().kzn( reply );
+			return A.GameServerClient.GetInstance().kzn( reply );
 		}
 
 		/// <summary>
@@ -79,15 +79,15 @@ using TelteLor.MiniJSON;
 		/// reset. The progress is asked for no mission type, so it sends no missions again.
 		/// </summary>
 		public IEnumerator LoadDailyQuest( JsonDic reply ) {
-			yield return A.GameServerClient.kxx().kzn( reply );
+			yield return A.GameServerClient.GetInstance().kzn( reply );
 			if( reply.GetString( "result" ) != "ok" )
 				yield break;
 			reply.Clear();
-			yield return A.GameServerClient.kxx().kyn( 0, reply );
+			yield return A.GameServerClient.GetInstance().kyn( 0, reply );
 		}
 
 		// 서브 퀘스트 완료 보상
 		public IEnumerator ReceiveRewardSubQuest( JsonDic reply ) {
-			return A.GameServerClient.kxx().tcp( reply );
+			return A.GameServerClient.GetInstance().tcp( reply );
 		}
 	}

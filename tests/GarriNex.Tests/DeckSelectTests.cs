@@ -122,8 +122,8 @@ namespace GarriNex.Tests
             // Her guardian's uid is not the user's guardian 1's, which stays in its own slot.
             Assert.Equal(UI_SelectDeck_Item.RegState.registered, pick.guardian_board.items.Cast<UI_SelectDeck_Item>().First(i => i.GetGuardian().guardian_uid == 1).reg_state);
             Ui.Tap(pick.btn_start.transform.position);
-            Assert.True(Ui.Until(() => A.GameServerClient.kxx().sws().kcs().jnp != null));
-            Assert.Equal("Bora", A.GameServerClient.kxx().sws().kcs().jnp.GetNickname());
+            Assert.True(Ui.Until(() => A.GameServerClient.GetInstance().GetSession().kcs().jnp != null));
+            Assert.Equal("Bora", A.GameServerClient.GetInstance().GetSession().kcs().jnp.GetNickname());
             Assert.Same(bora.GetGuardian(), A.awd.rxb.rxd());
         }
     }

@@ -85,7 +85,7 @@ namespace GarriNex.Tests
             server.State.Accounts["4100000101:android"].Trophies[1001101] = 4;
             Net.Boot(server, 4100000101L);
             Assert.True(Ui.Until(() => MainControl.instance != null));
-            A.GameSession me = A.GameServerClient.kxx().sws();
+            A.GameSession me = A.GameServerClient.GetInstance().GetSession();
             int gold = me.kbv();
             long cash = me.cash;
             UI_Stage_Normal.instance.Show(false);
@@ -101,7 +101,7 @@ namespace GarriNex.Tests
             Assert.True(Ui.Until(() => me.method_71().method_8(400001).sec_int_1 == 3));
             Assert.Equal((gold + 500, cash + 20), (me.kbv(), me.cash));
             // The last wants 6 trophies: the server refuses it, the step stays.
-            A.GameServerClient.kxx().StartCoroutine(UI_Stage_Normal.instance._RewardAchievementProcess(SandBox.RefAchievement.GetInstance().GetRefData(400001, 3)));
+            A.GameServerClient.GetInstance().StartCoroutine(UI_Stage_Normal.instance._RewardAchievementProcess(SandBox.RefAchievement.GetInstance().GetRefData(400001, 3)));
             Assert.True(Ui.Until(() => Popup.UI_Popup.instance != null && Popup.UI_Popup.instance.gameObject.activeInHierarchy));
             Assert.Equal(3, me.method_71().method_8(400001).sec_int_1);
         }
@@ -144,7 +144,7 @@ namespace GarriNex.Tests
             Engine.Step(20);
             // Closed, and asked for again before the fade-out ends: it opens again, not a wait on a hidden popup.
             popup.Hide();
-            A.GameServerClient.kxx().StartCoroutine(popup.Show_n_Waiting(false));
+            A.GameServerClient.GetInstance().StartCoroutine(popup.Show_n_Waiting(false));
             Assert.True(Ui.Until(() => popup.IsFadingIn(), 5000));
             Tap(popup.btn_ok);
             Assert.False(popup.gameObject.activeSelf);

@@ -115,10 +115,10 @@ namespace GarriNex.Tests
         public void AFriendsGuardianInThePickIsDescribedWithItsOwnersNickname()
         {
             // Bora's leader guardian may assist (the friends' guardians loaded); her data comes with the friend request.
-            A.GameServerClient.kxx().StartCoroutine(A.GameServerClient.kxx().LoadFriendGuardians(new TelteLor.MiniJSON.JsonDic()));
-            Assert.True(Ui.Until(() => A.GameServerClient.kxx().sws().GetFriendModule().GetFriendInfo().GetFriendPVs().Count > 0));
-            A.GameServerClient.kxx().StartCoroutine(A.GameServerClient.kxx().load_friend_info_player_characters_req("4100000102", "android", new TelteLor.MiniJSON.JsonDic()));
-            Assert.True(Ui.Until(() => A.GameServerClient.kxx().kxn.additional_info.ContainsKey("4100000102:android")));
+            A.GameServerClient.GetInstance().StartCoroutine(A.GameServerClient.GetInstance().LoadFriendGuardians(new TelteLor.MiniJSON.JsonDic()));
+            Assert.True(Ui.Until(() => A.GameServerClient.GetInstance().GetSession().GetFriendModule().GetFriendInfo().GetFriendPVs().Count > 0));
+            A.GameServerClient.GetInstance().StartCoroutine(A.GameServerClient.GetInstance().load_friend_info_player_characters_req("4100000102", "android", new TelteLor.MiniJSON.JsonDic()));
+            Assert.True(Ui.Until(() => A.GameServerClient.GetInstance().kxn.additional_info.ContainsKey("4100000102:android")));
             Tap(Region(1).btn_open);
             Assert.True(Ui.Until(() => Mission(1002) != null && Mission(1002).IsOpened));
             Tap(Mission(1002).col);

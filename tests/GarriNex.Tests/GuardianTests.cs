@@ -43,7 +43,7 @@ namespace GarriNex.Tests
         {
             JsonDic result = new JsonDic();
             bool done = false;
-            A.GameServerClient.kxx().StartCoroutine(Then(routine(result), () => done = true));
+            A.GameServerClient.GetInstance().StartCoroutine(Then(routine(result), () => done = true));
             Assert.True(Ui.Until(() => done));
             return result;
         }
@@ -59,11 +59,11 @@ namespace GarriNex.Tests
             // Guardian 3 is grade 4, no material for a grade 3.
             Assert.Equal("invalid material grade", Run(r => client.evolve_guardian_req(1, new List<long> { 3 }, r)).GetString("result"));
             Assert.Equal("ok", Run(r => client.evolve_guardian_req(1, new List<long> { 2 }, r)).GetString("result"));
-            Assert.Equal((800004, 0, 500), ((int)Me.FindGuardian(1)["ref_id"], (int)Me.FindGuardian(1)["enchant"], client.sws().gold));
+            Assert.Equal((800004, 0, 500), ((int)Me.FindGuardian(1)["ref_id"], (int)Me.FindGuardian(1)["enchant"], client.GetSession().gold));
             // Grade 4 opens two skills: the second costs 200 gold at level 1, a third is locked.
             Assert.Equal("ok", Run(r => client.learn_guardian_skill_req(1, 2, r)).GetString("result"));
             Assert.Equal("skill locked", Run(r => client.learn_guardian_skill_req(1, 3, r)).GetString("result"));
-            Assert.Equal(300, client.sws().gold);
+            Assert.Equal(300, client.GetSession().gold);
             Assert.Equal("ok", Run(r => client.rename_guardian_req(1, " Blaze ", r)).GetString("result"));
             Assert.Equal("Blaze", (string)Me.FindGuardian(1)["name"]);
         }
@@ -71,7 +71,7 @@ namespace GarriNex.Tests
         [Fact]
         public void AGuardianCanEvolveOnceItsEnchantIsFullAndAFreeGuardianOfItsGradeIsThere()
         {
-            Func<bool> can = () => { Run(r => A.GameServerClient.kxx().kyk(r, null)); return AffordanceChecker.instance.CheckGuardianEvolveMatEnough(GuardianManager.instance.GetGuardian(1)); };
+            Func<bool> can = () => { Run(r => A.GameServerClient.GetInstance().kyk(r, null)); return AffordanceChecker.instance.CheckGuardianEvolveMatEnough(GuardianManager.instance.GetGuardian(1)); };
             Assert.False(can());
             Me.FindGuardian(1)["enchant"] = 3;
             Assert.True(can());
@@ -85,7 +85,7 @@ namespace GarriNex.Tests
         {
             foreach (var g in more)
                 Me.Guardians.Add(new System.Text.Json.Nodes.JsonObject { ["guardian_uid"] = g.uid, ["ref_id"] = g.ref_id, ["level"] = 1, ["enchant"] = 0 });
-            Run(r => A.GameServerClient.kxx().kyk(r, null));
+            Run(r => A.GameServerClient.GetInstance().kyk(r, null));
             BgManager.instance.ForceSwipe(SectionPos.Dock);
             Tap(BgManager.instance.col_guardian);
             UI_GuardianBoxV2 box = UI_GuardianBoxV2.instance;
@@ -244,7 +244,7 @@ namespace GarriNex.Tests
             Tap(UI_Popup.instance.btn_yes);
             Assert.True(Ui.Until(() => !UI_Popup_ChangeCrystal.instance.gameObject.activeSelf));
             Assert.Equal((1200L, 2), (Me.GuardianPoint, Me.Guardians.Count));
-            Assert.Equal(1200, A.GameServerClient.kxx().sws().guardian_point);
+            Assert.Equal(1200, A.GameServerClient.GetInstance().GetSession().guardian_point);
 
             Tap(box.btn_crystal_shop);
             UI_CrystalShop shop = UI_CrystalShop.instance;
@@ -253,7 +253,7 @@ namespace GarriNex.Tests
             Assert.Equal("1,200", shop.txt_selected_item_price.text);
             Tap(shop.btn_buy);
             Tap(UI_Popup_BuyCrystalShop.instance.btn_ok);
-            Assert.True(Ui.Until(() => Me.GuardianPoint == 0 && A.GameServerClient.kxx().sws().guardian_point == 0));
+            Assert.True(Ui.Until(() => Me.GuardianPoint == 0 && A.GameServerClient.GetInstance().GetSession().guardian_point == 0));
             Assert.Equal(2, Me.FindPc(1).Data["items"].AsArray().Count(i => (int)i["item_ref_id"] == 5003));
         }
 
@@ -384,14 +384,14 @@ namespace GarriNex.Tests
             GuardianModel leader = BgManager.instance.GetSection(SectionPos.Dock).GetComponentInChildren<GuardianModel>();
             UI_GuardianSpeechTooltip bubble = UI_GuardianSpeechTooltip.instance;
             bubble.Hide();
-            A.GameServerClient.kxx().sws().Player.level = 7;
+            A.GameServerClient.GetInstance().GetSession().Player.level = 7;
             bubble.Show();
             Engine.Step(2);
             Assert.False(bubble.msg_pivot.gameObject.activeSelf);
             Assert.True(Ui.Until(() => bubble.msg_pivot.gameObject.activeSelf));
             Assert.Equal(leader.transform.position, bubble.transform.position);
             Assert.Equal(MultiLangTable.GetString("GUARDIAN_SPEECH_BUBBLE_TIP_5_10_1"), bubble.txt_speach.text);
-            A.GameServerClient.kxx().sws().Player.level = 1;
+            A.GameServerClient.GetInstance().GetSession().Player.level = 1;
             Assert.True(Ui.Until(() => !bubble.msg_pivot.gameObject.activeSelf));
             Assert.True(Ui.Until(() => bubble.msg_pivot.gameObject.activeSelf));
             string[] first_band = { MultiLangTable.GetString("GUARDIAN_SPEECH_BUBBLE_TIP_0_5_1").Split('#')[0].Trim(), MultiLangTable.GetString("GUARDIAN_SPEECH_BUBBLE_TIP_0_5_2") };

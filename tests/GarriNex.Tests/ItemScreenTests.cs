@@ -42,7 +42,7 @@ namespace GarriNex.Tests
         {
             TelteLor.MiniJSON.JsonDic result = new TelteLor.MiniJSON.JsonDic();
             bool done = false;
-            GameServerClient.kxx().StartCoroutine(Then(routine(result), () => done = true));
+            GameServerClient.GetInstance().StartCoroutine(Then(routine(result), () => done = true));
             Assert.True(Ui.Until(() => done));
             return result;
         }
@@ -124,8 +124,8 @@ namespace GarriNex.Tests
             Engine.Step(20);
 
             // A product bought beyond the bag's size (the sword of slot 3, which stacks on nothing): the count turns red.
-            Assert.Equal("ok", Run(r => GameServerClient.kxx().tcz(r)).GetString("result"));
-            Assert.Equal("ok", Run(r => GameServerClient.kxx().BuyGoblinShopItem(1, 3, r)).GetString("result"));
+            Assert.Equal("ok", Run(r => GameServerClient.GetInstance().tcz(r)).GetString("result"));
+            Assert.Equal("ok", Run(r => GameServerClient.GetInstance().BuyGoblinShopItem(1, 3, r)).GetString("result"));
             Tap(UI_MenuShortCut.instance.btn_inven);
             Engine.Step(20);
             Assert.Equal("14/13", inventory.slot_count.text);
@@ -153,7 +153,7 @@ namespace GarriNex.Tests
         /// <summary>The forge's enchant on the worn item 111, with the sword 101 (the same type) as its material.</summary>
         UI_Enchant EnchantWithTheSword()
         {
-            Run(r => GameServerClient.kxx().kye(111L, r));
+            Run(r => GameServerClient.GetInstance().kye(111L, r));
             UI_ForgeItemBox forge = OpenForge();
             Select(forge, 111);
             Tap(forge.btn_enchant_new);
@@ -222,7 +222,7 @@ namespace GarriNex.Tests
         public void TheBagDecomposesTheSwordAsTheForgeDoesAndRefusesAGradeOneItem()
         {
             // 111 worn: the sword 101 (grade 2, +0) is the bag's; the armour 102 is grade 1.
-            Run(r => GameServerClient.kxx().kye(111L, r));
+            Run(r => GameServerClient.GetInstance().kye(111L, r));
             TapInTheBag(102, UI_ItemGrid_Desc_Button.ButtonType.Decompose);
             Assert.Equal("일반 등급 아이템은 분해할 수 없습니다.", UI_Popup_Warning_Notice.instance.txt_notice.text);
             Select(UI_Inventory.instance, 101);

@@ -35,7 +35,7 @@ namespace GarriNex.Tests
         {
             JsonDic result = new JsonDic();
             bool done = false;
-            GameServerClient.kxx().StartCoroutine(Then(routine(result), () => done = true));
+            GameServerClient.GetInstance().StartCoroutine(Then(routine(result), () => done = true));
             Assert.True(Ui.Until(() => done));
             return result;
         }
@@ -49,21 +49,21 @@ namespace GarriNex.Tests
         [Fact]
         public void EquipOfAnotherClassesItemIsRefused()
         {
-            Assert.Equal("not for this class", Run(r => GameServerClient.kxx().kye(102L, r)).GetString("result"));
+            Assert.Equal("not for this class", Run(r => GameServerClient.GetInstance().kye(102L, r)).GetString("result"));
             Assert.Equal(101, Inventory.tes()[1].juj());
         }
 
         [Fact]
         public void ShopsLockedSlotOpensForCashFromItsPopup()
         {
-            Run(r => GameServerClient.kxx().tcz(r));
-            long cash = GameServerClient.kxx().sws().cash;
+            Run(r => GameServerClient.GetInstance().tcz(r));
+            long cash = GameServerClient.GetInstance().GetSession().cash;
             UI_Popup_Buy.Spawn_GoblinShopOpenSlot(1, 4, 1);
             Engine.Step(30);
             Tap(UI_Popup_Buy.instance.btn_ok);
-            Assert.True(Ui.Until(() => GameServerClient.kxx().sws().svf().tgy().tfb().opened_slot_index == 4));
-            Assert.Equal(cash - 50, GameServerClient.kxx().sws().cash);
-            Assert.Equal("ok", Run(r => GameServerClient.kxx().BuyGoblinShopItem(1, 4, r)).GetString("result"));
+            Assert.True(Ui.Until(() => GameServerClient.GetInstance().GetSession().svf().tgy().tfb().opened_slot_index == 4));
+            Assert.Equal(cash - 50, GameServerClient.GetInstance().GetSession().cash);
+            Assert.Equal("ok", Run(r => GameServerClient.GetInstance().BuyGoblinShopItem(1, 4, r)).GetString("result"));
         }
 
         [Fact]
@@ -73,20 +73,20 @@ namespace GarriNex.Tests
             UI_Shop shop = UI_Shop.instance;
             Assert.True(Ui.Until(() => shop.root_normal_shop.gameObject.activeSelf));
             Engine.Step(20);
-            long cash = GameServerClient.kxx().sws().cash;
+            long cash = GameServerClient.GetInstance().GetSession().cash;
             Tap(shop.btn_refresh);
             // A second OK while the first one's request runs refreshes nothing more.
             Ui.Tap(UI_Popup_Buy.instance.btn_ok.transform.position);
             Ui.Tap(UI_Popup_Buy.instance.btn_ok.transform.position);
             Assert.True(Ui.Until(() => !UI_Popup_Buy.instance.gameObject.activeSelf));
-            Assert.Equal((cash - 10, 1), (GameServerClient.kxx().sws().cash, GameServerClient.kxx().sws().svf().tgy().tfb().refresh_count));
-            Assert.Equal(3001, GameServerClient.kxx().sws().svf().tgy().tfb().GetProductArray()[0].product_id);
+            Assert.Equal((cash - 10, 1), (GameServerClient.GetInstance().GetSession().cash, GameServerClient.GetInstance().GetSession().svf().tgy().tfb().refresh_count));
+            Assert.Equal(3001, GameServerClient.GetInstance().GetSession().svf().tgy().tfb().GetProductArray()[0].product_id);
             Tap(shop.btn_close);
             Assert.True(Ui.Until(() => !shop.gameObject.activeSelf));
-            Run(r => GameServerClient.kxx().RefreshGoblinShop(1, r));
-            Run(r => GameServerClient.kxx().RefreshGoblinShop(1, r));
-            Assert.Equal(cash - 10 - 20 - 30, GameServerClient.kxx().sws().cash);
-            Assert.Equal("no refresh left", Run(r => GameServerClient.kxx().RefreshGoblinShop(1, r)).GetString("result"));
+            Run(r => GameServerClient.GetInstance().RefreshGoblinShop(1, r));
+            Run(r => GameServerClient.GetInstance().RefreshGoblinShop(1, r));
+            Assert.Equal(cash - 10 - 20 - 30, GameServerClient.GetInstance().GetSession().cash);
+            Assert.Equal("no refresh left", Run(r => GameServerClient.GetInstance().RefreshGoblinShop(1, r)).GetString("result"));
         }
 
         static void Tap(Component c) { Ui.Tap(c.transform.position); Engine.Step(5); }
@@ -102,27 +102,27 @@ namespace GarriNex.Tests
 
             Tap(popup.btn_ok);
             Assert.True(Ui.Until(() => Inventory.qvz(104).jul() == 1));
-            Assert.Equal(1000 + 2 * 10, GameServerClient.kxx().sws().kbv());
+            Assert.Equal(1000 + 2 * 10, GameServerClient.GetInstance().GetSession().kbv());
             Assert.Equal(1000 + 2 * 10, server.State.Accounts["4100000101:android"].Gold);
         }
 
         [Fact]
         public void DecomposeFromStartToTakeWithTheInstantFinishCash()
         {
-            Assert.Equal("ok", Run(r => GameServerClient.kxx().kyi(r, 111L, 1)).GetString("result"));
+            Assert.Equal("ok", Run(r => GameServerClient.GetInstance().kyi(r, 111L, 1)).GetString("result"));
             asy decompose = MainControl.instance.GetCharModel().char_data.tgw();
             Assert.True(decompose.que());
             Assert.Equal(25.0, decompose.qug());
             Assert.Null(Inventory.qvz(111));
-            Assert.Equal(1000 - 80, GameServerClient.kxx().sws().kbv());
-            Assert.Equal("not finished", Run(r => GameServerClient.kxx().kzd(r, 111L)).GetString("result"));
+            Assert.Equal(1000 - 80, GameServerClient.GetInstance().GetSession().kbv());
+            Assert.Equal("not finished", Run(r => GameServerClient.GetInstance().kzd(r, 111L)).GetString("result"));
 
             UI_Popup_Buy.Spawn_BuyNowComplete(UI_Popup_Buy.MsgBoxType.Decompose, new System.Collections.Generic.Dictionary<string, long> { ["ruby"] = 3, ["item_uid"] = 111 });
             Engine.Step(5);
             Tap(UI_Popup_Buy.instance.btn_ok);
-            Assert.True(Ui.Until(() => GameServerClient.kxx().sws().cash == 100 - 3));
+            Assert.True(Ui.Until(() => GameServerClient.GetInstance().GetSession().cash == 100 - 3));
 
-            Assert.Equal("ok", Run(r => GameServerClient.kxx().kzd(r, 111L)).GetString("result"));
+            Assert.Equal("ok", Run(r => GameServerClient.GetInstance().kzd(r, 111L)).GetString("result"));
             Assert.False(decompose.que());
             // The three pieces join the bag's four.
             Assert.Equal(4 + 3, Inventory.qvz(109).jul());

@@ -37,7 +37,7 @@ namespace GarriNex.Tests
             Assert.Equal(1, MainControl.instance.GetCharModel().char_data.pc_uid);
             Assert.Contains(AdXTracking.Events, e => e.Event == "Login");
 
-            A.GameServerClient.kxx().sws().kbw(1300);
+            A.GameServerClient.GetInstance().GetSession().kbw(1300);
             UI_MoneyInfo.instance.SetUpdateLock(true);
             Engine.Step(30);
             Assert.Equal("1,000", Text(UI_MoneyInfo.instance.coin));
@@ -132,7 +132,7 @@ namespace GarriNex.Tests
             Tap(popup.btn_ok);
             Assert.True(Ui.Until(() => BgManager.instance != null));
             Assert.Equal(("Garri", 2), (account.Nickname, account.Pcs[0]["class_type"]));
-            Assert.Equal("Garri", A.GameServerClient.kxx().sws().nickname);
+            Assert.Equal("Garri", A.GameServerClient.GetInstance().GetSession().nickname);
             // The welcome package (300 gold, 20 cash) and the first days of attendance (100 gold, 3 cash) are in the bar.
             Assert.True(Ui.Until(() => Text(UI_MoneyInfo.instance.coin) == "900"));
             Assert.Equal("33", Text(UI_MoneyInfo.instance.cash));

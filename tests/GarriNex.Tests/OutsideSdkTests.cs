@@ -42,10 +42,10 @@ namespace GarriNex.Tests
         {
             GarriNex.SandBox.RefData.GetInstance().LoadAll();
             // The second normal stage won (a trophy), the first not: the furthest cleared counts.
-            A.GameServerClient.kxx().sws().sui().rrq(1001102, 1);
+            A.GameServerClient.GetInstance().GetSession().sui().rrq(1001102, 1);
             Assert.Equal(2, GarriNex.GameLogic.UserInfoManager.GetInstance().GetUserInfo().GetStageInfo().GetMaxStageNo());
             Assert.Equal(1, GarriNex.GameLogic.ConquerManager.Instance.GetConquerStep(100100, 1));
-            A.GameServerClient.kxx().StartCoroutine(GoogleGame_Achievements._Process_Achievements());
+            A.GameServerClient.GetInstance().StartCoroutine(GoogleGame_Achievements._Process_Achievements());
             Engine.Step(200);
             Assert.Equal(2, GooglePlayGames.Achievements[Stage10].CurrentSteps);
         }
@@ -59,7 +59,7 @@ namespace GarriNex.Tests
                 Net.Boot(server, 4100000105L);
                 Engine.Step(200);
                 Assert.Equal(2, GooglePlayGames.Achievements[Stage10].CurrentSteps);
-                Assert.True(A.GameServerClient.kxx().sws().sui().tjt(1001201));
+                Assert.True(A.GameServerClient.GetInstance().GetSession().sui().tjt(1001201));
             }
         }
 

@@ -44,14 +44,14 @@ namespace GarriNex.Tests
             Field.AVA_PVPGateway gateway = UI_PvP.instance.GetNextGateway();
             Assert.Equal(("Bora", 7), (gateway.nickname, (int)gateway.pc.qza()));
             Assert.Equal(new[] { 800002, 800003 }, gateway.guardians.ConvertAll(g => g.ref_id).ToArray());
-            A.ass context = A.GameServerClient.kxx().sws().kcs();
+            A.ass context = A.GameServerClient.GetInstance().GetSession().kcs();
             Assert.Equal((A.OfflineGameMode.PVP, gateway.pc, "4100000102"), (context.jnk, context.jnt, context.jod.jne));
         }
 
         [Fact]
         public void WithLessRpThanAMatchCostsThePicksStartIsRefusedAndThePickStaysOpen()
         {
-            A.GameServerClient.kxx().sws().svf().qzv(1);
+            A.GameServerClient.GetInstance().GetSession().svf().qzv(1);
             UI_Stage_Deck_Select pick = UI_Stage_Deck_Select.instance;
             pick.ShowPvpBattle(DS.NetworkProtocol.PVP, string.Empty, string.Empty);
             Assert.Equal("2/1", pick.txt_energy.text);
@@ -94,7 +94,7 @@ namespace GarriNex.Tests
             Assert.True(Ui.Until(() => TelteLor.InputModule.layer == UI_PvP.instance.btn_first_attack.input_layer));
             Ui.Tap(UI_PvP.instance.btn_first_attack.transform.position);
             Assert.True(Ui.Until(() => UI_PvP.instance.tr_first_attack.gameObject.activeSelf));
-            Assert.Equal((990, 100L, 990), (me.Gold, me.Cash, A.GameServerClient.kxx().sws().gold));
+            Assert.Equal((990, 100L, 990), (me.Gold, me.Cash, A.GameServerClient.GetInstance().GetSession().gold));
         }
 
         [Fact]
@@ -222,7 +222,7 @@ namespace GarriNex.Tests
             }
             Assert.True(Ui.Until(() => !UI_PvP.instance.root_ranking.IsUpdating() && UI_PvP.instance.btn_start_battle.input_layer == TelteLor.InputModule.layer));
             Assert.True(UI_PvP.IsVisible() && !UI_Stage_Deck_Select.instance.gameObject.activeSelf && Field.FieldControl.instance == null);
-            Assert.Equal((17, 5), ((int)server.State.Accounts["4100000101:android"].Pvp["battle_count"], A.GameServerClient.kxx().sws().svf().rp));
+            Assert.Equal((17, 5), ((int)server.State.Accounts["4100000101:android"].Pvp["battle_count"], A.GameServerClient.GetInstance().GetSession().svf().rp));
 
             // An early back and at once a new start: only the new start's match is entered, on the layer the field takes.
             Ui.Tap(UI_PvP.instance.btn_start_battle.transform.position);
@@ -233,7 +233,7 @@ namespace GarriNex.Tests
             Ui.Tap(UI_PvP.instance.btn_start_battle.transform.position);
             Ui.Tap(UI_Stage_Deck_Select.instance.btn_start.transform.position);
             Assert.True(Ui.Until(() => Field.FieldControl.instance != null && Field.FieldControl.instance.GetStep() == Field.FieldControl.Step.SelectSkill));
-            Assert.Equal((TelteLor.eTouchLayer.BACK_UI, UI_PvP.instance.GetNextGateway().pc, 18), (TelteLor.InputModule.layer, A.GameServerClient.kxx().sws().kcs().jnt, (int)server.State.Accounts["4100000101:android"].Pvp["battle_count"]));
+            Assert.Equal((TelteLor.eTouchLayer.BACK_UI, UI_PvP.instance.GetNextGateway().pc, 18), (TelteLor.InputModule.layer, A.GameServerClient.GetInstance().GetSession().kcs().jnt, (int)server.State.Accounts["4100000101:android"].Pvp["battle_count"]));
         }
 
         [Fact]
@@ -247,7 +247,7 @@ namespace GarriNex.Tests
                 Engine.Step(20);
                 Ui.Tap(UI_Stage_Deck_Select.instance.btn_start.transform.position);
                 Assert.True(Ui.Until(() => Field.FieldControl.instance != null && Field.FieldControl.instance.GetStep() == Field.FieldControl.Step.PresentPVP_My));
-                A.PlayerCharacter pc = A.GameServerClient.kxx().sws().svf();
+                A.PlayerCharacter pc = A.GameServerClient.GetInstance().GetSession().svf();
                 Assert.Equal((180, 90), (pc.cur_hp, pc.cur_shield));
                 // Lost: the character is left at 1 hp on each of its turns, for the opponent's hit.
                 Assert.True(Ui.Until(() =>

@@ -33,7 +33,7 @@ namespace GarriNex.Tests
         {
             JsonDic result = new JsonDic();
             bool done = false;
-            GameServerClient.kxx().StartCoroutine(Then(routine(result), () => done = true));
+            GameServerClient.GetInstance().StartCoroutine(Then(routine(result), () => done = true));
             Wait(() => done);
             return result;
         }
@@ -53,16 +53,16 @@ namespace GarriNex.Tests
         /// <summary>An event battle on the map, started and finished.</summary>
         public static void Battle(int map)
         {
-            Assert.Equal("ok", Result(r => GameServerClient.kxx().StartEventBattle(map, 0, "", "", 0, OfflineGameMode.Event, r)));
-            Assert.Equal("ok", Result(GameServerClient.kxx().FinishEventBattle));
+            Assert.Equal("ok", Result(r => GameServerClient.GetInstance().StartEventBattle(map, 0, "", "", 0, OfflineGameMode.Event, r)));
+            Assert.Equal("ok", Result(GameServerClient.GetInstance().FinishEventBattle));
         }
     }
 
     public class QuestTests : IDisposable
     {
         readonly GameServer.Server server = GameServer.Server.Start();
-        GameServerClient client { get { return GameServerClient.kxx(); } }
-        GameSession Me { get { return client.sws(); } }
+        GameServerClient client { get { return GameServerClient.GetInstance(); } }
+        GameSession Me { get { return client.GetSession(); } }
 
         public QuestTests() { Net.Boot(server, 4100000101L); }
 
@@ -164,9 +164,9 @@ namespace GarriNex.Tests
             };
             Assert.Equal(Label("TOWN_QUEST_ACCEPT"), open());
             Tap(control.btn);
-            Net.Wait(() => GameServerClient.kxx().sws().sus().slot[1].accepted == 1);
+            Net.Wait(() => GameServerClient.GetInstance().GetSession().sus().slot[1].accepted == 1);
             Net.Battle(12001);
-            Net.Result(GameServerClient.kxx().kzn);
+            Net.Result(GameServerClient.GetInstance().kzn);
             Assert.True(Ui.Until(() => TelteLor.InputModule.layer == 0));
             Assert.Equal(Label("SUB_QEUST_GO_TARGET"), open());
             Tap(control.btn);
@@ -175,21 +175,21 @@ namespace GarriNex.Tests
             Tap(GarriNex.MainUI.UI_Stage_Normal.instance.btn_close);
 
             Net.Battle(12001);
-            Net.Result(GameServerClient.kxx().kzn);
+            Net.Result(GameServerClient.GetInstance().kzn);
             Assert.True(Ui.Until(() => TelteLor.InputModule.layer == 0));
             Assert.Equal(Label("TOWN_QUEST_REWARD"), open());
-            int gold = GameServerClient.kxx().sws().kbv();
+            int gold = GameServerClient.GetInstance().GetSession().kbv();
             Tap(control.btn);
-            Assert.True(Ui.Until(() => GameServerClient.kxx().sws().kbv() == gold + 50));
+            Assert.True(Ui.Until(() => GameServerClient.GetInstance().GetSession().kbv() == gold + 50));
         }
 
         [Fact]
         public void AMainQuestsRewardToChooseKeepsItsButtonUntilOneIsChosen()
         {
             Assert.True(Ui.Until(() => GarriNex.MainUI.MainControl.instance != null));
-            Assert.Equal("ok", Net.Result(r => GameServerClient.kxx().kyf(1, r)));
+            Assert.Equal("ok", Net.Result(r => GameServerClient.GetInstance().kyf(1, r)));
             Net.Battle(12001);
-            Net.Result(GameServerClient.kxx().load_user_quest_main_req);
+            Net.Result(GameServerClient.GetInstance().load_user_quest_main_req);
             // Quest 1's cash is made a reward to choose: the button refused without a choice stays.
             GarriNex.SandBox.RefQuestReward.RefQuestReward_Record cash = GarriNex.SandBox.RefQuestReward.GetRewards(1)[1];
             cash.is_select = 1;
@@ -202,10 +202,10 @@ namespace GarriNex.Tests
                 Assert.Equal(Label("POPUP_MUST_SELECT_REWARD_ITEM"), GarriNex.Popup.UI_Popup.instance.txt_message.text);
                 Tap(GarriNex.Popup.UI_Popup.instance.btn_ok);
                 Assert.True(quest.gameObject.activeSelf && quest.control.btn.gameObject.activeSelf);
-                int gold = GameServerClient.kxx().sws().kbv();
+                int gold = GameServerClient.GetInstance().GetSession().kbv();
                 Tap(quest.reward_slots[1].btn);
                 Tap(quest.control.btn);
-                Assert.True(Ui.Until(() => GameServerClient.kxx().sws().kbv() == gold + 100));
+                Assert.True(Ui.Until(() => GameServerClient.GetInstance().GetSession().kbv() == gold + 100));
             }
             finally { cash.is_select = 0; }
         }
@@ -216,13 +216,13 @@ namespace GarriNex.Tests
             Assert.True(Ui.Until(() => GarriNex.MainUI.MainControl.instance != null));
             Net.Battle(12001);
             Net.Battle(12001);
-            Net.Result(GameServerClient.kxx().kzn);
+            Net.Result(GameServerClient.GetInstance().kzn);
             Tap(GarriNex.MainUI.UI_MenuShortCut.instance.btn_sub_quest);
             GarriNex.MainUI.UI_SubQuest sub = GarriNex.MainUI.UI_SubQuest.instance;
             Func<int, GarriNex.MainUI.UI_DailyQuest_Item> row = i => sub.daily_quest_board.scroll_root.GetComponentsInChildren<GarriNex.MainUI.UI_DailyQuest_Item>()[i];
             Assert.Equal(("완료", false), (row(1).txt_reward.text, row(1).btn_claim.gameObject.activeSelf));
             Tap(row(0).btn_claim);
-            Assert.True(Ui.Until(() => GameServerClient.kxx().sws().friendship_point == 35));
+            Assert.True(Ui.Until(() => GameServerClient.GetInstance().GetSession().friendship_point == 35));
             Engine.Step(2);
             Assert.Equal((true, false), (row(0).ms_check.gameObject.activeSelf, row(0).btn_claim.gameObject.activeSelf));
             Tap(sub.tabs[1]);
@@ -244,7 +244,7 @@ namespace GarriNex.Tests
                 Tap(GarriNex.MainUI.UI_Quest.instance.control.btn);
             };
             go();
-            Net.Wait(() => GameServerClient.kxx().sws().sus().slot[3].accepted == 1);
+            Net.Wait(() => GameServerClient.GetInstance().GetSession().sus().slot[3].accepted == 1);
             Assert.True(Ui.Until(() => TelteLor.InputModule.layer == 0));
             go();
             // Season 100100's first floor, with achievement 400001's strip.
@@ -277,8 +277,8 @@ namespace GarriNex.Tests
             // The popups' taps after the boot's scene change.
             Assert.True(Ui.Until(() => GarriNex.MainUI.MainControl.instance != null));
             Engine.Step(2);
-            A.GameServerClient client = A.GameServerClient.kxx();
-            A.PlayerCharacter pc = client.sws().svf();
+            A.GameServerClient client = A.GameServerClient.GetInstance();
+            A.PlayerCharacter pc = client.GetSession().svf();
             Assert.Equal((2, 2), (pc.skill_point, pc.active_skills.used_point));
             Assert.Equal("skill locked", Net.Result(r => client.learn_skill_active_req(1, 100004, r)));
             Assert.Equal("ok", Net.Result(r => client.learn_skill_active_req(1, 100002, r)));
@@ -295,14 +295,14 @@ namespace GarriNex.Tests
             Engine.Step(10);
             Ui.Tap(GarriNex.Popup.UI_Popup_Buy.instance.btn_ok.transform.position);
             Net.Wait(() => pc.skill_point == 1);
-            Assert.Equal((1, 3, 95L), (pc.skill_point, pc.active_skills.used_point, client.sws().cash));
+            Assert.Equal((1, 3, 95L), (pc.skill_point, pc.active_skills.used_point, client.GetSession().cash));
             Assert.Equal("nothing to reset", Net.Result(r => client.reset_passive_skill_req(1, r)));
 
             GarriNex.Popup.UI_Popup_ResetSkill.Spawn_ResetSkillPoint(pc.active_skills.used_point);
             Engine.Step(10);
             Ui.Tap(GarriNex.Popup.UI_Popup_ResetSkill.instance.btn_ok.transform.position);
             Net.Wait(() => pc.skill_point == 4);
-            Assert.Equal((0, 85L), (pc.active_skills.used_point, client.sws().cash));
+            Assert.Equal((0, 85L), (pc.active_skills.used_point, client.GetSession().cash));
         }
 
         [Fact]
@@ -311,7 +311,7 @@ namespace GarriNex.Tests
             Assert.True(Ui.Until(() => GarriNex.MainUI.MainControl.instance != null));
             Engine.Step(2);
             GarriNex.MainUI.BgManager.instance.ForceSwipe(GarriNex.MainUI.SectionPos.House);
-            A.PlayerCharacter pc = A.GameServerClient.kxx().sws().svf();
+            A.PlayerCharacter pc = A.GameServerClient.GetInstance().GetSession().svf();
             int revision = pc.active_skills.revision;
             Ui.Tap(GarriNex.MainUI.BgManager.instance.col_training.transform.position);
             GarriNex.MainUI.UI_SkillBox book = GarriNex.MainUI.UI_SkillBox.instance;
@@ -366,13 +366,13 @@ namespace GarriNex.Tests
             Tap(training.talent.btn_reset);
             Tap(GarriNex.Popup.UI_Popup_Buy.instance.btn_ok);
             Assert.True(Ui.Until(() => training.talent.point_value.text == "5"));
-            Assert.Equal(25L, A.GameServerClient.kxx().sws().cash);
+            Assert.Equal(25L, A.GameServerClient.GetInstance().GetSession().cash);
 
             Tap(training.talent.btn_reset);
             Tap(GarriNex.Popup.UI_Popup_Buy.instance.btn_ok);
             Assert.True(Ui.Until(() => GarriNex.Popup.UI_Popup.instance.gameObject.activeSelf));
             Assert.Contains("nothing to reset", GarriNex.Popup.UI_Popup.instance.txt_message.text);
-            Assert.Equal((25L, "5"), (A.GameServerClient.kxx().sws().cash, training.talent.point_value.text));
+            Assert.Equal((25L, "5"), (A.GameServerClient.GetInstance().GetSession().cash, training.talent.point_value.text));
 
             // The House's book, opened again, draws the points the reset gave back.
             Tap(GarriNex.Popup.UI_Popup.instance.btn_ok);
@@ -444,7 +444,7 @@ namespace GarriNex.Tests
             guided(forge.FindItem(130L).col);
             guided(forge.GetCurDescButton(GarriNex.MainUI.UI_ItemGrid_Desc_Button.ButtonType.Select));
             guided(GarriNex.MainUI.UI_Enchant.instance.btn_enchant);
-            Assert.True(Ui.Until(() => GameServerClient.kxx().sws().svf().tgo().qvz(130L) == null));
+            Assert.True(Ui.Until(() => GameServerClient.GetInstance().GetSession().svf().tgo().qvz(130L) == null));
             // Its last step: the forge's close, which takes the tap once the enchant's presentation gives the input back.
             Assert.True(Ui.Until(() => TelteLor.InputModule.layer == forge.btn_close.input_layer));
             guided(forge.btn_close);

@@ -55,7 +55,7 @@ namespace GarriNex.Tests
             Engine.Step(20);
             Tap(UI_Stage_Deck_Select.instance.btn_start);
             Assert.True(Ui.Until(() => Field.FieldControl.instance != null));
-            A.ass context = A.GameServerClient.kxx().sws().kcs();
+            A.ass context = A.GameServerClient.GetInstance().GetSession().kcs();
             Assert.Equal((rows[0].Data, rows[0].Data.pc_data, 1501011), (context.jod.mercenary_opponent, context.jnt, context.jnn.ref_id));
 
             // Won (the rival's character left at 1 hp): Chan's level 4 pays the band of level 1, 1000 gold, which the rival result shows.
@@ -77,7 +77,7 @@ namespace GarriNex.Tests
             // The Pub's button goes back to the rival screen: the rival beaten, the sponsor's level one up.
             Tap(Field.UI_BattleResult_Rival.instance.btn_pub);
             Assert.True(Ui.Until(() => Field.FieldControl.instance == null && UI_Rival.IsShowed() && !UI_Rival.instance.bucket_list.loading.gameObject.activeSelf));
-            Assert.Equal(1, A.GameServerClient.kxx().sws().mercenary.level);
+            Assert.Equal(1, A.GameServerClient.GetInstance().GetSession().mercenary.level);
             Assert.Equal(1, HanoiPhase.instance.GetGameData().GetMercenaryInfo().GetMercenaryBucket()[0].is_victory);
         }
 

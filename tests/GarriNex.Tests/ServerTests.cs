@@ -23,13 +23,13 @@ namespace GarriNex.Tests
         {
             Sdk.Boot();
             server = GameServer.Server.Start();
-            client = GameServerClient.kxx();
+            client = GameServerClient.GetInstance();
             client.kya(server.Address);
         }
 
         public void Dispose() { server.Dispose(); }
 
-        GameSession Me { get { return client.sws(); } }
+        GameSession Me { get { return client.GetSession(); } }
         GameServer.Account Account(string id) { return server.State.Accounts[id + ":android"]; }
 
         /// <summary>Runs the loop in real time (the server answers on its own threads) until the condition holds.</summary>

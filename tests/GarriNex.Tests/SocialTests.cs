@@ -161,7 +161,7 @@ namespace GarriNex.Tests
             Assert.Equal(MultiLangTable.GetString("POPUP_PURCHASE_COMPLETE"), UI_Popup.instance.txt_message.text);
             // The package's cash and gold, and its VIP points (30 + 10) past the second threshold.
             Assert.Equal((400L, 6000, 2), (me.Cash, me.Gold, (int)me.Vip["vip_level"]));
-            Assert.Equal(400L, A.GameServerClient.kxx().sws().cash);
+            Assert.Equal(400L, A.GameServerClient.GetInstance().GetSession().cash);
             Tap(UI_Popup.instance.btn_ok);
             // It is sold once.
             Tap(package.btn_buy);
@@ -172,7 +172,7 @@ namespace GarriNex.Tests
         static JsonDic Run(Func<JsonDic, IEnumerator> routine)
         {
             JsonDic result = new JsonDic();
-            A.GameServerClient.kxx().StartCoroutine(routine(result));
+            A.GameServerClient.GetInstance().StartCoroutine(routine(result));
             Assert.True(Ui.Until(() => result.ContainsKey("result")));
             return result;
         }
@@ -250,7 +250,7 @@ namespace GarriNex.Tests
 
             Tap(msg.btn_get);
             Assert.True(Ui.Until(() => me.Gold == 1500 && msg.icon_check.gameObject.activeSelf));
-            Assert.Equal(1500, A.GameServerClient.kxx().sws().gold);
+            Assert.Equal(1500, A.GameServerClient.GetInstance().GetSession().gold);
             Tap(msg.btn_get);
             Engine.Step(10);
             Assert.Equal(1500, me.Gold);
@@ -261,13 +261,13 @@ namespace GarriNex.Tests
             Tap(UI_Popup.instance.btn_yes);
             Assert.True(Ui.Until(() => !msg.gameObject.activeSelf && UI_Message.instance.gameObject.activeSelf && row(1) != null));
             Assert.Null(row(2));
-            Assert.Null(A.GameServerClient.kxx().sws().message_db.Get(2));
+            Assert.Null(A.GameServerClient.GetInstance().GetSession().message_db.Get(2));
             Tap(UI_Message.instance.btn_close);
             Assert.True(Ui.Until(() => !UI_Message.instance.gameObject.activeSelf));
 
             // A letter is only read; a present past its time is refused.
             Assert.Equal("ok", Run(r => UserSession.instance.RequestMessageOpen(1, r)).GetString("result"));
-            Assert.Equal(1, A.GameServerClient.kxx().sws().message_db.Get(1).read_state);
+            Assert.Equal(1, A.GameServerClient.GetInstance().GetSession().message_db.Get(1).read_state);
             server.State.ClockOffset = TimeSpan.FromDays(4);
             Assert.Equal("expired", Run(r => UserSession.instance.RequestMessageOpen(3, r)).GetString("result"));
         }
@@ -277,7 +277,7 @@ namespace GarriNex.Tests
         {
             Sdk.StartTown(server);
             GameServer.Account me = server.State.Accounts["4100000101:android"];
-            A.atb bag = A.GameServerClient.kxx().sws().svf().tgo();
+            A.atb bag = A.GameServerClient.GetInstance().GetSession().svf().tgo();
             int potions = bag.tfh(3002);
             Assert.Equal("ok", Run(r => UserSession.instance.RequestMessageOpen(3, r)).GetString("result"));
             Assert.Equal(potions + 3, bag.tfh(3002));
@@ -294,11 +294,11 @@ namespace GarriNex.Tests
             Assert.False(msg.btn_get.gameObject.activeInHierarchy);
 
             // Its ruby price is checked against the cash: short of it, the shop is offered instead.
-            A.GameServerClient.kxx().sws().cash = 49;
+            A.GameServerClient.GetInstance().GetSession().cash = 49;
             Tap(msg.btn_buy);
             Assert.Equal(MultiLangTable.GetString("POPUP_RUBY_SHORT_SHOP_DESCRIPTION"), UI_Popup.instance.txt_message.text);
             Tap(UI_Popup.instance.btn_no);
-            A.GameServerClient.kxx().sws().cash = me.Cash;
+            A.GameServerClient.GetInstance().GetSession().cash = me.Cash;
             long cash = me.Cash;
             Tap(msg.btn_buy);
             Tap(UI_Popup_BuyItem.instance.btn_ok);

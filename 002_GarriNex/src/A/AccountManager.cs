@@ -14,7 +14,7 @@ namespace A
 
 		public PlayerCharacter GetPlayerData()
 		{
-			return GameServerClient.kxx().sws().svf();
+			return GameServerClient.GetInstance().GetSession().svf();
 		}
 	}
 }

@@ -12,16 +12,16 @@ namespace A
 	{
 		public IEnumerator kyq(RefMap.RefMap_Record map, JsonDic result)
 		{
-			yield return this.StartChallengeStep1(this.kxm.suf().ryx(), result);
+			yield return this.StartChallengeStep1(this.session.suf().ryx(), result);
 			// The battle the field opens is the challenge on its map.
 			if ("ok" == result.GetString("result"))
 			{
-				this.kxm.raid_context = null;
-				this.kxm.kcs().jnk = OfflineGameMode.Challenge;
-				this.kxm.kcs().jnn = map;
+				this.session.raid_context = null;
+				this.session.kcs().jnk = OfflineGameMode.Challenge;
+				this.session.kcs().jnn = map;
 				// The boss from the server's answer; the player's side: the character with the deck of its slot set 1.
-				this.kxm.kcx(null, result.GetArray("_field_monster_info"), null);
-				this.kxm.kcs().jpd.Begin(this.SlotSetOneSide(), null);
+				this.session.kcx(null, result.GetArray("_field_monster_info"), null);
+				this.session.kcs().jpd.Begin(this.SlotSetOneSide(), null);
 			}
 		}
 
@@ -30,7 +30,7 @@ namespace A
 		/// </summary>
 		acw SlotSetOneSide()
 		{
-			return new acw(this.kxm.svf(), new System.Collections.Generic.List<Guardian>(GarriNex.GuardianManager.instance.GetGuardiansBySlot(this.kxm.svf().tgx().GetGuardianSlot(1).ToArray())));
+			return new acw(this.session.svf(), new System.Collections.Generic.List<Guardian>(GarriNex.GuardianManager.instance.GetGuardiansBySlot(this.session.svf().tgx().GetGuardianSlot(1).ToArray())));
 		}
 
 		// 챌린지 랭킹 페이지

@@ -12,15 +12,15 @@ namespace A
 	/// </summary>
 	public sealed partial class GameServerClient : MonoBehaviour
 	{
-		public static GameServerClient GClass163_0 { get { return kxx(); } }
-		public GameSession method_1() { return sws(); }
+		public static GameServerClient GClass163_0 { get { return GetInstance(); } }
+		public GameSession method_1() { return GetSession(); }
 		public DateTime DateTime_0 { get { return ServerTime; } }
 		public IEnumerator method_36(JsonDic result) { return ChargeEnergy(result); }
 		// 패배: 챌린지는 그 점수로 끝나고, 스테이지는 진다
-		public IEnumerator method_156(JsonDic result) { return sws().kcs().jnk == OfflineGameMode.Challenge ? FinishChallengeBattle(sws().kcs().GetCurrentScore(), GarriNex.Field.FieldControl.instance.GetChallengeMonsterInfo().GetLevel(), result) : StageBattleLost(result); }
+		public IEnumerator method_156(JsonDic result) { return GetSession().kcs().jnk == OfflineGameMode.Challenge ? FinishChallengeBattle(GetSession().kcs().GetCurrentScore(), GarriNex.Field.FieldControl.instance.GetChallengeMonsterInfo().GetLevel(), result) : StageBattleLost(result); }
 
 		// 덱 보드의 이름 (UserContext): 클라이언트와 그 계정
-		public static GameServerClient Inst() { return kxx(); }
-		public GameSession GetAccount() { return sws(); }
+		public static GameServerClient Inst() { return GetInstance(); }
+		public GameSession GetAccount() { return GetSession(); }
 	}
 }

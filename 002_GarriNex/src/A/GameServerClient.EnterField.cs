@@ -30,7 +30,7 @@ namespace A
             if (current_pc != null)
             {
                 TelteLor.InputModule.LayerUp();
-                GameSession session = kxx().sws();
+                GameSession session = GetInstance().GetSession();
                 res.Clear();
                 // The flag sent is 1 with the pc's values, or 0 with empty strings and zero. The
                 // local record in jnj and the request always carry the same values.
@@ -38,19 +38,19 @@ namespace A
                 {
                     awd.rxb.rxc(battle_info);
                     session.kcs().jod.jnj(0, 1, pc.account_id, pc.qze(), pc.qzm());
-                    yield return kxx().kyk(aga.Raid, 1, pc.account_id, pc.qze(), pc.qzm(), res);
+                    yield return GetInstance().kyk(aga.Raid, 1, pc.account_id, pc.qze(), pc.qzm(), res);
                 }
                 else
                 {
                     awd.rxb.rxc((agh.agi)null);
                     session.kcs().jod.jnj(0, 0, string.Empty, string.Empty, 0);
-                    yield return kxx().kyk(aga.Raid, 0, string.Empty, string.Empty, 0, res);
+                    yield return GetInstance().kyk(aga.Raid, 0, string.Empty, string.Empty, 0, res);
                 }
 
                 // Both fields take pc whether the request succeeded or failed, and become null
                 // when no pc was chosen.
-                kxx().sws().stv().jno = pc;
-                kxx().sws().stv().jnp = pc;
+                GetInstance().GetSession().stv().jno = pc;
+                GetInstance().GetSession().stv().jnp = pc;
                 if (res.GetString("result") != "ok")
                 {
                     TelteLor.InputModule.LayerDown();
@@ -68,7 +68,7 @@ namespace A
         }
         public IEnumerator EnterStage(agh.agi battle_info, PlayerCharacter param_pc, GarriNex.SandBox.RefMap.RefMap_Record rec, bool keep_map_ui)
         {
-            GameSession session = kxx().sws();
+            GameSession session = GetInstance().GetSession();
             // Leftover state is cleared before the request, so a failed request leaves none of it
             // behind.
             session.kcr(null);
@@ -80,12 +80,12 @@ namespace A
             if (param_pc != null)
             {
                 session.kcs().jod.jnj(rec.ref_id, 1, param_pc.account_id, param_pc.qze(), param_pc.qzm());
-                yield return kxx().kyh(rec.ref_id, 1, param_pc.account_id, param_pc.qze(), param_pc.qzm(), json);
+                yield return GetInstance().kyh(rec.ref_id, 1, param_pc.account_id, param_pc.qze(), param_pc.qzm(), json);
             }
             else
             {
                 session.kcs().jod.jnj(rec.ref_id, 0, string.Empty, string.Empty, 0);
-                yield return kxx().kyh(rec.ref_id, 0, string.Empty, string.Empty, 0, json);
+                yield return GetInstance().kyh(rec.ref_id, 0, string.Empty, string.Empty, 0, json);
             }
 
             if (json.GetString("result") != "ok")
@@ -103,7 +103,7 @@ namespace A
             }
             else
             {
-                PlayerCharacter mvp = kxx().sws().svf();
+                PlayerCharacter mvp = GetInstance().GetSession().svf();
                 // Map types 2 and 3 are stage mode, 12 is event mode, and 21 is the training
                 // ground.
                 if (rec.map_type == 2 || rec.map_type == 3) // 스테이지 모드
@@ -135,7 +135,7 @@ namespace A
                     PlayerPrefs.SetString("last_played_event_dungeon", eventDungeonInfo);
                 }
                 // Unlike EnterRaid, jnp is set only after the server accepted the stage.
-                kxx().sws().kcs().jnp = param_pc; // 이번에 사용한 PC
+                GetInstance().GetSession().kcs().jnp = param_pc; // 이번에 사용한 PC
                 TelteLor.InputModule.LayerDown();
                 // With keep_map_ui true, no scene is loaded. The stage is resolved on the spot
                 // through kyi and kzo, and the map UI stays up.
@@ -173,11 +173,11 @@ namespace A
 
                     if (param_pc == null)
                     {
-                        yield return kxx().kyi(rec.ref_id, 0, string.Empty, string.Empty, 0, json);
+                        yield return GetInstance().kyi(rec.ref_id, 0, string.Empty, string.Empty, 0, json);
                     }
                     else
                     {
-                        yield return kxx().kyi(rec.ref_id, 1, param_pc.account_id, param_pc.qze(), param_pc.qzm(), json);
+                        yield return GetInstance().kyi(rec.ref_id, 1, param_pc.account_id, param_pc.qze(), param_pc.qzm(), json);
                     }
 
                     if (json.GetString("result") != "ok")
@@ -204,7 +204,7 @@ namespace A
                         // 서브 퀘스트 클리어 체크
                         if (VersionConfig.IsPatchApplied("sub_quest_v2"))
                         {
-                            axq sqm2 = kxx().sws().suu();
+                            axq sqm2 = GetInstance().GetSession().suu();
                             foreach (KeyValuePair<short, SubMissionQuest> kvp in sqm2.slb)
                             {
                                 sqm2.sld(rec.ref_id, kvp.Value.target_ref_id);
@@ -212,7 +212,7 @@ namespace A
                         }
                         else
                         {
-                            SubQuestMissionProgress flowQuestManager = kxx().sws().sus();
+                            SubQuestMissionProgress flowQuestManager = GetInstance().GetSession().sus();
                             foreach (KeyValuePair<short, SubQuestMission> kvp in flowQuestManager.slot)
                             {
                                 flowQuestManager.slu(rec.ref_id, kvp.Value.target_ref_id);
@@ -233,7 +233,7 @@ namespace A
                         }
 
                         // Read only for map types 2 and 3 when looking up the trophy record.
-                        avm.avn map_progress = kxx().sws().sui().rrp(rec.ref_id);
+                        avm.avn map_progress = GetInstance().GetSession().sui().rrp(rec.ref_id);
 
                         // Stays 100 for map types other than 2 and 3, and when no trophy record
                         // matches the current progress.
@@ -248,7 +248,7 @@ namespace A
                         }
 
                         json.Clear();
-                        yield return kxx().kzo(trophy_turn_value, 1, json);
+                        yield return GetInstance().kzo(trophy_turn_value, 1, json);
                         if (json.GetString("result") == "ok")
                         {
                             // 0 marks success for the deck select UI. The failure branch sets -1.
@@ -277,7 +277,7 @@ namespace A
                             int intru_res = json.GetInt("intruded");
                             if (intru_res == 1)
                             {
-                                axg intrude_info = kxx().sws().stw();
+                                axg intrude_info = GetInstance().GetSession().stw();
                                 if (intrude_info.sjb != null)
                                 {
                                     UI_Popup_FindFeature.instance.AddFeature(UI_Popup_FindFeature.FeatureType.UniqueMonster,
@@ -299,16 +299,16 @@ namespace A
         }
         public IEnumerator EnterChallenge()
         {
-            kxx().sws().kcr(null);
+            GetInstance().GetSession().kcr(null);
             awd.rxb.rxc((agh.agi)null);
             string stage_ctrl_key = null;
             TelteLor.InputModule.LayerUp();
             TelteLor.MiniJSON.JsonDic json = new TelteLor.MiniJSON.JsonDic();
-            awl challenge = kxx().sws().suf();
+            awl challenge = GetInstance().GetSession().suf();
             // The scene key is taken before the request and is used to spawn the field once the
             // server accepts.
             stage_ctrl_key = challenge.ryw().res_obj;
-            yield return kxx().kyq(challenge.ryw(), json);
+            yield return GetInstance().kyq(challenge.ryw(), json);
 
             if (json.GetString("result") != "ok")
             {

@@ -71,15 +71,15 @@ namespace A {
 
 			if ("ok" == recv_info.GetString("result"))
 			{
-				this.kxm.GetExpedition().Parse(recv_info.GetDic("_user_expedition"));
-				this.kxm.kcr(recv_info.GetDic("_user_game"));
+				this.session.GetExpedition().Parse(recv_info.GetDic("_user_expedition"));
+				this.session.kcr(recv_info.GetDic("_user_game"));
 				if (recv_info.ContainsKey("_guardians"))
 				{
-					this.kxm.guardians = recv_info.GetArray("_guardians");
+					this.session.guardians = recv_info.GetArray("_guardians");
 				}
-				if (this.kxm.svf() != null)
+				if (this.session.svf() != null)
 				{
-					this.kxm.svf().raj(recv_info.GetArray("reward_items"));
+					this.session.svf().raj(recv_info.GetArray("reward_items"));
 				}
 			}
 

@@ -41,7 +41,7 @@ namespace A {
 
 			if ("ok" == arg_recv_info.GetString("result"))
 			{
-				this.kxm.kdf(arg_recv_info.GetDic("challenge_info"));
+				this.session.kdf(arg_recv_info.GetDic("challenge_info"));
 			}
 		}
 

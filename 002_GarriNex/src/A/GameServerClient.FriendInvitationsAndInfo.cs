@@ -23,7 +23,7 @@ namespace A {
 			if ("ok" == recv_info.GetString ("result")) {
 				// The balance comes from the server's "cash" field and is not computed locally
 				// from the price.
-				this.kxm.kbu (recv_info.GetLong ("cash"));
+				this.session.kbu (recv_info.GetLong ("cash"));
 
 				object user_uid_or_zero;
 				// If the key is absent, TryGetValue leaves null, and that null is what gets stored
@@ -45,7 +45,7 @@ namespace A {
 					
 				// kcx receives a list, so the single updated friend is wrapped in a one-element
 				// list.
-				this.kxm.kcx (an_array_friend_info);
+				this.session.kcx (an_array_friend_info);
 			}
 			
 			// This copy runs on failure too, so the caller always sees the server's result code.
@@ -61,10 +61,10 @@ namespace A {
 			yield return this.kye ("extend_slot_of_user_ingame_friend_req", send_msg, recv_info);
 			
 			if ("ok" == recv_info.GetString ("result")) {
-				this.kxm.kbu (recv_info.GetLong ("cash"));
+				this.session.kbu (recv_info.GetLong ("cash"));
 				// The slot count is taken from the server's max_friend_count rather than
 				// incremented locally.
-				this.kxm.kbt().jsn(recv_info.GetInt("max_friend_count"));
+				this.session.kbt().jsn(recv_info.GetInt("max_friend_count"));
 			}
 			
 			arg_recv_info.CopyFrom (recv_info);
@@ -116,7 +116,7 @@ namespace A {
 				// The list is handed to kdr as received, without checking its entries here.
 				List<object> invitation_list = recv_info.GetArray("_user_dormancy_friend_invitation");
 				
-				this.kxm.kdr(invitation_list);
+				this.session.kdr(invitation_list);
 			}
 			
 			arg_recv_info.CopyFrom(recv_info);
@@ -146,7 +146,7 @@ namespace A {
 			yield return this.kye ("get_dormancy_friend_invitation_event_send_reward_req", send_msg, recv_info);
 			
 			if (recv_info.GetString("result") == "ok") {
-				this.kxm.kbu(recv_info.GetLong("cash"));
+				this.session.kbu(recv_info.GetLong("cash"));
 			}
 			
 			arg_recv_info.CopyFrom(recv_info);

@@ -27,11 +27,6 @@ namespace A
 		/// </summary>
 		private DateTime server_time_received = DateTime.UtcNow;
 
-		public static GameServerClient GetInstance()
-		{
-			return kxx();
-		}
-
 		public SandBoxData SandBox_
 		{
 			get { return this.sand_box; }
@@ -42,7 +37,7 @@ namespace A
 		/// </summary>
 		public DateTime ServerTime
 		{
-			get { return this.kxm.server_time + (DateTime.UtcNow - this.server_time_received); }
+			get { return this.session.server_time + (DateTime.UtcNow - this.server_time_received); }
 		}
 
 		/// <summary>
@@ -52,19 +47,19 @@ namespace A
 		{
 			if (recv_info.ContainsKey("_guardians"))
 			{
-				this.kxm.guardians = recv_info.GetArray("_guardians");
+				this.session.guardians = recv_info.GetArray("_guardians");
 			}
 			if (recv_info.ContainsKey("_user_game"))
 			{
-				this.kxm.kcr(recv_info.GetDic("_user_game"));
+				this.session.kcr(recv_info.GetDic("_user_game"));
 			}
 			if (recv_info.ContainsKey("guardian_point"))
 			{
-				this.kxm.guardian_point = recv_info.GetLong("guardian_point");
+				this.session.guardian_point = recv_info.GetLong("guardian_point");
 			}
 			if (recv_info.ContainsKey("items"))
 			{
-				this.kxm.svf().ParseItems(recv_info.GetArray("equip_slots"), recv_info.GetArray("items"));
+				this.session.svf().ParseItems(recv_info.GetArray("equip_slots"), recv_info.GetArray("items"));
 			}
 		}
 
@@ -210,7 +205,7 @@ namespace A
 			{
 				return;
 			}
-			this.kxm.server_time = DateTime.Parse(recv_info.GetString("server_time"));
+			this.session.server_time = DateTime.Parse(recv_info.GetString("server_time"));
 			this.server_time_received = DateTime.UtcNow;
 			GarriNex.SandBox.OverPowerGuardianContext context = this.sand_box.OverPowerGuardian_Context_;
 			context.VoteCount = recv_info.GetInt("vote_count");

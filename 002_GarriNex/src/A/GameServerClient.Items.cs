@@ -175,7 +175,7 @@ namespace A {
 
 			if ("ok" == recv_info.GetString("result"))
 			{
-				PlayerCharacter pc = this.kxm.svf();
+				PlayerCharacter pc = this.session.svf();
 				if (recv_info.ContainsKey("_pc"))
 				{
 					pc.Parse(recv_info.GetDic("_pc"));
@@ -198,9 +198,9 @@ namespace A {
 				}
 				if (recv_info.ContainsKey("user_vip"))
 				{
-					this.kxm.kdl(recv_info.GetDic("user_vip"));
+					this.session.kdl(recv_info.GetDic("user_vip"));
 				}
-				this.kxm.kcr(recv_info.GetDic("_user_game"));
+				this.session.kcr(recv_info.GetDic("_user_game"));
 			}
 
 			arg_recv_info.CopyFrom(recv_info);

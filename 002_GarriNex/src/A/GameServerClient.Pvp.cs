@@ -15,7 +15,7 @@ namespace A
 		public IEnumerator lct(string opponent_account_id, string opponent_account_type, JsonDic result)
 		{
 			JsonDic request = new JsonDic();
-			request.Add("pc_uid", kxm.svf().qzo());
+			request.Add("pc_uid", session.svf().qzo());
 			request.Add("opponent_account_id", opponent_account_id);
 			request.Add("opponent_account_type", opponent_account_type);
 			JsonDic response = new JsonDic();
@@ -23,7 +23,7 @@ namespace A
 			if (response.GetString("result") == "ok")
 			{
 				JsonDic rpInfo = response.GetDic("rp_info");
-				PlayerCharacter character = kxm.svf();
+				PlayerCharacter character = session.svf();
 				character.qzv(rpInfo.GetInt("rp"));
 				character.qzf(DateTime.Parse(rpInfo.GetString("last_rp_charged_time")));
 				DS.GameServer.GetInstance().GetMyInfo().GetArena().battle_count = response.GetInt("battle_count");
@@ -38,8 +38,8 @@ namespace A
 		public IEnumerator EndPvpBattle(bool won, JsonDic result)
 		{
 			JsonDic request = new JsonDic();
-			request.Add("opponent_account_id", kxm.kcs().jod.jne);
-			request.Add("opponent_account_type", kxm.kcs().jod.jnf);
+			request.Add("opponent_account_id", session.kcs().jod.jne);
+			request.Add("opponent_account_type", session.kcs().jod.jnf);
 			request.Add("won", won ? 1 : 0);
 			yield return kye("end_pvp_battle_req", request, result);
 			if (result.GetString("result") == "ok")
@@ -55,9 +55,9 @@ namespace A
 		/// </summary>
 		public void EnterPvp(GarriNex.Field.AVA_PVPGateway gateway, List<Guardian> deck, GarriNex.SandBox.RefMap.RefMap_Record map)
 		{
-			kxm.raid_context = null;
+			session.raid_context = null;
 			awd.rxb.rxc((agh.agi)null);
-			ass context = kxm.kcs();
+			ass context = session.kcs();
 			context.jnk = aga.PVP;
 			context.jnn = map;
 			context.jno = null;
@@ -67,7 +67,7 @@ namespace A
 			context.jod.jnj(map.ref_id, 0, gateway.account_id, gateway.account_type, gateway.pc_uid);
 			context.jod.jnh = gateway.GetDefenseTeam();
 			context.jod.jni = null;
-			context.jpd.Begin(new acw(kxm.svf(), deck), new acw(gateway.pc, gateway.guardians));
+			context.jpd.Begin(new acw(session.svf(), deck), new acw(gateway.pc, gateway.guardians));
 
 			UnityEngine.GameObject[] first_pass_release_objects = null;
 			if (GarriNex.MainUI.MainControl.instance != null)

@@ -14,7 +14,7 @@ namespace A {
 
 			if ("ok" == recv_info.GetString("result"))
 			{
-				this.kxm.GetQuestMain().Parse(recv_info.GetArray("_user_quest_main"));
+				this.session.GetQuestMain().Parse(recv_info.GetArray("_user_quest_main"));
 			}
 
 			arg_recv_info.CopyFrom(recv_info);
@@ -32,7 +32,7 @@ namespace A {
 
 			if ("ok" == recv_info.GetString("result"))
 			{
-				this.kxm.GetQuestMain().Parse(recv_info.GetArray("_user_quest_main"));
+				this.session.GetQuestMain().Parse(recv_info.GetArray("_user_quest_main"));
 			}
 
 			arg_recv_info.CopyFrom(recv_info);
@@ -55,9 +55,9 @@ namespace A {
 
 			if ("ok" == recv_info.GetString("result"))
 			{
-				this.kxm.kcr(recv_info.GetDic("_user_game"));
-				this.kxm.svf().raj(recv_info.GetArray("reward_items"));
-				this.kxm.GetQuestMain().Parse(recv_info.GetArray("_user_quest_main"));
+				this.session.kcr(recv_info.GetDic("_user_game"));
+				this.session.svf().raj(recv_info.GetArray("reward_items"));
+				this.session.GetQuestMain().Parse(recv_info.GetArray("_user_quest_main"));
 			}
 
 			arg_recv_info.CopyFrom(recv_info);
@@ -75,7 +75,7 @@ namespace A {
 
 			if ("ok" == recv_info.GetString("result"))
 			{
-				this.kxm.sus().slv(recv_info.GetArray("_user_sub_quest_mission"));
+				this.session.sus().slv(recv_info.GetArray("_user_sub_quest_mission"));
 			}
 
 			arg_recv_info.CopyFrom(recv_info);
@@ -95,10 +95,10 @@ namespace A {
 
 			if ("ok" == recv_info.GetString("result"))
 			{
-				this.kxm.kcr(recv_info.GetDic("_user_game"));
-				this.kxm.svf().raj(recv_info.GetArray("reward_items"));
-				this.kxm.sus().slv(recv_info.GetArray("_user_sub_quest_mission"));
-				this.kxm.sus().ParseComplete(recv_info.GetDic("_user_sub_quest_mission_complete"));
+				this.session.kcr(recv_info.GetDic("_user_game"));
+				this.session.svf().raj(recv_info.GetArray("reward_items"));
+				this.session.sus().slv(recv_info.GetArray("_user_sub_quest_mission"));
+				this.session.sus().ParseComplete(recv_info.GetDic("_user_sub_quest_mission_complete"));
 			}
 
 			arg_recv_info.CopyFrom(recv_info);
@@ -116,9 +116,9 @@ namespace A {
 
 			if ("ok" == recv_info.GetString("result"))
 			{
-				this.kxm.kcr(recv_info.GetDic("_user_game"));
-				this.kxm.svf().raj(recv_info.GetArray("reward_items"));
-				this.kxm.sus().ParseComplete(recv_info.GetDic("_user_sub_quest_mission_complete"));
+				this.session.kcr(recv_info.GetDic("_user_game"));
+				this.session.svf().raj(recv_info.GetArray("reward_items"));
+				this.session.sus().ParseComplete(recv_info.GetDic("_user_sub_quest_mission_complete"));
 			}
 
 			arg_recv_info.CopyFrom(recv_info);
@@ -157,10 +157,10 @@ namespace A {
 
 			if ("ok" == recv_info.GetString("result"))
 			{
-				this.kxm.kcr(recv_info.GetDic("_user_game"));
-				this.kxm.svf().raj(recv_info.GetArray("reward_items"));
-				this.kxm.sut().sml(recv_info.GetArray("_user_sub_train_quest"));
-				this.kxm.sut().ParseDaily(recv_info.GetDic("_user_sub_train_quest_daily"));
+				this.session.kcr(recv_info.GetDic("_user_game"));
+				this.session.svf().raj(recv_info.GetArray("reward_items"));
+				this.session.sut().sml(recv_info.GetArray("_user_sub_train_quest"));
+				this.session.sut().ParseDaily(recv_info.GetDic("_user_sub_train_quest_daily"));
 			}
 
 			arg_recv_info.CopyFrom(recv_info);
@@ -169,7 +169,7 @@ namespace A {
 		// 일일 퀘스트 (DSAPI.user_quest().daily_quest_info)
 		public SubQuestTrainProgress daily_quest_info
 		{
-			get { return this.kxm.sut(); }
+			get { return this.session.sut(); }
 		}
 	}
 }

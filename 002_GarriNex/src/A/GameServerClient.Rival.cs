@@ -13,7 +13,7 @@ namespace A
 		/// </summary>
 		public IEnumerator EndRivalBattle(bool won, JsonDic result)
 		{
-			ass context = kxm.kcs();
+			ass context = session.kcs();
 			JsonDic request = new JsonDic();
 			request.Add("slot_id", (int)context.jod.mercenary_opponent.slot_id);
 			request.Add("won", won ? 1 : 0);
@@ -23,9 +23,9 @@ namespace A
 				JsonDic reward = result.GetDic("reward");
 				context.gold = reward.GetLong("gold");
 				context.cash = reward.GetLong("cash");
-				kxm.gold = result.GetInt("gold");
-				kxm.cash = result.GetLong("cash");
-				kxm.mercenary.Parse(result.GetDic("mercenary"));
+				session.gold = result.GetInt("gold");
+				session.cash = result.GetLong("cash");
+				session.mercenary.Parse(result.GetDic("mercenary"));
 				foreach (JsonDic slot in result.GetArray("opponents"))
 				{
 					if (slot.GetInt("slot_id") == context.jod.mercenary_opponent.slot_id)
@@ -43,7 +43,7 @@ namespace A
 		/// </summary>
 		public void EnterRival(GarriNex.SandBox.MercenaryOpponent rival, List<Guardian> deck, GarriNex.SandBox.RefMap.RefMap_Record map)
 		{
-			kxm.raid_context = null;
+			session.raid_context = null;
 			awd.rxb.rxc((agh.agi)null);
 			List<Guardian> guardians = new List<Guardian>();
 			foreach (Guardian g in rival.guardians)
@@ -55,7 +55,7 @@ namespace A
 			}
 			BattleTeam team = new BattleTeam();
 			team.list_guardian.AddRange(guardians);
-			ass context = kxm.kcs();
+			ass context = session.kcs();
 			context.jnk = aga.PVP;
 			context.jnn = map;
 			context.jno = null;
@@ -66,7 +66,7 @@ namespace A
 			context.jod.jnh = null;
 			context.jod.jni = team;
 			context.jod.mercenary_opponent = rival;
-			context.jpd.Begin(new acw(kxm.svf(), deck), new acw(rival.pc_data, guardians));
+			context.jpd.Begin(new acw(session.svf(), deck), new acw(rival.pc_data, guardians));
 
 			UnityEngine.GameObject[] first_pass_release_objects = null;
 			if (GarriNex.MainUI.MainControl.instance != null)

@@ -50,7 +50,7 @@ namespace A {
 			yield return this.kye("load_user_products_req", new JsonDic(), recv_info);
 			if ("ok" == recv_info.GetString("result"))
 			{
-				this.kxm.GetShopInfo().ParseUserProducts(recv_info.GetArray("user_products"));
+				this.session.GetShopInfo().ParseUserProducts(recv_info.GetArray("user_products"));
 			}
 			arg_recv_info.CopyFrom(recv_info);
 		}
@@ -68,7 +68,7 @@ namespace A {
 			yield return this.ItemRequest("purchase_shop_product_req", send_msg, arg_recv_info);
 			if ("ok" == arg_recv_info.GetString("result"))
 			{
-				this.kxm.GetShopInfo().ParseUserProducts(arg_recv_info.GetArray("user_products"));
+				this.session.GetShopInfo().ParseUserProducts(arg_recv_info.GetArray("user_products"));
 			}
 		}
 
@@ -82,7 +82,7 @@ namespace A {
 			yield return this.kye("load_controlled_event_req", new JsonDic(), recv_info);
 			if ("ok" == recv_info.GetString("result"))
 			{
-				this.kxm.SetControlledEvents(recv_info.GetArray("events"));
+				this.session.SetControlledEvents(recv_info.GetArray("events"));
 			}
 			arg_recv_info.CopyFrom(recv_info);
 		}

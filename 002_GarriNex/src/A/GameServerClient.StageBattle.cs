@@ -19,7 +19,7 @@ namespace A
 			{
 				foreach (JsonDic stage in response.GetArray("_user_stage"))
 				{
-					kxm.sui().rrq(stage.GetInt("map_ref_id"), stage.GetInt("trophy_count"));
+					session.sui().rrq(stage.GetInt("map_ref_id"), stage.GetInt("trophy_count"));
 				}
 			}
 			result.CopyFrom(response);
@@ -33,10 +33,10 @@ namespace A
 			if ("ok" == response.GetString("result"))
 			{
 				ReadEnterInfo(response);
-				kxm.raid_context = null;
-				kxm.kcs().jnk = aga.Normal;
-				kxm.kcs().jnn = RefMap.GetInstance().GetMap(map_ref_id);
-				kxm.GetStageRestraints().Parse(response.GetArray("stage_restraints"));
+				session.raid_context = null;
+				session.kcs().jnk = aga.Normal;
+				session.kcs().jnn = RefMap.GetInstance().GetMap(map_ref_id);
+				session.GetStageRestraints().Parse(response.GetArray("stage_restraints"));
 			}
 			result.CopyFrom(response);
 		}
@@ -55,21 +55,21 @@ namespace A
 		/// </summary>
 		public IEnumerator kyk(aga mode, int team_type, string team_member_account_id, string team_member_account_type, int team_member_uid, JsonDic result)
 		{
-			kxm.raid_context = new ass();
-			kxm.raid_context.jnk = mode;
+			session.raid_context = new ass();
+			session.raid_context.jnk = mode;
 			JsonDic response = new JsonDic();
 			yield return kye("enter_raid_req", TeamRequest(0, team_type, team_member_account_id, team_member_account_type, team_member_uid), response);
 			if ("ok" == response.GetString("result"))
 			{
 				ReadEnterInfo(response);
-				kxm.raid_context.jnn = RefMap.GetInstance().GetMap(response.GetInt("map_ref_id"));
+				session.raid_context.jnn = RefMap.GetInstance().GetMap(response.GetInt("map_ref_id"));
 				// The player's side: the character with the deck of its slot set 1, as in a challenge.
-				kxm.raid_context.jpd.Begin(SlotSetOneSide(), null);
+				session.raid_context.jpd.Begin(SlotSetOneSide(), null);
 				// The raid monsters as the raid starts (slots 1 to 3): the raid's end measures its damage from them.
-				List<ack> raid_monsters = kxm.raid_context.GetMonsters(response.GetArray("_field_monster_info"));
+				List<ack> raid_monsters = session.raid_context.GetMonsters(response.GetArray("_field_monster_info"));
 				for (int i = 0; i < raid_monsters.Count && i < 3; i++)
 				{
-					kxm.raid_context.SetRaidSlot(i + 1, raid_monsters[i]);
+					session.raid_context.SetRaidSlot(i + 1, raid_monsters[i]);
 				}
 			}
 			result.CopyFrom(response);
@@ -97,36 +97,36 @@ namespace A
 			yield return kye("stage_battle_won_req", request, response);
 			if ("ok" == response.GetString("result"))
 			{
-				PlayerCharacter character = kxm.svf();
-				long previousGold = kxm.kbv();
+				PlayerCharacter character = session.svf();
+				long previousGold = session.kbv();
 				long previousExp = character.qzc();
 				short previousLevel = character.qza();
 				PcStats before = character.tgn();
 				int stat1 = before.rmt, stat2 = before.rmh, stat3 = before.rmi, stat4 = before.rmn;
 				List<object> droppedItems = response.GetArray("dropped_item_list");
-				kxm.kbw(response.GetLong("user_gold"));
+				session.kbw(response.GetLong("user_gold"));
 				character.qzd(response.GetLong("pc_exp"));
 				character.qzb((short)response.GetInt("pc_level"));
 				character.ibe(response.GetInt("pc_hp"));
 				character.qzt(response.GetInt("pc_energy"));
 				character.qzr(response.GetInt("pc_passive_skill_point"));
-				character.qzf(kxm.kcs().jnn.ref_id);
-				kxm.sui().rrq(kxm.kcs().jnn.ref_id, response.GetInt("stage_trophy_count"));
-				kxm.kcs().gold = kxm.kbv() - previousGold;
-				kxm.kcr(response.GetArray("_user_field_battle_cleared"), droppedItems, null, kxm.kbv() - previousGold, previousExp, character.qzc(), previousLevel, character.qza(), stat1, character.tgn().rmt, stat2, character.tgn().rmh, stat3, character.tgn().rmi, stat4, character.tgn().rmn, kxm.cash, kxm.kbv() - previousGold, response.GetArray("_user_guardian_slot"), response.GetArray("_guardians"));
+				character.qzf(session.kcs().jnn.ref_id);
+				session.sui().rrq(session.kcs().jnn.ref_id, response.GetInt("stage_trophy_count"));
+				session.kcs().gold = session.kbv() - previousGold;
+				session.kcr(response.GetArray("_user_field_battle_cleared"), droppedItems, null, session.kbv() - previousGold, previousExp, character.qzc(), previousLevel, character.qza(), stat1, character.tgn().rmt, stat2, character.tgn().rmh, stat3, character.tgn().rmi, stat4, character.tgn().rmn, session.cash, session.kbv() - previousGold, response.GetArray("_user_guardian_slot"), response.GetArray("_guardians"));
 				character.raf(droppedItems);
 				// 새 패키지 상품 제안
 				if (response.ContainsKey("new_package_id"))
 				{
-					kxm.GetShopInfo().SetNewPackage(response.GetLong("new_package_id"));
+					session.GetShopInfo().SetNewPackage(response.GetLong("new_package_id"));
 				}
-				kxm.stw().sja(response.GetDic("_user_intruder"));
-				kxm.kdd(response.GetArray("_user_achievement"));
-				kxm.GetQuestMain().Parse(response.GetArray("_user_quest_main"));
-				kxm.sus().slv(response.GetArray("_user_sub_quest_mission"));
-				kxm.sut().sml(response.GetArray("_user_sub_train_quest"));
-				kxm.sut().ParseDaily(response.GetDic("_user_sub_train_quest_daily"));
-				kxm.kcr(response.GetDic("_user_game"));
+				session.stw().sja(response.GetDic("_user_intruder"));
+				session.kdd(response.GetArray("_user_achievement"));
+				session.GetQuestMain().Parse(response.GetArray("_user_quest_main"));
+				session.sus().slv(response.GetArray("_user_sub_quest_mission"));
+				session.sut().sml(response.GetArray("_user_sub_train_quest"));
+				session.sut().ParseDaily(response.GetDic("_user_sub_train_quest_daily"));
+				session.kcr(response.GetDic("_user_game"));
 			}
 			result.CopyFrom(response);
 		}
@@ -146,14 +146,14 @@ namespace A
 		public IEnumerator ChargeEnergy(JsonDic result)
 		{
 			JsonDic request = new JsonDic();
-			request.Add("pc_uid", kxm.svf().qzo());
+			request.Add("pc_uid", session.svf().qzo());
 			JsonDic response = new JsonDic();
 			yield return kye("charge_energy_req", request, response);
 			if (response.GetString("result") == "ok" || response.GetString("result") == "not yet")
 			{
 				JsonDic charge = response.GetDic("charge_result");
-				kxm.svf().qzt(charge.GetInt("energy"));
-				kxm.svf().qzd(DateTime.Parse(charge.GetString("last_energy_charged_time")));
+				session.svf().qzt(charge.GetInt("energy"));
+				session.svf().qzd(DateTime.Parse(charge.GetString("last_energy_charged_time")));
 			}
 			result.CopyFrom(response);
 		}
@@ -161,7 +161,7 @@ namespace A
 		JsonDic TeamRequest(int map_ref_id, int team_type, string team_member_account_id, string team_member_account_type, int team_member_uid)
 		{
 			JsonDic request = new JsonDic();
-			request.Add("pc_uid", kxm.svf().qzo());
+			request.Add("pc_uid", session.svf().qzo());
 			request.Add("map_ref_id", map_ref_id);
 			request.Add("team_type", team_type);
 			request.Add("team_member_account_id", team_member_account_id);
@@ -176,15 +176,15 @@ namespace A
 		/// </summary>
 		void ReadEnterInfo(JsonDic response)
 		{
-			PlayerCharacter character = kxm.svf();
+			PlayerCharacter character = session.svf();
 			JsonDic energyInfo = response.GetDic("energy_info");
 			JsonDic rpInfo = response.GetDic("rp_info");
 			character.qzt(energyInfo.GetInt("energy"));
 			character.qzd(DateTime.Parse(energyInfo.GetString("last_energy_charged_time")));
 			character.qzv(rpInfo.GetInt("rp"));
 			character.qzf(DateTime.Parse(rpInfo.GetString("last_rp_charged_time")));
-			kxm.friendship_point = response.GetLong("friendship_point");
-			kxm.kcx(null, response.GetArray("_field_monster_info"), response.GetDic("team_info"));
+			session.friendship_point = response.GetLong("friendship_point");
+			session.kcx(null, response.GetArray("_field_monster_info"), response.GetDic("team_info"));
 		}
 	}
 }

@@ -19,9 +19,9 @@ namespace A
 			yield return kye("get_stage_achievement_reward_req", request, response);
 			if ("ok" == response.GetString("result"))
 			{
-				kxm.kcr(response.GetDic("_user_game"));
-				kxm.svf().raj(response.GetArray("reward_items"));
-				kxm.kdd(response.GetArray("_user_achievement"));
+				session.kcr(response.GetDic("_user_game"));
+				session.svf().raj(response.GetArray("reward_items"));
+				session.kdd(response.GetArray("_user_achievement"));
 			}
 			result.CopyFrom(response);
 		}

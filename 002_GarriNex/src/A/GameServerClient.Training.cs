@@ -40,7 +40,7 @@ namespace A {
 
 			if ("ok" == recv_info.GetString("result"))
 			{
-				this.kxm.kbu(recv_info.GetLong("cash"));
+				this.session.kbu(recv_info.GetLong("cash"));
 				this.ApplyPcSkills(pc_uid, recv_info);
 			}
 
@@ -62,7 +62,7 @@ namespace A {
 
 			if ("ok" == recv_info.GetString("result"))
 			{
-				this.kxm.kbu(recv_info.GetLong("cash"));
+				this.session.kbu(recv_info.GetLong("cash"));
 				this.ApplyPcSkills(pc_uid, recv_info);
 			}
 
@@ -111,7 +111,7 @@ namespace A {
 		/// </summary>
 		private void ApplyPcSkills(int pc_uid, JsonDic recv_info)
 		{
-			foreach (PlayerCharacter pc in this.kxm.pcs)
+			foreach (PlayerCharacter pc in this.session.pcs)
 			{
 				if (pc.qzo() == pc_uid)
 				{

@@ -19,7 +19,7 @@ namespace A {
 		private static GameServerClient instance;
 
 		// 세션
-		public GameSession kxm = new GameSession();
+		public GameSession session = new GameSession();
 
 		// 친구 정보
 		public IngameFriendStore kxn = new IngameFriendStore();
@@ -38,7 +38,7 @@ namespace A {
 		/// The one client, on an object of its own that lives for the whole process; made on the
 		/// first call.
 		/// </summary>
-		public static GameServerClient kxx()
+		public static GameServerClient GetInstance()
 		{
 			if (instance == null)
 			{
@@ -49,9 +49,9 @@ namespace A {
 			return instance;
 		}
 
-		public GameSession sws()
+		public GameSession GetSession()
 		{
-			return this.kxm;
+			return this.session;
 		}
 
 		// 서버 주소 (host:port)
@@ -115,8 +115,8 @@ namespace A {
 			if ("ok" == recv_info.GetString("result"))
 			{
 				this.session_key = recv_info.GetString("session_key");
-				this.kxm.account_id = account_id;
-				this.kxm.account_type = account_type;
+				this.session.account_id = account_id;
+				this.session.account_type = account_type;
 			}
 
 			arg_recv_info.CopyFrom(recv_info);
@@ -137,7 +137,7 @@ namespace A {
 
 			if ("ok" == recv_info.GetString("result"))
 			{
-				this.kxm.server_time = DateTime.Parse(recv_info.GetString("server_time"));
+				this.session.server_time = DateTime.Parse(recv_info.GetString("server_time"));
 				VersionConfig.LoadVersionConfig(recv_info.GetDic("version_config"));
 			}
 
@@ -163,10 +163,10 @@ namespace A {
 			if ("ok" == result || "created" == result)
 			{
 				JsonDic user = recv_info.GetDic("_user");
-				this.kxm.user_uid = user.GetInt("user_uid");
-				this.kxm.nickname = user.GetString("nickname");
-				this.kxm.kcr(recv_info.GetDic("_user_game"));
-				this.kxm.mercenary.Parse(recv_info.GetDic("mercenary"));
+				this.session.user_uid = user.GetInt("user_uid");
+				this.session.nickname = user.GetString("nickname");
+				this.session.kcr(recv_info.GetDic("_user_game"));
+				this.session.mercenary.Parse(recv_info.GetDic("mercenary"));
 				DS.GameConfig.GetInstance().Set(recv_info.GetDic("game_config"));
 				foreach (JsonDic boost_info in recv_info.GetArray("_user_boost"))
 				{
@@ -174,11 +174,11 @@ namespace A {
 					boost.smo = boost_info.GetDouble("ratio");
 					if ("exp" == boost_info.GetString("type"))
 					{
-						this.kxm.sum().exp_boost = boost;
+						this.session.sum().exp_boost = boost;
 					}
 					else if ("gold" == boost_info.GetString("type"))
 					{
-						this.kxm.sum().gold_boost = boost;
+						this.session.sum().gold_boost = boost;
 					}
 				}
 			}
@@ -196,7 +196,7 @@ namespace A {
 
 			if ("ok" == recv_info.GetString("result"))
 			{
-				this.kxm.kdd(recv_info.GetArray("_user_achievement"));
+				this.session.kdd(recv_info.GetArray("_user_achievement"));
 			}
 
 			arg_recv_info.CopyFrom(recv_info);
@@ -212,7 +212,7 @@ namespace A {
 
 			if ("ok" == recv_info.GetString("result"))
 			{
-				this.kxm.kcs(recv_info.GetDic("_user_new_challenge_mode"), recv_info.GetDic("challenge_info"));
+				this.session.kcs(recv_info.GetDic("_user_new_challenge_mode"), recv_info.GetDic("challenge_info"));
 			}
 
 			arg_recv_info.CopyFrom(recv_info);
@@ -232,8 +232,8 @@ namespace A {
 			string result = recv_info.GetString("result");
 			if ("ok" == result || "created" == result)
 			{
-				this.kxm.kbt().jsn(recv_info.GetInt("max_friend_count"));
-				this.kxm.kbt().jsp(recv_info.GetInt("invitation_count"));
+				this.session.kbt().jsn(recv_info.GetInt("max_friend_count"));
+				this.session.kbt().jsp(recv_info.GetInt("invitation_count"));
 			}
 
 			arg_recv_info.CopyFrom(recv_info);
@@ -251,7 +251,7 @@ namespace A {
 
 			if ("ok" == recv_info.GetString("result"))
 			{
-				this.kxm.kdl(recv_info.GetDic("user_vip"));
+				this.session.kdl(recv_info.GetDic("user_vip"));
 			}
 
 			arg_recv_info.CopyFrom(recv_info);
@@ -267,11 +267,11 @@ namespace A {
 
 			if ("ok" == recv_info.GetString("result"))
 			{
-				this.kxm.sus().slv(recv_info.GetArray("_user_sub_quest_mission"));
-				this.kxm.sut().sml(recv_info.GetArray("_user_sub_train_quest"));
-				this.kxm.sut().sub_quest_train_midnight = DateTime.Parse(recv_info.GetString("sub_quest_train_midnight"));
-				this.kxm.sut().ParseDaily(recv_info.GetDic("_user_sub_train_quest_daily"));
-				this.kxm.sus().ParseComplete(recv_info.GetDic("_user_sub_quest_mission_complete"));
+				this.session.sus().slv(recv_info.GetArray("_user_sub_quest_mission"));
+				this.session.sut().sml(recv_info.GetArray("_user_sub_train_quest"));
+				this.session.sut().sub_quest_train_midnight = DateTime.Parse(recv_info.GetString("sub_quest_train_midnight"));
+				this.session.sut().ParseDaily(recv_info.GetDic("_user_sub_train_quest_daily"));
+				this.session.sus().ParseComplete(recv_info.GetDic("_user_sub_quest_mission_complete"));
 			}
 
 			arg_recv_info.CopyFrom(recv_info);
@@ -291,8 +291,8 @@ namespace A {
 
 			if ("ok" == recv_info.GetString("result"))
 			{
-				this.kxm.sus().Parse(recv_info.GetDic("_user_sub_quest_mission_progress"));
-				this.kxm.sus().slv(recv_info.GetArray("_user_sub_quest_mission"));
+				this.session.sus().Parse(recv_info.GetDic("_user_sub_quest_mission_progress"));
+				this.session.sus().slv(recv_info.GetArray("_user_sub_quest_mission"));
 			}
 
 			arg_recv_info.CopyFrom(recv_info);
@@ -311,10 +311,10 @@ namespace A {
 			string result = recv_info.GetString("result");
 			if ("ok" == result || "created" == result)
 			{
-				this.kxm.pcs.Clear();
+				this.session.pcs.Clear();
 				foreach (JsonDic pc in recv_info.GetArray("_pc"))
 				{
-					this.kxm.pcs.Add(new PlayerCharacter(pc));
+					this.session.pcs.Add(new PlayerCharacter(pc));
 				}
 			}
 
@@ -331,8 +331,8 @@ namespace A {
 
 			if ("ok" == recv_info.GetString("result"))
 			{
-				this.kxm.guardians = recv_info.GetArray("_guardians");
-				this.kxm.guardian_slots = recv_info.GetArray("_user_guardian_slot");
+				this.session.guardians = recv_info.GetArray("_guardians");
+				this.session.guardian_slots = recv_info.GetArray("_user_guardian_slot");
 			}
 
 			arg_recv_info.CopyFrom(recv_info);
@@ -578,7 +578,7 @@ namespace A {
 						this.mxk = this.mxi.GetDic("challenge_info");
 						// Challenge info is applied only on an "ok" result. Any other result
 						// leaves local state as it was.
-						this.mxq.kxm.kdf(this.mxk);
+						this.mxq.session.kdf(this.mxk);
 					}
 					// The whole response is copied out whether or not it succeeded, so the caller
 					// checks "result" itself.
@@ -659,7 +659,7 @@ namespace A {
 				case 0u:
 					this.request = new JsonDic();
 					this.response = new JsonDic();
-					this.character = this.owner.kxm.svf();
+					this.character = this.owner.session.svf();
 					// With no current character nothing is sent or yielded, and result keeps
 					// whatever the caller put in it.
 					if (this.character == null)
@@ -678,16 +678,16 @@ namespace A {
 				case 1u:
 					if ("ok" == this.response.GetString("result"))
 					{
-						this.owner.kxm.kdd(this.response.GetArray("_user_achievement"));
+						this.owner.session.kdd(this.response.GetArray("_user_achievement"));
 						// Only one of the two quest lists is read, chosen by the patch flag. The
 						// other key in the response is ignored.
 						if (VersionConfig.IsPatchApplied("sub_quest_v2"))
 						{
-							this.owner.kxm.sut().sml(this.response.GetArray("_user_sub_train_quest"));
+							this.owner.session.sut().sml(this.response.GetArray("_user_sub_train_quest"));
 						}
 						else
 						{
-							this.owner.kxm.sus().slv(this.response.GetArray("_user_sub_quest_mission"));
+							this.owner.session.sus().slv(this.response.GetArray("_user_sub_quest_mission"));
 						}
 					}
 					this.result.CopyFrom(this.response);
@@ -771,14 +771,14 @@ namespace A {
 				case 1u:
 					if (this.response.GetString("result") == "ok")
 					{
-						this.owner.kxm.kdd(this.response.GetArray("user_achievement"));
+						this.owner.session.kdd(this.response.GetArray("user_achievement"));
 						if (VersionConfig.IsPatchApplied("sub_quest_v2"))
 						{
-							this.owner.kxm.sut().sml(this.response.GetArray("_user_sub_train_quest"));
+							this.owner.session.sut().sml(this.response.GetArray("_user_sub_train_quest"));
 						}
 						else
 						{
-							this.owner.kxm.sus().slv(this.response.GetArray("_user_sub_quest_mission"));
+							this.owner.session.sus().slv(this.response.GetArray("_user_sub_quest_mission"));
 						}
 					}
 					this.result.CopyFrom(this.response);
@@ -877,7 +877,7 @@ namespace A {
 				case 0u:
 					this.request = new JsonDic();
 					this.response = new JsonDic();
-					this.character = this.owner.kxm.svf();
+					this.character = this.owner.session.svf();
 					if (this.character == null)
 					{
 						Debug.LogError("pc is null");
@@ -891,7 +891,7 @@ namespace A {
 						// always sends it.
 						if (VersionConfig.IsPatchApplied("challenge_mode_battle_record"))
 						{
-							this.request.Add("battle_record", this.owner.kxm.kcs().jpd.ifq());
+							this.request.Add("battle_record", this.owner.session.kcs().jpd.ifq());
 						}
 						this.current = this.owner.kye("new_challenge_mode_battle_finished_req", this.request, this.response);
 						this.state = 1;
@@ -905,7 +905,7 @@ namespace A {
 						this.gold = this.response.GetInt("gold");
 						// Gold is added to the current total, not set: 1000 held plus 100 in
 						// "gold" gives 1100.
-						this.owner.kxm.kbw(this.owner.kxm.kbv() + this.gold);
+						this.owner.session.kbw(this.owner.session.kbv() + this.gold);
 						this.gradeUpdated = this.response.GetBool("grade_updated");
 						// Best-score rewards come only with grade_updated. They stack on the plain
 						// gold above, so 1100 plus 50 in gold_to_best_score gives 1150.
@@ -914,17 +914,17 @@ namespace A {
 							this.bestScoreGold = this.response.GetInt("gold_to_best_score");
 							this.bestScoreCash = this.response.GetInt("cash_to_best_score");
 							this.bestScoreFriendshipPoint = this.response.GetInt("friendship_point_to_best_score");
-							this.owner.kxm.kbw(this.owner.kxm.kbv() + this.bestScoreGold);
-							this.owner.kxm.kbu(this.owner.kxm.cash + this.bestScoreCash);
-							this.owner.kxm.friendship_point += this.bestScoreFriendshipPoint;
+							this.owner.session.kbw(this.owner.session.kbv() + this.bestScoreGold);
+							this.owner.session.kbu(this.owner.session.cash + this.bestScoreCash);
+							this.owner.session.friendship_point += this.bestScoreFriendshipPoint;
 							this.bestScoreRewardItems = this.response.GetArray("reward_items_to_best_score");
 							this.character.raj(this.bestScoreRewardItems);
 						}
 						// VIP data is applied on every "ok" result, whether or not the grade
 						// changed.
-						this.owner.kxm.kdl(this.response.GetDic("user_vip"));
+						this.owner.session.kdl(this.response.GetDic("user_vip"));
 						// The challenge info after the finish (best score, rank), as the lobby shows it.
-						this.owner.kxm.kdf(this.response.GetDic("challenge_info"));
+						this.owner.session.kdf(this.response.GetDic("challenge_info"));
 					}
 					this.result.CopyFrom(this.response);
 					this.state = -1;
@@ -1022,7 +1022,7 @@ namespace A {
 				case 0u:
 					this.request = new JsonDic();
 					this.response = new JsonDic();
-					this.character = this.owner.kxm.svf();
+					this.character = this.owner.session.svf();
 					if (this.character == null)
 					{
 						Debug.LogError("pc is null");
@@ -1031,7 +1031,7 @@ namespace A {
 					{
 						this.request.Add("battle_score", this.battleScore);
 						this.request.Add("boss_level", this.bossLevel);
-						this.request.Add("battle_record", this.owner.kxm.kcs().jpd.ifq());
+						this.request.Add("battle_record", this.owner.session.kcs().jpd.ifq());
 						this.current = this.owner.kye("new_challenge_mode_battle_finished_v1_req", this.request, this.response);
 						this.state = 1;
 						result = true;
@@ -1042,20 +1042,20 @@ namespace A {
 					if (this.response.GetString("result") == "ok")
 					{
 						this.gold = this.response.GetInt("gold");
-						this.owner.kxm.kbw(this.owner.kxm.kbv() + this.gold);
+						this.owner.session.kbw(this.owner.session.kbv() + this.gold);
 						this.gradeUpdated = this.response.GetBool("grade_updated");
 						if (this.gradeUpdated)
 						{
 							this.bestScoreGold = this.response.GetInt("gold_to_best_score");
 							this.bestScoreCash = this.response.GetInt("cash_to_best_score");
 							this.bestScoreFriendshipPoint = this.response.GetInt("friendship_point_to_best_score");
-							this.owner.kxm.kbw(this.owner.kxm.kbv() + this.bestScoreGold);
-							this.owner.kxm.kbu(this.owner.kxm.cash + this.bestScoreCash);
-							this.owner.kxm.friendship_point += this.bestScoreFriendshipPoint;
+							this.owner.session.kbw(this.owner.session.kbv() + this.bestScoreGold);
+							this.owner.session.kbu(this.owner.session.cash + this.bestScoreCash);
+							this.owner.session.friendship_point += this.bestScoreFriendshipPoint;
 							this.bestScoreRewardItems = this.response.GetArray("reward_items_to_best_score");
 							this.character.raj(this.bestScoreRewardItems);
 						}
-						this.owner.kxm.kdl(this.response.GetDic("user_vip"));
+						this.owner.session.kdl(this.response.GetDic("user_vip"));
 					}
 					this.result.CopyFrom(this.response);
 					this.state = -1;
@@ -1141,8 +1141,8 @@ namespace A {
 					if ("ok" == this.response.GetString("result"))
 					{
 						this.challengeMode = this.response.GetDic("_user_new_challenge_mode");
-						this.owner.kxm.kcs(this.challengeMode, null);
-						this.owner.kxm.kcr(this.response.GetDic("_user_game"));
+						this.owner.session.kcs(this.challengeMode, null);
+						this.owner.session.kcr(this.response.GetDic("_user_game"));
 					}
 					this.result.CopyFrom(this.response);
 					this.state = -1;
@@ -1224,8 +1224,8 @@ namespace A {
 					if (this.response.GetString("result") == "ok")
 					{
 						this.challengeMode = this.response.GetDic("_user_new_challenge_mode");
-						this.owner.kxm.kcs(this.challengeMode, null);
-						this.owner.kxm.kcr(this.response.GetDic("_user_game"));
+						this.owner.session.kcs(this.challengeMode, null);
+						this.owner.session.kcr(this.response.GetDic("_user_game"));
 					}
 					this.result.CopyFrom(this.response);
 					this.state = -1;
@@ -1319,10 +1319,10 @@ namespace A {
 				case 1u:
 					if (this.response.GetString("result") == "ok")
 					{
-						this.owner.kxm.kdg(this.response.GetDic("rankers"));
+						this.owner.session.kdg(this.response.GetDic("rankers"));
 						// The page is stored only after an "ok" result, so a failed fetch keeps
 						// the page held before.
-						this.owner.kxm.sug().saj(this.page);
+						this.owner.session.sug().saj(this.page);
 					}
 					this.result.CopyFrom(this.response);
 					this.state = -1;
@@ -1482,7 +1482,7 @@ namespace A {
 					{
 						// Cash is set to the returned value, not added to it, unlike the challenge
 						// finish rewards.
-						this.owner.kxm.kbu(this.response.GetLong("cash"));
+						this.owner.session.kbu(this.response.GetLong("cash"));
 					}
 					this.result.CopyFrom(this.response);
 					this.state = -1;
@@ -1594,7 +1594,7 @@ namespace A {
 				case 0u:
 					this.request = new JsonDic();
 					this.response = new JsonDic();
-					this.character = this.owner.kxm.svf();
+					this.character = this.owner.session.svf();
 					if (this.character == null)
 					{
 						Debug.Log("start_event_battle_req : cur character is null");
@@ -1621,19 +1621,19 @@ namespace A {
 						this.energyInfo = this.response.GetDic("energy_info");
 						this.rpInfo = this.response.GetDic("rp_info");
 						this.teamInfo = this.response.GetDic("team_info");
-						// Friendship points are written through the shared GameServerClient instance from kxx
-						// rather than through owner.kxm.
-						GameServerClient.kxx().sws().friendship_point = this.response.GetInt("friendship_point");
+						// Friendship points are written through the shared GameServerClient instance from GetInstance
+						// rather than through owner.session.
+						GameServerClient.GetInstance().GetSession().friendship_point = this.response.GetInt("friendship_point");
 						this.character.qzt(this.energyInfo.GetInt("energy"));
 						// DateTime.Parse throws on a missing or malformed time string, which would
 						// end the routine before result is copied.
 						this.character.qzd(DateTime.Parse(this.energyInfo.GetString("last_energy_charged_time")));
 						this.character.qzv(this.rpInfo.GetInt("rp"));
 						this.character.qzf(DateTime.Parse(this.rpInfo.GetString("last_rp_charged_time")));
-						this.owner.kxm.kcx(this.fieldBattleInfo, this.fieldMonsterInfo, this.teamInfo);
+						this.owner.session.kcx(this.fieldBattleInfo, this.fieldMonsterInfo, this.teamInfo);
 						// teamData comes from the caller, not from the response.
-						this.owner.kxm.kcs().jnk = this.teamData;
-						this.owner.kxm.kdd(this.response.GetArray("_user_achievement"));
+						this.owner.session.kcs().jnk = this.teamData;
+						this.owner.session.kdd(this.response.GetArray("_user_achievement"));
 					}
 					else if ("not enough energy" == this.response.GetString("result"))
 					{
@@ -1747,7 +1747,7 @@ namespace A {
 				case 0u:
 					this.request = new JsonDic();
 					this.response = new JsonDic();
-					this.character = this.owner.kxm.svf();
+					this.character = this.owner.session.svf();
 					if (this.character == null)
 					{
 						Debug.Log("event_battle_finished_req : cur character is null");
@@ -1771,44 +1771,44 @@ namespace A {
 						// Snapshots are taken before the server values overwrite them, and kcr
 						// gets each before/after pair. With 1000 gold held and user_gold 1300, the
 						// gold delta passed is 300.
-						this.previousGold = this.owner.kxm.kbv();
+						this.previousGold = this.owner.session.kbv();
 						this.previousExp = this.character.qzc();
 						this.previousLevel = this.character.qza();
 						this.previousStat1 = this.character.tgn().rmt;
 						this.previousStat2 = this.character.tgn().rmh;
 						this.previousStat3 = this.character.tgn().rmi;
 						this.previousStat4 = this.character.tgn().rmn;
-						this.previousCash = this.owner.kxm.cash;
+						this.previousCash = this.owner.session.cash;
 						// This is read at the same point as previousGold, so both gold deltas
 						// passed to kcr are equal here.
-						this.goldAtStart = this.owner.kxm.kbv();
-						this.owner.kxm.kbw(this.response.GetLong("user_gold"));
+						this.goldAtStart = this.owner.session.kbv();
+						this.owner.session.kbw(this.response.GetLong("user_gold"));
 						this.character.qzd(this.response.GetLong("pc_exp"));
 						// The level is cast to short, so a value outside the short range wraps.
 						this.character.qzb((short)this.response.GetInt("pc_level"));
 						this.character.ibe(this.response.GetInt("pc_hp"));
 						this.character.qzt(this.response.GetInt("pc_energy"));
 						this.character.qzr(this.response.GetInt("pc_passive_skill_point"));
-						this.expBoost = this.owner.kxm.sum().tlw();
+						this.expBoost = this.owner.session.sum().tlw();
 						// Boost ratios are written only when the boost object exists. Otherwise
 						// the returned ratio is dropped.
 						if (this.expBoost != null)
 						{
 							this.expBoost.smo = this.response.GetDouble("exp_ratio");
 						}
-						this.goldBoost = this.owner.kxm.sum().smz();
+						this.goldBoost = this.owner.session.sum().smz();
 						if (this.goldBoost != null)
 						{
 							this.goldBoost.smo = this.response.GetDouble("gold_ratio");
 						}
 						// Cash is written back to the value captured before the update, not read
 						// from the response.
-						this.owner.kxm.kbu(this.previousCash);
+						this.owner.session.kbu(this.previousCash);
 						// This has to run after the writes above, since the "after" values and
 						// deltas are read back from the character and totals here.
-						this.owner.kxm.kcr(this.clearedBattles, this.droppedItems, null, this.owner.kxm.kbv() - this.previousGold, this.previousExp, this.character.qzc(), this.previousLevel, this.character.qza(), this.previousStat1, this.character.tgn().rmt, this.previousStat2, this.character.tgn().rmh, this.previousStat3, this.character.tgn().rmi, this.previousStat4, this.character.tgn().rmn, this.previousCash, this.owner.kxm.kbv() - this.goldAtStart, this.guardianSlots, this.guardians);
+						this.owner.session.kcr(this.clearedBattles, this.droppedItems, null, this.owner.session.kbv() - this.previousGold, this.previousExp, this.character.qzc(), this.previousLevel, this.character.qza(), this.previousStat1, this.character.tgn().rmt, this.previousStat2, this.character.tgn().rmh, this.previousStat3, this.character.tgn().rmi, this.previousStat4, this.character.tgn().rmn, this.previousCash, this.owner.session.kbv() - this.goldAtStart, this.guardianSlots, this.guardians);
 						this.character.raf(this.droppedItems);
-						this.owner.kxm.kdd(this.response.GetArray("_user_achievement"));
+						this.owner.session.kdd(this.response.GetArray("_user_achievement"));
 					}
 					this.result.CopyFrom(this.response);
 					this.state = -1;
@@ -1890,7 +1890,7 @@ namespace A {
 				case 1u:
 					if (this.response.GetString("result") == "ok")
 					{
-						this.owner.kxm.cur_pc_uid = this.response.GetInt("pc_uid");
+						this.owner.session.cur_pc_uid = this.response.GetInt("pc_uid");
 					}
 					this.result.CopyFrom(this.response);
 					this.state = -1;

@@ -37,7 +37,7 @@ namespace A
 		/// </summary>
 		public TimeSpan GetUserTime()
 		{
-			return GameServerClient.kxx().ServerTime - DateTime.UtcNow;
+			return GameServerClient.GetInstance().ServerTime - DateTime.UtcNow;
 		}
 
 		public avw user_expedition

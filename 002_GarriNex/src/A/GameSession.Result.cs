@@ -7,7 +7,7 @@ namespace A
 	{
 		public static PlayerCharacter pc_data
 		{
-			get { return GameServerClient.kxx().sws().svf(); }
+			get { return GameServerClient.GetInstance().GetSession().svf(); }
 		}
 	}
 }

@@ -6,7 +6,7 @@ namespace A
 {
 	/// <summary>
 	/// The logged-in user's session: account, totals, characters and the server data the
-	/// requests of GameServerClient answer with. GameServerClient holds the one instance (kxm, sws()).
+	/// requests of GameServerClient answer with. GameServerClient holds the one instance (session, GetSession()).
 	/// </summary>
 	public sealed partial class GameSession
 	{
@@ -333,7 +333,7 @@ namespace A
 
 		public static bool IsOpenMoonSlot(MoonSlot slot)
 		{
-			PlayerCharacter pc = GameServerClient.kxx().sws().svf();
+			PlayerCharacter pc = GameServerClient.GetInstance().GetSession().svf();
 			return pc != null && pc.qza() >= moon_slot_levels[slot];
 		}
 

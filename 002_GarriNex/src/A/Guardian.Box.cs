@@ -42,7 +42,7 @@ namespace A
 
 		public GuardianSlotType GetSlotType()
 		{
-			List<object> records = GameServerClient.kxx().sws().guardian_slots;
+			List<object> records = GameServerClient.GetInstance().GetSession().guardian_slots;
 			if (records != null)
 			{
 				foreach (TelteLor.MiniJSON.JsonDic r in records)

@@ -90,7 +90,7 @@ namespace A
 		/// </summary>
 		public string uid
 		{
-			get { return IsMySthPCChar() ? GameServerClient.kxx().sws().account_id : account_id; }
+			get { return IsMySthPCChar() ? GameServerClient.GetInstance().GetSession().account_id : account_id; }
 		}
 
 		/// <summary>
@@ -115,7 +115,7 @@ namespace A
 			if (slot_sets == null)
 			{
 				slot_sets = new ath(this.skill_selected);
-				GameSession session = GameServerClient.kxx().sws();
+				GameSession session = GameServerClient.GetInstance().GetSession();
 				slot_sets.guardian_slots = session.guardian_slots;
 			}
 			return slot_sets;
@@ -230,7 +230,7 @@ namespace A
 		/// </summary>
 		public bool IsMySthPCChar()
 		{
-			return GameServerClient.kxx().sws().svf() == this;
+			return GameServerClient.GetInstance().GetSession().svf() == this;
 		}
 
 		public Guardian[] ToArray()

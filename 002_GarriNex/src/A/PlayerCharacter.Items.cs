@@ -15,7 +15,7 @@ namespace A
 
 		public int gold
 		{
-			get { return GameServerClient.kxx().sws().gold; }
+			get { return GameServerClient.GetInstance().GetSession().gold; }
 		}
 
 		// 고블린 상점

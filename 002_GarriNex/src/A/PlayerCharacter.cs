@@ -361,7 +361,7 @@ namespace A
 		// 이름: 라이벌은 그의 닉네임, 내 캐릭터는 계정의 닉네임
 		public string String_2
 		{
-			get { return string.IsNullOrEmpty(this.nickname) ? GameServerClient.kxx().sws().nickname : this.nickname; }
+			get { return string.IsNullOrEmpty(this.nickname) ? GameServerClient.GetInstance().GetSession().nickname : this.nickname; }
 		}
 
 		public string GetNickname()

@@ -27,7 +27,7 @@ namespace A
 			JsonDic request = new JsonDic();
 			request.Add("account_id", user.account_id);
 			request.Add("log", record.data);
-			return GameServerClient.kxx().StartCoroutine(GameServerClient.kxx().kye("write_battle_log_req", request, new JsonDic()));
+			return GameServerClient.GetInstance().StartCoroutine(GameServerClient.GetInstance().kye("write_battle_log_req", request, new JsonDic()));
 		}
 	}
 }

@@ -126,7 +126,7 @@ namespace A
 			{
 				return null;
 			}
-			RefMap.RefMap_Record map = GameServerClient.kxx().sws().kcs().jnn;
+			RefMap.RefMap_Record map = GameServerClient.GetInstance().GetSession().kcs().jnn;
 			short mission_type = axa.GetMissionType(kind);
 			for (int i = 0; i < this.ram._sub_list.Length; ++i)
 			{

@@ -20,7 +20,7 @@ namespace A
 		// 세션의 스테이지 진행 (StageData.instance)
 		public static avm instance
 		{
-			get { return GameServerClient.kxx().sws().sui(); }
+			get { return GameServerClient.GetInstance().GetSession().sui(); }
 		}
 
 		// 맵 진행 (처음 보는 맵은 트로피 0)

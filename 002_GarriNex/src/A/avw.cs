@@ -67,7 +67,7 @@ namespace A
 			/// </summary>
 			public bool canBeUse
 			{
-				get { return DateTime.Parse(this.rwi) <= GameServerClient.kxx().ServerTime; }
+				get { return DateTime.Parse(this.rwi) <= GameServerClient.GetInstance().ServerTime; }
 			}
 		}
 

@@ -19,7 +19,7 @@ namespace A
 
 		public static awb rwr()
 		{
-			return GameServerClient.kxx().sws().GetGuardianJobs();
+			return GameServerClient.GetInstance().GetSession().GetGuardianJobs();
 		}
 
 		public void Setup(List<avw.avx> missions)

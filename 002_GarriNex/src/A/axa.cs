@@ -14,7 +14,7 @@ namespace A
 
 		public static axa sgz()
 		{
-			return GameServerClient.kxx().sws().GetQuestMain();
+			return GameServerClient.GetInstance().GetSession().GetQuestMain();
 		}
 
 		/// <summary>
@@ -71,7 +71,7 @@ namespace A
 		/// </summary>
 		public static void ResultStage(int kind, long gold, int target_ref_id)
 		{
-			RefMap.RefMap_Record map = GameServerClient.kxx().sws().kcs().jnn;
+			RefMap.RefMap_Record map = GameServerClient.GetInstance().GetSession().kcs().jnn;
 			axa.sgz(axa.GetMissionType(kind), map != null ? map.ref_id : 0, target_ref_id);
 		}
 

@@ -59,7 +59,7 @@ namespace A
         {
             TelteLor.MiniJSON.JsonDic _data = new TelteLor.MiniJSON.JsonDic();
             // The single value from kyn is yielded, and then the iterator ends.
-            yield return GameServerClient.kxx().kyn(_type, _data);
+            yield return GameServerClient.GetInstance().kyn(_type, _data);
         }
     } // end of class SubQuestMissionProgress
 

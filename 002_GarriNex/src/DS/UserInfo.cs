@@ -37,7 +37,7 @@ namespace DS
 		/// </summary>
 		public long GetBalanceCash()
 		{
-			return A.GameServerClient.kxx().sws().gold;
+			return A.GameServerClient.GetInstance().GetSession().gold;
 		}
 
 		public void SetProcessTip(UIProcessTip tip)

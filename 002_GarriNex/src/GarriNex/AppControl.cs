@@ -110,7 +110,7 @@ namespace GarriNex
 		IEnumerator LoginGameServer()
 		{
 			server_login_result = false;
-			A.GameServerClient server = A.GameServerClient.kxx();
+			A.GameServerClient server = A.GameServerClient.GetInstance();
 			server.kya(RENRELIACore.GetInstance().GetServiceProperties().GetServerAddress(RENRELIAServiceProperties.RENRELIAServerName.RENRELIA_SERVERNAME_GAMESVR));
 
 			JsonDic result = new JsonDic();
@@ -137,7 +137,7 @@ namespace GarriNex
 
 			// An account with no character yet logs in without one; the main scene opens character
 			// creation.
-			A.GameSession user_data = server.sws();
+			A.GameSession user_data = server.GetSession();
 			if (user_data.pcs.Count > 0)
 			{
 				result.Clear();

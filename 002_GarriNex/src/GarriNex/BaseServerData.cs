@@ -17,7 +17,7 @@ namespace GarriNex
 			send.Add("grade", grade);
 			send.Add("name", name);
 			send.Add("permission", permission);
-			yield return A.GameServerClient.kxx().kye("update_guild_grade_req", send, result);
+			yield return A.GameServerClient.GetInstance().kye("update_guild_grade_req", send, result);
 			if (result.GetString("result") == "ok")
 			{
 				GuildData_Manager.instance.guild.ParsePermissions(result.GetArray("permission_list"));
@@ -29,7 +29,7 @@ namespace GarriNex
 		/// </summary>
 		public static A.GameSession g_user_data
 		{
-			get { return A.GameServerClient.kxx().sws(); }
+			get { return A.GameServerClient.GetInstance().GetSession(); }
 		}
 
 		/// <summary>
@@ -37,7 +37,7 @@ namespace GarriNex
 		/// </summary>
 		public static IEnumerator ChangeGuardian(long guardian_uid, JsonDic result)
 		{
-			return A.GameServerClient.kxx().change_guardian_point_req(guardian_uid, result);
+			return A.GameServerClient.GetInstance().change_guardian_point_req(guardian_uid, result);
 		}
 	}
 }

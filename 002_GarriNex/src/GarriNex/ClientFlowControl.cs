@@ -31,12 +31,12 @@ namespace GarriNex
 			{
 				return null;
 			}
-			return hud.StartCoroutine(WaitActor(hud, actor, A.GameServerClient.kxx().sws().GetUIProcessTip()));
+			return hud.StartCoroutine(WaitActor(hud, actor, A.GameServerClient.GetInstance().GetSession().GetUIProcessTip()));
 		}
 
 		IEnumerator WaitActor(UI_Tutorial hud, UI_Tutorial_Actor actor, GarriNex.SandBox.UIProcessTip tip)
 		{
-			while (hud.GetCurrentActor() == actor && !actor.IsEnded() && A.GameServerClient.kxx().sws().GetUIProcessTip() == tip)
+			while (hud.GetCurrentActor() == actor && !actor.IsEnded() && A.GameServerClient.GetInstance().GetSession().GetUIProcessTip() == tip)
 			{
 				yield return null;
 			}

@@ -23,7 +23,7 @@ namespace GarriNex
 			/// </summary>
 			public A.ave DataResult(int page)
 			{
-				var guardians = A.GameServerClient.kxx().sws().GetFriendModule().GetFriendInfo().GetFriendPVs();
+				var guardians = A.GameServerClient.GetInstance().GetSession().GetFriendModule().GetFriendInfo().GetFriendPVs();
 				if (guardians.Count == 0)
 					return null;
 				return new A.ave(new System.Collections.Generic.List<A.agh.agi>(guardians.Values));

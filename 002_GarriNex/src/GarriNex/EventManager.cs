@@ -43,7 +43,7 @@ namespace GarriNex
 		public IEnumerator LoadEventSchedules(JsonDic result)
 		{
 			JsonDic response = new JsonDic();
-			yield return A.GameServerClient.kxx().kye("get_event_schedule_req", new JsonDic(), response);
+			yield return A.GameServerClient.GetInstance().kye("get_event_schedule_req", new JsonDic(), response);
 			if (response.GetString("result") == "ok")
 			{
 				events.Clear();
@@ -51,7 +51,7 @@ namespace GarriNex
 				{
 					events.Add(new EventScheduleInfo(info));
 				}
-				A.GameServerClient.kxx().sws().GetStageRestraints().Parse(response.GetArray("stage_restraints"));
+				A.GameServerClient.GetInstance().GetSession().GetStageRestraints().Parse(response.GetArray("stage_restraints"));
 			}
 			result.CopyFrom(response);
 		}

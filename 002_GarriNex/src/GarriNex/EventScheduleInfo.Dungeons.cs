@@ -74,7 +74,7 @@ namespace GarriNex
 		/// </summary>
 		public bool IsSrc()
 		{
-			return event_schedule.open_time.Date == A.GameServerClient.kxx().ServerTime.Date;
+			return event_schedule.open_time.Date == A.GameServerClient.GetInstance().ServerTime.Date;
 		}
 	}
 }

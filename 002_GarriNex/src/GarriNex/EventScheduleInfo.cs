@@ -74,7 +74,7 @@ namespace GarriNex
 		/// </summary>
 		public bool IsOpened()
 		{
-			DateTime now = A.GameServerClient.kxx().ServerTime;
+			DateTime now = A.GameServerClient.GetInstance().ServerTime;
 			return event_schedule.open_time <= now && now < event_schedule.close_time;
 		}
 
@@ -88,7 +88,7 @@ namespace GarriNex
 		/// </summary>
 		public bool IsClosed()
 		{
-			return A.GameServerClient.kxx().ServerTime >= event_schedule.close_time;
+			return A.GameServerClient.GetInstance().ServerTime >= event_schedule.close_time;
 		}
 
 		/// <summary>
@@ -96,7 +96,7 @@ namespace GarriNex
 		/// </summary>
 		public TimeSpan GetTimeToOpen()
 		{
-			TimeSpan left = event_schedule.open_time - A.GameServerClient.kxx().ServerTime;
+			TimeSpan left = event_schedule.open_time - A.GameServerClient.GetInstance().ServerTime;
 			return left < TimeSpan.Zero ? TimeSpan.Zero : left;
 		}
 

@@ -17,7 +17,7 @@ namespace GarriNex
 		/// </summary>
 		public FriendUserInfo GetTableData(string account_id)
 		{
-			foreach (var pair in A.GameServerClient.kxx().kxn.additional_info)
+			foreach (var pair in A.GameServerClient.GetInstance().kxn.additional_info)
 			{
 				if (pair.Key.StartsWith(account_id + ":"))
 					return new FriendUserInfo(pair.Value);

@@ -34,7 +34,7 @@ namespace GarriNex
 					bucket.Add(opponent);
 				}
 				info.SetMercenaryBucket(bucket.ToArray());
-				A.GameServerClient.kxx().sws().mercenary.Parse(result.GetDic("mercenary"));
+				A.GameServerClient.GetInstance().GetSession().mercenary.Parse(result.GetDic("mercenary"));
 			}
 		}
 	}

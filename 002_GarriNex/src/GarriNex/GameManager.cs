@@ -33,7 +33,7 @@ namespace GarriNex
 
 		public A.GameSession GetUserData()
 		{
-			return A.GameServerClient.kxx().sws();
+			return A.GameServerClient.GetInstance().GetSession();
 		}
 	}
 }

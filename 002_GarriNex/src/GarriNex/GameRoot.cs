@@ -29,22 +29,22 @@ namespace GarriNex
 
 		public IEnumerator ItemEquip(long serial, JsonDic result)
 		{
-			return A.GameServerClient.kxx().kye(serial, result);
+			return A.GameServerClient.GetInstance().kye(serial, result);
 		}
 
 		public IEnumerator ItemStorage(long serial, JsonDic result)
 		{
-			return A.GameServerClient.kxx().kyk(serial, result);
+			return A.GameServerClient.GetInstance().kyk(serial, result);
 		}
 
 		public IEnumerator ItemUseConsumables(long serial, JsonDic result)
 		{
-			return A.GameServerClient.kxx().kym(serial, result);
+			return A.GameServerClient.GetInstance().kym(serial, result);
 		}
 
 		public IEnumerator ChestOpen(long serial, long empty_serial, JsonDic result)
 		{
-			return A.GameServerClient.kxx().kzc(serial, empty_serial, result);
+			return A.GameServerClient.GetInstance().kzc(serial, empty_serial, result);
 		}
 	}
 }

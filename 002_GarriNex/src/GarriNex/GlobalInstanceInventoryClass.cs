@@ -21,7 +21,7 @@ namespace GarriNex
 
 		public A.GameSession GetUserData()
 		{
-			return A.GameServerClient.kxx().sws();
+			return A.GameServerClient.GetInstance().GetSession();
 		}
 
 		/// <summary>
@@ -30,7 +30,7 @@ namespace GarriNex
 		/// </summary>
 		public IEnumerator Send_ReqEnchantGuardianItem(JsonDic param, long item_uid, long mat0_uid, long mat1_uid, long mat2_uid, byte flag)
 		{
-			return A.GameServerClient.kxx().EnchantItem(item_uid, 0, new long[] { mat0_uid, mat1_uid, mat2_uid }, param);
+			return A.GameServerClient.GetInstance().EnchantItem(item_uid, 0, new long[] { mat0_uid, mat1_uid, mat2_uid }, param);
 		}
 
 		/// <summary>
@@ -39,7 +39,7 @@ namespace GarriNex
 		/// </summary>
 		public IEnumerator Send_ReqEnchantSocketItem(bool is_equip_item, long parent_uid, long item_uid, long mat0_uid, long mat1_uid, long mat2_uid, JsonDic param)
 		{
-			return A.GameServerClient.kxx().EnchantItem(item_uid, parent_uid, new long[] { mat0_uid, mat1_uid, mat2_uid }, param);
+			return A.GameServerClient.GetInstance().EnchantItem(item_uid, parent_uid, new long[] { mat0_uid, mat1_uid, mat2_uid }, param);
 		}
 
 		/// <summary>
@@ -48,7 +48,7 @@ namespace GarriNex
 		/// </summary>
 		public IEnumerator Send_ReqChgSocketOption(bool is_equip_item, long parent_uid, long item_uid, short sel_option, JsonDic param)
 		{
-			return A.GameServerClient.kxx().ChangeSocketOption(item_uid, parent_uid, sel_option, param);
+			return A.GameServerClient.GetInstance().ChangeSocketOption(item_uid, parent_uid, sel_option, param);
 		}
 	}
 }

@@ -18,12 +18,12 @@ namespace GarriNex
 
 		public avw.avy GetGuardianCustom(agh.agi guardian)
 		{
-			return GameServerClient.kxx().sws().GetExpedition().rvr(guardian.account_id, guardian.account_type);
+			return GameServerClient.GetInstance().GetSession().GetExpedition().rvr(guardian.account_id, guardian.account_type);
 		}
 
 		public avw.avy GetNPCGuardianCustom(PlayerCharacter pc)
 		{
-			return GameServerClient.kxx().sws().GetExpedition().rvr(pc.account_id, pc.qze());
+			return GameServerClient.GetInstance().GetSession().GetExpedition().rvr(pc.account_id, pc.qze());
 		}
 	}
 }

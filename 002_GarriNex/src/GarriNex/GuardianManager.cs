@@ -30,7 +30,7 @@ namespace GarriNex
 		/// </summary>
 		public List<Guardian> GetGuardians()
 		{
-			List<object> records = GameServerClient.kxx().sws().guardians;
+			List<object> records = GameServerClient.GetInstance().GetSession().guardians;
 			if (records != parsed)
 			{
 				Dictionary<long, Guardian> now = new Dictionary<long, Guardian>();

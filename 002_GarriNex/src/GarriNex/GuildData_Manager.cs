@@ -85,14 +85,14 @@ namespace GarriNex
 		JsonDic Request(string req_name, JsonDic send, System.Action<JsonDic> on_ok)
 		{
 			JsonDic result = new JsonDic();
-			A.GameServerClient.kxx().StartCoroutine(Send(req_name, send, result, on_ok));
+			A.GameServerClient.GetInstance().StartCoroutine(Send(req_name, send, result, on_ok));
 			return result;
 		}
 
 		IEnumerator Send(string req_name, JsonDic send, JsonDic result, System.Action<JsonDic> on_ok)
 		{
 			JsonDic recv = new JsonDic();
-			yield return A.GameServerClient.kxx().kye(req_name, send, recv);
+			yield return A.GameServerClient.GetInstance().kye(req_name, send, recv);
 			if (recv.GetString("result") == "ok")
 			{
 				on_ok(recv);

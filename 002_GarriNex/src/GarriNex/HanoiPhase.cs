@@ -43,7 +43,7 @@ namespace GarriNex
 			{
 				if (base_realtime < 0f)
 				{
-					SetServerTime(A.GameServerClient.kxx().sws().server_time);
+					SetServerTime(A.GameServerClient.GetInstance().GetSession().server_time);
 				}
 				return base_server_time.AddSeconds(Time.realtimeSinceStartup - base_realtime);
 			}
@@ -68,7 +68,7 @@ namespace GarriNex
 		/// </summary>
 		public IEnumerator SendReq<T>(GA_Request request, JsonDic result) where T : GA_Response, new()
 		{
-			yield return A.GameServerClient.kxx().kye(request.ReqName, request.MakeSend(), result);
+			yield return A.GameServerClient.GetInstance().kye(request.ReqName, request.MakeSend(), result);
 			if (result.GetString("result") != "ok")
 			{
 				yield break;

@@ -27,8 +27,8 @@ namespace GarriNex
 		/// </summary>
 		public IEnumerator UnequipItemReq(short slot, JsonDic result)
 		{
-			Dictionary<short, A.GameItem> equips = A.GameServerClient.kxx().sws().svf().tgo().tes();
-			return A.GameServerClient.kxx().kyk(equips.ContainsKey(slot) ? equips[slot].juj() : 0, result);
+			Dictionary<short, A.GameItem> equips = A.GameServerClient.GetInstance().GetSession().svf().tgo().tes();
+			return A.GameServerClient.GetInstance().kyk(equips.ContainsKey(slot) ? equips[slot].juj() : 0, result);
 		}
 	}
 }

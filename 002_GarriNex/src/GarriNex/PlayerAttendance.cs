@@ -59,7 +59,7 @@ namespace GarriNex
 				/// </summary>
 				public bool Is_Available()
 				{
-					return A.GameServerClient.kxx().ServerTime < DateTime.Parse(dtEnd);
+					return A.GameServerClient.GetInstance().ServerTime < DateTime.Parse(dtEnd);
 				}
 
 				/// <summary>

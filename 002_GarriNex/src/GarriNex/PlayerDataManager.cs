@@ -18,12 +18,12 @@ namespace GarriNex
 
 		public A.GameSession GetUserInfo()
 		{
-			return A.GameServerClient.kxx().sws();
+			return A.GameServerClient.GetInstance().GetSession();
 		}
 
 		public IEnumerator SendReqGuardianEnchantV2(long guardian_uid, List<long> material_guardian_uids, List<long> material_item_uids, JsonDic recv_info)
 		{
-			return A.GameServerClient.kxx().enchant_guardian_req(guardian_uid, material_guardian_uids, material_item_uids, recv_info);
+			return A.GameServerClient.GetInstance().enchant_guardian_req(guardian_uid, material_guardian_uids, material_item_uids, recv_info);
 		}
 	}
 }

@@ -7,7 +7,7 @@ namespace GarriNex
 	{
 		public A.GameSession my_data
 		{
-			get { return A.GameServerClient.kxx().sws(); }
+			get { return A.GameServerClient.GetInstance().GetSession(); }
 		}
 	}
 }

@@ -19,7 +19,7 @@ namespace GarriNex
 
 		public A.GameSession get_main_instance()
 		{
-			return A.GameServerClient.kxx().sws();
+			return A.GameServerClient.GetInstance().GetSession();
 		}
 	}
 }

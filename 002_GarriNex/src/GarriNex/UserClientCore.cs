@@ -24,7 +24,7 @@ namespace GarriNex
 
 		public A.GameSession user
 		{
-			get { return A.GameServerClient.kxx().sws(); }
+			get { return A.GameServerClient.GetInstance().GetSession(); }
 		}
 
 		/// <summary>
@@ -34,7 +34,7 @@ namespace GarriNex
 		{
 			JsonDic send = new JsonDic();
 			send.Add("page", page);
-			yield return A.GameServerClient.kxx().kye("get_pvp_ranking_req", send, result);
+			yield return A.GameServerClient.GetInstance().kye("get_pvp_ranking_req", send, result);
 			if (result.GetString("result") == "ok")
 			{
 				PvpRanking.GetInstance().Parse(page, result.GetDic("rank_info"));

@@ -14,7 +14,7 @@ namespace GarriNex
 
 		public A.GameSession GetMyInfo()
 		{
-			return A.GameServerClient.kxx().sws();
+			return A.GameServerClient.GetInstance().GetSession();
 		}
 	}
 }

@@ -20,7 +20,7 @@ namespace GarriNex
 		/// </summary>
 		public PlayerCharacter GetFriend(string key)
 		{
-			return GameServerClient.kxx().kxn.ssr(key);
+			return GameServerClient.GetInstance().kxn.ssr(key);
 		}
 
 		/// <summary>
@@ -29,7 +29,7 @@ namespace GarriNex
 		public agh.agi GetFriendGuardian(string key)
 		{
 			agh.agi guardian;
-			GameServerClient.kxx().sws().GetFriendModule().GetFriendInfo().GetFriendPVs().TryGetValue(key, out guardian);
+			GameServerClient.GetInstance().GetSession().GetFriendModule().GetFriendInfo().GetFriendPVs().TryGetValue(key, out guardian);
 			return guardian;
 		}
 	}

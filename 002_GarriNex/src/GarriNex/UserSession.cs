@@ -23,7 +23,7 @@ namespace GarriNex
 
 		public DateTime server_time
 		{
-			get { return A.GameServerClient.kxx().ServerTime; }
+			get { return A.GameServerClient.GetInstance().ServerTime; }
 		}
 
 		/// <summary>
@@ -31,7 +31,7 @@ namespace GarriNex
 		/// </summary>
 		public A.GameSession GetUserAsset()
 		{
-			return A.GameServerClient.kxx().sws();
+			return A.GameServerClient.GetInstance().GetSession();
 		}
 
 		/// <summary>
@@ -39,10 +39,10 @@ namespace GarriNex
 		/// </summary>
 		public IEnumerator RequestMessageList(JsonDic result)
 		{
-			yield return A.GameServerClient.kxx().kye("load_message_list_req", new JsonDic(), result);
+			yield return A.GameServerClient.GetInstance().kye("load_message_list_req", new JsonDic(), result);
 			if (result.GetString("result") == "ok")
 			{
-				A.GameServerClient.kxx().sws().message_db.Parse(result.GetArray("message_list"));
+				A.GameServerClient.GetInstance().GetSession().message_db.Parse(result.GetArray("message_list"));
 			}
 		}
 
@@ -54,10 +54,10 @@ namespace GarriNex
 		{
 			JsonDic send = new JsonDic();
 			send.Add("message_id", message_id);
-			yield return A.GameServerClient.kxx().kye("open_message_req", send, result);
+			yield return A.GameServerClient.GetInstance().kye("open_message_req", send, result);
 			if (result.GetString("result") == "ok")
 			{
-				A.GameSession user = A.GameServerClient.kxx().sws();
+				A.GameSession user = A.GameServerClient.GetInstance().GetSession();
 				user.kcr(result.GetDic("_user_game"));
 				user.svf().ParseItems(result.GetArray("equip_slots"), result.GetArray("items"));
 				user.message_db.Update(result.GetDic("message"));
@@ -71,10 +71,10 @@ namespace GarriNex
 		{
 			JsonDic send = new JsonDic();
 			send.Add("message_id", message_id);
-			yield return A.GameServerClient.kxx().kye("delete_message_req", send, result);
+			yield return A.GameServerClient.GetInstance().kye("delete_message_req", send, result);
 			if (result.GetString("result") == "ok")
 			{
-				A.GameServerClient.kxx().sws().message_db.Remove(message_id);
+				A.GameServerClient.GetInstance().GetSession().message_db.Remove(message_id);
 			}
 		}
 
@@ -86,10 +86,10 @@ namespace GarriNex
 		{
 			JsonDic send = new JsonDic();
 			send.Add("message_id", message_id);
-			yield return A.GameServerClient.kxx().kye("buy_call_sales_req", send, result);
+			yield return A.GameServerClient.GetInstance().kye("buy_call_sales_req", send, result);
 			if (result.GetString("result") == "ok")
 			{
-				A.GameSession user = A.GameServerClient.kxx().sws();
+				A.GameSession user = A.GameServerClient.GetInstance().GetSession();
 				user.kcr(result.GetDic("_user_game"));
 				user.svf().ParseItems(result.GetArray("equip_slots"), result.GetArray("items"));
 				user.message_db.Update(result.GetDic("message"));

@@ -15,7 +15,7 @@ namespace GarriNex.Field
 			{
 				instance = new ACX_GameUserManager();
 			}
-			GameUser.was_loaded_this_app_lifetime = GameServerClient.kxx().sws().svf() != null;
+			GameUser.was_loaded_this_app_lifetime = GameServerClient.GetInstance().GetSession().svf() != null;
 		}
 
 		public static ACX_GameUserManager GetInstance()
@@ -25,7 +25,7 @@ namespace GarriNex.Field
 
 		public GameSession GetUser()
 		{
-			return GameServerClient.kxx().sws();
+			return GameServerClient.GetInstance().GetSession();
 		}
 
 		/// <summary>
@@ -33,7 +33,7 @@ namespace GarriNex.Field
 		/// </summary>
 		public static string GetAssetTag()
 		{
-			ass context = GameServerClient.kxx().sws().kcs();
+			ass context = GameServerClient.GetInstance().GetSession().kcs();
 			return context.jnn != null ? context.jnn.res_obj : null;
 		}
 	}

@@ -24,7 +24,7 @@ namespace GarriNex.Field
 
 		public void Send(ASX_WebService.Channel channel, ScStageExBattle packet)
 		{
-			GameServerClient.kxx().StartCoroutine(_Send(channel, packet));
+			GameServerClient.GetInstance().StartCoroutine(_Send(channel, packet));
 		}
 
 		IEnumerator _Send(ASX_WebService.Channel channel, ScStageExBattle packet)

@@ -563,7 +563,7 @@ namespace GarriNex.Field
             }
             else
             {
-                yield return GameServerClient.kxx().StageBattleLost(result);
+                yield return GameServerClient.GetInstance().StageBattleLost(result);
             }
             if (result.GetString("result") != "ok")
             {
@@ -671,11 +671,11 @@ namespace GarriNex.Field
         {
             if (GetBattleMode() == OfflineGameMode.Challenge)
             {
-                yield return StartCoroutine(GameServerClient.kxx().EnterChallenge());
+                yield return StartCoroutine(GameServerClient.GetInstance().EnterChallenge());
             }
             else
             {
-                yield return StartCoroutine(GameServerClient.kxx().EnterStage(null, game_user.kcs().jnp, ref_map_data, false));
+                yield return StartCoroutine(GameServerClient.GetInstance().EnterStage(null, game_user.kcs().jnp, ref_map_data, false));
             }
             if (step != Step.PCDead) { yield break; }
             while (UI_Popup.instance.gameObject.activeSelf) { yield return null; }
@@ -770,11 +770,11 @@ namespace GarriNex.Field
             JsonDic result = new JsonDic();
             if (battle_context.jod.mercenary_opponent != null)
             {
-                yield return GameServerClient.kxx().EndRivalBattle(battle_won, result);
+                yield return GameServerClient.GetInstance().EndRivalBattle(battle_won, result);
             }
             else
             {
-                yield return GameServerClient.kxx().EndPvpBattle(battle_won, result);
+                yield return GameServerClient.GetInstance().EndPvpBattle(battle_won, result);
             }
             if (result.GetString("result") != "ok")
             {

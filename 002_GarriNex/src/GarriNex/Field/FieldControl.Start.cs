@@ -28,7 +28,7 @@ namespace GarriNex.Field
             ACO_BattleSettings.inst.friend_attack_type.ReloadLocalStorage();
             friend_attack_type = ACO_BattleSettings.inst.friend_attack_type.Value;
 
-            A.GameServerClient.kxx().sws().kbu(UIProcessTip.nothing);
+            A.GameServerClient.GetInstance().GetSession().kbu(UIProcessTip.nothing);
 
             // Only in the editor, and only when svf() returns null, a dev login runs first so the
             // field can start without the normal game flow.
@@ -148,14 +148,14 @@ namespace GarriNex.Field
             switch (this.battle_context.jnk)
             {
                 case aga.Challenge:
-                    yield return A.GameServerClient.kxx().lab(result);
+                    yield return A.GameServerClient.GetInstance().lab(result);
                     A.axa.sgz(600, 0, 0);
                     break;
                 case aga.Raid:
-                    yield return A.GameServerClient.kxx().kyl(aga.Raid, battle_info.jnd, battle_info.jne, battle_info.jnf, battle_info.jng, result);
+                    yield return A.GameServerClient.GetInstance().kyl(aga.Raid, battle_info.jnd, battle_info.jne, battle_info.jnf, battle_info.jng, result);
                     break;
                 default:
-                    yield return A.GameServerClient.kxx().kyi(battle_info.jnc, battle_info.jnd, battle_info.jne, battle_info.jnf, battle_info.jng, result);
+                    yield return A.GameServerClient.GetInstance().kyi(battle_info.jnc, battle_info.jnd, battle_info.jne, battle_info.jnf, battle_info.jng, result);
                     break;
             }
 
@@ -198,7 +198,7 @@ namespace GarriNex.Field
             // Six slots filled from qvf with 1, 2, 3, 5, 8 and 9, in that order; the record gets
             // them in this order.
             A.GameItem[] islands = new A.GameItem[6];
-            A.PlayerCharacter user = A.GameServerClient.kxx().sws().svf();
+            A.PlayerCharacter user = A.GameServerClient.GetInstance().GetSession().svf();
             islands[0] = user.tgp().qvf(1);
             islands[1] = user.tgp().qvf(2);
             islands[2] = user.tgp().qvf(3);
@@ -228,7 +228,7 @@ namespace GarriNex.Field
             // other modes pass GetRefMap() and monster_infos.
             if (this.battle_context.jnk == aga.Challenge)
             {
-                A.awl challenge = A.GameServerClient.kxx().sws().suf();
+                A.awl challenge = A.GameServerClient.GetInstance().GetSession().suf();
                 A.afj record = A.aew.iyd(challenge.ryw(), guardian_infos, islands, active_skills);
                 A.afk.srp().jiw(this.game_user, record);
             }
@@ -263,7 +263,7 @@ namespace GarriNex.Field
                 }
 
                 A.GameItem[] islands = new A.GameItem[6];
-                A.PlayerCharacter user = A.GameServerClient.kxx().sws().svf();
+                A.PlayerCharacter user = A.GameServerClient.GetInstance().GetSession().svf();
                 islands[0] = user.tgp().qvf(1);
                 islands[1] = user.tgp().qvf(2);
                 islands[2] = user.tgp().qvf(3);
@@ -278,7 +278,7 @@ namespace GarriNex.Field
                     active_skills[i] = equipped_skills[i];
                 }
 
-                yield return A.GameServerClient.kxx().lct(battle_info.jne, battle_info.jnf, result);
+                yield return A.GameServerClient.GetInstance().lct(battle_info.jne, battle_info.jnf, result);
 
                 // jnh is used when present; jni only when jnh is null. If both are null no record
                 // is written.
@@ -326,7 +326,7 @@ namespace GarriNex.Field
 
             if (UnityEngine.Application.isEditor == true)
             {
-                A.GameServerClient.kxx().kya("10.0.1.51:8080");
+                A.GameServerClient.GetInstance().kya("10.0.1.51:8080");
             }
 
             // The uid is built from the device identifier, so each editor machine logs in as its
@@ -334,7 +334,7 @@ namespace GarriNex.Field
             string uid = "UnityEditor:" + SystemInfo.deviceUniqueIdentifier;
             string platform = "unityeditor";
 
-            yield return A.GameServerClient.kxx().kye(uid, platform, "RENRELIA_UID", 0, result);
+            yield return A.GameServerClient.GetInstance().kye(uid, platform, "RENRELIA_UID", 0, result);
             if (result.GetString("result") != "ok")
             {
                 yield break;
@@ -345,14 +345,14 @@ namespace GarriNex.Field
             // result is shared between calls; clearing it keeps an earlier "ok" from passing for a
             // reply that set nothing.
             result.Clear();
-            yield return A.GameServerClient.kxx().kye(result, no_callback, false, false);
+            yield return A.GameServerClient.GetInstance().kye(result, no_callback, false, false);
             if (result.GetString("result") != "ok")
             {
                 yield break;
             }
 
             result.Clear();
-            yield return A.GameServerClient.kxx().kym(result);
+            yield return A.GameServerClient.GetInstance().kym(result);
             // Besides "ok", "created" also counts as success here.
             if (result.GetString("result") != "ok" && result.GetString("result") != "created")
             {
@@ -360,7 +360,7 @@ namespace GarriNex.Field
             }
 
             result.Clear();
-            yield return A.GameServerClient.kxx().kyg(result);
+            yield return A.GameServerClient.GetInstance().kyg(result);
             if (result.GetString("result") != "ok")
             {
                 yield break;
@@ -368,17 +368,17 @@ namespace GarriNex.Field
 
             result.Clear();
             // The reply of kyq is not checked.
-            yield return A.GameServerClient.kxx().kyq(result);
+            yield return A.GameServerClient.GetInstance().kyq(result);
 
             result.Clear();
-            yield return A.GameServerClient.kxx().szh(result);
+            yield return A.GameServerClient.GetInstance().szh(result);
             if (result.GetString("result") != "ok" && result.GetString("result") != "created")
             {
                 yield break;
             }
 
             result.Clear();
-            yield return A.GameServerClient.kxx().lbv(result);
+            yield return A.GameServerClient.GetInstance().lbv(result);
             // "no data" also counts as success here.
             if (result.GetString("result") != "ok" && result.GetString("result") != "no data")
             {
@@ -386,20 +386,20 @@ namespace GarriNex.Field
             }
 
             result.Clear();
-            yield return A.GameServerClient.kxx().kzn(result);
+            yield return A.GameServerClient.GetInstance().kzn(result);
             if (result.GetString("result") != "ok")
             {
                 yield break;
             }
 
             result.Clear();
-            yield return A.GameServerClient.kxx().lby(result);
+            yield return A.GameServerClient.GetInstance().lby(result);
             if (result.GetString("result") != "ok" && result.GetString("result") != "created")
             {
                 yield break;
             }
 
-            A.GameSession user_data = A.GameServerClient.kxx().sws();
+            A.GameSession user_data = A.GameServerClient.GetInstance().GetSession();
             // The login ends without success when the account has no character.
             if (user_data.pcs.Count == 0)
             {
@@ -409,10 +409,10 @@ namespace GarriNex.Field
 
             result.Clear();
             // The reply of kyk is not checked.
-            yield return A.GameServerClient.kxx().kyk(result, no_callback);
+            yield return A.GameServerClient.GetInstance().kyk(result, no_callback);
 
             result.Clear();
-            yield return A.GameServerClient.kxx().kzp(result);
+            yield return A.GameServerClient.GetInstance().kzp(result);
 
             // The guardian is built from guardian_level and guardian_enchanted_level and
             // registered before kzp's reply is checked, so it stays even if that reply fails.

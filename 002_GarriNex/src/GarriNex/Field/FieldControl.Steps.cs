@@ -175,7 +175,7 @@ namespace GarriNex.Field
                         afj result = aew.iyd(GetRefMap(),
                             cur_sequence_index, ((ack)attack_event.hvh).sqf(), UI_SelectBattleEnv.instance.IsAutoSelect);
                         Coroutine nothing = afk.srp().jiw(
-                            GameServerClient.kxx().sws(), result);
+                            GameServerClient.GetInstance().GetSession(), result);
                         }
                     }
                 }
@@ -416,7 +416,7 @@ namespace GarriNex.Field
                         if (VersionConfig.IsPatchApplied("challenge_mode_ranking"))
                             {
                             aci skill_info = resurrect_monster.GetBattleMonsterInfo().sqh();
-                            GameServerClient.kxx().sws().GetChallengeData().ift(((acm)resurrect_monster.GetBattleMonsterInfo()).ibb(), skill_info.hxt.thw(), resurrect_monster.GetBattleMonsterInfo().hzg());
+                            GameServerClient.GetInstance().GetSession().GetChallengeData().ift(((acm)resurrect_monster.GetBattleMonsterInfo()).ibb(), skill_info.hxt.thw(), resurrect_monster.GetBattleMonsterInfo().hzg());
                             }
                         }
                     }
@@ -789,7 +789,7 @@ namespace GarriNex.Field
                     FieldCamera.instance.SetScrollEnable(true);
                     UI_FieldCondition_OpponentPC.instance_opponent_pc.Show();
                     // Same test as IsPvPFirstAttack: 1 means the player attacks first.
-                    if(GameServerClient.kxx().sws().sun().sgb == 1)
+                    if(GameServerClient.GetInstance().GetSession().sun().sgb == 1)
                         Start_RoundBegin(cur_pc);
                     else
                         Start_RoundBegin(pvp_opponent_pc);
@@ -799,7 +799,7 @@ namespace GarriNex.Field
 
         public bool IsPvPFirstAttack()
             {
-            return GameServerClient.kxx().sws().sun().sgb == 1;
+            return GameServerClient.GetInstance().GetSession().sun().sgb == 1;
             }
         #endregion PVP
 

@@ -21,7 +21,7 @@ namespace GarriNex.Field
 		{
 			public GameSession GetUserData()
 			{
-				return GameServerClient.kxx().sws();
+				return GameServerClient.GetInstance().GetSession();
 			}
 
 			/// <summary>
@@ -29,7 +29,7 @@ namespace GarriNex.Field
 			/// </summary>
 			public IEnumerator CsStageWin(int turns, int quick, JsonDic result)
 			{
-				return GameServerClient.kxx().kzo(turns, quick, result);
+				return GameServerClient.GetInstance().kzo(turns, quick, result);
 			}
 
 			/// <summary>
@@ -37,12 +37,12 @@ namespace GarriNex.Field
 			/// </summary>
 			public IEnumerator CsStageEnd(JsonDic result)
 			{
-				return GameServerClient.kxx().StageBattleLost(result);
+				return GameServerClient.GetInstance().StageBattleLost(result);
 			}
 
 			public IEnumerator ScChallengeEnd(int score, int boss_level, JsonDic result)
 			{
-				return GameServerClient.kxx().FinishChallengeBattle(score, boss_level, result);
+				return GameServerClient.GetInstance().FinishChallengeBattle(score, boss_level, result);
 			}
 
 			/// <summary>
@@ -50,7 +50,7 @@ namespace GarriNex.Field
 			/// </summary>
 			public IEnumerator ScStageRewardByMission(JsonDic result)
 			{
-				return GameServerClient.kxx().kyn(1, result);
+				return GameServerClient.GetInstance().kyn(1, result);
 			}
 
 			/// <summary>
@@ -58,7 +58,7 @@ namespace GarriNex.Field
 			/// </summary>
 			public IEnumerator ScPVPSendBattleResult(JsonDic result)
 			{
-				return GameServerClient.kxx().kye("pvp_battle_given_up_req", new JsonDic(), result);
+				return GameServerClient.GetInstance().kye("pvp_battle_given_up_req", new JsonDic(), result);
 			}
 
 			/// <summary>
@@ -66,7 +66,7 @@ namespace GarriNex.Field
 			/// </summary>
 			public IEnumerator CsEndRaidDealDamage(int hp_diff_1, int fever_diff_1, int hp_diff_2, int fever_diff_2, int hp_diff_3, int fever_diff_3, JsonDic result)
 			{
-				return GameServerClient.kxx().EndRaidDealDamage(new int[] { hp_diff_1, hp_diff_2, hp_diff_3 }, new int[] { fever_diff_1, fever_diff_2, fever_diff_3 }, result);
+				return GameServerClient.GetInstance().EndRaidDealDamage(new int[] { hp_diff_1, hp_diff_2, hp_diff_3 }, new int[] { fever_diff_1, fever_diff_2, fever_diff_3 }, result);
 			}
 		}
 	}

@@ -10,7 +10,7 @@ namespace GarriNex.Field
 	{
 		public static void OnStageFinished(OfflineGameMode mode, RefMap.RefMap_Record map, string result)
 		{
-			PlayerCharacter pc = GameServerClient.kxx().sws().svf();
+			PlayerCharacter pc = GameServerClient.GetInstance().GetSession().svf();
 			GA_GarriNexEvent.WriteEvent_StageFinished(ToBattleType(mode), map.season_id, map.floor, map.stage, pc != null ? pc.qza() : 0, result);
 		}
 

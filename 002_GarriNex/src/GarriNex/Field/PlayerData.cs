@@ -16,7 +16,7 @@ namespace GarriNex.Field
 
 		public GameSession GetPCList()
 		{
-			return GameServerClient.kxx().sws();
+			return GameServerClient.GetInstance().GetSession();
 		}
 	}
 }

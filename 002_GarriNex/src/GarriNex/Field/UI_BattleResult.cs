@@ -80,9 +80,9 @@ namespace GarriNex.Field
 		{
 			// A challenge given up is lost.
 			txt_title.SetText(MultiLangTable.GetString(FieldControl.instance.GetBattleContext().bool_1 ? "BATTLE_RESULT_WIN" : "BATTLE_RESULT_LOSE"));
-			result_normal.Setup(GameServerClient.kxx().sws().battle_result);
+			result_normal.Setup(GameServerClient.GetInstance().GetSession().battle_result);
 			// A challenge shows its own result (result_challenge.SetRewardInfo) in place of the stage's.
-			bool challenge = GameServerClient.kxx().sws().kcs().jnk == OfflineGameMode.Challenge;
+			bool challenge = GameServerClient.GetInstance().GetSession().kcs().jnk == OfflineGameMode.Challenge;
 			result_normal.gameObject.SetActive(!challenge);
 			result_challenge.gameObject.SetActive(challenge);
 			result_rival.gameObject.SetActive(false);

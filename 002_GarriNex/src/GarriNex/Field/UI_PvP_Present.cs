@@ -41,12 +41,12 @@ namespace GarriNex.Field
 
 		protected virtual PlayerCharacter GetCharacter()
 		{
-			return GameServerClient.kxx().sws().svf();
+			return GameServerClient.GetInstance().GetSession().svf();
 		}
 
 		protected virtual string GetName()
 		{
-			return GameServerClient.kxx().sws().nickname;
+			return GameServerClient.GetInstance().GetSession().nickname;
 		}
 
 		public void Show()

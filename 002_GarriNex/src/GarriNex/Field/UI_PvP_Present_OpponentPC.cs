@@ -23,7 +23,7 @@ namespace GarriNex.Field
 
 		protected override PlayerCharacter GetCharacter()
 		{
-			return GameServerClient.kxx().sws().kcs().jnt;
+			return GameServerClient.GetInstance().GetSession().kcs().jnt;
 		}
 
 		protected override string GetName()

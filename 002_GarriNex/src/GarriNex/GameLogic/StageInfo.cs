@@ -28,7 +28,7 @@ namespace GarriNex.GameLogic
 
 		public static bool IsCleared(RefMap.RefMap_Record map)
 		{
-			return A.GameServerClient.kxx().sws().sui().rrp(map.ref_id).rrx > 0;
+			return A.GameServerClient.GetInstance().GetSession().sui().rrp(map.ref_id).rrx > 0;
 		}
 
 		/// <summary>

@@ -33,7 +33,7 @@ namespace GarriNex.MainUI
 
 		static PlayerCharacter GetCharacter()
 		{
-			return GameServerClient.kxx().sws().svf();
+			return GameServerClient.GetInstance().GetSession().svf();
 		}
 
 		public void Update()

@@ -48,7 +48,7 @@ namespace GarriNex.MainUI
 		void Start()
 		{
 			SceneChangeHint hint = SceneChanger.base_instance != null ? SceneChanger.base_instance.hint : SceneChangeHint.None;
-			if (A.GameServerClient.kxx().sws().svf() == null)
+			if (A.GameServerClient.GetInstance().GetSession().svf() == null)
 			{
 				UI_CreateChar.instance.Show();
 				return;
@@ -85,7 +85,7 @@ namespace GarriNex.MainUI
 				char_model = new GameObject("PC").AddComponent<PCModel>();
 				char_model.transform.SetParent(BgManager.instance.transform, false);
 			}
-			char_model.char_data = A.GameServerClient.kxx().sws().svf();
+			char_model.char_data = A.GameServerClient.GetInstance().GetSession().svf();
 			char_model.Start_Stand();
 			// 독의 리더 가디언 (말풍선과 함께)
 			PrepareLeaderGuardianModel();
@@ -114,7 +114,7 @@ namespace GarriNex.MainUI
 			// 맵으로 돌아옴: 방금 싸운 맵의 스테이지 맵
 			if (hint == SceneChangeHint.MoveToMain_Map)
 			{
-				GarriNex.SandBox.RefMap.RefMap_Record map = A.GameServerClient.kxx().sws().kcs().jnn;
+				GarriNex.SandBox.RefMap.RefMap_Record map = A.GameServerClient.GetInstance().GetSession().kcs().jnn;
 				UI_Stage_Normal.instance.Show(false);
 				UI_Stage_Normal.instance.SetShowMap(map.season_id, map.floor);
 			}
@@ -129,7 +129,7 @@ namespace GarriNex.MainUI
 			// 펍의 대전에서 돌아옴: 그 대전의 화면 (라이벌, 또는 PvP 로비)
 			if (hint == SceneChangeHint.MoveToMain_Pub)
 			{
-				UI_SelectPubBattle.instance.SetRedirection(A.GameServerClient.kxx().sws().kcs().jod.mercenary_opponent != null ? UI_SelectPubBattle.Redirect_Mercenary : UI_SelectPubBattle.Redirect_Pvp);
+				UI_SelectPubBattle.instance.SetRedirection(A.GameServerClient.GetInstance().GetSession().kcs().jod.mercenary_opponent != null ? UI_SelectPubBattle.Redirect_Mercenary : UI_SelectPubBattle.Redirect_Pvp);
 				UI_SelectPubBattle.instance.Show();
 			}
 
@@ -168,7 +168,7 @@ namespace GarriNex.MainUI
 			{
 				Destroy(leader_guardian_model);
 			}
-			A.GameSession user = A.GameServerClient.kxx().sws();
+			A.GameSession user = A.GameServerClient.GetInstance().GetSession();
 			if (user.guardian_slots == null || user.guardians == null)
 			{
 				return;

@@ -53,7 +53,7 @@ namespace GarriNex.MainUI
 			}
 			// With the quest process tip already active, skip the icon tip and wait straight for
 			// the info panel.
-			if (GameServerClient.kxx().sws().GetUIProcessTip() == UIProcessTip.open_quest)
+			if (GameServerClient.GetInstance().GetSession().GetUIProcessTip() == UIProcessTip.open_quest)
 			{
 				this.step = 1;
 				return;

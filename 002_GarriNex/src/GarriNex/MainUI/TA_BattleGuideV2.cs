@@ -144,7 +144,7 @@ namespace GarriNex.MainUI
 		public override void Start()
 		{
 			base.Start();
-			PlayerCharacter skillSet = GameServerClient.kxx().sws().svf();
+			PlayerCharacter skillSet = GameServerClient.GetInstance().GetSession().svf();
 			this.skill_selected = skillSet.tgx();
 			this.step = 0;
 			switch (this.desc_type)

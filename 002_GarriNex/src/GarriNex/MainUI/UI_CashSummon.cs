@@ -29,7 +29,7 @@ namespace GarriNex.MainUI
         public void Show()
         {
             gameObject.SetActive(true);
-            txt_crystal_point.SetValueNow(A.GameServerClient.kxx().sws().guardian_point);
+            txt_crystal_point.SetValueNow(A.GameServerClient.GetInstance().GetSession().guardian_point);
         }
 
         public void Hide()

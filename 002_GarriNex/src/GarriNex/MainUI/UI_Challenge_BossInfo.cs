@@ -48,7 +48,7 @@ namespace GarriNex.MainUI
 		/// </summary>
 		public void Refresh()
 		{
-			A.GameSession session = A.GameServerClient.kxx().sws();
+			A.GameSession session = A.GameServerClient.GetInstance().GetSession();
 			JsonDic mode = session.challenge_mode;
 			if (mode == null)
 			{
@@ -63,7 +63,7 @@ namespace GarriNex.MainUI
 
 		void OnBtnChallenge(ButtonControl b)
 		{
-			A.GameServerClient.kxx().StartCoroutine(A.GameServerClient.kxx().EnterChallenge());
+			A.GameServerClient.GetInstance().StartCoroutine(A.GameServerClient.GetInstance().EnterChallenge());
 		}
 
 		void OnBtnRecharge(ButtonControl b)
@@ -74,7 +74,7 @@ namespace GarriNex.MainUI
 		IEnumerator Recharge()
 		{
 			JsonDic recv = new JsonDic();
-			yield return A.GameServerClient.kxx().RechargeChallengeCount(recv);
+			yield return A.GameServerClient.GetInstance().RechargeChallengeCount(recv);
 			if (recv.GetString("result") != "ok")
 			{
 				GarriNex.Popup.UI_Popup.Spawn_CommonSendReqError(recv.GetString("result"));

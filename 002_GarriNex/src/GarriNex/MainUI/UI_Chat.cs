@@ -24,7 +24,7 @@ namespace GarriNex.MainUI
 		void Awake()
 		{
 			instance = this;
-			chat_name = A.GameServerClient.kxx().sws().nickname;
+			chat_name = A.GameServerClient.GetInstance().GetSession().nickname;
 		}
 
 		/// <summary>
@@ -32,7 +32,7 @@ namespace GarriNex.MainUI
 		/// </summary>
 		public void ReConnectNow()
 		{
-			chat_name = A.GameServerClient.kxx().sws().nickname;
+			chat_name = A.GameServerClient.GetInstance().GetSession().nickname;
 		}
 
 		public void SetScenePos()

@@ -145,7 +145,7 @@ namespace GarriNex.MainUI
             // Input stays locked for the whole request; both paths reach LayerDown.
             InputModule.LayerUp();
             JsonDic jdic = new JsonDic();
-            yield return GameServerClient.kxx().kzd(jdic, cur_decompose.tep().juj());
+            yield return GameServerClient.GetInstance().kzd(jdic, cur_decompose.tep().juj());
             // Only an "ok" reply leaves the result page; otherwise it stays shown.
             if (jdic.GetString("result") == "ok")
             {
@@ -210,7 +210,7 @@ namespace GarriNex.MainUI
 
                 // Short gold opens the gold shop before any input lock, so nothing needs
                 // unlocking.
-                if (total_cost > GameServerClient.kxx().sws().kbv())
+                if (total_cost > GameServerClient.GetInstance().GetSession().kbv())
                 {
                     UI_Popup.Spawn_NotEnoughMoney(MultiLangTable.GetString("POPUP_GOLD_SHORT_SHOP_DESCRIPTION"), UI_PremiumShop.Category_Type.Gold);
                     yield break;
@@ -220,7 +220,7 @@ namespace GarriNex.MainUI
                 JsonDic mjd = new JsonDic();
                 if (decompose_slot.game_item != null)
                 {
-                    yield return GameServerClient.kxx().kyi(mjd, decompose_slot.game_item.juj(), result_item_count);
+                    yield return GameServerClient.GetInstance().kyi(mjd, decompose_slot.game_item.juj(), result_item_count);
                     if (mjd.GetString("result") == "ok")
                     {
                         time_update = true;
@@ -270,9 +270,9 @@ namespace GarriNex.MainUI
         /// </summary>
         public void Check_n_Refresh()
         {
-            if (user_revision_id != GameServerClient.kxx().sws().revision)
+            if (user_revision_id != GameServerClient.GetInstance().GetSession().revision)
             {
-                user_revision_id = GameServerClient.kxx().sws().revision;
+                user_revision_id = GameServerClient.GetInstance().GetSession().revision;
                 Init();
             }
             
@@ -420,7 +420,7 @@ namespace GarriNex.MainUI
             deactivate_type.Add(12);
             UI_ForgeItemBox.instance.deactivate_item_types = deactivate_type;
 
-            int user_decompose_count = GameServerClient.kxx().sws().GetDecomposeSlotCount();
+            int user_decompose_count = GameServerClient.GetInstance().GetSession().GetDecomposeSlotCount();
             for(int i = 0; i < btn_decompose.Length; ++i)
             {
                 if (i < user_decompose_count)

@@ -22,7 +22,7 @@ namespace GarriNex.MainUI
 		public void SetMyCharacter()
 		{
 			external = false;
-			character = GameServerClient.kxx().sws().svf();
+			character = GameServerClient.GetInstance().GetSession().svf();
 			revision = -1;
 		}
 
@@ -38,7 +38,7 @@ namespace GarriNex.MainUI
 		public void Setup()
 		{
 			if (!external)
-				character = GameServerClient.kxx().sws().svf();
+				character = GameServerClient.GetInstance().GetSession().svf();
 			if (character == null)
 				return;
 

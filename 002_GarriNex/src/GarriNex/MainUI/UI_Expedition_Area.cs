@@ -210,7 +210,7 @@ namespace GarriNex.MainUI
             InputModule.LayerUp();
 
             JsonDic result = new JsonDic();
-            yield return A.GameServerClient.kxx().open_expedition_region_req(region_index, result);
+            yield return A.GameServerClient.GetInstance().open_expedition_region_req(region_index, result);
 
             InputModule.LayerDown();
 

@@ -50,15 +50,15 @@ namespace GarriNex.MainUI
                 switch (process)
                 {
                     case ProcessType.send:
-                        yield return A.GameServerClient.kxx().send_expedition_req(mission_info.mission_id, guardian_uids, result);
+                        yield return A.GameServerClient.GetInstance().send_expedition_req(mission_info.mission_id, guardian_uids, result);
                         break;
                     case ProcessType.instant_finish:
-                        yield return A.GameServerClient.kxx().finish_expedition_instant_req(mission_info.mission_id, result);
+                        yield return A.GameServerClient.GetInstance().finish_expedition_instant_req(mission_info.mission_id, result);
                         break;
                     case ProcessType.complete:
                     case ProcessType.get_gold:
                         // 점령 보상도 임무를 끝내며 받는다
-                        yield return A.GameServerClient.kxx().complete_expedition_req(mission_info.mission_id, result);
+                        yield return A.GameServerClient.GetInstance().complete_expedition_req(mission_info.mission_id, result);
                         break;
                 }
             }
@@ -99,7 +99,7 @@ namespace GarriNex.MainUI
             // 진행 중인 임무: 보낸 수호영웅들
             if (item.IsRunning)
             {
-                A.awd owner = A.GameServerClient.kxx().sws().suc();
+                A.awd owner = A.GameServerClient.GetInstance().GetSession().suc();
                 int i = 0;
                 foreach (long uid in item.UserMission.guardian_uids)
                 {

@@ -248,7 +248,7 @@ namespace GarriNex.MainUI
 
             List<OldGuardianPreInfo> infos = new List<OldGuardianPreInfo>();
 
-            awd guardian_owner = GameServerClient.kxx().sws().suc();
+            awd guardian_owner = GameServerClient.GetInstance().GetSession().suc();
             Guardian[] member_guardians_onslot = guardian_owner.tkn().ToArray();
 
             // Pairs each guardian that joined this mission with the on-slot guardian whose kfc()
@@ -777,7 +777,7 @@ namespace GarriNex.MainUI
             InputModule.LayerUp();
             JsonDic result = new JsonDic();
             
-            yield return GameServerClient.kxx().tak(result);
+            yield return GameServerClient.GetInstance().tak(result);
 
             if (result.GetString("result") == "ok")
             {

@@ -63,7 +63,7 @@ namespace GarriNex.MainUI
 		IEnumerator LoadWhere(int item_ref_id)
 		{
 			JsonDic result = new JsonDic();
-			yield return GameServerClient.kxx().GetItemFromWhere(item_ref_id, result);
+			yield return GameServerClient.GetInstance().GetItemFromWhere(item_ref_id, result);
 			if (result.GetString("result") != "ok")
 			{
 				Close();

@@ -38,7 +38,7 @@ namespace GarriNex.MainUI
         {
             gameObject.SetActive(true);
             Dictionary<int, long> placed = new Dictionary<int, long>();
-            List<object> records = A.GameServerClient.kxx().sws().guardian_slots;
+            List<object> records = A.GameServerClient.GetInstance().GetSession().guardian_slots;
             if (records != null)
             {
                 foreach (JsonDic r in records)

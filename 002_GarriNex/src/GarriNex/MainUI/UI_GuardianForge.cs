@@ -83,13 +83,13 @@ namespace GarriNex.MainUI
 			}
 			txt_materials.SetText(string.Join("\n", lines.ToArray()));
 			txt_gold.SetText(recipe.gold.ToString("N0"));
-			btn_make.btn_enable = counts.IsBuildabeRecipe(recipe) && A.GameServerClient.kxx().sws().gold >= recipe.gold;
+			btn_make.btn_enable = counts.IsBuildabeRecipe(recipe) && A.GameServerClient.GetInstance().GetSession().gold >= recipe.gold;
 		}
 
 		IEnumerator OnBtnMake(ButtonControl b)
 		{
 			JsonDic result = new JsonDic();
-			yield return A.GameServerClient.kxx().MakeGuardian(recipe.ref_id, result);
+			yield return A.GameServerClient.GetInstance().MakeGuardian(recipe.ref_id, result);
 			if (result.GetString("result") != "ok")
 			{
 				UI_Popup.Spawn_CommonSendReqError(result.GetString("result"));

@@ -73,14 +73,14 @@ namespace GarriNex.MainUI
         {
             RefGuardianRecipe.RefGuardianRecipe_Record recipe = desc_target_slot.Recipe;
             btn_build.btn_enable = show_type == UI_Guardian_BoardV2.ShowType.Menu
-                && AffordanceChecker.instance.essence_count.IsBuildabeRecipe(recipe) && A.GameServerClient.kxx().sws().gold >= recipe.gold;
+                && AffordanceChecker.instance.essence_count.IsBuildabeRecipe(recipe) && A.GameServerClient.GetInstance().GetSession().gold >= recipe.gold;
         }
 
         IEnumerator OnBtnBuild(ButtonControl b)
         {
             RefGuardianRecipe.RefGuardianRecipe_Record recipe = desc_target_slot.Recipe;
             JsonDic result = new JsonDic();
-            yield return A.GameServerClient.kxx().MakeGuardian(recipe.ref_id, result);
+            yield return A.GameServerClient.GetInstance().MakeGuardian(recipe.ref_id, result);
             if (result.GetString("result") != "ok")
             {
                 UI_Popup.Spawn_CommonSendReqError(result.GetString("result"));

@@ -163,7 +163,7 @@ namespace GarriNex.MainUI
 			RefreshTrigger();
 			
 			Coroutine		promotion = A.afk.srp().jiw( 
-					A.GameServerClient.kxx().sws(),
+					A.GameServerClient.GetInstance().GetSession(),
 					A.aey.jaj()
 			);
 		}
@@ -826,12 +826,12 @@ namespace GarriNex.MainUI
 			{
 				// 체력 포션
 				result = new JsonDic();
-				yield return A.GameServerClient.kxx().tbr( target_item.juj(), result );
+				yield return A.GameServerClient.GetInstance().tbr( target_item.juj(), result );
 			}
 			else
 			{
 				result = new JsonDic();
-				yield return A.GameServerClient.kxx().kym( target_item.juj(), result );
+				yield return A.GameServerClient.GetInstance().kym( target_item.juj(), result );
 			}
 			
 			// The money panel is locked only after the request returns, and both the ok and
@@ -996,7 +996,7 @@ namespace GarriNex.MainUI
 					// 서버에 장착 요청을 한다.
 					TelteLor.MiniJSON.JsonDic		result = new JsonDic();
 					
-					yield return A.GameServerClient.kxx().kye( item.juj(), result );
+					yield return A.GameServerClient.GetInstance().kye( item.juj(), result );
 					if( result.GetString( "result" ) == "ok" )
 					{
 						A.axa.sgz( 400, 0, 0 );
@@ -1082,7 +1082,7 @@ namespace GarriNex.MainUI
 				{
 					// 창고에 보관.
 					TelteLor.MiniJSON.JsonDic result = new JsonDic();
-					yield return A.GameServerClient.kxx().kyk(item.juj(), result);
+					yield return A.GameServerClient.GetInstance().kyk(item.juj(), result);
 				}
 				break;
 				
@@ -1112,7 +1112,7 @@ namespace GarriNex.MainUI
 					{
 						SetUpdateLock( true );
 						
-						yield return A.GameServerClient.kxx().kyh( item.juj(), result );
+						yield return A.GameServerClient.GetInstance().kyh( item.juj(), result );
 						if( result.GetString( "result" ) == "ok" )
 						{
 							UI_MoneyInfo.instance.ResetRevision();
@@ -1176,7 +1176,7 @@ namespace GarriNex.MainUI
 						UI_Popup_GarriNex.instance.SetPreLevelData( cur_character );
 						UI_Condition.instance.UpdateLocked = true;
 						
-						yield return A.GameServerClient.kxx().kyf( item.juj(), result );
+						yield return A.GameServerClient.GetInstance().kyf( item.juj(), result );
 						if( result.GetString( "result" ) != "ok" )
 						{
 							UI_Condition.instance.UpdateLocked = false;
@@ -1234,7 +1234,7 @@ namespace GarriNex.MainUI
 					{
 						SetUpdateLock( true );
 						
-						yield return A.GameServerClient.kxx().kyg( item.juj(), result );
+						yield return A.GameServerClient.GetInstance().kyg( item.juj(), result );
 						if( result.GetString( "result" ) != "ok" )
 						{
 							SetUpdateLock( false );
@@ -1266,7 +1266,7 @@ namespace GarriNex.MainUI
 					if( item.jww() )
 					{
 						// VIP 혜택에 따른 충전 한도 검사.
-						A.axx		vip_info = A.GameServerClient.kxx().sws().suy();
+						A.axx		vip_info = A.GameServerClient.GetInstance().GetSession().suy();
 						int			charge_limit = RefVipBenefit.GetInstance()
 										.GetVipBenefit( vip_info.sng(), 11 ).benefit_value;
 						
@@ -1281,7 +1281,7 @@ namespace GarriNex.MainUI
 							break;
 						}
 						
-						yield return A.GameServerClient.kxx().tbr( item.juj(), result );
+						yield return A.GameServerClient.GetInstance().tbr( item.juj(), result );
 						if( result.GetString( "result" ) != "ok" )
 						{
 							TelteLor.InputModule.LayerDown();
@@ -1375,7 +1375,7 @@ namespace GarriNex.MainUI
 					}
 
 					// 서버에 사용 요청을 한다.
-					yield return A.GameServerClient.kxx().kym( item.juj(), result );
+					yield return A.GameServerClient.GetInstance().kym( item.juj(), result );
 					
 					UI_MoneyInfo.instance.SetUpdateLock( true );
 					
@@ -1493,10 +1493,10 @@ namespace GarriNex.MainUI
 						// Before_count is a snapshot taken before the request. After an ok reply
 						// it is subtracted from the new snh() to get arena_release.
 						long arena_retry = -1;
-						int before_count = A.GameServerClient.kxx().sws().suy().snh();
+						int before_count = A.GameServerClient.GetInstance().GetSession().suy().snh();
 
 						// 상자일 경우는 서버에서 처리 후 결과를 받아서 결과창 출력
-						yield return A.GameServerClient.kxx().kzc(item.juj(), arena_retry, result );
+						yield return A.GameServerClient.GetInstance().kzc(item.juj(), arena_retry, result );
 
 						if (result.GetString("result") == "ok")
 						{
@@ -1554,7 +1554,7 @@ namespace GarriNex.MainUI
 							int friendship_point = result.GetInt("friendship_point");
 
 							// 아레나 잔여 횟수의 변경이 없을 경우 Lock 해제
-							int arena_release = A.GameServerClient.kxx().sws().suy().snh() - before_count;
+							int arena_release = A.GameServerClient.GetInstance().GetSession().suy().snh() - before_count;
 
 							if (gold == 0)
 								UI_MoneyInfo.instance.coin.Unlock();
@@ -1888,7 +1888,7 @@ namespace GarriNex.MainUI
 			TelteLor.InputModule.LayerUp();
 				
 			TelteLor.MiniJSON.JsonDic		result = new JsonDic();
-			yield return A.GameServerClient.kxx().kzd( 
+			yield return A.GameServerClient.GetInstance().kzd( 
 				(int)gi.juj(), result );
 
 			if( result.GetString( "result" ) == "ok" )

@@ -135,7 +135,7 @@ namespace GarriNex.MainUI
 
 			long mat_uid = mat_slot.game_item.juj();
 			JsonDic result = new JsonDic();
-			yield return GameServerClient.kxx().MakeSocketStone(mat_uid, result);
+			yield return GameServerClient.GetInstance().MakeSocketStone(mat_uid, result);
 
 			InputModule.LayerDown();
 
@@ -145,7 +145,7 @@ namespace GarriNex.MainUI
 				yield break;
 			}
 
-			atb inventory = GameServerClient.kxx().sws().svf().tgo();
+			atb inventory = GameServerClient.GetInstance().GetSession().svf().tgo();
 			AgqItem stone = inventory.qvz(result.GetLong("item_uid"));
 			result_slot.Setup(stone);
 			txt_result_name.SetText(stone.GetName());

@@ -69,7 +69,7 @@ namespace GarriNex.MainUI
 		IEnumerator OnBtnNotice(ButtonControl b)
 		{
 			JsonDic result = new JsonDic();
-			yield return A.GameServerClient.kxx().kye("get_notice_list_req", new JsonDic(), result);
+			yield return A.GameServerClient.GetInstance().kye("get_notice_list_req", new JsonDic(), result);
 			if (result.GetString("result") != "ok")
 			{
 				GarriNex.Popup.UI_Popup.Spawn_CommonSendReqError(result.GetString("result"));
@@ -173,7 +173,7 @@ namespace GarriNex.MainUI
 		IEnumerator OnBtnPackage(ButtonControl b)
 		{
 			JsonDic result = new JsonDic();
-			yield return A.GameServerClient.kxx().LoadUserProducts(result);
+			yield return A.GameServerClient.GetInstance().LoadUserProducts(result);
 			if (result.GetString("result") != "ok")
 			{
 				GarriNex.Popup.UI_Popup.Spawn_CommonSendReqError(result.GetString("result"));

@@ -97,7 +97,7 @@ namespace GarriNex.MainUI
 			RemoveAllItems();
 			selected_item = null;
 
-			List<UserMessageInfo> messages = new List<UserMessageInfo>(A.GameServerClient.kxx().sws().message_db.GetList());
+			List<UserMessageInfo> messages = new List<UserMessageInfo>(A.GameServerClient.GetInstance().GetSession().message_db.GetList());
 			messages.Sort((x, y) => y.message_id.CompareTo(x.message_id));
 
 			List<ScrollBoardItem> rows = new List<ScrollBoardItem>();

@@ -92,7 +92,7 @@ namespace GarriNex.MainUI
 
 		void Update()
 		{
-			A.GameSession user = A.GameServerClient.kxx().sws();
+			A.GameSession user = A.GameServerClient.GetInstance().GetSession();
 			if (!update_lock)
 			{
 				Follow(coin, user.kbv(), ref shown_gold);

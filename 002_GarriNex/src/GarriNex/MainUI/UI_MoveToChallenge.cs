@@ -30,7 +30,7 @@ namespace GarriNex.MainUI
 
 		public void Show()
 		{
-			JsonDic mode = A.GameServerClient.kxx().sws().challenge_mode;
+			JsonDic mode = A.GameServerClient.GetInstance().GetSession().challenge_mode;
 			txt_count.SetText(mode == null ? "0" : mode.GetInt("count").ToString());
 			transform.SetParent(BgManager.instance.col_new_challenge.transform, false);
 			gameObject.SetActive(true);

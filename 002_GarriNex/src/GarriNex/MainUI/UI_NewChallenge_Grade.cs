@@ -63,7 +63,7 @@ namespace GarriNex.MainUI
 			}
 			items.Clear();
 			item_source.gameObject.SetActive(false);
-			JsonDic info = A.GameServerClient.kxx().sws().challenge_info;
+			JsonDic info = A.GameServerClient.GetInstance().GetSession().challenge_info;
 			int grade = info.GetInt("grade");
 			foreach (JsonDic g in info.GetArray("grades"))
 			{

@@ -75,7 +75,7 @@ namespace GarriNex.MainUI
 					dic_user.Add(ranker.saa(), ranker);
 				}
 
-				last_update_time = A.GameServerClient.kxx().ServerTime;
+				last_update_time = A.GameServerClient.GetInstance().ServerTime;
 				is_loaded = true;
 			}
 
@@ -98,7 +98,7 @@ namespace GarriNex.MainUI
 				}
 
 				// 갱신된지 30초가 넘었을 경우
-				if ((A.GameServerClient.kxx().ServerTime - last_update_time).TotalSeconds > 30)
+				if ((A.GameServerClient.GetInstance().ServerTime - last_update_time).TotalSeconds > 30)
 				{
 					return true;
 				}
@@ -370,7 +370,7 @@ namespace GarriNex.MainUI
 
 			if (selected_tab_index == 1)
 			{
-				A.awl.awm grp_ranking = A.GameServerClient.kxx().sws().suf().rzd(UI_NewChallenge.instance.GetCurChallengeID());
+				A.awl.awm grp_ranking = A.GameServerClient.GetInstance().GetSession().suf().rzd(UI_NewChallenge.instance.GetCurChallengeID());
 
 				// 점수가 없을때, 처리..
 				if (grp_ranking.rzh == 0 || grp_ranking.rzn == 0)
@@ -403,9 +403,9 @@ namespace GarriNex.MainUI
 			}
 			else        // 나의 순위 
 			{
-				long score = A.GameServerClient.kxx().sws().suf().rza();
-				int rank = A.GameServerClient.kxx().sws().suf().rzb();
-				double rank_percentage = A.GameServerClient.kxx().sws().suf().GetTopRate();
+				long score = A.GameServerClient.GetInstance().GetSession().suf().rza();
+				int rank = A.GameServerClient.GetInstance().GetSession().suf().rzb();
+				double rank_percentage = A.GameServerClient.GetInstance().GetSession().suf().GetTopRate();
 
 				// 점수가 없을때, 처리..
 				if (score == 0 || rank == 0)
@@ -437,7 +437,7 @@ namespace GarriNex.MainUI
 			}
 			// Keeps the shared page record so a failed or empty request can restore or store the
 			// page number.
-			A.ChallengeRanking aMemoryInfo = A.GameServerClient.kxx().sws().sug();
+			A.ChallengeRanking aMemoryInfo = A.GameServerClient.GetInstance().GetSession().sug();
 
 			loading.gameObject.SetActive(true);
 			InputModule.LayerUp();
@@ -447,7 +447,7 @@ namespace GarriNex.MainUI
 				if (cache_ranker[0].IsLoadReady(current_ranking_page))
 				{
 					var job = new TelteLor.MiniJSON.JsonDic();
-					yield return A.GameServerClient.kxx().lae(0, current_ranking_page, job);
+					yield return A.GameServerClient.GetInstance().lae(0, current_ranking_page, job);
 
 					if (job.GetString("result") == "ok")
 					{
@@ -455,9 +455,9 @@ namespace GarriNex.MainUI
 						//2016-05-01  수정사항 : 현재도전 기존과 같이 리시트가 0개일경우 팅기게 수정
 						//                                              일반도전중 한명도 아직 0이상의 점수를 달성한 사람이 없을경우 발생 혹은 기타 문제로 No Row 가 나왔을경우 
 						//                                               재도전에서는 기존대로 정상 출력되게 수정.
-						if (A.GameServerClient.kxx().sws().sug().sak().Count > 0)
+						if (A.GameServerClient.GetInstance().GetSession().sug().sak().Count > 0)
 						{
-							cache_ranker[0].Setup(current_ranking_page, A.GameServerClient.kxx().sws().sug().sak().ToArray());
+							cache_ranker[0].Setup(current_ranking_page, A.GameServerClient.GetInstance().GetSession().sug().sak().ToArray());
 							is_last_page = false;
 						}
 						else
@@ -505,7 +505,7 @@ namespace GarriNex.MainUI
 					cache_ranker[cur_char_index].IsLoadReady(current_ranking_page))
 				{
 					var job = new TelteLor.MiniJSON.JsonDic();
-					yield return A.GameServerClient.kxx().lae(UI_NewChallenge.instance.GetCurChallengeID(), current_ranking_page, job);
+					yield return A.GameServerClient.GetInstance().lae(UI_NewChallenge.instance.GetCurChallengeID(), current_ranking_page, job);
 
 					if (job.GetString("result") == "ok")
 					{
@@ -513,9 +513,9 @@ namespace GarriNex.MainUI
 						//2016-05-01  수정사항 : 현재도전 기존과 같이 리시트가 0개일경우 팅기게 수정
 						//                                              일반도전중 한명도 아직 0이상의 점수를 달성한 사람이 없을경우 발생 혹은 기타 문제로 No Row 가 나왔을경우 
 						//                                               재도전에서는 기존대로 정상 출력되게 수정.
-						if (A.GameServerClient.kxx().sws().sug().sak().Count > 0)
+						if (A.GameServerClient.GetInstance().GetSession().sug().sak().Count > 0)
 						{
-							cache_ranker[cur_char_index].Setup(current_ranking_page, A.GameServerClient.kxx().sws().sug().sak().ToArray());
+							cache_ranker[cur_char_index].Setup(current_ranking_page, A.GameServerClient.GetInstance().GetSession().sug().sak().ToArray());
 							is_last_page = false;
 						}
 						else
@@ -693,18 +693,18 @@ namespace GarriNex.MainUI
 			int reset_hour = A.aub.rei().thr("new_challenge_mode_reset_time");
 
 			// Maps DayOfWeek Sunday=0..Saturday=6 to 1..7 to match the configured reset day.
-			int cur_weekday = (((int)(A.GameServerClient.kxx().ServerTime.DayOfWeek) % 7) + 1);
+			int cur_weekday = (((int)(A.GameServerClient.GetInstance().ServerTime.DayOfWeek) % 7) + 1);
 			// 계산.
 			// Weekday 차이
 			int day_diff = reset_weekday - cur_weekday;
 			// 시간 단위 계산.
-			if (day_diff < 0 || (day_diff == 0 && A.GameServerClient.kxx().ServerTime.Hour > reset_hour))
+			if (day_diff < 0 || (day_diff == 0 && A.GameServerClient.GetInstance().ServerTime.Hour > reset_hour))
 			{
 				day_diff = day_diff + 7;
 			}
 			DateTime diff_daytime = DateTime.UtcNow.AddDays(day_diff);
 			DateTime final_time = new DateTime(diff_daytime.Year, diff_daytime.Month, diff_daytime.Day).AddHours(reset_hour);
-			TimeSpan wait_time = final_time - A.GameServerClient.kxx().ServerTime;
+			TimeSpan wait_time = final_time - A.GameServerClient.GetInstance().ServerTime;
 
 			string reset_time_str = A.afq.jld(wait_time);
 			txt_reset_time.SetText(MultiLangTable.GetString("COMMON_REMAIN_TIME_CALC_RANK", reset_time_str));

@@ -47,7 +47,7 @@ namespace GarriNex.MainUI
 
 		void OnBtnReplay(ButtonControl b)
 		{
-			Coroutine r = A.GameServerClient.kxx().StartCoroutine(A.GameServerClient.kxx().LoadChallengeReplay(this.rank_data.sae(), new TelteLor.MiniJSON.JsonDic()));
+			Coroutine r = A.GameServerClient.GetInstance().StartCoroutine(A.GameServerClient.GetInstance().LoadChallengeReplay(this.rank_data.sae(), new TelteLor.MiniJSON.JsonDic()));
 		}
 
 		public override void Update()

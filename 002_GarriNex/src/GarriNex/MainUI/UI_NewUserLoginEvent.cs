@@ -222,7 +222,7 @@ namespace GarriNex.MainUI
 			System.DateTime now = System.DateTime.UtcNow;
 			// Server time is device UTC plus the server offset. With an offset of +30 s, a device
 			// time of 11:59:00 and an event end of 12:00:00, 30 s remain.
-			System.DateTime server_now = now.AddSeconds((A.GameServerClient.kxx().ServerTime - now).TotalSeconds);
+			System.DateTime server_now = now.AddSeconds((A.GameServerClient.GetInstance().ServerTime - now).TotalSeconds);
 			System.TimeSpan to_close = System.DateTime.Parse(cur_user_event_attendance.dtEnd) - server_now;
 			if (to_close.TotalSeconds >= 0)
 			{

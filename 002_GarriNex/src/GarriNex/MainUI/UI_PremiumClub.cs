@@ -67,14 +67,14 @@ namespace GarriNex.MainUI
 		public IEnumerator Show()
 		{
 			JsonDic result = new JsonDic();
-			yield return A.GameServerClient.kxx().lbv(result);
+			yield return A.GameServerClient.GetInstance().lbv(result);
 			if (result.GetString("result") != "ok" && result.GetString("result") != "no data")
 			{
 				GarriNex.Popup.UI_Popup.Spawn_CommonSendReqError(result.GetString("result"));
 				yield break;
 			}
 
-			ani_premium_club premium_club = A.GameServerClient.kxx().sws().premium_club;
+			ani_premium_club premium_club = A.GameServerClient.GetInstance().GetSession().premium_club;
 			gameObject.SetActive(true);
 			InputModule.LayerUp();
 			BaseControl.SetInputLayer(transform, InputModule.layer);

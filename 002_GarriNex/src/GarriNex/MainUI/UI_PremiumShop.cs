@@ -162,7 +162,7 @@ namespace GarriNex.MainUI
 		/// </summary>
 		public void RefreshVipRank_n_Point()
 		{
-			GarriNex.ani_premium_club vip = A.GameServerClient.kxx().sws().premium_club;
+			GarriNex.ani_premium_club vip = A.GameServerClient.GetInstance().GetSession().premium_club;
 			txt_vip_rank.SetText(MultiLangTable.GetString("VIP_RANK", vip.rank));
 			txt_vip_point.SetText(vip.accumulated_point.ToString("N0"));
 		}
@@ -182,7 +182,7 @@ namespace GarriNex.MainUI
 		/// </summary>
 		public void Check_n_Open()
 		{
-			A.ShopInfo shop = A.GameServerClient.kxx().sws().GetShopInfo();
+			A.ShopInfo shop = A.GameServerClient.GetInstance().GetSession().GetShopInfo();
 			if (shop.new_package_id == 0)
 			{
 				return;
@@ -306,14 +306,14 @@ namespace GarriNex.MainUI
 			JsonDic send = new JsonDic();
 			send.Add("product_ref_id", product.product_ref_id);
 			JsonDic result = new JsonDic();
-			yield return A.GameServerClient.kxx().kye("purchase_cash_product_req", send, result);
+			yield return A.GameServerClient.GetInstance().kye("purchase_cash_product_req", send, result);
 			InputModule.LayerDown();
 			if (result.GetString("result") != "ok")
 			{
 				UI_Popup.Spawn_CommonSendReqError(result.GetString("result"));
 				yield break;
 			}
-			A.GameSession user = A.GameServerClient.kxx().sws();
+			A.GameSession user = A.GameServerClient.GetInstance().GetSession();
 			user.kcr(result.GetDic("_user_game"));
 			user.kdl(result.GetDic("user_vip"));
 			user.GetShopInfo().ParseUserProducts(result.GetArray("user_products"));

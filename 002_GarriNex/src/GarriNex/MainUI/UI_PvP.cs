@@ -194,7 +194,7 @@ namespace GarriNex.MainUI
 				//my icon
 				if( SNS.SNSLocalUser.IsValid() == false )
 				{
-					txt_my_name.SetTextBlocks( TextLabel.MakeTextBlocks( A.GameServerClient.kxx().sws().nickname, true ) );
+					txt_my_name.SetTextBlocks( TextLabel.MakeTextBlocks( A.GameServerClient.GetInstance().GetSession().nickname, true ) );
 					txt_my_name.MakeLetters();
 					txt_my_name.SetTextEllipsis();
 

@@ -47,7 +47,7 @@ namespace GarriNex.MainUI
 
 		void Update()
 		{
-			A.GameSession user = A.GameServerClient.kxx().sws();
+			A.GameSession user = A.GameServerClient.GetInstance().GetSession();
 			if (quest_revision != user.GetQuestMain().revision || mission_revision != user.sus().revision)
 			{
 				Check_n_Show();
@@ -59,7 +59,7 @@ namespace GarriNex.MainUI
 		/// </summary>
 		public void Check_n_Show()
 		{
-			A.GameSession user = A.GameServerClient.kxx().sws();
+			A.GameSession user = A.GameServerClient.GetInstance().GetSession();
 			quest_revision = user.GetQuestMain().revision;
 			mission_revision = user.sus().revision;
 

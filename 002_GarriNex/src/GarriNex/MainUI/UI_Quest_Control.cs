@@ -154,12 +154,12 @@ namespace GarriNex.MainUI
 						string complete_kind_id = string.Format("{0}:{1}:{2}", sqm.mission_type, sqm.map_ref_id, sqm.target_ref_id);
 
 						TelteLor.MiniJSON.JsonDic api_sub_reward_result = new TelteLor.MiniJSON.JsonDic();
-						yield return A.GameServerClient.kxx().kyl(sqm.slot_index, api_sub_reward_result);
+						yield return A.GameServerClient.GetInstance().kyl(sqm.slot_index, api_sub_reward_result);
 						bool new_potion = false;
 						if(api_sub_reward_result.GetString("result") == "ok")
 						{
 							UI_QuestProcess.instance.DeleteConfirm(complete_kind_id);
-							A.SubQuestMissionProgress sssr = A.GameServerClient.kxx().sws().sus();
+							A.SubQuestMissionProgress sssr = A.GameServerClient.GetInstance().GetSession().sus();
 							// The second reward request runs only when sln is 0 and sll has
 							// reached slm. Otherwise only the first request's result applies and
 							// no popup is shown.
@@ -180,7 +180,7 @@ namespace GarriNex.MainUI
 								api_sub_reward_result.Clear();
 								// The dictionary is cleared before reuse, so the first call's "ok"
 								// cannot be read as this call's result.
-								yield return A.GameServerClient.kxx().tcp(api_sub_reward_result);
+								yield return A.GameServerClient.GetInstance().tcp(api_sub_reward_result);
 								// 자동 보상이 로드까지 끝난 시점에서 계산해서 팝업표시 리스트에 넣어야 한다.
 
 								if(api_sub_reward_result.GetString("result") == "ok")
@@ -263,34 +263,34 @@ namespace GarriNex.MainUI
 						case 1:
 						case 2:
 						case 3:
-							A.GameServerClient.kxx().sws().kbu(GarriNex.SandBox.UIProcessTip.open_map);
+							A.GameServerClient.GetInstance().GetSession().kbu(GarriNex.SandBox.UIProcessTip.open_map);
 							break;
 						case 21:
 							switch(sqm.target_ref_id)
 							{
 							case 1:
-								A.GameServerClient.kxx().sws().kbu(GarriNex.SandBox.UIProcessTip.open_enchant);
+								A.GameServerClient.GetInstance().GetSession().kbu(GarriNex.SandBox.UIProcessTip.open_enchant);
 								break;
 							case 2:
-								A.GameServerClient.kxx().sws().kbu(GarriNex.SandBox.UIProcessTip.open_guardian);
+								A.GameServerClient.GetInstance().GetSession().kbu(GarriNex.SandBox.UIProcessTip.open_guardian);
 								break;
 							case 3:
-								A.GameServerClient.kxx().sws().kbu(GarriNex.SandBox.UIProcessTip.open_challenge);
+								A.GameServerClient.GetInstance().GetSession().kbu(GarriNex.SandBox.UIProcessTip.open_challenge);
 								break;
 							case 4:
-								A.GameServerClient.kxx().sws().kbu(GarriNex.SandBox.UIProcessTip.open_pvp);
+								A.GameServerClient.GetInstance().GetSession().kbu(GarriNex.SandBox.UIProcessTip.open_pvp);
 								break;
 							case 5:
-								A.GameServerClient.kxx().sws().kbu(GarriNex.SandBox.UIProcessTip.open_expedition);
+								A.GameServerClient.GetInstance().GetSession().kbu(GarriNex.SandBox.UIProcessTip.open_expedition);
 								break;
 							case 6:
-								A.GameServerClient.kxx().sws().kbu(GarriNex.SandBox.UIProcessTip.open_map);
+								A.GameServerClient.GetInstance().GetSession().kbu(GarriNex.SandBox.UIProcessTip.open_map);
 								break;
 							case 7:
-								A.GameServerClient.kxx().sws().kbu(GarriNex.SandBox.UIProcessTip.open_guardian);
+								A.GameServerClient.GetInstance().GetSession().kbu(GarriNex.SandBox.UIProcessTip.open_guardian);
 								break;
 							case 8:
-								A.GameServerClient.kxx().sws().kbu(GarriNex.SandBox.UIProcessTip.open_guardian);
+								A.GameServerClient.GetInstance().GetSession().kbu(GarriNex.SandBox.UIProcessTip.open_guardian);
 								break;
 							}
 							break;
@@ -310,7 +310,7 @@ namespace GarriNex.MainUI
 							// directly only when tjt(ref_id) is true for that map.
 							GarriNex.SandBox.RefMap.RefMap_Record stg_map = SandBox.RefMap.GetInstance().GetMap(sqm.map_ref_id);
 							UI_Stage_Normal.instance.SetShowMap(stg_map.season_id, stg_map.floor);
-							if(A.GameServerClient.kxx().sws().sui().tjt(stg_map.ref_id))
+							if(A.GameServerClient.GetInstance().GetSession().sui().tjt(stg_map.ref_id))
 							{
 								// 바로 출격!
 								UI_Stage_Deck_Select.instance.Show(stg_map, A.OfflineGameMode.Normal);
@@ -360,7 +360,7 @@ namespace GarriNex.MainUI
 					TelteLor.MiniJSON.JsonDic api_sub_result = new TelteLor.MiniJSON.JsonDic();
 					// This is the accept request. The panel is hidden whatever the result, and the
 					// error popup appears only when the result is not "ok".
-					yield return A.GameServerClient.kxx().kyk(sqm.slot_index, api_sub_result);
+					yield return A.GameServerClient.GetInstance().kyk(sqm.slot_index, api_sub_result);
 					
 					TelteLor.InputModule.LayerDown();
 					UI_Quest.instance.Hide();
@@ -384,12 +384,12 @@ namespace GarriNex.MainUI
 						string complete_kind_id = string.Format("{0}:{1}:{2}", sub_mission_quest.mission_type, sub_mission_quest.map_ref_id, sub_mission_quest.target_ref_id);
 
 						TelteLor.MiniJSON.JsonDic api_sub_reward_result = new TelteLor.MiniJSON.JsonDic();
-						yield return A.GameServerClient.kxx().kyh(sub_mission_quest.slot_index, api_sub_reward_result);
+						yield return A.GameServerClient.GetInstance().kyh(sub_mission_quest.slot_index, api_sub_reward_result);
 						bool new_potion = false;
 						if(api_sub_reward_result.GetString("result") == "ok")
 						{
 							UI_QuestProcess.instance.DeleteConfirm(complete_kind_id);
-							A.SubQuestMissionProgress smsr = A.GameServerClient.kxx().sws().suu();
+							A.SubQuestMissionProgress smsr = A.GameServerClient.GetInstance().GetSession().suu();
 							if(smsr.skw == 0 && smsr.sku >= smsr.skv)
 							{
 								UI_MoneyInfo.instance.coin.Lock();
@@ -408,7 +408,7 @@ namespace GarriNex.MainUI
 
 								// 보상 받는 api 호출
 								api_sub_reward_result.Clear();
-								yield return A.GameServerClient.kxx().lde(api_sub_reward_result);
+								yield return A.GameServerClient.GetInstance().lde(api_sub_reward_result);
 								// 자동 보상이 로드까지 끝난 시점에서 계산해서 팝업표시 리스트에 넣어야 한다.
 								if(api_sub_reward_result.GetString("result") == "ok")
 								{
@@ -479,34 +479,34 @@ namespace GarriNex.MainUI
 						case 1:
 						case 2:
 						case 3:
-							A.GameServerClient.kxx().sws().kbu(GarriNex.SandBox.UIProcessTip.open_map);
+							A.GameServerClient.GetInstance().GetSession().kbu(GarriNex.SandBox.UIProcessTip.open_map);
 							break;
 						case 21:
 							switch(sub_mission_quest.target_ref_id)
 							{
 							case 1:
-								A.GameServerClient.kxx().sws().kbu(GarriNex.SandBox.UIProcessTip.open_enchant);
+								A.GameServerClient.GetInstance().GetSession().kbu(GarriNex.SandBox.UIProcessTip.open_enchant);
 								break;
 							case 2:
-								A.GameServerClient.kxx().sws().kbu(GarriNex.SandBox.UIProcessTip.open_guardian);
+								A.GameServerClient.GetInstance().GetSession().kbu(GarriNex.SandBox.UIProcessTip.open_guardian);
 								break;
 							case 3:
-								A.GameServerClient.kxx().sws().kbu(GarriNex.SandBox.UIProcessTip.open_challenge);
+								A.GameServerClient.GetInstance().GetSession().kbu(GarriNex.SandBox.UIProcessTip.open_challenge);
 								break;
 							case 4:
-								A.GameServerClient.kxx().sws().kbu(GarriNex.SandBox.UIProcessTip.open_pvp);
+								A.GameServerClient.GetInstance().GetSession().kbu(GarriNex.SandBox.UIProcessTip.open_pvp);
 								break;
 							case 5:
-								A.GameServerClient.kxx().sws().kbu(GarriNex.SandBox.UIProcessTip.open_expedition);
+								A.GameServerClient.GetInstance().GetSession().kbu(GarriNex.SandBox.UIProcessTip.open_expedition);
 								break;
 							case 6:
-								A.GameServerClient.kxx().sws().kbu(GarriNex.SandBox.UIProcessTip.open_map);
+								A.GameServerClient.GetInstance().GetSession().kbu(GarriNex.SandBox.UIProcessTip.open_map);
 								break;
 							case 7:
-								A.GameServerClient.kxx().sws().kbu(GarriNex.SandBox.UIProcessTip.open_guardian);
+								A.GameServerClient.GetInstance().GetSession().kbu(GarriNex.SandBox.UIProcessTip.open_guardian);
 								break;
 							case 8:
-								A.GameServerClient.kxx().sws().kbu(GarriNex.SandBox.UIProcessTip.open_guardian);
+								A.GameServerClient.GetInstance().GetSession().kbu(GarriNex.SandBox.UIProcessTip.open_guardian);
 								break;
 							}
 							break;
@@ -522,7 +522,7 @@ namespace GarriNex.MainUI
 							UI_Stage_Normal.instance.Show(false);
 							GarriNex.SandBox.RefMap.RefMap_Record stg_map = SandBox.RefMap.GetInstance().GetMap(sub_mission_quest.map_ref_id);
 							UI_Stage_Normal.instance.SetShowMap(stg_map.season_id, stg_map.floor);
-							if(A.GameServerClient.kxx().sws().sui().tjt(stg_map.ref_id))
+							if(A.GameServerClient.GetInstance().GetSession().sui().tjt(stg_map.ref_id))
 							{
 								// 바로 출격!
 								UI_Stage_Deck_Select.instance.Show(stg_map, A.OfflineGameMode.Normal);
@@ -568,7 +568,7 @@ namespace GarriNex.MainUI
 				{
 					TelteLor.InputModule.LayerUp();
 					TelteLor.MiniJSON.JsonDic api_sub_result = new TelteLor.MiniJSON.JsonDic();
-					yield return A.GameServerClient.kxx().kyg(sub_mission_quest.slot_index, api_sub_result);
+					yield return A.GameServerClient.GetInstance().kyg(sub_mission_quest.slot_index, api_sub_result);
 					
 					TelteLor.InputModule.LayerDown();
 					UI_Quest.instance.Hide();
@@ -587,7 +587,7 @@ namespace GarriNex.MainUI
 				{
 					TelteLor.InputModule.LayerUp();
 					TelteLor.MiniJSON.JsonDic api_set_acceptance_result = new TelteLor.MiniJSON.JsonDic();
-					yield return A.GameServerClient.kxx().kyf(qmd.ram.quest_ref_id, api_set_acceptance_result);
+					yield return A.GameServerClient.GetInstance().kyf(qmd.ram.quest_ref_id, api_set_acceptance_result);
 					
 					TelteLor.InputModule.LayerDown();
 					
@@ -606,7 +606,7 @@ namespace GarriNex.MainUI
 				{
 					// 목표로 이동시킨다.
 					// 처음에 목표로 이동하도록 콘텐츠 오픈을 시킨다.
-					A.GameServerClient.kxx().sws().kbu(GarriNex.SandBox.UIProcessTip.open_map);
+					A.GameServerClient.GetInstance().GetSession().kbu(GarriNex.SandBox.UIProcessTip.open_map);
 
 					GarriNex.SandBox.RefQuestMain.RefQuestMain_Record ref_quest_main = qmd.ram;
 					// Only the first sub entry's map is used, so _sub_list needs at least one
@@ -620,7 +620,7 @@ namespace GarriNex.MainUI
 					{
 						UI_Stage_Normal.instance.Show(false);
 						UI_Stage_Normal.instance.SetShowMap(stg_map.season_id, stg_map.floor);
-						if(A.GameServerClient.kxx().sws().sui().tjt(stg_map.ref_id))
+						if(A.GameServerClient.GetInstance().GetSession().sui().tjt(stg_map.ref_id))
 						{
 							// 바로 출격!
 							UI_Stage_Deck_Select.instance.Show(stg_map, A.OfflineGameMode.Normal);
@@ -630,7 +630,7 @@ namespace GarriNex.MainUI
 					{
 						// When the map lookup returns null, no stage view opens. Only this tip is
 						// set.
-						A.GameServerClient.kxx().sws().kbu(GarriNex.SandBox.UIProcessTip.nothing);
+						A.GameServerClient.GetInstance().GetSession().kbu(GarriNex.SandBox.UIProcessTip.nothing);
 					}
 				}
 				else
@@ -665,7 +665,7 @@ namespace GarriNex.MainUI
 					// it with the first list icon to see when the list has moved on.
 					TelteLor.InputModule.LayerUp();
 					TelteLor.MiniJSON.JsonDic api_clear_result = new TelteLor.MiniJSON.JsonDic();
-					yield return A.GameServerClient.kxx().kzb(qmd.ram.quest_ref_id, reward_selected_ref_id, api_clear_result);
+					yield return A.GameServerClient.GetInstance().kzb(qmd.ram.quest_ref_id, reward_selected_ref_id, api_clear_result);
 
 
 					// On failure there is no reward popup or event, and the flow goes straight to

@@ -71,7 +71,7 @@ namespace GarriNex.MainUI
 		{
 			btn_enter.btn_enable = false;
 			JsonDic recv = new JsonDic();
-			yield return A.GameServerClient.kxx().LoadRaidInfo(recv);
+			yield return A.GameServerClient.GetInstance().LoadRaidInfo(recv);
 			if (recv.GetString("result") != "ok")
 			{
 				GarriNex.Popup.UI_Popup.Spawn_CommonSendReqError(recv.GetString("result"));
@@ -112,7 +112,7 @@ namespace GarriNex.MainUI
 
 		void OnBtnEnter(ButtonControl b)
 		{
-			A.GameServerClient.kxx().StartCoroutine(A.GameServerClient.kxx().EnterRaid(null, null, raid_map));
+			A.GameServerClient.GetInstance().StartCoroutine(A.GameServerClient.GetInstance().EnterRaid(null, null, raid_map));
 		}
 
 		void OnDestroy()

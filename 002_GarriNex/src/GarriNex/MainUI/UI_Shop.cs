@@ -295,17 +295,17 @@ namespace GarriNex.MainUI
 			HideSourceItem ();
 			StartCoroutine (_Show ());
 
-			GameServerClient.kxx().sws().kbu(UIProcessTip.nothing);
+			GameServerClient.GetInstance().GetSession().kbu(UIProcessTip.nothing);
 		}
 
 		IEnumerator _Show()
 		{
 			JsonDic reqCommon = new JsonDic ();
-			yield return GameServerClient.kxx ().tcz (reqCommon);
+			yield return GameServerClient.GetInstance ().tcz (reqCommon);
 			if (reqCommon.GetString ("result") == "ok") {
 				GoblinShop gf;
 				afq ev;
-				cur_character = GameServerClient.kxx ().sws().svf();
+				cur_character = GameServerClient.GetInstance ().GetSession().svf();
 				cur_goblin_shop = cur_character.tgy ();
 				if (cur_goblin_shop.qvo ().isOpend ()) {
 					// The nested rare and event shops share this shop's character and shop data,
@@ -328,7 +328,7 @@ namespace GarriNex.MainUI
 							// reload is only logged and the shop still opens.
 							if (ev == null) {
 								reqCommon.Clear ();
-								yield return GameServerClient.kxx ().laj (reqCommon);
+								yield return GameServerClient.GetInstance ().laj (reqCommon);
 								if (reqCommon.GetString ("result") != "ok") {
 									Debug.LogError (
 										string.Format ("EventShop Opened > reload conroled event > result : {0}",
@@ -361,7 +361,7 @@ namespace GarriNex.MainUI
 				UI_Popup.Spawn_CommonSendReqError (reqCommon.GetString ("result"));
 			}
 			AlphaFader.SceneChangeBackButtonLock = false;
-			afk.srp().jiw (GameServerClient.kxx().sws(), aey.jad());
+			afk.srp().jiw (GameServerClient.GetInstance().GetSession(), aey.jad());
 		}
 
 		public void Hide()
@@ -394,10 +394,10 @@ namespace GarriNex.MainUI
 			// count, the quota is used up and the time left until reserved_refresh_time is shown
 			// instead. The other shops open the refresh dialog directly.
 			if (shop_type == ShopType.NormalShop) {
-				int next_count = GameServerClient.kxx().sws().svf().tgy().tfb().refresh_count + 1;
+				int next_count = GameServerClient.GetInstance().GetSession().svf().tgy().tfb().refresh_count + 1;
 				RefGoblinShopRefresh.RefGoblinShopRefresh_Record re_ref = RefGoblinShopRefresh.GetInstance ().GetRefData ((byte)shop_type, next_count);
 				if (re_ref == null) {
-					TimeSpan remain_time = cur_goblin_shop.tfb ().reserved_refresh_time - GameServerClient.kxx().ServerTime;
+					TimeSpan remain_time = cur_goblin_shop.tfb ().reserved_refresh_time - GameServerClient.GetInstance().ServerTime;
 					string base_txt = MultiLangTable.GetString ("POPUP_GOBLIN_SHOP_COMPLETE_REFRESH");
 					string total_msg = string.Format (base_txt, afq.jld (remain_time));
 					UI_Popup.Spawn_CommonConfirm (total_msg);
@@ -522,7 +522,7 @@ namespace GarriNex.MainUI
 		/// </summary>
 		public bool RefreshRemainOpenTime()
 		{
-			DateTime create_dt = GameServerClient.kxx().ServerTime;
+			DateTime create_dt = GameServerClient.GetInstance().ServerTime;
 			if (shop_type == ShopType.NormalShop) {
 				TimeSpan remain_time = cur_goblin_shop.tfb ().reserved_refresh_time - create_dt;
 				next_refresh_time.SetText (MultiLangTable.GetString ("GOBLIN_SHOP_NEXT_REFRESH",afq.jld(remain_time)));
@@ -873,7 +873,7 @@ namespace GarriNex.MainUI
 
 							// A PvP product is locked while its required league ref id is above
 							// the player's current one.
-							if (pvp_items_arr [on_pvp_item_idx].pvp_league_ref_id <= (int)GameServerClient.kxx().sws().suz().scj) {
+							if (pvp_items_arr [on_pvp_item_idx].pvp_league_ref_id <= (int)GameServerClient.GetInstance().GetSession().suz().scj) {
 								item_slots[i].new_item.gameObject.SetActive (false);
 							}else{
 								item_slots[i].SetLockType();
@@ -969,8 +969,8 @@ namespace GarriNex.MainUI
 				new_items.Add(nu);
 			}
 
-			int my_premium_club = GameServerClient.kxx().sws().suy().sng();
-			int my_pvp_league = (int)GameServerClient.kxx().sws().suz().scj;
+			int my_premium_club = GameServerClient.GetInstance().GetSession().suy().sng();
+			int my_pvp_league = (int)GameServerClient.GetInstance().GetSession().suz().scj;
 
 			UI_ItemSlot[] item_slots = list_item_slots.ToArray ();
 

@@ -188,7 +188,7 @@ namespace GarriNex.MainUI
 
 			long equip_uid = equip_slot.game_item.juj();
 			JsonDic result = new JsonDic();
-			yield return GameServerClient.kxx().EquipSocketStone(equip_uid, stone.juj(), 1, result);
+			yield return GameServerClient.GetInstance().EquipSocketStone(equip_uid, stone.juj(), 1, result);
 
 			InputModule.LayerDown();
 
@@ -199,7 +199,7 @@ namespace GarriNex.MainUI
 				yield break;
 			}
 
-			SetEquipmentItem(GameServerClient.kxx().sws().svf().tgo().qvz(equip_uid));
+			SetEquipmentItem(GameServerClient.GetInstance().GetSession().svf().tgo().qvz(equip_uid));
 
 			yield return Effect_BasicParam.Spawn("ui_blacksmith_firework_final", AssetType.Assetbundle, effect_root, effect_root);
 			yield return new WaitForSeconds(1.0f);

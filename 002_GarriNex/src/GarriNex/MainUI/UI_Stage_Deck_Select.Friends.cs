@@ -25,7 +25,7 @@ namespace GarriNex.MainUI
 				yield break;
 			}
 			JsonDic result = new JsonDic();
-			yield return GameServerClient.kxx().LoadFriendGuardians(result);
+			yield return GameServerClient.GetInstance().LoadFriendGuardians(result);
 			friend_board.Refrsh();
 			friend_board.RefreshDeckRegisterState(selected_slot);
 		}
@@ -35,7 +35,7 @@ namespace GarriNex.MainUI
 		/// </summary>
 		public agh.agi GetFriendGuardianInDeck()
 		{
-			foreach (agh.agi friend in GameServerClient.kxx().sws().GetFriendModule().GetFriendInfo().GetFriendPVs().Values)
+			foreach (agh.agi friend in GameServerClient.GetInstance().GetSession().GetFriendModule().GetFriendInfo().GetFriendPVs().Values)
 			{
 				if (deck.Contains(friend))
 				{

@@ -62,7 +62,7 @@ namespace GarriNex.MainUI
 		/// </summary>
 		public static PlayerCharacter GetPCData()
 		{
-			return GameServerClient.kxx().sws().svf();
+			return GameServerClient.GetInstance().GetSession().svf();
 		}
 
 		public void Show(RefMap.RefMap_Record map, OfflineGameMode mode)
@@ -112,7 +112,7 @@ namespace GarriNex.MainUI
 		public void SetupMyDeckInfo()
 		{
 			deck.Clear();
-			GameSession session = GameServerClient.kxx().sws();
+			GameSession session = GameServerClient.GetInstance().GetSession();
 			foreach (long uid in GetPCData().tgx().GetGuardianSlot(1))
 			{
 				if (session.guardians == null)
@@ -187,7 +187,7 @@ namespace GarriNex.MainUI
 				{
 					UI_Rival.instance.Hide();
 				}
-				GameServerClient.kxx().EnterRival(rival, new List<Guardian>(deck), RefMap.GetInstance().GetMap(HanoiPhase.instance.GetGameData().GetMercenaryInfo().map_ref_id));
+				GameServerClient.GetInstance().EnterRival(rival, new List<Guardian>(deck), RefMap.GetInstance().GetMap(HanoiPhase.instance.GetGameData().GetMercenaryInfo().map_ref_id));
 				return;
 			}
 			if (battle_mode == OfflineGameMode.PVP)
@@ -196,10 +196,10 @@ namespace GarriNex.MainUI
 				return;
 			}
 			PlayerCharacter pc = GetPCData();
-			GameServerClient.kxx().sws().kcs().jpd.Begin(new acw(pc, new List<Guardian>(deck)), null);
+			GameServerClient.GetInstance().GetSession().kcs().jpd.Begin(new acw(pc, new List<Guardian>(deck)), null);
 			Hide();
 			agh.agi friend = GetFriendGuardianInDeck();
-			GameServerClient.kxx().StartCoroutine(GameServerClient.kxx().EnterStage(friend, friend != null ? GarriNex.UserManager.Instance.GetFriend(friend.indigenous_character_id) : null, map, false));
+			GameServerClient.GetInstance().StartCoroutine(GameServerClient.GetInstance().EnterStage(friend, friend != null ? GarriNex.UserManager.Instance.GetFriend(friend.indigenous_character_id) : null, map, false));
 		}
 
 		/// <summary>
@@ -231,7 +231,7 @@ namespace GarriNex.MainUI
 			{
 				UI_PvP.instance.Hide();
 			}
-			GameServerClient.kxx().EnterPvp(gateway, new List<Guardian>(deck), RefMap.GetInstance().GetMap(json.GetInt("map_ref_id")));
+			GameServerClient.GetInstance().EnterPvp(gateway, new List<Guardian>(deck), RefMap.GetInstance().GetMap(json.GetInt("map_ref_id")));
 		}
 
 		void OnBtnClose(ButtonControl b)

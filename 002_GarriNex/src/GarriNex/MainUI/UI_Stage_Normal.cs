@@ -325,7 +325,7 @@ namespace GarriNex.MainUI
 		public IEnumerator _RewardAchievementProcess(RefAchievement.RefAchievement_Record achieve)
 		{
 			JsonDic result = new JsonDic();
-			yield return A.GameServerClient.kxx().RewardStageAchievement(achieve.achievement_ref_id, result);
+			yield return A.GameServerClient.GetInstance().RewardStageAchievement(achieve.achievement_ref_id, result);
 			if (result.GetString("result") != "ok")
 			{
 				GarriNex.Popup.UI_Popup.Spawn_CommonAlert(result.GetString("result"));
@@ -387,7 +387,7 @@ namespace GarriNex.MainUI
 			{
 				return;
 			}
-			if (!event_mode && !A.GameServerClient.kxx().sws().sui().tjt(shown_maps[index].ref_id))
+			if (!event_mode && !A.GameServerClient.GetInstance().GetSession().sui().tjt(shown_maps[index].ref_id))
 			{
 				return;
 			}

@@ -49,13 +49,13 @@ namespace GarriNex.MainUI
 		{
 			OnBtnCancel(b);
 			// Hidden, this object runs no coroutine: the client sends the request.
-			A.GameServerClient.kxx().StartCoroutine(Learn());
+			A.GameServerClient.GetInstance().StartCoroutine(Learn());
 		}
 
 		IEnumerator Learn()
 		{
 			JsonDic result = new JsonDic();
-			yield return A.GameServerClient.kxx().learn_skill_active_req(A.GameServerClient.kxx().sws().svf().qzo(), skill.GetSkillId(), result);
+			yield return A.GameServerClient.GetInstance().learn_skill_active_req(A.GameServerClient.GetInstance().GetSession().svf().qzo(), skill.GetSkillId(), result);
 			if (result.GetString("result") != "ok")
 			{
 				GarriNex.Popup.UI_Popup.Spawn_CommonSendReqError(result.GetString("result"));

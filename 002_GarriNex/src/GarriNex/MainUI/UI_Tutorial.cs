@@ -204,7 +204,7 @@ namespace GarriNex.MainUI
 		/// </summary>
 		public void ProcessMsgTrigger(GarriNex.SandBox.UIProcessTip tip)
 		{
-			A.GameServerClient.kxx().sws().kbu(tip);
+			A.GameServerClient.GetInstance().GetSession().kbu(tip);
 			if (tip == GarriNex.SandBox.UIProcessTip.nothing)
 			{
 				HideTip();

@@ -20,7 +20,7 @@ namespace GarriNex.Net
 			JsonDic log = new JsonDic();
 			log.Add("type", "ui");
 			log.Add("step", step);
-			log.Add("time", A.GameServerClient.kxx().sws().server_time.ToString("yyyy-MM-dd HH:mm:ss"));
+			log.Add("time", A.GameServerClient.GetInstance().GetSession().server_time.ToString("yyyy-MM-dd HH:mm:ss"));
 			return log;
 		}
 	}

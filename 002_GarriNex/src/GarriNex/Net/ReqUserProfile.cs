@@ -7,7 +7,7 @@ namespace GarriNex.Net
 	{
 		public SetUserInfoPayload Create_SetUserInfoPayload()
 		{
-			A.GameSession user = A.GameServerClient.kxx().sws();
+			A.GameSession user = A.GameServerClient.GetInstance().GetSession();
 			SetUserInfoPayload payload = new SetUserInfoPayload();
 			payload.nickname = user.nickname;
 			payload.class_type = user.svf().class_type;

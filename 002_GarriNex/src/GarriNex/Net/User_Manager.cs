@@ -51,7 +51,7 @@ namespace GarriNex.Net
 			send.Add("ks", ks);
 			send.Add("what", what);
 			send.Add("log", log);
-			yield return A.GameServerClient.kxx().kye("write_client_log_req", send, new JsonDic());
+			yield return A.GameServerClient.GetInstance().kye("write_client_log_req", send, new JsonDic());
 		}
 
 		/// <summary>
@@ -65,10 +65,10 @@ namespace GarriNex.Net
 			send.Add("class_type", (int)class_type);
 			send.Add("guardian_ref_id", guardian_ref_id);
 			JsonDic recv = new JsonDic();
-			yield return A.GameServerClient.kxx().kye("create_pc_req", send, recv);
+			yield return A.GameServerClient.GetInstance().kye("create_pc_req", send, recv);
 			if (recv.GetString("result") == "ok")
 			{
-				A.GameSession user = A.GameServerClient.kxx().sws();
+				A.GameSession user = A.GameServerClient.GetInstance().GetSession();
 				user.nickname = recv.GetString("nickname");
 				A.PlayerCharacter pc = new A.PlayerCharacter(recv.GetDic("_pc"));
 				user.pcs.Add(pc);
@@ -86,10 +86,10 @@ namespace GarriNex.Net
 			send.Add("name", name);
 			send.Add("item_uid", item_uid);
 			JsonDic recv = new JsonDic();
-			yield return A.GameServerClient.kxx().kye("change_pc_name_req", send, recv);
+			yield return A.GameServerClient.GetInstance().kye("change_pc_name_req", send, recv);
 			if (recv.GetString("result") == "ok")
 			{
-				A.GameServerClient.kxx().sws().nickname = recv.GetString("nickname");
+				A.GameServerClient.GetInstance().GetSession().nickname = recv.GetString("nickname");
 			}
 			result.CopyFrom(recv);
 		}
@@ -99,7 +99,7 @@ namespace GarriNex.Net
 		/// </summary>
 		public IEnumerator req_LoadCharacterData(JsonDic result)
 		{
-			A.GameServerClient server = A.GameServerClient.kxx();
+			A.GameServerClient server = A.GameServerClient.GetInstance();
 			yield return server.lby(result);
 			if (result.GetString("result") != "ok")
 			{
@@ -132,11 +132,11 @@ namespace GarriNex.Net
 		public IEnumerator bind_Sync_AttendCountUI(string why)
 		{
 			int day = PlayerPrefs.GetInt("local_attend_count", 1);
-			while (A.GameServerClient.kxx().sws().attendance_day < day)
+			while (A.GameServerClient.GetInstance().GetSession().attendance_day < day)
 			{
 				yield return null;
 			}
-			PlayerPrefs.SetInt("local_attend_count", A.GameServerClient.kxx().sws().attendance_day);
+			PlayerPrefs.SetInt("local_attend_count", A.GameServerClient.GetInstance().GetSession().attendance_day);
 		}
 	}
 }

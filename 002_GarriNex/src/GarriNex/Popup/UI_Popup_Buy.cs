@@ -111,28 +111,28 @@ namespace GarriNex.Popup
 			switch (msg_type)
 			{
 			case MsgBoxType.SellItem:
-				yield return GameServerClient.kxx().SellItem(item_uid, 1, result);
+				yield return GameServerClient.GetInstance().SellItem(item_uid, 1, result);
 				break;
 			case MsgBoxType.ExpandInventory:
-				yield return GameServerClient.kxx().ExpandInventory(result);
+				yield return GameServerClient.GetInstance().ExpandInventory(result);
 				break;
 			case MsgBoxType.Decompose:
-				yield return GameServerClient.kxx().DecomposeNowComplete(item_uid, result);
+				yield return GameServerClient.GetInstance().DecomposeNowComplete(item_uid, result);
 				break;
 			case MsgBoxType.ExpandDecompose:
-				yield return GameServerClient.kxx().ExpandDecomposeSlot(result);
+				yield return GameServerClient.GetInstance().ExpandDecomposeSlot(result);
 				break;
 			case MsgBoxType.GoblinShopRefresh:
-				yield return GameServerClient.kxx().RefreshGoblinShop((byte)item_uid, result);
+				yield return GameServerClient.GetInstance().RefreshGoblinShop((byte)item_uid, result);
 				break;
 			case MsgBoxType.LearnActiveSkill:
-				yield return GameServerClient.kxx().learn_skill_active_req(GameServerClient.kxx().sws().svf().qzo(), learn_skill_ref_id, result);
+				yield return GameServerClient.GetInstance().learn_skill_active_req(GameServerClient.GetInstance().GetSession().svf().qzo(), learn_skill_ref_id, result);
 				break;
 			case MsgBoxType.ResetPassiveSkills:
-				yield return GameServerClient.kxx().reset_passive_skill_req(GameServerClient.kxx().sws().svf().qzo(), result);
+				yield return GameServerClient.GetInstance().reset_passive_skill_req(GameServerClient.GetInstance().GetSession().svf().qzo(), result);
 				break;
 			case MsgBoxType.GoblinShopOpenSlot:
-				yield return GameServerClient.kxx().OpenGoblinShopSlot((byte)item_uid, shop_slot, result);
+				yield return GameServerClient.GetInstance().OpenGoblinShopSlot((byte)item_uid, shop_slot, result);
 				break;
 			}
 			InputModule.LayerDown();
@@ -173,14 +173,14 @@ namespace GarriNex.Popup
 		// 분해 슬롯 확장: 다음 슬롯 번호 × 요금 (캐시)
 		public static void Spawn_ExpandDecomposeBtn()
 		{
-			int next = GameServerClient.kxx().sws().GetDecomposeSlotCount() + 1;
+			int next = GameServerClient.GetInstance().GetSession().GetDecomposeSlotCount() + 1;
 			instance.Open(MsgBoxType.ExpandDecompose, 0, MultiLangTable.GetString("POPUP_TITLE_BUY"), MultiLangTable.GetString("POPUP_EXPAND_DECOMPOSE_SLOT", next), aub.rei().thr("increasing_fee_of_max_decomposing_slot_count") * next);
 		}
 
 		// 고블린 상점 새로 고침: 다음 횟수의 캐시
 		public static void Spawn_GoblinShopRefresh(byte shop_type)
 		{
-			int next = GameServerClient.kxx().sws().svf().tgy().qvn(shop_type).refresh_count + 1;
+			int next = GameServerClient.GetInstance().GetSession().svf().tgy().qvn(shop_type).refresh_count + 1;
 			SandBox.RefGoblinShopRefresh.RefGoblinShopRefresh_Record cost = SandBox.RefGoblinShopRefresh.GetInstance().GetRefData(shop_type, next);
 			instance.Open(MsgBoxType.GoblinShopRefresh, shop_type, MultiLangTable.GetString("POPUP_TITLE_BUY"), MultiLangTable.GetString("POPUP_GOBLIN_SHOP_REFRESH"), cost.price);
 		}

@@ -54,7 +54,7 @@ namespace GarriNex.Popup
             else
                 slot.Setup(shop_slot.GetGuardianStone());
             txt_price.SetText(((long)product.product_price).ToString("N0"));
-            txt_my_crystal.SetValueNow(A.GameServerClient.kxx().sws().guardian_point);
+            txt_my_crystal.SetValueNow(A.GameServerClient.GetInstance().GetSession().guardian_point);
 
             gameObject.SetActive(true);
             TelteLor.InputModule.LayerUp();
@@ -82,7 +82,7 @@ namespace GarriNex.Popup
         IEnumerator OnBtnOk(ButtonControl b)
         {
             JsonDic jd = new JsonDic();
-            yield return A.GameServerClient.kxx().buy_guardian_point_shop_req(product.slot_id, jd);
+            yield return A.GameServerClient.GetInstance().buy_guardian_point_shop_req(product.slot_id, jd);
             Hide();
             if (jd.GetString("result") != "ok")
             {

@@ -134,7 +134,7 @@ namespace GarriNex.Popup
 			}
 			else
 			{
-				yield return GameServerClient.kxx().BuyGoblinShopItem(shop_type, slot, result);
+				yield return GameServerClient.GetInstance().BuyGoblinShopItem(shop_type, slot, result);
 			}
 			InputModule.LayerDown();
 			Close();

@@ -80,7 +80,7 @@ namespace GarriNex.Popup
 		IEnumerator OnBtnConfirm(ButtonControl b)
 		{
 			JsonDic result = new JsonDic();
-			yield return GameServerClient.kxx().finish_expedition_instant_req(mission_ref_id, result);
+			yield return GameServerClient.GetInstance().finish_expedition_instant_req(mission_ref_id, result);
 			Close();
 			if (result.GetString("result") != "ok")
 			{

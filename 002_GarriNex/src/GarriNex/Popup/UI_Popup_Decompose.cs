@@ -118,7 +118,7 @@ namespace GarriNex.Popup
 		{
 			InputModule.LayerUp();
 			JsonDic result = new JsonDic();
-			yield return GameServerClient.kxx().DecomposeItem(item.juj(), result);
+			yield return GameServerClient.GetInstance().DecomposeItem(item.juj(), result);
 			InputModule.LayerDown();
 			if (result.GetString("result") != "ok")
 			{
@@ -127,7 +127,7 @@ namespace GarriNex.Popup
 				yield break;
 			}
 
-			atb bag = GameServerClient.kxx().sws().svf().tgo();
+			atb bag = GameServerClient.GetInstance().GetSession().svf().tgo();
 			List<object> given = result.GetArray("result_items");
 			for (int i = 0; i < result_slot.Length; ++i)
 			{

@@ -66,7 +66,7 @@ namespace GarriNex.Popup
 		// 남은 도전 횟수 / 최대
 		void RefreshCount()
 		{
-			JsonDic info = GameServerClient.kxx().sws().challenge_info;
+			JsonDic info = GameServerClient.GetInstance().GetSession().challenge_info;
 			if (info == null)
 				txt_count.SetText("-");
 			else
@@ -96,7 +96,7 @@ namespace GarriNex.Popup
 		{
 			InputModule.LayerUp();
 			JsonDic result = new JsonDic();
-			yield return GameServerClient.kxx().ExtendStageTryCount(item.juj(), result);
+			yield return GameServerClient.GetInstance().ExtendStageTryCount(item.juj(), result);
 			InputModule.LayerDown();
 			if (result.GetString("result") != "ok")
 			{
@@ -106,7 +106,7 @@ namespace GarriNex.Popup
 			}
 			RefreshCount();
 			// 다 쓰면 사용 버튼을 숨긴다
-			btn_use.gameObject.SetActive(GameServerClient.kxx().sws().svf().tgo().qvz(item.juj()) != null);
+			btn_use.gameObject.SetActive(GameServerClient.GetInstance().GetSession().svf().tgo().qvz(item.juj()) != null);
 		}
 	}
 }

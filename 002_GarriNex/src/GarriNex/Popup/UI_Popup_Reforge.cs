@@ -135,7 +135,7 @@ namespace GarriNex.Popup
 
 			InputModule.LayerUp();
 			JsonDic result = new JsonDic();
-			yield return GameServerClient.kxx().ReforgeItem(item.juj(), result);
+			yield return GameServerClient.GetInstance().ReforgeItem(item.juj(), result);
 			InputModule.LayerDown();
 			if (result.GetString("result") != "ok")
 			{
@@ -144,7 +144,7 @@ namespace GarriNex.Popup
 				yield break;
 			}
 
-			result_slot.Setup(GameServerClient.kxx().sws().svf().tgo().qvz(item.juj()));
+			result_slot.Setup(GameServerClient.GetInstance().GetSession().svf().tgo().qvz(item.juj()));
 			result_slot.gameObject.SetActive(true);
 			btn_confirm.gameObject.SetActive(false);
 			btn_cancel.gameObject.SetActive(false);

@@ -113,14 +113,14 @@ namespace GarriNex.Popup
 		{
 			InputModule.LayerUp();
 			JsonDic result = new JsonDic();
-			yield return GameServerClient.kxx().UnequipSocketStone(item.juj(), selected + 1, result);
+			yield return GameServerClient.GetInstance().UnequipSocketStone(item.juj(), selected + 1, result);
 			InputModule.LayerDown();
 			if (result.GetString("result") != "ok")
 			{
 				UI_Popup.Spawn_CommonSendReqError(result.GetString("result"));
 				yield break;
 			}
-			item = GameServerClient.kxx().sws().svf().tgo().qvz(item.juj());
+			item = GameServerClient.GetInstance().GetSession().svf().tgo().qvz(item.juj());
 			Refresh();
 		}
 

@@ -95,7 +95,7 @@ namespace GarriNex.Popup
 		IEnumerator OnBtnOK(ButtonControl b)
 		{
 			JsonDic result = new JsonDic();
-			yield return GameServerClient.kxx().SellItem(item.juj(), count, result);
+			yield return GameServerClient.GetInstance().SellItem(item.juj(), count, result);
 			Close();
 			if (result.GetString("result") != "ok")
 			{

@@ -58,7 +58,7 @@ namespace GarriNex.Popup
 			parent_uid = parent_equip_uid;
 			socket = slot;
 
-			GameItem stone = GameServerClient.kxx().sws().svf().tgo().qvz(parent_uid).GetSocket(slot);
+			GameItem stone = GameServerClient.GetInstance().GetSession().svf().tgo().qvz(parent_uid).GetSocket(slot);
 			stone_slot.Setup(stone);
 			txt_message.SetText(MultiLangTable.GetString("POPUP_UNEQUIP_SOCKET_STONE", stone.GetName()));
 
@@ -93,7 +93,7 @@ namespace GarriNex.Popup
 		IEnumerator OnBtnYes(ButtonControl b)
 		{
 			JsonDic result = new JsonDic();
-			yield return GameServerClient.kxx().UnequipSocketStone(parent_uid, socket, result);
+			yield return GameServerClient.GetInstance().UnequipSocketStone(parent_uid, socket, result);
 			Close();
 			if (result.GetString("result") != "ok")
 			{

@@ -27,17 +27,17 @@ namespace GarriNex.SandBox
 
 		public A.GameSession user_data
 		{
-			get { return A.GameServerClient.kxx().sws(); }
+			get { return A.GameServerClient.GetInstance().GetSession(); }
 		}
 
 		public A.GameSession GetUIProcessTip()
 		{
-			return A.GameServerClient.kxx().sws();
+			return A.GameServerClient.GetInstance().GetSession();
 		}
 
 		public A.GameServerClient GetDataSyncManager()
 		{
-			return A.GameServerClient.kxx();
+			return A.GameServerClient.GetInstance();
 		}
 	}
 }

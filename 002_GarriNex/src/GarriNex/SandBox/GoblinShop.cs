@@ -57,7 +57,7 @@ namespace GarriNex.SandBox
 		// 상품이 있고 기한 전
 		public bool isOpend()
 		{
-			return dic_product.Count > 0 && reserved_refresh_time > A.GameServerClient.kxx().ServerTime;
+			return dic_product.Count > 0 && reserved_refresh_time > A.GameServerClient.GetInstance().ServerTime;
 		}
 
 		/// <summary>
@@ -66,8 +66,8 @@ namespace GarriNex.SandBox
 		/// </summary>
 		public A.afq FindShopEvent()
 		{
-			DateTime now = A.GameServerClient.kxx().ServerTime;
-			foreach (A.afq ev in A.GameServerClient.kxx().sws().controlled_events)
+			DateTime now = A.GameServerClient.GetInstance().ServerTime;
+			foreach (A.afq ev in A.GameServerClient.GetInstance().GetSession().controlled_events)
 			{
 				if (ev.jkz != null && ev.IsRunning(now))
 					return ev;

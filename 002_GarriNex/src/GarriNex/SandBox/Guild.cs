@@ -93,7 +93,7 @@ namespace GarriNex.SandBox
 		/// </summary>
 		public RefGuildBuff.RefGuildBuff_Record GetGuildBuffActiveRef(int buff_type, int buff_target)
 		{
-			System.DateTime now = A.GameServerClient.kxx().ServerTime;
+			System.DateTime now = A.GameServerClient.GetInstance().ServerTime;
 			foreach (KeyValuePair<int, System.DateTime> b in buffs)
 			{
 				RefGuildBuff.RefGuildBuff_Record r = RefGuildBuff.GetInstance().Get(b.Key);

@@ -25,24 +25,24 @@ namespace GarriNex.SandBox
 
 		public A.GameSession savesandbox
 		{
-			get { return A.GameServerClient.kxx().sws(); }
+			get { return A.GameServerClient.GetInstance().GetSession(); }
 		}
 
 		public A.GameSession uiprocesstip
 		{
-			get { return A.GameServerClient.kxx().sws(); }
+			get { return A.GameServerClient.GetInstance().GetSession(); }
 		}
 
 		// 원정 정보 갱신
 		public IEnumerator RequestRefreshUserExpedition(JsonDic result)
 		{
-			return A.GameServerClient.kxx().tak(result);
+			return A.GameServerClient.GetInstance().tak(result);
 		}
 
 		// 진행 중인 원정 보기
 		public IEnumerator RequestGuardianExpeditionViewMyMissions(JsonDic result)
 		{
-			return A.GameServerClient.kxx().view_my_expedition_missions_req(result);
+			return A.GameServerClient.GetInstance().view_my_expedition_missions_req(result);
 		}
 	}
 }

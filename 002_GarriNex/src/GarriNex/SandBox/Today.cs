@@ -13,7 +13,7 @@ namespace GarriNex.SandBox
 
 		public A.GameSession GetAccount()
 		{
-			return A.GameServerClient.kxx().sws();
+			return A.GameServerClient.GetInstance().GetSession();
 		}
 	}
 }
