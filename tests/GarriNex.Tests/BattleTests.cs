@@ -54,14 +54,14 @@ namespace GarriNex.Tests
             Assert.True(Ui.Until(() => MainControl.instance != null));
             Engine.Step(2);
             AcceptAndGo();
-            long gold = GameServerClient.GetInstance().GetSession().kbv();
+            long gold = GameServerClient.GetInstance().GetSession().GetGold();
             Tap(UI_Stage_Deck_Select.instance.btn_start);
             Assert.True(Ui.Until(() => FieldControl.instance != null && FieldControl.instance.GetRefMap() != null));
             Assert.Equal(12001, FieldControl.instance.GetRefMap().ref_id);
 
             Fight();
             // The map's gold and exp (800 with the account's exp boost of 1.5: a level passed on the way).
-            Assert.Equal(gold + 100, GameServerClient.GetInstance().GetSession().kbv());
+            Assert.Equal(gold + 100, GameServerClient.GetInstance().GetSession().GetGold());
             Assert.Equal("1200", UI_BattleResult.instance.result_normal.txt_exp.text);
             Assert.Contains(OutsideSdks.GameAnalytics.S.Events, e => e.Code == "Economy:Gold:Earn:Battle:Regular:Season120100:Area001:Stage001" && e.Value == 100);
             Tap(UI_BattleResult.instance.btn_town);
@@ -78,7 +78,7 @@ namespace GarriNex.Tests
             Tap(UI_QuestList.instance.icons[0]);
             Assert.Equal(Label("TOWN_QUEST_REWARD"), UI_Quest.instance.control.btn_text.text);
             Tap(UI_Quest.instance.control.btn);
-            Assert.True(Ui.Until(() => GameServerClient.GetInstance().GetSession().kbv() == gold + 200));
+            Assert.True(Ui.Until(() => GameServerClient.GetInstance().GetSession().GetGold() == gold + 200));
         }
 
         [Theory]
@@ -94,7 +94,7 @@ namespace GarriNex.Tests
             Input.InjectKeyDown(KeyCode.Return);
             Tap(Popup.UI_Popup_CreateChar.instance.btn_ok);
             Assert.True(Ui.Until(() => BgManager.instance != null && UI_Tutorial.instance.GetCurrentActor() != null));
-            Assert.Equal((1, 0), (GameServerClient.GetInstance().GetSession().svf().qza(), server.State.Accounts["4100000106:android"].Guardians.Count));
+            Assert.Equal((1, 0), (GameServerClient.GetInstance().GetSession().GetCurrentCharacter().qza(), server.State.Accounts["4100000106:android"].Guardians.Count));
             AcceptAndGo();
             Tap(UI_Stage_Deck_Select.instance.btn_start);
             Assert.True(Ui.Until(() => FieldControl.instance != null && FieldControl.instance.GetRefMap() != null));
@@ -103,8 +103,8 @@ namespace GarriNex.Tests
             // The town's part: the quest's reward, then the forge's enchant of the class's worn weapon with the other one.
             Tap(UI_BattleResult.instance.btn_town);
             Assert.True(Ui.Until(() => BgManager.instance != null && UI_Tutorial.instance.GetCurrentActor() is TA_CompleteQuest));
-            GameItem[] weapons = GameServerClient.GetInstance().GetSession().svf().tgo().qvz((short)1);
-            Assert.Equal((2, weapons[0], true), (weapons.Length, GameServerClient.GetInstance().GetSession().svf().tgo().qvf(1), weapons[0].IsClassifiedEquip(first_class + 1)));
+            GameItem[] weapons = GameServerClient.GetInstance().GetSession().GetCurrentCharacter().tgo().qvz((short)1);
+            Assert.Equal((2, weapons[0], true), (weapons.Length, GameServerClient.GetInstance().GetSession().GetCurrentCharacter().tgo().qvf(1), weapons[0].IsClassifiedEquip(first_class + 1)));
             Action<Component> guided = c => { Assert.True(Ui.Until(() => UI_Tutorial.instance.pointer.position == c.transform.position)); Tap(c); };
             Tap(BgManager.instance.col_quest);
             Tap(UI_QuestList.instance.icons[0]);
@@ -122,8 +122,8 @@ namespace GarriNex.Tests
             guided(UI_ForgeItemBox.instance.GetCurDescButton(UI_ItemGrid_Desc_Button.ButtonType.Select));
             guided(UI_Enchant.instance.btn_enchant);
             // The material's 100 exp take the weapon to level 1, for its fee 30 x 1.5.
-            Assert.True(Ui.Until(() => GameServerClient.GetInstance().GetSession().svf().tgo().qvz(weapons[1].juj()) == null));
-            Assert.Equal((1, gold - 45), (GameServerClient.GetInstance().GetSession().svf().tgo().qvf(1).jwy(), account.Gold));
+            Assert.True(Ui.Until(() => GameServerClient.GetInstance().GetSession().GetCurrentCharacter().tgo().qvz(weapons[1].juj()) == null));
+            Assert.Equal((1, gold - 45), (GameServerClient.GetInstance().GetSession().GetCurrentCharacter().tgo().qvf(1).jwy(), account.Gold));
         }
 
         [Fact]

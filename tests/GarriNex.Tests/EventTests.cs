@@ -86,7 +86,7 @@ namespace GarriNex.Tests
             Net.Boot(server, 4100000101L);
             Assert.True(Ui.Until(() => MainControl.instance != null));
             A.GameSession me = A.GameServerClient.GetInstance().GetSession();
-            int gold = me.kbv();
+            int gold = me.GetGold();
             long cash = me.cash;
             UI_Stage_Normal.instance.Show(false);
             UI_Stage_Achievement strip = UI_Stage_Normal.instance.ui_achievement;
@@ -94,12 +94,12 @@ namespace GarriNex.Tests
             // The first step (2 trophies, reward type 10) is due: its tap pays its gold and the strip moves on.
             Tap(strip.slots[0].btn);
             Assert.True(Ui.Until(() => me.method_71().method_8(400001).sec_int_1 == 2));
-            Assert.Equal((gold + 500, cash), (me.kbv(), me.cash));
+            Assert.Equal((gold + 500, cash), (me.GetGold(), me.cash));
             Assert.True(Ui.Until(() => strip.slots[0].complete_check.gameObject.activeSelf));
             // The second (4 trophies, type 30) pays its cash.
             Tap(strip.slots[1].btn);
             Assert.True(Ui.Until(() => me.method_71().method_8(400001).sec_int_1 == 3));
-            Assert.Equal((gold + 500, cash + 20), (me.kbv(), me.cash));
+            Assert.Equal((gold + 500, cash + 20), (me.GetGold(), me.cash));
             // The last wants 6 trophies: the server refuses it, the step stays.
             A.GameServerClient.GetInstance().StartCoroutine(UI_Stage_Normal.instance._RewardAchievementProcess(SandBox.RefAchievement.GetInstance().GetRefData(400001, 3)));
             Assert.True(Ui.Until(() => Popup.UI_Popup.instance != null && Popup.UI_Popup.instance.gameObject.activeInHierarchy));

@@ -61,7 +61,7 @@ namespace GarriNex.Tests
             UI_Popup_Buy.Spawn_GoblinShopOpenSlot(1, 4, 1);
             Engine.Step(30);
             Tap(UI_Popup_Buy.instance.btn_ok);
-            Assert.True(Ui.Until(() => GameServerClient.GetInstance().GetSession().svf().tgy().tfb().opened_slot_index == 4));
+            Assert.True(Ui.Until(() => GameServerClient.GetInstance().GetSession().GetCurrentCharacter().tgy().tfb().opened_slot_index == 4));
             Assert.Equal(cash - 50, GameServerClient.GetInstance().GetSession().cash);
             Assert.Equal("ok", Run(r => GameServerClient.GetInstance().BuyGoblinShopItem(1, 4, r)).GetString("result"));
         }
@@ -79,8 +79,8 @@ namespace GarriNex.Tests
             Ui.Tap(UI_Popup_Buy.instance.btn_ok.transform.position);
             Ui.Tap(UI_Popup_Buy.instance.btn_ok.transform.position);
             Assert.True(Ui.Until(() => !UI_Popup_Buy.instance.gameObject.activeSelf));
-            Assert.Equal((cash - 10, 1), (GameServerClient.GetInstance().GetSession().cash, GameServerClient.GetInstance().GetSession().svf().tgy().tfb().refresh_count));
-            Assert.Equal(3001, GameServerClient.GetInstance().GetSession().svf().tgy().tfb().GetProductArray()[0].product_id);
+            Assert.Equal((cash - 10, 1), (GameServerClient.GetInstance().GetSession().cash, GameServerClient.GetInstance().GetSession().GetCurrentCharacter().tgy().tfb().refresh_count));
+            Assert.Equal(3001, GameServerClient.GetInstance().GetSession().GetCurrentCharacter().tgy().tfb().GetProductArray()[0].product_id);
             Tap(shop.btn_close);
             Assert.True(Ui.Until(() => !shop.gameObject.activeSelf));
             Run(r => GameServerClient.GetInstance().RefreshGoblinShop(1, r));
@@ -102,7 +102,7 @@ namespace GarriNex.Tests
 
             Tap(popup.btn_ok);
             Assert.True(Ui.Until(() => Inventory.qvz(104).jul() == 1));
-            Assert.Equal(1000 + 2 * 10, GameServerClient.GetInstance().GetSession().kbv());
+            Assert.Equal(1000 + 2 * 10, GameServerClient.GetInstance().GetSession().GetGold());
             Assert.Equal(1000 + 2 * 10, server.State.Accounts["4100000101:android"].Gold);
         }
 
@@ -114,7 +114,7 @@ namespace GarriNex.Tests
             Assert.True(decompose.que());
             Assert.Equal(25.0, decompose.qug());
             Assert.Null(Inventory.qvz(111));
-            Assert.Equal(1000 - 80, GameServerClient.GetInstance().GetSession().kbv());
+            Assert.Equal(1000 - 80, GameServerClient.GetInstance().GetSession().GetGold());
             Assert.Equal("not finished", Run(r => GameServerClient.GetInstance().kzd(r, 111L)).GetString("result"));
 
             UI_Popup_Buy.Spawn_BuyNowComplete(UI_Popup_Buy.MsgBoxType.Decompose, new System.Collections.Generic.Dictionary<string, long> { ["ruby"] = 3, ["item_uid"] = 111 });

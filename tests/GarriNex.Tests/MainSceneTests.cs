@@ -37,7 +37,7 @@ namespace GarriNex.Tests
             Assert.Equal(1, MainControl.instance.GetCharModel().char_data.pc_uid);
             Assert.Contains(AdXTracking.Events, e => e.Event == "Login");
 
-            A.GameServerClient.GetInstance().GetSession().kbw(1300);
+            A.GameServerClient.GetInstance().GetSession().SetGold(1300);
             UI_MoneyInfo.instance.SetUpdateLock(true);
             Engine.Step(30);
             Assert.Equal("1,000", Text(UI_MoneyInfo.instance.coin));

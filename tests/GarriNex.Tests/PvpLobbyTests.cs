@@ -51,7 +51,7 @@ namespace GarriNex.Tests
         [Fact]
         public void WithLessRpThanAMatchCostsThePicksStartIsRefusedAndThePickStaysOpen()
         {
-            A.GameServerClient.GetInstance().GetSession().svf().qzv(1);
+            A.GameServerClient.GetInstance().GetSession().GetCurrentCharacter().qzv(1);
             UI_Stage_Deck_Select pick = UI_Stage_Deck_Select.instance;
             pick.ShowPvpBattle(DS.NetworkProtocol.PVP, string.Empty, string.Empty);
             Assert.Equal("2/1", pick.txt_energy.text);
@@ -222,7 +222,7 @@ namespace GarriNex.Tests
             }
             Assert.True(Ui.Until(() => !UI_PvP.instance.root_ranking.IsUpdating() && UI_PvP.instance.btn_start_battle.input_layer == TelteLor.InputModule.layer));
             Assert.True(UI_PvP.IsVisible() && !UI_Stage_Deck_Select.instance.gameObject.activeSelf && Field.FieldControl.instance == null);
-            Assert.Equal((17, 5), ((int)server.State.Accounts["4100000101:android"].Pvp["battle_count"], A.GameServerClient.GetInstance().GetSession().svf().rp));
+            Assert.Equal((17, 5), ((int)server.State.Accounts["4100000101:android"].Pvp["battle_count"], A.GameServerClient.GetInstance().GetSession().GetCurrentCharacter().rp));
 
             // An early back and at once a new start: only the new start's match is entered, on the layer the field takes.
             Ui.Tap(UI_PvP.instance.btn_start_battle.transform.position);
@@ -247,7 +247,7 @@ namespace GarriNex.Tests
                 Engine.Step(20);
                 Ui.Tap(UI_Stage_Deck_Select.instance.btn_start.transform.position);
                 Assert.True(Ui.Until(() => Field.FieldControl.instance != null && Field.FieldControl.instance.GetStep() == Field.FieldControl.Step.PresentPVP_My));
-                A.PlayerCharacter pc = A.GameServerClient.GetInstance().GetSession().svf();
+                A.PlayerCharacter pc = A.GameServerClient.GetInstance().GetSession().GetCurrentCharacter();
                 Assert.Equal((180, 90), (pc.cur_hp, pc.cur_shield));
                 // Lost: the character is left at 1 hp on each of its turns, for the opponent's hit.
                 Assert.True(Ui.Until(() =>

@@ -110,9 +110,9 @@ namespace GarriNex.Tests
             Net.Battle(12001);
             Net.Result(client.kzn);
             Assert.Equal(2, Me.sus().slot[slot].current_count);
-            int gold = Me.kbv();
+            int gold = Me.GetGold();
             Assert.Equal("ok", Net.Result(r => client.kyl(slot, r)));
-            Assert.Equal(gold + 50, Me.kbv());
+            Assert.Equal(gold + 50, Me.GetGold());
             Assert.Equal(1, Me.sus().slot[slot].recieved_reward);
 
             Assert.Equal((2, 2), (Me.sus().sll, Me.sus().slm));
@@ -178,9 +178,9 @@ namespace GarriNex.Tests
             Net.Result(GameServerClient.GetInstance().kzn);
             Assert.True(Ui.Until(() => TelteLor.InputModule.layer == 0));
             Assert.Equal(Label("TOWN_QUEST_REWARD"), open());
-            int gold = GameServerClient.GetInstance().GetSession().kbv();
+            int gold = GameServerClient.GetInstance().GetSession().GetGold();
             Tap(control.btn);
-            Assert.True(Ui.Until(() => GameServerClient.GetInstance().GetSession().kbv() == gold + 50));
+            Assert.True(Ui.Until(() => GameServerClient.GetInstance().GetSession().GetGold() == gold + 50));
         }
 
         [Fact]
@@ -202,10 +202,10 @@ namespace GarriNex.Tests
                 Assert.Equal(Label("POPUP_MUST_SELECT_REWARD_ITEM"), GarriNex.Popup.UI_Popup.instance.txt_message.text);
                 Tap(GarriNex.Popup.UI_Popup.instance.btn_ok);
                 Assert.True(quest.gameObject.activeSelf && quest.control.btn.gameObject.activeSelf);
-                int gold = GameServerClient.GetInstance().GetSession().kbv();
+                int gold = GameServerClient.GetInstance().GetSession().GetGold();
                 Tap(quest.reward_slots[1].btn);
                 Tap(quest.control.btn);
-                Assert.True(Ui.Until(() => GameServerClient.GetInstance().GetSession().kbv() == gold + 100));
+                Assert.True(Ui.Until(() => GameServerClient.GetInstance().GetSession().GetGold() == gold + 100));
             }
             finally { cash.is_select = 0; }
         }
@@ -278,7 +278,7 @@ namespace GarriNex.Tests
             Assert.True(Ui.Until(() => GarriNex.MainUI.MainControl.instance != null));
             Engine.Step(2);
             A.GameServerClient client = A.GameServerClient.GetInstance();
-            A.PlayerCharacter pc = client.GetSession().svf();
+            A.PlayerCharacter pc = client.GetSession().GetCurrentCharacter();
             Assert.Equal((2, 2), (pc.skill_point, pc.active_skills.used_point));
             Assert.Equal("skill locked", Net.Result(r => client.learn_skill_active_req(1, 100004, r)));
             Assert.Equal("ok", Net.Result(r => client.learn_skill_active_req(1, 100002, r)));
@@ -311,7 +311,7 @@ namespace GarriNex.Tests
             Assert.True(Ui.Until(() => GarriNex.MainUI.MainControl.instance != null));
             Engine.Step(2);
             GarriNex.MainUI.BgManager.instance.ForceSwipe(GarriNex.MainUI.SectionPos.House);
-            A.PlayerCharacter pc = A.GameServerClient.GetInstance().GetSession().svf();
+            A.PlayerCharacter pc = A.GameServerClient.GetInstance().GetSession().GetCurrentCharacter();
             int revision = pc.active_skills.revision;
             Ui.Tap(GarriNex.MainUI.BgManager.instance.col_training.transform.position);
             GarriNex.MainUI.UI_SkillBox book = GarriNex.MainUI.UI_SkillBox.instance;
@@ -444,7 +444,7 @@ namespace GarriNex.Tests
             guided(forge.FindItem(130L).col);
             guided(forge.GetCurDescButton(GarriNex.MainUI.UI_ItemGrid_Desc_Button.ButtonType.Select));
             guided(GarriNex.MainUI.UI_Enchant.instance.btn_enchant);
-            Assert.True(Ui.Until(() => GameServerClient.GetInstance().GetSession().svf().tgo().qvz(130L) == null));
+            Assert.True(Ui.Until(() => GameServerClient.GetInstance().GetSession().GetCurrentCharacter().tgo().qvz(130L) == null));
             // Its last step: the forge's close, which takes the tap once the enchant's presentation gives the input back.
             Assert.True(Ui.Until(() => TelteLor.InputModule.layer == forge.btn_close.input_layer));
             guided(forge.btn_close);

@@ -108,10 +108,10 @@ namespace GarriNex.Tests
             Me.kcs().jpd.entries.Add(new JsonDic { ["turn"] = 1.0 });
             JsonDic r1 = Run(r => client.FinishChallengeBattleV1(12000, 2, r));
             Assert.True(r1.GetBool("grade_updated"));
-            Assert.Equal(1000 + 140 + 200, Me.kbv());
+            Assert.Equal(1000 + 140 + 200, Me.GetGold());
             Assert.Equal(120, Me.cash);
             Assert.Equal(32, Me.friendship_point);
-            Assert.Equal(14, Me.svf().items.Count);
+            Assert.Equal(14, Me.GetCurrentCharacter().items.Count);
             Assert.Single(Account(Areum).BestRecord);
         }
 
@@ -146,10 +146,10 @@ namespace GarriNex.Tests
             Login(Areum);
             JsonDic r1 = Run(r => client.StartEventBattle(12001, 1, Bora, "android", 1002, OfflineGameMode.Event, r));
             Assert.Equal("ok", r1.GetString("result"));
-            Assert.Equal(15, Me.svf().energy);
-            Assert.Equal(4, Me.svf().rp);
+            Assert.Equal(15, Me.GetCurrentCharacter().energy);
+            Assert.Equal(4, Me.GetCurrentCharacter().rp);
             Assert.Equal(25, Me.friendship_point);
-            Assert.Equal(1000, Me.kbv());
+            Assert.Equal(1000, Me.GetGold());
             Assert.Equal(OfflineGameMode.Event, Me.kcs().jnk);
             Assert.Equal(2, Me.field_monster_info.Count);
             Assert.Equal("not friend", Run(r => client.StartEventBattle(12001, 1, Chan, "android", 1, OfflineGameMode.Event, r)).GetString("result"));
@@ -162,8 +162,8 @@ namespace GarriNex.Tests
             Assert.Equal("battle not started", Run(client.FinishEventBattle).GetString("result"));
             Run(r => client.StartEventBattle(12001, 0, "", "", 0, OfflineGameMode.Event, r));
             Assert.Equal("ok", Run(client.FinishEventBattle).GetString("result"));
-            PlayerCharacter pc = Me.svf();
-            Assert.Equal(1100, Me.kbv());
+            PlayerCharacter pc = Me.GetCurrentCharacter();
+            Assert.Equal(1100, Me.GetGold());
             Assert.Equal(6, pc.qza());
             Assert.Equal(4200 + 1200 - 5000, pc.qzc());
             Assert.Equal(3, pc.passive_skill_point);
@@ -196,7 +196,7 @@ namespace GarriNex.Tests
             Assert.Null(Me.stv().jnn);
             Account(Areum).Pcs[0]["rp"] = 5;
             Assert.Equal("ok", Run(r => client.kyk(OfflineGameMode.Raid, 0, "", "", 0, r)).GetString("result"));
-            Assert.Equal((OfflineGameMode.Raid, 1401011, 3), (Me.stv().jnk, Me.stv().jnn.ref_id, Me.svf().rp));
+            Assert.Equal((OfflineGameMode.Raid, 1401011, 3), (Me.stv().jnk, Me.stv().jnn.ref_id, Me.GetCurrentCharacter().rp));
             Assert.Equal("ok", Run(r => client.kyl(OfflineGameMode.Raid, 0, "", "", 0, r)).GetString("result"));
             Run(r => client.kyh(1001101, 0, "", "", 0, r));
             Assert.Null(Me.stv());
@@ -207,8 +207,8 @@ namespace GarriNex.Tests
         {
             Login(Areum);
             Assert.Equal("ok", Friend("LoadIngameFriendList").GetString("result"));
-            Assert.Equal(2, Me.kbt().jss().accounts.Count);
-            Assert.Empty(Me.kbt().jss().jsa);
+            Assert.Equal(2, Me.GetFriendLists().jss().accounts.Count);
+            Assert.Empty(Me.GetFriendLists().jss().jsa);
             Assert.Equal(7, client.kxn.ssr(Bora + ":android").qza());
 
             Friend("LoadIngameFriendOnce", Bora, "android");
@@ -216,8 +216,8 @@ namespace GarriNex.Tests
             Assert.Equal("not friend", Friend("LoadIngameFriendOnce", Eunji, "android").GetString("result"));
 
             Friend("LoadIngameFriendInvitationList");
-            Assert.Equal(Chan, Me.kbt().jsq().accounts[0].Key);
-            Assert.Equal(1, Me.kbt().invitation_count);
+            Assert.Equal(Chan, Me.GetFriendLists().jsq().accounts[0].Key);
+            Assert.Equal(1, Me.GetFriendLists().invitation_count);
             Assert.NotNull(Me.dormancy_invitations);
             Friend("LoadIngameFriendInvitationListOnce");
             Assert.Equal(4, client.kxn.ssr(Chan + ":android").qza());
@@ -228,11 +228,11 @@ namespace GarriNex.Tests
         {
             Login(Areum);
             Friend("GetRecommendFriendList");
-            Assert.Equal(Eunji, Me.kbt().jso().accounts[0].Key);
-            Assert.Single(Me.kbt().jso().accounts);
-            Assert.Empty(Me.kbt().jso().jsa);
+            Assert.Equal(Eunji, Me.GetFriendLists().jso().accounts[0].Key);
+            Assert.Single(Me.GetFriendLists().jso().accounts);
+            Assert.Empty(Me.GetFriendLists().jso().jsa);
             Friend("GetRecommendFriendListOnce");
-            Assert.Single(Me.kbt().jso().accounts);
+            Assert.Single(Me.GetFriendLists().jso().accounts);
             Assert.Equal(10, client.kxn.ssr(Eunji + ":android").qza());
         }
 
@@ -242,8 +242,8 @@ namespace GarriNex.Tests
             Login(Areum);
             Friend("GetRecommendFriendList");
             Assert.Equal("ok", Friend("InviteIngameFriend", Eunji, "android").GetString("result"));
-            Assert.Equal(Eunji, Me.kbt().jsr().accounts[0].Key);
-            Assert.Empty(Me.kbt().jso().accounts);
+            Assert.Equal(Eunji, Me.GetFriendLists().jsr().accounts[0].Key);
+            Assert.Empty(Me.GetFriendLists().jso().accounts);
             Assert.Contains(Areum + ":android", Account(Eunji).InvitationsReceived);
             Assert.Equal("already invited", Friend("InviteIngameFriend", Eunji, "android").GetString("result"));
             Assert.Equal("already friend", Friend("InviteIngameFriend", Bora, "android").GetString("result"));
@@ -255,8 +255,8 @@ namespace GarriNex.Tests
             Login(Areum);
             Friend("LoadIngameFriendInvitationList");
             Assert.Equal("ok", Friend("AcceptIngameFriendInvitation", Chan, "android").GetString("result"));
-            Assert.Empty(Me.kbt().jsq().accounts);
-            Assert.Contains(new KeyValuePair<string, string>(Chan, "android"), Me.kbt().jss().accounts);
+            Assert.Empty(Me.GetFriendLists().jsq().accounts);
+            Assert.Contains(new KeyValuePair<string, string>(Chan, "android"), Me.GetFriendLists().jss().accounts);
             Assert.Contains(Areum + ":android", Account(Chan).Friends);
             Assert.Equal("no such invitation", Friend("AcceptIngameFriendInvitation", Chan, "android").GetString("result"));
         }
@@ -268,10 +268,10 @@ namespace GarriNex.Tests
             Friend("LoadIngameFriendList");
             Friend("LoadIngameFriendInvitationList");
             Assert.Equal("ok", Friend("RejectIngameFriendInvitation", Chan, "android").GetString("result"));
-            Assert.Empty(Me.kbt().jsq().accounts);
+            Assert.Empty(Me.GetFriendLists().jsq().accounts);
             Assert.Empty(Account(Chan).InvitationsSent);
             Assert.Equal("ok", Friend("DeleteIngameFriend", Dami, "android").GetString("result"));
-            Assert.Single(Me.kbt().jss().accounts);
+            Assert.Single(Me.GetFriendLists().jss().accounts);
             Assert.DoesNotContain(Areum + ":android", Account(Dami).Friends);
             Assert.Equal("not friend", Friend("DeleteIngameFriend", Dami, "android").GetString("result"));
         }
@@ -303,7 +303,7 @@ namespace GarriNex.Tests
             Login(Areum);
             Run(client.extend_slot_of_user_ingame_friend_req);
             Assert.Equal("ok", Run(client.extend_slot_of_user_ingame_friend_req).GetString("result"));
-            Assert.Equal(30, Me.kbt().max_friend_count);
+            Assert.Equal(30, Me.GetFriendLists().max_friend_count);
             Assert.Equal(60, Me.cash);
             Assert.Equal("max friend slot", Run(client.extend_slot_of_user_ingame_friend_req).GetString("result"));
             Assert.Equal(60, Me.cash);

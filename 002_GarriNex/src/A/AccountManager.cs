@@ -2,7 +2,7 @@ namespace A
 {
 	/// <summary>
 	/// The signed-in account under the old model's name the guardian tutorial reads: its playing
-	/// character (the session's, GameSession.svf()).
+	/// character (the session's, GameSession.GetCurrentCharacter()).
 	/// </summary>
 	public class AccountManager
 	{
@@ -14,7 +14,7 @@ namespace A
 
 		public PlayerCharacter GetPlayerData()
 		{
-			return GameServerClient.GetInstance().GetSession().svf();
+			return GameServerClient.GetInstance().GetSession().GetCurrentCharacter();
 		}
 	}
 }

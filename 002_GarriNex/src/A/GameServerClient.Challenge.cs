@@ -30,7 +30,7 @@ namespace A
 		/// </summary>
 		acw SlotSetOneSide()
 		{
-			return new acw(this.session.svf(), new System.Collections.Generic.List<Guardian>(GarriNex.GuardianManager.instance.GetGuardiansBySlot(this.session.svf().tgx().GetGuardianSlot(1).ToArray())));
+			return new acw(this.session.GetCurrentCharacter(), new System.Collections.Generic.List<Guardian>(GarriNex.GuardianManager.instance.GetGuardiansBySlot(this.session.GetCurrentCharacter().tgx().GetGuardianSlot(1).ToArray())));
 		}
 
 		// 챌린지 랭킹 페이지

@@ -103,7 +103,7 @@ namespace A
             }
             else
             {
-                PlayerCharacter mvp = GetInstance().GetSession().svf();
+                PlayerCharacter mvp = GetInstance().GetSession().GetCurrentCharacter();
                 // Map types 2 and 3 are stage mode, 12 is event mode, and 21 is the training
                 // ground.
                 if (rec.map_type == 2 || rec.map_type == 3) // 스테이지 모드

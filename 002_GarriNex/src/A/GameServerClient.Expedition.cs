@@ -77,9 +77,9 @@ namespace A {
 				{
 					this.session.guardians = recv_info.GetArray("_guardians");
 				}
-				if (this.session.svf() != null)
+				if (this.session.GetCurrentCharacter() != null)
 				{
-					this.session.svf().raj(recv_info.GetArray("reward_items"));
+					this.session.GetCurrentCharacter().raj(recv_info.GetArray("reward_items"));
 				}
 			}
 

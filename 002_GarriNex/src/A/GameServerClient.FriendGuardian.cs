@@ -17,7 +17,7 @@ namespace A
 			yield return kye("load_friend_guardian_list_req", new JsonDic(), response);
 			if ("ok" == response.GetString("result"))
 			{
-				Dictionary<string, agh.agi> guardians = session.kbt().jss().friend_guardians;
+				Dictionary<string, agh.agi> guardians = session.GetFriendLists().jss().friend_guardians;
 				guardians.Clear();
 				foreach (JsonDic f in response.GetArray("friend_guardians"))
 				{

@@ -64,7 +64,7 @@ namespace A {
 				this.session.kbu (recv_info.GetLong ("cash"));
 				// The slot count is taken from the server's max_friend_count rather than
 				// incremented locally.
-				this.session.kbt().jsn(recv_info.GetInt("max_friend_count"));
+				this.session.GetFriendLists().jsn(recv_info.GetInt("max_friend_count"));
 			}
 			
 			arg_recv_info.CopyFrom (recv_info);

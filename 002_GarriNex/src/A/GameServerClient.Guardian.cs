@@ -59,7 +59,7 @@ namespace A
 			}
 			if (recv_info.ContainsKey("items"))
 			{
-				this.session.svf().ParseItems(recv_info.GetArray("equip_slots"), recv_info.GetArray("items"));
+				this.session.GetCurrentCharacter().ParseItems(recv_info.GetArray("equip_slots"), recv_info.GetArray("items"));
 			}
 		}
 

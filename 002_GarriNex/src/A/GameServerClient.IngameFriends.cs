@@ -44,21 +44,21 @@ namespace A
 					kxn.jrh(characters, accountId, accountType);
 					kxn.jrh(accountId, accountType, userUid, guardians);
 					kxn.jrj(accountId, accountType, additionalInfo);
-					GetInstance().GetSession().kbt().jss().jse(accountId, accountType);
+					GetInstance().GetSession().GetFriendLists().jss().jse(accountId, accountType);
 				}
 				// Pairs left in jsa are each passed to tbg one at a time, and each call is awaited
 				// before the next starts. jsa is cleared only after all of them have run.
-				if (GetInstance().GetSession().kbt().jss().jsa.Count > 0)
+				if (GetInstance().GetSession().GetFriendLists().jss().jsa.Count > 0)
 				{
 					JsonDic pendingResult = new JsonDic();
-					foreach (KeyValuePair<string, string> pending in GetInstance().GetSession().kbt().jss().jsa)
+					foreach (KeyValuePair<string, string> pending in GetInstance().GetSession().GetFriendLists().jss().jsa)
 					{
 						// One dictionary is reused for every call, so it is emptied first and its
 						// contents are never read.
 						pendingResult.Clear();
 						yield return StartCoroutine(tbg(pending.Key, pending.Value, pendingResult));
 					}
-					GetInstance().GetSession().kbt().jss().jsa.Clear();
+					GetInstance().GetSession().GetFriendLists().jss().jsa.Clear();
 				}
 			}
 			// Callers read the server's result code from here, including on failure.
@@ -72,19 +72,19 @@ namespace A
 			yield return kye("load_ingame_friend_list_req", request, response);
 			if ("ok" == response.GetString("result"))
 			{
-				GetInstance().GetSession().kbt().jss().jsc();
+				GetInstance().GetSession().GetFriendLists().jss().jsc();
 				// Unlike the Once variant, the whole account_list goes to jsd instead of being
 				// parsed entry by entry here.
-				GetInstance().GetSession().kbt().jss().jsd(response.GetArray("account_list"));
-				if (GetInstance().GetSession().kbt().jss().jsa.Count > 0)
+				GetInstance().GetSession().GetFriendLists().jss().jsd(response.GetArray("account_list"));
+				if (GetInstance().GetSession().GetFriendLists().jss().jsa.Count > 0)
 				{
 					JsonDic pendingResult = new JsonDic();
-					foreach (KeyValuePair<string, string> pending in GetInstance().GetSession().kbt().jss().jsa)
+					foreach (KeyValuePair<string, string> pending in GetInstance().GetSession().GetFriendLists().jss().jsa)
 					{
 						pendingResult.Clear();
 						yield return StartCoroutine(tbg(pending.Key, pending.Value, pendingResult));
 					}
-					GetInstance().GetSession().kbt().jss().jsa.Clear();
+					GetInstance().GetSession().GetFriendLists().jss().jsa.Clear();
 				}
 			}
 			result.CopyFrom(response);
@@ -95,7 +95,7 @@ namespace A
 			JsonDic request = new JsonDic();
 			JsonDic response = new JsonDic();
 			// The request carries the current player's qza value under "level".
-			request.Add("level", GetInstance().GetSession().svf().qza());
+			request.Add("level", GetInstance().GetSession().GetCurrentCharacter().qza());
 			yield return kye("get_recommend_friend_list_once_req", request, response);
 			if ("ok" == response.GetString("result"))
 			{
@@ -104,7 +104,7 @@ namespace A
 				{
 					Debug.LogError("friend_list is null!!");
 				}
-				GetInstance().GetSession().kbt().jso().jsc();
+				GetInstance().GetSession().GetFriendLists().jso().jsc();
 				foreach (JsonDic friend in friendList)
 				{
 					JsonDic accountInfo = friend.GetDic("account_info");
@@ -121,12 +121,12 @@ namespace A
 						kxn.jrh(characters, accountId, accountType);
 						kxn.jrh(accountId, accountType, userUid, guardians);
 						kxn.jrj(accountId, accountType, additionalInfo);
-						GetInstance().GetSession().kbt().jso().jse(accountId, accountType);
+						GetInstance().GetSession().GetFriendLists().jso().jse(accountId, accountType);
 					}
 				}
-				if (GetInstance().GetSession().kbt().jso().jsa.Count > 0)
+				if (GetInstance().GetSession().GetFriendLists().jso().jsa.Count > 0)
 				{
-					GetInstance().GetSession().kbt().jso().jsa.Clear();
+					GetInstance().GetSession().GetFriendLists().jso().jsa.Clear();
 				}
 			}
 			result.CopyFrom(response);
@@ -136,15 +136,15 @@ namespace A
 		{
 			JsonDic request = new JsonDic();
 			JsonDic response = new JsonDic();
-			request.Add("level", GetInstance().GetSession().svf().qza());
+			request.Add("level", GetInstance().GetSession().GetCurrentCharacter().qza());
 			yield return kye("get_recommend_friend_list_req", request, response);
 			if ("ok" == response.GetString("result"))
 			{
-				GetInstance().GetSession().kbt().jso().jsc();
-				GetInstance().GetSession().kbt().jso().jsd(response.GetArray("account_list"));
-				if (GetInstance().GetSession().kbt().jso().jsa.Count > 0)
+				GetInstance().GetSession().GetFriendLists().jso().jsc();
+				GetInstance().GetSession().GetFriendLists().jso().jsd(response.GetArray("account_list"));
+				if (GetInstance().GetSession().GetFriendLists().jso().jsa.Count > 0)
 				{
-					GetInstance().GetSession().kbt().jso().jsa.Clear();
+					GetInstance().GetSession().GetFriendLists().jso().jsa.Clear();
 				}
 			}
 			result.CopyFrom(response);
@@ -162,10 +162,10 @@ namespace A
 				{
 					Debug.LogError("friend_list is null!!");
 				}
-				GetInstance().GetSession().kbt().jsq().jsc();
+				GetInstance().GetSession().GetFriendLists().jsq().jsc();
 				// jsp gets the entry count before the loop. The list variant calls it only after
 				// its pending calls finish.
-				GetInstance().GetSession().kbt().jsp(friendList.Count);
+				GetInstance().GetSession().GetFriendLists().jsp(friendList.Count);
 				foreach (JsonDic friend in friendList)
 				{
 					JsonDic accountInfo = friend.GetDic("account_info");
@@ -178,19 +178,19 @@ namespace A
 					kxn.jrh(characters, accountId, accountType);
 					kxn.jrh(accountId, accountType, userUid, guardians);
 					kxn.jrj(accountId, accountType, additionalInfo);
-					GetInstance().GetSession().kbt().jsq().jse(accountId, accountType);
+					GetInstance().GetSession().GetFriendLists().jsq().jse(accountId, accountType);
 				}
-				if (GetInstance().GetSession().kbt().jsq().jsa.Count > 0)
+				if (GetInstance().GetSession().GetFriendLists().jsq().jsa.Count > 0)
 				{
 					JsonDic pendingResult = new JsonDic();
-					foreach (KeyValuePair<string, string> pending in GetInstance().GetSession().kbt().jsq().jsa)
+					foreach (KeyValuePair<string, string> pending in GetInstance().GetSession().GetFriendLists().jsq().jsa)
 					{
 						pendingResult.Clear();
 						// Invitations use tbf per pending pair, then tbc once with an emptied
 						// dictionary after jsa is cleared.
 						yield return StartCoroutine(tbf(pending.Key, pending.Value, pendingResult));
 					}
-					GetInstance().GetSession().kbt().jsq().jsa.Clear();
+					GetInstance().GetSession().GetFriendLists().jsq().jsa.Clear();
 					pendingResult.Clear();
 					yield return StartCoroutine(tbc(pendingResult));
 				}
@@ -205,22 +205,22 @@ namespace A
 			yield return kye("load_ingame_friend_invitation_list_req", request, response);
 			if ("ok" == response.GetString("result"))
 			{
-				GetInstance().GetSession().kbt().jsq().jsc();
-				GetInstance().GetSession().kbt().jsq().jsd(response.GetArray("account_list"));
-				if (GetInstance().GetSession().kbt().jsq().jsa.Count > 0)
+				GetInstance().GetSession().GetFriendLists().jsq().jsc();
+				GetInstance().GetSession().GetFriendLists().jsq().jsd(response.GetArray("account_list"));
+				if (GetInstance().GetSession().GetFriendLists().jsq().jsa.Count > 0)
 				{
 					JsonDic pendingResult = new JsonDic();
-					foreach (KeyValuePair<string, string> pending in GetInstance().GetSession().kbt().jsq().jsa)
+					foreach (KeyValuePair<string, string> pending in GetInstance().GetSession().GetFriendLists().jsq().jsa)
 					{
 						pendingResult.Clear();
 						yield return StartCoroutine(tbf(pending.Key, pending.Value, pendingResult));
 					}
-					GetInstance().GetSession().kbt().jsq().jsa.Clear();
+					GetInstance().GetSession().GetFriendLists().jsq().jsa.Clear();
 					pendingResult.Clear();
 					yield return StartCoroutine(tbc(pendingResult));
 				}
 				// This runs even when no pairs were pending.
-				GetInstance().GetSession().kbt().jsp(response.GetArray("account_list").Count);
+				GetInstance().GetSession().GetFriendLists().jsp(response.GetArray("account_list").Count);
 			}
 			result.CopyFrom(response);
 		}
@@ -236,9 +236,9 @@ namespace A
 			{
 				// On success the pair is registered in jsr, and jso's jsf is called with the same
 				// id and type.
-				GetInstance().GetSession().kbt().jsr().jse(friendAccountId, friendAccountType);
-				GetInstance().GetSession().kbt().jso().jsf(friendAccountId, friendAccountType);
-				if (GetInstance().GetSession().kbt().jsr().jsa.Count > 0)
+				GetInstance().GetSession().GetFriendLists().jsr().jse(friendAccountId, friendAccountType);
+				GetInstance().GetSession().GetFriendLists().jso().jsf(friendAccountId, friendAccountType);
+				if (GetInstance().GetSession().GetFriendLists().jsr().jsa.Count > 0)
 				{
 					// This branch only logs and changes no state.
 					Debug.Log("Ignore State!!");
@@ -258,9 +258,9 @@ namespace A
 			{
 				// Accepting calls jsf on the invitation store and then registers the pair in jss,
 				// in that order.
-				GetInstance().GetSession().kbt().jsq().jsf(friendAccountId, friendAccountType);
-				GetInstance().GetSession().kbt().jss().jse(friendAccountId, friendAccountType);
-				if (GetInstance().GetSession().kbt().jss().jsa.Count > 0)
+				GetInstance().GetSession().GetFriendLists().jsq().jsf(friendAccountId, friendAccountType);
+				GetInstance().GetSession().GetFriendLists().jss().jse(friendAccountId, friendAccountType);
+				if (GetInstance().GetSession().GetFriendLists().jss().jsa.Count > 0)
 				{
 					Debug.Log("Ignore State!!");
 				}
@@ -277,7 +277,7 @@ namespace A
 			yield return kye("reject_ingame_friend_invitation_req", request, response);
 			if ("ok" == response.GetString("result"))
 			{
-				GetInstance().GetSession().kbt().jsq().jsf(friendAccountId, friendAccountType);
+				GetInstance().GetSession().GetFriendLists().jsq().jsf(friendAccountId, friendAccountType);
 			}
 			result.CopyFrom(response);
 		}
@@ -291,7 +291,7 @@ namespace A
 			yield return kye("delete_ingame_friend_req", request, response);
 			if ("ok" == response.GetString("result"))
 			{
-				GetInstance().GetSession().kbt().jss().jsf(friendAccountId, friendAccountType);
+				GetInstance().GetSession().GetFriendLists().jss().jsf(friendAccountId, friendAccountType);
 			}
 			result.CopyFrom(response);
 		}
@@ -301,7 +301,7 @@ namespace A
 			JsonDic request = new JsonDic();
 			JsonDic response = new JsonDic();
 			// With no current character, no request is sent and result is left unwritten.
-			PlayerCharacter character = session.svf();
+			PlayerCharacter character = session.GetCurrentCharacter();
 			if (character == null)
 			{
 				Debug.Log("send_energy_to_ingame_friend_req : cur character is null");

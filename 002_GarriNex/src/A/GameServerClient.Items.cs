@@ -175,7 +175,7 @@ namespace A {
 
 			if ("ok" == recv_info.GetString("result"))
 			{
-				PlayerCharacter pc = this.session.svf();
+				PlayerCharacter pc = this.session.GetCurrentCharacter();
 				if (recv_info.ContainsKey("_pc"))
 				{
 					pc.Parse(recv_info.GetDic("_pc"));

@@ -15,7 +15,7 @@ namespace A
 		public IEnumerator lct(string opponent_account_id, string opponent_account_type, JsonDic result)
 		{
 			JsonDic request = new JsonDic();
-			request.Add("pc_uid", session.svf().qzo());
+			request.Add("pc_uid", session.GetCurrentCharacter().qzo());
 			request.Add("opponent_account_id", opponent_account_id);
 			request.Add("opponent_account_type", opponent_account_type);
 			JsonDic response = new JsonDic();
@@ -23,7 +23,7 @@ namespace A
 			if (response.GetString("result") == "ok")
 			{
 				JsonDic rpInfo = response.GetDic("rp_info");
-				PlayerCharacter character = session.svf();
+				PlayerCharacter character = session.GetCurrentCharacter();
 				character.qzv(rpInfo.GetInt("rp"));
 				character.qzf(DateTime.Parse(rpInfo.GetString("last_rp_charged_time")));
 				DS.GameServer.GetInstance().GetMyInfo().GetArena().battle_count = response.GetInt("battle_count");
@@ -67,7 +67,7 @@ namespace A
 			context.jod.jnj(map.ref_id, 0, gateway.account_id, gateway.account_type, gateway.pc_uid);
 			context.jod.jnh = gateway.GetDefenseTeam();
 			context.jod.jni = null;
-			context.jpd.Begin(new acw(session.svf(), deck), new acw(gateway.pc, gateway.guardians));
+			context.jpd.Begin(new acw(session.GetCurrentCharacter(), deck), new acw(gateway.pc, gateway.guardians));
 
 			UnityEngine.GameObject[] first_pass_release_objects = null;
 			if (GarriNex.MainUI.MainControl.instance != null)

@@ -56,7 +56,7 @@ namespace A {
 			if ("ok" == recv_info.GetString("result"))
 			{
 				this.session.kcr(recv_info.GetDic("_user_game"));
-				this.session.svf().raj(recv_info.GetArray("reward_items"));
+				this.session.GetCurrentCharacter().raj(recv_info.GetArray("reward_items"));
 				this.session.GetQuestMain().Parse(recv_info.GetArray("_user_quest_main"));
 			}
 
@@ -96,7 +96,7 @@ namespace A {
 			if ("ok" == recv_info.GetString("result"))
 			{
 				this.session.kcr(recv_info.GetDic("_user_game"));
-				this.session.svf().raj(recv_info.GetArray("reward_items"));
+				this.session.GetCurrentCharacter().raj(recv_info.GetArray("reward_items"));
 				this.session.sus().slv(recv_info.GetArray("_user_sub_quest_mission"));
 				this.session.sus().ParseComplete(recv_info.GetDic("_user_sub_quest_mission_complete"));
 			}
@@ -117,7 +117,7 @@ namespace A {
 			if ("ok" == recv_info.GetString("result"))
 			{
 				this.session.kcr(recv_info.GetDic("_user_game"));
-				this.session.svf().raj(recv_info.GetArray("reward_items"));
+				this.session.GetCurrentCharacter().raj(recv_info.GetArray("reward_items"));
 				this.session.sus().ParseComplete(recv_info.GetDic("_user_sub_quest_mission_complete"));
 			}
 
@@ -158,7 +158,7 @@ namespace A {
 			if ("ok" == recv_info.GetString("result"))
 			{
 				this.session.kcr(recv_info.GetDic("_user_game"));
-				this.session.svf().raj(recv_info.GetArray("reward_items"));
+				this.session.GetCurrentCharacter().raj(recv_info.GetArray("reward_items"));
 				this.session.sut().sml(recv_info.GetArray("_user_sub_train_quest"));
 				this.session.sut().ParseDaily(recv_info.GetDic("_user_sub_train_quest_daily"));
 			}

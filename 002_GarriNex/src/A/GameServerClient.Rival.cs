@@ -66,7 +66,7 @@ namespace A
 			context.jod.jnh = null;
 			context.jod.jni = team;
 			context.jod.mercenary_opponent = rival;
-			context.jpd.Begin(new acw(session.svf(), deck), new acw(rival.pc_data, guardians));
+			context.jpd.Begin(new acw(session.GetCurrentCharacter(), deck), new acw(rival.pc_data, guardians));
 
 			UnityEngine.GameObject[] first_pass_release_objects = null;
 			if (GarriNex.MainUI.MainControl.instance != null)

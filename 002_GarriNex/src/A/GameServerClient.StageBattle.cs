@@ -97,14 +97,14 @@ namespace A
 			yield return kye("stage_battle_won_req", request, response);
 			if ("ok" == response.GetString("result"))
 			{
-				PlayerCharacter character = session.svf();
-				long previousGold = session.kbv();
+				PlayerCharacter character = session.GetCurrentCharacter();
+				long previousGold = session.GetGold();
 				long previousExp = character.qzc();
 				short previousLevel = character.qza();
 				PcStats before = character.tgn();
 				int stat1 = before.rmt, stat2 = before.rmh, stat3 = before.rmi, stat4 = before.rmn;
 				List<object> droppedItems = response.GetArray("dropped_item_list");
-				session.kbw(response.GetLong("user_gold"));
+				session.SetGold(response.GetLong("user_gold"));
 				character.qzd(response.GetLong("pc_exp"));
 				character.qzb((short)response.GetInt("pc_level"));
 				character.ibe(response.GetInt("pc_hp"));
@@ -112,8 +112,8 @@ namespace A
 				character.qzr(response.GetInt("pc_passive_skill_point"));
 				character.qzf(session.kcs().jnn.ref_id);
 				session.sui().rrq(session.kcs().jnn.ref_id, response.GetInt("stage_trophy_count"));
-				session.kcs().gold = session.kbv() - previousGold;
-				session.kcr(response.GetArray("_user_field_battle_cleared"), droppedItems, null, session.kbv() - previousGold, previousExp, character.qzc(), previousLevel, character.qza(), stat1, character.tgn().rmt, stat2, character.tgn().rmh, stat3, character.tgn().rmi, stat4, character.tgn().rmn, session.cash, session.kbv() - previousGold, response.GetArray("_user_guardian_slot"), response.GetArray("_guardians"));
+				session.kcs().gold = session.GetGold() - previousGold;
+				session.kcr(response.GetArray("_user_field_battle_cleared"), droppedItems, null, session.GetGold() - previousGold, previousExp, character.qzc(), previousLevel, character.qza(), stat1, character.tgn().rmt, stat2, character.tgn().rmh, stat3, character.tgn().rmi, stat4, character.tgn().rmn, session.cash, session.GetGold() - previousGold, response.GetArray("_user_guardian_slot"), response.GetArray("_guardians"));
 				character.raf(droppedItems);
 				// 새 패키지 상품 제안
 				if (response.ContainsKey("new_package_id"))
@@ -146,14 +146,14 @@ namespace A
 		public IEnumerator ChargeEnergy(JsonDic result)
 		{
 			JsonDic request = new JsonDic();
-			request.Add("pc_uid", session.svf().qzo());
+			request.Add("pc_uid", session.GetCurrentCharacter().qzo());
 			JsonDic response = new JsonDic();
 			yield return kye("charge_energy_req", request, response);
 			if (response.GetString("result") == "ok" || response.GetString("result") == "not yet")
 			{
 				JsonDic charge = response.GetDic("charge_result");
-				session.svf().qzt(charge.GetInt("energy"));
-				session.svf().qzd(DateTime.Parse(charge.GetString("last_energy_charged_time")));
+				session.GetCurrentCharacter().qzt(charge.GetInt("energy"));
+				session.GetCurrentCharacter().qzd(DateTime.Parse(charge.GetString("last_energy_charged_time")));
 			}
 			result.CopyFrom(response);
 		}
@@ -161,7 +161,7 @@ namespace A
 		JsonDic TeamRequest(int map_ref_id, int team_type, string team_member_account_id, string team_member_account_type, int team_member_uid)
 		{
 			JsonDic request = new JsonDic();
-			request.Add("pc_uid", session.svf().qzo());
+			request.Add("pc_uid", session.GetCurrentCharacter().qzo());
 			request.Add("map_ref_id", map_ref_id);
 			request.Add("team_type", team_type);
 			request.Add("team_member_account_id", team_member_account_id);
@@ -176,7 +176,7 @@ namespace A
 		/// </summary>
 		void ReadEnterInfo(JsonDic response)
 		{
-			PlayerCharacter character = session.svf();
+			PlayerCharacter character = session.GetCurrentCharacter();
 			JsonDic energyInfo = response.GetDic("energy_info");
 			JsonDic rpInfo = response.GetDic("rp_info");
 			character.qzt(energyInfo.GetInt("energy"));

@@ -20,7 +20,7 @@ namespace A
 			if ("ok" == response.GetString("result"))
 			{
 				session.kcr(response.GetDic("_user_game"));
-				session.svf().raj(response.GetArray("reward_items"));
+				session.GetCurrentCharacter().raj(response.GetArray("reward_items"));
 				session.kdd(response.GetArray("_user_achievement"));
 			}
 			result.CopyFrom(response);

@@ -232,8 +232,8 @@ namespace A {
 			string result = recv_info.GetString("result");
 			if ("ok" == result || "created" == result)
 			{
-				this.session.kbt().jsn(recv_info.GetInt("max_friend_count"));
-				this.session.kbt().jsp(recv_info.GetInt("invitation_count"));
+				this.session.GetFriendLists().jsn(recv_info.GetInt("max_friend_count"));
+				this.session.GetFriendLists().jsp(recv_info.GetInt("invitation_count"));
 			}
 
 			arg_recv_info.CopyFrom(recv_info);
@@ -659,7 +659,7 @@ namespace A {
 				case 0u:
 					this.request = new JsonDic();
 					this.response = new JsonDic();
-					this.character = this.owner.session.svf();
+					this.character = this.owner.session.GetCurrentCharacter();
 					// With no current character nothing is sent or yielded, and result keeps
 					// whatever the caller put in it.
 					if (this.character == null)
@@ -877,7 +877,7 @@ namespace A {
 				case 0u:
 					this.request = new JsonDic();
 					this.response = new JsonDic();
-					this.character = this.owner.session.svf();
+					this.character = this.owner.session.GetCurrentCharacter();
 					if (this.character == null)
 					{
 						Debug.LogError("pc is null");
@@ -905,7 +905,7 @@ namespace A {
 						this.gold = this.response.GetInt("gold");
 						// Gold is added to the current total, not set: 1000 held plus 100 in
 						// "gold" gives 1100.
-						this.owner.session.kbw(this.owner.session.kbv() + this.gold);
+						this.owner.session.SetGold(this.owner.session.GetGold() + this.gold);
 						this.gradeUpdated = this.response.GetBool("grade_updated");
 						// Best-score rewards come only with grade_updated. They stack on the plain
 						// gold above, so 1100 plus 50 in gold_to_best_score gives 1150.
@@ -914,7 +914,7 @@ namespace A {
 							this.bestScoreGold = this.response.GetInt("gold_to_best_score");
 							this.bestScoreCash = this.response.GetInt("cash_to_best_score");
 							this.bestScoreFriendshipPoint = this.response.GetInt("friendship_point_to_best_score");
-							this.owner.session.kbw(this.owner.session.kbv() + this.bestScoreGold);
+							this.owner.session.SetGold(this.owner.session.GetGold() + this.bestScoreGold);
 							this.owner.session.kbu(this.owner.session.cash + this.bestScoreCash);
 							this.owner.session.friendship_point += this.bestScoreFriendshipPoint;
 							this.bestScoreRewardItems = this.response.GetArray("reward_items_to_best_score");
@@ -1022,7 +1022,7 @@ namespace A {
 				case 0u:
 					this.request = new JsonDic();
 					this.response = new JsonDic();
-					this.character = this.owner.session.svf();
+					this.character = this.owner.session.GetCurrentCharacter();
 					if (this.character == null)
 					{
 						Debug.LogError("pc is null");
@@ -1042,14 +1042,14 @@ namespace A {
 					if (this.response.GetString("result") == "ok")
 					{
 						this.gold = this.response.GetInt("gold");
-						this.owner.session.kbw(this.owner.session.kbv() + this.gold);
+						this.owner.session.SetGold(this.owner.session.GetGold() + this.gold);
 						this.gradeUpdated = this.response.GetBool("grade_updated");
 						if (this.gradeUpdated)
 						{
 							this.bestScoreGold = this.response.GetInt("gold_to_best_score");
 							this.bestScoreCash = this.response.GetInt("cash_to_best_score");
 							this.bestScoreFriendshipPoint = this.response.GetInt("friendship_point_to_best_score");
-							this.owner.session.kbw(this.owner.session.kbv() + this.bestScoreGold);
+							this.owner.session.SetGold(this.owner.session.GetGold() + this.bestScoreGold);
 							this.owner.session.kbu(this.owner.session.cash + this.bestScoreCash);
 							this.owner.session.friendship_point += this.bestScoreFriendshipPoint;
 							this.bestScoreRewardItems = this.response.GetArray("reward_items_to_best_score");
@@ -1594,7 +1594,7 @@ namespace A {
 				case 0u:
 					this.request = new JsonDic();
 					this.response = new JsonDic();
-					this.character = this.owner.session.svf();
+					this.character = this.owner.session.GetCurrentCharacter();
 					if (this.character == null)
 					{
 						Debug.Log("start_event_battle_req : cur character is null");
@@ -1747,7 +1747,7 @@ namespace A {
 				case 0u:
 					this.request = new JsonDic();
 					this.response = new JsonDic();
-					this.character = this.owner.session.svf();
+					this.character = this.owner.session.GetCurrentCharacter();
 					if (this.character == null)
 					{
 						Debug.Log("event_battle_finished_req : cur character is null");
@@ -1771,7 +1771,7 @@ namespace A {
 						// Snapshots are taken before the server values overwrite them, and kcr
 						// gets each before/after pair. With 1000 gold held and user_gold 1300, the
 						// gold delta passed is 300.
-						this.previousGold = this.owner.session.kbv();
+						this.previousGold = this.owner.session.GetGold();
 						this.previousExp = this.character.qzc();
 						this.previousLevel = this.character.qza();
 						this.previousStat1 = this.character.tgn().rmt;
@@ -1781,8 +1781,8 @@ namespace A {
 						this.previousCash = this.owner.session.cash;
 						// This is read at the same point as previousGold, so both gold deltas
 						// passed to kcr are equal here.
-						this.goldAtStart = this.owner.session.kbv();
-						this.owner.session.kbw(this.response.GetLong("user_gold"));
+						this.goldAtStart = this.owner.session.GetGold();
+						this.owner.session.SetGold(this.response.GetLong("user_gold"));
 						this.character.qzd(this.response.GetLong("pc_exp"));
 						// The level is cast to short, so a value outside the short range wraps.
 						this.character.qzb((short)this.response.GetInt("pc_level"));
@@ -1806,7 +1806,7 @@ namespace A {
 						this.owner.session.kbu(this.previousCash);
 						// This has to run after the writes above, since the "after" values and
 						// deltas are read back from the character and totals here.
-						this.owner.session.kcr(this.clearedBattles, this.droppedItems, null, this.owner.session.kbv() - this.previousGold, this.previousExp, this.character.qzc(), this.previousLevel, this.character.qza(), this.previousStat1, this.character.tgn().rmt, this.previousStat2, this.character.tgn().rmh, this.previousStat3, this.character.tgn().rmi, this.previousStat4, this.character.tgn().rmn, this.previousCash, this.owner.session.kbv() - this.goldAtStart, this.guardianSlots, this.guardians);
+						this.owner.session.kcr(this.clearedBattles, this.droppedItems, null, this.owner.session.GetGold() - this.previousGold, this.previousExp, this.character.qzc(), this.previousLevel, this.character.qza(), this.previousStat1, this.character.tgn().rmt, this.previousStat2, this.character.tgn().rmh, this.previousStat3, this.character.tgn().rmi, this.previousStat4, this.character.tgn().rmn, this.previousCash, this.owner.session.GetGold() - this.goldAtStart, this.guardianSlots, this.guardians);
 						this.character.raf(this.droppedItems);
 						this.owner.session.kdd(this.response.GetArray("_user_achievement"));
 					}

@@ -23,7 +23,7 @@ namespace A
 
 		public PlayerCharacter GetMyData()
 		{
-			return svf();
+			return GetCurrentCharacter();
 		}
 
 		/// <summary>
@@ -31,7 +31,7 @@ namespace A
 		/// </summary>
 		public PlayerCharacter GetCurrentPC()
 		{
-			return svf();
+			return GetCurrentCharacter();
 		}
 	}
 }

@@ -7,7 +7,7 @@ namespace A
 	{
 		public IngameFriendLists GetFriendModule()
 		{
-			return kbt();
+			return GetFriendLists();
 		}
 	}
 }

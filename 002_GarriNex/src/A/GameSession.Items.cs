@@ -8,7 +8,7 @@ namespace A
 		// 지금 캐릭터
 		public PlayerCharacter GetCharData()
 		{
-			return this.svf();
+			return this.GetCurrentCharacter();
 		}
 
 		// 사용자 기록이 바뀔 때마다 (_user_game)

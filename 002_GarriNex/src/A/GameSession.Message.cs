@@ -10,7 +10,7 @@ namespace A
 		// 내 정보 (우편 보상): 선택한 캐릭터
 		public PlayerCharacter GetMyInfo()
 		{
-			return this.svf();
+			return this.GetCurrentCharacter();
 		}
 
 		// 루비 (우편의 판매 제안): 캐시

@@ -8,7 +8,7 @@ namespace A
 	{
 		public PlayerCharacter Player
 		{
-			get { return svf(); }
+			get { return GetCurrentCharacter(); }
 		}
 	}
 }

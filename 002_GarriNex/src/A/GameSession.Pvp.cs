@@ -16,7 +16,7 @@ namespace A
 		/// </summary>
 		public PlayerCharacter char_datas
 		{
-			get { return svf(); }
+			get { return GetCurrentCharacter(); }
 		}
 	}
 }

@@ -7,7 +7,7 @@ namespace A
 	{
 		public static PlayerCharacter pc_data
 		{
-			get { return GameServerClient.GetInstance().GetSession().svf(); }
+			get { return GameServerClient.GetInstance().GetSession().GetCurrentCharacter(); }
 		}
 	}
 }

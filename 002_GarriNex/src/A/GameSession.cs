@@ -30,7 +30,7 @@ namespace A
 		public List<PlayerCharacter> pcs = new List<PlayerCharacter>();
 
 		/// <summary>
-		/// svf() gives the character with this uid.
+		/// GetCurrentCharacter() gives the character with this uid.
 		/// </summary>
 		public int cur_pc_uid;
 
@@ -73,13 +73,13 @@ namespace A
 		private BoostInfo boost = new BoostInfo();
 
 		// 현재 캐릭터
-		public PlayerCharacter svf()
+		public PlayerCharacter GetCurrentCharacter()
 		{
 			return this.pcs.Find(pc => pc.pc_uid == this.cur_pc_uid);
 		}
 
 		// 인게임 친구 목록
-		public IngameFriendLists kbt()
+		public IngameFriendLists GetFriendLists()
 		{
 			return this.friends;
 		}
@@ -89,12 +89,12 @@ namespace A
 			this.cash = cash;
 		}
 
-		public int kbv()
+		public int GetGold()
 		{
 			return this.gold;
 		}
 
-		public void kbw(long gold)
+		public void SetGold(long gold)
 		{
 			this.gold = (int)gold;
 		}
@@ -308,7 +308,7 @@ namespace A
 			set { this.process_tip = value; }
 		}
 
-		public PlayerCharacter method_49() { return svf(); }
+		public PlayerCharacter method_49() { return GetCurrentCharacter(); }
 
 		// 라이벌 (용병): 후원 NPC와 레벨
 		public GarriNex.SandBox.User_Mercenary mercenary = new GarriNex.SandBox.User_Mercenary();
@@ -333,7 +333,7 @@ namespace A
 
 		public static bool IsOpenMoonSlot(MoonSlot slot)
 		{
-			PlayerCharacter pc = GameServerClient.GetInstance().GetSession().svf();
+			PlayerCharacter pc = GameServerClient.GetInstance().GetSession().GetCurrentCharacter();
 			return pc != null && pc.qza() >= moon_slot_levels[slot];
 		}
 

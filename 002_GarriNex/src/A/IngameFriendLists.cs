@@ -1,7 +1,7 @@
 namespace A
 {
 	/// <summary>
-	/// The user's in-game friend lists and counts (GameSession.kbt()).
+	/// The user's in-game friend lists and counts (GameSession.GetFriendLists()).
 	/// </summary>
 	public sealed class IngameFriendLists
 	{

@@ -230,7 +230,7 @@ namespace A
 		/// </summary>
 		public bool IsMySthPCChar()
 		{
-			return GameServerClient.GetInstance().GetSession().svf() == this;
+			return GameServerClient.GetInstance().GetSession().GetCurrentCharacter() == this;
 		}
 
 		public Guardian[] ToArray()

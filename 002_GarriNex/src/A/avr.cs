@@ -40,7 +40,7 @@ namespace A
 		// 열린 콘텐츠인가
 		public bool rte(avs contents)
 		{
-			PlayerCharacter pc = GameServerClient.GetInstance().GetSession().svf();
+			PlayerCharacter pc = GameServerClient.GetInstance().GetSession().GetCurrentCharacter();
 			return pc != null && pc.qza() >= this.rtf(contents);
 		}
 

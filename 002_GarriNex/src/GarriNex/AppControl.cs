@@ -159,7 +159,7 @@ namespace GarriNex
 			server_login_result = true;
 			ADX_Control.instance.WriteEvent_Login();
 			GoogleGame_Achievements.Process_Achievements();
-			Debug.Log("Game server login : account " + user_data.account_id + ":" + user_data.account_type + " (user " + user_data.user_uid + "), " + (user_data.svf() != null ? "character " + user_data.svf().qzo() + " level " + user_data.svf().qza() : "no character"));
+			Debug.Log("Game server login : account " + user_data.account_id + ":" + user_data.account_type + " (user " + user_data.user_uid + "), " + (user_data.GetCurrentCharacter() != null ? "character " + user_data.GetCurrentCharacter().qzo() + " level " + user_data.GetCurrentCharacter().qza() : "no character"));
 			EnterToMain.Spawn(null, 0, SceneChangeHint.MoveToMain_Login);
 		}
 

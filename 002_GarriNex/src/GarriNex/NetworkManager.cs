@@ -27,7 +27,7 @@ namespace GarriNex
 		/// </summary>
 		public IEnumerator UnequipItemReq(short slot, JsonDic result)
 		{
-			Dictionary<short, A.GameItem> equips = A.GameServerClient.GetInstance().GetSession().svf().tgo().tes();
+			Dictionary<short, A.GameItem> equips = A.GameServerClient.GetInstance().GetSession().GetCurrentCharacter().tgo().tes();
 			return A.GameServerClient.GetInstance().kyk(equips.ContainsKey(slot) ? equips[slot].juj() : 0, result);
 		}
 	}

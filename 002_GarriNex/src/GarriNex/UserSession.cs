@@ -59,7 +59,7 @@ namespace GarriNex
 			{
 				A.GameSession user = A.GameServerClient.GetInstance().GetSession();
 				user.kcr(result.GetDic("_user_game"));
-				user.svf().ParseItems(result.GetArray("equip_slots"), result.GetArray("items"));
+				user.GetCurrentCharacter().ParseItems(result.GetArray("equip_slots"), result.GetArray("items"));
 				user.message_db.Update(result.GetDic("message"));
 			}
 		}
@@ -91,7 +91,7 @@ namespace GarriNex
 			{
 				A.GameSession user = A.GameServerClient.GetInstance().GetSession();
 				user.kcr(result.GetDic("_user_game"));
-				user.svf().ParseItems(result.GetArray("equip_slots"), result.GetArray("items"));
+				user.GetCurrentCharacter().ParseItems(result.GetArray("equip_slots"), result.GetArray("items"));
 				user.message_db.Update(result.GetDic("message"));
 			}
 		}

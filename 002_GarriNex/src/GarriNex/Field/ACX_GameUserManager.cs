@@ -15,7 +15,7 @@ namespace GarriNex.Field
 			{
 				instance = new ACX_GameUserManager();
 			}
-			GameUser.was_loaded_this_app_lifetime = GameServerClient.GetInstance().GetSession().svf() != null;
+			GameUser.was_loaded_this_app_lifetime = GameServerClient.GetInstance().GetSession().GetCurrentCharacter() != null;
 		}
 
 		public static ACX_GameUserManager GetInstance()

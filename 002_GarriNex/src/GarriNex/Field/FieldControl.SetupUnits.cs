@@ -10,7 +10,7 @@ namespace GarriNex.Field {
 
         private IEnumerator SetupPC(string text_id) {
 	        if (EnterToField.instance != null) { EnterToField.instance.SetText(MultiLangTable.GetString(text_id)); }
-	        A.PlayerCharacter pc_data = A.GameServerClient.GetInstance().GetSession().svf();
+	        A.PlayerCharacter pc_data = A.GameServerClient.GetInstance().GetSession().GetCurrentCharacter();
 	        if (pc_data != null) {
 		        int slot_set_id = 1;
 		        // PVP and FriendBattle use slot set 5. The same id goes to both qzk and
@@ -200,7 +200,7 @@ namespace GarriNex.Field {
     			        EnterToField.instance.SetText(MultiLangTable.GetString(text_id, new object [] {(index + 1), deck_guardians.Length}));
     		        }
     		        guardian_data.__n7cb7c4547cf2653590d7a9ac();
-    		        guardian_data.kfq(A.GameServerClient.GetInstance().GetSession().svf());
+    		        guardian_data.kfq(A.GameServerClient.GetInstance().GetSession().GetCurrentCharacter());
     		        AssetLoadResult load_result;
     		        load_result = new AssetLoadResult();
     		        yield return StartCoroutine(FieldGuardian.CreateGuardian(guardian_data, load_result));
@@ -382,7 +382,7 @@ namespace GarriNex.Field {
 		        A.PlayerCharacter player_data = this.battle_context.jpd.igx().pc;
 		        player_data.__n1f18d650d205d71d934c3646();
 	        } else if (this.GetBattleMode() == aga.PVP) {
-		        A.PlayerCharacter pc_data = A.GameServerClient.GetInstance().GetSession().svf();
+		        A.PlayerCharacter pc_data = A.GameServerClient.GetInstance().GetSession().GetCurrentCharacter();
 		        if (pc_data != null) {
 			        // This slot set must match the 5 that SetupPC uses in PVP.
 			        pc_data.__n1f18d650d205d71d934c3646(5);
@@ -396,7 +396,7 @@ namespace GarriNex.Field {
 			        }
 		        }
 	        } else if (this.GetBattleMode() == aga.FriendBattle) {
-		        A.PlayerCharacter pc_data = A.GameServerClient.GetInstance().GetSession().svf();
+		        A.PlayerCharacter pc_data = A.GameServerClient.GetInstance().GetSession().GetCurrentCharacter();
 		        if (pc_data != null) {
 			        pc_data.__n1f18d650d205d71d934c3646();
 		        }
@@ -405,7 +405,7 @@ namespace GarriNex.Field {
 			        pvp_friend_data.__n1f18d650d205d71d934c3646();
 		        }
 	        } else {
-		        A.PlayerCharacter pc_data = A.GameServerClient.GetInstance().GetSession().svf();
+		        A.PlayerCharacter pc_data = A.GameServerClient.GetInstance().GetSession().GetCurrentCharacter();
 		        if (pc_data != null) {
 			        pc_data.__n1f18d650d205d71d934c3646();
 		        }

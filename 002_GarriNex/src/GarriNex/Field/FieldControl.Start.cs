@@ -30,11 +30,11 @@ namespace GarriNex.Field
 
             A.GameServerClient.GetInstance().GetSession().kbu(UIProcessTip.nothing);
 
-            // Only in the editor, and only when svf() returns null, a dev login runs first so the
+            // Only in the editor, and only when GetCurrentCharacter() returns null, a dev login runs first so the
             // field can start without the normal game flow.
             if (UnityEngine.Application.isEditor == true)
             {
-                if (this.game_user.svf() == null)
+                if (this.game_user.GetCurrentCharacter() == null)
                 {
                     yield return StartCoroutine(this.LoginForDev());
 
@@ -198,7 +198,7 @@ namespace GarriNex.Field
             // Six slots filled from qvf with 1, 2, 3, 5, 8 and 9, in that order; the record gets
             // them in this order.
             A.GameItem[] islands = new A.GameItem[6];
-            A.PlayerCharacter user = A.GameServerClient.GetInstance().GetSession().svf();
+            A.PlayerCharacter user = A.GameServerClient.GetInstance().GetSession().GetCurrentCharacter();
             islands[0] = user.tgp().qvf(1);
             islands[1] = user.tgp().qvf(2);
             islands[2] = user.tgp().qvf(3);
@@ -263,7 +263,7 @@ namespace GarriNex.Field
                 }
 
                 A.GameItem[] islands = new A.GameItem[6];
-                A.PlayerCharacter user = A.GameServerClient.GetInstance().GetSession().svf();
+                A.PlayerCharacter user = A.GameServerClient.GetInstance().GetSession().GetCurrentCharacter();
                 islands[0] = user.tgp().qvf(1);
                 islands[1] = user.tgp().qvf(2);
                 islands[2] = user.tgp().qvf(3);

@@ -41,7 +41,7 @@ namespace GarriNex.Field
 
 		protected virtual PlayerCharacter GetCharacter()
 		{
-			return GameServerClient.GetInstance().GetSession().svf();
+			return GameServerClient.GetInstance().GetSession().GetCurrentCharacter();
 		}
 
 		protected virtual string GetName()

@@ -33,7 +33,7 @@ namespace GarriNex.MainUI
 
 		static PlayerCharacter GetCharacter()
 		{
-			return GameServerClient.GetInstance().GetSession().svf();
+			return GameServerClient.GetInstance().GetSession().GetCurrentCharacter();
 		}
 
 		public void Update()

@@ -48,7 +48,7 @@ namespace GarriNex.MainUI
 		void Start()
 		{
 			SceneChangeHint hint = SceneChanger.base_instance != null ? SceneChanger.base_instance.hint : SceneChangeHint.None;
-			if (A.GameServerClient.GetInstance().GetSession().svf() == null)
+			if (A.GameServerClient.GetInstance().GetSession().GetCurrentCharacter() == null)
 			{
 				UI_CreateChar.instance.Show();
 				return;
@@ -85,7 +85,7 @@ namespace GarriNex.MainUI
 				char_model = new GameObject("PC").AddComponent<PCModel>();
 				char_model.transform.SetParent(BgManager.instance.transform, false);
 			}
-			char_model.char_data = A.GameServerClient.GetInstance().GetSession().svf();
+			char_model.char_data = A.GameServerClient.GetInstance().GetSession().GetCurrentCharacter();
 			char_model.Start_Stand();
 			// 독의 리더 가디언 (말풍선과 함께)
 			PrepareLeaderGuardianModel();

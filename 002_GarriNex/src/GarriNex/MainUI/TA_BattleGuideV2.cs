@@ -144,7 +144,7 @@ namespace GarriNex.MainUI
 		public override void Start()
 		{
 			base.Start();
-			PlayerCharacter skillSet = GameServerClient.GetInstance().GetSession().svf();
+			PlayerCharacter skillSet = GameServerClient.GetInstance().GetSession().GetCurrentCharacter();
 			this.skill_selected = skillSet.tgx();
 			this.step = 0;
 			switch (this.desc_type)

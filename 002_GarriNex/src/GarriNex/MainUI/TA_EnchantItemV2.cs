@@ -55,7 +55,7 @@ namespace GarriNex.MainUI
 			BgManager.instance.col_enchant.enabled=true;
 
 			// UI_Map으로 넘아간 시점에서 아이템 정보 찾기
-			PlayerCharacter player_data = GameServerClient.GetInstance ().GetSession ().svf ();
+			PlayerCharacter player_data = GameServerClient.GetInstance ().GetSession ().GetCurrentCharacter ();
 			if (player_data == null) {
 				Debug.LogError( "Player Data Not Exist!!" );
 				this.EndActor();

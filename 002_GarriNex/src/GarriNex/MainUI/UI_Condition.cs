@@ -39,14 +39,14 @@ namespace GarriNex.MainUI
 			set
 			{
 				update_locked = value;
-				A.PlayerCharacter pc = A.GameServerClient.GetInstance().GetSession().svf();
+				A.PlayerCharacter pc = A.GameServerClient.GetInstance().GetSession().GetCurrentCharacter();
 				locked_revision = pc != null ? pc.tgo().revision : 0;
 			}
 		}
 
 		void Update()
 		{
-			A.PlayerCharacter pc = A.GameServerClient.GetInstance().GetSession().svf();
+			A.PlayerCharacter pc = A.GameServerClient.GetInstance().GetSession().GetCurrentCharacter();
 			if (pc == null)
 			{
 				return;

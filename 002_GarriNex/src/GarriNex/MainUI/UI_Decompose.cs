@@ -210,7 +210,7 @@ namespace GarriNex.MainUI
 
                 // Short gold opens the gold shop before any input lock, so nothing needs
                 // unlocking.
-                if (total_cost > GameServerClient.GetInstance().GetSession().kbv())
+                if (total_cost > GameServerClient.GetInstance().GetSession().GetGold())
                 {
                     UI_Popup.Spawn_NotEnoughMoney(MultiLangTable.GetString("POPUP_GOLD_SHORT_SHOP_DESCRIPTION"), UI_PremiumShop.Category_Type.Gold);
                     yield break;
@@ -405,7 +405,7 @@ namespace GarriNex.MainUI
 
         /// <summary>
         /// Returns to InputState with an empty slot, zeroed labels and item type 12 excluded from
-        /// the forge box. The first kbt() slots are unlocked, the next one is shown locked with its
+        /// the forge box. The first GetFriendLists() slots are unlocked, the next one is shown locked with its
         /// price, and the rest are hidden.
         /// </summary>
         public void Init()

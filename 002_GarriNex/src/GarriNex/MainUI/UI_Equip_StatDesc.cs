@@ -22,7 +22,7 @@ namespace GarriNex.MainUI
 		public void SetMyCharacter()
 		{
 			external = false;
-			character = GameServerClient.GetInstance().GetSession().svf();
+			character = GameServerClient.GetInstance().GetSession().GetCurrentCharacter();
 			revision = -1;
 		}
 
@@ -38,7 +38,7 @@ namespace GarriNex.MainUI
 		public void Setup()
 		{
 			if (!external)
-				character = GameServerClient.GetInstance().GetSession().svf();
+				character = GameServerClient.GetInstance().GetSession().GetCurrentCharacter();
 			if (character == null)
 				return;
 

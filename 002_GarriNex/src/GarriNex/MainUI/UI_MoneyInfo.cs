@@ -95,7 +95,7 @@ namespace GarriNex.MainUI
 			A.GameSession user = A.GameServerClient.GetInstance().GetSession();
 			if (!update_lock)
 			{
-				Follow(coin, user.kbv(), ref shown_gold);
+				Follow(coin, user.GetGold(), ref shown_gold);
 				Follow(cash, user.cash, ref shown_cash);
 				if (Follow(friendship_point, user.friendship_point, ref shown_friendship_point))
 				{

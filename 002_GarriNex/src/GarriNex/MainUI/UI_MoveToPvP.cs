@@ -26,7 +26,7 @@ namespace GarriNex.MainUI
 
 		public void UpdateRemainCount()
 		{
-			A.PlayerCharacter pc = A.GameServerClient.GetInstance().GetSession().svf();
+			A.PlayerCharacter pc = A.GameServerClient.GetInstance().GetSession().GetCurrentCharacter();
 			int rp_to_match = (int)DS.GameConfig.GetInstance().get_exist("pvp_rp_to_match");
 			PvpRemainCount = (pc == null || rp_to_match <= 0) ? 0 : pc.rp / rp_to_match;
 

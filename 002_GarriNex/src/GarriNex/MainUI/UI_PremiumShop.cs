@@ -318,7 +318,7 @@ namespace GarriNex.MainUI
 			user.kdl(result.GetDic("user_vip"));
 			user.GetShopInfo().ParseUserProducts(result.GetArray("user_products"));
 			// a package's items come in the character's bag
-			user.svf().ParseItems(result.GetArray("equip_slots"), result.GetArray("items"));
+			user.GetCurrentCharacter().ParseItems(result.GetArray("equip_slots"), result.GetArray("items"));
 			if (UI_Popup_PackageSet.IsShow())
 			{
 				UI_Popup_PackageSet.instance.RefreshProductList();

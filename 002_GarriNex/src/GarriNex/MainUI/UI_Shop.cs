@@ -305,7 +305,7 @@ namespace GarriNex.MainUI
 			if (reqCommon.GetString ("result") == "ok") {
 				GoblinShop gf;
 				afq ev;
-				cur_character = GameServerClient.GetInstance ().GetSession().svf();
+				cur_character = GameServerClient.GetInstance ().GetSession().GetCurrentCharacter();
 				cur_goblin_shop = cur_character.tgy ();
 				if (cur_goblin_shop.qvo ().isOpend ()) {
 					// The nested rare and event shops share this shop's character and shop data,
@@ -394,7 +394,7 @@ namespace GarriNex.MainUI
 			// count, the quota is used up and the time left until reserved_refresh_time is shown
 			// instead. The other shops open the refresh dialog directly.
 			if (shop_type == ShopType.NormalShop) {
-				int next_count = GameServerClient.GetInstance().GetSession().svf().tgy().tfb().refresh_count + 1;
+				int next_count = GameServerClient.GetInstance().GetSession().GetCurrentCharacter().tgy().tfb().refresh_count + 1;
 				RefGoblinShopRefresh.RefGoblinShopRefresh_Record re_ref = RefGoblinShopRefresh.GetInstance ().GetRefData ((byte)shop_type, next_count);
 				if (re_ref == null) {
 					TimeSpan remain_time = cur_goblin_shop.tfb ().reserved_refresh_time - GameServerClient.GetInstance().ServerTime;

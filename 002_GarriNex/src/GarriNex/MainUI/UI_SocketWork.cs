@@ -199,7 +199,7 @@ namespace GarriNex.MainUI
 				yield break;
 			}
 
-			SetEquipmentItem(GameServerClient.GetInstance().GetSession().svf().tgo().qvz(equip_uid));
+			SetEquipmentItem(GameServerClient.GetInstance().GetSession().GetCurrentCharacter().tgo().qvz(equip_uid));
 
 			yield return Effect_BasicParam.Spawn("ui_blacksmith_firework_final", AssetType.Assetbundle, effect_root, effect_root);
 			yield return new WaitForSeconds(1.0f);

@@ -62,7 +62,7 @@ namespace GarriNex.MainUI
 		/// </summary>
 		public static PlayerCharacter GetPCData()
 		{
-			return GameServerClient.GetInstance().GetSession().svf();
+			return GameServerClient.GetInstance().GetSession().GetCurrentCharacter();
 		}
 
 		public void Show(RefMap.RefMap_Record map, OfflineGameMode mode)

@@ -10,8 +10,8 @@ namespace GarriNex.Net
 			A.GameSession user = A.GameServerClient.GetInstance().GetSession();
 			SetUserInfoPayload payload = new SetUserInfoPayload();
 			payload.nickname = user.nickname;
-			payload.class_type = user.svf().class_type;
-			payload.level = user.svf().qza();
+			payload.class_type = user.GetCurrentCharacter().class_type;
+			payload.level = user.GetCurrentCharacter().qza();
 			return payload;
 		}
 	}

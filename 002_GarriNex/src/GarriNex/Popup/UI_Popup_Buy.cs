@@ -126,10 +126,10 @@ namespace GarriNex.Popup
 				yield return GameServerClient.GetInstance().RefreshGoblinShop((byte)item_uid, result);
 				break;
 			case MsgBoxType.LearnActiveSkill:
-				yield return GameServerClient.GetInstance().learn_skill_active_req(GameServerClient.GetInstance().GetSession().svf().qzo(), learn_skill_ref_id, result);
+				yield return GameServerClient.GetInstance().learn_skill_active_req(GameServerClient.GetInstance().GetSession().GetCurrentCharacter().qzo(), learn_skill_ref_id, result);
 				break;
 			case MsgBoxType.ResetPassiveSkills:
-				yield return GameServerClient.GetInstance().reset_passive_skill_req(GameServerClient.GetInstance().GetSession().svf().qzo(), result);
+				yield return GameServerClient.GetInstance().reset_passive_skill_req(GameServerClient.GetInstance().GetSession().GetCurrentCharacter().qzo(), result);
 				break;
 			case MsgBoxType.GoblinShopOpenSlot:
 				yield return GameServerClient.GetInstance().OpenGoblinShopSlot((byte)item_uid, shop_slot, result);
@@ -180,7 +180,7 @@ namespace GarriNex.Popup
 		// 고블린 상점 새로 고침: 다음 횟수의 캐시
 		public static void Spawn_GoblinShopRefresh(byte shop_type)
 		{
-			int next = GameServerClient.GetInstance().GetSession().svf().tgy().qvn(shop_type).refresh_count + 1;
+			int next = GameServerClient.GetInstance().GetSession().GetCurrentCharacter().tgy().qvn(shop_type).refresh_count + 1;
 			SandBox.RefGoblinShopRefresh.RefGoblinShopRefresh_Record cost = SandBox.RefGoblinShopRefresh.GetInstance().GetRefData(shop_type, next);
 			instance.Open(MsgBoxType.GoblinShopRefresh, shop_type, MultiLangTable.GetString("POPUP_TITLE_BUY"), MultiLangTable.GetString("POPUP_GOBLIN_SHOP_REFRESH"), cost.price);
 		}

@@ -106,7 +106,7 @@ namespace GarriNex.Popup
 			}
 			RefreshCount();
 			// 다 쓰면 사용 버튼을 숨긴다
-			btn_use.gameObject.SetActive(GameServerClient.GetInstance().GetSession().svf().tgo().qvz(item.juj()) != null);
+			btn_use.gameObject.SetActive(GameServerClient.GetInstance().GetSession().GetCurrentCharacter().tgo().qvz(item.juj()) != null);
 		}
 	}
 }

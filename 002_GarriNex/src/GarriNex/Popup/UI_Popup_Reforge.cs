@@ -144,7 +144,7 @@ namespace GarriNex.Popup
 				yield break;
 			}
 
-			result_slot.Setup(GameServerClient.GetInstance().GetSession().svf().tgo().qvz(item.juj()));
+			result_slot.Setup(GameServerClient.GetInstance().GetSession().GetCurrentCharacter().tgo().qvz(item.juj()));
 			result_slot.gameObject.SetActive(true);
 			btn_confirm.gameObject.SetActive(false);
 			btn_cancel.gameObject.SetActive(false);

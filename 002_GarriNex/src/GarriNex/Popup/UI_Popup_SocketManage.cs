@@ -120,7 +120,7 @@ namespace GarriNex.Popup
 				UI_Popup.Spawn_CommonSendReqError(result.GetString("result"));
 				yield break;
 			}
-			item = GameServerClient.GetInstance().GetSession().svf().tgo().qvz(item.juj());
+			item = GameServerClient.GetInstance().GetSession().GetCurrentCharacter().tgo().qvz(item.juj());
 			Refresh();
 		}
 
