@@ -35,11 +35,11 @@ namespace GameServer
             foreach (JsonNode a in seed["achievements"].AsArray()) Achievements[(int)a["ref_id"]] = a.AsObject();
             foreach (JsonNode a in seed["accounts"].AsArray())
             {
-                Account acc = new Account(this, a.AsObject());
-                Accounts[acc.Key] = acc;
-                nextUserUid = Math.Max(nextUserUid, acc.UserUid + 1);
+                Account AttackResult = new Account(this, a.AsObject());
+                Accounts[AttackResult.Key] = AttackResult;
+                nextUserUid = Math.Max(nextUserUid, AttackResult.UserUid + 1);
                 // new items' uids follow the seeded ones (and their socket stones)
-                foreach (Pc pc in acc.Pcs)
+                foreach (Pc pc in AttackResult.Pcs)
                     foreach (JsonNode item in pc.Data["items"].AsArray())
                         foreach (JsonNode it in (item["sockets"]?.AsArray() ?? new JsonArray()).Append(item))
                             nextItemUid = Math.Max(nextItemUid, (int)it["item_uid"] + 1);
@@ -64,9 +64,9 @@ namespace GameServer
             seed["account_id"] = parts[0];
             seed["account_type"] = parts[1];
             seed["user_uid"] = nextUserUid++;
-            Account acc = new Account(this, seed);
-            Accounts[key] = acc;
-            return acc;
+            Account AttackResult = new Account(this, seed);
+            Accounts[key] = AttackResult;
+            return AttackResult;
         }
 
         /// <summary>"id:type" to id and type; the type is the part after the last ':'.</summary>

@@ -42,7 +42,7 @@ namespace GarriNex.Tests
             Assert.True(Ui.Until(() => lobby.gameObject.activeSelf && lobby.boss_info.btn_challenge.btn_enable && lobby.challenge_ranking.GetCurTab() == 0 && !lobby.challenge_ranking.IsUpdatingState()));
             Assert.Equal(("4000", "3/5"), (lobby.boss_info.text_high_score.text, lobby.boss_info.text_count.text));
             // Best score 4000 is grade 1: the mission is grade 2 at 5000.
-            A.awl.Mission mission = A.GameServerClient.GetInstance().GetSession().GetChallengeData().GetMission(lobby.GetCurChallengeID());
+            A.ChallengeMode.Mission mission = A.GameServerClient.GetInstance().GetSession().GetChallengeData().GetMission(lobby.GetCurChallengeID());
             Assert.Equal((5000, 2), (mission.mission_target_value, mission.next_floor));
             // The grades: best score 4000 has reached grade 1 of 3.
             Tap(lobby.btn_rank_reward);

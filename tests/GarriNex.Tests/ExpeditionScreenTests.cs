@@ -68,7 +68,7 @@ namespace GarriNex.Tests
 
             Tap(Mission(mission).col);
             Tap(select.bundle.btn_instant_finish);
-            Assert.True(Ui.Until(() => Mission(mission).UserMission.rwa == (int)A.avw.avx.State.completed && !select.gameObject.activeSelf));
+            Assert.True(Ui.Until(() => Mission(mission).UserMission.rwa == (int)A.GuardianExpedition.avx.State.completed && !select.gameObject.activeSelf));
 
             before_claim?.Invoke();
             Tap(Mission(mission).col);

@@ -18,7 +18,7 @@ namespace GarriNex.Tests
             return Object.FindObjectsOfType<FieldStatusEffect>().Where(f => f.name == "effect/status/" + name && f.gameObject.activeInHierarchy).ToArray();
         }
 
-        static void Change(acm who, params adi[] effects)
+        static void Change(BattleObject who, params adi[] effects)
         {
             who.iaz().effects = effects.ToList();
             who.iaz().revision++;
@@ -74,8 +74,8 @@ namespace GarriNex.Tests
         {
             GarriNex.SandBox.RefData.GetInstance().LoadAll();
             PlayerCharacter pc = new PlayerCharacter(Data("{\"pc_uid\":1,\"class_type\":1,\"level\":5,\"attack\":40,\"defense\":20,\"max_hp\":180,\"critical\":0}"));
-            ack goblin = new ack(Data("{\"monster_ref_id\":2001,\"level\":1,\"hp\":60}"));
-            ack archer = new ack(Data("{\"monster_ref_id\":2002,\"level\":1}"));
+            BattleMonster goblin = new BattleMonster(Data("{\"monster_ref_id\":2001,\"level\":1,\"hp\":60}"));
+            BattleMonster archer = new BattleMonster(Data("{\"monster_ref_id\":2002,\"level\":1}"));
             goblin.ibc(301);
 
             aca hit = BattleCalculator.CalcDamage(pc, null, goblin, pc.GetSkills().Get(100001), 0, 1, true).hwl(goblin.ibb()).hwb;
@@ -91,13 +91,13 @@ namespace GarriNex.Tests
         {
             GarriNex.SandBox.RefData.GetInstance().LoadAll();
             PlayerCharacter pc = new PlayerCharacter(Data("{\"pc_uid\":1,\"class_type\":1,\"attack\":40,\"max_hp\":180}"));
-            ack goblin = new ack(Data("{\"monster_ref_id\":2001,\"level\":1}"));
-            aca hit = BattleCalculator.CalcDamage(pc, null, goblin, new auz(pc, 100004, 1), 0, 1, false).hwl(goblin.ibb()).hwb;
+            BattleMonster goblin = new BattleMonster(Data("{\"monster_ref_id\":2001,\"level\":1}"));
+            aca hit = BattleCalculator.CalcDamage(pc, null, goblin, new Skill(pc, 100004, 1), 0, 1, false).hwl(goblin.ibb()).hwb;
             int revision = goblin.iaz().revision;
 
             goblin.__n68aa2e2ee5dff96e3355e6c7(hit);
             Assert.Equal((153, 2, 1), (goblin.iaz().effects[0].ima(), goblin.iaz().effects[0].ime(), goblin.iaz().effects[0].imw()));
-            goblin.__n68aa2e2ee5dff96e3355e6c7(BattleCalculator.CalcDamage(pc, null, goblin, new auz(pc, 100004, 1), 0, 1, false).hwl(goblin.ibb()).hwb);
+            goblin.__n68aa2e2ee5dff96e3355e6c7(BattleCalculator.CalcDamage(pc, null, goblin, new Skill(pc, 100004, 1), 0, 1, false).hwl(goblin.ibb()).hwb);
             Assert.Equal(2, Assert.Single(goblin.iaz().effects).imw());
             goblin.iaz().PassTurn();
             Assert.Single(goblin.iaz().effects);

@@ -53,7 +53,7 @@ namespace GarriNex.Tests
             done();
         }
 
-        static atb Inventory { get { return MainControl.instance.GetCharModel().char_data.tgo(); } }
+        static CharacterItems Inventory { get { return MainControl.instance.GetCharModel().char_data.tgo(); } }
 
         static UI_ItemSlot[] Slots(UI_ItemGrid grid)
         {

@@ -29,7 +29,7 @@ namespace GarriNex.Tests
             TelteLor.InputModule.layer = 0;
         }
 
-        static atb Inventory { get { return MainControl.instance.GetCharModel().char_data.tgo(); } }
+        static CharacterItems Inventory { get { return MainControl.instance.GetCharModel().char_data.tgo(); } }
 
         static JsonDic Run(Func<JsonDic, IEnumerator> routine)
         {

@@ -44,7 +44,7 @@ namespace GarriNex.Tests
             Field.AVA_PVPGateway gateway = UI_PvP.instance.GetNextGateway();
             Assert.Equal(("Bora", 7), (gateway.nickname, (int)gateway.pc.qza()));
             Assert.Equal(new[] { 800002, 800003 }, gateway.guardians.ConvertAll(g => g.ref_id).ToArray());
-            A.ass context = A.GameServerClient.GetInstance().GetSession().kcs();
+            A.BattleContext context = A.GameServerClient.GetInstance().GetSession().kcs();
             Assert.Equal((A.OfflineGameMode.PVP, gateway.pc, "4100000102"), (context.jnk, context.jnt, context.jod.jne));
         }
 

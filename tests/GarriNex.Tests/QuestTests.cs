@@ -71,7 +71,7 @@ namespace GarriNex.Tests
         [Fact]
         public void AMainQuestsHudShowsItsProgressAndOnceDoneItsButtonOpensTheQuestPose()
         {
-            atk quest = axa.sgz().tlp(1);
+            atk quest = MainQuests.sgz().tlp(1);
             Assert.Equal("ok", Net.Result(r => client.kyf(1, r)));
             Assert.True(quest.rao() && !quest.rap());
             Engine.Step(2);
@@ -418,7 +418,7 @@ namespace GarriNex.Tests
             Assert.Equal(GarriNex.MainUI.UI_Quest.instance.GetControlButton().col.transform.position, tutorial.pointer.position);
             Tap(GarriNex.MainUI.UI_Quest.instance.control.btn);
             Assert.True(Ui.Until(() => tutorial.GetCurrentActor() == null));
-            Assert.True(A.axa.sgz().tlp(1).rao());
+            Assert.True(A.MainQuests.sgz().tlp(1).rao());
             Assert.False(tutorial.gameObject.activeSelf);
         }
 

@@ -55,7 +55,7 @@ namespace GarriNex.Tests
             Engine.Step(20);
             Tap(UI_Stage_Deck_Select.instance.btn_start);
             Assert.True(Ui.Until(() => Field.FieldControl.instance != null));
-            A.ass context = A.GameServerClient.GetInstance().GetSession().kcs();
+            A.BattleContext context = A.GameServerClient.GetInstance().GetSession().kcs();
             Assert.Equal((rows[0].Data, rows[0].Data.pc_data, 1501011), (context.jod.mercenary_opponent, context.jnt, context.jnn.ref_id));
 
             // Won (the rival's character left at 1 hp): Chan's level 4 pays the band of level 1, 1000 gold, which the rival result shows.

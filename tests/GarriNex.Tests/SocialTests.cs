@@ -277,7 +277,7 @@ namespace GarriNex.Tests
         {
             Sdk.StartTown(server);
             GameServer.Account me = server.State.Accounts["4100000101:android"];
-            A.atb bag = A.GameServerClient.GetInstance().GetSession().GetCurrentCharacter().tgo();
+            A.CharacterItems bag = A.GameServerClient.GetInstance().GetSession().GetCurrentCharacter().tgo();
             int potions = bag.tfh(3002);
             Assert.Equal("ok", Run(r => UserSession.instance.RequestMessageOpen(3, r)).GetString("result"));
             Assert.Equal(potions + 3, bag.tfh(3002));

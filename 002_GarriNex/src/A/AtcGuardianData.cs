@@ -4,13 +4,13 @@ namespace A
 {
 	/// <summary>
 	/// What the character wears, as the enchant screen reads it: the worn items by slot of its
-	/// inventory (A.atb), found by uid.
+	/// inventory (A.CharacterItems), found by uid.
 	/// </summary>
 	public sealed class AtcGuardianData
 	{
-		private atb inventory;
+		private CharacterItems inventory;
 
-		public AtcGuardianData(atb inventory)
+		public AtcGuardianData(CharacterItems inventory)
 		{
 			this.inventory = inventory;
 		}

@@ -5,8 +5,8 @@ namespace A
 	/// </summary>
 	public struct BattleLoginData
 	{
-		public acm login_data;
-		public auz battle_info;
+		public BattleObject login_data;
+		public Skill battle_info;
 		public adn own_team;
 		public adn enemy_team;
 		public ado game_mode;

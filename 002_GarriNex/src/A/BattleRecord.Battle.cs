@@ -82,7 +82,7 @@ namespace A
 		/// <summary>
 		/// Whether the actor is of the player's side.
 		/// </summary>
-		public bool igz(acm actor)
+		public bool igz(BattleObject actor)
 		{
 			return actor.GetSide() == "A";
 		}

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 namespace A
 {
 	/// <summary>
-	/// A battle's record (ass.jpd): the entries the battle adds, in order.
+	/// A battle's record (BattleContext.jpd): the entries the battle adds, in order.
 	/// </summary>
 	public sealed partial class BattleRecord
 	{

@@ -3,10 +3,10 @@ using System.Collections.Generic;
 namespace A
 {
 	/// <summary>
-	/// The status effects a battle object carries (acm.iaz()); revision goes up on each change,
+	/// The status effects a battle object carries (BattleObject.iaz()); revision goes up on each change,
 	/// so the field's markers know to refresh.
 	/// </summary>
-	public sealed class BattleStatus : adq
+	public sealed class BattleStatus : ModelData
 	{
 		public List<adi> effects = new List<adi>();
 

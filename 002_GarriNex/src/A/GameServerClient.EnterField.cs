@@ -108,7 +108,7 @@ namespace A
                 // ground.
                 if (rec.map_type == 2 || rec.map_type == 3) // 스테이지 모드
                 {
-                    axa.sgz(500, 0, 0);
+                    MainQuests.sgz(500, 0, 0);
                     PlayerPrefs.SetInt("last_played_season", rec.season_id);
                     PlayerPrefs.SetInt("last_played_floor", rec.floor);
                 }
@@ -116,7 +116,7 @@ namespace A
                 {
                     if (GarriNex.SandBox.RefEventScheduledWeek.GetInstance().IsWeekMap(rec.ref_id) == true)
                     {
-                        axa.sgz(453, 0, 0);
+                        MainQuests.sgz(453, 0, 0);
                     }
                 }
                 else if (rec.map_type == 21) // 훈련소
@@ -189,16 +189,16 @@ namespace A
                     }
                     else
                     {
-                        ato pc_info;
-                        atk pc_list = axa.sgz().tlp((byte)1);
+                        MainQuestGoal pc_info;
+                        atk pc_list = MainQuests.sgz().tlp((byte)1);
                         // Entries are read from index 1 until rao returns null, so a gap ends the
                         // loop and index 0 is never read.
                         for (int i = 1; pc_list.rao(i) != null; i++)
                         {
                             pc_info = pc_list.rao(i);
-                            axa.sgz(100, rec.ref_id, pc_info.rbp.target_ref_id);
-                            axa.sgz(102, rec.ref_id, pc_info.rbp.target_ref_id);
-                            axa.sgz(103, rec.ref_id, pc_info.rbp.target_ref_id);
+                            MainQuests.sgz(100, rec.ref_id, pc_info.rbp.target_ref_id);
+                            MainQuests.sgz(102, rec.ref_id, pc_info.rbp.target_ref_id);
+                            MainQuests.sgz(103, rec.ref_id, pc_info.rbp.target_ref_id);
                         }
 
                         // 서브 퀘스트 클리어 체크
@@ -233,7 +233,7 @@ namespace A
                         }
 
                         // Read only for map types 2 and 3 when looking up the trophy record.
-                        avm.avn map_progress = GetInstance().GetSession().sui().rrp(rec.ref_id);
+                        StageProgress.avn map_progress = GetInstance().GetSession().sui().rrp(rec.ref_id);
 
                         // Stays 100 for map types other than 2 and 3, and when no trophy record
                         // matches the current progress.
@@ -304,7 +304,7 @@ namespace A
             string stage_ctrl_key = null;
             TelteLor.InputModule.LayerUp();
             TelteLor.MiniJSON.JsonDic json = new TelteLor.MiniJSON.JsonDic();
-            awl challenge = GetInstance().GetSession().suf();
+            ChallengeMode challenge = GetInstance().GetSession().suf();
             // The scene key is taken before the request and is used to spawn the field once the
             // server accepts.
             stage_ctrl_key = challenge.ryw().res_obj;

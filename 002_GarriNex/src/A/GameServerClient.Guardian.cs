@@ -209,7 +209,7 @@ namespace A
 			this.server_time_received = DateTime.UtcNow;
 			GarriNex.SandBox.OverPowerGuardianContext context = this.sand_box.OverPowerGuardian_Context_;
 			context.VoteCount = recv_info.GetInt("vote_count");
-			context.VoteEvent = new afq();
+			context.VoteEvent = new ScheduledEvent();
 			context.VoteEvent.Parse(recv_info.GetDic("event"));
 			context.OverPowerSeasonId = recv_info.GetInt("over_power_season_id");
 			context.OverPowerGroups.Clear();

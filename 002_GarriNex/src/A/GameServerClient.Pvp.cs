@@ -57,7 +57,7 @@ namespace A
 		{
 			session.raid_context = null;
 			awd.rxb.rxc((agh.agi)null);
-			ass context = session.kcs();
+			BattleContext context = session.kcs();
 			context.jnk = aga.PVP;
 			context.jnn = map;
 			context.jno = null;

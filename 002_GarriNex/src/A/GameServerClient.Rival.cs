@@ -13,7 +13,7 @@ namespace A
 		/// </summary>
 		public IEnumerator EndRivalBattle(bool won, JsonDic result)
 		{
-			ass context = session.kcs();
+			BattleContext context = session.kcs();
 			JsonDic request = new JsonDic();
 			request.Add("slot_id", (int)context.jod.mercenary_opponent.slot_id);
 			request.Add("won", won ? 1 : 0);
@@ -55,7 +55,7 @@ namespace A
 			}
 			BattleTeam team = new BattleTeam();
 			team.list_guardian.AddRange(guardians);
-			ass context = session.kcs();
+			BattleContext context = session.kcs();
 			context.jnk = aga.PVP;
 			context.jnn = map;
 			context.jno = null;

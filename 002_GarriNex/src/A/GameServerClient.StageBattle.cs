@@ -55,7 +55,7 @@ namespace A
 		/// </summary>
 		public IEnumerator kyk(aga mode, int team_type, string team_member_account_id, string team_member_account_type, int team_member_uid, JsonDic result)
 		{
-			session.raid_context = new ass();
+			session.raid_context = new BattleContext();
 			session.raid_context.jnk = mode;
 			JsonDic response = new JsonDic();
 			yield return kye("enter_raid_req", TeamRequest(0, team_type, team_member_account_id, team_member_account_type, team_member_uid), response);
@@ -66,7 +66,7 @@ namespace A
 				// The player's side: the character with the deck of its slot set 1, as in a challenge.
 				session.raid_context.jpd.Begin(SlotSetOneSide(), null);
 				// The raid monsters as the raid starts (slots 1 to 3): the raid's end measures its damage from them.
-				List<ack> raid_monsters = session.raid_context.GetMonsters(response.GetArray("_field_monster_info"));
+				List<BattleMonster> raid_monsters = session.raid_context.GetMonsters(response.GetArray("_field_monster_info"));
 				for (int i = 0; i < raid_monsters.Count && i < 3; i++)
 				{
 					session.raid_context.SetRaidSlot(i + 1, raid_monsters[i]);

@@ -8,10 +8,10 @@ namespace A
 	{
 		public int first_time;
 		GarriNex.Field.ACD_ActionData action_data = new GarriNex.Field.ACD_ActionData();
-		avm stage_progress = new avm();
+		StageProgress stage_progress = new StageProgress();
 
 		// 스테이지 진행 (맵별 트로피)
-		public avm sui()
+		public StageProgress sui()
 		{
 			return stage_progress;
 		}

@@ -6,23 +6,23 @@ namespace A
 	/// </summary>
 	public sealed partial class GameSession
 	{
-		private awl challenge;
+		private ChallengeMode challenge;
 
-		public awl suf()
+		public ChallengeMode suf()
 		{
 			if (this.challenge == null)
 			{
-				this.challenge = new awl(this);
+				this.challenge = new ChallengeMode(this);
 			}
 			return this.challenge;
 		}
 
-		public awl GetChallengeData()
+		public ChallengeMode GetChallengeData()
 		{
 			return this.suf();
 		}
 
-		public awl GetCampaignData()
+		public ChallengeMode GetCampaignData()
 		{
 			return this.suf();
 		}

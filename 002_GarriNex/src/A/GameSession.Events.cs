@@ -4,12 +4,12 @@ using TelteLor.MiniJSON;
 namespace A
 {
 	/// <summary>
-	/// The events the server controls (A.afq), as it last gave them (the event goblin shop's
+	/// The events the server controls (A.ScheduledEvent), as it last gave them (the event goblin shop's
 	/// event among them).
 	/// </summary>
 	public sealed partial class GameSession
 	{
-		public List<afq> controlled_events = new List<afq>();
+		public List<ScheduledEvent> controlled_events = new List<ScheduledEvent>();
 
 		/// <summary>
 		/// Replaces the events held with the server's list.
@@ -23,7 +23,7 @@ namespace A
 			}
 			foreach (JsonDic info in events)
 			{
-				afq ev = new afq();
+				ScheduledEvent ev = new ScheduledEvent();
 				ev.Parse(info);
 				this.controlled_events.Add(ev);
 			}

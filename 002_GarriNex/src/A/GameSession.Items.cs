@@ -15,9 +15,9 @@ namespace A
 		public int revision;
 
 		// VIP
-		public axx suy()
+		public VipRecord suy()
 		{
-			return new axx(this.vip);
+			return new VipRecord(this.vip);
 		}
 
 		// PvP 기록 (리그)

@@ -40,7 +40,7 @@ namespace A
 			return GameServerClient.GetInstance().ServerTime - DateTime.UtcNow;
 		}
 
-		public avw user_expedition
+		public GuardianExpedition user_expedition
 		{
 			get { return this.GetExpedition(); }
 		}

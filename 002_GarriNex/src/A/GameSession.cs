@@ -66,7 +66,7 @@ namespace A
 		public JsonDic battle_result;
 
 		private IngameFriendLists friends = new IngameFriendLists();
-		private ass battle_context = new ass();
+		private BattleContext battle_context = new BattleContext();
 		private SubQuestMissionProgress sub_quest_mission = new SubQuestMissionProgress();
 		private SubQuestTrainProgress sub_quest_train = new SubQuestTrainProgress();
 		private ChallengeRanking challenge_ranking = new ChallengeRanking();
@@ -100,7 +100,7 @@ namespace A
 		}
 
 		// 전투 정보
-		public ass kcs()
+		public BattleContext kcs()
 		{
 			return this.battle_context;
 		}
@@ -146,7 +146,7 @@ namespace A
 		/// </summary>
 		public int GetDecomposeSlotCount()
 		{
-			return aub.rei().thr("decompose_slot_count") + this.extra_decompose_slot_count;
+			return GameConstants.rei().thr("decompose_slot_count") + this.extra_decompose_slot_count;
 		}
 
 		/// <summary>
@@ -264,9 +264,9 @@ namespace A
 		/// <summary>
 		/// The raid being entered, or null outside a raid.
 		/// </summary>
-		public ass raid_context;
+		public BattleContext raid_context;
 
-		public ass stv()
+		public BattleContext stv()
 		{
 			return this.raid_context;
 		}
@@ -277,9 +277,9 @@ namespace A
 		public long guardian_point;
 
 		// 메인 퀘스트
-		private axa quest_main = new axa();
+		private MainQuests quest_main = new MainQuests();
 
-		public axa GetQuestMain()
+		public MainQuests GetQuestMain()
 		{
 			return this.quest_main;
 		}
@@ -338,10 +338,10 @@ namespace A
 		}
 
 		// 수호영웅 원정
-		private avw expedition = new avw();
+		private GuardianExpedition expedition = new GuardianExpedition();
 		private awb guardian_jobs = new awb();
 
-		public avw GetExpedition()
+		public GuardianExpedition GetExpedition()
 		{
 			return this.expedition;
 		}

@@ -46,7 +46,7 @@ namespace A
 		/// <summary>
 		/// The skill of slot 1 to 3; null where the guardian has none.
 		/// </summary>
-		public auz GetSkillBySlot(int slot)
+		public Skill GetSkillBySlot(int slot)
 		{
 			return GetSkill(slot);
 		}

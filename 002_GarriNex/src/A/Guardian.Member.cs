@@ -35,13 +35,13 @@ namespace A
 		}
 
 		// 기본 스킬: 첫 슬롯
-		public auz GetBasicSkill()
+		public Skill GetBasicSkill()
 		{
 			return GetSkill(1);
 		}
 
 		// 진화 스킬: 슬롯 2, 3
-		public auz GetEvolveSkill(int slot)
+		public Skill GetEvolveSkill(int slot)
 		{
 			return GetSkill(slot);
 		}
@@ -82,7 +82,7 @@ namespace A
 			/// The first later grade whose skill in the slot (1 to 3) is other than current_id (0:
 			/// none): that skill and the grade; false when no later grade changes the slot.
 			/// </summary>
-			public bool Get(int slot, int current_id, out auz next_skill, out int next_open_grade)
+			public bool Get(int slot, int current_id, out Skill next_skill, out int next_open_grade)
 			{
 				foreach (KeyValuePair<int, int[]> g in grades)
 				{
@@ -90,7 +90,7 @@ namespace A
 					{
 						continue;
 					}
-					next_skill = new auz(guardian);
+					next_skill = new Skill(guardian);
 					next_skill.roj(g.Value[slot - 1], 1);
 					next_open_grade = g.Key;
 					return true;

@@ -7,7 +7,7 @@ namespace A
 	/// </summary>
 	public sealed partial class Guardian
 	{
-		auz[] skills;
+		Skill[] skills;
 		int skills_ref_id;
 
 		public int GetElementType()
@@ -30,11 +30,11 @@ namespace A
 		/// The guardian's skill j (1 to 3), null where its row has none (made again once the
 		/// guardian has evolved into another row).
 		/// </summary>
-		public auz GetSkill(int j)
+		public Skill GetSkill(int j)
 		{
 			if (skills == null || skills_ref_id != ref_id)
 			{
-				skills = new auz[3];
+				skills = new Skill[3];
 				skills_ref_id = ref_id;
 				RefGuardian.RefGuardian_Record r = RefGuardian.GetGuardian(ref_id);
 				if (r != null)
@@ -44,7 +44,7 @@ namespace A
 					{
 						if (ids[i] > 0 && i < r.skill_count)
 						{
-							skills[i] = new auz(this, ids[i], level);
+							skills[i] = new Skill(this, ids[i], level);
 						}
 					}
 				}
@@ -59,12 +59,12 @@ namespace A
 		/// <summary>
 		/// The leader skill: the first.
 		/// </summary>
-		public auz GetLeaderSkill()
+		public Skill GetLeaderSkill()
 		{
 			return GetSkill(1);
 		}
 
-		public auz kfq(int j)
+		public Skill kfq(int j)
 		{
 			return GetSkill(j);
 		}

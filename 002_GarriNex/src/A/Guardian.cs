@@ -5,7 +5,7 @@ namespace A
 	/// <summary>
 	/// A guardian, as a _guardians record of the server gives it.
 	/// </summary>
-	public sealed partial class Guardian : acm
+	public sealed partial class Guardian : BattleObject
 	{
 		public long guardian_uid;
 		public int ref_id;

@@ -1,19 +1,19 @@
 namespace A
 {
 	/// <summary>
-	/// The character's bag (atb) under the old model's name the guardian tutorial reads: its items
+	/// The character's bag (CharacterItems) under the old model's name the guardian tutorial reads: its items
 	/// of a kind, each as a GItem.
 	/// </summary>
 	public class Inventory
 	{
-		atb bag;
+		CharacterItems bag;
 
-		public Inventory(atb bag)
+		public Inventory(CharacterItems bag)
 		{
 			this.bag = bag;
 		}
 
-		public static implicit operator Inventory(atb bag)
+		public static implicit operator Inventory(CharacterItems bag)
 		{
 			return new Inventory(bag);
 		}

@@ -145,14 +145,14 @@ namespace A
 					RefSkillActive.RefSkillActive_Record r = RefSkillActive.GetInstance().FindSkill(id);
 					if (r != null && r.assoc_class == class_type)
 					{
-						battle_skills.Add(new auz(this, id, 1));
+						battle_skills.Add(new Skill(this, id, 1));
 					}
 				}
 				if (skill_active != null)
 				{
 					foreach (TelteLor.MiniJSON.JsonDic learned in skill_active)
 					{
-						battle_skills.Add(new auz(this, learned.GetInt("skill_ref_id"), learned.GetInt("level")));
+						battle_skills.Add(new Skill(this, learned.GetInt("skill_ref_id"), learned.GetInt("level")));
 					}
 				}
 			}
@@ -162,12 +162,12 @@ namespace A
 		/// <summary>
 		/// The skills of the slot set in use (the default skill's slot and the chosen ones).
 		/// </summary>
-		public auz[] __n2f0fd1e89b8de1d57292742e()
+		public Skill[] __n2f0fd1e89b8de1d57292742e()
 		{
-			List<auz> list = new List<auz>();
+			List<Skill> list = new List<Skill>();
 			foreach (long id in tgx().GetCurrentPcSkillSlot())
 			{
-				auz s = GetSkills().Get((int)id);
+				Skill s = GetSkills().Get((int)id);
 				if (s != null)
 				{
 					list.Add(s);

@@ -8,7 +8,7 @@ namespace A
 		private ata goblin_shop = new ata();
 
 		// 가디언 튜토리얼이 읽는 옛 이름: 가방, 계정의 골드
-		public atb pInventory
+		public CharacterItems pInventory
 		{
 			get { return this.tgo(); }
 		}
@@ -30,7 +30,7 @@ namespace A
 		}
 
 		// 아이템 (가방)
-		public atb GetItemData()
+		public CharacterItems GetItemData()
 		{
 			return this.tgp();
 		}
@@ -76,7 +76,7 @@ namespace A
 		// 최고 레벨
 		public bool thd()
 		{
-			return this.level >= aub.rei().thr("pc_max_level");
+			return this.level >= GameConstants.rei().thr("pc_max_level");
 		}
 
 		// 장비의 소켓은 요금 없이 연다

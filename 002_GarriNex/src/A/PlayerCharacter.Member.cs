@@ -13,7 +13,7 @@ namespace A
 			return this.level;
 		}
 
-		public atb stt_equips()
+		public CharacterItems stt_equips()
 		{
 			return this.inventory;
 		}

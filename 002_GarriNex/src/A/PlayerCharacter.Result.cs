@@ -15,7 +15,7 @@ namespace A
 		{
 			get
 			{
-				if (this.level >= aub.rei().thr("pc_max_level"))
+				if (this.level >= GameConstants.rei().thr("pc_max_level"))
 					return 1f;
 				return (float)this.exp / (this.level * (long)RefConstant.GetInstance().GetDouble("pc_exp_per_level"));
 			}

@@ -7,7 +7,7 @@ namespace A
 	/// <summary>
 	/// A player character, the user's own or a friend's, as a _pc record of the server gives it.
 	/// </summary>
-	public sealed partial class PlayerCharacter : acm
+	public sealed partial class PlayerCharacter : BattleObject
 	{
 		public int pc_uid;
 		public int class_type;
@@ -34,7 +34,7 @@ namespace A
 		public List<object> skill_selected = new List<object>();
 
 		private PcStats stats = new PcStats();
-		private atb inventory = new atb();
+		private CharacterItems inventory = new CharacterItems();
 		private asy decompose = new asy();
 		public int inventory_size;
 
@@ -199,7 +199,7 @@ namespace A
 		}
 
 		// 인벤토리
-		public atb tgo()
+		public CharacterItems tgo()
 		{
 			return this.inventory;
 		}
@@ -331,21 +331,21 @@ namespace A
 		}
 
 		// 인벤토리와 장착: 같은 아이템 목록
-		public atb inven { get { return this.inventory; } }
+		public CharacterItems inven { get { return this.inventory; } }
 
-		public atb mountingPoint { get { return this.inventory; } }
+		public CharacterItems mountingPoint { get { return this.inventory; } }
 
-		public atb GetInventory()
+		public CharacterItems GetInventory()
 		{
 			return this.inventory;
 		}
 
-		public atb tgp()
+		public CharacterItems tgp()
 		{
 			return this.inventory;
 		}
 
-		public atb GetEquipments()
+		public CharacterItems GetEquipments()
 		{
 			return this.inventory;
 		}
@@ -354,7 +354,7 @@ namespace A
 		public int Int32_12 { get { return this.energy; } }
 		public int Int32_11 { get { return this.GetRemainSkillPoint(); } }
 		public short Int16_1 { get { return (short)this.inventory_size; } }
-		public atb method_37() { return this.inventory; }
+		public CharacterItems method_37() { return this.inventory; }
 		public short charLv { get { return this.level; } }
 		public int CharType() { return this.class_type; }
 

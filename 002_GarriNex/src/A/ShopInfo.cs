@@ -8,7 +8,7 @@ namespace A
 	/// the cash shop); revision moves with each offer. It is also the user's bought products
 	/// (UserProductDataCollection): how often each product group was bought.
 	/// </summary>
-	public class ShopInfo : adq
+	public class ShopInfo : ModelData
 	{
 		public long new_package_id;
 

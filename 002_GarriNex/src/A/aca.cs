@@ -8,7 +8,7 @@ namespace A
 	/// </summary>
 	public sealed class aca
 	{
-		public acm hvh;
+		public BattleObject hvh;
 
 		public bool hug;	// the attacker gets a second turn
 		public bool hud;	// missed
@@ -48,7 +48,7 @@ namespace A
 			}
 		}
 
-		public aca(acm target)
+		public aca(BattleObject target)
 		{
 			this.hvh = target;
 		}

@@ -5,14 +5,14 @@ namespace A
 	/// </summary>
 	public sealed class aci
 	{
-		public auz hxt;
+		public Skill hxt;
 
-		public aci(auz skill)
+		public aci(Skill skill)
 		{
 			this.hxt = skill;
 		}
 
-		public auz GetRef()
+		public Skill GetRef()
 		{
 			return hxt;
 		}

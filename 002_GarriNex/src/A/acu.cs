@@ -7,10 +7,10 @@ namespace A
 	/// </summary>
 	public sealed class acu
 	{
-		public acm ifv;
-		public auz skill;
-		public acm target;
-		public acc result;
+		public BattleObject ifv;
+		public Skill skill;
+		public BattleObject target;
+		public AttackResult result;
 		public bool iga;
 
 		// The recorded random values and defence of the attack, which a replay sends again.
@@ -29,7 +29,7 @@ namespace A
 		public int defence_count_current;
 		public int defence_count_max;
 
-		public acu(acm actor, auz skill, acm target, acc result)
+		public acu(BattleObject actor, Skill skill, BattleObject target, AttackResult result)
 		{
 			this.ifv = actor;
 			this.skill = skill;
@@ -37,12 +37,12 @@ namespace A
 			this.result = result;
 		}
 
-		public auz ifx
+		public Skill ifx
 		{
 			get { return skill; }
 		}
 
-		public acc ify
+		public AttackResult ify
 		{
 			get { return result; }
 		}

@@ -20,7 +20,7 @@ namespace A
 			return r;
 		}
 
-		public static afj iyd(RefMap.RefMap_Record map, Guardian[] guardians, GameItem[] items, auz[] skills)
+		public static afj iyd(RefMap.RefMap_Record map, Guardian[] guardians, GameItem[] items, Skill[] skills)
 		{
 			afj r = new afj("battle_started");
 			r.data.Add("map_ref_id", map != null ? map.ref_id : 0);
@@ -28,7 +28,7 @@ namespace A
 			return r;
 		}
 
-		public static afj iyd(RefMap.RefMap_Record map, Guardian[] guardians, GameItem[] items, auz[] skills, List<aup.auq> monsters)
+		public static afj iyd(RefMap.RefMap_Record map, Guardian[] guardians, GameItem[] items, Skill[] skills, List<aup.auq> monsters)
 		{
 			afj r = iyd(map, guardians, items, skills);
 			List<object> list = new List<object>();
@@ -40,7 +40,7 @@ namespace A
 			return r;
 		}
 
-		public static afj iye(Guardian[] guardians, GameItem[] items, auz[] skills, Guardian[] opponent_guardians)
+		public static afj iye(Guardian[] guardians, GameItem[] items, Skill[] skills, Guardian[] opponent_guardians)
 		{
 			afj r = new afj("pvp_started");
 			AddTeam(r, guardians, items, skills);
@@ -48,7 +48,7 @@ namespace A
 			return r;
 		}
 
-		static void AddTeam(afj r, Guardian[] guardians, GameItem[] items, auz[] skills)
+		static void AddTeam(afj r, Guardian[] guardians, GameItem[] items, Skill[] skills)
 		{
 			r.data.Add("guardians", RefIds(guardians));
 			List<object> item_ids = new List<object>();
@@ -61,7 +61,7 @@ namespace A
 			}
 			r.data.Add("items", item_ids);
 			List<object> skill_ids = new List<object>();
-			foreach (auz s in skills)
+			foreach (Skill s in skills)
 			{
 				if (s != null)
 				{

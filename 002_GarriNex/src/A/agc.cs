@@ -1,7 +1,7 @@
 namespace A
 {
 	/// <summary>
-	/// How the user enters a battle (ass.jod): the map, the team type (1 with a friend's
+	/// How the user enters a battle (BattleContext.jod): the map, the team type (1 with a friend's
 	/// character, 0 alone) and the friend's account id, type and character uid.
 	/// </summary>
 	public sealed class agc

@@ -9,7 +9,7 @@ namespace A
 	/// A main quest of the user: its table record, whether it is accepted and cleared, and the
 	/// count of each of its goals.
 	/// </summary>
-	public sealed class atk : adq
+	public sealed class atk : ModelData
 	{
 		public RefQuestMain.RefQuestMain_Record ram;
 		public bool accepted;
@@ -44,13 +44,13 @@ namespace A
 		}
 
 		// 목표 (없으면 null)
-		public ato rao(int index)
+		public MainQuestGoal rao(int index)
 		{
 			if (index < 0 || index >= this.ram._sub_list.Length)
 			{
 				return null;
 			}
-			return new ato(this.ram._sub_list[index], index < this.sub_counts.Length ? this.sub_counts[index] : 0);
+			return new MainQuestGoal(this.ram._sub_list[index], index < this.sub_counts.Length ? this.sub_counts[index] : 0);
 		}
 
 		// 모든 목표 달성 (보상 받을 수 있음)
@@ -116,18 +116,18 @@ namespace A
 		}
 
 		/// <summary>
-		/// The goal an event of the field stands for (kind: axa.GetMissionType), with that target,
+		/// The goal an event of the field stands for (kind: MainQuests.GetMissionType), with that target,
 		/// on the map being fought (a goal with no map: any); goals are fought in normal and event
 		/// battles only. Null when the quest has none.
 		/// </summary>
-		public ato GetSubData(int kind, OfflineGameMode battle_mode, int target_ref_id)
+		public MainQuestGoal GetSubData(int kind, OfflineGameMode battle_mode, int target_ref_id)
 		{
 			if (battle_mode != OfflineGameMode.Normal && battle_mode != OfflineGameMode.Event)
 			{
 				return null;
 			}
 			RefMap.RefMap_Record map = GameServerClient.GetInstance().GetSession().kcs().jnn;
-			short mission_type = axa.GetMissionType(kind);
+			short mission_type = MainQuests.GetMissionType(kind);
 			for (int i = 0; i < this.ram._sub_list.Length; ++i)
 			{
 				RefQuestSub.RefQuestSub_Record goal = this.ram._sub_list[i];

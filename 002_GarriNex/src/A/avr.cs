@@ -49,7 +49,7 @@ namespace A
 		{
 			if (contents == avs.FORGE_DECOMPOSE)
 			{
-				return aub.rei().thr("content_open_level_decompose");
+				return GameConstants.rei().thr("content_open_level_decompose");
 			}
 			return open_levels[contents];
 		}

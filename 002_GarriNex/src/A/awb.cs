@@ -22,10 +22,10 @@ namespace A
 			return GameServerClient.GetInstance().GetSession().GetGuardianJobs();
 		}
 
-		public void Setup(List<avw.avx> missions)
+		public void Setup(List<GuardianExpedition.avx> missions)
 		{
 			this.jobs.Clear();
-			foreach (avw.avx mission in missions)
+			foreach (GuardianExpedition.avx mission in missions)
 			{
 				foreach (long uid in mission.guardian_uids)
 				{

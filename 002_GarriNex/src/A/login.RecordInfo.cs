@@ -7,7 +7,7 @@ namespace A
     /// Read-only view. Nothing in this class assigns the backing fields, so a new instance reports
     /// 0 and a null Title.
     /// </summary>
-    public sealed class RecordInfo : adq
+    public sealed class RecordInfo : ModelData
     {
         private int id;
         private int count;

@@ -14,7 +14,7 @@ namespace A
         public TelteLor.sec_string string_value = (TelteLor.sec_string)string.Empty;
     } // end of class SecureValueEntry
 
-    public sealed class SecureValueTable : adq
+    public sealed class SecureValueTable : ModelData
     {
         /// <summary>
         /// Kind codes step by ten, with 11 placed beside 10 as its extra.

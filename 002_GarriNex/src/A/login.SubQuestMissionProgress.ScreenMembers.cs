@@ -8,7 +8,7 @@ namespace A
     /// (sll/sku), how many it takes (slm/skv), whether it is taken (sln/skw) and what it is: type
     /// (slo/skx), ref id (slp/sky) and amount (slq/skz), under both names the callers use.
     /// </summary>
-    public sealed partial class SubQuestMissionProgress : adq
+    public sealed partial class SubQuestMissionProgress : ModelData
     {
         public int complete_goal_count;
         public int complete_reward_received;

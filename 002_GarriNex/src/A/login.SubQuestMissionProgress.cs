@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace A
 {
-    public sealed partial class SubQuestMissionProgress : adq
+    public sealed partial class SubQuestMissionProgress : ModelData
     {
         public int sub_quest_mission_cleared_count;
         public int sub_quest_mission_recieved_count;

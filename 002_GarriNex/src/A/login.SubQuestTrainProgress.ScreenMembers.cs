@@ -8,7 +8,7 @@ namespace A
     /// the quests by slot and when they are drawn again (the server's next midnight), and the reward for
     /// rewarding them all (DailyQuestInfo).
     /// </summary>
-    public sealed partial class SubQuestTrainProgress : adq
+    public sealed partial class SubQuestTrainProgress : ModelData
     {
         public Dictionary<short, GarriNex.SandBox.SubTrainQuest> quests { get { return this.train_quest; } }
 

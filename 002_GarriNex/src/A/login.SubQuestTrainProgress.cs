@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace A
 {
-    public sealed partial class SubQuestTrainProgress : adq
+    public sealed partial class SubQuestTrainProgress : ModelData
     {
         /// <summary>
         /// These counts are short, not int as in SubQuestMissionProgress, so values above 32767

@@ -8,7 +8,7 @@ namespace A
 	/// A character's skills: every skill of its class in the skill table, with the levels of its
 	/// skill_active entries (skill_ref_id, level). The points put into them are the used points.
 	/// </summary>
-	public sealed class skill_active : adq
+	public sealed class skill_active : ModelData
 	{
 		public int used_point;
 		private List<skill_active_data> skills = new List<skill_active_data>();

@@ -6,7 +6,7 @@ namespace A
 	/// <summary>
 	/// One skill of a character: its table record and the level learned (0: not learned yet).
 	/// </summary>
-	public sealed partial class skill_active_data : adq
+	public sealed partial class skill_active_data : ModelData
 	{
 		public RefSkillActive.RefSkillActive_Record ref_data;
 		public int skill_level;
@@ -105,7 +105,7 @@ namespace A
 
 		/// <summary>
 		/// The turns the skill rests after use, the player's or anyone's: the battle rests every
-		/// skill its table's cool time (auz.ResetCoolTime).
+		/// skill its table's cool time (Skill.ResetCoolTime).
 		/// </summary>
 		public int cool_turn
 		{

@@ -6,7 +6,7 @@ namespace A
 	/// A skill in training (the skill book's training dummy): the skill's record, with its time to
 	/// learn, and the state of an enchant on it.
 	/// </summary>
-	public sealed class training_dummy : adq
+	public sealed class training_dummy : ModelData
 	{
 		public RefSkillActive.RefSkillActive_Record ref_data;
 		public bool is_enchant_lock;

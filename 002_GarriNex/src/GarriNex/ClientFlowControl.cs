@@ -24,7 +24,7 @@ namespace GarriNex
 			}
 		}
 
-		public Coroutine ProcessAfterTutoMsgTrigger(UI_Tutorial hud, A.avm stage)
+		public Coroutine ProcessAfterTutoMsgTrigger(UI_Tutorial hud, A.StageProgress stage)
 		{
 			UI_Tutorial_Actor actor = hud.GetCurrentActor();
 			if (actor == null || !hud.gameObject.activeInHierarchy)

@@ -16,9 +16,9 @@ using BattleType_Type = A.OfflineGameMode;
 using CharData = A.PlayerCharacter;
 using PCData = A.PlayerCharacter;
 using MAT_Control = GarriNex.ADX_Control;
-using ItemData = A.atb;
+using ItemData = A.CharacterItems;
 using ItemInfo = A.GameItem;
-using Main_GameEvent = A.axa;
+using Main_GameEvent = A.MainQuests;
 using QuestInfo = A.atk;
 
 namespace GarriNex

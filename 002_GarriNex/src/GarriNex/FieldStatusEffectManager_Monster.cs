@@ -8,7 +8,7 @@ namespace Field
 {
 	public class FieldStatusEffectManager_Monster : FieldStatusEffectManager
 	{
-		ack monster_info;
+		BattleMonster monster_info;
 
 		public override void Start()
 		{

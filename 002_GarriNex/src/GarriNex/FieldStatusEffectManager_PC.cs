@@ -9,7 +9,7 @@ namespace Field
 	public class FieldStatusEffectManager_PC : FieldStatusEffectManager
 	{
 		PlayerCharacter pc_data;
-		ass battle_context;
+		BattleContext battle_context;
 
 
 		public override void Start()

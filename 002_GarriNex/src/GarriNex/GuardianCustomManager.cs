@@ -4,7 +4,7 @@ namespace GarriNex
 {
 	/// <summary>
 	/// Where a friend's guardian is taken for the user (the team pick's friend board): out on one
-	/// of the user's expedition missions (avw.avy, canBeUse once it is back), by the guardian's
+	/// of the user's expedition missions (GuardianExpedition.avy, canBeUse once it is back), by the guardian's
 	/// friend or by the friend's character; null when it is not out.
 	/// </summary>
 	public class GuardianCustomManager
@@ -16,12 +16,12 @@ namespace GarriNex
 			get { return _instance; }
 		}
 
-		public avw.avy GetGuardianCustom(agh.agi guardian)
+		public GuardianExpedition.avy GetGuardianCustom(agh.agi guardian)
 		{
 			return GameServerClient.GetInstance().GetSession().GetExpedition().rvr(guardian.account_id, guardian.account_type);
 		}
 
-		public avw.avy GetNPCGuardianCustom(PlayerCharacter pc)
+		public GuardianExpedition.avy GetNPCGuardianCustom(PlayerCharacter pc)
 		{
 			return GameServerClient.GetInstance().GetSession().GetExpedition().rvr(pc.account_id, pc.qze());
 		}

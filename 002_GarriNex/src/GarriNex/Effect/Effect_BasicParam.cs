@@ -144,7 +144,7 @@ namespace GarriNex.Effect
 		/// <summary>
 		/// The attack the effect shows, whose hits its parts play.
 		/// </summary>
-		public A.acc attack_result;
+		public A.AttackResult attack_result;
 
 		float destroy_time;
 
@@ -152,7 +152,7 @@ namespace GarriNex.Effect
 		/// Puts an instance of the prefab under parent at pivot's position, showing the attack
 		/// given (or none); its events go to parent's object (the caster).
 		/// </summary>
-		public static Effect_BasicParam Spawn(GameObject pfb, Transform parent, Transform pivot, A.acc attack_result = null)
+		public static Effect_BasicParam Spawn(GameObject pfb, Transform parent, Transform pivot, A.AttackResult attack_result = null)
 		{
 			if(pfb == null)
 				return null;

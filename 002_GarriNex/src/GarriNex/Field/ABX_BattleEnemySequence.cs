@@ -9,9 +9,9 @@ namespace GarriNex.Field
 	public class ABX_BattleEnemySequence
 	{
 		public int index;
-		public List<ack> monsters = new List<ack>();
+		public List<BattleMonster> monsters = new List<BattleMonster>();
 
-		public ABX_BattleEnemySequence(int index, List<ack> monsters)
+		public ABX_BattleEnemySequence(int index, List<BattleMonster> monsters)
 		{
 			this.index = index;
 			this.monsters = monsters;
@@ -20,7 +20,7 @@ namespace GarriNex.Field
 		/// <summary>
 		/// The sequence's first monster.
 		/// </summary>
-		public ack GetBattleMonsterInfo(ABY_BattleFieldManager objects)
+		public BattleMonster GetBattleMonsterInfo(ABY_BattleFieldManager objects)
 		{
 			return monsters.Count > 0 ? monsters[0] : null;
 		}

@@ -4,12 +4,12 @@ using A;
 namespace GarriNex.Field
 {
 	/// <summary>
-	/// The battle objects on the field by key (acm.ibb()): the characters, guardians and
+	/// The battle objects on the field by key (BattleObject.ibb()): the characters, guardians and
 	/// monsters, registered as the field sets them up.
 	/// </summary>
 	public class ABY_BattleFieldManager
 	{
-		protected Dictionary<string, acm> objects = new Dictionary<string, acm>();
+		protected Dictionary<string, BattleObject> objects = new Dictionary<string, BattleObject>();
 
 		/// <summary>
 		/// Forgets every object.
@@ -19,19 +19,19 @@ namespace GarriNex.Field
 			objects.Clear();
 		}
 
-		public void ibr(string key, acm obj)
+		public void ibr(string key, BattleObject obj)
 		{
 			objects[key] = obj;
 		}
 
-		public acm Find(string key)
+		public BattleObject Find(string key)
 		{
-			acm obj;
+			BattleObject obj;
 			objects.TryGetValue(key, out obj);
 			return obj;
 		}
 
-		public IEnumerable<acm> GetObjects()
+		public IEnumerable<BattleObject> GetObjects()
 		{
 			return objects.Values;
 		}

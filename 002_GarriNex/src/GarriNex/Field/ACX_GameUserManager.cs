@@ -33,7 +33,7 @@ namespace GarriNex.Field
 		/// </summary>
 		public static string GetAssetTag()
 		{
-			ass context = GameServerClient.GetInstance().GetSession().kcs();
+			BattleContext context = GameServerClient.GetInstance().GetSession().kcs();
 			return context.jnn != null ? context.jnn.res_obj : null;
 		}
 	}

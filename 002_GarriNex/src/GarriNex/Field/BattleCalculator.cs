@@ -14,9 +14,9 @@ namespace GarriNex.Field
 		/// <summary>
 		/// roll false predicts the attack (the auto pick): no critical is rolled.
 		/// </summary>
-		public static acc CalcDamage(acm attacker, BattleObjectData bod, acm target, auz skill, int turn, int seq_index, bool roll)
+		public static AttackResult CalcDamage(BattleObject attacker, BattleObjectData bod, BattleObject target, Skill skill, int turn, int seq_index, bool roll)
 		{
-			acc result = new acc(attacker);
+			AttackResult result = new AttackResult(attacker);
 			aca hit = new aca(target);
 
 			int raw = attacker.GetAttack() * skill.GetPower() / 100;

@@ -7,9 +7,9 @@ namespace GarriNex.Field
 	/// </summary>
 	public class ChallengeMonsterInfo
 	{
-		protected ack monster;
+		protected BattleMonster monster;
 
-		public ChallengeMonsterInfo(ack monster)
+		public ChallengeMonsterInfo(BattleMonster monster)
 		{
 			this.monster = monster;
 		}

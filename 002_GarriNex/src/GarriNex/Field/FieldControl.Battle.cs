@@ -70,7 +70,7 @@ namespace GarriNex.Field
         /// </summary>
         public const float CRITICAL_SHOW_TIME = 0.5f;
 
-        protected acc cur_attack_result;
+        protected AttackResult cur_attack_result;
         protected Task_PrepareNextSequence task = new Task_PrepareNextSequence();
         protected string associate_data;
         protected string retry_chapter_post_cour;
@@ -168,7 +168,7 @@ namespace GarriNex.Field
         /// <summary>
         /// The monsters' conditions show while a skill that hits them is used.
         /// </summary>
-        protected void Check_n_Show_MonsterCondition(auz skill)
+        protected void Check_n_Show_MonsterCondition(Skill skill)
         {
             if (skill == null) { return; }
             if (GetBattleMode() == OfflineGameMode.PVP || GetBattleMode() == OfflineGameMode.Replay_PVP || GetBattleMode() == OfflineGameMode.FriendBattle) { return; }
@@ -181,12 +181,12 @@ namespace GarriNex.Field
         /// <summary>
         /// An attack's hits land (the attack presentations call this on their hit events).
         /// </summary>
-        public void InsertQ_ShowDamage(int start_time, int max_time, float rate, acc result)
+        public void InsertQ_ShowDamage(int start_time, int max_time, float rate, AttackResult result)
         {
             bzq(start_time, max_time, rate, result);
         }
 
-        public void OnEvent_AddToActFieldMonView(int start_time, int max_time, float rate, acc result)
+        public void OnEvent_AddToActFieldMonView(int start_time, int max_time, float rate, AttackResult result)
         {
             bzq(start_time, max_time, rate, result);
         }
@@ -199,8 +199,8 @@ namespace GarriNex.Field
         /// </summary>
         protected void CheckCritical_n_Attack()
         {
-            auz skill = UI_SelectSkill.instance.GetSelectedSkill();
-            acm target = GetAttackTarget();
+            Skill skill = UI_SelectSkill.instance.GetSelectedSkill();
+            BattleObject target = GetAttackTarget();
 
             if (GetBattleMode() == OfflineGameMode.Replay_PVP || GetBattleMode() == OfflineGameMode.Replay_Challenge)
             {
@@ -245,7 +245,7 @@ namespace GarriNex.Field
         {
             // Taken before the attack plays: a class whose effect has no hit events lands the hit
             // at once, and it may beat the last monster.
-            acm target = GetAttackTarget();
+            BattleObject target = GetAttackTarget();
             step = Step.Attack;
             if (_tutorial_guide != null)
             {
@@ -301,7 +301,7 @@ namespace GarriNex.Field
                 _tutorial_guide.ChangeBattleStateCallback(Step.AttackGuardian, 0);
             }
 
-            auz skill = UI_SelectSkill.instance.GetSelectedSkill();
+            Skill skill = UI_SelectSkill.instance.GetSelectedSkill();
             if (GetBattleMode() == OfflineGameMode.Replay_PVP || GetBattleMode() == OfflineGameMode.Replay_Challenge)
             {
                 step_end_time = Time.time + cur_attack_guardian.Start_Attack(current_replay_attack_data);
@@ -329,7 +329,7 @@ namespace GarriNex.Field
         /// What the player's side attacks: the opponent's character in a PVP battle, else the
         /// target monster.
         /// </summary>
-        protected acm GetAttackTarget()
+        protected BattleObject GetAttackTarget()
         {
             if (pvp_opponent_pc != null)
             {
@@ -485,7 +485,7 @@ namespace GarriNex.Field
             {
                 --remain_event_turn;
             }
-            foreach (acm obj in field_battle_object_manager.GetObjects())
+            foreach (BattleObject obj in field_battle_object_manager.GetObjects())
             {
                 obj.iaz().PassTurn();
             }
@@ -815,16 +815,16 @@ namespace GarriNex.Field
             if (EnterToField.instance != null) { EnterToField.instance.SetText(TelteLor.UI.MultiLangTable.GetString(text_id)); }
 
             monsters.Clear();
-            List<ack> infos = battle_context.GetMonsters(game_user.field_monster_info);
+            List<BattleMonster> infos = battle_context.GetMonsters(game_user.field_monster_info);
             int serial = 301;
             int index = 1;
-            foreach (List<ack> group in battle_context.GroupMonsters(infos))
+            foreach (List<BattleMonster> group in battle_context.GroupMonsters(infos))
             {
                 Squad squad = new Squad();
                 List<FieldMonster> list = new List<FieldMonster>();
                 for (int i = 0; i < group.Count; ++i)
                 {
-                    ack info = group[i];
+                    BattleMonster info = group[i];
                     AssetLoadResult load_result = new AssetLoadResult();
                     yield return StartCoroutine(FieldMonster.CreateMonster(info, load_result));
                     FieldMonster m = ((GameObject)load_result.obj_result).GetComponent<FieldMonster>();

@@ -149,7 +149,7 @@ namespace GarriNex.Field
             {
                 case aga.Challenge:
                     yield return A.GameServerClient.GetInstance().lab(result);
-                    A.axa.sgz(600, 0, 0);
+                    A.MainQuests.sgz(600, 0, 0);
                     break;
                 case aga.Raid:
                     yield return A.GameServerClient.GetInstance().kyl(aga.Raid, battle_info.jnd, battle_info.jne, battle_info.jnf, battle_info.jng, result);
@@ -207,8 +207,8 @@ namespace GarriNex.Field
             islands[5] = user.tgp().qvf(9);
 
             // Two slots; a slot with no equipped skill stays null.
-            A.auz[] active_skills = new A.auz[2];
-            A.auz[] equipped_skills = user.__n2f0fd1e89b8de1d57292742e();
+            A.Skill[] active_skills = new A.Skill[2];
+            A.Skill[] equipped_skills = user.__n2f0fd1e89b8de1d57292742e();
             for (int i = 0; i < equipped_skills.Length; i++)
             {
                 active_skills[i] = equipped_skills[i];
@@ -228,7 +228,7 @@ namespace GarriNex.Field
             // other modes pass GetRefMap() and monster_infos.
             if (this.battle_context.jnk == aga.Challenge)
             {
-                A.awl challenge = A.GameServerClient.GetInstance().GetSession().suf();
+                A.ChallengeMode challenge = A.GameServerClient.GetInstance().GetSession().suf();
                 A.afj record = A.aew.iyd(challenge.ryw(), guardian_infos, islands, active_skills);
                 A.afk.srp().jiw(this.game_user, record);
             }
@@ -271,8 +271,8 @@ namespace GarriNex.Field
                 islands[4] = user.tgp().qvf(8);
                 islands[5] = user.tgp().qvf(9);
 
-                A.auz[] active_skills = new A.auz[2];
-                A.auz[] equipped_skills = user.__n2f0fd1e89b8de1d57292742e();
+                A.Skill[] active_skills = new A.Skill[2];
+                A.Skill[] equipped_skills = user.__n2f0fd1e89b8de1d57292742e();
                 for (int i = 0; i < equipped_skills.Length; i++)
                 {
                     active_skills[i] = equipped_skills[i];
@@ -296,7 +296,7 @@ namespace GarriNex.Field
                 // These events fire before the result check below, whatever lct reported.
                 GarriNexEvent.OnPvpStarted_GuardianUsage((int)(A.aws.scx().sbw), guardian_infos);
                 GarriNexEvent.OnPvpStarted_ActiveSkillUsage((int)(A.aws.scx().sbw), active_skills);
-                A.axa.sgz(700, 0, 0);
+                A.MainQuests.sgz(700, 0, 0);
             }
             else if (mode == aga.FriendBattle)
             {
@@ -500,7 +500,7 @@ namespace GarriNex.Field
 
             if (this.friend_pc != null || this.friend_guardian != null)
             {
-                A.axa.sgz(802, 0, 0);
+                A.MainQuests.sgz(802, 0, 0);
             }
 
             // PVP-style modes move on at once; others wait for the time Start_Open returns, or 0.1

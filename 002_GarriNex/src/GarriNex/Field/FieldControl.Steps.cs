@@ -63,7 +63,7 @@ namespace GarriNex.Field
         /// <summary>
         /// For each key both lists are applied, hwb first, then hwa.
         /// </summary>
-        public void bzq(int start_time, int max_time, float rate, acc result)
+        public void bzq(int start_time, int max_time, float rate, AttackResult result)
             {
             foreach(KeyValuePair<string, acb> kv in result.hwd)
                 {
@@ -85,7 +85,7 @@ namespace GarriNex.Field
         /// Applies one attack event for one tick. hug sets double_turned before either early
         /// return, so a double turn is still recorded for a missed or short-circuited event.
         /// </summary>
-        void ApplyAttackEvent(int start_time, int max_time, float rate, aca attack_event, acm attacker_data)
+        void ApplyAttackEvent(int start_time, int max_time, float rate, aca attack_event, BattleObject attacker_data)
             {
             if(attack_event.hug == true)
                 {
@@ -152,7 +152,7 @@ namespace GarriNex.Field
                     }
                 else if(attacker_data.get___n4bf5122f344554c53bde2ebb() == "m") // 몬스터
                     {
-                    re = ((ack)attacker_data).hzk();
+                    re = ((BattleMonster)attacker_data).hzk();
                     }
                 if(re != null)
                     attack_event.hvh.__nc555eab45d08845ae9f10d45().AddCustomEffect(attacker_data.__ndc0e9c3658a1a3ed1ec94274(), stat.ima(), re[0], re[1]);
@@ -168,12 +168,12 @@ namespace GarriNex.Field
                 // Checked after damage is applied, so a monster that entered Dying on this tick is
                 // reported. This happens only while UI_SelectBattleEnv exists, and the returned
                 // coroutine is not kept.
-                if(((ack)attack_event.hvh).hyy().GetStep() == FieldMonster.Step.Dying)
+                if(((BattleMonster)attack_event.hvh).hyy().GetStep() == FieldMonster.Step.Dying)
                     {
                     if(UI_SelectBattleEnv.IsCreated())
                         {
                         afj result = aew.iyd(GetRefMap(),
-                            cur_sequence_index, ((ack)attack_event.hvh).sqf(), UI_SelectBattleEnv.instance.IsAutoSelect);
+                            cur_sequence_index, ((BattleMonster)attack_event.hvh).sqf(), UI_SelectBattleEnv.instance.IsAutoSelect);
                         Coroutine nothing = afk.srp().jiw(
                             GameServerClient.GetInstance().GetSession(), result);
                         }
@@ -219,9 +219,9 @@ namespace GarriNex.Field
         /// Only hwb's hvp() is compared against ibd(), so effects in hwa never predict death. Equal
         /// values count as dead; a missing entry or missing hwb gives false.
         /// </summary>
-        public bool Test_MonsterWillDead(acc attack_result, FieldMonster m)
+        public bool Test_MonsterWillDead(AttackResult attack_result, FieldMonster m)
             {
-            ack monster = m.GetBattleMonsterInfo();
+            BattleMonster monster = m.GetBattleMonsterInfo();
             acb effect_list = attack_result.hwl(monster.ibb());
             if(effect_list == null)
                 return false;
@@ -239,7 +239,7 @@ namespace GarriNex.Field
         /// attack. When neither key is present the type becomes -1, nothing starts, and
         /// Check_FriendAttackEnd reports done at once.
         /// </summary>
-        public IEnumerator Start_FriendAttack(acc attack_result)
+        public IEnumerator Start_FriendAttack(AttackResult attack_result)
             {
             // 아군 공격 타입 정립.
             if(attack_result.hwa.ContainsKey(battle_context.hxz()) == true
@@ -416,7 +416,7 @@ namespace GarriNex.Field
                         if (VersionConfig.IsPatchApplied("challenge_mode_ranking"))
                             {
                             aci skill_info = resurrect_monster.GetBattleMonsterInfo().sqh();
-                            GameServerClient.GetInstance().GetSession().GetChallengeData().ift(((acm)resurrect_monster.GetBattleMonsterInfo()).ibb(), skill_info.hxt.thw(), resurrect_monster.GetBattleMonsterInfo().hzg());
+                            GameServerClient.GetInstance().GetSession().GetChallengeData().ift(((BattleObject)resurrect_monster.GetBattleMonsterInfo()).ibb(), skill_info.hxt.thw(), resurrect_monster.GetBattleMonsterInfo().hzg());
                             }
                         }
                     }
@@ -475,7 +475,7 @@ namespace GarriNex.Field
 
             // When this flag is set the opponent's turn is skipped: the turn advances and the
             // player selects again.
-            if (((acm)this.pvp_opponent_pc.char_data).iaz().iog())
+            if (((BattleObject)this.pvp_opponent_pc.char_data).iaz().iog())
             {
                 UpdateTurn();
                 Start_SelectSkill();
@@ -497,7 +497,7 @@ namespace GarriNex.Field
             {
             }
 
-        public virtual void End_WaitOppoentSelect(auz op_skill)
+        public virtual void End_WaitOppoentSelect(Skill op_skill)
             {
             cur_attack_opponent_skill = op_skill;
             if(op_skill.thv() is Guardian)
@@ -506,17 +506,17 @@ namespace GarriNex.Field
                 Start_AttackOpponentPC(op_skill);
             }
 
-        public virtual void Start_AttackOpponentPC(auz op_skill)
+        public virtual void Start_AttackOpponentPC(Skill op_skill)
             {
             // In replay the result comes from the recording. The double turn flag is read from the
             // opponent's own hwb entry.
             if(GetBattleMode() == aga.Replay_PVP)
                 {
-                acc attack_result = current_replay_attack_data.ify;
+                AttackResult attack_result = current_replay_attack_data.ify;
 
                 acb effect_list = null;
                 double_turned = false;
-                effect_list = attack_result.hwl(((acm)this.pvp_opponent_pc.char_data).ibb());
+                effect_list = attack_result.hwl(((BattleObject)this.pvp_opponent_pc.char_data).ibb());
                 if(effect_list != null && effect_list.hwb != null && effect_list.hwb.hug == true)
                 {
                 double_turned = true;
@@ -529,20 +529,20 @@ namespace GarriNex.Field
                 }
             else
                 {
-                acc attack_result = pvp_opponent_pc.Prepare_Attack(op_skill, cur_pc.char_data, battle_turn_count);
+                AttackResult attack_result = pvp_opponent_pc.Prepare_Attack(op_skill, cur_pc.char_data, battle_turn_count);
                 acb effect_list = null;
                 double_turned = false;
                 // The lookup happens only in PVP and FriendBattle. In other modes effect_list
                 // stays null and double_turned stays false.
                 if(GetBattleMode() == aga.PVP || GetBattleMode() == aga.FriendBattle)
-                    effect_list = attack_result.hwl(((acm)this.pvp_opponent_pc.char_data).ibb());
+                    effect_list = attack_result.hwl(((BattleObject)this.pvp_opponent_pc.char_data).ibb());
                 if(effect_list != null && effect_list.hwb != null && effect_list.hwb.hug == true)
                     {
                     double_turned = true;
                     }
 
                 step = Step.AttackOpponentPC;
-                step_end_time = Time.time + pvp_opponent_pc.Start_Attack(op_skill, (acm)cur_pc.char_data);
+                step_end_time = Time.time + pvp_opponent_pc.Start_Attack(op_skill, (BattleObject)cur_pc.char_data);
                 if(UI_BattleSkillInfo.IsCreated())
                     UI_BattleSkillInfo.instance.ShowCharSkillInfo(pvp_opponent_pc, cur_pc.char_data, op_skill, attack_result);
                 }
@@ -560,7 +560,7 @@ namespace GarriNex.Field
         /// op_skill.thv() must match one of pvp_opponent_guardians. If none matches, the field
         /// stays null and is dereferenced below.
         /// </summary>
-        public virtual void Start_AttackOpponentGuardian(auz op_skill)
+        public virtual void Start_AttackOpponentGuardian(Skill op_skill)
             {
             // 수호환수 검색.
             cur_attack_opponent_guardian = null;
@@ -583,7 +583,7 @@ namespace GarriNex.Field
                 }
             else
                 {
-                step_end_time = Time.time + cur_attack_opponent_guardian.Start_Attack(op_skill, (acm)cur_pc.char_data);
+                step_end_time = Time.time + cur_attack_opponent_guardian.Start_Attack(op_skill, (BattleObject)cur_pc.char_data);
                 if(UI_BattleSkillInfo.IsCreated())
                     UI_BattleSkillInfo.instance.ShowGuardianSkillInfo(cur_attack_opponent_guardian.GetGuardianInfo(), cur_pc.char_data, op_skill, cur_attack_opponent_guardian.GetCurrentAttackResult());
                 }
@@ -843,7 +843,7 @@ namespace GarriNex.Field
                 return;
                 }
 
-            ack r = event_attack_data.ifv as ack;
+            BattleMonster r = event_attack_data.ifv as BattleMonster;
             if(r == null)
                 {
                 Debug.LogError("replayer is not monster");
@@ -920,7 +920,7 @@ namespace GarriNex.Field
                         }
 
 
-                    auz rskill = UI_SelectSkill.instance.GetSelectedSkill();
+                    Skill rskill = UI_SelectSkill.instance.GetSelectedSkill();
 
                     Check_n_Show_MonsterCondition(rskill);
                     }
@@ -955,7 +955,7 @@ namespace GarriNex.Field
 
 
                     // 보스몹의 condition 출력은 여기에서 ...
-                    auz rskill = UI_SelectSkill.instance.GetSelectedSkill();
+                    Skill rskill = UI_SelectSkill.instance.GetSelectedSkill();
                     Check_n_Show_MonsterCondition(rskill);
                     }
                 else

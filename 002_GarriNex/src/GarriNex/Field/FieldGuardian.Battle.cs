@@ -9,7 +9,7 @@ namespace GarriNex.Field
 	/// </summary>
 	public partial class FieldGuardian
 	{
-		public float Start_Attack(auz skill, acm target)
+		public float Start_Attack(Skill skill, BattleObject target)
 		{
 			int seq = FieldControl.instance.GetCurSequenceIndex();
 			attack_result = BattleCalculator.CalcDamage(guardian_info, FieldControl.instance.GetBattleObjMgr().GetSequenceData(seq), target, skill, FieldControl.instance.GetBattleTurnCount(), seq, true);

@@ -26,7 +26,7 @@ namespace GarriNex.Field
 		protected bool hit_done;
 		protected float hit_time;
 		protected float step_end_time;
-		protected acc attack_result;
+		protected AttackResult attack_result;
 		protected Vector3 target_pos;
 		protected float seek_start_time;
 		protected bool seeking;
@@ -89,7 +89,7 @@ namespace GarriNex.Field
 			Start_Seek(pos.position, delay);
 		}
 
-		public float Start_Attack(acc result)
+		public float Start_Attack(AttackResult result)
 		{
 			attack_result = result;
 			return Begin_Attack();
@@ -110,7 +110,7 @@ namespace GarriNex.Field
 			return ATTACK_TIME;
 		}
 
-		public acc GetCurrentAttackResult()
+		public AttackResult GetCurrentAttackResult()
 		{
 			return attack_result;
 		}

@@ -39,7 +39,7 @@ namespace GarriNex.Field
 		public BoxCollider col;
 		public bool appear_effect;
 
-		protected ack monster_info;
+		protected BattleMonster monster_info;
 		protected Step step = Step.Idle;
 		protected int form_slot_id;
 		protected Vector3 target_pos;
@@ -48,13 +48,13 @@ namespace GarriNex.Field
 		protected float step_end_time;
 		protected float hit_time;
 		protected bool hit_done;
-		protected acc attack_result;
+		protected AttackResult attack_result;
 		protected Event cur_event = Event.None;
 
 		/// <summary>
 		/// Loads a monster's field object, on the field's root (it goes with the field); it comes back in result.
 		/// </summary>
-		public static IEnumerator CreateMonster(ack info, AssetLoadResult result)
+		public static IEnumerator CreateMonster(BattleMonster info, AssetLoadResult result)
 		{
 			GameObject pfb = Resources.Load("field/FieldMonster", typeof(GameObject)) as GameObject;
 			yield return null;
@@ -63,7 +63,7 @@ namespace GarriNex.Field
 			result.obj_result = go;
 		}
 
-		public void Setup(ack info, int form_slot_id)
+		public void Setup(BattleMonster info, int form_slot_id)
 		{
 			monster_info = info;
 			this.form_slot_id = form_slot_id;
@@ -71,7 +71,7 @@ namespace GarriNex.Field
 			name = "monster_" + form_slot_id;
 		}
 
-		public ack GetBattleMonsterInfo()
+		public BattleMonster GetBattleMonsterInfo()
 		{
 			return monster_info;
 		}
@@ -160,12 +160,12 @@ namespace GarriNex.Field
 		/// <summary>
 		/// A recorded event skill plays again: the monster takes the recorded result.
 		/// </summary>
-		public void PerformEventSkill_Replay(acc result)
+		public void PerformEventSkill_Replay(AttackResult result)
 		{
 			attack_result = result;
 		}
 
-		public acc GetCurrentAttackResult()
+		public AttackResult GetCurrentAttackResult()
 		{
 			return attack_result;
 		}

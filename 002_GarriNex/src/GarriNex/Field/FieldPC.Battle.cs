@@ -14,7 +14,7 @@ namespace GarriNex.Field
 		/// <summary>
 		/// The result of the skill on the target; the attack then plays it.
 		/// </summary>
-		public acc Prepare_Attack(auz skill, acm target, int turn)
+		public AttackResult Prepare_Attack(Skill skill, BattleObject target, int turn)
 		{
 			attack_skill = skill;
 			target_battle_object = target;
@@ -27,7 +27,7 @@ namespace GarriNex.Field
 		/// <summary>
 		/// The prepared attack plays, as its class plays the skill (Start_Attack(skill, target)).
 		/// </summary>
-		public virtual float Start_Attack(acc result)
+		public virtual float Start_Attack(AttackResult result)
 		{
 			attack_result = result;
 			return Start_Attack(attack_skill, target_battle_object);
@@ -45,7 +45,7 @@ namespace GarriNex.Field
 		/// The prepared result plays when it is of this skill on this target; else it is
 		/// worked out now.
 		/// </summary>
-		public virtual float Start_Attack(auz skill, acm target)
+		public virtual float Start_Attack(Skill skill, BattleObject target)
 		{
 			if (attack_result == null || attack_skill != skill || target_battle_object != target)
 			{

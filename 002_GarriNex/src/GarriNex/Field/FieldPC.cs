@@ -38,9 +38,9 @@ namespace GarriNex.Field
 		protected Step step = Step.Stand;
 		protected float step_end_time;
 		protected Vector3 target_pos;
-		protected auz attack_skill;
-		protected acc attack_result;
-		protected acm target_battle_object;
+		protected Skill attack_skill;
+		protected AttackResult attack_result;
+		protected BattleObject target_battle_object;
 		protected float hit_time;
 		protected bool hit_done;
 
@@ -179,7 +179,7 @@ namespace GarriNex.Field
 			SendMessage("OnSpawnGuardian", SendMessageOptions.DontRequireReceiver);
 		}
 
-		public acc GetCurrentAttackResult()
+		public AttackResult GetCurrentAttackResult()
 		{
 			return attack_result;
 		}

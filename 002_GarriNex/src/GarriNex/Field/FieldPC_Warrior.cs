@@ -1,9 +1,9 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using BattleSkill = A.auz;
+using BattleSkill = A.Skill;
 using AttackData = A.acu;
-using BattleObject = A.acm;
+using BattleObject = A.BattleObject;
 using TelteLor.Scene;
 using TelteLor.MiniJSON;
 using GarriNex.Effect;

@@ -8,9 +8,9 @@ using TelteLor.MiniJSON;
 
 using GarriNex.Effect;
 
-using Skill = A.auz;
+using Skill = A.Skill;
 using AttackRequest = A.acu;
-using BattleObject = A.acm;
+using BattleObject = A.BattleObject;
 
 namespace GarriNex.Field
 {

@@ -42,9 +42,9 @@ namespace GarriNex.Field
 		/// <summary>
 		/// The active skills taken into a PVP battle, one event each.
 		/// </summary>
-		public static void OnPvpStarted_ActiveSkillUsage(int season, auz[] skills)
+		public static void OnPvpStarted_ActiveSkillUsage(int season, Skill[] skills)
 		{
-			foreach (auz s in skills)
+			foreach (Skill s in skills)
 			{
 				if (s != null)
 				{

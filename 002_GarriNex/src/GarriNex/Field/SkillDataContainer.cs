@@ -9,26 +9,26 @@ namespace GarriNex.Field
 	/// </summary>
 	public class SkillDataContainer
 	{
-		protected Dictionary<int, auz> skills = new Dictionary<int, auz>();
+		protected Dictionary<int, Skill> skills = new Dictionary<int, Skill>();
 
-		public void Add(auz skill)
+		public void Add(Skill skill)
 		{
 			skills[skill.ref_id] = skill;
 		}
 
-		public auz Get(int ref_id)
+		public Skill Get(int ref_id)
 		{
-			auz skill;
+			Skill skill;
 			skills.TryGetValue(ref_id, out skill);
 			return skill;
 		}
 
-		public auz GetSkillById(int ref_id)
+		public Skill GetSkillById(int ref_id)
 		{
 			return Get(ref_id);
 		}
 
-		public IEnumerable<auz> GetAll()
+		public IEnumerable<Skill> GetAll()
 		{
 			return skills.Values;
 		}
@@ -36,9 +36,9 @@ namespace GarriNex.Field
 		/// <summary>
 		/// The skills by their step (the ref id), as the deck board's skill list reads them.
 		/// </summary>
-		public Dictionary<int, auz> GetAllSkillList()
+		public Dictionary<int, Skill> GetAllSkillList()
 		{
-			return new Dictionary<int, auz>(skills);
+			return new Dictionary<int, Skill>(skills);
 		}
 	}
 }

@@ -31,7 +31,7 @@ namespace GarriNex.Field
 		/// <summary>
 		/// The monster showing the battle object, or null.
 		/// </summary>
-		public FieldMonster GetMonster(ack info)
+		public FieldMonster GetMonster(BattleMonster info)
 		{
 			foreach (FieldMonster m in monsters)
 			{

@@ -9,7 +9,7 @@ namespace GarriNex.Field
 	/// </summary>
 	public class Task_PrepareNextSequence
 	{
-		public ass battle_context;
+		public BattleContext battle_context;
 		public FieldPC pc;
 		public bool replay;
 		public Squad squad;
@@ -24,12 +24,12 @@ namespace GarriNex.Field
 		{
 		}
 
-		public Task_PrepareNextSequence(ass battle_context)
+		public Task_PrepareNextSequence(BattleContext battle_context)
 		{
 			this.battle_context = battle_context;
 		}
 
-		public void Init(FieldPC pc, bool replay, Squad squad, BD_BattlePacket packet, ABY_BattleFieldManager objects, ass battle_context, ACD_ActionData action_data, object condition, int sequence_index, Task_PrepareNextSequence next)
+		public void Init(FieldPC pc, bool replay, Squad squad, BD_BattlePacket packet, ABY_BattleFieldManager objects, BattleContext battle_context, ACD_ActionData action_data, object condition, int sequence_index, Task_PrepareNextSequence next)
 		{
 			this.pc = pc;
 			this.replay = replay;

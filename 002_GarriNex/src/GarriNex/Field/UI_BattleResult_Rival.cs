@@ -104,7 +104,7 @@ namespace GarriNex.Field
 
         #endregion
 
-        private A.ass battle_context;
+        private A.BattleContext battle_context;
 
         #region Bonus Setting
 

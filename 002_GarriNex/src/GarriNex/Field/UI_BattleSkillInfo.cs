@@ -43,22 +43,22 @@ namespace GarriNex.Field
 			gameObject.SetActive(true);
 		}
 
-		public void ShowCharSkillInfo(FieldPC pc, acm target, auz skill, acc result)
+		public void ShowCharSkillInfo(FieldPC pc, BattleObject target, Skill skill, AttackResult result)
 		{
 			ShowSkill(skill);
 		}
 
-		public void ShowGuardianSkillInfo(Guardian guardian, acm target, auz skill, acc result)
+		public void ShowGuardianSkillInfo(Guardian guardian, BattleObject target, Skill skill, AttackResult result)
 		{
 			ShowSkill(skill);
 		}
 
-		public void ShowMonsterSkillInfo(FieldMonster monster, FieldPC target, auz skill, acc result)
+		public void ShowMonsterSkillInfo(FieldMonster monster, FieldPC target, Skill skill, AttackResult result)
 		{
 			ShowSkill(skill);
 		}
 
-		void ShowSkill(auz skill)
+		void ShowSkill(Skill skill)
 		{
 			if (skill == null)
 			{

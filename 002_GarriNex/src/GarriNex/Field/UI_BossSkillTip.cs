@@ -2,7 +2,7 @@ using UnityEngine;
 using TelteLor.UI;
 using TelteLor.Scene;
 
-using Skill = A.auz;
+using Skill = A.Skill;
 
 namespace GarriNex.Field
 {

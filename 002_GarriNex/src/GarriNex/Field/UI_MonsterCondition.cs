@@ -49,7 +49,7 @@ namespace GarriNex.Field
 			{
 				return;
 			}
-			ack m = FieldControl.instance.GetTargetMonster().GetBattleMonsterInfo();
+			BattleMonster m = FieldControl.instance.GetTargetMonster().GetBattleMonsterInfo();
 			monster_name.SetText(string.Format("Lv.{0} {1}", m.level, GarriNex.SandBox.RefGameText.GetName(m.ref_id)));
 			hp_value.SetText(string.Format("{0}/{1}", m.ibd(), m.max_hp));
 		}

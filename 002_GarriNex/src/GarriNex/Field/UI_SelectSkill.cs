@@ -12,15 +12,15 @@ using GarriNex.Popup;
 using GarriNex.CinemaIntro;
 using GarriNex.MainUI;
 using eBattleMode = A.OfflineGameMode;
-using SkillInfo = A.auz;
+using SkillInfo = A.Skill;
 using PCData = A.PlayerCharacter;
-using ICharacterBaseData = A.acm;
-using BattleCommandResult = A.acc;
+using ICharacterBaseData = A.BattleObject;
+using BattleCommandResult = A.AttackResult;
 using BattleCommandActionResult = A.acb;
 using GuardianInfo = A.Guardian;
-using BattleMonsterInfo = A.ack;
+using BattleMonsterInfo = A.BattleMonster;
 using SkillSelectInfo = A.ath;
-using BattleContext = A.ass;
+using BattleContext = A.BattleContext;
 using HitStatusEffect = A.HitStatusEffect;
 
 namespace GarriNex.Field

@@ -20,19 +20,19 @@ namespace GarriNex.Field
 		public Collider col;
 		public float width = 100f;
 
-		public auz pc_skill;
+		public Skill pc_skill;
 		public Guardian guardian;
 		public bool is_friend;
 		public int slot_index;
 
-		public void Setup(auz skill)
+		public void Setup(Skill skill)
 		{
 			guardian = null;
 			is_friend = false;
 			ChangeSkill(skill);
 		}
 
-		public void Setup(Guardian g, auz skill)
+		public void Setup(Guardian g, Skill skill)
 		{
 			guardian = g;
 			is_friend = false;
@@ -56,7 +56,7 @@ namespace GarriNex.Field
 		/// <summary>
 		/// Shows the skill: its icon and, while it cools down, the cover with the turns left.
 		/// </summary>
-		public void ChangeSkill(auz skill)
+		public void ChangeSkill(Skill skill)
 		{
 			pc_skill = skill;
 			if (skill != null && skill.GetRef() != null)

@@ -15,7 +15,7 @@ namespace GarriNex.Field
 		public bool Show(FieldMonster m)
 		{
 			if (m == null || m.IsDead()) { return false; }
-			ack info = m.GetBattleMonsterInfo();
+			BattleMonster info = m.GetBattleMonsterInfo();
 			gameObject.SetActive(true);
 			monster_name.SetText(GarriNex.SandBox.RefGameText.GetName(info.ref_id));
 			monster_level.SetText(info.level.ToString());

@@ -26,7 +26,7 @@ namespace GarriNex.Field
 			{
 				return;
 			}
-			ack info = monster.GetBattleMonsterInfo();
+			BattleMonster info = monster.GetBattleMonsterInfo();
 			hp_gauge.SetText(string.Format("{0}/{1}", info.ibd(), info.max_hp));
 			remain_turn.SetText(info.IsAttackTurn() ? string.Empty : "1");
 			transform.position = monster.transform.position + Vector3.up * 2f;

@@ -22,7 +22,7 @@ namespace GarriNex.GameLogic
 					maps.Add(map);
 				}
 			}
-			maps.Sort(A.avm.tju);
+			maps.Sort(A.StageProgress.tju);
 			return maps;
 		}
 

@@ -224,7 +224,7 @@ namespace GarriNex.MainUI
 		{
 			int revision = -1;
 			// 센 가방과 그 revision (캐릭터를 다시 받으면 가방이 바뀐다)
-			atb inventory;
+			CharacterItems inventory;
 			int inventory_revision;
 			Dictionary<int, int> counts = new Dictionary<int, int>();
 

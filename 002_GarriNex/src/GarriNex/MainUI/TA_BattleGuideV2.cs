@@ -180,7 +180,7 @@ namespace GarriNex.MainUI
 					this.EndActor();
 					return;
 				}
-				auz skillData = skill.kfq(2);
+				Skill skillData = skill.kfq(2);
 				if (skillData == null)
 				{
 					this.EndActor();
@@ -262,7 +262,7 @@ namespace GarriNex.MainUI
 					this.EndActor();
 					return;
 				}
-				auz skillData = skill.kfq(2);
+				Skill skillData = skill.kfq(2);
 				if (skillData == null)
 				{
 					this.EndActor();
@@ -310,7 +310,7 @@ namespace GarriNex.MainUI
 				}
 				// Steps 7 and later point at other skills of the set than step 3 does.
 				Guardian skill = this.skill_selected.tfv();
-				auz skillData = skill.kfq(2);
+				Skill skillData = skill.kfq(2);
 				if (skillData == null)
 				{
 					this.EndActor();
@@ -333,7 +333,7 @@ namespace GarriNex.MainUI
 			{
 				// Step 9 needs no tap: it follows as soon as the callback leaves step 8.
 				Guardian skill = this.skill_selected.tga();
-				auz skillData = skill.kfq(2);
+				Skill skillData = skill.kfq(2);
 				if (skillData == null)
 				{
 					this.EndActor();
@@ -356,7 +356,7 @@ namespace GarriNex.MainUI
 					break;
 				}
 				Guardian skill = this.skill_selected.tga();
-				auz skillData = skill.kfq(2);
+				Skill skillData = skill.kfq(2);
 				if (skillData == null)
 				{
 					this.EndActor();
@@ -387,7 +387,7 @@ namespace GarriNex.MainUI
 					break;
 				}
 				Guardian skill = this.skill_selected.tga();
-				auz skillData = skill.kfq(2);
+				Skill skillData = skill.kfq(2);
 				if (skillData == null)
 				{
 					this.EndActor();

@@ -28,7 +28,7 @@ namespace GarriNex.MainUI
 				this.EndActor();
 				return;
 			}
-			this.quest_data = axa.sgz().tlp(1);
+			this.quest_data = MainQuests.sgz().tlp(1);
 			if (this.quest_data == null)
 			{
 				Debug.LogError("can't find quest : " + 1);

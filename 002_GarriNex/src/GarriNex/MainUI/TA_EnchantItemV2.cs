@@ -2,7 +2,7 @@ using UnityEngine;
 using TelteLor;
 using GarriNex.Popup;
 using A;
-using asz = A.atb;
+using asz = A.CharacterItems;
 
 namespace GarriNex.MainUI
 {
@@ -25,7 +25,7 @@ namespace GarriNex.MainUI
 		int item_type;
 		int mat_type;
 		EventType enchant_type;
-		atb inventory;
+		CharacterItems inventory;
 		asz equip_slot; 
 
 		GameItem target_item;

@@ -16,10 +16,10 @@ namespace GarriNex.MainUI
 		public TextLabel txt_open_grade;
 		public Transform tr_leader;
 
-		public void Setup(auz skill, auz next_skill, int next_open_grade, bool is_leader)
+		public void Setup(Skill skill, Skill next_skill, int next_open_grade, bool is_leader)
 		{
 			// 스킬이 없는 슬롯은 다음 등급의 스킬을 보인다
-			auz shown = skill != null ? skill : next_skill;
+			Skill shown = skill != null ? skill : next_skill;
 			txt_name.SetText(GarriNex.SandBox.RefGameText.GetName(shown.ref_id));
 			txt_cool.SetText(shown.GetCoolTurn().ToString());
 			txt_desc.SetTextBlocks(shown.tik());

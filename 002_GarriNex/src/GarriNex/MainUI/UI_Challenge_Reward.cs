@@ -66,7 +66,7 @@ namespace GarriNex.MainUI
 			my_challenge_reward.gameObject.SetActive(band != null);
 			if (band != null)
 			{
-				my_challenge_reward.Setup(new A.awl.RankReward(band));
+				my_challenge_reward.Setup(new A.ChallengeMode.RankReward(band));
 			}
 
 			if (!gameObject.activeSelf)

@@ -5,7 +5,7 @@ namespace GarriNex.MainUI
     using TelteLor.UI;
     using GarriNex.SandBox;
     using UnityEngine;
-    using ChallengeModeData = A.awl;
+    using ChallengeModeData = A.ChallengeMode;
     using ItemTable = GarriNex.SandBox.RefItem;
     using ItemGradeHelper = A.GameItem;
 

@@ -4,7 +4,7 @@ namespace GarriNex.MainUI
     using TelteLor.Scene;
     using TelteLor.UI;
     using UnityEngine;
-    using SkillData = A.auz;
+    using SkillData = A.Skill;
     using ElementSkill = A.Guardian;
 
     /// <summary>

@@ -224,7 +224,7 @@ namespace GarriNex.MainUI
                     if (mjd.GetString("result") == "ok")
                     {
                         time_update = true;
-                        axa.sgz(434, 0, 0);
+                        MainQuests.sgz(434, 0, 0);
 
                         Effect_BasicParam.AsyncSpawnResult ar = new Effect_BasicParam.AsyncSpawnResult();
                         yield return Effect_BasicParam.Spawn("ui_blacksmith_decompose", AssetType.UI, decompose_slot.transform, decompose_slot.transform, ar);
@@ -438,7 +438,7 @@ namespace GarriNex.MainUI
                     btn_decompose[i].text_btn.SetText(string.Format(MultiLangTable.GetString("SMITH_DECOMPOSE_USE_MAGIC_STONE_ACTIVATE"), i + 1));
                     // The price grows with the slot number, e.g. a fee of 50 for the fourth slot
                     // (i = 3) gives 200.
-                    var price = aub.rei().thr("increasing_fee_of_max_decomposing_slot_count") * (i + 1);
+                    var price = GameConstants.rei().thr("increasing_fee_of_max_decomposing_slot_count") * (i + 1);
                     btn_decompose[i].ruby_count.SetText(price.ToString());
                 }
                 else
@@ -508,7 +508,7 @@ namespace GarriNex.MainUI
         {
             TimeSpan delt = complete_time - DateTime.UtcNow;
 
-            float cash_charge_minute = (float)aub.rei().ths("min_per_cash");
+            float cash_charge_minute = (float)GameConstants.rei().ths("min_per_cash");
             int cash = Mathf.CeilToInt((float)delt.TotalMinutes / cash_charge_minute);
             return cash;
         }

@@ -11,7 +11,7 @@ using TelteLor.Scene;
 using A;
 using AgqItem = A.GameItem;
 using AtjCharData = A.PlayerCharacter;
-using AtcStockpileData = A.atb;
+using AtcStockpileData = A.CharacterItems;
 using AgqEquipOption = GarriNex.SandBox.RefSocketEffect.RefSocketEffect_Record;
 using GarriNex.Effect;
 using GarriNex.Popup;

@@ -8,7 +8,7 @@ using GarriNex.Field;
 using GarriNex.Popup;
 using A;
 using CharacterData = A.PlayerCharacter;
-using EquipmentSet = A.atb;
+using EquipmentSet = A.CharacterItems;
 using GameItem = A.GameItem;
 
 namespace GarriNex.MainUI

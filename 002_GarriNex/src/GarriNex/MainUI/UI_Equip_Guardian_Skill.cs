@@ -3,7 +3,7 @@ using UnityEngine;
 using TelteLor.UI;
 using TelteLor.Scene;
 
-using GuardianSkillActive = A.auz;
+using GuardianSkillActive = A.Skill;
 
 namespace GarriNex.MainUI
 {

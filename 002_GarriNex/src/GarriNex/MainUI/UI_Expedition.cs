@@ -66,7 +66,7 @@ namespace GarriNex.MainUI
 		/// <summary>
 		/// Set in LoadUserGuardianExpedition. The methods that read it need Show to have run first.
 		/// </summary>
-		A.avw _user_expedition = null;
+		A.GuardianExpedition _user_expedition = null;
 
 
 		bool reloading_mission = false;
@@ -411,7 +411,7 @@ namespace GarriNex.MainUI
 			if (selected.MissionRef.type == (int)GarriNex.SandBox.RefGuardianExpeditionMission.Type.occupy)
 			{
 				//	쟁탈전이며 보상까지 받지 않았을 경우 바로 보상팝업
-				if (selected.UserMission.rwa == (int)A.avw.avx.State.occupied)
+				if (selected.UserMission.rwa == (int)A.GuardianExpedition.avx.State.occupied)
 				{
 					// An occupied mission whose first_charged_time has passed in server time skips
 					// the select popup and claims at once.
@@ -598,7 +598,7 @@ namespace GarriNex.MainUI
 			}
 		}
 
-		public	A.avw	GetUserGuardianExpeditionInfo()
+		public	A.GuardianExpedition	GetUserGuardianExpeditionInfo()
 		{
 			return	_user_expedition;
 		}
@@ -671,8 +671,8 @@ namespace GarriNex.MainUI
 				revision = cur_revision;
 			}
 
-			List<A.avw.avx>	list = _user_expedition.tkh();
-			foreach (A.avw.avx mission in list)
+			List<A.GuardianExpedition.avx>	list = _user_expedition.tkh();
+			foreach (A.GuardianExpedition.avx mission in list)
 			{
 				GarriNex.SandBox.RefGuardianExpeditionMission.RefGuardianExpeditionMission_Record	record = GarriNex.SandBox.RefGuardianExpeditionMission.GetInstance().Get(mission.rvz);
 				GarriNex.SandBox.RefGuardianExpeditionRegionSlot.RefGuardianExpeditionRegionSlot_Record	slot = GarriNex.SandBox.RefGuardianExpeditionRegionSlot.GetInstance().Get(record.slot_ref_id);
@@ -724,8 +724,8 @@ namespace GarriNex.MainUI
 			revision = viewer_revision;
 
 			//	정보 갱신
-			List<A.avw.avx>	list = _user_expedition.tkh();
-			foreach (A.avw.avx mission in list)
+			List<A.GuardianExpedition.avx>	list = _user_expedition.tkh();
+			foreach (A.GuardianExpedition.avx mission in list)
 			{
 				foreach (UI_Expedition_Area	area in common_regions)
 				{

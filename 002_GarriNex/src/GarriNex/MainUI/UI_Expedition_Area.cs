@@ -146,7 +146,7 @@ namespace GarriNex.MainUI
             return item;
         }
 
-        public void ForceUpdateMission(RefGuardianExpeditionRegionSlot.RefGuardianExpeditionRegionSlot_Record slot, A.avw.avx mission)
+        public void ForceUpdateMission(RefGuardianExpeditionRegionSlot.RefGuardianExpeditionRegionSlot_Record slot, A.GuardianExpedition.avx mission)
         {
             RefGuardianExpeditionMission.RefGuardianExpeditionMission_Record record = RefGuardianExpeditionMission.GetInstance().Get(mission.rvz);
 
@@ -162,7 +162,7 @@ namespace GarriNex.MainUI
         /// <summary>
         /// force: a mission whose slot has no place yet gets one.
         /// </summary>
-        public void SetMission(A.avw.avx mission, bool force)
+        public void SetMission(A.GuardianExpedition.avx mission, bool force)
         {
             RefGuardianExpeditionMission.RefGuardianExpeditionMission_Record record = RefGuardianExpeditionMission.GetInstance().Get(mission.rvz);
             if (record == null)

@@ -41,7 +41,7 @@ namespace GarriNex.MainUI
             }
 
             public MissionInfo mission_info = new MissionInfo();
-            public A.avw.avx user_misson;
+            public A.GuardianExpedition.avx user_misson;
             public ProcessType process;
             public List<long> guardian_uids = new List<long>();
 
@@ -133,7 +133,7 @@ namespace GarriNex.MainUI
         {
             if (mission_item.MissionRef == null)
                 return;
-            txt_duration.SetText(A.afq.jld(new System.TimeSpan(0, mission_item.MissionRef.mission_time, 0)));
+            txt_duration.SetText(A.ScheduledEvent.jld(new System.TimeSpan(0, mission_item.MissionRef.mission_time, 0)));
         }
 
         void SelectNextPlace()

@@ -298,7 +298,7 @@ namespace GarriNex.MainUI
             }
             // mission_time is read as minutes.
             TimeSpan ts = new TimeSpan(0, cur_selected_expedition.MissionRef.mission_time, 0);
-            txt_duration.SetText(afq.jld(ts));
+            txt_duration.SetText(ScheduledEvent.jld(ts));
 
             for (int i = 0; i < rewards.Length; i++)
                 rewards[i].gameObject.SetActive(false);

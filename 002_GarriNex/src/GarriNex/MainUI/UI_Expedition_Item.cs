@@ -34,7 +34,7 @@ namespace GarriNex.MainUI
 
         RefGuardianExpeditionRegionSlot.RefGuardianExpeditionRegionSlot_Record slot_ref;
         RefGuardianExpeditionMission.RefGuardianExpeditionMission_Record mission_ref;
-        A.avw.avx user_mission;
+        A.GuardianExpedition.avx user_mission;
 
         bool confirmed = false;
         float next_time_update = 0f;
@@ -52,7 +52,7 @@ namespace GarriNex.MainUI
             get { return mission_ref; }
         }
 
-        public A.avw.avx UserMission
+        public A.GuardianExpedition.avx UserMission
         {
             get { return user_mission; }
         }
@@ -74,12 +74,12 @@ namespace GarriNex.MainUI
 
         public bool IsOpened
         {
-            get { return !IsEmpty && user_mission.rwa == (int)A.avw.avx.State.ready; }
+            get { return !IsEmpty && user_mission.rwa == (int)A.GuardianExpedition.avx.State.ready; }
         }
 
         public bool IsRunning
         {
-            get { return !IsEmpty && user_mission.rwa == (int)A.avw.avx.State.running; }
+            get { return !IsEmpty && user_mission.rwa == (int)A.GuardianExpedition.avx.State.running; }
         }
 
         /// <summary>
@@ -104,10 +104,10 @@ namespace GarriNex.MainUI
             user_mission = null;
             mission_ref = null;
 
-            A.avw info = UI_Expedition.instance.GetUserGuardianExpeditionInfo();
+            A.GuardianExpedition info = UI_Expedition.instance.GetUserGuardianExpeditionInfo();
             if (info != null)
             {
-                foreach (A.avw.avx m in info.tkh())
+                foreach (A.GuardianExpedition.avx m in info.tkh())
                 {
                     RefGuardianExpeditionMission.RefGuardianExpeditionMission_Record r = RefGuardianExpeditionMission.GetInstance().Get(m.rvz);
                     if (r != null && r.slot_ref_id == slot.ref_id)
@@ -121,7 +121,7 @@ namespace GarriNex.MainUI
             RefreshData();
         }
 
-        public void SetMission(A.avw.avx mission)
+        public void SetMission(A.GuardianExpedition.avx mission)
         {
             user_mission = mission;
             mission_ref = RefGuardianExpeditionMission.GetInstance().Get(mission.rvz);
@@ -146,7 +146,7 @@ namespace GarriNex.MainUI
             txt_type.SetText(UI_Expedition.GetExpeditionTypeString(mission_ref.type));
 
             // 보상이 있는 임무: 끝났거나 점령한 것
-            mark.SetActive(user_mission.rwa == (int)A.avw.avx.State.completed || user_mission.rwa == (int)A.avw.avx.State.occupied);
+            mark.SetActive(user_mission.rwa == (int)A.GuardianExpedition.avx.State.completed || user_mission.rwa == (int)A.GuardianExpedition.avx.State.occupied);
 
             if (ms_new != null)
                 ms_new.gameObject.SetActive(IsOpened && !confirmed);
@@ -171,7 +171,7 @@ namespace GarriNex.MainUI
                 return;
             }
 
-            txt_time.SetText(A.afq.jld(left));
+            txt_time.SetText(A.ScheduledEvent.jld(left));
             next_time_update = Time.time + 1f;
         }
 

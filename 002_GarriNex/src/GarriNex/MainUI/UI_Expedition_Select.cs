@@ -136,17 +136,17 @@ namespace GarriNex.MainUI
         /// </summary>
         private sealed class Compare_ExpeditionForFriendGuardians : IComparer<A.agh.agi>
         {
-            A.avw user_expedition_info;
+            A.GuardianExpedition user_expedition_info;
 
-            public Compare_ExpeditionForFriendGuardians(A.avw info)
+            public Compare_ExpeditionForFriendGuardians(A.GuardianExpedition info)
             {
                 user_expedition_info = info;
             }
 
             public int Compare(A.agh.agi a, A.agh.agi b)
             {
-                A.avw.avy exp_a = user_expedition_info.rvr(a.jro(), a.jrq());
-                A.avw.avy exp_b = user_expedition_info.rvr(b.jro(), b.jrq());
+                A.GuardianExpedition.avy exp_a = user_expedition_info.rvr(a.jro(), a.jrq());
+                A.GuardianExpedition.avy exp_b = user_expedition_info.rvr(b.jro(), b.jrq());
 
                 // A friend whose record rwi is later than server time gets 0 and sorts after
                 // friends with no record or an expired one. rwi must be parseable by
@@ -186,9 +186,9 @@ namespace GarriNex.MainUI
         private sealed class Compare_ExpeditionForFriendGuardiansWithConditions : IComparer<A.agh.agi>
         {
             UI_Expedition_GuardianCondition condition;
-            A.avw user_expedition_info;
+            A.GuardianExpedition user_expedition_info;
 
-            public Compare_ExpeditionForFriendGuardiansWithConditions(A.avw info, UI_Expedition_GuardianCondition con)
+            public Compare_ExpeditionForFriendGuardiansWithConditions(A.GuardianExpedition info, UI_Expedition_GuardianCondition con)
             {
                 user_expedition_info = info;
                 condition = con;
@@ -196,8 +196,8 @@ namespace GarriNex.MainUI
 
             public int Compare(A.agh.agi a, A.agh.agi b)
             {
-                A.avw.avy exp_a = user_expedition_info.rvr(a.jro(), a.jrq());
-                A.avw.avy exp_b = user_expedition_info.rvr(b.jro(), b.jrq());
+                A.GuardianExpedition.avy exp_a = user_expedition_info.rvr(a.jro(), a.jrq());
+                A.GuardianExpedition.avy exp_b = user_expedition_info.rvr(b.jro(), b.jrq());
 
                 int history_sort_order_a = ((exp_a != null && System.DateTime.Parse(exp_a.rwi) > UI_Expedition.GetServedUtcTime()) ? 0 : 1);
                 int history_sort_order_b = ((exp_b != null && System.DateTime.Parse(exp_b.rwi) > UI_Expedition.GetServedUtcTime()) ? 0 : 1);
@@ -355,11 +355,11 @@ namespace GarriNex.MainUI
 
                 if (this.selected_mission_item.MissionRef.type == 2)
                 {
-                    this.txt_subtitle.SetText(TelteLor.UI.MultiLangTable.GetString("EXPEITION_MISSION_RESET_TIME_DISCOVERY", A.afq.jld(t)));
+                    this.txt_subtitle.SetText(TelteLor.UI.MultiLangTable.GetString("EXPEITION_MISSION_RESET_TIME_DISCOVERY", A.ScheduledEvent.jld(t)));
                 }
                 else if (this.selected_mission_item.MissionRef.type == 1)
                 {
-                    this.txt_subtitle.SetText(TelteLor.UI.MultiLangTable.GetString("EXPEITION_MISSION_RESET_TIME", A.afq.jld(t)));
+                    this.txt_subtitle.SetText(TelteLor.UI.MultiLangTable.GetString("EXPEITION_MISSION_RESET_TIME", A.ScheduledEvent.jld(t)));
                 }
                 else
                 {
@@ -547,7 +547,7 @@ namespace GarriNex.MainUI
             A.awb mst = A.awb.rwr();
             A.PlayerCharacter pcdata = UI_Stage_Deck_Select.GetPCData();
 
-            A.avw expedition_info = UI_Expedition.instance.GetUserGuardianExpeditionInfo();
+            A.GuardianExpedition expedition_info = UI_Expedition.instance.GetUserGuardianExpeditionInfo();
 
             List<A.Guardian> guardians = new List<A.Guardian>();
 
@@ -574,7 +574,7 @@ namespace GarriNex.MainUI
                 // captured once above.
                 if (null != mst.rws(guardian.kfc()) && guardian.kfx()>0)
                 {
-                    A.avw.avz guardianExp=expedition_info.rvr(guardian.kfc());
+                    A.GuardianExpedition.avz guardianExp=expedition_info.rvr(guardian.kfc());
                     if (null != guardianExp){
                         if(System.DateTime.Parse(guardianExp.rwl) > ServedUtcTime)
                         {
@@ -692,7 +692,7 @@ namespace GarriNex.MainUI
             // An empty array adds no header row and no slot rows.
             if (categoried_guardians.Length > 0)
             {
-                A.avw info = UI_Expedition.instance.GetUserGuardianExpeditionInfo();
+                A.GuardianExpedition info = UI_Expedition.instance.GetUserGuardianExpeditionInfo();
 
                 string cnt_str;
                 if (bundle.GetSelectedSlotCondition() != null)
@@ -757,7 +757,7 @@ namespace GarriNex.MainUI
                     // condition check.
                     if (cur_row.slots[count].State != UI_Expedition_GuardianSlot.SlotState.Locked)
                     {
-                        A.avw.avz guardianExp = info.rvr(g.kfc());
+                        A.GuardianExpedition.avz guardianExp = info.rvr(g.kfc());
                         if (bundle.IsRegister(g))
                         {
                             cur_row.slots[count].State = UI_Expedition_GuardianSlot.SlotState.Selected;
@@ -815,7 +815,7 @@ namespace GarriNex.MainUI
 
             if (friends.Length > 0)
             {
-                A.avw info = UI_Expedition.instance.GetUserGuardianExpeditionInfo();
+                A.GuardianExpedition info = UI_Expedition.instance.GetUserGuardianExpeditionInfo();
                 UI_Expedition_GuardianCondition con = bundle.GetSelectedSlotCondition();
                 // The friend header shows the total friend count even when a slot condition is
                 // active.
@@ -835,7 +835,7 @@ namespace GarriNex.MainUI
 
                     cur_row.slots[count].SetupFriend(g);
 
-                    A.avw.avy expData = info.rvr(g.jro(), g.jrq());
+                    A.GuardianExpedition.avy expData = info.rvr(g.jro(), g.jrq());
                     
                     // Any expedition record for the friend locks the slot, whether or not its rwi
                     // time has passed. Only friends with no record are tested against the

@@ -13,9 +13,9 @@ using GarriNex.Popup;
 using GarriNex.MainUI;
 using Item = A.GameItem;
 using CharacterData = A.PlayerCharacter;
-using C_Inventory = A.atb;
-using C_EquipMountingPoint = A.atb;
-using StageData = A.avm;
+using C_Inventory = A.CharacterItems;
+using C_EquipMountingPoint = A.CharacterItems;
+using StageData = A.StageProgress;
 using UI_Reforge = GarriNex.Popup.UI_Popup_Reforge;
 
 namespace GarriNex.MainUI

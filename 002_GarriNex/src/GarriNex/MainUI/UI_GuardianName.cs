@@ -8,7 +8,7 @@ using GarriNex.Effect;
 using GarriNex.SandBox;
 
 using Guardian = A.Guardian;
-using GuardianSkill = A.auz;
+using GuardianSkill = A.Skill;
 
 namespace GarriNex.MainUI
 {

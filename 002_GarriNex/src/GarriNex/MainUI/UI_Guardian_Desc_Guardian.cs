@@ -11,7 +11,7 @@ using GarriNex.SandBox;
 using GarriNex.SNS;
 
 using Guardian = A.Guardian;
-using GuardianSkillActive = A.auz;
+using GuardianSkillActive = A.Skill;
 
 namespace GarriNex.MainUI
 {

@@ -54,7 +54,7 @@ namespace GarriNex.MainUI
 		
 		int				prev_layer;
 		A.PlayerCharacter			cur_character;
-		A.atb			cur_inventory;
+		A.CharacterItems			cur_inventory;
 		
 		// 한번이라도 갱신을 시도한 다음 이 값과 다르면 갱신한다.
 		// 최초 상태엔 -1이고, 이 유효한 값으로 초기화 되어 있지 않다면
@@ -505,7 +505,7 @@ namespace GarriNex.MainUI
 					A.PlayerCharacter		 pc = GetPCData();
 					A.ata		 park = pc.tgy();
 					GoblinShop	 shop = null;
-					A.afq		 shop_event = null;
+					A.ScheduledEvent		 shop_event = null;
 					
 					if( park != null )
 					{
@@ -782,7 +782,7 @@ namespace GarriNex.MainUI
 			if( char_data == null )
 				return;
 			
-			A.atb		inventory_data = char_data.tgo();
+			A.CharacterItems		inventory_data = char_data.tgo();
 			
 			A.GameItem[]		items = inventory_data.tfc();
 			
@@ -999,7 +999,7 @@ namespace GarriNex.MainUI
 					yield return A.GameServerClient.GetInstance().kye( item.juj(), result );
 					if( result.GetString( "result" ) == "ok" )
 					{
-						A.axa.sgz( 400, 0, 0 );
+						A.MainQuests.sgz( 400, 0, 0 );
 						
 						yield return this.GetPCModel().EquipItem(item);
 						
@@ -1017,13 +1017,13 @@ namespace GarriNex.MainUI
 						if( item.jwf() == 2 )
 						{
 							if( item.ssy() == 5 )
-								A.axa.sgz( 470, 0, 0 );
+								A.MainQuests.sgz( 470, 0, 0 );
 							else if( item.ssy() == 2 )
-								A.axa.sgz( 471, 0, 0 );
+								A.MainQuests.sgz( 471, 0, 0 );
 							else if( item.ssy() == 3 )
-								A.axa.sgz( 472, 0, 0 );
+								A.MainQuests.sgz( 472, 0, 0 );
 							else if( item.ssy() == 1 )
-								A.axa.sgz( 473, 0, 0 );
+								A.MainQuests.sgz( 473, 0, 0 );
 						}
 						
 						TelteLor.InputModule.LayerDown();
@@ -1266,7 +1266,7 @@ namespace GarriNex.MainUI
 					if( item.jww() )
 					{
 						// VIP 혜택에 따른 충전 한도 검사.
-						A.axx		vip_info = A.GameServerClient.GetInstance().GetSession().suy();
+						A.VipRecord		vip_info = A.GameServerClient.GetInstance().GetSession().suy();
 						int			charge_limit = RefVipBenefit.GetInstance()
 										.GetVipBenefit( vip_info.sng(), 11 ).benefit_value;
 						
@@ -1508,7 +1508,7 @@ namespace GarriNex.MainUI
 										<A.GameItem> item_list = new System.Collections.Generic.List<A.GameItem>();
 							
 							// 내부 상자 보상 아이템 추출...
-							A.atb container = this.GetPCData().tgo();
+							A.CharacterItems container = this.GetPCData().tgo();
 							if( container != null )
 							{
 								System.Collections.Generic.List<object>			items
@@ -1815,7 +1815,7 @@ namespace GarriNex.MainUI
 			if( char_data == null )
 				return;
 			
-			A.atb		inventory_data = char_data.tgo();
+			A.CharacterItems		inventory_data = char_data.tgo();
 			
 			A.GameItem[]		items = inventory_data.tfc();
 			

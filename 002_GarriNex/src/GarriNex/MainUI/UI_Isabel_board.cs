@@ -100,14 +100,14 @@ public class UI_Isabel_board : ScrollBoardControl
 		/// this slot equals the current one are skipped, so only a real change is offered. An empty
 		/// slot passes 0, so grades that also have 0 there are skipped too.
 		/// </summary>
-		bool GetGuardianNext(Guardian g, int slotid, long cur_skillid, out auz next_skill, out int grade)
+		bool GetGuardianNext(Guardian g, int slotid, long cur_skillid, out Skill next_skill, out int grade)
 		{
 			foreach ( var skillset in evolvable_akills.Values )
 			{
 				if (skillset.skill_ref[slotid-1] == cur_skillid) continue;
 
 				grade = skillset.grade;
-				next_skill = new auz(g);
+				next_skill = new Skill(g);
 				next_skill.roj(skillset.skill_ref[slotid - 1], 1);
 				return true;
 			}
@@ -153,9 +153,9 @@ public class UI_Isabel_board : ScrollBoardControl
 			// Slot ids run from 1 to SKILL_SLOT_ID__COUNT-1 and map to skill_slots[slot_idx-1].
 			for (int slot_idx = 1; slot_idx < (int)(SKILL_SLOT_ID.SKILL_SLOT_ID__COUNT); ++slot_idx)
 			{
-				auz evolve_skill = null;
+				Skill evolve_skill = null;
 				
-				auz cur_skill = g.kfq(slot_idx);
+				Skill cur_skill = g.kfq(slot_idx);
 				long cur_skill_ref = 0;
 				bool b_activate = false;
 				
@@ -213,8 +213,8 @@ public class UI_Isabel_board : ScrollBoardControl
 		
 		public void SetupSkillTooltip(UI_Equip_Guardian_Skill skillslot)
 		{
-			auz skill_active = skillslot.GetSkillActive();
-			auz skill_next = skillslot.GetNextSkillActive();
+			Skill skill_active = skillslot.GetSkillActive();
+			Skill skill_next = skillslot.GetNextSkillActive();
 
 			if (skill_active != null)
 			{
@@ -616,7 +616,7 @@ public class UI_Isabel_board : ScrollBoardControl
 		List<UI_Guardian_Item> maked_rows = null;
 
 		PlayerCharacter v = MainControl.instance.GetCharModel().char_data;
-		atb cglist = v.tgo();
+		CharacterItems cglist = v.tgo();
 
         if (VersionConfig.IsPatchApplied("combine_essence"))
         {

@@ -145,7 +145,7 @@ namespace GarriNex.MainUI
 				yield break;
 			}
 
-			atb inventory = GameServerClient.GetInstance().GetSession().GetCurrentCharacter().tgo();
+			CharacterItems inventory = GameServerClient.GetInstance().GetSession().GetCurrentCharacter().tgo();
 			AgqItem stone = inventory.qvz(result.GetLong("item_uid"));
 			result_slot.Setup(stone);
 			txt_result_name.SetText(stone.GetName());

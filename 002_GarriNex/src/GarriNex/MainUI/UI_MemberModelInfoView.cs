@@ -5,8 +5,8 @@ using UnityEngine;
 using PlayerCharacter = A.PlayerCharacter;
 using Guardian = A.Guardian;
 using Item = A.GameItem;
-using Skill = A.auz;
-using EquipSlotsBag = A.atb;
+using Skill = A.Skill;
+using EquipSlotsBag = A.CharacterItems;
 
 namespace GarriNex.MainUI
 {

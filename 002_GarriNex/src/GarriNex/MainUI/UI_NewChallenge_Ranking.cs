@@ -370,7 +370,7 @@ namespace GarriNex.MainUI
 
 			if (selected_tab_index == 1)
 			{
-				A.awl.awm grp_ranking = A.GameServerClient.GetInstance().GetSession().suf().rzd(UI_NewChallenge.instance.GetCurChallengeID());
+				A.ChallengeMode.awm grp_ranking = A.GameServerClient.GetInstance().GetSession().suf().rzd(UI_NewChallenge.instance.GetCurChallengeID());
 
 				// 점수가 없을때, 처리..
 				if (grp_ranking.rzh == 0 || grp_ranking.rzn == 0)
@@ -689,8 +689,8 @@ namespace GarriNex.MainUI
 
 		public void RefershResetTime()
 		{
-			int reset_weekday = A.aub.rei().thr("new_challenge_mode_weekly_reward_day");
-			int reset_hour = A.aub.rei().thr("new_challenge_mode_reset_time");
+			int reset_weekday = A.GameConstants.rei().thr("new_challenge_mode_weekly_reward_day");
+			int reset_hour = A.GameConstants.rei().thr("new_challenge_mode_reset_time");
 
 			// Maps DayOfWeek Sunday=0..Saturday=6 to 1..7 to match the configured reset day.
 			int cur_weekday = (((int)(A.GameServerClient.GetInstance().ServerTime.DayOfWeek) % 7) + 1);
@@ -706,7 +706,7 @@ namespace GarriNex.MainUI
 			DateTime final_time = new DateTime(diff_daytime.Year, diff_daytime.Month, diff_daytime.Day).AddHours(reset_hour);
 			TimeSpan wait_time = final_time - A.GameServerClient.GetInstance().ServerTime;
 
-			string reset_time_str = A.afq.jld(wait_time);
+			string reset_time_str = A.ScheduledEvent.jld(wait_time);
 			txt_reset_time.SetText(MultiLangTable.GetString("COMMON_REMAIN_TIME_CALC_RANK", reset_time_str));
 
 			// Marks the next countdown text refresh one second ahead.

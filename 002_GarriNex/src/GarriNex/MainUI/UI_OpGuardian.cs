@@ -42,9 +42,9 @@ namespace GarriNex.MainUI
 		/// <summary>
 		/// The vote event the server last told of, while the server's clock is within it; else null.
 		/// </summary>
-		public static A.afq GetCurrentActiveOpVoteEvent()
+		public static A.ScheduledEvent GetCurrentActiveOpVoteEvent()
 		{
-			A.afq vote_event = A.GameServerClient.GetInstance().SandBox_.OverPowerGuardian_Context_.VoteEvent;
+			A.ScheduledEvent vote_event = A.GameServerClient.GetInstance().SandBox_.OverPowerGuardian_Context_.VoteEvent;
 			System.DateTime now = A.GameServerClient.GetInstance().ServerTime;
 			if (vote_event == null || now < vote_event.start_date_ || now >= vote_event.end_date_)
 			{

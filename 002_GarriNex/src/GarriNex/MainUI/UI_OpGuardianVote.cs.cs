@@ -28,7 +28,7 @@ namespace GarriNex.MainUI {
 		private System.DateTime end_date;
 		private int org_votable_count;
 		private int _cur_votable_count;
-		private A.afq cur_vote_event_info;
+		private A.ScheduledEvent cur_vote_event_info;
 
 		private static UI_OpGuardianVote _instance = null;
 
@@ -279,7 +279,7 @@ namespace GarriNex.MainUI {
 				return;
 			}
 
-			string ut = A.afq.GetRemainTime(ts);
+			string ut = A.ScheduledEvent.GetRemainTime(ts);
 			txt_vote_remain_time.SetText(TelteLor.UI.MultiLangTable.GetString(TelteLor.UI.MultiLangTable.GetString("OPGUARDIAN_VOTE_REMAIN_TIME", ut)));
 		}
 

@@ -20,7 +20,7 @@ namespace GarriNex.MainUI
 		public override void Update()
 		{
 			base.Update();
-			A.axa quests = A.axa.sgz();
+			A.MainQuests quests = A.MainQuests.sgz();
 			if (revision_id == quests.revision)
 			{
 				return;

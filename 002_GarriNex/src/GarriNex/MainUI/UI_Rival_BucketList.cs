@@ -256,12 +256,12 @@ public class UI_Rival_BucketList : ScrollBoardControl { // 내부적으로 참�
 	}
 	
 	void SetupOwnerInfo() {
-		GD_ACCOUNT acc = HanoiPhase.instance.AccountData;
+		GD_ACCOUNT AttackResult = HanoiPhase.instance.AccountData;
 		
 		// Class is 1-based, so class 1 maps to char_icons[0].
-		pc_icon.SetTexture( item_source.char_icons[acc.Class-1]);
-		pc_level.SetText( string.Format("Lv. {0}", acc.Level ) );
-		pc_name.SetText( acc.NickName );
+		pc_icon.SetTexture( item_source.char_icons[AttackResult.Class-1]);
+		pc_level.SetText( string.Format("Lv. {0}", AttackResult.Level ) );
+		pc_name.SetText( AttackResult.NickName );
 
 		sponsor_message_root.gameObject.SetActive( false );
 

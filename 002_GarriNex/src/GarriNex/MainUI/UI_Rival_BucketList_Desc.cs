@@ -1,7 +1,7 @@
 using UnityEngine;
 using TelteLor.UI;
 using GarriNex.SandBox;
-using CD_SKILL = A.auz;
+using CD_SKILL = A.Skill;
 using CD_ITEM = A.Guardian;
 
 

@@ -3,7 +3,7 @@ using TelteLor.UI;
 using TelteLor.Scene;
 using GarriNex.SandBox;
 using GD_ACCOUNT = A.PlayerCharacter;
-using CD_SKILL = A.auz;
+using CD_SKILL = A.Skill;
 using CD_ITEM = A.Guardian;
 
 

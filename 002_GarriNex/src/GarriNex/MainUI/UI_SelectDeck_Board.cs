@@ -8,7 +8,7 @@ using TelteLor.UI;
 
 using GarriNex.Popup;
 using CharacterItem = A.Guardian;
-using SkillEquip = A.auz;
+using SkillEquip = A.Skill;
 using SkillModule = GarriNex.Field.SkillDataContainer;
 using PlayerCharacter = A.PlayerCharacter;
 using UserContext = A.GameServerClient;

@@ -3,7 +3,7 @@ using TelteLor.UI;
 using GarriNex.MainUI;
 using System.Text;
 using UnityEngine;
-using ActiveSkillClass = A.auz;
+using ActiveSkillClass = A.Skill;
 using Guardian = A.Guardian;
 using PlayerCharacter = A.PlayerCharacter;
 using GuardianLockManager = GarriNex.SandBox.GuardianRestriction;

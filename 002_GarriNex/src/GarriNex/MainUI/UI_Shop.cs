@@ -99,7 +99,7 @@ namespace GarriNex.MainUI
 				return tbs.ToArray ();
 			}
 
-			public void Setup(GameItem gi,afq shop_event)
+			public void Setup(GameItem gi,ScheduledEvent shop_event)
 			{
 				txt_name.SetText (gi.stl());
 				txt_desc.SetTextBlocks (BuildFromWhere(gi,shop_event.jkz.jmq));
@@ -304,7 +304,7 @@ namespace GarriNex.MainUI
 			yield return GameServerClient.GetInstance ().tcz (reqCommon);
 			if (reqCommon.GetString ("result") == "ok") {
 				GoblinShop gf;
-				afq ev;
+				ScheduledEvent ev;
 				cur_character = GameServerClient.GetInstance ().GetSession().GetCurrentCharacter();
 				cur_goblin_shop = cur_character.tgy ();
 				if (cur_goblin_shop.qvo ().isOpend ()) {
@@ -399,7 +399,7 @@ namespace GarriNex.MainUI
 				if (re_ref == null) {
 					TimeSpan remain_time = cur_goblin_shop.tfb ().reserved_refresh_time - GameServerClient.GetInstance().ServerTime;
 					string base_txt = MultiLangTable.GetString ("POPUP_GOBLIN_SHOP_COMPLETE_REFRESH");
-					string total_msg = string.Format (base_txt, afq.jld (remain_time));
+					string total_msg = string.Format (base_txt, ScheduledEvent.jld (remain_time));
 					UI_Popup.Spawn_CommonConfirm (total_msg);
 					return;
 				}
@@ -525,21 +525,21 @@ namespace GarriNex.MainUI
 			DateTime create_dt = GameServerClient.GetInstance().ServerTime;
 			if (shop_type == ShopType.NormalShop) {
 				TimeSpan remain_time = cur_goblin_shop.tfb ().reserved_refresh_time - create_dt;
-				next_refresh_time.SetText (MultiLangTable.GetString ("GOBLIN_SHOP_NEXT_REFRESH",afq.jld(remain_time)));
+				next_refresh_time.SetText (MultiLangTable.GetString ("GOBLIN_SHOP_NEXT_REFRESH",ScheduledEvent.jld(remain_time)));
 
 				if (remain_time.TotalSeconds < 0) {
 					return false;
 				}
 			} else if (shop_type == ShopType.RareShop) {
 				TimeSpan remain_time = cur_goblin_shop.qvo ().reserved_refresh_time - create_dt;
-				next_refresh_time.SetText (MultiLangTable.GetString ("GOBLIN_SHOP_END_TIME",afq.jld(remain_time)));
+				next_refresh_time.SetText (MultiLangTable.GetString ("GOBLIN_SHOP_END_TIME",ScheduledEvent.jld(remain_time)));
 
 				if (remain_time.TotalSeconds < 0) {
 					return false;
 				}
 			} else if (shop_type == ShopType.EventShop) {
 				TimeSpan remain_time = cur_goblin_shop.qvp ().reserved_refresh_time - create_dt;
-				next_refresh_time.SetText (MultiLangTable.GetString ("PREMIUM_SHOP_SPECIAL_ABLE_PERIOD",afq.jld(remain_time)));
+				next_refresh_time.SetText (MultiLangTable.GetString ("PREMIUM_SHOP_SPECIAL_ABLE_PERIOD",ScheduledEvent.jld(remain_time)));
 
 				if (remain_time.TotalSeconds < 0) {
 					return false;
@@ -1166,7 +1166,7 @@ namespace GarriNex.MainUI
 					if (td != null) {
 						Collider hit_col = InputModule.HitCollider (td.pos);
 						if (pay_item_slot.col == hit_col) {
-							afq shop_event = cur_goblin_shop.qvp().FindShopEvent();
+							ScheduledEvent shop_event = cur_goblin_shop.qvp().FindShopEvent();
 							if (shop_event != null) {
 								pay_item_tooltip.Setup (pay_item_slot.game_item,shop_event);
 							}

@@ -159,7 +159,7 @@ namespace GarriNex.Popup
 		// 인벤토리 확장 (캐시)
 		public static void Spawn_ExpandInventory()
 		{
-			instance.Open(MsgBoxType.ExpandInventory, 0, MultiLangTable.GetString("POPUP_TITLE_BUY"), MultiLangTable.GetString("POPUP_EXPAND_INVENTORY", aub.rei().thr("inventory_expand_step")), aub.rei().thr("inventory_expand_cost"));
+			instance.Open(MsgBoxType.ExpandInventory, 0, MultiLangTable.GetString("POPUP_TITLE_BUY"), MultiLangTable.GetString("POPUP_EXPAND_INVENTORY", GameConstants.rei().thr("inventory_expand_step")), GameConstants.rei().thr("inventory_expand_cost"));
 		}
 
 		/// <summary>
@@ -174,7 +174,7 @@ namespace GarriNex.Popup
 		public static void Spawn_ExpandDecomposeBtn()
 		{
 			int next = GameServerClient.GetInstance().GetSession().GetDecomposeSlotCount() + 1;
-			instance.Open(MsgBoxType.ExpandDecompose, 0, MultiLangTable.GetString("POPUP_TITLE_BUY"), MultiLangTable.GetString("POPUP_EXPAND_DECOMPOSE_SLOT", next), aub.rei().thr("increasing_fee_of_max_decomposing_slot_count") * next);
+			instance.Open(MsgBoxType.ExpandDecompose, 0, MultiLangTable.GetString("POPUP_TITLE_BUY"), MultiLangTable.GetString("POPUP_EXPAND_DECOMPOSE_SLOT", next), GameConstants.rei().thr("increasing_fee_of_max_decomposing_slot_count") * next);
 		}
 
 		// 고블린 상점 새로 고침: 다음 횟수의 캐시
@@ -200,14 +200,14 @@ namespace GarriNex.Popup
 		// 특성(패시브 스킬) 포인트 초기화 (캐시)
 		public static void Spawn_ResetPassiveSkills()
 		{
-			instance.Open(MsgBoxType.ResetPassiveSkills, 0, MultiLangTable.GetString("POPUP_TITLE_BUY"), MultiLangTable.GetString("POPUP_RESET_PASSIVE_SKILLS"), aub.rei().thr("passive_skill_reset_cash"));
+			instance.Open(MsgBoxType.ResetPassiveSkills, 0, MultiLangTable.GetString("POPUP_TITLE_BUY"), MultiLangTable.GetString("POPUP_RESET_PASSIVE_SKILLS"), GameConstants.rei().thr("passive_skill_reset_cash"));
 		}
 
 		// 고블린 상점의 잠긴 슬롯 열기 (캐시)
 		public static void Spawn_GoblinShopOpenSlot(byte shop_type, short slot, int shop_group_id)
 		{
 			instance.shop_slot = slot;
-			instance.Open(MsgBoxType.GoblinShopOpenSlot, shop_type, MultiLangTable.GetString("POPUP_TITLE_BUY"), MultiLangTable.GetString("POPUP_GOBLIN_SHOP_OPEN_SLOT", slot), aub.rei().thr("goblin_shop_open_slot_cost"));
+			instance.Open(MsgBoxType.GoblinShopOpenSlot, shop_type, MultiLangTable.GetString("POPUP_TITLE_BUY"), MultiLangTable.GetString("POPUP_GOBLIN_SHOP_OPEN_SLOT", slot), GameConstants.rei().thr("goblin_shop_open_slot_cost"));
 		}
 	}
 }

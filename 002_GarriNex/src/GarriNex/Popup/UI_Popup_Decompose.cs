@@ -127,7 +127,7 @@ namespace GarriNex.Popup
 				yield break;
 			}
 
-			atb bag = GameServerClient.GetInstance().GetSession().GetCurrentCharacter().tgo();
+			CharacterItems bag = GameServerClient.GetInstance().GetSession().GetCurrentCharacter().tgo();
 			List<object> given = result.GetArray("result_items");
 			for (int i = 0; i < result_slot.Length; ++i)
 			{

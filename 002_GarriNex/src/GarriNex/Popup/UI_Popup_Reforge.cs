@@ -56,7 +56,7 @@ namespace GarriNex.Popup
 		{
 			Init();
 			reforge_slot.Setup(item);
-			txt_cost.SetText((aub.rei().thr("reforge_cost_cash") * item.jwf()).ToString("N0"));
+			txt_cost.SetText((GameConstants.rei().thr("reforge_cost_cash") * item.jwf()).ToString("N0"));
 			UI_ForgeItemBox.instance.SetItemForgeBoxType(3);
 			RefreshReforgeItem();
 

@@ -1,7 +1,7 @@
 namespace GarriNex.SandBox
 {
 	/// <summary>
-	/// The design constants under the enchant screen's name: the one const table (ref_const, A.aub).
+	/// The design constants under the enchant screen's name: the one const table (ref_const, A.GameConstants).
 	/// </summary>
 	public class ConstTable
 	{
@@ -16,7 +16,7 @@ namespace GarriNex.SandBox
 
 		public double GetValue(string name)
 		{
-			return A.aub.rei().ths(name);
+			return A.GameConstants.rei().ths(name);
 		}
 	}
 }

@@ -64,10 +64,10 @@ namespace GarriNex.SandBox
 		/// The event under way that runs the event shop (the session's controlled event with a
 		/// shop part); null when none is held.
 		/// </summary>
-		public A.afq FindShopEvent()
+		public A.ScheduledEvent FindShopEvent()
 		{
 			DateTime now = A.GameServerClient.GetInstance().ServerTime;
-			foreach (A.afq ev in A.GameServerClient.GetInstance().GetSession().controlled_events)
+			foreach (A.ScheduledEvent ev in A.GameServerClient.GetInstance().GetSession().controlled_events)
 			{
 				if (ev.jkz != null && ev.IsRunning(now))
 					return ev;

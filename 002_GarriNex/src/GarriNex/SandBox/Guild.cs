@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using ModelData = A.adq;
+using ModelData = A.ModelData;
 using TelteLor.MiniJSON;
 
 namespace GarriNex.SandBox

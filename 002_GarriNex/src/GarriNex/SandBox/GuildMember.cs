@@ -1,4 +1,4 @@
-using ModelData = A.adq;
+using ModelData = A.ModelData;
 using TelteLor.MiniJSON;
 
 namespace GarriNex.SandBox

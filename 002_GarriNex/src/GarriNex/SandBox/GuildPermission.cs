@@ -1,5 +1,5 @@
 using UnityEngine;
-using ModelData = A.adq;
+using ModelData = A.ModelData;
 using TelteLor.MiniJSON;
 
 namespace GarriNex.SandBox

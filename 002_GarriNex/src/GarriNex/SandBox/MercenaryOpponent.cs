@@ -1,9 +1,9 @@
 using System.Collections.Generic;
 using UnityEngine;
-using ModelData = A.adq;
+using ModelData = A.ModelData;
 using PcData = A.PlayerCharacter;
 using GuardianData = A.Guardian;
-using SkillData = A.auz;
+using SkillData = A.Skill;
 using SkillSlotData = A.ath;
 
 namespace GarriNex.SandBox

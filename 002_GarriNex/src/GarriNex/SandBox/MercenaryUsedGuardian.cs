@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using ModelData = A.adq;
+using ModelData = A.ModelData;
 using GuardianData = A.Guardian;
 
 namespace GarriNex.SandBox

@@ -10,7 +10,7 @@ namespace GarriNex.SandBox
 	public class OverPowerGuardianContext
 	{
 		public int VoteCount;
-		public A.afq VoteEvent;
+		public A.ScheduledEvent VoteEvent;
 		public List<int> OverPowerGroups = new List<int>();
 		public int OverPowerSeasonId;
 

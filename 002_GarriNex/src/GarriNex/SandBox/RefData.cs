@@ -22,7 +22,7 @@ namespace GarriNex.SandBox
 		{
 			new KeyValuePair<string, Type>("ref_constant", typeof(RefConstant)),
 			new KeyValuePair<string, Type>("ref_craft", typeof(RefCraft)),
-			new KeyValuePair<string, Type>("ref_const", typeof(A.aub)),
+			new KeyValuePair<string, Type>("ref_const", typeof(A.GameConstants)),
 			new KeyValuePair<string, Type>("ref_daily_attendance_reward", typeof(RefDailyAttendanceReward)),
 			new KeyValuePair<string, Type>("ref_event_attendance", typeof(RefEventAttendance)),
 			new KeyValuePair<string, Type>("ref_event_attendance_reward", typeof(RefEventAttendanceReward)),

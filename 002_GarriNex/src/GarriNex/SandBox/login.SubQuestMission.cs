@@ -2,7 +2,7 @@ using A;
 
 namespace GarriNex.SandBox
 {
-    public class SubMissionQuest : adq
+    public class SubMissionQuest : ModelData
     {
         public short slot_index;
         public short mission_type;

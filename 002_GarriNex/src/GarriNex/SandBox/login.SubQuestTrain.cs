@@ -2,7 +2,7 @@ using A;
 
 namespace GarriNex.SandBox
 {
-    public class SubTrainQuest : adq
+    public class SubTrainQuest : ModelData
     {
         public short slot_index;
         public int train_ref_id;

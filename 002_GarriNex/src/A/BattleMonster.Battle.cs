@@ -8,7 +8,7 @@ namespace A
 	/// with and the turns before it attacks again, its rage skill, the comebacks left and the
 	/// field object that shows it.
 	/// </summary>
-	public partial class ack
+	public partial class BattleMonster
 	{
 		public int ref_id;
 		public int level = 1;
@@ -24,7 +24,7 @@ namespace A
 		public int defence_count_max;
 		public TelteLor.sec_byte server_rand_value;
 
-		public ack()
+		public BattleMonster()
 		{
 		}
 
@@ -32,7 +32,7 @@ namespace A
 		/// A monster of the map as the server lists it: monster_ref_id, level, hp, and the
 		/// sequence (wave) it comes in (1 when not given).
 		/// </summary>
-		public ack(JsonDic info)
+		public BattleMonster(JsonDic info)
 		{
 			ref_id = info.GetInt("monster_ref_id");
 			level = info.ContainsKey("level") ? info.GetInt("level") : 1;
@@ -170,7 +170,7 @@ namespace A
 				next_skill = null;
 				return;
 			}
-			next_skill = new aci(new auz(this, r.skill_ref_id, level));
+			next_skill = new aci(new Skill(this, r.skill_ref_id, level));
 			remain_cool_turn = r.attack_cool_turn;
 		}
 
@@ -179,7 +179,7 @@ namespace A
 		/// </summary>
 		public void hzk(int skill_ref_id, int turns)
 		{
-			next_skill = new aci(new auz(this, skill_ref_id, level));
+			next_skill = new aci(new Skill(this, skill_ref_id, level));
 			remain_cool_turn = turns;
 		}
 
@@ -206,7 +206,7 @@ namespace A
 			{
 				return null;
 			}
-			return new aci(new auz(this, r.rage_skill_ref_id, level));
+			return new aci(new Skill(this, r.rage_skill_ref_id, level));
 		}
 
 		public RefMonster.RefMonster_Record GetRageSkillRef()

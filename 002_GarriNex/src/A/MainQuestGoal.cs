@@ -5,12 +5,12 @@ namespace A
 	/// <summary>
 	/// A goal of a main quest (atk.rao): its table record and how far the user is.
 	/// </summary>
-	public sealed class ato
+	public sealed class MainQuestGoal
 	{
 		public RefQuestSub.RefQuestSub_Record rbp;
 		public int count;
 
-		public ato(RefQuestSub.RefQuestSub_Record record, int count)
+		public MainQuestGoal(RefQuestSub.RefQuestSub_Record record, int count)
 		{
 			this.rbp = record;
 			this.count = count;

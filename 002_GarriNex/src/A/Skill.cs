@@ -3,12 +3,12 @@ namespace A
 	/// <summary>
 	/// A skill: its ref id and the guardian it belongs to, null for a character's skill.
 	/// </summary>
-	public sealed partial class auz
+	public sealed partial class Skill
 	{
 		public Guardian owner;
 		public int ref_id;
 
-		public auz(Guardian owner)
+		public Skill(Guardian owner)
 		{
 			this.owner = owner;
 		}

@@ -6,7 +6,7 @@ namespace A
 	/// The skill as the evolution board's tooltip reads it: the skill a later grade brings, its
 	/// name, level, passive mark and cool turns.
 	/// </summary>
-	public sealed partial class auz
+	public sealed partial class Skill
 	{
 		public void roj(int ref_id, int level)
 		{

@@ -7,14 +7,14 @@ namespace A
 	/// A skill in battle: who uses it (the character or a guardian), its level, and the turns
 	/// left before it can be used again; its table row and its attributes.
 	/// </summary>
-	public sealed partial class auz
+	public sealed partial class Skill
 	{
 		public int level = 1;
-		public acm owner_object;
+		public BattleObject owner_object;
 		int remain_cool_turn;
 		bool reserved;
 
-		public auz(acm owner_object, int ref_id, int level)
+		public Skill(BattleObject owner_object, int ref_id, int level)
 		{
 			this.owner_object = owner_object;
 			this.owner = owner_object as Guardian;
@@ -38,12 +38,12 @@ namespace A
 		/// <summary>
 		/// Who uses the skill.
 		/// </summary>
-		public acm GetOwner()
+		public BattleObject GetOwner()
 		{
 			return owner_object;
 		}
 
-		public acm thv()
+		public BattleObject thv()
 		{
 			return owner_object;
 		}

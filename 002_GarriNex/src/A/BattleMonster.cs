@@ -3,7 +3,7 @@ namespace A
 	/// <summary>
 	/// A monster taking part in a battle.
 	/// </summary>
-	public partial class ack : acm
+	public partial class BattleMonster : BattleObject
 	{
 	}
 }

@@ -9,7 +9,7 @@ namespace A
 	/// the missions of the opened regions with their state, and when each guardian sent out is
 	/// free again.
 	/// </summary>
-	public sealed class avw : adq
+	public sealed class GuardianExpedition : ModelData
 	{
 		public sealed class avx
 		{

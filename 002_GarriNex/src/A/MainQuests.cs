@@ -8,11 +8,11 @@ namespace A
 	/// The user's main quests by quest ref id, as the server last gave them; the session holds
 	/// it.
 	/// </summary>
-	public sealed class axa : adq
+	public sealed class MainQuests : ModelData
 	{
 		public Dictionary<int, atk> quests = new Dictionary<int, atk>();
 
-		public static axa sgz()
+		public static MainQuests sgz()
 		{
 			return GameServerClient.GetInstance().GetSession().GetQuestMain();
 		}
@@ -23,7 +23,7 @@ namespace A
 		/// </summary>
 		public static void sgz(int mission_type, int map_ref_id, int target_ref_id)
 		{
-			axa quest_main = axa.sgz();
+			MainQuests quest_main = MainQuests.sgz();
 			foreach (atk quest in quest_main.quests.Values)
 			{
 				if (!quest.accepted || quest.cleared)
@@ -60,9 +60,9 @@ namespace A
 		}
 
 		// The field's older names (QuestDataManager, Main_GameEvent) for the same quests.
-		public static axa GetInstance()
+		public static MainQuests GetInstance()
 		{
-			return axa.sgz();
+			return MainQuests.sgz();
 		}
 
 		/// <summary>
@@ -72,7 +72,7 @@ namespace A
 		public static void ResultStage(int kind, long gold, int target_ref_id)
 		{
 			RefMap.RefMap_Record map = GameServerClient.GetInstance().GetSession().kcs().jnn;
-			axa.sgz(axa.GetMissionType(kind), map != null ? map.ref_id : 0, target_ref_id);
+			MainQuests.sgz(MainQuests.GetMissionType(kind), map != null ? map.ref_id : 0, target_ref_id);
 		}
 
 		/// <summary>

@@ -5,7 +5,7 @@ namespace A
 	/// <summary>
 	/// The battle the user is entering (GameSession.kcs()): its mode and its record.
 	/// </summary>
-	public sealed partial class ass
+	public sealed partial class BattleContext
 	{
 		public aga jnk;
 

@@ -7,7 +7,7 @@ namespace A
 	/// A scheduled event the server runs: its ref id and when it starts and ends (server time);
 	/// an event of the event goblin shop also has its shop part (jkz).
 	/// </summary>
-	public sealed class afq
+	public sealed class ScheduledEvent
 	{
 		/// <summary>
 		/// The event shop's part: where its pay item drops (jmq, RefGoblinShopEventDrop's group)

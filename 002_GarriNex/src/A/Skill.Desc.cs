@@ -7,7 +7,7 @@ namespace A
 	/// The skill as a guardian's description reads it: name, level, a skill of a later grade made
 	/// from its ref id (Init), and its description with the values of its attributes at its level.
 	/// </summary>
-	public sealed partial class auz
+	public sealed partial class Skill
 	{
 		public string GetName()
 		{

@@ -10,7 +10,7 @@ namespace A
 	/// teams (guardians, friend, opponent), the monsters by sequence, the raid slots, the record
 	/// a replay reads, and what the battle earned.
 	/// </summary>
-	public sealed partial class ass
+	public sealed partial class BattleContext
 	{
 		public PlayerCharacter jnt;					// the PVP opponent's character
 		public Guardian[] jnu;				// the PVP opponent's guardians
@@ -33,7 +33,7 @@ namespace A
 		public int monsters_hp_not_full_sum;
 		int rewarded_sequence;
 
-		acm[] raid_slots = new acm[3];
+		BattleObject[] raid_slots = new BattleObject[3];
 
 		public aga main_battle_mode
 		{
@@ -88,7 +88,7 @@ namespace A
 		/// <summary>
 		/// The raid monster of a slot (1 to 3) of the group, null where none.
 		/// </summary>
-		public acm jpl(int group, int slot)
+		public BattleObject jpl(int group, int slot)
 		{
 			if (slot < 1 || slot > raid_slots.Length)
 			{
@@ -97,7 +97,7 @@ namespace A
 			return raid_slots[slot - 1];
 		}
 
-		public void SetRaidSlot(int slot, acm monster)
+		public void SetRaidSlot(int slot, BattleObject monster)
 		{
 			raid_slots[slot - 1] = monster;
 		}
@@ -116,16 +116,16 @@ namespace A
 		/// <summary>
 		/// The monsters of the battle from the server's list, each as a battle object.
 		/// </summary>
-		public List<ack> GetMonsters(List<object> field_monster_info)
+		public List<BattleMonster> GetMonsters(List<object> field_monster_info)
 		{
-			List<ack> list = new List<ack>();
+			List<BattleMonster> list = new List<BattleMonster>();
 			if (field_monster_info == null)
 			{
 				return list;
 			}
 			foreach (JsonDic info in field_monster_info)
 			{
-				list.Add(new ack(info));
+				list.Add(new BattleMonster(info));
 			}
 			return list;
 		}
@@ -134,28 +134,28 @@ namespace A
 		/// The monsters by sequence, in sequence order; the sequences also become
 		/// monster_sequense.
 		/// </summary>
-		public List<List<ack>> GroupMonsters(List<ack> monsters)
+		public List<List<BattleMonster>> GroupMonsters(List<BattleMonster> monsters)
 		{
-			SortedDictionary<int, List<ack>> groups = new SortedDictionary<int, List<ack>>();
-			foreach (ack m in monsters)
+			SortedDictionary<int, List<BattleMonster>> groups = new SortedDictionary<int, List<BattleMonster>>();
+			foreach (BattleMonster m in monsters)
 			{
-				List<ack> g;
+				List<BattleMonster> g;
 				if (!groups.TryGetValue(m.sequence, out g))
 				{
-					g = new List<ack>();
+					g = new List<BattleMonster>();
 					groups.Add(m.sequence, g);
 				}
 				g.Add(m);
 			}
 			monster_sequense.Clear();
-			List<List<ack>> result = new List<List<ack>>();
-			foreach (List<ack> g in groups.Values)
+			List<List<BattleMonster>> result = new List<List<BattleMonster>>();
+			foreach (List<BattleMonster> g in groups.Values)
 			{
 				result.Add(g);
 				monster_sequense.Add(new ABX_BattleEnemySequence(result.Count, g));
 			}
 			monsters_hp_full_sum = 0;
-			foreach (ack m in monsters)
+			foreach (BattleMonster m in monsters)
 			{
 				monsters_hp_full_sum += m.max_hp;
 			}
@@ -169,8 +169,8 @@ namespace A
 		public void BeginPvpRecords()
 		{
 			monster_sequense.Clear();
-			monster_sequense.Add(new ABX_BattleEnemySequence(1, new List<ack> { new ack() }));
-			monster_sequense.Add(new ABX_BattleEnemySequence(2, new List<ack> { new ack() }));
+			monster_sequense.Add(new ABX_BattleEnemySequence(1, new List<BattleMonster> { new BattleMonster() }));
+			monster_sequense.Add(new ABX_BattleEnemySequence(2, new List<BattleMonster> { new BattleMonster() }));
 		}
 
 		/// <summary>
@@ -184,7 +184,7 @@ namespace A
 			{
 				Squad squad = new Squad();
 				List<FieldMonster> list = new List<FieldMonster>();
-				foreach (ack m in seq.monsters)
+				foreach (BattleMonster m in seq.monsters)
 				{
 					if (m.hyy() != null)
 					{

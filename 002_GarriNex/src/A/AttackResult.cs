@@ -3,22 +3,22 @@ using System.Collections.Generic;
 namespace A
 {
 	/// <summary>
-	/// The result of one attack: the attacker (hwc) and, per target key (acm.ibb()), the hit (hwb)
+	/// The result of one attack: the attacker (hwc) and, per target key (BattleObject.ibb()), the hit (hwb)
 	/// and the effect (hwa) on it; hwd pairs them per target.
 	/// </summary>
-	public sealed class acc
+	public sealed class AttackResult
 	{
-		public acm hwc;
+		public BattleObject hwc;
 		public Dictionary<string, aca> hwa = new Dictionary<string, aca>();
 		public Dictionary<string, aca> hwb = new Dictionary<string, aca>();
 		public Dictionary<string, acb> hwd = new Dictionary<string, acb>();
 
 		public int hwf;		// damage the friend took along (affinity)
-		public auz hwi;		// the friend character's skill used
-		public auz hwj;		// the friend guardian's skill used
+		public Skill hwi;		// the friend character's skill used
+		public Skill hwj;		// the friend guardian's skill used
 		public BattleAffinity hwh = new BattleAffinity();
 
-		public acc(acm attacker)
+		public AttackResult(BattleObject attacker)
 		{
 			this.hwc = attacker;
 		}

@@ -4,9 +4,9 @@ namespace A
 	/// The user's VIP record (GameSession.suy()): its level, the battle-finish charges used and the arena
 	/// tries left; the same record the VIP screens read as premium_club.
 	/// </summary>
-	public sealed class axx : GarriNex.ani_premium_club
+	public sealed class VipRecord : GarriNex.ani_premium_club
 	{
-		public axx(TelteLor.MiniJSON.JsonDic vip) : base(vip)
+		public VipRecord(TelteLor.MiniJSON.JsonDic vip) : base(vip)
 		{
 		}
 

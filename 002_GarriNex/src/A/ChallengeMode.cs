@@ -9,11 +9,11 @@ namespace A
 	/// and the mission of its next grade; and the challenge battle's score and record, kept on the
 	/// session's battle (GameSession.kcs(): its score and its record jpd, which the finish sends).
 	/// </summary>
-	public sealed class awl
+	public sealed class ChallengeMode
 	{
 		private GameSession session;
 
-		public awl(GameSession session)
+		public ChallengeMode(GameSession session)
 		{
 			this.session = session;
 		}
@@ -55,7 +55,7 @@ namespace A
 		/// </summary>
 		public void ift()
 		{
-			ass battle = this.session.kcs();
+			BattleContext battle = this.session.kcs();
 			battle.score = 0;
 			if (battle.jnk == OfflineGameMode.Challenge)
 			{
@@ -80,7 +80,7 @@ namespace A
 		/// </summary>
 		public void ScoreChallengeMode(int attack, int score, int hp)
 		{
-			ass battle = this.session.kcs();
+			BattleContext battle = this.session.kcs();
 			battle.score += score;
 			battle.jpd.entries.Add(string.Format("monster:{0}:{1}:{2}", attack, score, hp));
 		}
@@ -89,9 +89,9 @@ namespace A
 		/// The mission of the challenge mode: the next grade (next_floor) and the best score that
 		/// reaches it (mission_target_value); 0 for both past the last grade.
 		/// </summary>
-		public awl.Mission GetMission(int challenge_mode_ref_id)
+		public ChallengeMode.Mission GetMission(int challenge_mode_ref_id)
 		{
-			awl.Mission mission = new awl.Mission();
+			ChallengeMode.Mission mission = new ChallengeMode.Mission();
 			if (this.ryx() == challenge_mode_ref_id)
 			{
 				mission.next_floor = this.challenge_info.GetInt("next_grade");
@@ -124,9 +124,9 @@ namespace A
 		/// The user's record in a challenge mode's ranking (its boss): best score, rank and top
 		/// rate; all 0 for a mode the challenge info is not of.
 		/// </summary>
-		public awl.awm rzd(int challenge_mode_ref_id)
+		public ChallengeMode.awm rzd(int challenge_mode_ref_id)
 		{
-			awl.awm grp = new awl.awm();
+			ChallengeMode.awm grp = new ChallengeMode.awm();
 			if (this.ryx() == challenge_mode_ref_id)
 			{
 				grp.rzh = this.rza();

@@ -3,7 +3,7 @@ namespace A
 	/// <summary>
 	/// The skill as a member view reads it: its id, and whether it is still locked (not learned).
 	/// </summary>
-	public sealed partial class auz
+	public sealed partial class Skill
 	{
 		public int id()
 		{

@@ -7,7 +7,7 @@ namespace A
 	/// key, HP and shield, and the field object that shows it (view). A hit on it changes the
 	/// numbers here and tells the view, which plays it.
 	/// </summary>
-	public partial class acm
+	public partial class BattleObject
 	{
 		protected string side = "A";
 		protected int group;
@@ -160,7 +160,7 @@ namespace A
 			GarriNex.Field.UI_Damage.Spawn(__n01ba4719c80b6fe911b091a7(), amount, type);
 		}
 
-		public acm GetTargetObject()
+		public BattleObject GetTargetObject()
 		{
 			return this;
 		}

@@ -7,7 +7,7 @@ namespace A
 	/// A character's items (the _pc record's "items") and what it wears (its "equip_slots": slot to
 	/// item uid). revision moves on every change, so a screen rebuilds only when it moved.
 	/// </summary>
-	public sealed class atb
+	public sealed class CharacterItems
 	{
 		public int revision;
 

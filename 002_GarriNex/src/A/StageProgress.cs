@@ -6,7 +6,7 @@ namespace A
 	/// The user's progress on the stage maps, kept on the session: the trophies won on each,
 	/// as the login's stage progress or the server's stage win last told them.
 	/// </summary>
-	public sealed class avm : adq
+	public sealed class StageProgress : ModelData
 	{
 		public sealed class avn
 		{
@@ -18,7 +18,7 @@ namespace A
 		Dictionary<int, avn> maps = new Dictionary<int, avn>();
 
 		// 세션의 스테이지 진행 (StageData.instance)
-		public static avm instance
+		public static StageProgress instance
 		{
 			get { return GameServerClient.GetInstance().GetSession().sui(); }
 		}

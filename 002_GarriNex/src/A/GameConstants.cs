@@ -7,13 +7,13 @@ namespace A
 	/// The game's constants (the data table ref_const: name to value), e.g. the cash a minute of
 	/// waiting costs. rei() is the loaded table.
 	/// </summary>
-	public sealed class aub : RefDataTable
+	public sealed class GameConstants : RefDataTable
 	{
 		public Dictionary<string, aub_Record> _table_data = new Dictionary<string, aub_Record>();
 
-		public static aub rei()
+		public static GameConstants rei()
 		{
-			return (aub)RefData.GetInstance().GetRefTableData("ref_const");
+			return (GameConstants)RefData.GetInstance().GetRefTableData("ref_const");
 		}
 
 		public override void StartParse()
