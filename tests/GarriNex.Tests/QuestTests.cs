@@ -71,7 +71,7 @@ namespace GarriNex.Tests
         [Fact]
         public void AMainQuestsHudShowsItsProgressAndOnceDoneItsButtonOpensTheQuestPose()
         {
-            atk quest = MainQuests.sgz().tlp(1);
+            MainQuest quest = MainQuests.sgz().tlp(1);
             Assert.Equal("ok", Net.Result(r => client.kyf(1, r)));
             Assert.True(quest.rao() && !quest.rap());
             Engine.Step(2);

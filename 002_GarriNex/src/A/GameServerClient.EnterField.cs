@@ -190,7 +190,7 @@ namespace A
                     else
                     {
                         MainQuestGoal pc_info;
-                        atk pc_list = MainQuests.sgz().tlp((byte)1);
+                        MainQuest pc_list = MainQuests.sgz().tlp((byte)1);
                         // Entries are read from index 1 until rao returns null, so a gap ends the
                         // loop and index 0 is never read.
                         for (int i = 1; pc_list.rao(i) != null; i++)

@@ -3,7 +3,7 @@ using GarriNex.SandBox;
 namespace A
 {
 	/// <summary>
-	/// A goal of a main quest (atk.rao): its table record and how far the user is.
+	/// A goal of a main quest (MainQuest.rao): its table record and how far the user is.
 	/// </summary>
 	public sealed class MainQuestGoal
 	{

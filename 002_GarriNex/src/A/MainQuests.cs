@@ -10,7 +10,7 @@ namespace A
 	/// </summary>
 	public sealed class MainQuests : ModelData
 	{
-		public Dictionary<int, atk> quests = new Dictionary<int, atk>();
+		public Dictionary<int, MainQuest> quests = new Dictionary<int, MainQuest>();
 
 		public static MainQuests sgz()
 		{
@@ -24,7 +24,7 @@ namespace A
 		public static void sgz(int mission_type, int map_ref_id, int target_ref_id)
 		{
 			MainQuests quest_main = MainQuests.sgz();
-			foreach (atk quest in quest_main.quests.Values)
+			foreach (MainQuest quest in quest_main.quests.Values)
 			{
 				if (!quest.accepted || quest.cleared)
 				{
@@ -79,14 +79,14 @@ namespace A
 		/// The current quest of a quest line (1: the main quests, the line the session holds): the
 		/// first not cleared in the quests' order, accepted or not; null when none is left.
 		/// </summary>
-		public atk GetCurQuestData(int quest_type)
+		public MainQuest GetCurQuestData(int quest_type)
 		{
 			if (quest_type != 1)
 			{
 				return null;
 			}
-			atk current = null;
-			foreach (atk quest in this.quests.Values)
+			MainQuest current = null;
+			foreach (MainQuest quest in this.quests.Values)
 			{
 				if (!quest.cleared && (current == null || quest.ram.quest_order < current.ram.quest_order))
 				{
@@ -96,7 +96,7 @@ namespace A
 			return current;
 		}
 
-		public atk GetQuest(int quest_type)
+		public MainQuest GetQuest(int quest_type)
 		{
 			return this.GetCurQuestData(quest_type);
 		}
@@ -104,9 +104,9 @@ namespace A
 		/// <summary>
 		/// Null for a quest the user does not have.
 		/// </summary>
-		public atk tlp(int quest_ref_id)
+		public MainQuest tlp(int quest_ref_id)
 		{
-			atk quest = null;
+			MainQuest quest = null;
 			this.quests.TryGetValue(quest_ref_id, out quest);
 			return quest;
 		}
@@ -123,7 +123,7 @@ namespace A
 			foreach (JsonDic data in user_quest_main)
 			{
 				int quest_ref_id = data.GetInt("quest_ref_id");
-				atk quest = this.tlp(quest_ref_id);
+				MainQuest quest = this.tlp(quest_ref_id);
 				if (quest == null)
 				{
 					RefQuestMain.RefQuestMain_Record record = RefQuestMain.GetInstance().Get(quest_ref_id);
@@ -131,7 +131,7 @@ namespace A
 					{
 						continue;
 					}
-					quest = new atk(record);
+					quest = new MainQuest(record);
 					this.quests[quest_ref_id] = quest;
 				}
 				quest.Parse(data);

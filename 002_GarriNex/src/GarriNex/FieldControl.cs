@@ -19,7 +19,7 @@ using MAT_Control = GarriNex.ADX_Control;
 using ItemData = A.CharacterItems;
 using ItemInfo = A.GameItem;
 using Main_GameEvent = A.MainQuests;
-using QuestInfo = A.atk;
+using QuestInfo = A.MainQuest;
 
 namespace GarriNex
 {

@@ -47,7 +47,7 @@ namespace GarriNex.Field
 		/// Runs on AppControl, so it ends even if this screen's field is left; the battle goes on
 		/// only while its field is there.
 		/// </summary>
-		public IEnumerator ProcessQuestScript(atk quest_data, FieldMonster speaker)
+		public IEnumerator ProcessQuestScript(MainQuest quest_data, FieldMonster speaker)
 		{
 			RefMonster.RefMonster_Record monster = speaker.GetBattleMonsterInfo().GetREFMonster();
 			if (monster != null)

@@ -11,7 +11,7 @@ namespace GarriNex.MainUI
 	public class TA_AcceptQuest : UI_Tutorial_Actor
 	{
 		private int revision_id;
-		private atk quest_data;
+		private MainQuest quest_data;
 		private string code_name;
 		public TA_AcceptQuest()
 		{

@@ -7,7 +7,7 @@ namespace GarriNex.MainUI
 
 	public class TA_CompleteQuest : UI_Tutorial_Actor
 	{
-		private atk quest_data;
+		private MainQuest quest_data;
 
 		public TA_CompleteQuest()
 		{

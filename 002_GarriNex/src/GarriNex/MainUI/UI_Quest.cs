@@ -57,7 +57,7 @@ namespace GarriNex.MainUI
 		/// </summary>
 		public void Show(UI_QuestList_Icon icon)
 		{
-			A.atk qmd = icon.qmd;
+			A.MainQuest qmd = icon.qmd;
 			from_sub_quest = false;
 			txt_title.SetText(qmd.thh());
 			desc.Setup(qmd.ram, qmd);

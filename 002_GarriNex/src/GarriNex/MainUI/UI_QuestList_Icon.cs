@@ -13,7 +13,7 @@ namespace GarriNex.MainUI
 		public int type_index = 1;
 
 		[HideInInspector]
-		public A.atk qmd;
+		public A.MainQuest qmd;
 
 		int revision_id = -1;
 
@@ -28,7 +28,7 @@ namespace GarriNex.MainUI
 			revision_id = quests.revision;
 
 			qmd = null;
-			foreach (A.atk quest in quests.quests.Values)
+			foreach (A.MainQuest quest in quests.quests.Values)
 			{
 				if (!quest.cleared && (qmd == null || quest.ram.quest_order < qmd.ram.quest_order))
 				{

@@ -64,7 +64,7 @@ namespace GarriNex.MainUI
 			mission_revision = user.sus().revision;
 
 			StringBuilder lines = new StringBuilder();
-			foreach (A.atk quest in user.GetQuestMain().quests.Values)
+			foreach (A.MainQuest quest in user.GetQuestMain().quests.Values)
 			{
 				if (!quest.rao() || quest.cleared)
 				{

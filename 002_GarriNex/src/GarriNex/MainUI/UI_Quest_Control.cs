@@ -29,7 +29,7 @@ namespace GarriNex.MainUI
 		/// reward, and anything else gives go-to-target with the icon hidden. It returns true
 		/// whatever the base setup returned.
 		/// </summary>
-		public override bool Setup(GarriNex.SandBox.RefQuestMain.RefQuestMain_Record ref_quest, A.atk quest_data)
+		public override bool Setup(GarriNex.SandBox.RefQuestMain.RefQuestMain_Record ref_quest, A.MainQuest quest_data)
 		{
 			bool ret = base.Setup(ref_quest, quest_data);
 

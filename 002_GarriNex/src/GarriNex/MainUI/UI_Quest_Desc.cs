@@ -14,7 +14,7 @@ namespace GarriNex.MainUI
 		public float base_height;
 		public float line_height;
 
-		public override bool Setup(GarriNex.SandBox.RefQuestMain.RefQuestMain_Record ref_quest, A.atk quest_data)
+		public override bool Setup(GarriNex.SandBox.RefQuestMain.RefQuestMain_Record ref_quest, A.MainQuest quest_data)
 		{
 			bool ret = base.Setup(ref_quest, quest_data);
 

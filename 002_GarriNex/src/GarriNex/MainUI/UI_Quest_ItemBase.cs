@@ -10,13 +10,13 @@ namespace GarriNex.MainUI
 	public class UI_Quest_ItemBase : TelteLor.UI.ScrollBoardItem
 	{
 		[HideInInspector]
-		public A.atk qmd;
+		public A.MainQuest qmd;
 		[HideInInspector]
 		public GarriNex.SandBox.SubQuestMission sqm;
 		[HideInInspector]
 		public GarriNex.SandBox.SubMissionQuest sub_mission_quest;
 
-		public virtual bool Setup(GarriNex.SandBox.RefQuestMain.RefQuestMain_Record ref_quest, A.atk quest_data)
+		public virtual bool Setup(GarriNex.SandBox.RefQuestMain.RefQuestMain_Record ref_quest, A.MainQuest quest_data)
 		{
 			qmd = quest_data;
 			sqm = null;

@@ -9,14 +9,14 @@ namespace A
 	/// A main quest of the user: its table record, whether it is accepted and cleared, and the
 	/// count of each of its goals.
 	/// </summary>
-	public sealed class atk : ModelData
+	public sealed class MainQuest : ModelData
 	{
 		public RefQuestMain.RefQuestMain_Record ram;
 		public bool accepted;
 		public bool cleared;
 		public int[] sub_counts = new int[0];
 
-		public atk(RefQuestMain.RefQuestMain_Record record)
+		public MainQuest(RefQuestMain.RefQuestMain_Record record)
 		{
 			this.ram = record;
 		}
