@@ -15,7 +15,7 @@
 		/// record, none.
 		/// </summary>
 		public bool GetAchievement( int achievement_ref_id, int sequence ) {
-			A.GClass79 record = A.GameServerClient.GetInstance().GetSession().method_71().method_8( achievement_ref_id );
+			A.AchievementRecord record = A.GameServerClient.GetInstance().GetSession().method_71().method_8( achievement_ref_id );
 			return record != null && record.sec_int_1 > sequence;
 		}
 	}

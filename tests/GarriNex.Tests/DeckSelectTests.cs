@@ -124,7 +124,7 @@ namespace GarriNex.Tests
             Ui.Tap(pick.btn_start.transform.position);
             Assert.True(Ui.Until(() => A.GameServerClient.GetInstance().GetSession().kcs().jnp != null));
             Assert.Equal("Bora", A.GameServerClient.GetInstance().GetSession().kcs().jnp.GetNickname());
-            Assert.Same(bora.GetGuardian(), A.awd.rxb.rxd());
+            Assert.Same(bora.GetGuardian(), A.BattleGuardians.rxb.rxd());
         }
     }
 }

@@ -26,7 +26,7 @@ namespace GarriNex.Tests
 
         public void Dispose()
         {
-            A.awd.rxb.rxc((A.agh.agi)null);
+            A.BattleGuardians.rxb.rxc((A.FriendGuardians.agi)null);
             server.Dispose();
             TelteLor.InputModule.layer = 0;
         }

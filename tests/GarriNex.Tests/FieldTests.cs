@@ -18,7 +18,7 @@ namespace GarriNex.Tests
             return Object.FindObjectsOfType<FieldStatusEffect>().Where(f => f.name == "effect/status/" + name && f.gameObject.activeInHierarchy).ToArray();
         }
 
-        static void Change(BattleObject who, params adi[] effects)
+        static void Change(BattleObject who, params StatusEffect[] effects)
         {
             who.iaz().effects = effects.ToList();
             who.iaz().revision++;
@@ -37,9 +37,9 @@ namespace GarriNex.Tests
             pc.gameObject.AddComponent<FieldStatusEffectManager_PC>();
             Engine.Step(2);
 
-            Change(pc.char_data, new adi(123, 9001, 2));
+            Change(pc.char_data, new StatusEffect(123, 9001, 2));
             FieldStatusEffect bomb = Assert.Single(Shown("status_timebomb01_keep"));
-            Change(pc.char_data, new adi(123, 9001, 1), new adi(113, 9002, 1));
+            Change(pc.char_data, new StatusEffect(123, 9001, 1), new StatusEffect(113, 9002, 1));
             Assert.Same(bomb, Assert.Single(Shown("status_timebomb01_keep")));
             Assert.Single(Shown("debuff_sleep"));
 
@@ -61,7 +61,7 @@ namespace GarriNex.Tests
             Engine.Step(2);
             mgr.AddCustomEffect(7001, 200, "status_sturn", "");
 
-            Change(pc.char_data, new adi(200, 7001, 2));
+            Change(pc.char_data, new StatusEffect(200, 7001, 2));
             Assert.Single(Shown("status_sturn"));
             Change(pc.char_data);
             Assert.Empty(Shown("status_sturn"));
@@ -78,7 +78,7 @@ namespace GarriNex.Tests
             BattleMonster archer = new BattleMonster(Data("{\"monster_ref_id\":2002,\"level\":1}"));
             goblin.ibc(301);
 
-            aca hit = BattleCalculator.CalcDamage(pc, null, goblin, pc.GetSkills().Get(100001), 0, 1, true).hwl(goblin.ibb()).hwb;
+            AttackHit hit = BattleCalculator.CalcDamage(pc, null, goblin, pc.GetSkills().Get(100001), 0, 1, true).hwl(goblin.ibb()).hwb;
             Assert.Equal(39, hit.hvp());
             goblin.__n58f7b0780592032e4d8602a3(hit.hvp(), hit.hvr(), hit, false);
             Assert.Equal(21, goblin.ibd());
@@ -92,7 +92,7 @@ namespace GarriNex.Tests
             GarriNex.SandBox.RefData.GetInstance().LoadAll();
             PlayerCharacter pc = new PlayerCharacter(Data("{\"pc_uid\":1,\"class_type\":1,\"attack\":40,\"max_hp\":180}"));
             BattleMonster goblin = new BattleMonster(Data("{\"monster_ref_id\":2001,\"level\":1}"));
-            aca hit = BattleCalculator.CalcDamage(pc, null, goblin, new Skill(pc, 100004, 1), 0, 1, false).hwl(goblin.ibb()).hwb;
+            AttackHit hit = BattleCalculator.CalcDamage(pc, null, goblin, new Skill(pc, 100004, 1), 0, 1, false).hwl(goblin.ibb()).hwb;
             int revision = goblin.iaz().revision;
 
             goblin.__n68aa2e2ee5dff96e3355e6c7(hit);

@@ -110,7 +110,7 @@ namespace GarriNex.Tests
         public void DecomposeFromStartToTakeWithTheInstantFinishCash()
         {
             Assert.Equal("ok", Run(r => GameServerClient.GetInstance().kyi(r, 111L, 1)).GetString("result"));
-            asy decompose = MainControl.instance.GetCharModel().char_data.tgw();
+            Decomposition decompose = MainControl.instance.GetCharModel().char_data.tgw();
             Assert.True(decompose.que());
             Assert.Equal(25.0, decompose.qug());
             Assert.Null(Inventory.qvz(111));

@@ -9,9 +9,9 @@ namespace A
 	public sealed class AttackResult
 	{
 		public BattleObject hwc;
-		public Dictionary<string, aca> hwa = new Dictionary<string, aca>();
-		public Dictionary<string, aca> hwb = new Dictionary<string, aca>();
-		public Dictionary<string, acb> hwd = new Dictionary<string, acb>();
+		public Dictionary<string, AttackHit> hwa = new Dictionary<string, AttackHit>();
+		public Dictionary<string, AttackHit> hwb = new Dictionary<string, AttackHit>();
+		public Dictionary<string, AttackOnTarget> hwd = new Dictionary<string, AttackOnTarget>();
 
 		public int hwf;		// damage the friend took along (affinity)
 		public Skill hwi;		// the friend character's skill used
@@ -23,14 +23,14 @@ namespace A
 			this.hwc = attacker;
 		}
 
-		public Dictionary<string, acb> dicActionResult
+		public Dictionary<string, AttackOnTarget> dicActionResult
 		{
 			get { return hwd; }
 		}
 
-		public acb hwl(string key)
+		public AttackOnTarget hwl(string key)
 		{
-			acb r;
+			AttackOnTarget r;
 			if(hwd.TryGetValue(key, out r) == false)
 				return null;
 			return r;
@@ -39,13 +39,13 @@ namespace A
 		/// <summary>
 		/// Adds a hit (effect false) or an effect on the target to the result.
 		/// </summary>
-		public void Add(aca e, bool effect)
+		public void Add(AttackHit e, bool effect)
 		{
 			string key = e.hvh.ibb();
-			acb r = hwl(key);
+			AttackOnTarget r = hwl(key);
 			if(r == null)
 			{
-				r = new acb();
+				r = new AttackOnTarget();
 				hwd.Add(key, r);
 			}
 			if(effect)

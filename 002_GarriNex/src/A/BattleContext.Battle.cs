@@ -21,7 +21,7 @@ namespace A
 		public Guardian[] opponent_guardian_array = new Guardian[0];
 		public Guardian friend_guardian;
 		public List<ABX_BattleEnemySequence> monster_sequense = new List<ABX_BattleEnemySequence>();
-		public List<acu> battle_record_array = new List<acu>();
+		public List<AttackRecord> battle_record_array = new List<AttackRecord>();
 		public PVPReplayScene replay_scene;
 		public int battle_id;
 
@@ -201,7 +201,7 @@ namespace A
 		/// <summary>
 		/// The player's side of the battle.
 		/// </summary>
-		public acw pc_info
+		public BattleSide pc_info
 		{
 			get { return jpd.igx(); }
 		}
@@ -209,7 +209,7 @@ namespace A
 		/// <summary>
 		/// The PVP match: how the battle was entered, with the opponent's defence.
 		/// </summary>
-		public agc pvp_match
+		public BattleEntry pvp_match
 		{
 			get { return jod; }
 		}
@@ -288,7 +288,7 @@ namespace A
 		public int Int32_0 { get { return friendship_point; } }
 		public GameItem[] method_21() { return reward_items.ToArray(); }
 		public Guardian[] method_22() { return reward_guardians.ToArray(); }
-		public agc gclass150_0 { get { return jod; } }
+		public BattleEntry gclass150_0 { get { return jod; } }
 
 		public int GetCurrentScore()
 		{

@@ -21,6 +21,6 @@ namespace A
 		public GarriNex.SandBox.RefMap.RefMap_Record jnn;
 		public PlayerCharacter jno;
 		public PlayerCharacter jnp;
-		public agc jod = new agc();
+		public BattleEntry jod = new BattleEntry();
 	}
 }

@@ -7,9 +7,9 @@ namespace A
 	{
 		public BattleObject login_data;
 		public Skill battle_info;
-		public adn own_team;
-		public adn enemy_team;
-		public ado game_mode;
+		public BattleLoginTeam own_team;
+		public BattleLoginTeam enemy_team;
+		public BattleLoginGameMode game_mode;
 		public int map_id;
 	}
 }

@@ -13,7 +13,7 @@ namespace A
 		public int ref_id;
 		public int level = 1;
 		public int sequence = 1;
-		aci next_skill;
+		MonsterNextSkill next_skill;
 		int remain_cool_turn;
 		int resurrect_left;
 		int rand_seed;
@@ -154,7 +154,7 @@ namespace A
 		/// <summary>
 		/// The skill it attacks with next (hxt), and the turns before it attacks.
 		/// </summary>
-		public aci sqh()
+		public MonsterNextSkill sqh()
 		{
 			return next_skill;
 		}
@@ -170,7 +170,7 @@ namespace A
 				next_skill = null;
 				return;
 			}
-			next_skill = new aci(new Skill(this, r.skill_ref_id, level));
+			next_skill = new MonsterNextSkill(new Skill(this, r.skill_ref_id, level));
 			remain_cool_turn = r.attack_cool_turn;
 		}
 
@@ -179,7 +179,7 @@ namespace A
 		/// </summary>
 		public void hzk(int skill_ref_id, int turns)
 		{
-			next_skill = new aci(new Skill(this, skill_ref_id, level));
+			next_skill = new MonsterNextSkill(new Skill(this, skill_ref_id, level));
 			remain_cool_turn = turns;
 		}
 
@@ -199,14 +199,14 @@ namespace A
 		/// <summary>
 		/// The rage skill of a boss (its skill in GetRef()), or null for a monster without one.
 		/// </summary>
-		public aci GetRageSkill()
+		public MonsterNextSkill GetRageSkill()
 		{
 			RefMonster.RefMonster_Record r = GetREFMonster();
 			if (r == null || r.rage_skill_ref_id == 0)
 			{
 				return null;
 			}
-			return new aci(new Skill(this, r.rage_skill_ref_id, level));
+			return new MonsterNextSkill(new Skill(this, r.rage_skill_ref_id, level));
 		}
 
 		public RefMonster.RefMonster_Record GetRageSkillRef()
@@ -255,9 +255,9 @@ namespace A
 		/// <summary>
 		/// The monster as the battle log records it.
 		/// </summary>
-		public aup.auq sqf()
+		public BattleLogRecords.auq sqf()
 		{
-			return new aup.auq(ref_id, level, cur_hp, max_hp);
+			return new BattleLogRecords.auq(ref_id, level, cur_hp, max_hp);
 		}
 	}
 }

@@ -100,11 +100,11 @@ namespace A
 		/// <summary>
 		/// The first tick of a hit: its status effects replace the ones the object carries.
 		/// </summary>
-		public void __n68aa2e2ee5dff96e3355e6c7(aca attack_event)
+		public void __n68aa2e2ee5dff96e3355e6c7(AttackHit attack_event)
 		{
-			foreach(adi e in attack_event.hvb)
+			foreach(StatusEffect e in attack_event.hvb)
 			{
-				adi old = iaz().effects.Find(x => x.ima() == e.ima() && x.ils() == e.ils());
+				StatusEffect old = iaz().effects.Find(x => x.ima() == e.ima() && x.ils() == e.ils());
 				if(old != null)
 				{
 					iaz().effects.Remove(old);
@@ -121,7 +121,7 @@ namespace A
 		/// A tick of damage: damage takes HP, crit damage takes the shield; the last tick makes
 		/// the view play the hit.
 		/// </summary>
-		public void __n58f7b0780592032e4d8602a3(int damage, int crit_damage, aca attack_event, bool last)
+		public void __n58f7b0780592032e4d8602a3(int damage, int crit_damage, AttackHit attack_event, bool last)
 		{
 			cur_hp = Mathf.Max(0, cur_hp - damage);
 			cur_shield = Mathf.Max(0, cur_shield - crit_damage);

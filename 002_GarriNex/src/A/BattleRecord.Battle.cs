@@ -8,21 +8,21 @@ namespace A
 	/// </summary>
 	public sealed partial class BattleRecord
 	{
-		public acw player;
-		public acw opponent;
-		public List<acu> attacks = new List<acu>();
-		public List<acv> resurrections = new List<acv>();
+		public BattleSide player;
+		public BattleSide opponent;
+		public List<AttackRecord> attacks = new List<AttackRecord>();
+		public List<MonsterResurrection> resurrections = new List<MonsterResurrection>();
 		public List<GarriNex.Field.ReplayMonsterData> monsters = new List<GarriNex.Field.ReplayMonsterData>();
 		int monster_read;
 		int attack_read;
 		int resurrection_read;
 
-		public acw igx()
+		public BattleSide igx()
 		{
 			return player;
 		}
 
-		public acw igy()
+		public BattleSide igy()
 		{
 			return opponent;
 		}
@@ -30,7 +30,7 @@ namespace A
 		/// <summary>
 		/// A new battle: the player's side, nothing recorded, read from the start.
 		/// </summary>
-		public void Begin(acw player, acw opponent)
+		public void Begin(BattleSide player, BattleSide opponent)
 		{
 			this.player = player;
 			this.opponent = opponent;
@@ -43,7 +43,7 @@ namespace A
 			monster_read = 0;
 		}
 
-		public void Add(acu attack)
+		public void Add(AttackRecord attack)
 		{
 			attacks.Add(attack);
 			entries.Add(string.Format("{0}:{1}:{2}", attack.ifv.ibb(), attack.skill != null ? attack.skill.ref_id : 0, attack.target != null ? attack.target.ibb() : string.Empty));
@@ -52,7 +52,7 @@ namespace A
 		/// <summary>
 		/// The next recorded attack, null when the record is read to its end.
 		/// </summary>
-		public acu src(GarriNex.Field.ABY_BattleFieldManager objects)
+		public AttackRecord src(GarriNex.Field.ABY_BattleFieldManager objects)
 		{
 			if (attack_read >= attacks.Count)
 				return null;
@@ -62,7 +62,7 @@ namespace A
 		/// <summary>
 		/// The next recorded resurrection, null when there is none.
 		/// </summary>
-		public acv igz(GarriNex.Field.ABY_BattleFieldManager objects)
+		public MonsterResurrection igz(GarriNex.Field.ABY_BattleFieldManager objects)
 		{
 			if (resurrection_read >= resurrections.Count)
 				return null;

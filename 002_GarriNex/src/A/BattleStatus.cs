@@ -8,9 +8,9 @@ namespace A
 	/// </summary>
 	public sealed class BattleStatus : ModelData
 	{
-		public List<adi> effects = new List<adi>();
+		public List<StatusEffect> effects = new List<StatusEffect>();
 
-		public List<adi> iof()
+		public List<StatusEffect> iof()
 		{
 			return effects;
 		}
@@ -24,7 +24,7 @@ namespace A
 			{
 				return;
 			}
-			foreach (adi e in effects)
+			foreach (StatusEffect e in effects)
 			{
 				--e.remain_turn;
 			}
@@ -43,7 +43,7 @@ namespace A
 		/// <summary>
 		/// The effect of that type it carries, or null.
 		/// </summary>
-		public adi GetEffect(int type)
+		public StatusEffect GetEffect(int type)
 		{
 			return effects.Find(e => e.ima() == type);
 		}

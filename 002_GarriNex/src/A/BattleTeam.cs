@@ -3,7 +3,7 @@ using System.Collections.Generic;
 namespace A
 {
 	/// <summary>
-	/// The team a PVP opponent defends with (agc.jnh) or a rival's team (agc.jni): its guardians
+	/// The team a PVP opponent defends with (BattleEntry.jnh) or a rival's team (BattleEntry.jni): its guardians
 	/// and the slot set they are from.
 	/// </summary>
 	public sealed class BattleTeam

@@ -5,17 +5,17 @@ namespace A
 	/// </summary>
 	public sealed class BoostInfo
 	{
-		public axv exp_boost;
-		public axv gold_boost;
+		public RewardBoost exp_boost;
+		public RewardBoost gold_boost;
 
 		// 경험치 부스트
-		public axv tlw()
+		public RewardBoost tlw()
 		{
 			return this.exp_boost;
 		}
 
 		// 골드 부스트
-		public axv smz()
+		public RewardBoost smz()
 		{
 			return this.gold_boost;
 		}

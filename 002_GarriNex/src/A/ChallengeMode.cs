@@ -70,7 +70,7 @@ namespace A
 		public void ift(string monster_key, int skill_ref_id, int level)
 		{
 			BattleRecord record = this.session.kcs().jpd;
-			record.resurrections.Add(new acv(skill_ref_id, level));
+			record.resurrections.Add(new MonsterResurrection(skill_ref_id, level));
 			record.entries.Add(string.Format("resurrect:{0}:{1}:{2}", monster_key, skill_ref_id, level));
 		}
 

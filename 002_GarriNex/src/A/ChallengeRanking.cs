@@ -11,24 +11,24 @@ namespace A
 	{
 		public int page;
 
-		private List<awn> rankers = new List<awn>();
+		private List<ChallengeRanker> rankers = new List<ChallengeRanker>();
 
 		public void saj(int page)
 		{
 			this.page = page;
 		}
 
-		public List<awn> sak()
+		public List<ChallengeRanker> sak()
 		{
 			return this.rankers;
 		}
 
 		public void sal(JsonDic rankers)
 		{
-			this.rankers = new List<awn>();
+			this.rankers = new List<ChallengeRanker>();
 			foreach (JsonDic ranker in rankers.GetArray("list"))
 			{
-				this.rankers.Add(new awn(ranker));
+				this.rankers.Add(new ChallengeRanker(ranker));
 			}
 		}
 	}

@@ -61,9 +61,9 @@ namespace A
 		}
 
 		// 상품이면 그 상품, 아니면 null
-		public agu sta()
+		public ShopProductOrigin sta()
 		{
-			return this.product_group_id == 0 ? null : new agu(this.product_group_id, this.product_slot_index);
+			return this.product_group_id == 0 ? null : new ShopProductOrigin(this.product_group_id, this.product_slot_index);
 		}
 
 		// 그 부분의 아이템 (소켓석), 없으면 null

@@ -28,9 +28,9 @@ namespace A
 		/// <summary>
 		/// The player's side of a challenge or a raid: the character with the deck of its slot set 1.
 		/// </summary>
-		acw SlotSetOneSide()
+		BattleSide SlotSetOneSide()
 		{
-			return new acw(this.session.GetCurrentCharacter(), new System.Collections.Generic.List<Guardian>(GarriNex.GuardianManager.instance.GetGuardiansBySlot(this.session.GetCurrentCharacter().tgx().GetGuardianSlot(1).ToArray())));
+			return new BattleSide(this.session.GetCurrentCharacter(), new System.Collections.Generic.List<Guardian>(GarriNex.GuardianManager.instance.GetGuardiansBySlot(this.session.GetCurrentCharacter().tgx().GetGuardianSlot(1).ToArray())));
 		}
 
 		// 챌린지 랭킹 페이지

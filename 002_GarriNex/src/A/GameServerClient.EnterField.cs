@@ -12,7 +12,7 @@ namespace A
 {
     public sealed partial class GameServerClient : MonoBehaviour
     {
-        public IEnumerator EnterRaid(PlayerCharacter pc, agh.agi battle_info, GarriNex.SandBox.RefMap.RefMap_Record rec)
+        public IEnumerator EnterRaid(PlayerCharacter pc, FriendGuardians.agi battle_info, GarriNex.SandBox.RefMap.RefMap_Record rec)
         {
             TelteLor.MiniJSON.JsonDic res = new TelteLor.MiniJSON.JsonDic();
             PlayerCharacter current_pc = null;
@@ -36,13 +36,13 @@ namespace A
                 // local record in jnj and the request always carry the same values.
                 if (pc != null)
                 {
-                    awd.rxb.rxc(battle_info);
+                    BattleGuardians.rxb.rxc(battle_info);
                     session.kcs().jod.jnj(0, 1, pc.account_id, pc.qze(), pc.qzm());
                     yield return GetInstance().kyk(aga.Raid, 1, pc.account_id, pc.qze(), pc.qzm(), res);
                 }
                 else
                 {
-                    awd.rxb.rxc((agh.agi)null);
+                    BattleGuardians.rxb.rxc((FriendGuardians.agi)null);
                     session.kcs().jod.jnj(0, 0, string.Empty, string.Empty, 0);
                     yield return GetInstance().kyk(aga.Raid, 0, string.Empty, string.Empty, 0, res);
                 }
@@ -66,14 +66,14 @@ namespace A
             }
             yield break;
         }
-        public IEnumerator EnterStage(agh.agi battle_info, PlayerCharacter param_pc, GarriNex.SandBox.RefMap.RefMap_Record rec, bool keep_map_ui)
+        public IEnumerator EnterStage(FriendGuardians.agi battle_info, PlayerCharacter param_pc, GarriNex.SandBox.RefMap.RefMap_Record rec, bool keep_map_ui)
         {
             GameSession session = GetInstance().GetSession();
             // Leftover state is cleared before the request, so a failed request leaves none of it
             // behind.
             session.kcr(null);
             session.kcs().jno = null;
-            awd.rxb.rxc(battle_info);
+            BattleGuardians.rxb.rxc(battle_info);
             TelteLor.InputModule.LayerUp();
             TelteLor.MiniJSON.JsonDic json = new TelteLor.MiniJSON.JsonDic();
 
@@ -277,7 +277,7 @@ namespace A
                             int intru_res = json.GetInt("intruded");
                             if (intru_res == 1)
                             {
-                                axg intrude_info = GetInstance().GetSession().stw();
+                                StageIntruder intrude_info = GetInstance().GetSession().stw();
                                 if (intrude_info.sjb != null)
                                 {
                                     UI_Popup_FindFeature.instance.AddFeature(UI_Popup_FindFeature.FeatureType.UniqueMonster,
@@ -300,7 +300,7 @@ namespace A
         public IEnumerator EnterChallenge()
         {
             GetInstance().GetSession().kcr(null);
-            awd.rxb.rxc((agh.agi)null);
+            BattleGuardians.rxb.rxc((FriendGuardians.agi)null);
             string stage_ctrl_key = null;
             TelteLor.InputModule.LayerUp();
             TelteLor.MiniJSON.JsonDic json = new TelteLor.MiniJSON.JsonDic();

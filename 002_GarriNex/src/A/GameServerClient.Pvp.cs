@@ -56,7 +56,7 @@ namespace A
 		public void EnterPvp(GarriNex.Field.AVA_PVPGateway gateway, List<Guardian> deck, GarriNex.SandBox.RefMap.RefMap_Record map)
 		{
 			session.raid_context = null;
-			awd.rxb.rxc((agh.agi)null);
+			BattleGuardians.rxb.rxc((FriendGuardians.agi)null);
 			BattleContext context = session.kcs();
 			context.jnk = aga.PVP;
 			context.jnn = map;
@@ -67,7 +67,7 @@ namespace A
 			context.jod.jnj(map.ref_id, 0, gateway.account_id, gateway.account_type, gateway.pc_uid);
 			context.jod.jnh = gateway.GetDefenseTeam();
 			context.jod.jni = null;
-			context.jpd.Begin(new acw(session.GetCurrentCharacter(), deck), new acw(gateway.pc, gateway.guardians));
+			context.jpd.Begin(new BattleSide(session.GetCurrentCharacter(), deck), new BattleSide(gateway.pc, gateway.guardians));
 
 			UnityEngine.GameObject[] first_pass_release_objects = null;
 			if (GarriNex.MainUI.MainControl.instance != null)

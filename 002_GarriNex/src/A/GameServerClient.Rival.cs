@@ -44,7 +44,7 @@ namespace A
 		public void EnterRival(GarriNex.SandBox.MercenaryOpponent rival, List<Guardian> deck, GarriNex.SandBox.RefMap.RefMap_Record map)
 		{
 			session.raid_context = null;
-			awd.rxb.rxc((agh.agi)null);
+			BattleGuardians.rxb.rxc((FriendGuardians.agi)null);
 			List<Guardian> guardians = new List<Guardian>();
 			foreach (Guardian g in rival.guardians)
 			{
@@ -66,7 +66,7 @@ namespace A
 			context.jod.jnh = null;
 			context.jod.jni = team;
 			context.jod.mercenary_opponent = rival;
-			context.jpd.Begin(new acw(session.GetCurrentCharacter(), deck), new acw(rival.pc_data, guardians));
+			context.jpd.Begin(new BattleSide(session.GetCurrentCharacter(), deck), new BattleSide(rival.pc_data, guardians));
 
 			UnityEngine.GameObject[] first_pass_release_objects = null;
 			if (GarriNex.MainUI.MainControl.instance != null)

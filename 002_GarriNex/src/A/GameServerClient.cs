@@ -170,7 +170,7 @@ namespace A {
 				DS.GameConfig.GetInstance().Set(recv_info.GetDic("game_config"));
 				foreach (JsonDic boost_info in recv_info.GetArray("_user_boost"))
 				{
-					axv boost = new axv();
+					RewardBoost boost = new RewardBoost();
 					boost.smo = boost_info.GetDouble("ratio");
 					if ("exp" == boost_info.GetString("type"))
 					{
@@ -1700,9 +1700,9 @@ namespace A {
 
 			internal int goldAtStart;
 
-			internal axv expBoost;
+			internal RewardBoost expBoost;
 
-			internal axv goldBoost;
+			internal RewardBoost goldBoost;
 
 			internal JsonDic result;
 

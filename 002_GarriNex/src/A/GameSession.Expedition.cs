@@ -5,9 +5,9 @@ namespace A
 	/// </summary>
 	public sealed partial class GameSession
 	{
-		private awd guardian_owner = new awd();
+		private BattleGuardians guardian_owner = new BattleGuardians();
 
-		public awd suc()
+		public BattleGuardians suc()
 		{
 			return this.guardian_owner;
 		}

@@ -5,9 +5,9 @@ namespace A
 	/// </summary>
 	public sealed partial class GameSession
 	{
-		private axg intruder = new axg();
+		private StageIntruder intruder = new StageIntruder();
 
-		public axg stw()
+		public StageIntruder stw()
 		{
 			return this.intruder;
 		}

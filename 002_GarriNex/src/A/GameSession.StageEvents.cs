@@ -23,10 +23,10 @@ namespace A
 		/// <summary>
 		/// The user's record of that achievement; null before the server gave one.
 		/// </summary>
-		public GClass79 method_8(int achievement_ref_id)
+		public AchievementRecord method_8(int achievement_ref_id)
 		{
 			TelteLor.MiniJSON.JsonDic data;
-			return achievements.TryGetValue(achievement_ref_id, out data) ? new GClass79(data) : null;
+			return achievements.TryGetValue(achievement_ref_id, out data) ? new AchievementRecord(data) : null;
 		}
 	}
 }

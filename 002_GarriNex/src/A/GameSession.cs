@@ -317,9 +317,9 @@ namespace A
 		/// <summary>
 		/// The raid's schedule as the server last gave it, or null before any.
 		/// </summary>
-		public GClass111 raid_schedule;
+		public RaidSchedule raid_schedule;
 
-		public GClass111 method_4() { return this.raid_schedule; }
+		public RaidSchedule method_4() { return this.raid_schedule; }
 
 		/// <summary>
 		/// Contents that open with the current character's level (the level each needs).
@@ -339,14 +339,14 @@ namespace A
 
 		// 수호영웅 원정
 		private GuardianExpedition expedition = new GuardianExpedition();
-		private awb guardian_jobs = new awb();
+		private GuardianJobs guardian_jobs = new GuardianJobs();
 
 		public GuardianExpedition GetExpedition()
 		{
 			return this.expedition;
 		}
 
-		public awb GetGuardianJobs()
+		public GuardianJobs GetGuardianJobs()
 		{
 			return this.guardian_jobs;
 		}

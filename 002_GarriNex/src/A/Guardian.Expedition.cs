@@ -37,9 +37,9 @@ namespace A
 		}
 
 		/// <summary>
-		/// The notice for a guardian out on a job (awb.rws).
+		/// The notice for a guardian out on a job (GuardianJobs.rws).
 		/// </summary>
-		public static string kfq(awb.awc job)
+		public static string kfq(GuardianJobs.awc job)
 		{
 			return TelteLor.UI.MultiLangTable.GetString("WARNING_GUARDIAN_ON_EXPEDITION");
 		}

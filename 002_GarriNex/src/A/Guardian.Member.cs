@@ -69,7 +69,7 @@ namespace A
 				grades.Clear();
 				for (int grade = g.kfy() + 1; ; ++grade)
 				{
-					auh.aui evolved = auh.GetInstance().GetGuardianByEvolutionGroup(g.kga(), grade);
+					GuardianTableModel.aui evolved = GuardianTableModel.GetInstance().GetGuardianByEvolutionGroup(g.kga(), grade);
 					if (evolved == null)
 					{
 						break;

@@ -109,7 +109,7 @@ namespace A
 				fg.rwi = f.GetString("end_time");
 				this.friend_guardians.Add(fg);
 			}
-			awb.rwr().Setup(this.missions);
+			GuardianJobs.rwr().Setup(this.missions);
 			this.revision += 1;
 		}
 

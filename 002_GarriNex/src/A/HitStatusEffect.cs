@@ -5,9 +5,9 @@ namespace A
 	/// </summary>
 	public sealed class HitStatusEffect
 	{
-		public adi effect;
+		public StatusEffect effect;
 
-		public HitStatusEffect(adi effect)
+		public HitStatusEffect(StatusEffect effect)
 		{
 			this.effect = effect;
 		}

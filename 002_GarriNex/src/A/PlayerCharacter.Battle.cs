@@ -14,7 +14,7 @@ namespace A
 		public string account_type = string.Empty;
 		public int user_uid;
 
-		ath slot_sets;
+		SkillSlotData slot_sets;
 		GarriNex.Field.SkillDataContainer battle_skills;
 		Guardian[] partner_guardians = new Guardian[0];
 
@@ -110,18 +110,18 @@ namespace A
 		/// <summary>
 		/// The slot sets: the selected skills and the session's guardian slots.
 		/// </summary>
-		public ath tgx()
+		public SkillSlotData tgx()
 		{
 			if (slot_sets == null)
 			{
-				slot_sets = new ath(this.skill_selected);
+				slot_sets = new SkillSlotData(this.skill_selected);
 				GameSession session = GameServerClient.GetInstance().GetSession();
 				slot_sets.guardian_slots = session.guardian_slots;
 			}
 			return slot_sets;
 		}
 
-		public ath GetSkillSelectInfo()
+		public SkillSlotData GetSkillSelectInfo()
 		{
 			return tgx();
 		}

@@ -5,7 +5,7 @@ namespace A
 	/// </summary>
 	public sealed partial class PlayerCharacter
 	{
-		private ata goblin_shop = new ata();
+		private GoblinShops goblin_shop = new GoblinShops();
 
 		// 가디언 튜토리얼이 읽는 옛 이름: 가방, 계정의 골드
 		public CharacterItems pInventory
@@ -19,12 +19,12 @@ namespace A
 		}
 
 		// 고블린 상점
-		public ata tgy()
+		public GoblinShops tgy()
 		{
 			return this.goblin_shop;
 		}
 
-		public ata GetShopData()
+		public GoblinShops GetShopData()
 		{
 			return this.tgy();
 		}

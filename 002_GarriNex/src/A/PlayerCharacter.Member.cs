@@ -18,7 +18,7 @@ namespace A
 			return this.inventory;
 		}
 
-		public ath stt_skill_groups()
+		public SkillSlotData stt_skill_groups()
 		{
 			return tgx();
 		}

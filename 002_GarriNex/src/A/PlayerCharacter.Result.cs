@@ -21,7 +21,7 @@ namespace A
 			}
 		}
 
-		public ath guardian
+		public SkillSlotData guardian
 		{
 			get { return tgx(); }
 		}

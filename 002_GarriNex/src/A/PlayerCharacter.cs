@@ -35,7 +35,7 @@ namespace A
 
 		private PcStats stats = new PcStats();
 		private CharacterItems inventory = new CharacterItems();
-		private asy decompose = new asy();
+		private Decomposition decompose = new Decomposition();
 		public int inventory_size;
 
 		public PlayerCharacter()
@@ -205,7 +205,7 @@ namespace A
 		}
 
 		// 분해
-		public asy tgw()
+		public Decomposition tgw()
 		{
 			return this.decompose;
 		}
@@ -222,9 +222,9 @@ namespace A
 			this.skill_selected = skill_selected;
 		}
 
-		public ath GetSkillSlotData()
+		public SkillSlotData GetSkillSlotData()
 		{
-			return new ath(this.skill_selected);
+			return new SkillSlotData(this.skill_selected);
 		}
 
 		// 스킬 (skill_active 목록에서 만든다)

@@ -3,16 +3,16 @@ using A;
 namespace GarriNex
 {
 	/// <summary>
-	/// Which contents are open, as the event menus ask it: the contents of A.avr, open by the
+	/// Which contents are open, as the event menus ask it: the contents of A.ContentsOpen, open by the
 	/// character's level.
 	/// </summary>
 	public class ContentOpenManager
 	{
 		public static class ContentType
 		{
-			public const avr.avs EVENT_DROPGOLD = avr.avs.EVENT_DROPGOLD;
-			public const avr.avs EVENT_POWER_OF_GALAXY = avr.avs.EVENT_POWER_OF_GALAXY;
-			public const avr.avs EVENT_ESCAPE = avr.avs.EVENT_ESCAPE;
+			public const ContentsOpen.avs EVENT_DROPGOLD = ContentsOpen.avs.EVENT_DROPGOLD;
+			public const ContentsOpen.avs EVENT_POWER_OF_GALAXY = ContentsOpen.avs.EVENT_POWER_OF_GALAXY;
+			public const ContentsOpen.avs EVENT_ESCAPE = ContentsOpen.avs.EVENT_ESCAPE;
 		}
 
 		static ContentOpenManager _instance;
@@ -28,9 +28,9 @@ namespace GarriNex
 			}
 		}
 
-		public bool IsContentOpened(avr.avs content)
+		public bool IsContentOpened(ContentsOpen.avs content)
 		{
-			return avr.rtd().rte(content);
+			return ContentsOpen.rtd().rte(content);
 		}
 	}
 }

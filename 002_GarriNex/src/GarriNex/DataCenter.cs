@@ -21,12 +21,12 @@ namespace GarriNex
 			/// <summary>
 			/// Null when there is none (page -1: all of them).
 			/// </summary>
-			public A.ave DataResult(int page)
+			public A.AssistGuardians DataResult(int page)
 			{
 				var guardians = A.GameServerClient.GetInstance().GetSession().GetFriendModule().GetFriendInfo().GetFriendPVs();
 				if (guardians.Count == 0)
 					return null;
-				return new A.ave(new System.Collections.Generic.List<A.agh.agi>(guardians.Values));
+				return new A.AssistGuardians(new System.Collections.Generic.List<A.FriendGuardians.agi>(guardians.Values));
 			}
 		}
 

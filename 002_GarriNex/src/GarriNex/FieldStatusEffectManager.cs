@@ -81,11 +81,11 @@ namespace Field
 			effect_dic.Clear();
 		}
 
-		public virtual Dictionary<string, adi> MakeEffectDic(List<adi> effects)
+		public virtual Dictionary<string, StatusEffect> MakeEffectDic(List<StatusEffect> effects)
 		{
-			Dictionary<string, adi> new_dic = new Dictionary<string, adi>();
+			Dictionary<string, StatusEffect> new_dic = new Dictionary<string, StatusEffect>();
 			
-			foreach(adi at in effects) {
+			foreach(StatusEffect at in effects) {
 				// Removing and then adding means a later duplicate key replaces an earlier one.
 				string key = string.Format("{0}:{1}", at.ima(), at.ils());
 				new_dic.Remove(key);
@@ -163,7 +163,7 @@ namespace Field
 			effect_dic.Clear();
 		}
 
-		public virtual BuffEffect FindBuffEffect(adi ser)
+		public virtual BuffEffect FindBuffEffect(StatusEffect ser)
 		{
 			BuffEffect be = null;
 			if(dic_custom_effects.TryGetValue(string.Format("{0}:{1}", ser.ima(), ser.ils()), out be)) {
@@ -188,7 +188,7 @@ namespace Field
 			return null;
 		}
 
-		public IEnumerator RefreshStatusEffects(List<adi> effects, int target_revision_id)
+		public IEnumerator RefreshStatusEffects(List<StatusEffect> effects, int target_revision_id)
 		{
 			// Only one refresh runs at a time, and a call made meanwhile is dropped. The callers
 			// poll revision, so a change that was missed gets picked up once this one finishes.
@@ -207,7 +207,7 @@ namespace Field
 					// additions remain. Ended effects are removed and play their finishing effect;
 					// those that have a marker are despawned.
 					foreach(var kp in effect_dic) {
-						adi itr_if = null;
+						StatusEffect itr_if = null;
 						if(new_dic.TryGetValue(kp.Key, out itr_if)) {
 		
 							new_dic.Remove(kp.Key);
@@ -237,7 +237,7 @@ namespace Field
 					foreach(var kp in new_dic) {
 						BuffEffect att = null;
 						bool effect_playing = false;
-						adi ser_if = kp.Value;
+						StatusEffect ser_if = kp.Value;
 
 						if(dic_custom_effects.TryGetValue(string.Format("{0}:{1}", ser_if.ima(), ser_if.ils()), out att)) {
 							if(att.type == ser_if.ima()) {

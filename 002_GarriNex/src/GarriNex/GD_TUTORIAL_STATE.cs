@@ -4,15 +4,15 @@ namespace GarriNex
 {
 	/// <summary>
 	/// The tutorial's progress as the rival and PvP screens ask it: a step of the second part is
-	/// completed once its contents are open to the user (A.avr).
+	/// completed once its contents are open to the user (A.ContentsOpen).
 	/// </summary>
 	public class GD_TUTORIAL_STATE
 	{
 		public static class TUTORIAL_STEP_PART2_DUNGEON
 		{
-			public const avr.avs INTERNAL_BUILDING = avr.avs.INTERNAL_BUILDING;
-			public const avr.avs RIVAL_BUCKETS = avr.avs.RIVAL_BUCKETS;
-			public const avr.avs STAGE_PVP = avr.avs.STAGE_PVP;
+			public const ContentsOpen.avs INTERNAL_BUILDING = ContentsOpen.avs.INTERNAL_BUILDING;
+			public const ContentsOpen.avs RIVAL_BUCKETS = ContentsOpen.avs.RIVAL_BUCKETS;
+			public const ContentsOpen.avs STAGE_PVP = ContentsOpen.avs.STAGE_PVP;
 		}
 
 		static GD_TUTORIAL_STATE _instance;
@@ -28,9 +28,9 @@ namespace GarriNex
 			}
 		}
 
-		public bool IsCompleted_Part2_Dungeon(avr.avs step)
+		public bool IsCompleted_Part2_Dungeon(ContentsOpen.avs step)
 		{
-			return avr.rtd().rte(step);
+			return ContentsOpen.rtd().rte(step);
 		}
 	}
 }

@@ -107,7 +107,7 @@ namespace GarriNex
 		/// </summary>
 		public ErrorInfo CheckUsable(long uid)
 		{
-			awb.awc job = awb.rwr().rws(uid);
+			GuardianJobs.awc job = GuardianJobs.rwr().rws(uid);
 			if (job == null)
 				return null;
 

@@ -26,9 +26,9 @@ namespace GarriNex
 		/// <summary>
 		/// The friend's guardian that may assist; null when the friend has none.
 		/// </summary>
-		public agh.agi GetFriendGuardian(string key)
+		public FriendGuardians.agi GetFriendGuardian(string key)
 		{
-			agh.agi guardian;
+			FriendGuardians.agi guardian;
 			GameServerClient.GetInstance().GetSession().GetFriendModule().GetFriendInfo().GetFriendPVs().TryGetValue(key, out guardian);
 			return guardian;
 		}

@@ -4,16 +4,16 @@ namespace GarriNex
 {
 	/// <summary>
 	/// The user's record of the contents whose opening movie has been earned: the dungeon
-	/// contents of A.avr, open by the character's level.
+	/// contents of A.ContentsOpen, open by the character's level.
 	/// </summary>
 	public class UserRecord
 	{
 		public static class OPEN_MOVIE_TYPE
 		{
-			public const avr.avs ALL_DUNGEON = avr.avs.ALL_DUNGEON;
-			public const avr.avs LAND_SILENCE = avr.avs.LAND_SILENCE;
-			public const avr.avs LAND_SHADOW = avr.avs.LAND_SHADOW;
-			public const avr.avs LAND_SHADOW_PREVIEW = avr.avs.LAND_SHADOW_PREVIEW;
+			public const ContentsOpen.avs ALL_DUNGEON = ContentsOpen.avs.ALL_DUNGEON;
+			public const ContentsOpen.avs LAND_SILENCE = ContentsOpen.avs.LAND_SILENCE;
+			public const ContentsOpen.avs LAND_SHADOW = ContentsOpen.avs.LAND_SHADOW;
+			public const ContentsOpen.avs LAND_SHADOW_PREVIEW = ContentsOpen.avs.LAND_SHADOW_PREVIEW;
 		}
 
 		/// <summary>
@@ -21,10 +21,10 @@ namespace GarriNex
 		/// </summary>
 		public static class CheckPoints
 		{
-			public const avr.avs GET_THE_SCRET_KEY = avr.avs.ALL_DUNGEON;
-			public const avr.avs LEARN_HOW_START_DUNGEON = avr.avs.LAND_SILENCE;
-			public const avr.avs GET_LEGENDARY_HERO = avr.avs.LAND_SHADOW;
-			public const avr.avs HOW_TO_DESTROY_INVASION = avr.avs.LAND_SHADOW_PREVIEW;
+			public const ContentsOpen.avs GET_THE_SCRET_KEY = ContentsOpen.avs.ALL_DUNGEON;
+			public const ContentsOpen.avs LEARN_HOW_START_DUNGEON = ContentsOpen.avs.LAND_SILENCE;
+			public const ContentsOpen.avs GET_LEGENDARY_HERO = ContentsOpen.avs.LAND_SHADOW;
+			public const ContentsOpen.avs HOW_TO_DESTROY_INVASION = ContentsOpen.avs.LAND_SHADOW_PREVIEW;
 		}
 
 		static UserRecord _instance;
@@ -45,14 +45,14 @@ namespace GarriNex
 			return instance;
 		}
 
-		public bool Cons_Unlock(avr.avs check_point)
+		public bool Cons_Unlock(ContentsOpen.avs check_point)
 		{
 			return IsOpenMovieCondition(check_point);
 		}
 
-		public bool IsOpenMovieCondition(avr.avs movie_type)
+		public bool IsOpenMovieCondition(ContentsOpen.avs movie_type)
 		{
-			return avr.rtd().rte(movie_type);
+			return ContentsOpen.rtd().rte(movie_type);
 		}
 	}
 }

@@ -4,14 +4,14 @@ namespace GarriNex.Daily
 {
 	/// <summary>
 	/// The tutorial's progress as the forge asks it: a step is open once its contents are open to
-	/// the user (A.avr, by the character's level).
+	/// the user (A.ContentsOpen, by the character's level).
 	/// </summary>
 	public class Tutorial
 	{
 		public static class Step
 		{
-			public const avr.avs forge_reforge = avr.avs.REFORGE_SELECTION;
-			public const avr.avs forge_decompose = avr.avs.FORGE_DECOMPOSE;
+			public const ContentsOpen.avs forge_reforge = ContentsOpen.avs.REFORGE_SELECTION;
+			public const ContentsOpen.avs forge_decompose = ContentsOpen.avs.FORGE_DECOMPOSE;
 		}
 
 		static Tutorial _instance;
@@ -27,9 +27,9 @@ namespace GarriNex.Daily
 			}
 		}
 
-		public bool IsOpened(avr.avs step)
+		public bool IsOpened(ContentsOpen.avs step)
 		{
-			return avr.rtd().rte(step);
+			return ContentsOpen.rtd().rte(step);
 		}
 	}
 }

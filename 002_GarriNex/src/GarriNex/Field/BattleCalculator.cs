@@ -17,7 +17,7 @@ namespace GarriNex.Field
 		public static AttackResult CalcDamage(BattleObject attacker, BattleObjectData bod, BattleObject target, Skill skill, int turn, int seq_index, bool roll)
 		{
 			AttackResult result = new AttackResult(attacker);
-			aca hit = new aca(target);
+			AttackHit hit = new AttackHit(target);
 
 			int raw = attacker.GetAttack() * skill.GetPower() / 100;
 			float damage = Mathf.Max(1, raw - target.GetDefense() / 2);
@@ -51,7 +51,7 @@ namespace GarriNex.Field
 				}
 				if (r.effect_type > 0)
 				{
-					adi e = new adi(r.effect_type, skill.ref_id, r.effect_turn);
+					StatusEffect e = new StatusEffect(r.effect_type, skill.ref_id, r.effect_turn);
 					e.value = (int)r.attr_param1;
 					hit.hvb.Add(e);
 				}

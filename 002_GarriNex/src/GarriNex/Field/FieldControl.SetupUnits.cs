@@ -70,7 +70,7 @@ namespace GarriNex.Field {
         }
 
         private IEnumerator SetupPVPOpponentPC(string text_id) {
-	        A.acw opponent = this.battle_context.jpd.igy();
+	        A.BattleSide opponent = this.battle_context.jpd.igy();
 	        A.PlayerCharacter opponent_data = this.battle_context.jpd.igy().pc;
 	        if (EnterToField.instance != null) {
 		        EnterToField.instance.SetText(MultiLangTable.GetString(text_id));
@@ -133,7 +133,7 @@ namespace GarriNex.Field {
         }
 
         private IEnumerator SetupGuardians(string text_id) {
-	        A.acw player = this.battle_context.jpd.igx();
+	        A.BattleSide player = this.battle_context.jpd.igx();
 	        A.Guardian[] deck_guardians = player.igg().ToArray();
 	        // This keeps the full deck array, nulls and entries past the third included, not just
 	        // the guardians that loaded.
@@ -184,11 +184,11 @@ namespace GarriNex.Field {
 	        if (this.GetBattleMode() == aga.PVP) {
 		        // This uses main_pc, so SetupPC must have finished with a loaded model first. PVP
 		        // reads slot set 5, matching the slot set SetupPC used in PVP.
-		        deck_guardians = A.awd.rxb.rxc(this.main_pc.char_data.tgx().qxd(5).ToArray());
+		        deck_guardians = A.BattleGuardians.rxb.rxc(this.main_pc.char_data.tgx().qxd(5).ToArray());
 		    } else if (this.GetBattleMode() == aga.FriendBattle) {
-		        deck_guardians = A.awd.rxb.rxc(this.main_pc.char_data.tgx().qxf().ToArray());
+		        deck_guardians = A.BattleGuardians.rxb.rxc(this.main_pc.char_data.tgx().qxf().ToArray());
 		    } else {
-		        deck_guardians = A.awd.rxb.rxc(this.main_pc.char_data.tgx().qxf().ToArray());
+		        deck_guardians = A.BattleGuardians.rxb.rxc(this.main_pc.char_data.tgx().qxf().ToArray());
     	    }
     	    // Serials start at 4 because ibc ids 1 to 3 already belong to the player, the friend
     	    // and the PVP friend units.
@@ -227,7 +227,7 @@ namespace GarriNex.Field {
     	    }
     	    this.friend_guardian = null;
     	    A.Guardian friend_guardian_data;
-    	    friend_guardian_data = A.awd.rxb.rxd();
+    	    friend_guardian_data = A.BattleGuardians.rxb.rxd();
     	    if (friend_guardian_data != null) {
     		    // jnp is given the friend guardian only when jno is null. Otherwise jnp is used as
     		    // it stands.
@@ -273,7 +273,7 @@ namespace GarriNex.Field {
         }
 
 	    private IEnumerator SetupPVPOpponentGuardians(string text_id) {
-		    A.acw opponent = this.battle_context.jpd.igy();
+		    A.BattleSide opponent = this.battle_context.jpd.igy();
             List<FieldGuardian> guardian_list = new List<FieldGuardian>();
             A.Guardian[] deck_guardians = opponent.igg().ToArray();
 		    for (int i = 0; i < 3; i++) {

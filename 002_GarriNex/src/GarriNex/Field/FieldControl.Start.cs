@@ -141,7 +141,7 @@ namespace GarriNex.Field
             JsonDic result = new JsonDic();
             // battle_info always comes from kcs(), even in a raid where battle_context came from
             // stv().
-            A.agc battle_info = this.game_user.kcs().jod;
+            A.BattleEntry battle_info = this.game_user.kcs().jod;
 
             // Each mode uses its own server call, but every call writes its outcome into result
             // under "result".
@@ -215,7 +215,7 @@ namespace GarriNex.Field
             }
 
             // One entry per monster across every squad, in the order the dictionary yields them.
-            List<A.aup.auq> monster_infos = new List<A.aup.auq>();
+            List<A.BattleLogRecords.auq> monster_infos = new List<A.BattleLogRecords.auq>();
             foreach (Squad squad in this.monsters.Values)
             {
                 foreach (FieldMonster monster in squad.monsters)
@@ -229,13 +229,13 @@ namespace GarriNex.Field
             if (this.battle_context.jnk == aga.Challenge)
             {
                 A.ChallengeMode challenge = A.GameServerClient.GetInstance().GetSession().suf();
-                A.afj record = A.aew.iyd(challenge.ryw(), guardian_infos, islands, active_skills);
-                A.afk.srp().jiw(this.game_user, record);
+                A.BattleLogEntry record = A.BattleLogEntries.iyd(challenge.ryw(), guardian_infos, islands, active_skills);
+                A.BattleLogSender.srp().jiw(this.game_user, record);
             }
             else
             {
-                A.afj record = A.aew.iyd(this.GetRefMap(), guardian_infos, islands, active_skills, monster_infos);
-                A.afk.srp().jiw(this.game_user, record);
+                A.BattleLogEntry record = A.BattleLogEntries.iyd(this.GetRefMap(), guardian_infos, islands, active_skills, monster_infos);
+                A.BattleLogSender.srp().jiw(this.game_user, record);
             }
         }
 
@@ -246,7 +246,7 @@ namespace GarriNex.Field
         IEnumerator Start_PresentPVP()
         {
             JsonDic result = new JsonDic();
-            A.agc battle_info = this.game_user.kcs().jod;
+            A.BattleEntry battle_info = this.game_user.kcs().jod;
             aga mode = this.battle_context.jnk;
 
             // Only PVP talks to the server, and FriendBattle writes its own "ok". Any other mode
@@ -284,18 +284,18 @@ namespace GarriNex.Field
                 // is written.
                 if (battle_info.jnh != null)
                 {
-                    A.afj record = A.aew.iye(guardian_infos, islands, active_skills, battle_info.jnh.list_guardian.ToArray());
-                    A.afk.srp().jiw(this.game_user, record);
+                    A.BattleLogEntry record = A.BattleLogEntries.iye(guardian_infos, islands, active_skills, battle_info.jnh.list_guardian.ToArray());
+                    A.BattleLogSender.srp().jiw(this.game_user, record);
                 }
                 else if (battle_info.jni != null)
                 {
-                    A.afj record = A.aew.iye(guardian_infos, islands, active_skills, battle_info.jni.sec.ToArray());
-                    A.afk.srp().jiw(this.game_user, record);
+                    A.BattleLogEntry record = A.BattleLogEntries.iye(guardian_infos, islands, active_skills, battle_info.jni.sec.ToArray());
+                    A.BattleLogSender.srp().jiw(this.game_user, record);
                 }
 
                 // These events fire before the result check below, whatever lct reported.
-                GarriNexEvent.OnPvpStarted_GuardianUsage((int)(A.aws.scx().sbw), guardian_infos);
-                GarriNexEvent.OnPvpStarted_ActiveSkillUsage((int)(A.aws.scx().sbw), active_skills);
+                GarriNexEvent.OnPvpStarted_GuardianUsage((int)(A.PvpSeason.scx().sbw), guardian_infos);
+                GarriNexEvent.OnPvpStarted_ActiveSkillUsage((int)(A.PvpSeason.scx().sbw), active_skills);
                 A.MainQuests.sgz(700, 0, 0);
             }
             else if (mode == aga.FriendBattle)
@@ -416,9 +416,9 @@ namespace GarriNex.Field
 
             // The guardian is built from guardian_level and guardian_enchanted_level and
             // registered before kzp's reply is checked, so it stays even if that reply fails.
-            A.agh.agi guardian = new A.agh.agi();
+            A.FriendGuardians.agi guardian = new A.FriendGuardians.agi();
             guardian.kfr(800001, this.guardian_level, this.guardian_enchanted_level);
-            A.awd.rxb.rxc(guardian);
+            A.BattleGuardians.rxb.rxc(guardian);
 
             if (result.GetString("result") != "ok")
             {

@@ -65,9 +65,9 @@ namespace GarriNex.Field
         /// </summary>
         public void bzq(int start_time, int max_time, float rate, AttackResult result)
             {
-            foreach(KeyValuePair<string, acb> kv in result.hwd)
+            foreach(KeyValuePair<string, AttackOnTarget> kv in result.hwd)
                 {
-                acb r = result.hwl(kv.Key);
+                AttackOnTarget r = result.hwl(kv.Key);
                 if(r.hwb != null)
                     ApplyAttackEvent(start_time, max_time, rate, r.hwb, result.hwc);
                 if(r.hwa != null)
@@ -85,7 +85,7 @@ namespace GarriNex.Field
         /// Applies one attack event for one tick. hug sets double_turned before either early
         /// return, so a double turn is still recorded for a missed or short-circuited event.
         /// </summary>
-        void ApplyAttackEvent(int start_time, int max_time, float rate, aca attack_event, BattleObject attacker_data)
+        void ApplyAttackEvent(int start_time, int max_time, float rate, AttackHit attack_event, BattleObject attacker_data)
             {
             if(attack_event.hug == true)
                 {
@@ -133,7 +133,7 @@ namespace GarriNex.Field
                 total_crit_damage = 0;
 
             // 스탯 이미지 추가해주기
-            foreach(adi stat in attack_event.hvb)
+            foreach(StatusEffect stat in attack_event.hvb)
                 {
                 if(stat.ime() <= 0 && stat.imu() <= 0 && stat.imw() <= 0)
                     continue;
@@ -172,9 +172,9 @@ namespace GarriNex.Field
                     {
                     if(UI_SelectBattleEnv.IsCreated())
                         {
-                        afj result = aew.iyd(GetRefMap(),
+                        BattleLogEntry result = BattleLogEntries.iyd(GetRefMap(),
                             cur_sequence_index, ((BattleMonster)attack_event.hvh).sqf(), UI_SelectBattleEnv.instance.IsAutoSelect);
-                        Coroutine nothing = afk.srp().jiw(
+                        Coroutine nothing = BattleLogSender.srp().jiw(
                             GameServerClient.GetInstance().GetSession(), result);
                         }
                     }
@@ -222,7 +222,7 @@ namespace GarriNex.Field
         public bool Test_MonsterWillDead(AttackResult attack_result, FieldMonster m)
             {
             BattleMonster monster = m.GetBattleMonsterInfo();
-            acb effect_list = attack_result.hwl(monster.ibb());
+            AttackOnTarget effect_list = attack_result.hwl(monster.ibb());
             if(effect_list == null)
                 return false;
             if(effect_list.hwb == null)
@@ -399,7 +399,7 @@ namespace GarriNex.Field
                 if(GetBattleMode() == aga.Replay_Challenge)
                     {
                     // A null next record means the recording has run out, so the replay ends.
-                    acv r = battle_context.jpd.igz(field_battle_object_manager);
+                    MonsterResurrection r = battle_context.jpd.igz(field_battle_object_manager);
                     if(r == null)
                         {
                         Quit_Replay();
@@ -415,7 +415,7 @@ namespace GarriNex.Field
                         {
                         if (VersionConfig.IsPatchApplied("challenge_mode_ranking"))
                             {
-                            aci skill_info = resurrect_monster.GetBattleMonsterInfo().sqh();
+                            MonsterNextSkill skill_info = resurrect_monster.GetBattleMonsterInfo().sqh();
                             GameServerClient.GetInstance().GetSession().GetChallengeData().ift(((BattleObject)resurrect_monster.GetBattleMonsterInfo()).ibb(), skill_info.hxt.thw(), resurrect_monster.GetBattleMonsterInfo().hzg());
                             }
                         }
@@ -514,7 +514,7 @@ namespace GarriNex.Field
                 {
                 AttackResult attack_result = current_replay_attack_data.ify;
 
-                acb effect_list = null;
+                AttackOnTarget effect_list = null;
                 double_turned = false;
                 effect_list = attack_result.hwl(((BattleObject)this.pvp_opponent_pc.char_data).ibb());
                 if(effect_list != null && effect_list.hwb != null && effect_list.hwb.hug == true)
@@ -530,7 +530,7 @@ namespace GarriNex.Field
             else
                 {
                 AttackResult attack_result = pvp_opponent_pc.Prepare_Attack(op_skill, cur_pc.char_data, battle_turn_count);
-                acb effect_list = null;
+                AttackOnTarget effect_list = null;
                 double_turned = false;
                 // The lookup happens only in PVP and FriendBattle. In other modes effect_list
                 // stays null and double_turned stays false.
@@ -831,7 +831,7 @@ namespace GarriNex.Field
         /// </summary>
         public void PerformEventSkill_Replay()
             {
-            acu event_attack_data = battle_context.jpd.src(field_battle_object_manager);
+            AttackRecord event_attack_data = battle_context.jpd.src(field_battle_object_manager);
             if(event_attack_data == null)
                 {
                 Quit_Replay();
@@ -891,7 +891,7 @@ namespace GarriNex.Field
 
         public virtual void Start_ReplaySelectSkill()
             {
-            acu enemy_attack_data = battle_context.jpd.src(field_battle_object_manager);
+            AttackRecord enemy_attack_data = battle_context.jpd.src(field_battle_object_manager);
             if(enemy_attack_data == null)
                 {
                 Quit_Replay();

@@ -95,7 +95,7 @@ namespace GarriNex.Field
 			return Begin_Attack();
 		}
 
-		public float Start_Attack(acu rad)
+		public float Start_Attack(AttackRecord rad)
 		{
 			attack_result = rad.result;
 			return Begin_Attack();

@@ -14,7 +14,7 @@ namespace GarriNex.Field
 		/// </summary>
 		public void Start_Attack(FieldPC pc, int turn)
 		{
-			aci next = monster_info.sqh();
+			MonsterNextSkill next = monster_info.sqh();
 			if (next == null || IsDead())
 			{
 				return;

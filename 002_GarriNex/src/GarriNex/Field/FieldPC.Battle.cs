@@ -33,7 +33,7 @@ namespace GarriNex.Field
 			return Start_Attack(attack_skill, target_battle_object);
 		}
 
-		public virtual float Start_Attack(acu rad)
+		public virtual float Start_Attack(AttackRecord rad)
 		{
 			attack_skill = rad.skill;
 			target_battle_object = rad.target;

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using BattleSkill = A.Skill;
-using AttackData = A.acu;
+using AttackData = A.AttackRecord;
 using BattleObject = A.BattleObject;
 using TelteLor.Scene;
 using TelteLor.MiniJSON;

@@ -9,7 +9,7 @@ using TelteLor.MiniJSON;
 using GarriNex.Effect;
 
 using Skill = A.Skill;
-using AttackRequest = A.acu;
+using AttackRequest = A.AttackRecord;
 using BattleObject = A.BattleObject;
 
 namespace GarriNex.Field

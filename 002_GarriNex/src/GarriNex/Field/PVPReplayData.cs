@@ -8,9 +8,9 @@ namespace GarriNex.Field
 	/// </summary>
 	public class PVPReplayData
 	{
-		protected acw side;
+		protected BattleSide side;
 
-		public PVPReplayData(acw side)
+		public PVPReplayData(BattleSide side)
 		{
 			this.side = side;
 		}

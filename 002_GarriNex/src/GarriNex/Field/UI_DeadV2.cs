@@ -268,7 +268,7 @@ namespace GarriNex.Field {
 		/// </summary>
 		bool CheckCanRaidReplay() {
 			var data = GClass163.GClass163_0.method_1();
-			GClass111 m = data.method_4();
+			RaidSchedule m = data.method_4();
 			if( m == null ) {
 				return false;
 			}

@@ -16,10 +16,10 @@ using SkillInfo = A.Skill;
 using PCData = A.PlayerCharacter;
 using ICharacterBaseData = A.BattleObject;
 using BattleCommandResult = A.AttackResult;
-using BattleCommandActionResult = A.acb;
+using BattleCommandActionResult = A.AttackOnTarget;
 using GuardianInfo = A.Guardian;
 using BattleMonsterInfo = A.BattleMonster;
-using SkillSelectInfo = A.ath;
+using SkillSelectInfo = A.SkillSlotData;
 using BattleContext = A.BattleContext;
 using HitStatusEffect = A.HitStatusEffect;
 

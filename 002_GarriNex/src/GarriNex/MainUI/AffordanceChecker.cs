@@ -292,7 +292,7 @@ namespace GarriNex.MainUI
 			public class RecipeBuildInfo
 			{
 				public RefGuardianRecipe.RefGuardianRecipe_Record recipe;
-				public auh.aui target_guardian;
+				public GuardianTableModel.aui target_guardian;
 				public bool buildable;
 				public int piece_count;
 			}
@@ -300,7 +300,7 @@ namespace GarriNex.MainUI
 			// 만드는 가디언이 가디언 표에 없는 레시피는 null
 			public RecipeBuildInfo GetRecipeBuildInfo(RefGuardianRecipe.RefGuardianRecipe_Record recipe)
 			{
-				auh.aui target = auh.GetGuardian(recipe.target_guardian_ref_id);
+				GuardianTableModel.aui target = GuardianTableModel.GetGuardian(recipe.target_guardian_ref_id);
 				if (target == null)
 					return null;
 

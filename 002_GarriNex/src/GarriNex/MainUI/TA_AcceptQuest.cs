@@ -27,7 +27,7 @@ namespace GarriNex.MainUI
 			base.Start();
 			// Ends at once unless the quest feature check passes and the background is on the
 			// Swipe or Quest step.
-			if (!avr.rtd().rte(avr.avs.m3_quest))
+			if (!ContentsOpen.rtd().rte(ContentsOpen.avs.m3_quest))
 			{
 				this.EndActor();
 				return;

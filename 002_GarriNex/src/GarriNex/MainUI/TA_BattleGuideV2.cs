@@ -32,7 +32,7 @@ namespace GarriNex.MainUI
 
 		private TA_BattleGuideV2.DescType desc_type;
 
-		private ath skill_selected;
+		private SkillSlotData skill_selected;
 
 		private FieldMonster target_monster;
 

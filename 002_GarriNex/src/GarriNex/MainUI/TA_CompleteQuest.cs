@@ -18,7 +18,7 @@ namespace GarriNex.MainUI
 			base.Start();
 			// Same preconditions as accepting the quest. The quest must also report rap() true, or
 			// the actor ends with an error.
-			if (!avr.rtd().rte(avr.avs.m3_quest))
+			if (!ContentsOpen.rtd().rte(ContentsOpen.avs.m3_quest))
 			{
 				this.EndActor();
 				return;

@@ -365,7 +365,7 @@ namespace GarriNex.MainUI
 					if( result_slot.gameObject.activeSelf )
 					{
 						// 만약에, 각각다른 아이템업그레이드 재료되는 2개의 결과가 나타난다면 어떻게 할것??
-						if( result_slot.game_item.ssy() == (int)sde.SOUL_ENUM.SOUL_50_Item_Up_Mat )
+						if( result_slot.game_item.ssy() == (int)DecompositionSouls.SOUL_ENUM.SOUL_50_Item_Up_Mat )
 						{
 							material_item = result_slot.game_item;
 							rent_slot_ref = result_slot;

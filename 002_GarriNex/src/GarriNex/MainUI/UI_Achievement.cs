@@ -82,7 +82,7 @@ namespace GarriNex.MainUI
 		/// </summary>
 		public void SetFocusAchievemtnt(int achievement_ref_id)
 		{
-			A.GClass79 record = A.GameServerClient.GetInstance().GetSession().method_71().method_8(achievement_ref_id);
+			A.AchievementRecord record = A.GameServerClient.GetInstance().GetSession().method_71().method_8(achievement_ref_id);
 			int sequence = record != null ? record.sec_int_1 : 1;
 			int progress = record != null ? record.sec_int_2 : 0;
 

@@ -12,7 +12,7 @@ using GarriNex.Field;
 using System.Collections.Generic;
 using PC_Data = A.PlayerCharacter;
 using Account = A.GameSession;
-using MemberGuardian = A.ath;
+using MemberGuardian = A.SkillSlotData;
 using Guardian = A.Guardian;
 using BootyItem = A.GameItem;
 using GameDB = GarriNex.SandBox.ItemCategory;

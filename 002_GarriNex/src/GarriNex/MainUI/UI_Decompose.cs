@@ -39,7 +39,7 @@ namespace GarriNex.MainUI
         private int prev_layer;
 
         private PlayerCharacter cur_character;
-        private asy cur_decompose;
+        private Decomposition cur_decompose;
         private int revision_id;
         private int user_revision_id;
         public DateTime complete_time;

@@ -865,17 +865,17 @@ namespace GarriNex.MainUI
 			// loop it is unlocked for each icon that could not be created.
 			switch (occupation_record.reward_type)
 			{
-			case A.avp.aip.currency_coin:
+			case A.RewardCurrency.aip.currency_coin:
 				move_param_gold.callback_obj = UI_MoneyInfo.instance.coin.gameObject;
 				move_param_gold.dest_tr = UI_MoneyInfo.instance.icon_coin.transform;
 				UI_MoneyInfo.instance.coin.Lock();
 				break;
-			case A.avp.aip.currency_cash:
+			case A.RewardCurrency.aip.currency_cash:
 				move_param_gold.callback_obj = UI_MoneyInfo.instance.cash.gameObject;
 				move_param_gold.dest_tr = UI_MoneyInfo.instance.icon_cash.transform;
 				UI_MoneyInfo.instance.cash.Lock();
 				break;
-			case A.avp.aip.currency_friendship_point:
+			case A.RewardCurrency.aip.currency_friendship_point:
 				move_param_gold.callback_obj = UI_MoneyInfo.instance.friendship_point.gameObject;
 				move_param_gold.dest_tr = UI_MoneyInfo.instance.icon_friendship.transform;
 				UI_MoneyInfo.instance.friendship_point.Lock();
@@ -920,7 +920,7 @@ namespace GarriNex.MainUI
 						//	매번
 						switch (occupation_record.reward_type)
 						{
-						case A.avp.aip.currency_coin:
+						case A.RewardCurrency.aip.currency_coin:
 							// When the coin counter has an effect_pivot child, the mover is
 							// attached to a spawned effect instead of being built from the mark
 							// icon.
@@ -951,7 +951,7 @@ namespace GarriNex.MainUI
 								}
 							}
 							break;
-						case A.avp.aip.currency_cash:
+						case A.RewardCurrency.aip.currency_cash:
 							//	일단 무조건 생성이며, 날아가며 카운팅
 							move_param_gold.obj_base = mission_item.mark.icon;
 							move_param_gold.block_scaleing = false;
@@ -964,7 +964,7 @@ namespace GarriNex.MainUI
 								yield return GarriNex.Effect.Effect_BasicParam.Spawn("UI_Expedition_rewars_movedeco", TelteLor.Scene.AssetType.Prefab, effect_pivot, effect_pivot, async_result);
 							}
 							break;
-						case A.avp.aip.currency_friendship_point:
+						case A.RewardCurrency.aip.currency_friendship_point:
 							//	일단 무조건 생성이며, 날아가며 카운팅
 							move_param_gold.obj_base = mission_item.mark.icon;
 							move_param_gold.block_scaleing = false;
@@ -987,13 +987,13 @@ namespace GarriNex.MainUI
 						{
 							switch (occupation_record.reward_type)
 							{
-							case A.avp.aip.currency_coin:
+							case A.RewardCurrency.aip.currency_coin:
 								UI_MoneyInfo.instance.coin.Unlock();
 								break;
-							case A.avp.aip.currency_cash:
+							case A.RewardCurrency.aip.currency_cash:
 								UI_MoneyInfo.instance.cash.Unlock();
 								break;
-							case A.avp.aip.currency_friendship_point:
+							case A.RewardCurrency.aip.currency_friendship_point:
 								UI_MoneyInfo.instance.friendship_point.Unlock();
 								break;
 							}
@@ -1013,13 +1013,13 @@ namespace GarriNex.MainUI
 				{
 					switch (occupation_record.reward_type)
 					{
-					case A.avp.aip.currency_coin:
+					case A.RewardCurrency.aip.currency_coin:
 						UI_MoneyInfo.instance.coin.Unlock();
 						break;
-					case A.avp.aip.currency_cash:
+					case A.RewardCurrency.aip.currency_cash:
 						UI_MoneyInfo.instance.cash.Unlock();
 						break;
-					case A.avp.aip.currency_friendship_point:
+					case A.RewardCurrency.aip.currency_friendship_point:
 						UI_MoneyInfo.instance.friendship_point.Unlock();
 						break;
 					}

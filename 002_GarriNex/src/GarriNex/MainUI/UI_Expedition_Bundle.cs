@@ -99,7 +99,7 @@ namespace GarriNex.MainUI
             // 진행 중인 임무: 보낸 수호영웅들
             if (item.IsRunning)
             {
-                A.awd owner = A.GameServerClient.GetInstance().GetSession().suc();
+                A.BattleGuardians owner = A.GameServerClient.GetInstance().GetSession().suc();
                 int i = 0;
                 foreach (long uid in item.UserMission.guardian_uids)
                 {

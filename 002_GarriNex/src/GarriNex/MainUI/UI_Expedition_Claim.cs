@@ -248,12 +248,12 @@ namespace GarriNex.MainUI
 
             List<OldGuardianPreInfo> infos = new List<OldGuardianPreInfo>();
 
-            awd guardian_owner = GameServerClient.GetInstance().GetSession().suc();
+            BattleGuardians guardian_owner = GameServerClient.GetInstance().GetSession().suc();
             Guardian[] member_guardians_onslot = guardian_owner.tkn().ToArray();
 
             // Pairs each guardian that joined this mission with the on-slot guardian whose kfc()
             // equals its rwu, and keeps that guardian's level and exp ratio as the before values.
-            List<awb.awc> joinguardians = awb.rwr().rws((int)PlayerCharacter.EnumTrainingSip.EXPEDITION, cur_selected_expedition.UserMission.rvz);
+            List<GuardianJobs.awc> joinguardians = GuardianJobs.rwr().rws((int)PlayerCharacter.EnumTrainingSip.EXPEDITION, cur_selected_expedition.UserMission.rvz);
 
             foreach (var m in joinguardians)
             {

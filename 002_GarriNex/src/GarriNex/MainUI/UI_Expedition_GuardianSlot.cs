@@ -6,7 +6,7 @@ using TelteLor;
 using GarriNex.SandBox;
 
 using Guardian = A.Guardian;
-using FriendGuardian = A.agh.agi;
+using FriendGuardian = A.FriendGuardians.agi;
 
 namespace GarriNex.MainUI
 {

@@ -44,8 +44,8 @@ namespace GarriNex.MainUI
                 // A guardian that rws finds a record for gets -1 and one without gets 0. Returning
                 // b minus a then puts the -1 guardians after the 0 ones. For example, a=-1 and b=0
                 // gives 1, so a sorts after b.
-                int history_sort_order_a = ((A.awb.rwr().rws(a.kfc()) != null) ? -1 : 0);
-                int history_sort_order_b = ((A.awb.rwr().rws(b.kfc()) != null) ? -1 : 0);
+                int history_sort_order_a = ((A.GuardianJobs.rwr().rws(a.kfc()) != null) ? -1 : 0);
+                int history_sort_order_b = ((A.GuardianJobs.rwr().rws(b.kfc()) != null) ? -1 : 0);
 
                 if (history_sort_order_a != history_sort_order_b)
                 {
@@ -89,8 +89,8 @@ namespace GarriNex.MainUI
 
             public int Compare(A.Guardian a, A.Guardian b)
             {
-                int history_sort_order_a = ((A.awb.rwr().rws(a.kfc()) != null) ? -1 : 0);
-                int history_sort_order_b = ((A.awb.rwr().rws(b.kfc()) != null) ? -1 : 0);
+                int history_sort_order_a = ((A.GuardianJobs.rwr().rws(a.kfc()) != null) ? -1 : 0);
+                int history_sort_order_b = ((A.GuardianJobs.rwr().rws(b.kfc()) != null) ? -1 : 0);
 
                 if (history_sort_order_a != history_sort_order_b)
                 {
@@ -134,7 +134,7 @@ namespace GarriNex.MainUI
         /// <summary>
         /// Orders friend guardians using the user's expedition records, looked up by jro and jrq.
         /// </summary>
-        private sealed class Compare_ExpeditionForFriendGuardians : IComparer<A.agh.agi>
+        private sealed class Compare_ExpeditionForFriendGuardians : IComparer<A.FriendGuardians.agi>
         {
             A.GuardianExpedition user_expedition_info;
 
@@ -143,7 +143,7 @@ namespace GarriNex.MainUI
                 user_expedition_info = info;
             }
 
-            public int Compare(A.agh.agi a, A.agh.agi b)
+            public int Compare(A.FriendGuardians.agi a, A.FriendGuardians.agi b)
             {
                 A.GuardianExpedition.avy exp_a = user_expedition_info.rvr(a.jro(), a.jrq());
                 A.GuardianExpedition.avy exp_b = user_expedition_info.rvr(b.jro(), b.jrq());
@@ -183,7 +183,7 @@ namespace GarriNex.MainUI
             }
         }
 
-        private sealed class Compare_ExpeditionForFriendGuardiansWithConditions : IComparer<A.agh.agi>
+        private sealed class Compare_ExpeditionForFriendGuardiansWithConditions : IComparer<A.FriendGuardians.agi>
         {
             UI_Expedition_GuardianCondition condition;
             A.GuardianExpedition user_expedition_info;
@@ -194,7 +194,7 @@ namespace GarriNex.MainUI
                 condition = con;
             }
 
-            public int Compare(A.agh.agi a, A.agh.agi b)
+            public int Compare(A.FriendGuardians.agi a, A.FriendGuardians.agi b)
             {
                 A.GuardianExpedition.avy exp_a = user_expedition_info.rvr(a.jro(), a.jrq());
                 A.GuardianExpedition.avy exp_b = user_expedition_info.rvr(b.jro(), b.jrq());
@@ -544,14 +544,14 @@ namespace GarriNex.MainUI
 
         IEnumerator RefreshGuardians()
         {
-            A.awb mst = A.awb.rwr();
+            A.GuardianJobs mst = A.GuardianJobs.rwr();
             A.PlayerCharacter pcdata = UI_Stage_Deck_Select.GetPCData();
 
             A.GuardianExpedition expedition_info = UI_Expedition.instance.GetUserGuardianExpeditionInfo();
 
             List<A.Guardian> guardians = new List<A.Guardian>();
 
-            List<A.agh.agi> friends = new List<A.agh.agi>();
+            List<A.FriendGuardians.agi> friends = new List<A.FriendGuardians.agi>();
 
             System.DateTime ServedUtcTime = UI_Expedition.GetServedUtcTime();
 
@@ -590,19 +590,19 @@ namespace GarriNex.MainUI
 
 
             // A null result means no friend section is built at all.
-            A.ave ave = DataCenter.Friend_AssistList_Get2.instance.DataResult(-1);
+            A.AssistGuardians assist_guardians = DataCenter.Friend_AssistList_Get2.instance.DataResult(-1);
 
-            if (null != ave)
+            if (null != assist_guardians)
             {
-                for (int i = 0; i < ave.jql; ++i)
+                for (int i = 0; i < assist_guardians.jql; ++i)
                 {
 
-                    A.agh.agi friend_list = ave.jqk(i);
+                    A.FriendGuardians.agi friend_list = assist_guardians.jqk(i);
 
                     if (null == friend_list)
                         continue;
 
-                    friends.Add(new A.agh.agi(friend_list));
+                    friends.Add(new A.FriendGuardians.agi(friend_list));
                 }
             }
 
@@ -619,7 +619,7 @@ namespace GarriNex.MainUI
         }
 
 
-        void BuildGuardian(List<A.Guardian> guardians, List<A.agh.agi> friends)
+        void BuildGuardian(List<A.Guardian> guardians, List<A.FriendGuardians.agi> friends)
         {
             List<UI_Expedition_Guardian_row> rows = new List<UI_Expedition_Guardian_row>();
 
@@ -665,7 +665,7 @@ namespace GarriNex.MainUI
             List<long> deck_seq = new List<long>();
 
             A.PlayerCharacter pcdata = UI_Stage_Deck_Select.GetPCData();
-            A.ath deckdata = pcdata.tgx();
+            A.SkillSlotData deckdata = pcdata.tgx();
 
             List<long> _dk = deckdata.qxc(deck_group_id);
 
@@ -808,7 +808,7 @@ namespace GarriNex.MainUI
         }
 
 
-        void AttachFriendCategoriedGuardians(ref List<UI_Expedition_Guardian_row> row, A.agh.agi[] friends)
+        void AttachFriendCategoriedGuardians(ref List<UI_Expedition_Guardian_row> row, A.FriendGuardians.agi[] friends)
         {
             if (friends == null)
                 return;
@@ -823,7 +823,7 @@ namespace GarriNex.MainUI
                 row.Add(r);
                 int count = 0;
                 UI_Expedition_Guardian_row cur_row = null;
-                foreach (A.agh.agi g in friends)
+                foreach (A.FriendGuardians.agi g in friends)
                 {
                     if (cur_row == null || cur_row.slots.Length <= count)
                     {
@@ -963,7 +963,7 @@ namespace GarriNex.MainUI
                                 if (!r2.IsFriendGuardian)
                                 {
                                     GarriNex.Popup.UI_Popup_Warning_Notice.instance.PushNotice(
-                                        A.Guardian.kfq(A.awb.rwr().rws(r2.guardian.kfc())));
+                                        A.Guardian.kfq(A.GuardianJobs.rwr().rws(r2.guardian.kfc())));
                                 }
                                 else
                                 {

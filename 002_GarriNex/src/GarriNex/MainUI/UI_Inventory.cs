@@ -162,9 +162,9 @@ namespace GarriNex.MainUI
 			// 일단 계약소지 갯수 반영해주는 유일하게 한구역 찍어서 하는 함수.
 			RefreshTrigger();
 			
-			Coroutine		promotion = A.afk.srp().jiw( 
+			Coroutine		promotion = A.BattleLogSender.srp().jiw( 
 					A.GameServerClient.GetInstance().GetSession(),
-					A.aey.jaj()
+					A.ItemScreenLogEntries.jaj()
 			);
 		}
 		
@@ -468,7 +468,7 @@ namespace GarriNex.MainUI
 				ret = desc_potion;
 				
 				// 출전팩일 경우 사용시 혹은 보상 획득 후에 확인창을 띄우므로. 판매버튼 만.
-				A.agu		product_item = item.game_item.sta();
+				A.ShopProductOrigin		product_item = item.game_item.sta();
 				
 				// The checks run in order and the first match wins. Only jwu items that matched
 				// nothing earlier get both Sell and Use.
@@ -503,7 +503,7 @@ namespace GarriNex.MainUI
 					ret = desc_etc;
 					
 					A.PlayerCharacter		 pc = GetPCData();
-					A.ata		 park = pc.tgy();
+					A.GoblinShops		 park = pc.tgy();
 					GoblinShop	 shop = null;
 					A.ScheduledEvent		 shop_event = null;
 					
@@ -1650,7 +1650,7 @@ namespace GarriNex.MainUI
 				{
 					// When REFORGE_SELECTION is not unlocked, the unlock condition is shown
 					// instead.
-					if( A.avr.rtd().rte( A.avr.avs.REFORGE_SELECTION ) )
+					if( A.ContentsOpen.rtd().rte( A.ContentsOpen.avs.REFORGE_SELECTION ) )
 					{
 						TelteLor.UI.AlphaFader.SceneChangeBackButtonLock = true;
 					
@@ -1670,7 +1670,7 @@ namespace GarriNex.MainUI
 					{
 						UI_Popup_Warning_Notice.instance.PushNotice( 
 								UI_Tutorial.GetUnlockStageCondition( 
-								A.avr.avs.REFORGE_SELECTION ) );
+								A.ContentsOpen.avs.REFORGE_SELECTION ) );
 					}
 					break;
 				}

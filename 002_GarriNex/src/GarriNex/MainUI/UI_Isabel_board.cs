@@ -128,7 +128,7 @@ public class UI_Isabel_board : ScrollBoardControl
 			int next_evolve_grade = g.kfy() + 1;
 			for (; ; )
 			{
-				auh.aui evolveinfo = auh.GetInstance().GetGuardianByEvolutionGroup( g.kga(), next_evolve_grade);
+				GuardianTableModel.aui evolveinfo = GuardianTableModel.GetInstance().GetGuardianByEvolutionGroup( g.kga(), next_evolve_grade);
 				
 				if (evolveinfo == null) break;
 				
@@ -310,8 +310,8 @@ public class UI_Isabel_board : ScrollBoardControl
 	{
 		public int Compare(RefGuardianRecipe.RefGuardianRecipe_Record a, RefGuardianRecipe.RefGuardianRecipe_Record b)
 		{
-			auh.aui gi_a = auh.GetGuardian((int)a.target_guardian_ref_id);
-			auh.aui gi_b = auh.GetGuardian((int)b.target_guardian_ref_id);
+			GuardianTableModel.aui gi_a = GuardianTableModel.GetGuardian((int)a.target_guardian_ref_id);
+			GuardianTableModel.aui gi_b = GuardianTableModel.GetGuardian((int)b.target_guardian_ref_id);
 			// Orders by rgr, then rgt, then rgv, each descending, and finally by name ascending.
 			if( gi_a.rgr != gi_b.rgr )
 				return (int)gi_b.rgr - (int)gi_a.rgr;
@@ -627,7 +627,7 @@ public class UI_Isabel_board : ScrollBoardControl
             {
                 for (int i = 1; i < 4; ++i)
                 {
-                    var item = auj.rhv(i, ix);
+                    var item = EssenceTable.rhv(i, ix);
                     GameItem item_instance = new GameItem();
                     item_instance.jwa(item.rhw, AffordanceChecker.instance.GetEssenceCount(i, ix));
 

@@ -60,17 +60,17 @@ namespace GarriNex.MainUI
 		/// </summary>
 		public class RankInfo
 		{
-			Dictionary<int, A.awn> dic_user = new Dictionary<int, A.awn>();
+			Dictionary<int, A.ChallengeRanker> dic_user = new Dictionary<int, A.ChallengeRanker>();
 			System.DateTime last_update_time;
 			int cur_page;
 			bool is_loaded;
 
 
-			public void Setup(int page, A.awn[] arr_ranker)
+			public void Setup(int page, A.ChallengeRanker[] arr_ranker)
 			{
 				dic_user.Clear();
 				this.cur_page = page;
-				foreach (A.awn ranker in arr_ranker)
+				foreach (A.ChallengeRanker ranker in arr_ranker)
 				{
 					dic_user.Add(ranker.saa(), ranker);
 				}
@@ -112,7 +112,7 @@ namespace GarriNex.MainUI
 				return false;
 			}
 
-			public A.awn GetRanker(int rank)
+			public A.ChallengeRanker GetRanker(int rank)
 			{
 				if (dic_user.ContainsKey(rank))
 				{
@@ -554,13 +554,13 @@ namespace GarriNex.MainUI
 			// 1-based absolute position of the first row on this page. For example, page 3 with 50
 			// per page gives 101, so rows 101–150 are looked up.
 			start_item_num = (current_ranking_page - 1) * (one_page_count) + 1					; //콤보위치에 따른 조절
-			List<A.awn> instance = new List<A.awn>();
+			List<A.ChallengeRanker> instance = new List<A.ChallengeRanker>();
 
 			if (selected_tab_index == 0)
 			{
 				for (int i = 0; i < one_page_count; ++i)
 				{
-					A.awn ranker = cache_ranker[0].GetRanker(start_item_num + i);
+					A.ChallengeRanker ranker = cache_ranker[0].GetRanker(start_item_num + i);
 					if (ranker != null)
 					{
 						// Rankers with an sab() of 0 or less are not listed.
@@ -578,7 +578,7 @@ namespace GarriNex.MainUI
 				{
 					for (int i = 0; i < one_page_count; ++i)
 					{
-						A.awn ranker = cache_ranker[cur_char_index].GetRanker(start_item_num + i);
+						A.ChallengeRanker ranker = cache_ranker[cur_char_index].GetRanker(start_item_num + i);
 						if (ranker != null)
 						{
 							if (ranker.sab() > 0)

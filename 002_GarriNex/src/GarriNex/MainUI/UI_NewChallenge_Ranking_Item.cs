@@ -18,7 +18,7 @@ namespace GarriNex.MainUI
 
 		public ButtonControl btn_replay;
 
-		public A.awn rank_data;
+		public A.ChallengeRanker rank_data;
 		float send_ready_time;
 		public void Awake()
 		{
@@ -54,7 +54,7 @@ namespace GarriNex.MainUI
 		{
 			base.Update();
 		}
-		public void Setup(A.awn ranker)
+		public void Setup(A.ChallengeRanker ranker)
 		{
 			this.rank_data = ranker;
 
@@ -116,14 +116,14 @@ namespace GarriNex.MainUI
 				}
 			}
 
-			// Replays are offered only on the boss tab, and only when A.ada.igz accepts sae().
+			// Replays are offered only on the boss tab, and only when A.ChallengeReplays.igz accepts sae().
 			if (UI_NewChallenge.instance.challenge_ranking.GetCurTab() == 0)
 			{
 				btn_replay.gameObject.SetActive(false);
 			}
 			else
 			{
-				if (A.ada.igz(rank_data.sae()) == true)
+				if (A.ChallengeReplays.igz(rank_data.sae()) == true)
 				{
 					btn_replay.gameObject.SetActive(true);
 				}

@@ -465,11 +465,11 @@ namespace GarriNex.MainUI {
 		[HideInInspector]
 		public int ref_evolve_id;
 		[HideInInspector]
-		public A.auh.aui ref_rep_guardian;
+		public A.GuardianTableModel.aui ref_rep_guardian;
 
 		public virtual void Setup(int evolve_group_id) {
 			ref_evolve_id = evolve_group_id;
-			ref_rep_guardian = A.auh.GetInstance().GetGuardianByEvolutionGroup(ref_evolve_id, evovle_rep_guardian_grade);
+			ref_rep_guardian = A.GuardianTableModel.GetInstance().GetGuardianByEvolutionGroup(ref_evolve_id, evovle_rep_guardian_grade);
 
 			// If the evolution group has no guardian at evovle_rep_guardian_grade, the item hides
 			// itself.

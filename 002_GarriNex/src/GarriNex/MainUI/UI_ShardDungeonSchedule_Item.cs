@@ -57,7 +57,7 @@ namespace GarriNex.MainUI
             
             // Each target guardian is shown as a reward piece with count 1, ordered by
             // CompairTargetGuardian. Pieces beyond the slot count are dropped.
-            List<GClass187.GClass172> target_guardian = GClass187.smethod_0().method_0(ref_map.ref_id);
+            List<ShardDungeonTargets.GClass172> target_guardian = ShardDungeonTargets.smethod_0().method_0(ref_map.ref_id);
                         
             int idx = 0;
             if (null != target_guardian && 0 < target_guardian.Count)
@@ -186,7 +186,7 @@ namespace GarriNex.MainUI
             {
                 for (int step = 1; step <= 3; ++step)
                 {
-                    var battle_set = GClass188.smethod_1(group.group_id, step);
+                    var battle_set = MapBattleGroups.smethod_1(group.group_id, step);
                     if (battle_set == null)
                         continue;
 

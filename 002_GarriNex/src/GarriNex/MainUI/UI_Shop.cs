@@ -153,7 +153,7 @@ namespace GarriNex.MainUI
 		public ShopType shop_type;
 
 		PlayerCharacter cur_character;
-		ata cur_goblin_shop;
+		GoblinShops cur_goblin_shop;
 
 		Dictionary<int,byte> dic_pvp_league_icon_grade = new Dictionary<int, byte>();
 
@@ -361,7 +361,7 @@ namespace GarriNex.MainUI
 				UI_Popup.Spawn_CommonSendReqError (reqCommon.GetString ("result"));
 			}
 			AlphaFader.SceneChangeBackButtonLock = false;
-			afk.srp().jiw (GameServerClient.GetInstance().GetSession(), aey.jad());
+			BattleLogSender.srp().jiw (GameServerClient.GetInstance().GetSession(), ItemScreenLogEntries.jad());
 		}
 
 		public void Hide()

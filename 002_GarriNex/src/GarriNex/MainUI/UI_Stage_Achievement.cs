@@ -33,7 +33,7 @@ namespace GarriNex.MainUI
         int achievement_id = 0;
         int cur_progress_count = 0;
 
-        GClass79 cur_user_progressed_data;
+        AchievementRecord cur_user_progressed_data;
 
         public int CurrentAchievementRefID { get { return achievement_id; } }
         public float reserved_width = 1f;

@@ -33,9 +33,9 @@ namespace GarriNex.MainUI
 		/// <summary>
 		/// The friend's guardian in the deck, null when none is.
 		/// </summary>
-		public agh.agi GetFriendGuardianInDeck()
+		public FriendGuardians.agi GetFriendGuardianInDeck()
 		{
-			foreach (agh.agi friend in GameServerClient.GetInstance().GetSession().GetFriendModule().GetFriendInfo().GetFriendPVs().Values)
+			foreach (FriendGuardians.agi friend in GameServerClient.GetInstance().GetSession().GetFriendModule().GetFriendInfo().GetFriendPVs().Values)
 			{
 				if (deck.Contains(friend))
 				{

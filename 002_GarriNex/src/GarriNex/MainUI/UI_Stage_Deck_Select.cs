@@ -196,9 +196,9 @@ namespace GarriNex.MainUI
 				return;
 			}
 			PlayerCharacter pc = GetPCData();
-			GameServerClient.GetInstance().GetSession().kcs().jpd.Begin(new acw(pc, new List<Guardian>(deck)), null);
+			GameServerClient.GetInstance().GetSession().kcs().jpd.Begin(new BattleSide(pc, new List<Guardian>(deck)), null);
 			Hide();
-			agh.agi friend = GetFriendGuardianInDeck();
+			FriendGuardians.agi friend = GetFriendGuardianInDeck();
 			GameServerClient.GetInstance().StartCoroutine(GameServerClient.GetInstance().EnterStage(friend, friend != null ? GarriNex.UserManager.Instance.GetFriend(friend.indigenous_character_id) : null, map, false));
 		}
 

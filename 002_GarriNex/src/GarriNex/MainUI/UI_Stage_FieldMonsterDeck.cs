@@ -4,7 +4,7 @@ using TelteLor.Scene;
 using TelteLor.UI;
 using TelteLor;
 using GarriNex.SandBox;
-using DeckGroup = A.GClass188;
+using DeckGroup = A.MapBattleGroups;
 
 namespace GarriNex.MainUI
 {

@@ -189,13 +189,13 @@ namespace GarriNex.MainUI
 		/// <summary>
 		/// What opens the contents (the level it opens at); empty once they are open.
 		/// </summary>
-		public static string GetUnlockStageCondition(A.avr.avs contents)
+		public static string GetUnlockStageCondition(A.ContentsOpen.avs contents)
 		{
-			if (A.avr.rtd().rte(contents))
+			if (A.ContentsOpen.rtd().rte(contents))
 			{
 				return string.Empty;
 			}
-			return MultiLangTable.GetString("CONTENTS_OPEN_LEVEL", A.avr.rtd().rtf(contents));
+			return MultiLangTable.GetString("CONTENTS_OPEN_LEVEL", A.ContentsOpen.rtd().rtf(contents));
 		}
 
 		/// <summary>

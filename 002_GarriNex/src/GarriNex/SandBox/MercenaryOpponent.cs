@@ -4,7 +4,7 @@ using ModelData = A.ModelData;
 using PcData = A.PlayerCharacter;
 using GuardianData = A.Guardian;
 using SkillData = A.Skill;
-using SkillSlotData = A.ath;
+using SkillSlotData = A.SkillSlotData;
 
 namespace GarriNex.SandBox
 {

@@ -1,0 +1,50 @@
+namespace A
+{
+	/// <summary>
+	/// The guardians a battle takes: the user's deck by uid and the friend's guardian picked for it.
+	/// </summary>
+	public sealed class BattleGuardians
+	{
+		/// <summary>
+		/// The user's guardians (the session's).
+		/// </summary>
+		public System.Collections.Generic.List<Guardian> tkn()
+		{
+			return GarriNex.GuardianManager.instance.GetGuardians();
+		}
+
+		public static class rxb
+		{
+			static FriendGuardians.agi friend_guardian;
+
+			/// <summary>
+			/// The friend's guardian picked for the next battle; null when none is.
+			/// </summary>
+			public static void rxc(FriendGuardians.agi friend)
+			{
+				friend_guardian = friend;
+			}
+
+			/// <summary>
+			/// The user's guardians of the deck's uids, in the deck's order.
+			/// </summary>
+			public static Guardian[] rxc(long[] guardian_uids)
+			{
+				return GarriNex.GuardianManager.instance.GetGuardiansBySlot(guardian_uids);
+			}
+
+			/// <summary>
+			/// The friend's guardian picked, as the friend's (null when none is).
+			/// </summary>
+			public static FriendGuardians.agi rxe()
+			{
+				return friend_guardian;
+			}
+
+			public static Guardian rxd()
+			{
+				return friend_guardian != null ? (Guardian)friend_guardian : null;
+			}
+		}
+	}
+}

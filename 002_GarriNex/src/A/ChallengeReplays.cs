@@ -1,0 +1,14 @@
+namespace A
+{
+	/// <summary>
+	/// The challenge rankers' replays: a ranker's battle can be watched again when the server kept
+	/// its record (a replay uid above 0; ChallengeRanker.sae()).
+	/// </summary>
+	public static class ChallengeReplays
+	{
+		public static bool igz(long replay_uid)
+		{
+			return replay_uid > 0;
+		}
+	}
+}

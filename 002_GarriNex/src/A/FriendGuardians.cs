@@ -1,0 +1,106 @@
+namespace A
+{
+	/// <summary>
+	/// Friends' guardians (the ones a friend lends for a battle or an expedition).
+	/// </summary>
+	public sealed class FriendGuardians
+	{
+		/// <summary>
+		/// A friend's guardian: the friend (account id and type) and the guardian, a friend's Guardian.
+		/// </summary>
+		public sealed class agi
+		{
+			public string account_id;
+			public string account_type;
+			readonly Guardian guardian = new Guardian();
+
+			public agi()
+			{
+				this.guardian.isFriend = true;
+			}
+
+			public agi(string account_id, string account_type, TelteLor.MiniJSON.JsonDic guardian)
+				: this()
+			{
+				this.account_id = account_id;
+				this.account_type = account_type;
+				this.guardian.Parse(guardian);
+			}
+
+			public agi(agi other)
+				: this()
+			{
+				this.account_id = other.account_id;
+				this.account_type = other.account_type;
+				this.guardian.guardian_uid = other.guardian.guardian_uid;
+				this.guardian.kfr(other.guardian.ref_id, other.guardian.level, other.guardian.enchant);
+			}
+
+			public string jro()
+			{
+				return this.account_id;
+			}
+
+			public string jrq()
+			{
+				return this.account_type;
+			}
+
+			/// <summary>
+			/// The friend's account id and type, as the server keys the friend.
+			/// </summary>
+			public string GetSvrRefID()
+			{
+				return this.account_id;
+			}
+
+			public string GetSvrTableID()
+			{
+				return this.account_type;
+			}
+
+			/// <summary>
+			/// The friend's key, "id:type", as the friends' characters are kept (IngameFriendStore).
+			/// </summary>
+			public string indigenous_character_id
+			{
+				get { return string.Format("{0}:{1}", this.account_id, this.account_type); }
+			}
+
+			public void kfr(int ref_id, int level, int enchant)
+			{
+				this.guardian.kfr(ref_id, level, enchant);
+			}
+
+			public long kfc()
+			{
+				return this.guardian.kfc();
+			}
+
+			public int kfx()
+			{
+				return this.guardian.kfx();
+			}
+
+			public int kfy()
+			{
+				return this.guardian.kfy();
+			}
+
+			public int kfw()
+			{
+				return this.guardian.kfw();
+			}
+
+			public int kfn()
+			{
+				return this.guardian.kfn();
+			}
+
+			public static implicit operator Guardian(agi g)
+			{
+				return g.guardian;
+			}
+		}
+	}
+}

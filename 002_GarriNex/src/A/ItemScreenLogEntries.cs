@@ -1,0 +1,18 @@
+namespace A
+{
+	/// <summary>
+	/// The log entries of the item screens: the inventory and the shop opened.
+	/// </summary>
+	public static class ItemScreenLogEntries
+	{
+		public static BattleLogEntry jaj()
+		{
+			return new BattleLogEntry("inventory_opened");
+		}
+
+		public static BattleLogEntry jad()
+		{
+			return new BattleLogEntry("shop_opened");
+		}
+	}
+}

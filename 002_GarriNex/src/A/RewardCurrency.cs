@@ -1,0 +1,15 @@
+namespace A
+{
+	/// <summary>
+	/// Rewards: the currency a reward is paid in.
+	/// </summary>
+	public sealed class RewardCurrency
+	{
+		public enum aip
+		{
+			currency_coin = 1,
+			currency_cash = 2,
+			currency_friendship_point = 3,
+		}
+	}
+}
