@@ -26,7 +26,7 @@ namespace GarriNex.Tests
 
         public void Dispose()
         {
-            A.BattleGuardians.rxb.rxc((A.FriendGuardians.agi)null);
+            A.BattleGuardians.rxb.rxc((A.FriendGuardians.FriendGuardian)null);
             server.Dispose();
             TelteLor.InputModule.layer = 0;
         }

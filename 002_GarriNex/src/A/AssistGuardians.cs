@@ -7,9 +7,9 @@ namespace A
 	/// </summary>
 	public sealed class AssistGuardians
 	{
-		private List<FriendGuardians.agi> guardians = new List<FriendGuardians.agi>();
+		private List<FriendGuardians.FriendGuardian> guardians = new List<FriendGuardians.FriendGuardian>();
 
-		public AssistGuardians(List<FriendGuardians.agi> guardians)
+		public AssistGuardians(List<FriendGuardians.FriendGuardian> guardians)
 		{
 			this.guardians = guardians;
 		}
@@ -19,7 +19,7 @@ namespace A
 			get { return this.guardians.Count; }
 		}
 
-		public FriendGuardians.agi jqk(int index)
+		public FriendGuardians.FriendGuardian jqk(int index)
 		{
 			return this.guardians[index];
 		}

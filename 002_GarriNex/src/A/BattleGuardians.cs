@@ -15,12 +15,12 @@ namespace A
 
 		public static class rxb
 		{
-			static FriendGuardians.agi friend_guardian;
+			static FriendGuardians.FriendGuardian friend_guardian;
 
 			/// <summary>
 			/// The friend's guardian picked for the next battle; null when none is.
 			/// </summary>
-			public static void rxc(FriendGuardians.agi friend)
+			public static void rxc(FriendGuardians.FriendGuardian friend)
 			{
 				friend_guardian = friend;
 			}
@@ -36,7 +36,7 @@ namespace A
 			/// <summary>
 			/// The friend's guardian picked, as the friend's (null when none is).
 			/// </summary>
-			public static FriendGuardians.agi rxe()
+			public static FriendGuardians.FriendGuardian rxe()
 			{
 				return friend_guardian;
 			}

@@ -8,18 +8,18 @@ namespace A
 		/// <summary>
 		/// A friend's guardian: the friend (account id and type) and the guardian, a friend's Guardian.
 		/// </summary>
-		public sealed class agi
+		public sealed class FriendGuardian
 		{
 			public string account_id;
 			public string account_type;
 			readonly Guardian guardian = new Guardian();
 
-			public agi()
+			public FriendGuardian()
 			{
 				this.guardian.isFriend = true;
 			}
 
-			public agi(string account_id, string account_type, TelteLor.MiniJSON.JsonDic guardian)
+			public FriendGuardian(string account_id, string account_type, TelteLor.MiniJSON.JsonDic guardian)
 				: this()
 			{
 				this.account_id = account_id;
@@ -27,7 +27,7 @@ namespace A
 				this.guardian.Parse(guardian);
 			}
 
-			public agi(agi other)
+			public FriendGuardian(FriendGuardian other)
 				: this()
 			{
 				this.account_id = other.account_id;
@@ -97,7 +97,7 @@ namespace A
 				return this.guardian.kfn();
 			}
 
-			public static implicit operator Guardian(agi g)
+			public static implicit operator Guardian(FriendGuardian g)
 			{
 				return g.guardian;
 			}

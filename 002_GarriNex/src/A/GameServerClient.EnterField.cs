@@ -12,7 +12,7 @@ namespace A
 {
     public sealed partial class GameServerClient : MonoBehaviour
     {
-        public IEnumerator EnterRaid(PlayerCharacter pc, FriendGuardians.agi battle_info, GarriNex.SandBox.RefMap.RefMap_Record rec)
+        public IEnumerator EnterRaid(PlayerCharacter pc, FriendGuardians.FriendGuardian battle_info, GarriNex.SandBox.RefMap.RefMap_Record rec)
         {
             TelteLor.MiniJSON.JsonDic res = new TelteLor.MiniJSON.JsonDic();
             PlayerCharacter current_pc = null;
@@ -42,7 +42,7 @@ namespace A
                 }
                 else
                 {
-                    BattleGuardians.rxb.rxc((FriendGuardians.agi)null);
+                    BattleGuardians.rxb.rxc((FriendGuardians.FriendGuardian)null);
                     session.kcs().jod.jnj(0, 0, string.Empty, string.Empty, 0);
                     yield return GetInstance().kyk(aga.Raid, 0, string.Empty, string.Empty, 0, res);
                 }
@@ -66,7 +66,7 @@ namespace A
             }
             yield break;
         }
-        public IEnumerator EnterStage(FriendGuardians.agi battle_info, PlayerCharacter param_pc, GarriNex.SandBox.RefMap.RefMap_Record rec, bool keep_map_ui)
+        public IEnumerator EnterStage(FriendGuardians.FriendGuardian battle_info, PlayerCharacter param_pc, GarriNex.SandBox.RefMap.RefMap_Record rec, bool keep_map_ui)
         {
             GameSession session = GetInstance().GetSession();
             // Leftover state is cleared before the request, so a failed request leaves none of it
@@ -300,7 +300,7 @@ namespace A
         public IEnumerator EnterChallenge()
         {
             GetInstance().GetSession().kcr(null);
-            BattleGuardians.rxb.rxc((FriendGuardians.agi)null);
+            BattleGuardians.rxb.rxc((FriendGuardians.FriendGuardian)null);
             string stage_ctrl_key = null;
             TelteLor.InputModule.LayerUp();
             TelteLor.MiniJSON.JsonDic json = new TelteLor.MiniJSON.JsonDic();

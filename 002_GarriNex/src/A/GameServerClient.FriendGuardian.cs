@@ -17,7 +17,7 @@ namespace A
 			yield return kye("load_friend_guardian_list_req", new JsonDic(), response);
 			if ("ok" == response.GetString("result"))
 			{
-				Dictionary<string, FriendGuardians.agi> guardians = session.GetFriendLists().jss().friend_guardians;
+				Dictionary<string, FriendGuardians.FriendGuardian> guardians = session.GetFriendLists().jss().friend_guardians;
 				guardians.Clear();
 				foreach (JsonDic f in response.GetArray("friend_guardians"))
 				{
@@ -35,7 +35,7 @@ namespace A
 					JsonDic guardian = f.GetDic("guardian");
 					if (guardian != null)
 					{
-						guardians[key] = new FriendGuardians.agi(account_id, account_type, guardian);
+						guardians[key] = new FriendGuardians.FriendGuardian(account_id, account_type, guardian);
 					}
 				}
 			}

@@ -56,7 +56,7 @@ namespace A
 		public void EnterPvp(GarriNex.Field.AVA_PVPGateway gateway, List<Guardian> deck, GarriNex.SandBox.RefMap.RefMap_Record map)
 		{
 			session.raid_context = null;
-			BattleGuardians.rxb.rxc((FriendGuardians.agi)null);
+			BattleGuardians.rxb.rxc((FriendGuardians.FriendGuardian)null);
 			BattleContext context = session.kcs();
 			context.jnk = aga.PVP;
 			context.jnn = map;

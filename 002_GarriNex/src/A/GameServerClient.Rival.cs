@@ -44,7 +44,7 @@ namespace A
 		public void EnterRival(GarriNex.SandBox.MercenaryOpponent rival, List<Guardian> deck, GarriNex.SandBox.RefMap.RefMap_Record map)
 		{
 			session.raid_context = null;
-			BattleGuardians.rxb.rxc((FriendGuardians.agi)null);
+			BattleGuardians.rxb.rxc((FriendGuardians.FriendGuardian)null);
 			List<Guardian> guardians = new List<Guardian>();
 			foreach (Guardian g in rival.guardians)
 			{

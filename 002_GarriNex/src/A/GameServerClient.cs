@@ -14,7 +14,7 @@ namespace A {
 		/// <summary>
 		/// Called with the answer of a request that takes one.
 		/// </summary>
-		public delegate void ahf(JsonDic recv_info);
+		public delegate void ResponseCallback(JsonDic recv_info);
 
 		private static GameServerClient instance;
 
@@ -125,7 +125,7 @@ namespace A {
 		/// <summary>
 		/// Server time and the patches applied on the server.
 		/// </summary>
-		public IEnumerator kye(JsonDic arg_recv_info, ahf arg_callback, bool arg_reconnect, bool arg_background)
+		public IEnumerator kye(JsonDic arg_recv_info, ResponseCallback arg_callback, bool arg_reconnect, bool arg_background)
 		{
 			JsonDic send_msg = new JsonDic();
 			JsonDic recv_info = new JsonDic();
@@ -322,7 +322,7 @@ namespace A {
 		}
 
 		// 가디언
-		public IEnumerator kyk(JsonDic arg_recv_info, ahf arg_callback)
+		public IEnumerator kyk(JsonDic arg_recv_info, ResponseCallback arg_callback)
 		{
 			JsonDic send_msg = new JsonDic();
 			JsonDic recv_info = new JsonDic();

@@ -19,10 +19,10 @@ namespace A
 		/// <summary>
 		/// The friends' guardians that may assist (their leaders), by "id:type" (GameServerClient.LoadFriendGuardians).
 		/// </summary>
-		public Dictionary<string, FriendGuardians.agi> friend_guardians = new Dictionary<string, FriendGuardians.agi>();
+		public Dictionary<string, FriendGuardians.FriendGuardian> friend_guardians = new Dictionary<string, FriendGuardians.FriendGuardian>();
 
 		// 팀 선택의 친구 가디언 (UI_SelectDeck_Board_FriendGuardian: GetFriendPVs)
-		public Dictionary<string, FriendGuardians.agi> GetFriendPVs()
+		public Dictionary<string, FriendGuardians.FriendGuardian> GetFriendPVs()
 		{
 			return this.friend_guardians;
 		}

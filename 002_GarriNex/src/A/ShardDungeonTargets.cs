@@ -9,7 +9,7 @@ namespace A
 	/// </summary>
 	public class ShardDungeonTargets : RefDataTable
 	{
-		public Dictionary<int, GClass172> _table_data = new Dictionary<int, GClass172>();
+		public Dictionary<int, ShardDungeonTarget> _table_data = new Dictionary<int, ShardDungeonTarget>();
 
 		public static ShardDungeonTargets smethod_0()
 		{
@@ -23,7 +23,7 @@ namespace A
 
 		public override RefDataRecord MakeNewRecord(string key)
 		{
-			GClass172 record = new GClass172();
+			ShardDungeonTarget record = new ShardDungeonTarget();
 			_table_data.Add(int.Parse(key), record);
 			return record;
 		}
@@ -31,10 +31,10 @@ namespace A
 		/// <summary>
 		/// The map's target guardians, in table order.
 		/// </summary>
-		public List<GClass172> method_0(int map_ref_id)
+		public List<ShardDungeonTarget> method_0(int map_ref_id)
 		{
-			List<GClass172> list = new List<GClass172>();
-			foreach (GClass172 record in _table_data.Values)
+			List<ShardDungeonTarget> list = new List<ShardDungeonTarget>();
+			foreach (ShardDungeonTarget record in _table_data.Values)
 			{
 				if (record.map_ref_id == map_ref_id)
 				{
@@ -44,7 +44,7 @@ namespace A
 			return list;
 		}
 
-		public class GClass172 : RefDataRecord
+		public class ShardDungeonTarget : RefDataRecord
 		{
 			public int ref_id;
 			public int map_ref_id;

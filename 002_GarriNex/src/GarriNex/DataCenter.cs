@@ -26,7 +26,7 @@ namespace GarriNex
 				var guardians = A.GameServerClient.GetInstance().GetSession().GetFriendModule().GetFriendInfo().GetFriendPVs();
 				if (guardians.Count == 0)
 					return null;
-				return new A.AssistGuardians(new System.Collections.Generic.List<A.FriendGuardians.agi>(guardians.Values));
+				return new A.AssistGuardians(new System.Collections.Generic.List<A.FriendGuardians.FriendGuardian>(guardians.Values));
 			}
 		}
 

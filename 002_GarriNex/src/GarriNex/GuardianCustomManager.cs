@@ -16,7 +16,7 @@ namespace GarriNex
 			get { return _instance; }
 		}
 
-		public GuardianExpedition.avy GetGuardianCustom(FriendGuardians.agi guardian)
+		public GuardianExpedition.avy GetGuardianCustom(FriendGuardians.FriendGuardian guardian)
 		{
 			return GameServerClient.GetInstance().GetSession().GetExpedition().rvr(guardian.account_id, guardian.account_type);
 		}

@@ -26,9 +26,9 @@ namespace GarriNex
 		/// <summary>
 		/// The friend's guardian that may assist; null when the friend has none.
 		/// </summary>
-		public FriendGuardians.agi GetFriendGuardian(string key)
+		public FriendGuardians.FriendGuardian GetFriendGuardian(string key)
 		{
-			FriendGuardians.agi guardian;
+			FriendGuardians.FriendGuardian guardian;
 			GameServerClient.GetInstance().GetSession().GetFriendModule().GetFriendInfo().GetFriendPVs().TryGetValue(key, out guardian);
 			return guardian;
 		}

@@ -340,7 +340,7 @@ namespace GarriNex.Field
                 yield break;
             }
 
-            A.GameServerClient.ahf no_callback = null;
+            A.GameServerClient.ResponseCallback no_callback = null;
 
             // result is shared between calls; clearing it keeps an earlier "ok" from passing for a
             // reply that set nothing.
@@ -416,7 +416,7 @@ namespace GarriNex.Field
 
             // The guardian is built from guardian_level and guardian_enchanted_level and
             // registered before kzp's reply is checked, so it stays even if that reply fails.
-            A.FriendGuardians.agi guardian = new A.FriendGuardians.agi();
+            A.FriendGuardians.FriendGuardian guardian = new A.FriendGuardians.FriendGuardian();
             guardian.kfr(800001, this.guardian_level, this.guardian_enchanted_level);
             A.BattleGuardians.rxb.rxc(guardian);
 

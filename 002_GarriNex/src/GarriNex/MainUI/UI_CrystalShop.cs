@@ -14,7 +14,7 @@ using Popup = GarriNex.Popup;
 using AttitudeGuardian = A.Guardian;
 using AttitudeItem = A.GameItem;
 using AttitudeCharacter = A.PlayerCharacter;
-using SPI_FriendGuardian = A.FriendGuardians.agi;
+using SPI_FriendGuardian = A.FriendGuardians.FriendGuardian;
 
 
 namespace GarriNex.MainUI

@@ -6,7 +6,7 @@ using TelteLor;
 using GarriNex.SandBox;
 
 using Guardian = A.Guardian;
-using FriendGuardian = A.FriendGuardians.agi;
+using FriendGuardian = A.FriendGuardians.FriendGuardian;
 
 namespace GarriNex.MainUI
 {

@@ -134,7 +134,7 @@ namespace GarriNex.MainUI
         /// <summary>
         /// Orders friend guardians using the user's expedition records, looked up by jro and jrq.
         /// </summary>
-        private sealed class Compare_ExpeditionForFriendGuardians : IComparer<A.FriendGuardians.agi>
+        private sealed class Compare_ExpeditionForFriendGuardians : IComparer<A.FriendGuardians.FriendGuardian>
         {
             A.GuardianExpedition user_expedition_info;
 
@@ -143,7 +143,7 @@ namespace GarriNex.MainUI
                 user_expedition_info = info;
             }
 
-            public int Compare(A.FriendGuardians.agi a, A.FriendGuardians.agi b)
+            public int Compare(A.FriendGuardians.FriendGuardian a, A.FriendGuardians.FriendGuardian b)
             {
                 A.GuardianExpedition.avy exp_a = user_expedition_info.rvr(a.jro(), a.jrq());
                 A.GuardianExpedition.avy exp_b = user_expedition_info.rvr(b.jro(), b.jrq());
@@ -183,7 +183,7 @@ namespace GarriNex.MainUI
             }
         }
 
-        private sealed class Compare_ExpeditionForFriendGuardiansWithConditions : IComparer<A.FriendGuardians.agi>
+        private sealed class Compare_ExpeditionForFriendGuardiansWithConditions : IComparer<A.FriendGuardians.FriendGuardian>
         {
             UI_Expedition_GuardianCondition condition;
             A.GuardianExpedition user_expedition_info;
@@ -194,7 +194,7 @@ namespace GarriNex.MainUI
                 condition = con;
             }
 
-            public int Compare(A.FriendGuardians.agi a, A.FriendGuardians.agi b)
+            public int Compare(A.FriendGuardians.FriendGuardian a, A.FriendGuardians.FriendGuardian b)
             {
                 A.GuardianExpedition.avy exp_a = user_expedition_info.rvr(a.jro(), a.jrq());
                 A.GuardianExpedition.avy exp_b = user_expedition_info.rvr(b.jro(), b.jrq());
@@ -551,7 +551,7 @@ namespace GarriNex.MainUI
 
             List<A.Guardian> guardians = new List<A.Guardian>();
 
-            List<A.FriendGuardians.agi> friends = new List<A.FriendGuardians.agi>();
+            List<A.FriendGuardians.FriendGuardian> friends = new List<A.FriendGuardians.FriendGuardian>();
 
             System.DateTime ServedUtcTime = UI_Expedition.GetServedUtcTime();
 
@@ -597,12 +597,12 @@ namespace GarriNex.MainUI
                 for (int i = 0; i < assist_guardians.jql; ++i)
                 {
 
-                    A.FriendGuardians.agi friend_list = assist_guardians.jqk(i);
+                    A.FriendGuardians.FriendGuardian friend_list = assist_guardians.jqk(i);
 
                     if (null == friend_list)
                         continue;
 
-                    friends.Add(new A.FriendGuardians.agi(friend_list));
+                    friends.Add(new A.FriendGuardians.FriendGuardian(friend_list));
                 }
             }
 
@@ -619,7 +619,7 @@ namespace GarriNex.MainUI
         }
 
 
-        void BuildGuardian(List<A.Guardian> guardians, List<A.FriendGuardians.agi> friends)
+        void BuildGuardian(List<A.Guardian> guardians, List<A.FriendGuardians.FriendGuardian> friends)
         {
             List<UI_Expedition_Guardian_row> rows = new List<UI_Expedition_Guardian_row>();
 
@@ -808,7 +808,7 @@ namespace GarriNex.MainUI
         }
 
 
-        void AttachFriendCategoriedGuardians(ref List<UI_Expedition_Guardian_row> row, A.FriendGuardians.agi[] friends)
+        void AttachFriendCategoriedGuardians(ref List<UI_Expedition_Guardian_row> row, A.FriendGuardians.FriendGuardian[] friends)
         {
             if (friends == null)
                 return;
@@ -823,7 +823,7 @@ namespace GarriNex.MainUI
                 row.Add(r);
                 int count = 0;
                 UI_Expedition_Guardian_row cur_row = null;
-                foreach (A.FriendGuardians.agi g in friends)
+                foreach (A.FriendGuardians.FriendGuardian g in friends)
                 {
                     if (cur_row == null || cur_row.slots.Length <= count)
                     {

@@ -104,7 +104,7 @@ namespace GarriNex.MainUI
             CurHelper.LoadUIs(btn_sorts);
         }
 
-        public void Sort(ref List<A.FriendGuardians.agi> fguardians)
+        public void Sort(ref List<A.FriendGuardians.FriendGuardian> fguardians)
         {
             CurHelper.Sort(ref fguardians);
         }

@@ -57,7 +57,7 @@ namespace GarriNex.MainUI
             
             // Each target guardian is shown as a reward piece with count 1, ordered by
             // CompairTargetGuardian. Pieces beyond the slot count are dropped.
-            List<ShardDungeonTargets.GClass172> target_guardian = ShardDungeonTargets.smethod_0().method_0(ref_map.ref_id);
+            List<ShardDungeonTargets.ShardDungeonTarget> target_guardian = ShardDungeonTargets.smethod_0().method_0(ref_map.ref_id);
                         
             int idx = 0;
             if (null != target_guardian && 0 < target_guardian.Count)

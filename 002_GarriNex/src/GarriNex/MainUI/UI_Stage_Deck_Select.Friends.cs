@@ -33,9 +33,9 @@ namespace GarriNex.MainUI
 		/// <summary>
 		/// The friend's guardian in the deck, null when none is.
 		/// </summary>
-		public FriendGuardians.agi GetFriendGuardianInDeck()
+		public FriendGuardians.FriendGuardian GetFriendGuardianInDeck()
 		{
-			foreach (FriendGuardians.agi friend in GameServerClient.GetInstance().GetSession().GetFriendModule().GetFriendInfo().GetFriendPVs().Values)
+			foreach (FriendGuardians.FriendGuardian friend in GameServerClient.GetInstance().GetSession().GetFriendModule().GetFriendInfo().GetFriendPVs().Values)
 			{
 				if (deck.Contains(friend))
 				{

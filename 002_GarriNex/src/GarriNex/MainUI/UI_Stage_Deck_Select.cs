@@ -198,7 +198,7 @@ namespace GarriNex.MainUI
 			PlayerCharacter pc = GetPCData();
 			GameServerClient.GetInstance().GetSession().kcs().jpd.Begin(new BattleSide(pc, new List<Guardian>(deck)), null);
 			Hide();
-			FriendGuardians.agi friend = GetFriendGuardianInDeck();
+			FriendGuardians.FriendGuardian friend = GetFriendGuardianInDeck();
 			GameServerClient.GetInstance().StartCoroutine(GameServerClient.GetInstance().EnterStage(friend, friend != null ? GarriNex.UserManager.Instance.GetFriend(friend.indigenous_character_id) : null, map, false));
 		}
 
