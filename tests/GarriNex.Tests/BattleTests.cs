@@ -194,8 +194,8 @@ namespace GarriNex.Tests
             Assert.True(Ui.Until(() => FieldControl.instance == null && BgManager.instance != null));
         }
 
-        [Fact]
-        public void ALostBattleShowsTheDeadScreenWhoseExitGoesToTheMapFought()
+        /// <summary>The seed's first stage entered from the town and lost, on to the dead screen.</summary>
+        void LoseTheFirstStage()
         {
             Net.Boot(server, 4100000101L);
             Assert.True(Ui.Until(() => MainControl.instance != null));
@@ -208,6 +208,12 @@ namespace GarriNex.Tests
                 if (FieldControl.instance.GetStep() == FieldControl.Step.SelectSkill) Tap(UI_SelectSkill.instance.pc_icons[0]);
                 return UnityEngine.Object.FindObjectOfType<UI_DeadV2>() is UI_DeadV2 dead && dead.gameObject.activeInHierarchy;
             }, 120000));
+        }
+
+        [Fact]
+        public void ALostBattleShowsTheDeadScreenWhoseExitGoesToTheMapFought()
+        {
+            LoseTheFirstStage();
             Tap(UI_DeadV2.instance.btn_exit);
             Assert.True(Ui.Until(() => FieldControl.instance == null && BgManager.instance != null));
             Assert.True(UI_Stage_Normal.instance.gameObject.activeSelf);
@@ -217,17 +223,8 @@ namespace GarriNex.Tests
         [Fact]
         public void AReplayTheServerRefusesShowsItsAnswerOverTheDeadScreenWhoseExitStillGoesToTheMap()
         {
-            Net.Boot(server, 4100000101L);
-            Assert.True(Ui.Until(() => MainControl.instance != null));
-            OpenFirstStage();
-            Tap(UI_Stage_Deck_Select.instance.btn_start);
-            Assert.True(Ui.Until(() => FieldControl.instance != null && FieldControl.instance.GetStep() == FieldControl.Step.SelectSkill));
-            FieldControl.instance.GetMainPC().char_data.cur_hp = 1;
-            Assert.True(Ui.Until(() =>
-            {
-                if (FieldControl.instance.GetStep() == FieldControl.Step.SelectSkill) Tap(UI_SelectSkill.instance.pc_icons[0]);
-                return UnityEngine.Object.FindObjectOfType<UI_DeadV2>() is UI_DeadV2 dead && dead.btn_replay.gameObject.activeInHierarchy;
-            }, 120000));
+            LoseTheFirstStage();
+            Assert.True(Ui.Until(() => UI_DeadV2.instance.btn_replay.gameObject.activeInHierarchy));
             // The server holds no stage entered for the account: the replay's report of the loss is refused.
             server.State.Accounts["4100000101:android"].StageMap = 0;
             Tap(UI_DeadV2.instance.btn_replay);
