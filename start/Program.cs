@@ -99,7 +99,7 @@ static class Program
         A.GameSession user = A.GameServerClient.GetInstance().GetSession();
         if (AppControl.instance.IsServerLoginSuccess())
             Console.WriteLine("game server: account " + user.account_id + ":" + user.account_type + ", user " + user.user_uid
-                + (user.GetCurrentCharacter() != null ? ", character " + user.GetCurrentCharacter().qzo() + " (level " + user.GetCurrentCharacter().qza() + ", energy " + user.GetCurrentCharacter().energy + ")" : ", no character") + ", gold " + user.GetGold() + ", cash " + user.cash);
+                + (user.GetCurrentCharacter() != null ? ", character " + user.GetCurrentCharacter().GetPcUid() + " (level " + user.GetCurrentCharacter().GetLevel() + ", energy " + user.GetCurrentCharacter().energy + ")" : ", no character") + ", gold " + user.GetGold() + ", cash " + user.cash);
         else
             Console.WriteLine("game server: login failed");
         Engine.Step(10);

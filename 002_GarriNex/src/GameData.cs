@@ -67,11 +67,11 @@ using TelteLor.MiniJSON;
 
 		// 서브 퀘스트 (미션과 일일 퀘스트)
 		public IEnumerator LoadSubQuest( JsonDic reply ) {
-			return A.GameServerClient.GetInstance().kzn( reply );
+			return A.GameServerClient.GetInstance().load_user_sub_quest_req( reply );
 		}
 
 		public IEnumerator LoadSubTrainQuest( JsonDic reply ) {
-			return A.GameServerClient.GetInstance().kzn( reply );
+			return A.GameServerClient.GetInstance().load_user_sub_quest_req( reply );
 		}
 
 		/// <summary>
@@ -79,15 +79,15 @@ using TelteLor.MiniJSON;
 		/// reset. The progress is asked for no mission type, so it sends no missions again.
 		/// </summary>
 		public IEnumerator LoadDailyQuest( JsonDic reply ) {
-			yield return A.GameServerClient.GetInstance().kzn( reply );
+			yield return A.GameServerClient.GetInstance().load_user_sub_quest_req( reply );
 			if( reply.GetString( "result" ) != "ok" )
 				yield break;
 			reply.Clear();
-			yield return A.GameServerClient.GetInstance().kyn( 0, reply );
+			yield return A.GameServerClient.GetInstance().load_user_sub_quest_mission_progress_req( 0, reply );
 		}
 
 		// 서브 퀘스트 완료 보상
 		public IEnumerator ReceiveRewardSubQuest( JsonDic reply ) {
-			return A.GameServerClient.GetInstance().tcp( reply );
+			return A.GameServerClient.GetInstance().GetSubQuestMissionCompleteReward( reply );
 		}
 	}

@@ -235,7 +235,7 @@ namespace GameServer
 
         /// <summary>
         /// The character (pc_uid) pays the map's energy and rp; a friend in the team (team_type 1,
-        /// team_member_*: the friend's account and user uid, as the client's PlayerCharacter.qzm gives it) must be a
+        /// team_member_*: the friend's account and user uid, as the client's PlayerCharacter.GetUserUid gives it) must be a
         /// friend and gives friendship points.
         /// </summary>
         Pc EnterMap(Call c, Account me, JsonObject map)

@@ -94,7 +94,7 @@ namespace GarriNex.Tests
             Input.InjectKeyDown(KeyCode.Return);
             Tap(Popup.UI_Popup_CreateChar.instance.btn_ok);
             Assert.True(Ui.Until(() => BgManager.instance != null && UI_Tutorial.instance.GetCurrentActor() != null));
-            Assert.Equal((1, 0), (GameServerClient.GetInstance().GetSession().GetCurrentCharacter().qza(), server.State.Accounts["4100000106:android"].Guardians.Count));
+            Assert.Equal((1, 0), (GameServerClient.GetInstance().GetSession().GetCurrentCharacter().GetLevel(), server.State.Accounts["4100000106:android"].Guardians.Count));
             AcceptAndGo();
             Tap(UI_Stage_Deck_Select.instance.btn_start);
             Assert.True(Ui.Until(() => FieldControl.instance != null && FieldControl.instance.GetRefMap() != null));
@@ -103,8 +103,8 @@ namespace GarriNex.Tests
             // The town's part: the quest's reward, then the forge's enchant of the class's worn weapon with the other one.
             Tap(UI_BattleResult.instance.btn_town);
             Assert.True(Ui.Until(() => BgManager.instance != null && UI_Tutorial.instance.GetCurrentActor() is TA_CompleteQuest));
-            GameItem[] weapons = GameServerClient.GetInstance().GetSession().GetCurrentCharacter().tgo().qvz((short)1);
-            Assert.Equal((2, weapons[0], true), (weapons.Length, GameServerClient.GetInstance().GetSession().GetCurrentCharacter().tgo().qvf(1), weapons[0].IsClassifiedEquip(first_class + 1)));
+            GameItem[] weapons = GameServerClient.GetInstance().GetSession().GetCurrentCharacter().GetBag().GetItemsOfStockType((short)1);
+            Assert.Equal((2, weapons[0], true), (weapons.Length, GameServerClient.GetInstance().GetSession().GetCurrentCharacter().GetBag().GetEquippedInSlot(1), weapons[0].IsClassifiedEquip(first_class + 1)));
             Action<Component> guided = c => { Assert.True(Ui.Until(() => UI_Tutorial.instance.pointer.position == c.transform.position)); Tap(c); };
             Tap(BgManager.instance.col_quest);
             Tap(UI_QuestList.instance.icons[0]);
@@ -115,15 +115,15 @@ namespace GarriNex.Tests
             int gold = account.Gold;
             guided(UI_AffordanceNotification.instance.FindSectionNotifyItem(UI_AffordanceNotification_slot.MoveToDest.enchant));
             // Only the worn weapon is marked: the spare has no other of its type to feed it.
-            Assert.Equal((true, false), (UI_ForgeItemBox.instance.FindItem(weapons[0].juj()).check_icon.gameObject.activeSelf, UI_ForgeItemBox.instance.FindItem(weapons[1].juj()).check_icon.gameObject.activeSelf));
-            guided(UI_ForgeItemBox.instance.FindItem(weapons[0].juj()).col);
+            Assert.Equal((true, false), (UI_ForgeItemBox.instance.FindItem(weapons[0].GetItemUid()).check_icon.gameObject.activeSelf, UI_ForgeItemBox.instance.FindItem(weapons[1].GetItemUid()).check_icon.gameObject.activeSelf));
+            guided(UI_ForgeItemBox.instance.FindItem(weapons[0].GetItemUid()).col);
             guided(UI_ForgeItemBox.instance.btn_enchant_new);
-            guided(UI_ForgeItemBox.instance.FindItem(weapons[1].juj()).col);
+            guided(UI_ForgeItemBox.instance.FindItem(weapons[1].GetItemUid()).col);
             guided(UI_ForgeItemBox.instance.GetCurDescButton(UI_ItemGrid_Desc_Button.ButtonType.Select));
             guided(UI_Enchant.instance.btn_enchant);
             // The material's 100 exp take the weapon to level 1, for its fee 30 x 1.5.
-            Assert.True(Ui.Until(() => GameServerClient.GetInstance().GetSession().GetCurrentCharacter().tgo().qvz(weapons[1].juj()) == null));
-            Assert.Equal((1, gold - 45), (GameServerClient.GetInstance().GetSession().GetCurrentCharacter().tgo().qvf(1).jwy(), account.Gold));
+            Assert.True(Ui.Until(() => GameServerClient.GetInstance().GetSession().GetCurrentCharacter().GetBag().FindItem(weapons[1].GetItemUid()) == null));
+            Assert.Equal((1, gold - 45), (GameServerClient.GetInstance().GetSession().GetCurrentCharacter().GetBag().GetEquippedInSlot(1).GetEnchantLevel(), account.Gold));
         }
 
         [Fact]

@@ -281,8 +281,8 @@ namespace GarriNex.Tests
                 " \"skill_selected\": [{\"slot_set_id\": 1, \"slot\": 2, \"skill_ref_id\": 200002}, {\"slot_set_id\": 5, \"slot\": 1, \"skill_ref_id\": 200003}]," +
                 " \"guardians\": [{\"guardian_uid\": 41, \"ref_id\": 800002, \"level\": 5}, {\"guardian_uid\": 0}]}"));
             Assert.Equal(new object[] { (short)2, 31, (byte)1, (short)25, 1 }, new object[] { mo.slot_id, mo.npc_ref_id, mo.is_victory, mo.opponent_level, mo.revision });
-            Assert.Equal(12, mo.pc_data.qza());
-            Assert.Equal(90, mo.pc_data.tgn().rmt);
+            Assert.Equal(12, mo.pc_data.GetLevel());
+            Assert.Equal(90, mo.pc_data.GetStats().attack);
             Assert.Single(mo.pc_data.items);
             Assert.Equal(41L, mo.guardians[0].Uid);
             Assert.Null(mo.guardians[1]);

@@ -122,9 +122,9 @@ namespace GarriNex.Tests
             // Her guardian's uid is not the user's guardian 1's, which stays in its own slot.
             Assert.Equal(UI_SelectDeck_Item.RegState.registered, pick.guardian_board.items.Cast<UI_SelectDeck_Item>().First(i => i.GetGuardian().guardian_uid == 1).reg_state);
             Ui.Tap(pick.btn_start.transform.position);
-            Assert.True(Ui.Until(() => A.GameServerClient.GetInstance().GetSession().kcs().jnp != null));
-            Assert.Equal("Bora", A.GameServerClient.GetInstance().GetSession().kcs().jnp.GetNickname());
-            Assert.Same(bora.GetGuardian(), A.BattleGuardians.rxb.rxd());
+            Assert.True(Ui.Until(() => A.GameServerClient.GetInstance().GetSession().GetBattleContext().user_character != null));
+            Assert.Equal("Bora", A.GameServerClient.GetInstance().GetSession().GetBattleContext().user_character.GetNickname());
+            Assert.Same(bora.GetGuardian(), A.BattleGuardians.rxb.GetFriendGuardianAsGuardian());
         }
     }
 }

@@ -26,7 +26,7 @@ namespace GarriNex.Tests
 
         public void Dispose()
         {
-            A.BattleGuardians.rxb.rxc((A.FriendGuardians.FriendGuardian)null);
+            A.BattleGuardians.rxb.SetFriendGuardian((A.FriendGuardians.FriendGuardian)null);
             server.Dispose();
             TelteLor.InputModule.layer = 0;
         }
@@ -68,7 +68,7 @@ namespace GarriNex.Tests
 
             Tap(Mission(mission).col);
             Tap(select.bundle.btn_instant_finish);
-            Assert.True(Ui.Until(() => Mission(mission).UserMission.rwa == (int)A.GuardianExpedition.avx.State.completed && !select.gameObject.activeSelf));
+            Assert.True(Ui.Until(() => Mission(mission).UserMission.state == (int)A.GuardianExpedition.ExpeditionMission.State.completed && !select.gameObject.activeSelf));
 
             before_claim?.Invoke();
             Tap(Mission(mission).col);
@@ -83,7 +83,7 @@ namespace GarriNex.Tests
             UI_Expedition_Claim claim = SendAndClaim(1002);
             IDictionary rewards = (IDictionary)typeof(UI_Expedition_Claim).GetField("ready_datas", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(claim);
             Assert.True(rewards.Contains("3:3001:1"));
-            Assert.Equal((3, 4), (Level(claim), GuardianManager.instance.GetGuardian(1).kfn()));
+            Assert.Equal((3, 4), (Level(claim), GuardianManager.instance.GetGuardian(1).GetCurrentLevel()));
 
             Assert.True(Ui.Until(() => claim.btn_accept.gameObject.activeSelf));
             Tap(claim.btn_accept);
@@ -118,7 +118,7 @@ namespace GarriNex.Tests
             A.GameServerClient.GetInstance().StartCoroutine(A.GameServerClient.GetInstance().LoadFriendGuardians(new TelteLor.MiniJSON.JsonDic()));
             Assert.True(Ui.Until(() => A.GameServerClient.GetInstance().GetSession().GetFriendModule().GetFriendInfo().GetFriendPVs().Count > 0));
             A.GameServerClient.GetInstance().StartCoroutine(A.GameServerClient.GetInstance().load_friend_info_player_characters_req("4100000102", "android", new TelteLor.MiniJSON.JsonDic()));
-            Assert.True(Ui.Until(() => A.GameServerClient.GetInstance().kxn.additional_info.ContainsKey("4100000102:android")));
+            Assert.True(Ui.Until(() => A.GameServerClient.GetInstance().friend_store.additional_info.ContainsKey("4100000102:android")));
             Tap(Region(1).btn_open);
             Assert.True(Ui.Until(() => Mission(1002) != null && Mission(1002).IsOpened));
             Tap(Mission(1002).col);

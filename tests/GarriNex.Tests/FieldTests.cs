@@ -20,8 +20,8 @@ namespace GarriNex.Tests
 
         static void Change(BattleObject who, params StatusEffect[] effects)
         {
-            who.iaz().effects = effects.ToList();
-            who.iaz().revision++;
+            who.GetBattleStatus().effects = effects.ToList();
+            who.GetBattleStatus().revision++;
             Engine.Step(10);
         }
 
@@ -76,14 +76,14 @@ namespace GarriNex.Tests
             PlayerCharacter pc = new PlayerCharacter(Data("{\"pc_uid\":1,\"class_type\":1,\"level\":5,\"attack\":40,\"defense\":20,\"max_hp\":180,\"critical\":0}"));
             BattleMonster goblin = new BattleMonster(Data("{\"monster_ref_id\":2001,\"level\":1,\"hp\":60}"));
             BattleMonster archer = new BattleMonster(Data("{\"monster_ref_id\":2002,\"level\":1}"));
-            goblin.ibc(301);
+            goblin.SetSerial(301);
 
-            AttackHit hit = BattleCalculator.CalcDamage(pc, null, goblin, pc.GetSkills().Get(100001), 0, 1, true).hwl(goblin.ibb()).hwb;
-            Assert.Equal(39, hit.hvp());
-            goblin.__n58f7b0780592032e4d8602a3(hit.hvp(), hit.hvr(), hit, false);
-            Assert.Equal(21, goblin.ibd());
+            AttackHit hit = BattleCalculator.CalcDamage(pc, null, goblin, pc.GetSkills().Get(100001), 0, 1, true).GetTargetResult(goblin.GetKey()).hit;
+            Assert.Equal(39, hit.GetDamage());
+            goblin.__n58f7b0780592032e4d8602a3(hit.GetDamage(), hit.GetCritDamage(), hit, false);
+            Assert.Equal(21, goblin.GetCurHp());
             // a Star monster restrains a Moon one: 8 attack - 3 / 2 defence, x1.2
-            Assert.Equal(8, BattleCalculator.CalcDamage(goblin, null, archer, goblin.sqh().hxt, 0, 1, false).hwl(archer.ibb()).hwb.hvp());
+            Assert.Equal(8, BattleCalculator.CalcDamage(goblin, null, archer, goblin.GetNextSkill().skill, 0, 1, false).GetTargetResult(archer.GetKey()).hit.GetDamage());
         }
 
         [Fact]
@@ -92,18 +92,18 @@ namespace GarriNex.Tests
             GarriNex.SandBox.RefData.GetInstance().LoadAll();
             PlayerCharacter pc = new PlayerCharacter(Data("{\"pc_uid\":1,\"class_type\":1,\"attack\":40,\"max_hp\":180}"));
             BattleMonster goblin = new BattleMonster(Data("{\"monster_ref_id\":2001,\"level\":1}"));
-            AttackHit hit = BattleCalculator.CalcDamage(pc, null, goblin, new Skill(pc, 100004, 1), 0, 1, false).hwl(goblin.ibb()).hwb;
-            int revision = goblin.iaz().revision;
+            AttackHit hit = BattleCalculator.CalcDamage(pc, null, goblin, new Skill(pc, 100004, 1), 0, 1, false).GetTargetResult(goblin.GetKey()).hit;
+            int revision = goblin.GetBattleStatus().revision;
 
             goblin.__n68aa2e2ee5dff96e3355e6c7(hit);
-            Assert.Equal((153, 2, 1), (goblin.iaz().effects[0].ima(), goblin.iaz().effects[0].ime(), goblin.iaz().effects[0].imw()));
-            goblin.__n68aa2e2ee5dff96e3355e6c7(BattleCalculator.CalcDamage(pc, null, goblin, new Skill(pc, 100004, 1), 0, 1, false).hwl(goblin.ibb()).hwb);
-            Assert.Equal(2, Assert.Single(goblin.iaz().effects).imw());
-            goblin.iaz().PassTurn();
-            Assert.Single(goblin.iaz().effects);
-            goblin.iaz().PassTurn();
-            Assert.Empty(goblin.iaz().effects);
-            Assert.True(goblin.iaz().revision > revision + 2);
+            Assert.Equal((153, 2, 1), (goblin.GetBattleStatus().effects[0].GetEffectType(), goblin.GetBattleStatus().effects[0].GetRemainTurn(), goblin.GetBattleStatus().effects[0].GetStack()));
+            goblin.__n68aa2e2ee5dff96e3355e6c7(BattleCalculator.CalcDamage(pc, null, goblin, new Skill(pc, 100004, 1), 0, 1, false).GetTargetResult(goblin.GetKey()).hit);
+            Assert.Equal(2, Assert.Single(goblin.GetBattleStatus().effects).GetStack());
+            goblin.GetBattleStatus().PassTurn();
+            Assert.Single(goblin.GetBattleStatus().effects);
+            goblin.GetBattleStatus().PassTurn();
+            Assert.Empty(goblin.GetBattleStatus().effects);
+            Assert.True(goblin.GetBattleStatus().revision > revision + 2);
         }
     }
 }

@@ -71,7 +71,7 @@ namespace GarriNex.Tests
         [Fact]
         public void AGuardianCanEvolveOnceItsEnchantIsFullAndAFreeGuardianOfItsGradeIsThere()
         {
-            Func<bool> can = () => { Run(r => A.GameServerClient.GetInstance().kyk(r, null)); return AffordanceChecker.instance.CheckGuardianEvolveMatEnough(GuardianManager.instance.GetGuardian(1)); };
+            Func<bool> can = () => { Run(r => A.GameServerClient.GetInstance().load_user_guardian_req(r, null)); return AffordanceChecker.instance.CheckGuardianEvolveMatEnough(GuardianManager.instance.GetGuardian(1)); };
             Assert.False(can());
             Me.FindGuardian(1)["enchant"] = 3;
             Assert.True(can());
@@ -85,7 +85,7 @@ namespace GarriNex.Tests
         {
             foreach (var g in more)
                 Me.Guardians.Add(new System.Text.Json.Nodes.JsonObject { ["guardian_uid"] = g.uid, ["ref_id"] = g.ref_id, ["level"] = 1, ["enchant"] = 0 });
-            Run(r => A.GameServerClient.GetInstance().kyk(r, null));
+            Run(r => A.GameServerClient.GetInstance().load_user_guardian_req(r, null));
             BgManager.instance.ForceSwipe(SectionPos.Dock);
             Tap(BgManager.instance.col_guardian);
             UI_GuardianBoxV2 box = UI_GuardianBoxV2.instance;

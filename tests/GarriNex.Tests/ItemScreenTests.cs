@@ -53,7 +53,7 @@ namespace GarriNex.Tests
             done();
         }
 
-        static CharacterItems Inventory { get { return MainControl.instance.GetCharModel().char_data.tgo(); } }
+        static CharacterItems Inventory { get { return MainControl.instance.GetCharModel().char_data.GetBag(); } }
 
         static UI_ItemSlot[] Slots(UI_ItemGrid grid)
         {
@@ -62,7 +62,7 @@ namespace GarriNex.Tests
 
         static void Select(UI_ItemGrid grid, long uid)
         {
-            Tap(Slots(grid).First(s => s.game_item.juj() == uid).col);
+            Tap(Slots(grid).First(s => s.game_item.GetItemUid() == uid).col);
         }
 
         /// <summary>The selected item's description button of that kind.</summary>
@@ -91,7 +91,7 @@ namespace GarriNex.Tests
 
         GameServer.Account Account { get { return server.State.Accounts["4100000101:android"]; } }
 
-        static long[] Uids(UI_ItemGrid grid) { return Slots(grid).Select(s => s.game_item.juj()).ToArray(); }
+        static long[] Uids(UI_ItemGrid grid) { return Slots(grid).Select(s => s.game_item.GetItemUid()).ToArray(); }
 
         [Fact]
         public void TheBlacksmithsForgeListsTheWornItemFirstThenSortsAndTheEnchantFiltersItsMaterials()
@@ -105,7 +105,7 @@ namespace GarriNex.Tests
             Select(forge, 111);
             Tap(forge.btn_enchant_new);
             Engine.Step(20);
-            Assert.Equal(111, UI_Enchant.instance.equip_slot.game_item.juj());
+            Assert.Equal(111, UI_Enchant.instance.equip_slot.game_item.GetItemUid());
             // The enchant's materials: items of the target's type, none worn, and the enchant stones.
             Assert.Equal(new long[] { 111, 105 }, Uids(forge));
             Assert.Empty(errors);
@@ -117,14 +117,14 @@ namespace GarriNex.Tests
             Tap(UI_MenuShortCut.instance.btn_inven);
             Engine.Step(20);
             UI_Inventory inventory = UI_Inventory.instance;
-            Assert.Equal(Inventory.tfc().Select(i => i.juj()).OrderBy(u => u), Slots(inventory).Select(s => s.game_item.juj()).OrderBy(u => u));
+            Assert.Equal(Inventory.GetAllItems().Select(i => i.GetItemUid()).OrderBy(u => u), Slots(inventory).Select(s => s.game_item.GetItemUid()).OrderBy(u => u));
             Assert.Equal("13/13", inventory.slot_count.text);
 
             Tap(inventory.btn_close);
             Engine.Step(20);
 
             // A product bought beyond the bag's size (the sword of slot 3, which stacks on nothing): the count turns red.
-            Assert.Equal("ok", Run(r => GameServerClient.GetInstance().tcz(r)).GetString("result"));
+            Assert.Equal("ok", Run(r => GameServerClient.GetInstance().LoadGoblinShop(r)).GetString("result"));
             Assert.Equal("ok", Run(r => GameServerClient.GetInstance().BuyGoblinShopItem(1, 3, r)).GetString("result"));
             Tap(UI_MenuShortCut.instance.btn_inven);
             Engine.Step(20);
@@ -140,7 +140,7 @@ namespace GarriNex.Tests
             UI_ForgeItemBox forge = OpenForge();
             Select(forge, 111);
             Tap(forge.btn_equip);
-            Assert.True(Ui.Until(() => UI_Equip.instance.slots[0].game_item != null && UI_Equip.instance.slots[0].game_item.juj() == 111));
+            Assert.True(Ui.Until(() => UI_Equip.instance.slots[0].game_item != null && UI_Equip.instance.slots[0].game_item.GetItemUid() == 111));
             Assert.Equal(111L, (long)Account.Pcs[0].Data["equip_slots"].AsArray()[0]["item_uid"]);
 
             Tap(UI_Equip.instance.slots[0].col);
@@ -153,7 +153,7 @@ namespace GarriNex.Tests
         /// <summary>The forge's enchant on the worn item 111, with the sword 101 (the same type) as its material.</summary>
         UI_Enchant EnchantWithTheSword()
         {
-            Run(r => GameServerClient.GetInstance().kye(111L, r));
+            Run(r => GameServerClient.GetInstance().EquipItem(111L, r));
             UI_ForgeItemBox forge = OpenForge();
             Select(forge, 111);
             Tap(forge.btn_enchant_new);
@@ -170,7 +170,7 @@ namespace GarriNex.Tests
             UI_Enchant enchant = EnchantWithTheSword();
             // 30 x 1.5 = 45
             Assert.Equal("45", enchant.enchant_cost.text);
-            Assert.True(Ui.Until(() => Inventory.qvz(101) == null));
+            Assert.True(Ui.Until(() => Inventory.FindItemByIntUid(101) == null));
             Assert.Equal(1000 - 45, Account.Gold);
 
             // Then an enchant stone: its fee 15 x 1.5 rounded, its 100 exp, one of the five spent.
@@ -201,7 +201,7 @@ namespace GarriNex.Tests
             Account.Gold = 44;
             EnchantWithTheSword();
             Assert.True(Ui.Until(() => UI_Popup.instance.gameObject.activeSelf));
-            Assert.NotNull(Inventory.qvz(101));
+            Assert.NotNull(Inventory.FindItemByIntUid(101));
             Assert.Equal(44, Account.Gold);
         }
 
@@ -214,7 +214,7 @@ namespace GarriNex.Tests
             Tap(UI_Popup_Decompose.instance.btn_confirm);
             Assert.True(Ui.Until(() => UI_Popup_Decompose.instance.btn_ok.gameObject.activeSelf));
             // The sword of enchant 2 gives 3 pieces onto the bag's 4.
-            Assert.Equal((3, 7), (UI_Popup_Decompose.instance.result_slot[0].game_item.jul(), Inventory.GetItemCount(109L)));
+            Assert.Equal((3, 7), (UI_Popup_Decompose.instance.result_slot[0].game_item.GetCount(), Inventory.GetItemCount(109L)));
             Assert.Empty(errors);
         }
 
@@ -222,7 +222,7 @@ namespace GarriNex.Tests
         public void TheBagDecomposesTheSwordAsTheForgeDoesAndRefusesAGradeOneItem()
         {
             // 111 worn: the sword 101 (grade 2, +0) is the bag's; the armour 102 is grade 1.
-            Run(r => GameServerClient.GetInstance().kye(111L, r));
+            Run(r => GameServerClient.GetInstance().EquipItem(111L, r));
             TapInTheBag(102, UI_ItemGrid_Desc_Button.ButtonType.Decompose);
             Assert.Equal("일반 등급 아이템은 분해할 수 없습니다.", UI_Popup_Warning_Notice.instance.txt_notice.text);
             Select(UI_Inventory.instance, 101);
@@ -230,7 +230,7 @@ namespace GarriNex.Tests
             Assert.True(Ui.Until(() => UI_Popup_Decompose.instance.gameObject.activeSelf));
             Assert.Equal("50", UI_Popup_Decompose.instance.txt_cost.text);
             Tap(UI_Popup_Decompose.instance.btn_confirm);
-            Assert.True(Ui.Until(() => Inventory.qvz(101) == null));
+            Assert.True(Ui.Until(() => Inventory.FindItemByIntUid(101) == null));
             Assert.Equal((1000 - 50, 4 + 2), (Account.Gold, Inventory.GetItemCount(109L)));
             Assert.Empty(errors);
         }
@@ -255,7 +255,7 @@ namespace GarriNex.Tests
             Tap(reforge.btn_confirm);
             // The Warrior's armour (4011, grade 1), not the grade-2 sword, for 10 x 2 cash.
             Assert.True(Ui.Until(() => reforge.btn_ok.gameObject.activeSelf));
-            Assert.Equal(("사슬 갑옷", 4011, 10L), (reforge.result_slot.item_name.text, Inventory.qvz(502L).item_ref_id, eunji.Cash));
+            Assert.Equal(("사슬 갑옷", 4011, 10L), (reforge.result_slot.item_name.text, Inventory.FindItem(502L).item_ref_id, eunji.Cash));
             Tap(reforge.btn_ok);
             Assert.True(Ui.Until(() => !reforge.gameObject.activeSelf));
 
@@ -268,7 +268,7 @@ namespace GarriNex.Tests
             Assert.Equal("10", reforge.txt_cost.text);
             Tap(reforge.btn_cancel);
             Assert.True(Ui.Until(() => !reforge.gameObject.activeSelf));
-            Assert.Equal((4002, 10L), (Inventory.qvz(501L).item_ref_id, eunji.Cash));
+            Assert.Equal((4002, 10L), (Inventory.FindItem(501L).item_ref_id, eunji.Cash));
             Assert.Empty(errors);
         }
 
@@ -316,7 +316,7 @@ namespace GarriNex.Tests
             TapInTheBag(301, UI_ItemGrid_Desc_Button.ButtonType.CombinePiece);
             UI_Inventory inventory = UI_Inventory.instance;
             Assert.True(Ui.Until(() => inventory.slot_count.text == "2/12"));
-            Assert.Equal(("2", 4001), (Slots(inventory).First(s => s.game_item.juj() == 301).stock_count.text, Slots(inventory).Single(s => s.game_item.juj() != 301).game_item.item_ref_id));
+            Assert.Equal(("2", 4001), (Slots(inventory).First(s => s.game_item.GetItemUid() == 301).stock_count.text, Slots(inventory).Single(s => s.game_item.GetItemUid() != 301).game_item.item_ref_id));
             Assert.False(UI_GuardianForge.instance.gameObject.activeSelf);
             // Two pieces are too few: the server's refusal, and the bag stays as it is.
             Select(inventory, 301);
@@ -359,7 +359,7 @@ namespace GarriNex.Tests
         {
             UI_Enchant enchant = ChangeTheSwordsStoneOption();
             Assert.Equal("200", enchant.open_slot_cost.text);
-            Assert.True(Ui.Until(() => Inventory.qvz(111L).socketOption1 == 2));
+            Assert.True(Ui.Until(() => Inventory.FindItem(111L).socketOption1 == 2));
             Assert.Equal((1000 - 200, 2), (Account.Gold, Inventory.GetItemCount(112L)));
             // Its end gives the input back, and the page's back leaves it for the forge.
             Assert.True(Ui.Until(() => TelteLor.InputModule.layer == enchant.btn_back2.input_layer));
@@ -373,7 +373,7 @@ namespace GarriNex.Tests
             Account.Gold = 199;
             ChangeTheSwordsStoneOption();
             Assert.True(Ui.Until(() => UI_Popup.instance.gameObject.activeSelf));
-            Assert.Equal((1, 3, 199), (Inventory.qvz(111L).socketOption1, Inventory.GetItemCount(112L), Account.Gold));
+            Assert.Equal((1, 3, 199), (Inventory.FindItem(111L).socketOption1, Inventory.GetItemCount(112L), Account.Gold));
         }
 
         [Fact]
@@ -388,14 +388,14 @@ namespace GarriNex.Tests
             Tap(UI_Popup_SocketManage.instance.btn_enchant.btn);
             UI_Enchant enchant = UI_Enchant.instance;
             Assert.True(Ui.Until(() => enchant.gameObject.activeSelf && enchant.equip_slot.game_item != null));
-            Assert.Equal((120L, "소켓석 강화"), (enchant.equip_slot.game_item.juj(), enchant.txt_title.text));
+            Assert.Equal((120L, "소켓석 강화"), (enchant.equip_slot.game_item.GetItemUid(), enchant.txt_title.text));
             // The bag's socket stone 108 is its material: its enchant money times 1.5.
             Engine.Step(20);
             Select(forge, 108);
             TapDesc(forge, UI_ItemGrid_Desc_Button.ButtonType.Select);
             Assert.Equal("60", enchant.enchant_cost.text);
             Tap(enchant.btn_enchant);
-            Assert.True(Ui.Until(() => Inventory.qvz(111L).sockets[0].level == 2));
+            Assert.True(Ui.Until(() => Inventory.FindItem(111L).sockets[0].level == 2));
             Assert.Equal((1000 - 60, 0), (Account.Gold, Inventory.GetItemCount(108L)));
             Assert.True(Ui.Until(() => TelteLor.InputModule.layer == forge.btn_close.input_layer));
             Tap(forge.btn_close);
@@ -415,7 +415,7 @@ namespace GarriNex.Tests
         public void TheSwordsDescriptionListsTheEffectsOfEachOfItsStones()
         {
             // The bag's stone 108 in the sword 111's second socket, beside its stone 120 (enchant 1); the third stays empty.
-            Inventory.qvz(111L).sockets[1] = Inventory.qvz(108L);
+            Inventory.FindItem(111L).sockets[1] = Inventory.FindItem(108L);
             UI_ForgeItemBox forge = OpenForge();
             Select(forge, 111);
             TelteLor.UI.TextLabel.TextBlock[] blocks = (TelteLor.UI.TextLabel.TextBlock[])typeof(TelteLor.UI.TextLabel).GetField("text_blocks", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(forge.desc_equip_new.txt_socket_ops);
@@ -434,7 +434,7 @@ namespace GarriNex.Tests
             Tap(UI_Popup_SocketManage.instance.btn_sockets[0]);
             Tap(UI_Popup_SocketManage.instance.btn_enchant.btn);
             Assert.True(Ui.Until(() => UI_Enchant.instance.gameObject.activeSelf && UI_Enchant.instance.equip_slot.game_item != null));
-            Assert.Equal(120L, UI_Enchant.instance.equip_slot.game_item.juj());
+            Assert.Equal(120L, UI_Enchant.instance.equip_slot.game_item.GetItemUid());
             Assert.False(UI_Inventory.IsVisible());
         }
 
@@ -455,7 +455,7 @@ namespace GarriNex.Tests
             // A second OK while the first one's request runs buys nothing more.
             Tap(UI_Popup_BuyItem.instance.btn_ok);
             Tap(UI_Popup_BuyItem.instance.btn_ok);
-            Assert.True(Ui.Until(() => Inventory.qvz(104).jul() == 3 + 3 && !UI_Popup_BuyItem.instance.gameObject.activeSelf));
+            Assert.True(Ui.Until(() => Inventory.FindItemByIntUid(104).GetCount() == 3 + 3 && !UI_Popup_BuyItem.instance.gameObject.activeSelf));
             Assert.Equal(1000 - 120, Account.Gold);
 
             // The next product costs 30 cash.
@@ -465,7 +465,7 @@ namespace GarriNex.Tests
             Tap(UI_Popup_BuyItem.instance.btn_ok);
             Assert.True(Ui.Until(() => UI_Popup.instance.gameObject.activeSelf));
             Assert.Contains("not enough cash", UI_Popup.instance.txt_message.text);
-            Assert.Equal(3 + 3, Inventory.qvz(104).jul());
+            Assert.Equal(3 + 3, Inventory.FindItemByIntUid(104).GetCount());
             // After the refusal the shop still closes.
             Tap(UI_Popup.instance.btn_ok);
             Tap(shop.btn_close);

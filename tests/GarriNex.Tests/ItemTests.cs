@@ -29,7 +29,7 @@ namespace GarriNex.Tests
             TelteLor.InputModule.layer = 0;
         }
 
-        static CharacterItems Inventory { get { return MainControl.instance.GetCharModel().char_data.tgo(); } }
+        static CharacterItems Inventory { get { return MainControl.instance.GetCharModel().char_data.GetBag(); } }
 
         static JsonDic Run(Func<JsonDic, IEnumerator> routine)
         {
@@ -49,19 +49,19 @@ namespace GarriNex.Tests
         [Fact]
         public void EquipOfAnotherClassesItemIsRefused()
         {
-            Assert.Equal("not for this class", Run(r => GameServerClient.GetInstance().kye(102L, r)).GetString("result"));
-            Assert.Equal(101, Inventory.tes()[1].juj());
+            Assert.Equal("not for this class", Run(r => GameServerClient.GetInstance().EquipItem(102L, r)).GetString("result"));
+            Assert.Equal(101, Inventory.GetEquippedBySlot()[1].GetItemUid());
         }
 
         [Fact]
         public void ShopsLockedSlotOpensForCashFromItsPopup()
         {
-            Run(r => GameServerClient.GetInstance().tcz(r));
+            Run(r => GameServerClient.GetInstance().LoadGoblinShop(r));
             long cash = GameServerClient.GetInstance().GetSession().cash;
             UI_Popup_Buy.Spawn_GoblinShopOpenSlot(1, 4, 1);
             Engine.Step(30);
             Tap(UI_Popup_Buy.instance.btn_ok);
-            Assert.True(Ui.Until(() => GameServerClient.GetInstance().GetSession().GetCurrentCharacter().tgy().tfb().opened_slot_index == 4));
+            Assert.True(Ui.Until(() => GameServerClient.GetInstance().GetSession().GetCurrentCharacter().GetGoblinShops().GetNormalShop().opened_slot_index == 4));
             Assert.Equal(cash - 50, GameServerClient.GetInstance().GetSession().cash);
             Assert.Equal("ok", Run(r => GameServerClient.GetInstance().BuyGoblinShopItem(1, 4, r)).GetString("result"));
         }
@@ -79,8 +79,8 @@ namespace GarriNex.Tests
             Ui.Tap(UI_Popup_Buy.instance.btn_ok.transform.position);
             Ui.Tap(UI_Popup_Buy.instance.btn_ok.transform.position);
             Assert.True(Ui.Until(() => !UI_Popup_Buy.instance.gameObject.activeSelf));
-            Assert.Equal((cash - 10, 1), (GameServerClient.GetInstance().GetSession().cash, GameServerClient.GetInstance().GetSession().GetCurrentCharacter().tgy().tfb().refresh_count));
-            Assert.Equal(3001, GameServerClient.GetInstance().GetSession().GetCurrentCharacter().tgy().tfb().GetProductArray()[0].product_id);
+            Assert.Equal((cash - 10, 1), (GameServerClient.GetInstance().GetSession().cash, GameServerClient.GetInstance().GetSession().GetCurrentCharacter().GetGoblinShops().GetNormalShop().refresh_count));
+            Assert.Equal(3001, GameServerClient.GetInstance().GetSession().GetCurrentCharacter().GetGoblinShops().GetNormalShop().GetProductArray()[0].product_id);
             Tap(shop.btn_close);
             Assert.True(Ui.Until(() => !shop.gameObject.activeSelf));
             Run(r => GameServerClient.GetInstance().RefreshGoblinShop(1, r));
@@ -95,13 +95,13 @@ namespace GarriNex.Tests
         public void StackCountSellsTheChosenCountAtTheItemsPrice()
         {
             UI_Popup_StackCount popup = UI_Popup_StackCount.instance;
-            popup.Show(Inventory.qvz(104));
+            popup.Show(Inventory.FindItemByIntUid(104));
             Engine.Step(5);
             Tap(popup.btn_plus); Tap(popup.btn_plus); Tap(popup.btn_plus); Tap(popup.btn_minus);
             Assert.Equal(("2", "20"), (popup.txt_count.text, popup.txt_price.text));
 
             Tap(popup.btn_ok);
-            Assert.True(Ui.Until(() => Inventory.qvz(104).jul() == 1));
+            Assert.True(Ui.Until(() => Inventory.FindItemByIntUid(104).GetCount() == 1));
             Assert.Equal(1000 + 2 * 10, GameServerClient.GetInstance().GetSession().GetGold());
             Assert.Equal(1000 + 2 * 10, server.State.Accounts["4100000101:android"].Gold);
         }
@@ -109,23 +109,23 @@ namespace GarriNex.Tests
         [Fact]
         public void DecomposeFromStartToTakeWithTheInstantFinishCash()
         {
-            Assert.Equal("ok", Run(r => GameServerClient.GetInstance().kyi(r, 111L, 1)).GetString("result"));
-            Decomposition decompose = MainControl.instance.GetCharModel().char_data.tgw();
-            Assert.True(decompose.que());
-            Assert.Equal(25.0, decompose.qug());
-            Assert.Null(Inventory.qvz(111));
+            Assert.Equal("ok", Run(r => GameServerClient.GetInstance().StartDecompose(r, 111L, 1)).GetString("result"));
+            Decomposition decompose = MainControl.instance.GetCharModel().char_data.GetDecomposition();
+            Assert.True(decompose.IsDecomposing());
+            Assert.Equal(25.0, decompose.GetMinutes());
+            Assert.Null(Inventory.FindItemByIntUid(111));
             Assert.Equal(1000 - 80, GameServerClient.GetInstance().GetSession().GetGold());
-            Assert.Equal("not finished", Run(r => GameServerClient.GetInstance().kzd(r, 111L)).GetString("result"));
+            Assert.Equal("not finished", Run(r => GameServerClient.GetInstance().TakeDecomposeResult(r, 111L)).GetString("result"));
 
             UI_Popup_Buy.Spawn_BuyNowComplete(UI_Popup_Buy.MsgBoxType.Decompose, new System.Collections.Generic.Dictionary<string, long> { ["ruby"] = 3, ["item_uid"] = 111 });
             Engine.Step(5);
             Tap(UI_Popup_Buy.instance.btn_ok);
             Assert.True(Ui.Until(() => GameServerClient.GetInstance().GetSession().cash == 100 - 3));
 
-            Assert.Equal("ok", Run(r => GameServerClient.GetInstance().kzd(r, 111L)).GetString("result"));
-            Assert.False(decompose.que());
+            Assert.Equal("ok", Run(r => GameServerClient.GetInstance().TakeDecomposeResult(r, 111L)).GetString("result"));
+            Assert.False(decompose.IsDecomposing());
             // The three pieces join the bag's four.
-            Assert.Equal(4 + 3, Inventory.qvz(109).jul());
+            Assert.Equal(4 + 3, Inventory.FindItemByIntUid(109).GetCount());
         }
 
         [Fact]
@@ -144,14 +144,14 @@ namespace GarriNex.Tests
         public void SocketManageTakesTheSelectedStoneIntoTheBag()
         {
             UI_Popup_SocketManage popup = UI_Popup_SocketManage.instance;
-            popup.Show(Inventory.qvz(111));
+            popup.Show(Inventory.FindItemByIntUid(111));
             Engine.Step(5);
             Assert.Equal(5004, popup.socket_slots[0].game_item.item_ref_id);
             Tap(popup.btn_sockets[0]);
             Tap(popup.btn_unequip);
 
-            Assert.True(Ui.Until(() => Inventory.qvz(120) != null));
-            Assert.Null(Inventory.qvz(111).sockets[0]);
+            Assert.True(Ui.Until(() => Inventory.FindItemByIntUid(120) != null));
+            Assert.Null(Inventory.FindItemByIntUid(111).sockets[0]);
             Assert.Null(popup.socket_slots[0].game_item);
         }
 
@@ -161,7 +161,7 @@ namespace GarriNex.Tests
             server.State.Accounts["4100000101:android"].Pcs[0]["energy"] = 25;
             Assert.Equal("ok", Run(r => GameRoot.instance.ItemUseConsumables(104, r)).GetString("result"));
             Assert.Equal(30, MainControl.instance.GetCharModel().char_data.energy);
-            Assert.Equal(2, Inventory.qvz(104).jul());
+            Assert.Equal(2, Inventory.FindItemByIntUid(104).GetCount());
         }
 
         [Fact]
@@ -169,11 +169,11 @@ namespace GarriNex.Tests
         {
             JsonDic r = Run(p => GameRoot.instance.ChestOpen(103, -1, p));
             Assert.Equal("ok", r.GetString("result"));
-            Assert.Null(Inventory.qvz(103));
+            Assert.Null(Inventory.FindItemByIntUid(103));
             long[] uids = r.GetArray("item_count").Select(e => ((JsonDic)e).GetLong("item_uid")).ToArray();
-            Assert.Equal((105L, 5 + 2), (uids[0], Inventory.qvz(105).jul()));
+            Assert.Equal((105L, 5 + 2), (uids[0], Inventory.FindItemByIntUid(105).GetCount()));
             Assert.True(uids[1] > 120);
-            Assert.Equal(4002, Inventory.qvz(uids[1]).item_ref_id);
+            Assert.Equal(4002, Inventory.FindItem(uids[1]).item_ref_id);
         }
     }
 }

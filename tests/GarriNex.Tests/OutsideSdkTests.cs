@@ -42,7 +42,7 @@ namespace GarriNex.Tests
         {
             GarriNex.SandBox.RefData.GetInstance().LoadAll();
             // The second normal stage won (a trophy), the first not: the furthest cleared counts.
-            A.GameServerClient.GetInstance().GetSession().sui().rrq(1001102, 1);
+            A.GameServerClient.GetInstance().GetSession().GetStageProgress().SetTrophyCount(1001102, 1);
             Assert.Equal(2, GarriNex.GameLogic.UserInfoManager.GetInstance().GetUserInfo().GetStageInfo().GetMaxStageNo());
             Assert.Equal(1, GarriNex.GameLogic.ConquerManager.Instance.GetConquerStep(100100, 1));
             A.GameServerClient.GetInstance().StartCoroutine(GoogleGame_Achievements._Process_Achievements());
@@ -59,7 +59,7 @@ namespace GarriNex.Tests
                 Net.Boot(server, 4100000105L);
                 Engine.Step(200);
                 Assert.Equal(2, GooglePlayGames.Achievements[Stage10].CurrentSteps);
-                Assert.True(A.GameServerClient.GetInstance().GetSession().sui().tjt(1001201));
+                Assert.True(A.GameServerClient.GetInstance().GetSession().GetStageProgress().IsMapOpen(1001201));
             }
         }
 

@@ -42,16 +42,16 @@ namespace GarriNex.Tests
 
             // 1200 points: Bora (1500) and Chan (900) are as near, Bora is the earlier user.
             Field.AVA_PVPGateway gateway = UI_PvP.instance.GetNextGateway();
-            Assert.Equal(("Bora", 7), (gateway.nickname, (int)gateway.pc.qza()));
+            Assert.Equal(("Bora", 7), (gateway.nickname, (int)gateway.pc.GetLevel()));
             Assert.Equal(new[] { 800002, 800003 }, gateway.guardians.ConvertAll(g => g.ref_id).ToArray());
-            A.BattleContext context = A.GameServerClient.GetInstance().GetSession().kcs();
-            Assert.Equal((A.OfflineGameMode.PVP, gateway.pc, "4100000102"), (context.jnk, context.jnt, context.jod.jne));
+            A.BattleContext context = A.GameServerClient.GetInstance().GetSession().GetBattleContext();
+            Assert.Equal((A.OfflineGameMode.PVP, gateway.pc, "4100000102"), (context.game_mode, context.opponent_character, context.battle_entry.account_id));
         }
 
         [Fact]
         public void WithLessRpThanAMatchCostsThePicksStartIsRefusedAndThePickStaysOpen()
         {
-            A.GameServerClient.GetInstance().GetSession().GetCurrentCharacter().qzv(1);
+            A.GameServerClient.GetInstance().GetSession().GetCurrentCharacter().SetRp(1);
             UI_Stage_Deck_Select pick = UI_Stage_Deck_Select.instance;
             pick.ShowPvpBattle(DS.NetworkProtocol.PVP, string.Empty, string.Empty);
             Assert.Equal("2/1", pick.txt_energy.text);
@@ -233,7 +233,7 @@ namespace GarriNex.Tests
             Ui.Tap(UI_PvP.instance.btn_start_battle.transform.position);
             Ui.Tap(UI_Stage_Deck_Select.instance.btn_start.transform.position);
             Assert.True(Ui.Until(() => Field.FieldControl.instance != null && Field.FieldControl.instance.GetStep() == Field.FieldControl.Step.SelectSkill));
-            Assert.Equal((TelteLor.eTouchLayer.BACK_UI, UI_PvP.instance.GetNextGateway().pc, 18), (TelteLor.InputModule.layer, A.GameServerClient.GetInstance().GetSession().kcs().jnt, (int)server.State.Accounts["4100000101:android"].Pvp["battle_count"]));
+            Assert.Equal((TelteLor.eTouchLayer.BACK_UI, UI_PvP.instance.GetNextGateway().pc, 18), (TelteLor.InputModule.layer, A.GameServerClient.GetInstance().GetSession().GetBattleContext().opponent_character, (int)server.State.Accounts["4100000101:android"].Pvp["battle_count"]));
         }
 
         [Fact]

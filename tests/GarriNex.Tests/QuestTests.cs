@@ -71,9 +71,9 @@ namespace GarriNex.Tests
         [Fact]
         public void AMainQuestsHudShowsItsProgressAndOnceDoneItsButtonOpensTheQuestPose()
         {
-            MainQuest quest = MainQuests.sgz().tlp(1);
-            Assert.Equal("ok", Net.Result(r => client.kyf(1, r)));
-            Assert.True(quest.rao() && !quest.rap());
+            MainQuest quest = MainQuests.GetUserQuests().FindQuest(1);
+            Assert.Equal("ok", Net.Result(r => client.AcceptMainQuest(1, r)));
+            Assert.True(quest.IsAccepted() && !quest.AreGoalsReached());
             Engine.Step(2);
             GarriNex.MainUI.UI_QuestProcess process = GarriNex.MainUI.UI_QuestProcess.instance;
             Assert.Equal("고블린 토벌 0/1", process.txt_process.text);
@@ -81,7 +81,7 @@ namespace GarriNex.Tests
 
             Net.Battle(12001);
             Net.Result(client.load_user_quest_main_req);
-            Assert.True(quest.rap());
+            Assert.True(quest.AreGoalsReached());
             Engine.Step(2);
             Assert.Equal("고블린 토벌 1/1", process.txt_process.text);
             Ui.Tap(process.btn_open.transform.position);
@@ -97,7 +97,7 @@ namespace GarriNex.Tests
             long cash = Me.cash;
             Net.Battle(12001);
             Assert.Equal("ok", Net.Result(r => client.GetDailyQuestReward(slot, r)));
-            Assert.Equal((3, 35L), (Me.sut().train_quest[slot].current_count, Me.friendship_point));
+            Assert.Equal((3, 35L), (Me.GetSubQuestTrain().train_quest[slot].current_count, Me.friendship_point));
             Assert.Equal((1, cash + 5), (DSAPI.user_quest().daily_quest_info.recieved_daily_reward, Me.cash));
         }
 
@@ -105,20 +105,20 @@ namespace GarriNex.Tests
         public void ASubQuestMissionPaysItsRewardAtItsGoalAndEnoughPayTheCompleteRewardOnce()
         {
             short slot = 1;
-            Assert.Equal("ok", Net.Result(r => client.kyk(slot, r)));
+            Assert.Equal("ok", Net.Result(r => client.AcceptSubQuestMission(slot, r)));
             Net.Battle(12001);
             Net.Battle(12001);
-            Net.Result(client.kzn);
-            Assert.Equal(2, Me.sus().slot[slot].current_count);
+            Net.Result(client.load_user_sub_quest_req);
+            Assert.Equal(2, Me.GetSubQuestMission().slot[slot].current_count);
             int gold = Me.GetGold();
-            Assert.Equal("ok", Net.Result(r => client.kyl(slot, r)));
+            Assert.Equal("ok", Net.Result(r => client.GetSubQuestMissionReward(slot, r)));
             Assert.Equal(gold + 50, Me.GetGold());
-            Assert.Equal(1, Me.sus().slot[slot].recieved_reward);
+            Assert.Equal(1, Me.GetSubQuestMission().slot[slot].recieved_reward);
 
-            Assert.Equal((2, 2), (Me.sus().sll, Me.sus().slm));
-            Assert.Equal("ok", Net.Result(client.tcp));
-            Assert.Equal((1, 115L), (Me.sus().sln, Me.cash));
-            Assert.Equal("already received", Net.Result(client.tcp));
+            Assert.Equal((2, 2), (Me.GetSubQuestMission().sll, Me.GetSubQuestMission().slm));
+            Assert.Equal("ok", Net.Result(client.GetSubQuestMissionCompleteReward));
+            Assert.Equal((1, 115L), (Me.GetSubQuestMission().sln, Me.cash));
+            Assert.Equal("already received", Net.Result(client.GetSubQuestMissionCompleteReward));
         }
 
         [Fact]
@@ -164,9 +164,9 @@ namespace GarriNex.Tests
             };
             Assert.Equal(Label("TOWN_QUEST_ACCEPT"), open());
             Tap(control.btn);
-            Net.Wait(() => GameServerClient.GetInstance().GetSession().sus().slot[1].accepted == 1);
+            Net.Wait(() => GameServerClient.GetInstance().GetSession().GetSubQuestMission().slot[1].accepted == 1);
             Net.Battle(12001);
-            Net.Result(GameServerClient.GetInstance().kzn);
+            Net.Result(GameServerClient.GetInstance().load_user_sub_quest_req);
             Assert.True(Ui.Until(() => TelteLor.InputModule.layer == 0));
             Assert.Equal(Label("SUB_QEUST_GO_TARGET"), open());
             Tap(control.btn);
@@ -175,7 +175,7 @@ namespace GarriNex.Tests
             Tap(GarriNex.MainUI.UI_Stage_Normal.instance.btn_close);
 
             Net.Battle(12001);
-            Net.Result(GameServerClient.GetInstance().kzn);
+            Net.Result(GameServerClient.GetInstance().load_user_sub_quest_req);
             Assert.True(Ui.Until(() => TelteLor.InputModule.layer == 0));
             Assert.Equal(Label("TOWN_QUEST_REWARD"), open());
             int gold = GameServerClient.GetInstance().GetSession().GetGold();
@@ -187,7 +187,7 @@ namespace GarriNex.Tests
         public void AMainQuestsRewardToChooseKeepsItsButtonUntilOneIsChosen()
         {
             Assert.True(Ui.Until(() => GarriNex.MainUI.MainControl.instance != null));
-            Assert.Equal("ok", Net.Result(r => GameServerClient.GetInstance().kyf(1, r)));
+            Assert.Equal("ok", Net.Result(r => GameServerClient.GetInstance().AcceptMainQuest(1, r)));
             Net.Battle(12001);
             Net.Result(GameServerClient.GetInstance().load_user_quest_main_req);
             // Quest 1's cash is made a reward to choose: the button refused without a choice stays.
@@ -216,7 +216,7 @@ namespace GarriNex.Tests
             Assert.True(Ui.Until(() => GarriNex.MainUI.MainControl.instance != null));
             Net.Battle(12001);
             Net.Battle(12001);
-            Net.Result(GameServerClient.GetInstance().kzn);
+            Net.Result(GameServerClient.GetInstance().load_user_sub_quest_req);
             Tap(GarriNex.MainUI.UI_MenuShortCut.instance.btn_sub_quest);
             GarriNex.MainUI.UI_SubQuest sub = GarriNex.MainUI.UI_SubQuest.instance;
             Func<int, GarriNex.MainUI.UI_DailyQuest_Item> row = i => sub.daily_quest_board.scroll_root.GetComponentsInChildren<GarriNex.MainUI.UI_DailyQuest_Item>()[i];
@@ -244,7 +244,7 @@ namespace GarriNex.Tests
                 Tap(GarriNex.MainUI.UI_Quest.instance.control.btn);
             };
             go();
-            Net.Wait(() => GameServerClient.GetInstance().GetSession().sus().slot[3].accepted == 1);
+            Net.Wait(() => GameServerClient.GetInstance().GetSession().GetSubQuestMission().slot[3].accepted == 1);
             Assert.True(Ui.Until(() => TelteLor.InputModule.layer == 0));
             go();
             // Season 100100's first floor, with achievement 400001's strip.
@@ -418,7 +418,7 @@ namespace GarriNex.Tests
             Assert.Equal(GarriNex.MainUI.UI_Quest.instance.GetControlButton().col.transform.position, tutorial.pointer.position);
             Tap(GarriNex.MainUI.UI_Quest.instance.control.btn);
             Assert.True(Ui.Until(() => tutorial.GetCurrentActor() == null));
-            Assert.True(A.MainQuests.sgz().tlp(1).rao());
+            Assert.True(A.MainQuests.GetUserQuests().FindQuest(1).IsAccepted());
             Assert.False(tutorial.gameObject.activeSelf);
         }
 
@@ -444,7 +444,7 @@ namespace GarriNex.Tests
             guided(forge.FindItem(130L).col);
             guided(forge.GetCurDescButton(GarriNex.MainUI.UI_ItemGrid_Desc_Button.ButtonType.Select));
             guided(GarriNex.MainUI.UI_Enchant.instance.btn_enchant);
-            Assert.True(Ui.Until(() => GameServerClient.GetInstance().GetSession().GetCurrentCharacter().tgo().qvz(130L) == null));
+            Assert.True(Ui.Until(() => GameServerClient.GetInstance().GetSession().GetCurrentCharacter().GetBag().FindItem(130L) == null));
             // Its last step: the forge's close, which takes the tap once the enchant's presentation gives the input back.
             Assert.True(Ui.Until(() => TelteLor.InputModule.layer == forge.btn_close.input_layer));
             guided(forge.btn_close);

@@ -55,8 +55,8 @@ namespace GarriNex.Tests
             Engine.Step(20);
             Tap(UI_Stage_Deck_Select.instance.btn_start);
             Assert.True(Ui.Until(() => Field.FieldControl.instance != null));
-            A.BattleContext context = A.GameServerClient.GetInstance().GetSession().kcs();
-            Assert.Equal((rows[0].Data, rows[0].Data.pc_data, 1501011), (context.jod.mercenary_opponent, context.jnt, context.jnn.ref_id));
+            A.BattleContext context = A.GameServerClient.GetInstance().GetSession().GetBattleContext();
+            Assert.Equal((rows[0].Data, rows[0].Data.pc_data, 1501011), (context.battle_entry.mercenary_opponent, context.opponent_character, context.map.ref_id));
 
             // Won (the rival's character left at 1 hp): Chan's level 4 pays the band of level 1, 1000 gold, which the rival result shows.
             int gold = server.State.Accounts["4100000101:android"].Gold;

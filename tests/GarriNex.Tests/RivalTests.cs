@@ -48,7 +48,7 @@ namespace GarriNex.Tests
         [Fact]
         public void ThePubsStepsOpenAtTheirLevelsAndTellTheLevelUntilThen()
         {
-            Assert.Equal(5, A.GameServerClient.GetInstance().GetSession().GetCurrentCharacter().qza());
+            Assert.Equal(5, A.GameServerClient.GetInstance().GetSession().GetCurrentCharacter().GetLevel());
             Assert.True(GD_TUTORIAL_STATE.instance.IsCompleted_Part2_Dungeon(GD_TUTORIAL_STATE.TUTORIAL_STEP_PART2_DUNGEON.RIVAL_BUCKETS));
             Assert.Equal("", MainUI.UI_Tutorial.GetUnlockStageCondition(GD_TUTORIAL_STATE.TUTORIAL_STEP_PART2_DUNGEON.RIVAL_BUCKETS));
             Assert.False(GD_TUTORIAL_STATE.instance.IsCompleted_Part2_Dungeon(GD_TUTORIAL_STATE.TUTORIAL_STEP_PART2_DUNGEON.STAGE_PVP));

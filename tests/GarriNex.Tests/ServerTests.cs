@@ -24,7 +24,7 @@ namespace GarriNex.Tests
             Sdk.Boot();
             server = GameServer.Server.Start();
             client = GameServerClient.GetInstance();
-            client.kya(server.Address);
+            client.SetServerAddress(server.Address);
         }
 
         public void Dispose() { server.Dispose(); }
@@ -72,8 +72,8 @@ namespace GarriNex.Tests
         {
             Func<JsonDic, IEnumerator>[] steps =
             {
-                r => client.kye(id, "android", "RENRELIA_UID", 0, r), r => client.kye(r, null, false, false), client.kym, client.kyg, client.kyq,
-                client.szh, client.lbv, client.kzn, client.lby, r => client.kyk(r, null), client.kzp
+                r => client.login_req(id, "android", "RENRELIA_UID", 0, r), r => client.load_server_info_req(r, null, false, false), client.load_user_req, client.load_user_achievement_req, client.load_user_new_challenge_mode_req,
+                client.load_user_ingame_friend_req, client.load_user_vip_req, client.load_user_sub_quest_req, client.load_user_pc_req, r => client.load_user_guardian_req(r, null), client.load_user_last_pc_req
             };
             for (int i = 0; i < steps.Length; i++)
             {
@@ -87,7 +87,7 @@ namespace GarriNex.Tests
         public void SubQuestProgressLoadsItsCountsAndTheMissionsOfItsType()
         {
             Login(Areum);
-            SubQuestMissionProgress progress = Me.sus();
+            SubQuestMissionProgress progress = Me.GetSubQuestMission();
             Assert.Equal(2001, progress.slot[1].target_ref_id);
             progress.slot.Clear();
             MethodInfo loop = typeof(SubQuestMissionProgress).GetMethod("loop", BindingFlags.Instance | BindingFlags.NonPublic);
@@ -105,7 +105,7 @@ namespace GarriNex.Tests
         {
             Login(Areum);
             Run(r => client.StartChallengeStep1(1, r));
-            Me.kcs().jpd.entries.Add(new JsonDic { ["turn"] = 1.0 });
+            Me.GetBattleContext().battle_record.entries.Add(new JsonDic { ["turn"] = 1.0 });
             JsonDic r1 = Run(r => client.FinishChallengeBattleV1(12000, 2, r));
             Assert.True(r1.GetBool("grade_updated"));
             Assert.Equal(1000 + 140 + 200, Me.GetGold());
@@ -120,7 +120,7 @@ namespace GarriNex.Tests
         {
             Login(Areum);
             GarriNex.SandBox.RefData.GetInstance().LoadAll();
-            Run(r => client.kyq(Me.suf().ryw(), r));
+            Run(r => client.EnterChallengeMap(Me.GetChallengeMode().GetMap(), r));
             Assert.Equal("ok", Run(client.RechargeChallengeCountV1).GetString("result"));
             Assert.Equal(5, Me.challenge_mode.GetInt("count"));
             Assert.Equal(90, Me.cash);
@@ -150,7 +150,7 @@ namespace GarriNex.Tests
             Assert.Equal(4, Me.GetCurrentCharacter().rp);
             Assert.Equal(25, Me.friendship_point);
             Assert.Equal(1000, Me.GetGold());
-            Assert.Equal(OfflineGameMode.Event, Me.kcs().jnk);
+            Assert.Equal(OfflineGameMode.Event, Me.GetBattleContext().game_mode);
             Assert.Equal(2, Me.field_monster_info.Count);
             Assert.Equal("not friend", Run(r => client.StartEventBattle(12001, 1, Chan, "android", 1, OfflineGameMode.Event, r)).GetString("result"));
         }
@@ -164,8 +164,8 @@ namespace GarriNex.Tests
             Assert.Equal("ok", Run(client.FinishEventBattle).GetString("result"));
             PlayerCharacter pc = Me.GetCurrentCharacter();
             Assert.Equal(1100, Me.GetGold());
-            Assert.Equal(6, pc.qza());
-            Assert.Equal(4200 + 1200 - 5000, pc.qzc());
+            Assert.Equal(6, pc.GetLevel());
+            Assert.Equal(4200 + 1200 - 5000, pc.GetExp());
             Assert.Equal(3, pc.passive_skill_point);
             Assert.Equal(200, pc.hp);
             Assert.Equal(14, pc.items.Count);
@@ -180,9 +180,9 @@ namespace GarriNex.Tests
         {
             Login(Areum);
             GarriNex.SandBox.RefData.GetInstance().LoadAll();
-            Run(r => client.kyh(1001101, 0, "", "", 0, r));
-            Run(r => client.kyi(1001101, 0, "", "", 0, r));
-            Assert.Equal("not cleared yet", Run(r => client.kzo(100, 1, r)).GetString("result"));
+            Run(r => client.enter_stage_req(1001101, 0, "", "", 0, r));
+            Run(r => client.start_stage_battle_req(1001101, 0, "", "", 0, r));
+            Assert.Equal("not cleared yet", Run(r => client.StageBattleWon(100, 1, r)).GetString("result"));
         }
 
         [Fact]
@@ -192,14 +192,14 @@ namespace GarriNex.Tests
             GarriNex.SandBox.RefData.GetInstance().LoadAll();
             Account(Areum).Pcs[0]["rp"] = 1;
             Account(Areum).Pcs[0].LastRpCharged = server.State.Now;
-            Assert.Equal("not enough rp", Run(r => client.kyk(OfflineGameMode.Raid, 0, "", "", 0, r)).GetString("result"));
-            Assert.Null(Me.stv().jnn);
+            Assert.Equal("not enough rp", Run(r => client.enter_raid_req(OfflineGameMode.Raid, 0, "", "", 0, r)).GetString("result"));
+            Assert.Null(Me.GetRaidContext().map);
             Account(Areum).Pcs[0]["rp"] = 5;
-            Assert.Equal("ok", Run(r => client.kyk(OfflineGameMode.Raid, 0, "", "", 0, r)).GetString("result"));
-            Assert.Equal((OfflineGameMode.Raid, 1401011, 3), (Me.stv().jnk, Me.stv().jnn.ref_id, Me.GetCurrentCharacter().rp));
-            Assert.Equal("ok", Run(r => client.kyl(OfflineGameMode.Raid, 0, "", "", 0, r)).GetString("result"));
-            Run(r => client.kyh(1001101, 0, "", "", 0, r));
-            Assert.Null(Me.stv());
+            Assert.Equal("ok", Run(r => client.enter_raid_req(OfflineGameMode.Raid, 0, "", "", 0, r)).GetString("result"));
+            Assert.Equal((OfflineGameMode.Raid, 1401011, 3), (Me.GetRaidContext().game_mode, Me.GetRaidContext().map.ref_id, Me.GetCurrentCharacter().rp));
+            Assert.Equal("ok", Run(r => client.start_raid_battle_req(OfflineGameMode.Raid, 0, "", "", 0, r)).GetString("result"));
+            Run(r => client.enter_stage_req(1001101, 0, "", "", 0, r));
+            Assert.Null(Me.GetRaidContext());
         }
 
         [Fact]
@@ -207,20 +207,20 @@ namespace GarriNex.Tests
         {
             Login(Areum);
             Assert.Equal("ok", Friend("LoadIngameFriendList").GetString("result"));
-            Assert.Equal(2, Me.GetFriendLists().jss().accounts.Count);
-            Assert.Empty(Me.GetFriendLists().jss().jsa);
-            Assert.Equal(7, client.kxn.ssr(Bora + ":android").qza());
+            Assert.Equal(2, Me.GetFriendLists().GetFriends().accounts.Count);
+            Assert.Empty(Me.GetFriendLists().GetFriends().unloaded_accounts);
+            Assert.Equal(7, client.friend_store.GetFirstCharacter(Bora + ":android").GetLevel());
 
             Friend("LoadIngameFriendOnce", Bora, "android");
-            Assert.Equal(2, client.kxn.guardians[Bora + ":android"].Count);
+            Assert.Equal(2, client.friend_store.guardians[Bora + ":android"].Count);
             Assert.Equal("not friend", Friend("LoadIngameFriendOnce", Eunji, "android").GetString("result"));
 
             Friend("LoadIngameFriendInvitationList");
-            Assert.Equal(Chan, Me.GetFriendLists().jsq().accounts[0].Key);
+            Assert.Equal(Chan, Me.GetFriendLists().GetInvitations().accounts[0].Key);
             Assert.Equal(1, Me.GetFriendLists().invitation_count);
             Assert.NotNull(Me.dormancy_invitations);
             Friend("LoadIngameFriendInvitationListOnce");
-            Assert.Equal(4, client.kxn.ssr(Chan + ":android").qza());
+            Assert.Equal(4, client.friend_store.GetFirstCharacter(Chan + ":android").GetLevel());
         }
 
         [Fact]
@@ -228,12 +228,12 @@ namespace GarriNex.Tests
         {
             Login(Areum);
             Friend("GetRecommendFriendList");
-            Assert.Equal(Eunji, Me.GetFriendLists().jso().accounts[0].Key);
-            Assert.Single(Me.GetFriendLists().jso().accounts);
-            Assert.Empty(Me.GetFriendLists().jso().jsa);
+            Assert.Equal(Eunji, Me.GetFriendLists().GetRecommended().accounts[0].Key);
+            Assert.Single(Me.GetFriendLists().GetRecommended().accounts);
+            Assert.Empty(Me.GetFriendLists().GetRecommended().unloaded_accounts);
             Friend("GetRecommendFriendListOnce");
-            Assert.Single(Me.GetFriendLists().jso().accounts);
-            Assert.Equal(10, client.kxn.ssr(Eunji + ":android").qza());
+            Assert.Single(Me.GetFriendLists().GetRecommended().accounts);
+            Assert.Equal(10, client.friend_store.GetFirstCharacter(Eunji + ":android").GetLevel());
         }
 
         [Fact]
@@ -242,8 +242,8 @@ namespace GarriNex.Tests
             Login(Areum);
             Friend("GetRecommendFriendList");
             Assert.Equal("ok", Friend("InviteIngameFriend", Eunji, "android").GetString("result"));
-            Assert.Equal(Eunji, Me.GetFriendLists().jsr().accounts[0].Key);
-            Assert.Empty(Me.GetFriendLists().jso().accounts);
+            Assert.Equal(Eunji, Me.GetFriendLists().GetSentInvitations().accounts[0].Key);
+            Assert.Empty(Me.GetFriendLists().GetRecommended().accounts);
             Assert.Contains(Areum + ":android", Account(Eunji).InvitationsReceived);
             Assert.Equal("already invited", Friend("InviteIngameFriend", Eunji, "android").GetString("result"));
             Assert.Equal("already friend", Friend("InviteIngameFriend", Bora, "android").GetString("result"));
@@ -255,8 +255,8 @@ namespace GarriNex.Tests
             Login(Areum);
             Friend("LoadIngameFriendInvitationList");
             Assert.Equal("ok", Friend("AcceptIngameFriendInvitation", Chan, "android").GetString("result"));
-            Assert.Empty(Me.GetFriendLists().jsq().accounts);
-            Assert.Contains(new KeyValuePair<string, string>(Chan, "android"), Me.GetFriendLists().jss().accounts);
+            Assert.Empty(Me.GetFriendLists().GetInvitations().accounts);
+            Assert.Contains(new KeyValuePair<string, string>(Chan, "android"), Me.GetFriendLists().GetFriends().accounts);
             Assert.Contains(Areum + ":android", Account(Chan).Friends);
             Assert.Equal("no such invitation", Friend("AcceptIngameFriendInvitation", Chan, "android").GetString("result"));
         }
@@ -268,10 +268,10 @@ namespace GarriNex.Tests
             Friend("LoadIngameFriendList");
             Friend("LoadIngameFriendInvitationList");
             Assert.Equal("ok", Friend("RejectIngameFriendInvitation", Chan, "android").GetString("result"));
-            Assert.Empty(Me.GetFriendLists().jsq().accounts);
+            Assert.Empty(Me.GetFriendLists().GetInvitations().accounts);
             Assert.Empty(Account(Chan).InvitationsSent);
             Assert.Equal("ok", Friend("DeleteIngameFriend", Dami, "android").GetString("result"));
-            Assert.Single(Me.GetFriendLists().jss().accounts);
+            Assert.Single(Me.GetFriendLists().GetFriends().accounts);
             Assert.DoesNotContain(Areum + ":android", Account(Dami).Friends);
             Assert.Equal("not friend", Friend("DeleteIngameFriend", Dami, "android").GetString("result"));
         }
@@ -282,7 +282,7 @@ namespace GarriNex.Tests
             Login(Areum);
             Friend("LoadIngameFriendList");
             Assert.Equal("ok", Friend("SendEnergyToIngameFriend", Bora, "android").GetString("result"));
-            PlayerCharacter bora = client.kxn.ssr(Bora + ":android");
+            PlayerCharacter bora = client.friend_store.GetFirstCharacter(Bora + ":android");
             Assert.False(bora.energy_sendable);
             Assert.NotEqual(default(DateTime), bora.last_energy_sent_time);
             Assert.Equal(11, Account(Bora).Pcs[0]["energy"]);
@@ -320,16 +320,16 @@ namespace GarriNex.Tests
             Assert.Equal("before", untouched.GetString("result"));
 
             Run(r => client.load_existing_friend_info_once_req(new List<string> { Bora + ":android", Eunji + ":android" }, 1, r));
-            Assert.Equal(10, client.kxn.ssr(Eunji + ":android").qza());
+            Assert.Equal(10, client.friend_store.GetFirstCharacter(Eunji + ":android").GetLevel());
             Run(r => client.load_friend_info_equip_req(Bora, "android", 2, r));
-            Assert.Single(client.kxn.ssr(Bora + ":android").equip_slots);
+            Assert.Single(client.friend_store.GetFirstCharacter(Bora + ":android").equip_slots);
             Run(r => client.load_friend_info_skill_active_req(Bora, "android", 2, r));
-            Assert.Single(client.kxn.ssr(Bora + ":android").skill_selected);
+            Assert.Single(client.friend_store.GetFirstCharacter(Bora + ":android").skill_selected);
             Run(r => client.load_friend_info_guardian_leader_req(Bora, "android", r));
-            Assert.Single(client.kxn.guardians[Bora + ":android"]);
+            Assert.Single(client.friend_store.guardians[Bora + ":android"]);
             Run(r => client.get_last_stage_info_of_ingame_friend_req(Bora, "android", r));
-            Assert.Equal(12002, client.kxn.ssr(Bora + ":android").last_map_ref_id_normal);
-            Assert.Equal(13001, client.kxn.ssr(Bora + ":android").last_map_ref_id_train);
+            Assert.Equal(12002, client.friend_store.GetFirstCharacter(Bora + ":android").last_map_ref_id_normal);
+            Assert.Equal(13001, client.friend_store.GetFirstCharacter(Bora + ":android").last_map_ref_id_train);
             Assert.Equal("no such pc", Run(r => client.load_friend_info_equip_req(Bora, "android", 9, r)).GetString("result"));
         }
 

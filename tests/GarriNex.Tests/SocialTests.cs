@@ -277,10 +277,10 @@ namespace GarriNex.Tests
         {
             Sdk.StartTown(server);
             GameServer.Account me = server.State.Accounts["4100000101:android"];
-            A.CharacterItems bag = A.GameServerClient.GetInstance().GetSession().GetCurrentCharacter().tgo();
-            int potions = bag.tfh(3002);
+            A.CharacterItems bag = A.GameServerClient.GetInstance().GetSession().GetCurrentCharacter().GetBag();
+            int potions = bag.CountByRefId(3002);
             Assert.Equal("ok", Run(r => UserSession.instance.RequestMessageOpen(3, r)).GetString("result"));
-            Assert.Equal(potions + 3, bag.tfh(3002));
+            Assert.Equal(potions + 3, bag.CountByRefId(3002));
             Tap(UI_MenuShortCut.instance.btn_mail);
             Func<UI_Message_Item> sale = () => UI_Message.instance.GetComponentsInChildren<UI_Message_Item>().FirstOrDefault(i => i.msg != null && i.msg.message_id == 4);
             Assert.True(Ui.Until(() => sale() != null));
@@ -303,7 +303,7 @@ namespace GarriNex.Tests
             Tap(msg.btn_buy);
             Tap(UI_Popup_BuyItem.instance.btn_ok);
             Assert.True(Ui.Until(() => msg.txt_sold_out.gameObject.activeSelf));
-            Assert.Equal((cash - 50, 3000, potions + 5), (me.Cash, me.Gold, bag.tfh(3002)));
+            Assert.Equal((cash - 50, 3000, potions + 5), (me.Cash, me.Gold, bag.CountByRefId(3002)));
             Assert.False(msg.btn_buy.enabled);
             Assert.Equal("sold out", Run(r => UserSession.instance.RequestBuyCallSales(4, r)).GetString("result"));
             Assert.Equal(cash - 50, me.Cash);

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 namespace A
 {
 	/// <summary>
-	/// Friends' guardians that may assist (jql: how many, jqk: one of them).
+	/// Friends' guardians that may assist (count: how many, GetGuardian: one of them).
 	/// </summary>
 	public sealed class AssistGuardians
 	{
@@ -14,12 +14,12 @@ namespace A
 			this.guardians = guardians;
 		}
 
-		public int jql
+		public int count
 		{
 			get { return this.guardians.Count; }
 		}
 
-		public FriendGuardians.FriendGuardian jqk(int index)
+		public FriendGuardians.FriendGuardian GetGuardian(int index)
 		{
 			return this.guardians[index];
 		}

@@ -17,7 +17,7 @@ namespace A
 
 		public Dictionary<short, GameItem> items
 		{
-			get { return this.inventory.tes(); }
+			get { return this.inventory.GetEquippedBySlot(); }
 		}
 
 		// 입고 있는 그 아이템, 아니면 null

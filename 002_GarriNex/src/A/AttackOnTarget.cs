@@ -1,21 +1,21 @@
 namespace A
 {
 	/// <summary>
-	/// What an attack does to one target: hwb the hit itself, hwa the effect that comes with it.
+	/// What an attack does to one target: hit the hit itself, effect the effect that comes with it.
 	/// </summary>
 	public sealed class AttackOnTarget
 	{
-		public AttackHit hwa;
-		public AttackHit hwb;
+		public AttackHit effect;
+		public AttackHit hit;
 
 		public AttackHit leftHit
 		{
-			get { return hwb; }
+			get { return hit; }
 		}
 
 		public AttackHit rightHit
 		{
-			get { return hwa; }
+			get { return effect; }
 		}
 	}
 }

@@ -1,17 +1,17 @@
 namespace A
 {
 	/// <summary>
-	/// One attack as it is asked for or recorded: who attacks (ifv), with which skill
-	/// (skill, ifx), on what (target) and what came of it (result, ify); iga an entry that is no
+	/// One attack as it is asked for or recorded: who attacks (actor), with which skill
+	/// (skill, ifx), on what (target) and what came of it (result, ify); skipped_turn an entry that is no
 	/// attack (a skipped event turn).
 	/// </summary>
 	public sealed class AttackRecord
 	{
-		public BattleObject ifv;
+		public BattleObject actor;
 		public Skill skill;
 		public BattleObject target;
 		public AttackResult result;
-		public bool iga;
+		public bool skipped_turn;
 
 		// The recorded random values and defence of the attack, which a replay sends again.
 		public byte seed_server_rand_value;
@@ -31,7 +31,7 @@ namespace A
 
 		public AttackRecord(BattleObject actor, Skill skill, BattleObject target, AttackResult result)
 		{
-			this.ifv = actor;
+			this.actor = actor;
 			this.skill = skill;
 			this.target = target;
 			this.result = result;

@@ -3,35 +3,35 @@ using System.Collections.Generic;
 namespace A
 {
 	/// <summary>
-	/// The result of one attack: the attacker (hwc) and, per target key (BattleObject.ibb()), the hit (hwb)
-	/// and the effect (hwa) on it; hwd pairs them per target.
+	/// The result of one attack: the attacker (attacker) and, per target key (BattleObject.GetKey()), the hit (hit)
+	/// and the effect (effect) on it; target_results pairs them per target.
 	/// </summary>
 	public sealed class AttackResult
 	{
-		public BattleObject hwc;
-		public Dictionary<string, AttackHit> hwa = new Dictionary<string, AttackHit>();
-		public Dictionary<string, AttackHit> hwb = new Dictionary<string, AttackHit>();
-		public Dictionary<string, AttackOnTarget> hwd = new Dictionary<string, AttackOnTarget>();
+		public BattleObject attacker;
+		public Dictionary<string, AttackHit> effects = new Dictionary<string, AttackHit>();
+		public Dictionary<string, AttackHit> hits = new Dictionary<string, AttackHit>();
+		public Dictionary<string, AttackOnTarget> target_results = new Dictionary<string, AttackOnTarget>();
 
-		public int hwf;		// damage the friend took along (affinity)
-		public Skill hwi;		// the friend character's skill used
-		public Skill hwj;		// the friend guardian's skill used
-		public BattleAffinity hwh = new BattleAffinity();
+		public int friend_damage;		// damage the friend took along (affinity)
+		public Skill friend_character_skill;		// the friend character's skill used
+		public Skill friend_guardian_skill;		// the friend guardian's skill used
+		public BattleAffinity affinity = new BattleAffinity();
 
 		public AttackResult(BattleObject attacker)
 		{
-			this.hwc = attacker;
+			this.attacker = attacker;
 		}
 
 		public Dictionary<string, AttackOnTarget> dicActionResult
 		{
-			get { return hwd; }
+			get { return target_results; }
 		}
 
-		public AttackOnTarget hwl(string key)
+		public AttackOnTarget GetTargetResult(string key)
 		{
 			AttackOnTarget r;
-			if(hwd.TryGetValue(key, out r) == false)
+			if(target_results.TryGetValue(key, out r) == false)
 				return null;
 			return r;
 		}
@@ -41,22 +41,22 @@ namespace A
 		/// </summary>
 		public void Add(AttackHit e, bool effect)
 		{
-			string key = e.hvh.ibb();
-			AttackOnTarget r = hwl(key);
+			string key = e.target.GetKey();
+			AttackOnTarget r = GetTargetResult(key);
 			if(r == null)
 			{
 				r = new AttackOnTarget();
-				hwd.Add(key, r);
+				target_results.Add(key, r);
 			}
 			if(effect)
 			{
-				r.hwa = e;
-				hwa[key] = e;
+				r.effect = e;
+				effects[key] = e;
 			}
 			else
 			{
-				r.hwb = e;
-				hwb[key] = e;
+				r.hit = e;
+				hits[key] = e;
 			}
 		}
 	}

@@ -1,7 +1,7 @@
 namespace A
 {
 	/// <summary>
-	/// The affinity between the character and its friend on an attack (AttackResult.hwh): whether the
+	/// The affinity between the character and its friend on an attack (AttackResult.affinity): whether the
 	/// friend's HP is checked and the partner's type; null result when there is none.
 	/// </summary>
 	public sealed class BattleAffinity

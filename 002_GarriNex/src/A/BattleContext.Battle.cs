@@ -12,10 +12,10 @@ namespace A
 	/// </summary>
 	public sealed partial class BattleContext
 	{
-		public PlayerCharacter jnt;					// the PVP opponent's character
-		public Guardian[] jnu;				// the PVP opponent's guardians
-		public Guardian[] jnv;				// the guardians of the PVP slot set
-		public ABY_BattleFieldManager jpe = new ABY_BattleFieldManager();
+		public PlayerCharacter opponent_character;					// the PVP opponent's character
+		public Guardian[] pvp_opponent_guardians;				// the PVP opponent's guardians
+		public Guardian[] deck_guardians;				// the guardians of the PVP slot set
+		public ABY_BattleFieldManager battle_object_manager = new ABY_BattleFieldManager();
 
 		public Guardian[] guardian_array = new Guardian[0];
 		public Guardian[] opponent_guardian_array = new Guardian[0];
@@ -37,58 +37,58 @@ namespace A
 
 		public aga main_battle_mode
 		{
-			get { return jnk; }
-			set { jnk = value; }
+			get { return game_mode; }
+			set { game_mode = value; }
 		}
 
 		public aga CurrentBattleType
 		{
-			get { return jnk; }
+			get { return game_mode; }
 		}
 
 		public aga battle_mode
 		{
-			get { return jnk; }
+			get { return game_mode; }
 		}
 
 		public PlayerCharacter friendPC
 		{
-			get { return jno; }
+			get { return friend_character; }
 		}
 
 		public PlayerCharacter opponent_pc
 		{
-			get { return jnt; }
+			get { return opponent_character; }
 		}
 
 		public Guardian[] opponent_guardians
 		{
-			get { return jnu != null ? jnu : opponent_guardian_array; }
+			get { return pvp_opponent_guardians != null ? pvp_opponent_guardians : opponent_guardian_array; }
 		}
 
 		public BattleRecord replay_record
 		{
-			get { return jpd; }
+			get { return battle_record; }
 		}
 
 		/// <summary>
-		/// The key of the friend's character (hxz) and of the friend's guardian (hya) among the
+		/// The key of the friend's character (GetFriendCharacterKey) and of the friend's guardian (GetFriendGuardianKey) among the
 		/// battle objects.
 		/// </summary>
-		public string hxz()
+		public string GetFriendCharacterKey()
 		{
-			return jno != null ? jno.ibb() : string.Empty;
+			return friend_character != null ? friend_character.GetKey() : string.Empty;
 		}
 
-		public string hya()
+		public string GetFriendGuardianKey()
 		{
-			return friend_guardian != null ? friend_guardian.ibb() : string.Empty;
+			return friend_guardian != null ? friend_guardian.GetKey() : string.Empty;
 		}
 
 		/// <summary>
 		/// The raid monster of a slot (1 to 3) of the group, null where none.
 		/// </summary>
-		public BattleObject jpl(int group, int slot)
+		public BattleObject GetRaidSlot(int group, int slot)
 		{
 			if (slot < 1 || slot > raid_slots.Length)
 			{
@@ -105,7 +105,7 @@ namespace A
 		/// <summary>
 		/// A battle starting from the sequence given: nothing earned yet.
 		/// </summary>
-		public void jqf(int sequence)
+		public void StartFromSequence(int sequence)
 		{
 			rewarded_sequence = sequence;
 			gold = 0;
@@ -186,9 +186,9 @@ namespace A
 				List<FieldMonster> list = new List<FieldMonster>();
 				foreach (BattleMonster m in seq.monsters)
 				{
-					if (m.hyy() != null)
+					if (m.GetFieldMonster() != null)
 					{
-						list.Add(m.hyy());
+						list.Add(m.GetFieldMonster());
 					}
 				}
 				squad.monsters = list.ToArray();
@@ -203,7 +203,7 @@ namespace A
 		/// </summary>
 		public BattleSide pc_info
 		{
-			get { return jpd.igx(); }
+			get { return battle_record.GetPlayerSide(); }
 		}
 
 		/// <summary>
@@ -211,7 +211,7 @@ namespace A
 		/// </summary>
 		public BattleEntry pvp_match
 		{
-			get { return jod; }
+			get { return battle_entry; }
 		}
 
 		public ABX_BattleEnemySequence getMonsterSequenceIndex(int index)
@@ -288,7 +288,7 @@ namespace A
 		public int Int32_0 { get { return friendship_point; } }
 		public GameItem[] method_21() { return reward_items.ToArray(); }
 		public Guardian[] method_22() { return reward_guardians.ToArray(); }
-		public BattleEntry gclass150_0 { get { return jod; } }
+		public BattleEntry gclass150_0 { get { return battle_entry; } }
 
 		public int GetCurrentScore()
 		{

@@ -8,7 +8,7 @@ namespace A
 		/// <summary>
 		/// The user's guardians (the session's).
 		/// </summary>
-		public System.Collections.Generic.List<Guardian> tkn()
+		public System.Collections.Generic.List<Guardian> GetUserGuardians()
 		{
 			return GarriNex.GuardianManager.instance.GetGuardians();
 		}
@@ -20,7 +20,7 @@ namespace A
 			/// <summary>
 			/// The friend's guardian picked for the next battle; null when none is.
 			/// </summary>
-			public static void rxc(FriendGuardians.FriendGuardian friend)
+			public static void SetFriendGuardian(FriendGuardians.FriendGuardian friend)
 			{
 				friend_guardian = friend;
 			}
@@ -28,7 +28,7 @@ namespace A
 			/// <summary>
 			/// The user's guardians of the deck's uids, in the deck's order.
 			/// </summary>
-			public static Guardian[] rxc(long[] guardian_uids)
+			public static Guardian[] GetDeckGuardians(long[] guardian_uids)
 			{
 				return GarriNex.GuardianManager.instance.GetGuardiansBySlot(guardian_uids);
 			}
@@ -36,12 +36,12 @@ namespace A
 			/// <summary>
 			/// The friend's guardian picked, as the friend's (null when none is).
 			/// </summary>
-			public static FriendGuardians.FriendGuardian rxe()
+			public static FriendGuardians.FriendGuardian GetFriendGuardian()
 			{
 				return friend_guardian;
 			}
 
-			public static Guardian rxd()
+			public static Guardian GetFriendGuardianAsGuardian()
 			{
 				return friend_guardian != null ? (Guardian)friend_guardian : null;
 			}

@@ -10,7 +10,7 @@ namespace A
 	/// </summary>
 	public static class BattleLogEntries
 	{
-		public static BattleLogEntry iyd(RefMap.RefMap_Record map, int sequence_index, BattleLogRecords.auq monster, bool auto_select)
+		public static BattleLogEntry MonsterKilled(RefMap.RefMap_Record map, int sequence_index, BattleLogRecords.MonsterRecord monster, bool auto_select)
 		{
 			BattleLogEntry r = new BattleLogEntry("monster_killed");
 			r.data.Add("map_ref_id", map != null ? map.ref_id : 0);
@@ -20,7 +20,7 @@ namespace A
 			return r;
 		}
 
-		public static BattleLogEntry iyd(RefMap.RefMap_Record map, Guardian[] guardians, GameItem[] items, Skill[] skills)
+		public static BattleLogEntry BattleStarted(RefMap.RefMap_Record map, Guardian[] guardians, GameItem[] items, Skill[] skills)
 		{
 			BattleLogEntry r = new BattleLogEntry("battle_started");
 			r.data.Add("map_ref_id", map != null ? map.ref_id : 0);
@@ -28,11 +28,11 @@ namespace A
 			return r;
 		}
 
-		public static BattleLogEntry iyd(RefMap.RefMap_Record map, Guardian[] guardians, GameItem[] items, Skill[] skills, List<BattleLogRecords.auq> monsters)
+		public static BattleLogEntry BattleStartedWithMonsters(RefMap.RefMap_Record map, Guardian[] guardians, GameItem[] items, Skill[] skills, List<BattleLogRecords.MonsterRecord> monsters)
 		{
-			BattleLogEntry r = iyd(map, guardians, items, skills);
+			BattleLogEntry r = BattleStarted(map, guardians, items, skills);
 			List<object> list = new List<object>();
-			foreach (BattleLogRecords.auq m in monsters)
+			foreach (BattleLogRecords.MonsterRecord m in monsters)
 			{
 				list.Add(m.ToJson());
 			}
@@ -40,7 +40,7 @@ namespace A
 			return r;
 		}
 
-		public static BattleLogEntry iye(Guardian[] guardians, GameItem[] items, Skill[] skills, Guardian[] opponent_guardians)
+		public static BattleLogEntry PvpStarted(Guardian[] guardians, GameItem[] items, Skill[] skills, Guardian[] opponent_guardians)
 		{
 			BattleLogEntry r = new BattleLogEntry("pvp_started");
 			AddTeam(r, guardians, items, skills);

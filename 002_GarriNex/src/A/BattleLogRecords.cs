@@ -10,14 +10,14 @@ namespace A
 		/// <summary>
 		/// A monster of a battle: its ref id, level and HP left of its maximum.
 		/// </summary>
-		public sealed class auq
+		public sealed class MonsterRecord
 		{
 			public int ref_id;
 			public int level;
 			public int hp;
 			public int max_hp;
 
-			public auq(int ref_id, int level, int hp, int max_hp)
+			public MonsterRecord(int ref_id, int level, int hp, int max_hp)
 			{
 				this.ref_id = ref_id;
 				this.level = level;

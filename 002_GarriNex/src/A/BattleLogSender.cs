@@ -10,7 +10,7 @@ namespace A
 	{
 		static BattleLogSender instance;
 
-		public static BattleLogSender srp()
+		public static BattleLogSender GetInstance()
 		{
 			if (instance == null)
 			{
@@ -22,12 +22,12 @@ namespace A
 		/// <summary>
 		/// Sends the entry; the answer is not waited for.
 		/// </summary>
-		public Coroutine jiw(GameSession user, BattleLogEntry record)
+		public Coroutine Send(GameSession user, BattleLogEntry record)
 		{
 			JsonDic request = new JsonDic();
 			request.Add("account_id", user.account_id);
 			request.Add("log", record.data);
-			return GameServerClient.GetInstance().StartCoroutine(GameServerClient.GetInstance().kye("write_battle_log_req", request, new JsonDic()));
+			return GameServerClient.GetInstance().StartCoroutine(GameServerClient.GetInstance().SendRequest("write_battle_log_req", request, new JsonDic()));
 		}
 	}
 }

@@ -130,7 +130,7 @@ namespace A
 			return GetAttack();
 		}
 
-		public int hzg()
+		public int GetLevel()
 		{
 			return level;
 		}
@@ -138,7 +138,7 @@ namespace A
 		/// <summary>
 		/// The field object that shows the monster.
 		/// </summary>
-		public GarriNex.Field.FieldMonster hyy()
+		public GarriNex.Field.FieldMonster GetFieldMonster()
 		{
 			return view as GarriNex.Field.FieldMonster;
 		}
@@ -146,15 +146,15 @@ namespace A
 		/// <summary>
 		/// The effect and marker of the status effects its attacks put on.
 		/// </summary>
-		public string[] hzk()
+		public string[] GetStatusEffectNames()
 		{
 			return new string[] { "eff_status_monster", "marker_status_monster" };
 		}
 
 		/// <summary>
-		/// The skill it attacks with next (hxt), and the turns before it attacks.
+		/// The skill it attacks with next (skill), and the turns before it attacks.
 		/// </summary>
-		public MonsterNextSkill sqh()
+		public MonsterNextSkill GetNextSkill()
 		{
 			return next_skill;
 		}
@@ -177,7 +177,7 @@ namespace A
 		/// <summary>
 		/// The skill it comes back with after a resurrection, and the turns before it attacks.
 		/// </summary>
-		public void hzk(int skill_ref_id, int turns)
+		public void SetNextSkill(int skill_ref_id, int turns)
 		{
 			next_skill = new MonsterNextSkill(new Skill(this, skill_ref_id, level));
 			remain_cool_turn = turns;
@@ -248,16 +248,16 @@ namespace A
 		{
 			if (weapon_summon_skill_guardian_id > 0)
 			{
-				hzk(weapon_summon_skill_guardian_id, 0);
+				SetNextSkill(weapon_summon_skill_guardian_id, 0);
 			}
 		}
 
 		/// <summary>
 		/// The monster as the battle log records it.
 		/// </summary>
-		public BattleLogRecords.auq sqf()
+		public BattleLogRecords.MonsterRecord GetLogRecord()
 		{
-			return new BattleLogRecords.auq(ref_id, level, cur_hp, max_hp);
+			return new BattleLogRecords.MonsterRecord(ref_id, level, cur_hp, max_hp);
 		}
 	}
 }

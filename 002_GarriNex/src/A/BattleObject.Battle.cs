@@ -18,22 +18,22 @@ namespace A
 		public int max_shield;
 		public Component view;
 
-		public void iba(string side)
+		public void SetSide(string side)
 		{
 			this.side = side;
 		}
 
-		public void iba(int group)
+		public void SetGroup(int group)
 		{
 			this.group = group;
 		}
 
-		public void ibc(int serial)
+		public void SetSerial(int serial)
 		{
 			this.serial = serial;
 		}
 
-		public string ibb()
+		public string GetKey()
 		{
 			return side + serial;
 		}
@@ -43,7 +43,7 @@ namespace A
 			return side;
 		}
 
-		public int ibd()
+		public int GetCurHp()
 		{
 			return cur_hp;
 		}
@@ -102,19 +102,19 @@ namespace A
 		/// </summary>
 		public void __n68aa2e2ee5dff96e3355e6c7(AttackHit attack_event)
 		{
-			foreach(StatusEffect e in attack_event.hvb)
+			foreach(StatusEffect e in attack_event.status_effects)
 			{
-				StatusEffect old = iaz().effects.Find(x => x.ima() == e.ima() && x.ils() == e.ils());
+				StatusEffect old = GetBattleStatus().effects.Find(x => x.GetEffectType() == e.GetEffectType() && x.GetRefId() == e.GetRefId());
 				if(old != null)
 				{
-					iaz().effects.Remove(old);
+					GetBattleStatus().effects.Remove(old);
 					e.stack = old.stack + 1;
 				}
 				if(e.remain_turn > 0)
-					iaz().effects.Add(e);
+					GetBattleStatus().effects.Add(e);
 			}
-			if(attack_event.hvb.Count > 0)
-				++iaz().revision;
+			if(attack_event.status_effects.Count > 0)
+				++GetBattleStatus().revision;
 		}
 
 		/// <summary>
@@ -167,7 +167,7 @@ namespace A
 
 		public BattleStatus GetStatusEffects()
 		{
-			return iaz();
+			return GetBattleStatus();
 		}
 
 		public string GetCharacterType()
@@ -242,8 +242,8 @@ namespace A
 			RefreshBattleStats();
 			cur_hp = max_hp;
 			cur_shield = max_shield;
-			iaz().effects.Clear();
-			++iaz().revision;
+			GetBattleStatus().effects.Clear();
+			++GetBattleStatus().revision;
 		}
 
 		/// <summary>

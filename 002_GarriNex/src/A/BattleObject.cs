@@ -7,7 +7,7 @@ namespace A
 	{
 		BattleStatus status = new BattleStatus();
 
-		public BattleStatus iaz()
+		public BattleStatus GetBattleStatus()
 		{
 			return status;
 		}

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 namespace A
 {
 	/// <summary>
-	/// The sides of the battle (igx() the player's, igy() the opponent's) and the attacks and
+	/// The sides of the battle (GetPlayerSide() the player's, GetOpponentSide() the opponent's) and the attacks and
 	/// resurrections in the order they happened, which a replay reads back one by one.
 	/// </summary>
 	public sealed partial class BattleRecord
@@ -17,12 +17,12 @@ namespace A
 		int attack_read;
 		int resurrection_read;
 
-		public BattleSide igx()
+		public BattleSide GetPlayerSide()
 		{
 			return player;
 		}
 
-		public BattleSide igy()
+		public BattleSide GetOpponentSide()
 		{
 			return opponent;
 		}
@@ -46,7 +46,7 @@ namespace A
 		public void Add(AttackRecord attack)
 		{
 			attacks.Add(attack);
-			entries.Add(string.Format("{0}:{1}:{2}", attack.ifv.ibb(), attack.skill != null ? attack.skill.ref_id : 0, attack.target != null ? attack.target.ibb() : string.Empty));
+			entries.Add(string.Format("{0}:{1}:{2}", attack.actor.GetKey(), attack.skill != null ? attack.skill.ref_id : 0, attack.target != null ? attack.target.GetKey() : string.Empty));
 		}
 
 		/// <summary>
@@ -62,7 +62,7 @@ namespace A
 		/// <summary>
 		/// The next recorded resurrection, null when there is none.
 		/// </summary>
-		public MonsterResurrection igz(GarriNex.Field.ABY_BattleFieldManager objects)
+		public MonsterResurrection NextResurrection(GarriNex.Field.ABY_BattleFieldManager objects)
 		{
 			if (resurrection_read >= resurrections.Count)
 				return null;
@@ -82,7 +82,7 @@ namespace A
 		/// <summary>
 		/// Whether the actor is of the player's side.
 		/// </summary>
-		public bool igz(BattleObject actor)
+		public bool IsPlayerSide(BattleObject actor)
 		{
 			return actor.GetSide() == "A";
 		}

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 namespace A
 {
 	/// <summary>
-	/// A battle's record (BattleContext.jpd): the entries the battle adds, in order.
+	/// A battle's record (BattleContext.battle_record): the entries the battle adds, in order.
 	/// </summary>
 	public sealed partial class BattleRecord
 	{
@@ -12,7 +12,7 @@ namespace A
 		/// <summary>
 		/// The record as it is sent: the list of entries.
 		/// </summary>
-		public List<object> ifq()
+		public List<object> GetEntries()
 		{
 			return this.entries;
 		}

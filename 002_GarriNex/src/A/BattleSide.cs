@@ -3,7 +3,7 @@ using System.Collections.Generic;
 namespace A
 {
 	/// <summary>
-	/// One side of a battle as it is recorded: its character (pc) and its guardians (igg()).
+	/// One side of a battle as it is recorded: its character (pc) and its guardians (GetGuardians()).
 	/// </summary>
 	public sealed class BattleSide
 	{
@@ -21,7 +21,7 @@ namespace A
 			return pc;
 		}
 
-		public List<Guardian> igg()
+		public List<Guardian> GetGuardians()
 		{
 			return guardians;
 		}

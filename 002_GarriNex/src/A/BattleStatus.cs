@@ -3,14 +3,14 @@ using System.Collections.Generic;
 namespace A
 {
 	/// <summary>
-	/// The status effects a battle object carries (BattleObject.iaz()); revision goes up on each change,
+	/// The status effects a battle object carries (BattleObject.GetBattleStatus()); revision goes up on each change,
 	/// so the field's markers know to refresh.
 	/// </summary>
 	public sealed class BattleStatus : ModelData
 	{
 		public List<StatusEffect> effects = new List<StatusEffect>();
 
-		public List<StatusEffect> iof()
+		public List<StatusEffect> GetEffects()
 		{
 			return effects;
 		}
@@ -35,7 +35,7 @@ namespace A
 		/// <summary>
 		/// A frozen object (an effect of attribute 113) loses its turn.
 		/// </summary>
-		public bool iog()
+		public bool IsFrozen()
 		{
 			return GetEffect(GarriNex.SandBox.SkillAttributeValue.attr113_ENEMY_FROZEN) != null;
 		}
@@ -45,7 +45,7 @@ namespace A
 		/// </summary>
 		public StatusEffect GetEffect(int type)
 		{
-			return effects.Find(e => e.ima() == type);
+			return effects.Find(e => e.GetEffectType() == type);
 		}
 	}
 }

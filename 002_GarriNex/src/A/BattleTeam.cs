@@ -3,7 +3,7 @@ using System.Collections.Generic;
 namespace A
 {
 	/// <summary>
-	/// The team a PVP opponent defends with (BattleEntry.jnh) or a rival's team (BattleEntry.jni): its guardians
+	/// The team a PVP opponent defends with (BattleEntry.defense_team) or a rival's team (BattleEntry.opponent_team): its guardians
 	/// and the slot set they are from.
 	/// </summary>
 	public sealed class BattleTeam

@@ -1,7 +1,7 @@
 namespace A
 {
 	/// <summary>
-	/// The user's reward boosts (GameSession.sum()); each is null while the user has none.
+	/// The user's reward boosts (GameSession.GetBoostInfo()); each is null while the user has none.
 	/// </summary>
 	public sealed class BoostInfo
 	{
@@ -9,13 +9,13 @@ namespace A
 		public RewardBoost gold_boost;
 
 		// 경험치 부스트
-		public RewardBoost tlw()
+		public RewardBoost GetExpBoost()
 		{
 			return this.exp_boost;
 		}
 
 		// 골드 부스트
-		public RewardBoost smz()
+		public RewardBoost GetGoldBoost()
 		{
 			return this.gold_boost;
 		}

@@ -4,10 +4,10 @@ using GarriNex.SandBox;
 namespace A
 {
 	/// <summary>
-	/// The user's challenge mode (GameSession.suf(), also GetChallengeData() and GetCampaignData()), over
+	/// The user's challenge mode (GameSession.GetChallengeMode(), also GetChallengeData() and GetCampaignData()), over
 	/// the challenge info the server gave last: its ref id, its map, the turns a fight of it gives
 	/// and the mission of its next grade; and the challenge battle's score and record, kept on the
-	/// session's battle (GameSession.kcs(): its score and its record jpd, which the finish sends).
+	/// session's battle (GameSession.GetBattleContext(): its score and its record battle_record, which the finish sends).
 	/// </summary>
 	public sealed class ChallengeMode
 	{
@@ -24,52 +24,52 @@ namespace A
 		}
 
 		// 챌린지 모드 ref id
-		public int ryx()
+		public int GetChallengeModeRefId()
 		{
 			return this.challenge_info.GetInt("challenge_mode_ref_id");
 		}
 
 		// 챌린지 맵
-		public RefMap.RefMap_Record ryw()
+		public RefMap.RefMap_Record GetMap()
 		{
 			return RefMap.GetInstance().GetMap(this.challenge_info.GetInt("map_ref_id"));
 		}
 
 		// 한 번의 전투에 주어지는 턴 수
-		public int rzc()
+		public int GetTurns()
 		{
 			return this.challenge_info.GetInt("turns");
 		}
 
 		/// <summary>
-		/// The turns the challenge's fight gives (rzc()).
+		/// The turns the challenge's fight gives (GetTurns()).
 		/// </summary>
 		public int GetRemainTurn()
 		{
-			return this.rzc();
+			return this.GetTurns();
 		}
 
 		/// <summary>
 		/// A battle begins: no score yet; a challenge starts a new record (a replay keeps the
 		/// record it reads).
 		/// </summary>
-		public void ift()
+		public void BeginBattle()
 		{
-			BattleContext battle = this.session.kcs();
+			BattleContext battle = this.session.GetBattleContext();
 			battle.score = 0;
-			if (battle.jnk == OfflineGameMode.Challenge)
+			if (battle.game_mode == OfflineGameMode.Challenge)
 			{
-				battle.jpd.Begin(battle.jpd.player, null);
+				battle.battle_record.Begin(battle.battle_record.player, null);
 			}
 		}
 
 		/// <summary>
 		/// A monster (its key among the battle objects) came back with this skill at this level:
-		/// the record keeps it for the replay, which reads it back (BattleRecord.igz).
+		/// the record keeps it for the replay, which reads it back (BattleRecord.NextResurrection).
 		/// </summary>
-		public void ift(string monster_key, int skill_ref_id, int level)
+		public void RecordResurrection(string monster_key, int skill_ref_id, int level)
 		{
-			BattleRecord record = this.session.kcs().jpd;
+			BattleRecord record = this.session.GetBattleContext().battle_record;
 			record.resurrections.Add(new MonsterResurrection(skill_ref_id, level));
 			record.entries.Add(string.Format("resurrect:{0}:{1}:{2}", monster_key, skill_ref_id, level));
 		}
@@ -80,9 +80,9 @@ namespace A
 		/// </summary>
 		public void ScoreChallengeMode(int attack, int score, int hp)
 		{
-			BattleContext battle = this.session.kcs();
+			BattleContext battle = this.session.GetBattleContext();
 			battle.score += score;
-			battle.jpd.entries.Add(string.Format("monster:{0}:{1}:{2}", attack, score, hp));
+			battle.battle_record.entries.Add(string.Format("monster:{0}:{1}:{2}", attack, score, hp));
 		}
 
 		/// <summary>
@@ -92,7 +92,7 @@ namespace A
 		public ChallengeMode.Mission GetMission(int challenge_mode_ref_id)
 		{
 			ChallengeMode.Mission mission = new ChallengeMode.Mission();
-			if (this.ryx() == challenge_mode_ref_id)
+			if (this.GetChallengeModeRefId() == challenge_mode_ref_id)
 			{
 				mission.next_floor = this.challenge_info.GetInt("next_grade");
 				mission.mission_target_value = this.challenge_info.GetInt("next_grade_min_score");
@@ -101,13 +101,13 @@ namespace A
 		}
 
 		// 최고 점수
-		public long rza()
+		public long GetBestScore()
 		{
 			return this.challenge_info.GetLong("best_score");
 		}
 
 		// 나의 순위 (0: 순위 없음)
-		public int rzb()
+		public int GetRank()
 		{
 			return this.challenge_info.GetInt("rank");
 		}
@@ -124,14 +124,14 @@ namespace A
 		/// The user's record in a challenge mode's ranking (its boss): best score, rank and top
 		/// rate; all 0 for a mode the challenge info is not of.
 		/// </summary>
-		public ChallengeMode.awm rzd(int challenge_mode_ref_id)
+		public ChallengeMode.RankRecord GetRankRecord(int challenge_mode_ref_id)
 		{
-			ChallengeMode.awm grp = new ChallengeMode.awm();
-			if (this.ryx() == challenge_mode_ref_id)
+			ChallengeMode.RankRecord grp = new ChallengeMode.RankRecord();
+			if (this.GetChallengeModeRefId() == challenge_mode_ref_id)
 			{
-				grp.rzh = this.rza();
-				grp.rzn = this.rzb();
-				grp.rzo = this.GetTopRate();
+				grp.best_score = this.GetBestScore();
+				grp.rank = this.GetRank();
+				grp.top_rate = this.GetTopRate();
 			}
 			return grp;
 		}
@@ -142,11 +142,11 @@ namespace A
 			public int next_floor;
 		}
 
-		public sealed class awm
+		public sealed class RankRecord
 		{
-			public long rzh;
-			public int rzn;
-			public double rzo;
+			public long best_score;
+			public int rank;
+			public double top_rate;
 		}
 
 		/// <summary>

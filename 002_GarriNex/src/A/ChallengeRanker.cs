@@ -29,31 +29,31 @@ namespace A
 		}
 
 		// 순위
-		public int saa()
+		public int GetRank()
 		{
 			return this.rank;
 		}
 
 		// 최고 점수
-		public int sab()
+		public int GetBestScore()
 		{
 			return this.best_score;
 		}
 
 		// 닉네임
-		public string sac()
+		public string GetNickname()
 		{
 			return this.nickname;
 		}
 
 		// 캐릭터 종류 (1부터)
-		public int sad()
+		public int GetClassType()
 		{
 			return this.class_type;
 		}
 
 		// 다시보기 uid (0: 없음)
-		public long sae()
+		public long GetReplayUid()
 		{
 			return this.replay_uid;
 		}

@@ -4,7 +4,7 @@ using TelteLor.MiniJSON;
 namespace A
 {
 	/// <summary>
-	/// The challenge mode ranking the user is looking at (GameSession.sug()): its page and the page's
+	/// The challenge mode ranking the user is looking at (GameSession.GetChallengeRanking()): its page and the page's
 	/// rankers.
 	/// </summary>
 	public sealed class ChallengeRanking
@@ -13,17 +13,17 @@ namespace A
 
 		private List<ChallengeRanker> rankers = new List<ChallengeRanker>();
 
-		public void saj(int page)
+		public void SetPage(int page)
 		{
 			this.page = page;
 		}
 
-		public List<ChallengeRanker> sak()
+		public List<ChallengeRanker> GetRankers()
 		{
 			return this.rankers;
 		}
 
-		public void sal(JsonDic rankers)
+		public void ParseRankers(JsonDic rankers)
 		{
 			this.rankers = new List<ChallengeRanker>();
 			foreach (JsonDic ranker in rankers.GetArray("list"))

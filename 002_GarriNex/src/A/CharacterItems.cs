@@ -36,45 +36,45 @@ namespace A
 		}
 
 		// 모든 아이템
-		public GameItem[] tfc()
+		public GameItem[] GetAllItems()
 		{
 			return this.items.ToArray();
 		}
 
-		public GameItem qvz(long item_uid)
+		public GameItem FindItem(long item_uid)
 		{
-			return this.items.Find(item => item.juj() == item_uid);
+			return this.items.Find(item => item.GetItemUid() == item_uid);
 		}
 
-		public GameItem qvz(int item_uid)
+		public GameItem FindItemByIntUid(int item_uid)
 		{
-			return this.qvz((long)item_uid);
+			return this.FindItem((long)item_uid);
 		}
 
-		// 그 재고 종류 (ssy) 의 아이템 모두
-		public GameItem[] qvz(short stock_type)
+		// 그 재고 종류 (GetStockType) 의 아이템 모두
+		public GameItem[] GetItemsOfStockType(short stock_type)
 		{
-			return this.items.FindAll(item => item.ssy() == stock_type).ToArray();
+			return this.items.FindAll(item => item.GetStockType() == stock_type).ToArray();
 		}
 
 		// 가디언 튜토리얼의 옛 이름 (getGItems)
 		public GameItem[] getGItems(short stock_type)
 		{
-			return this.qvz(stock_type);
+			return this.GetItemsOfStockType(stock_type);
 		}
 
 		// 입고 있지 않은 아이템 (정렬해도 되는 새 목록): 대장간은 입은 것을 따로 앞에 둔다
 		public List<GameItem> GetModuleItems()
 		{
-			return this.items.FindAll(item => GetEquipItemFromUniqID(item.juj()) == null);
+			return this.items.FindAll(item => GetEquipItemFromUniqID(item.GetItemUid()) == null);
 		}
 
 		// 입고 있는 그 아이템, 아니면 null
 		public GameItem GetEquipItemFromUniqID(long item_uid)
 		{
-			foreach (GameItem item in this.tes().Values)
+			foreach (GameItem item in this.GetEquippedBySlot().Values)
 			{
-				if (item.juj() == item_uid)
+				if (item.GetItemUid() == item_uid)
 					return item;
 			}
 			return null;
@@ -82,30 +82,30 @@ namespace A
 
 		public GameItem GetItemInfo(long item_uid)
 		{
-			return this.qvz(item_uid);
+			return this.FindItem(item_uid);
 		}
 
 		public GameItem GetItem(long item_uid)
 		{
-			return this.qvz(item_uid);
+			return this.FindItem(item_uid);
 		}
 
 		// 그 아이템의 개수 (없으면 0)
 		public int GetItemCount(long item_uid)
 		{
-			GameItem item = this.qvz(item_uid);
-			return item == null ? 0 : item.jul();
+			GameItem item = this.FindItem(item_uid);
+			return item == null ? 0 : item.GetCount();
 		}
 
 		/// <summary>
 		/// The worn items by slot.
 		/// </summary>
-		public Dictionary<short, GameItem> tes()
+		public Dictionary<short, GameItem> GetEquippedBySlot()
 		{
 			Dictionary<short, GameItem> equips = new Dictionary<short, GameItem>();
 			foreach (KeyValuePair<short, long> slot in this.equip_slots)
 			{
-				GameItem item = this.qvz(slot.Value);
+				GameItem item = this.FindItem(slot.Value);
 				if (item != null)
 				{
 					equips[slot.Key] = item;
@@ -121,7 +121,7 @@ namespace A
 		public Dictionary<short, GameItem> equips()
 		{
 			Dictionary<short, GameItem> by_part = new Dictionary<short, GameItem>();
-			foreach (GameItem item in this.tes().Values)
+			foreach (GameItem item in this.GetEquippedBySlot().Values)
 			{
 				by_part[item.equip_type()] = item;
 			}
@@ -131,22 +131,22 @@ namespace A
 		// 장착 (슬롯별)
 		public Dictionary<short, GameItem> GetMountingPoints()
 		{
-			return this.tes();
+			return this.GetEquippedBySlot();
 		}
 
 		public Dictionary<short, GameItem> GetEquipDic()
 		{
-			return this.tes();
+			return this.GetEquippedBySlot();
 		}
 
 		public GameItem[] GetItems()
 		{
-			return this.tfc();
+			return this.GetAllItems();
 		}
 
 		public GameItem[] method_2()
 		{
-			return this.tfc();
+			return this.GetAllItems();
 		}
 
 		// 그 종류들의 아이템
@@ -156,24 +156,24 @@ namespace A
 		}
 
 		// 슬롯의 장착 아이템 (없으면 null)
-		public GameItem qvf(int slot)
+		public GameItem GetEquippedInSlot(int slot)
 		{
 			long item_uid;
 			if (!this.equip_slots.TryGetValue((short)slot, out item_uid))
 			{
 				return null;
 			}
-			return this.qvz(item_uid);
+			return this.FindItem(item_uid);
 		}
 
 		// 그 아이템 (ref id) 을 모두 몇 개 가졌나
-		public int tfh(long item_ref_id)
+		public int CountByRefId(long item_ref_id)
 		{
 			int n = 0;
 			foreach (GameItem item in this.items)
 			{
 				if (item.item_ref_id == item_ref_id)
-					n += item.jul();
+					n += item.GetCount();
 			}
 			return n;
 		}
@@ -181,7 +181,7 @@ namespace A
 		// 그 종류의 물약들
 		public GameItem[] GetPotions(int potion_type)
 		{
-			return this.items.FindAll(item => item.jwj() == (int)AD.GameConst.ENUM_ITEM_TYPE_ID.POTION && item.jwh() == potion_type).ToArray();
+			return this.items.FindAll(item => item.GetCategory() == (int)AD.GameConst.ENUM_ITEM_TYPE_ID.POTION && item.GetPotionType() == potion_type).ToArray();
 		}
 	}
 }

@@ -8,7 +8,7 @@ namespace A
 	/// </summary>
 	public sealed class ContentsOpen
 	{
-		public enum avs
+		public enum Contents
 		{
 			m3_quest,
 			REFORGE_SELECTION,
@@ -26,9 +26,9 @@ namespace A
 		}
 
 		private static ContentsOpen instance;
-		private static readonly Dictionary<avs, int> open_levels = new Dictionary<avs, int> { { avs.m3_quest, 1 }, { avs.REFORGE_SELECTION, 10 }, { avs.INTERNAL_BUILDING, 5 }, { avs.RIVAL_BUCKETS, 5 }, { avs.STAGE_PVP, 8 }, { avs.EVENT_DROPGOLD, 3 }, { avs.EVENT_POWER_OF_GALAXY, 6 }, { avs.EVENT_ESCAPE, 9 }, { avs.ALL_DUNGEON, 4 }, { avs.LAND_SILENCE, 10 }, { avs.LAND_SHADOW, 15 }, { avs.LAND_SHADOW_PREVIEW, 12 } };
+		private static readonly Dictionary<Contents, int> open_levels = new Dictionary<Contents, int> { { Contents.m3_quest, 1 }, { Contents.REFORGE_SELECTION, 10 }, { Contents.INTERNAL_BUILDING, 5 }, { Contents.RIVAL_BUCKETS, 5 }, { Contents.STAGE_PVP, 8 }, { Contents.EVENT_DROPGOLD, 3 }, { Contents.EVENT_POWER_OF_GALAXY, 6 }, { Contents.EVENT_ESCAPE, 9 }, { Contents.ALL_DUNGEON, 4 }, { Contents.LAND_SILENCE, 10 }, { Contents.LAND_SHADOW, 15 }, { Contents.LAND_SHADOW_PREVIEW, 12 } };
 
-		public static ContentsOpen rtd()
+		public static ContentsOpen GetInstance()
 		{
 			if (instance == null)
 			{
@@ -38,18 +38,18 @@ namespace A
 		}
 
 		// 열린 콘텐츠인가
-		public bool rte(avs contents)
+		public bool IsOpen(Contents contents)
 		{
 			PlayerCharacter pc = GameServerClient.GetInstance().GetSession().GetCurrentCharacter();
-			return pc != null && pc.qza() >= this.rtf(contents);
+			return pc != null && pc.GetLevel() >= this.GetOpenLevel(contents);
 		}
 
 		// 콘텐츠가 열리는 레벨 (분해는 상수 테이블의 content_open_level_decompose)
-		public int rtf(avs contents)
+		public int GetOpenLevel(Contents contents)
 		{
-			if (contents == avs.FORGE_DECOMPOSE)
+			if (contents == Contents.FORGE_DECOMPOSE)
 			{
-				return GameConstants.rei().thr("content_open_level_decompose");
+				return GameConstants.GetInstance().GetInt("content_open_level_decompose");
 			}
 			return open_levels[contents];
 		}

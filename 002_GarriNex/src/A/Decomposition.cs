@@ -5,7 +5,7 @@ namespace A
 	/// <summary>
 	/// A character's decomposition at the blacksmith, as the server's "_decompose" gives it: the
 	/// item being broken down, when it started and for how many minutes, and the result it gives.
-	/// Empty (que() false) while nothing is being broken down.
+	/// Empty (IsDecomposing() false) while nothing is being broken down.
 	/// </summary>
 	public sealed class Decomposition
 	{
@@ -30,33 +30,33 @@ namespace A
 		}
 
 		// 분해 중
-		public bool que()
+		public bool IsDecomposing()
 		{
 			return this.item != null;
 		}
 
-		public GameItem tep()
+		public GameItem GetItem()
 		{
 			return this.item;
 		}
 
-		public string quc()
+		public string GetStartTime()
 		{
 			return this.start_time;
 		}
 
-		public double qug()
+		public double GetMinutes()
 		{
 			return this.minutes;
 		}
 
 		// 결과 아이템
-		public int quf()
+		public int GetResultItemRefId()
 		{
 			return this.result_item_ref_id;
 		}
 
-		public int teq()
+		public int GetResultCount()
 		{
 			return this.result_count;
 		}

@@ -1,7 +1,7 @@
 namespace A
 {
 	/// <summary>
-	/// The souls a decomposition gives, by their stock kind (GameItem.ssy()).
+	/// The souls a decomposition gives, by their stock kind (GameItem.GetStockType()).
 	/// </summary>
 	public class DecompositionSouls
 	{

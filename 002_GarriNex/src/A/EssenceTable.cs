@@ -10,7 +10,7 @@ namespace A
 		/// <summary>
 		/// The item row of the essence; null when RefEssence has no essence of that type and grade.
 		/// </summary>
-		public static RefItem.RefItem_Record rhv(int essence_type, int grade)
+		public static RefItem.RefItem_Record GetEssenceItem(int essence_type, int grade)
 		{
 			RefEssence.RefEssence_Record essence = RefEssence.GetRef(grade, essence_type);
 			if (essence == null)

@@ -33,15 +33,15 @@ namespace A
 				this.account_id = other.account_id;
 				this.account_type = other.account_type;
 				this.guardian.guardian_uid = other.guardian.guardian_uid;
-				this.guardian.kfr(other.guardian.ref_id, other.guardian.level, other.guardian.enchant);
+				this.guardian.SetRefLevelEnchant(other.guardian.ref_id, other.guardian.level, other.guardian.enchant);
 			}
 
-			public string jro()
+			public string GetAccountId()
 			{
 				return this.account_id;
 			}
 
-			public string jrq()
+			public string GetAccountType()
 			{
 				return this.account_type;
 			}
@@ -67,34 +67,34 @@ namespace A
 				get { return string.Format("{0}:{1}", this.account_id, this.account_type); }
 			}
 
-			public void kfr(int ref_id, int level, int enchant)
+			public void SetRefLevelEnchant(int ref_id, int level, int enchant)
 			{
-				this.guardian.kfr(ref_id, level, enchant);
+				this.guardian.SetRefLevelEnchant(ref_id, level, enchant);
 			}
 
-			public long kfc()
+			public long GetGuardianUid()
 			{
-				return this.guardian.kfc();
+				return this.guardian.GetGuardianUid();
 			}
 
-			public int kfx()
+			public int GetClass()
 			{
-				return this.guardian.kfx();
+				return this.guardian.GetClass();
 			}
 
-			public int kfy()
+			public int GetRecordGrade()
 			{
-				return this.guardian.kfy();
+				return this.guardian.GetRecordGrade();
 			}
 
-			public int kfw()
+			public int GetTableId()
 			{
-				return this.guardian.kfw();
+				return this.guardian.GetTableId();
 			}
 
-			public int kfn()
+			public int GetCurrentLevel()
 			{
-				return this.guardian.kfn();
+				return this.guardian.GetCurrentLevel();
 			}
 
 			public static implicit operator Guardian(FriendGuardian g)

@@ -5,13 +5,13 @@ namespace A
 {
 	/// <summary>
 	/// The game's constants (the data table ref_const: name to value), e.g. the cash a minute of
-	/// waiting costs. rei() is the loaded table.
+	/// waiting costs. GetInstance() is the loaded table.
 	/// </summary>
 	public sealed class GameConstants : RefDataTable
 	{
 		public Dictionary<string, aub_Record> _table_data = new Dictionary<string, aub_Record>();
 
-		public static GameConstants rei()
+		public static GameConstants GetInstance()
 		{
 			return (GameConstants)RefData.GetInstance().GetRefTableData("ref_const");
 		}
@@ -28,12 +28,12 @@ namespace A
 			return record;
 		}
 
-		public int thr(string name)
+		public int GetInt(string name)
 		{
 			return (int)_table_data[name].value;
 		}
 
-		public double ths(string name)
+		public double GetDouble(string name)
 		{
 			return _table_data[name].value;
 		}

@@ -7,7 +7,7 @@ namespace A
 	public sealed partial class GameItem
 	{
 		public int Int32_0 { get { return this.item_ref_id; } }
-		public void method_0(int item_ref_id, int count) { this.jwa(item_ref_id, count); }
+		public void method_0(int item_ref_id, int count) { this.SetRefIdAndCount(item_ref_id, count); }
 		public int method_15() { return this.GetGuardianId(); }
 		public static string smethod_4(int grade) { return GetGradeFrameResourcePath(grade); }
 	}

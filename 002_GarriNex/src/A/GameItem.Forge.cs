@@ -66,13 +66,13 @@ namespace A
 		public int socketOption3 { get { return this.SocketOption(3); } }
 
 		// 재고 종류 (STOCK_TYPE)
-		public int ssy()
+		public int GetStockType()
 		{
 			return this.GetItemData().item_type;
 		}
 
 		// 재고 종류의 쓰임 (STOCK_TYPE_GROUPT): 장비와 룬은 강화, 소환석은 소환
-		public static int ste(int stock_type)
+		public static int GetStockTypeGroup(int stock_type)
 		{
 			if (stock_type == (int)STOCK_TYPE.STOCK_WEAPON || stock_type == (int)STOCK_TYPE.STOCK_ARMOR || stock_type == (int)STOCK_TYPE.STOCK_RUNE)
 				return (int)STOCK_TYPE_GROUPT.STOCK_ENCHANT;
@@ -82,12 +82,12 @@ namespace A
 		}
 
 		// 강화 횟수와 한도
-		public int jun()
+		public int GetEnchantCount()
 		{
 			return this.enchant;
 		}
 
-		public int jur()
+		public int GetEnchantLimit()
 		{
 			return this.GetItemData().max_enchant;
 		}
@@ -189,12 +189,12 @@ namespace A
 			return this.IsUsableAt(level);
 		}
 
-		public bool stf(int level)
+		public bool CanUseAtLevel(int level)
 		{
 			return this.IsUsableAt(level);
 		}
 
-		public bool stj(int level)
+		public bool CanEquipAtLevel(int level)
 		{
 			return this.IsUsableAt(level);
 		}
@@ -208,7 +208,7 @@ namespace A
 
 		public void Init(int item_ref_id, int count)
 		{
-			this.jwa(item_ref_id, count);
+			this.SetRefIdAndCount(item_ref_id, count);
 		}
 
 		public void InitItemWithJsonData(JsonDic item)
@@ -217,7 +217,7 @@ namespace A
 		}
 
 		// 상점 상품으로 (가격도)
-		public void juk(GoblinShopProduct product)
+		public void SetShopProduct(GoblinShopProduct product)
 		{
 			this.shop_product = product;
 			this.price = product.price;
@@ -230,7 +230,7 @@ namespace A
 
 		public void SetUserConfirmedEquip(bool confirmed)
 		{
-			this.jum(confirmed);
+			this.SetConfirmed(confirmed);
 		}
 
 		// 품질은 등급 (1 ~ 4)

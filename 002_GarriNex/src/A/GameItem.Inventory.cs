@@ -24,7 +24,7 @@ namespace A
 		public const int POTION_REVIVE = 12;
 		public const int POTION_KEY = 13;
 
-		// 아이템의 부분 (std 의 인자): 소켓은 첫 소켓
+		// 아이템의 부분 (GetPartItem 의 인자): 소켓은 첫 소켓
 		public enum PartOffset : short
 		{
 			SOCKET = 1,
@@ -35,95 +35,95 @@ namespace A
 		public short product_slot_index;
 
 		// 같은 아이템 (서버의 아이템 기록)
-		public void jwa(JsonDic item)
+		public void SetFromRecord(JsonDic item)
 		{
 			this.Parse(item);
 		}
 
 		// 테이블 줄
-		public RefItem.RefItem_Record jwb()
+		public RefItem.RefItem_Record GetTableRecord()
 		{
 			return this.GetItemData();
 		}
 
 		// 켜진 효과와 소켓석 (null: 빈 소켓)
-		public void jwb(short option, GameItem[] sockets)
+		public void SetSockets(short option, GameItem[] sockets)
 		{
 			this.option = option;
 			this.sockets = sockets ?? new GameItem[3];
 		}
 
 		// 상점의 상품 (그룹, 슬롯)
-		public void jwb(int product_group_id, short product_slot_index)
+		public void SetProductOrigin(int product_group_id, short product_slot_index)
 		{
 			this.product_group_id = product_group_id;
 			this.product_slot_index = product_slot_index;
 		}
 
 		// 상품이면 그 상품, 아니면 null
-		public ShopProductOrigin sta()
+		public ShopProductOrigin GetProductOrigin()
 		{
 			return this.product_group_id == 0 ? null : new ShopProductOrigin(this.product_group_id, this.product_slot_index);
 		}
 
 		// 그 부분의 아이템 (소켓석), 없으면 null
-		public GameItem std(short part)
+		public GameItem GetPartItem(short part)
 		{
 			return this.GetSocketedStone(part);
 		}
 
-		public string stl()
+		public string GetItemName()
 		{
 			return this.GetName();
 		}
 
 		// 설명 ("에너지를 10 회복합니다.")
-		public string stn()
+		public string GetDescription()
 		{
 			RefItem.RefItem_Record data = this.GetItemData();
 			return string.Format(data.param ?? string.Empty, data.effect_value);
 		}
 
 		// 여러 개를 쌓는 아이템
-		public bool jwk()
+		public bool CanStack()
 		{
 			return this.IsStackable();
 		}
 
 		// 물약의 종류
-		public int jwh()
+		public int GetPotionType()
 		{
 			return this.GetItemData().item_type;
 		}
 
 		// 효과의 양
-		public int jwi()
+		public int GetEffectAmount()
 		{
 			return this.GetItemData().effect_value;
 		}
 
 		bool IsPotion(int kind)
 		{
-			return this.jwj() == (int)AD.GameConst.ENUM_ITEM_TYPE_ID.POTION && this.jwh() == kind;
+			return this.GetCategory() == (int)AD.GameConst.ENUM_ITEM_TYPE_ID.POTION && this.GetPotionType() == kind;
 		}
 
-		public bool jwp() { return this.IsPotion(POTION_HP); }
-		public bool jwm() { return this.IsPotion(POTION_ENERGY); }
-		public bool jwn() { return this.IsPotion(POTION_RP); }
-		public bool jwr() { return this.IsPotion(POTION_MONEY); }
-		public bool jws() { return this.IsPotion(POTION_RENAME); }
-		public bool jwu() { return this.IsPotion(POTION_EXP); }
-		public bool jwv() { return this.IsPotion(POTION_STAGE_TRY); }
-		public bool jwt() { return this.IsPotion(POTION_FRIENDSHIP); }
-		public bool jww() { return this.IsPotion(POTION_BATTLE_CHARGE); }
+		public bool IsHpPotion() { return this.IsPotion(POTION_HP); }
+		public bool IsEnergyPotion() { return this.IsPotion(POTION_ENERGY); }
+		public bool IsRpPotion() { return this.IsPotion(POTION_RP); }
+		public bool IsMoneyPotion() { return this.IsPotion(POTION_MONEY); }
+		public bool IsRenamePotion() { return this.IsPotion(POTION_RENAME); }
+		public bool IsExpPotion() { return this.IsPotion(POTION_EXP); }
+		public bool IsStageTryPotion() { return this.IsPotion(POTION_STAGE_TRY); }
+		public bool IsFriendshipPotion() { return this.IsPotion(POTION_FRIENDSHIP); }
+		public bool IsBattleChargePotion() { return this.IsPotion(POTION_BATTLE_CHARGE); }
 		// 전투에서 쓰는 것 (인벤토리에선 팔기만)
-		public bool jwo() { return this.IsPotion(POTION_BATTLE_PACK); }
-		public bool jwl() { return this.IsPotion(POTION_REVIVE); }
+		public bool IsBattlePackPotion() { return this.IsPotion(POTION_BATTLE_PACK); }
+		public bool IsRevivePotion() { return this.IsPotion(POTION_REVIVE); }
 
 		// 열쇠가 여는 상자의 등급
 		public int key_grade
 		{
-			get { return this.jwi(); }
+			get { return this.GetEffectAmount(); }
 		}
 
 		public int enchant_hyper

@@ -18,12 +18,12 @@ namespace A
 
 		public void SetIDAndCount(int item_ref_id, int count)
 		{
-			this.jwa(item_ref_id, count);
+			this.SetRefIdAndCount(item_ref_id, count);
 		}
 
 		public int showtype
 		{
-			get { return this.jwj(); }
+			get { return this.GetCategory(); }
 		}
 	}
 }

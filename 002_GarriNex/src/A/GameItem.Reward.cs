@@ -8,19 +8,19 @@ namespace A
 	{
 		public void StockUp(int item_ref_id, int count)
 		{
-			this.jwa(item_ref_id, count);
+			this.SetRefIdAndCount(item_ref_id, count);
 		}
 
 		// InvenItem (우편, 패키지): 테이블의 아이템으로 (개수만큼)
 		public void Setup(int item_ref_id, int count)
 		{
-			this.jwa(item_ref_id, count);
+			this.SetRefIdAndCount(item_ref_id, count);
 		}
 
 		// RefItem.Record (패키지 세트의 보너스 보상)
 		public void SetData(int item_ref_id, int count)
 		{
-			this.jwa(item_ref_id, count);
+			this.SetRefIdAndCount(item_ref_id, count);
 		}
 
 		/// <summary>
@@ -38,12 +38,12 @@ namespace A
 		// Cs_Item (우편 보상)
 		public void SetItem(int item_ref_id, int count)
 		{
-			this.jwa(item_ref_id, count);
+			this.SetRefIdAndCount(item_ref_id, count);
 		}
 
 		public int Get_Grade()
 		{
-			return this.jwf();
+			return this.GetItemGrade();
 		}
 
 		public string Get_Name()
@@ -70,7 +70,7 @@ namespace A
 		// ab_game_item: 테이블의 아이템으로 (개수만큼)
 		public void SetItemData(int item_ref_id, int count)
 		{
-			this.jwa(item_ref_id, count);
+			this.SetRefIdAndCount(item_ref_id, count);
 		}
 
 		/// <summary>
@@ -85,13 +85,13 @@ namespace A
 		// 인벤토리 분류 (2 물약, 4 소환석)
 		public int InventoryType
 		{
-			get { return this.jwj(); }
+			get { return this.GetCategory(); }
 		}
 
 		// 설명 창의 분류 (ab_game_item: InventoryType과 같음)
 		public int item_asset_type
 		{
-			get { return this.jwj(); }
+			get { return this.GetCategory(); }
 		}
 	}
 }

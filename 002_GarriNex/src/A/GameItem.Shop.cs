@@ -14,7 +14,7 @@ namespace A
 
 		public void set_item_resource(int item_ref_id, int count)
 		{
-			jwa(item_ref_id, count);
+			SetRefIdAndCount(item_ref_id, count);
 		}
 
 		public int series_id

@@ -53,37 +53,37 @@ namespace A
 		}
 
 		// 테이블의 아이템으로 (개수만큼)
-		public void jwa(int item_ref_id, int count)
+		public void SetRefIdAndCount(int item_ref_id, int count)
 		{
 			this.item_ref_id = item_ref_id;
 			this.count = count;
 		}
 
 		// 같은 아이템 (개수만큼)
-		public void jwa(GameItem item, int count)
+		public void SetFromItem(GameItem item, int count)
 		{
-			this.jwa(item.item_ref_id, count);
+			this.SetRefIdAndCount(item.item_ref_id, count);
 		}
 
 		public void Set(GameItem item, int count)
 		{
-			this.jwa(item, count);
+			this.SetFromItem(item, count);
 		}
 
 		// 강화 레벨
-		public int jwy()
+		public int GetEnchantLevel()
 		{
 			return this.enchant;
 		}
 
 		// 등급
-		public int jwf()
+		public int GetItemGrade()
 		{
 			return this.GetItemData().grade;
 		}
 
 		// 스킬이 붙은 아이템
-		public bool stk()
+		public bool HasSkill()
 		{
 			return this.GetItemData().skill != 0;
 		}
@@ -93,18 +93,18 @@ namespace A
 			return RefItem.GetItem(this.item_ref_id);
 		}
 
-		public long juj()
+		public long GetItemUid()
 		{
 			return this.item_uid;
 		}
 
 		// 종류 (0 상자 ... 8 정령 조각)
-		public int jwj()
+		public int GetCategory()
 		{
 			return this.GetItemData().category;
 		}
 
-		public int jul()
+		public int GetCount()
 		{
 			return this.count;
 		}
@@ -112,7 +112,7 @@ namespace A
 		public int Int32_1 { get { return this.count; } }
 
 		// 확인함
-		public void jum(bool confirmed)
+		public void SetConfirmed(bool confirmed)
 		{
 			this.confirmed = confirmed;
 		}

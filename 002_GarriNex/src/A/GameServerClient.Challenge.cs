@@ -10,18 +10,18 @@ namespace A
 	/// </summary>
 	public sealed partial class GameServerClient
 	{
-		public IEnumerator kyq(RefMap.RefMap_Record map, JsonDic result)
+		public IEnumerator EnterChallengeMap(RefMap.RefMap_Record map, JsonDic result)
 		{
-			yield return this.StartChallengeStep1(this.session.suf().ryx(), result);
+			yield return this.StartChallengeStep1(this.session.GetChallengeMode().GetChallengeModeRefId(), result);
 			// The battle the field opens is the challenge on its map.
 			if ("ok" == result.GetString("result"))
 			{
 				this.session.raid_context = null;
-				this.session.kcs().jnk = OfflineGameMode.Challenge;
-				this.session.kcs().jnn = map;
+				this.session.GetBattleContext().game_mode = OfflineGameMode.Challenge;
+				this.session.GetBattleContext().map = map;
 				// The boss from the server's answer; the player's side: the character with the deck of its slot set 1.
-				this.session.kcx(null, result.GetArray("_field_monster_info"), null);
-				this.session.kcs().jpd.Begin(this.SlotSetOneSide(), null);
+				this.session.SetFieldInfo(null, result.GetArray("_field_monster_info"), null);
+				this.session.GetBattleContext().battle_record.Begin(this.SlotSetOneSide(), null);
 			}
 		}
 
@@ -30,11 +30,11 @@ namespace A
 		/// </summary>
 		BattleSide SlotSetOneSide()
 		{
-			return new BattleSide(this.session.GetCurrentCharacter(), new System.Collections.Generic.List<Guardian>(GarriNex.GuardianManager.instance.GetGuardiansBySlot(this.session.GetCurrentCharacter().tgx().GetGuardianSlot(1).ToArray())));
+			return new BattleSide(this.session.GetCurrentCharacter(), new System.Collections.Generic.List<Guardian>(GarriNex.GuardianManager.instance.GetGuardiansBySlot(this.session.GetCurrentCharacter().GetSlotSets().GetGuardianSlot(1).ToArray())));
 		}
 
 		// 챌린지 랭킹 페이지
-		public IEnumerator lae(int challenge_mode_ref_id, int page, JsonDic result)
+		public IEnumerator GetChallengeRankingPage(int challenge_mode_ref_id, int page, JsonDic result)
 		{
 			return this.GetChallengeRanking(challenge_mode_ref_id, page, result);
 		}
@@ -46,7 +46,7 @@ namespace A
 		{
 			JsonDic request = new JsonDic();
 			request.Add("replay_uid", replay_uid);
-			yield return this.kye("load_challenge_replay_req", request, result);
+			yield return this.SendRequest("load_challenge_replay_req", request, result);
 		}
 	}
 }

@@ -17,7 +17,7 @@ namespace A
 		public DateTime DateTime_0 { get { return ServerTime; } }
 		public IEnumerator method_36(JsonDic result) { return ChargeEnergy(result); }
 		// 패배: 챌린지는 그 점수로 끝나고, 스테이지는 진다
-		public IEnumerator method_156(JsonDic result) { return GetSession().kcs().jnk == OfflineGameMode.Challenge ? FinishChallengeBattle(GetSession().kcs().GetCurrentScore(), GarriNex.Field.FieldControl.instance.GetChallengeMonsterInfo().GetLevel(), result) : StageBattleLost(result); }
+		public IEnumerator method_156(JsonDic result) { return GetSession().GetBattleContext().game_mode == OfflineGameMode.Challenge ? FinishChallengeBattle(GetSession().GetBattleContext().GetCurrentScore(), GarriNex.Field.FieldControl.instance.GetChallengeMonsterInfo().GetLevel(), result) : StageBattleLost(result); }
 
 		// 덱 보드의 이름 (UserContext): 클라이언트와 그 계정
 		public static GameServerClient Inst() { return GetInstance(); }

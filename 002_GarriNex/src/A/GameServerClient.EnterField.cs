@@ -33,28 +33,28 @@ namespace A
                 GameSession session = GetInstance().GetSession();
                 res.Clear();
                 // The flag sent is 1 with the pc's values, or 0 with empty strings and zero. The
-                // local record in jnj and the request always carry the same values.
+                // local record in Set and the request always carry the same values.
                 if (pc != null)
                 {
-                    BattleGuardians.rxb.rxc(battle_info);
-                    session.kcs().jod.jnj(0, 1, pc.account_id, pc.qze(), pc.qzm());
-                    yield return GetInstance().kyk(aga.Raid, 1, pc.account_id, pc.qze(), pc.qzm(), res);
+                    BattleGuardians.rxb.SetFriendGuardian(battle_info);
+                    session.GetBattleContext().battle_entry.Set(0, 1, pc.account_id, pc.GetAccountType(), pc.GetUserUid());
+                    yield return GetInstance().enter_raid_req(aga.Raid, 1, pc.account_id, pc.GetAccountType(), pc.GetUserUid(), res);
                 }
                 else
                 {
-                    BattleGuardians.rxb.rxc((FriendGuardians.FriendGuardian)null);
-                    session.kcs().jod.jnj(0, 0, string.Empty, string.Empty, 0);
-                    yield return GetInstance().kyk(aga.Raid, 0, string.Empty, string.Empty, 0, res);
+                    BattleGuardians.rxb.SetFriendGuardian((FriendGuardians.FriendGuardian)null);
+                    session.GetBattleContext().battle_entry.Set(0, 0, string.Empty, string.Empty, 0);
+                    yield return GetInstance().enter_raid_req(aga.Raid, 0, string.Empty, string.Empty, 0, res);
                 }
 
                 // Both fields take pc whether the request succeeded or failed, and become null
                 // when no pc was chosen.
-                GetInstance().GetSession().stv().jno = pc;
-                GetInstance().GetSession().stv().jnp = pc;
+                GetInstance().GetSession().GetRaidContext().friend_character = pc;
+                GetInstance().GetSession().GetRaidContext().user_character = pc;
                 if (res.GetString("result") != "ok")
                 {
                     TelteLor.InputModule.LayerDown();
-                    kyf(res.GetString("result"));
+                    ReportError(res.GetString("result"));
                 }
                 else
                 {
@@ -71,21 +71,21 @@ namespace A
             GameSession session = GetInstance().GetSession();
             // Leftover state is cleared before the request, so a failed request leaves none of it
             // behind.
-            session.kcr(null);
-            session.kcs().jno = null;
-            BattleGuardians.rxb.rxc(battle_info);
+            session.SetUserGame(null);
+            session.GetBattleContext().friend_character = null;
+            BattleGuardians.rxb.SetFriendGuardian(battle_info);
             TelteLor.InputModule.LayerUp();
             TelteLor.MiniJSON.JsonDic json = new TelteLor.MiniJSON.JsonDic();
 
             if (param_pc != null)
             {
-                session.kcs().jod.jnj(rec.ref_id, 1, param_pc.account_id, param_pc.qze(), param_pc.qzm());
-                yield return GetInstance().kyh(rec.ref_id, 1, param_pc.account_id, param_pc.qze(), param_pc.qzm(), json);
+                session.GetBattleContext().battle_entry.Set(rec.ref_id, 1, param_pc.account_id, param_pc.GetAccountType(), param_pc.GetUserUid());
+                yield return GetInstance().enter_stage_req(rec.ref_id, 1, param_pc.account_id, param_pc.GetAccountType(), param_pc.GetUserUid(), json);
             }
             else
             {
-                session.kcs().jod.jnj(rec.ref_id, 0, string.Empty, string.Empty, 0);
-                yield return GetInstance().kyh(rec.ref_id, 0, string.Empty, string.Empty, 0, json);
+                session.GetBattleContext().battle_entry.Set(rec.ref_id, 0, string.Empty, string.Empty, 0);
+                yield return GetInstance().enter_stage_req(rec.ref_id, 0, string.Empty, string.Empty, 0, json);
             }
 
             if (json.GetString("result") != "ok")
@@ -98,7 +98,7 @@ namespace A
                 {
                     GarriNex.MainUI.UI_Stage_Normal.instance.Show(false);
                 }
-                kyf(json.GetString("result"));
+                ReportError(json.GetString("result"));
                 yield break;
             }
             else
@@ -108,7 +108,7 @@ namespace A
                 // ground.
                 if (rec.map_type == 2 || rec.map_type == 3) // 스테이지 모드
                 {
-                    MainQuests.sgz(500, 0, 0);
+                    MainQuests.CountMissionEvent(500, 0, 0);
                     PlayerPrefs.SetInt("last_played_season", rec.season_id);
                     PlayerPrefs.SetInt("last_played_floor", rec.floor);
                 }
@@ -116,7 +116,7 @@ namespace A
                 {
                     if (GarriNex.SandBox.RefEventScheduledWeek.GetInstance().IsWeekMap(rec.ref_id) == true)
                     {
-                        MainQuests.sgz(453, 0, 0);
+                        MainQuests.CountMissionEvent(453, 0, 0);
                     }
                 }
                 else if (rec.map_type == 21) // 훈련소
@@ -134,11 +134,11 @@ namespace A
                     string eventDungeonInfo = string.Format("{0}:{1}", rec.season_id, rec.floor);
                     PlayerPrefs.SetString("last_played_event_dungeon", eventDungeonInfo);
                 }
-                // Unlike EnterRaid, jnp is set only after the server accepted the stage.
-                GetInstance().GetSession().kcs().jnp = param_pc; // 이번에 사용한 PC
+                // Unlike EnterRaid, user_character is set only after the server accepted the stage.
+                GetInstance().GetSession().GetBattleContext().user_character = param_pc; // 이번에 사용한 PC
                 TelteLor.InputModule.LayerDown();
                 // With keep_map_ui true, no scene is loaded. The stage is resolved on the spot
-                // through kyi and kzo, and the map UI stays up.
+                // through start_stage_battle_req and StageBattleWon, and the map UI stays up.
                 if (keep_map_ui == false)
                 {
                     GarriNex.MainUI.UI_Stage_Normal.instance.Hide();
@@ -173,38 +173,38 @@ namespace A
 
                     if (param_pc == null)
                     {
-                        yield return GetInstance().kyi(rec.ref_id, 0, string.Empty, string.Empty, 0, json);
+                        yield return GetInstance().start_stage_battle_req(rec.ref_id, 0, string.Empty, string.Empty, 0, json);
                     }
                     else
                     {
-                        yield return GetInstance().kyi(rec.ref_id, 1, param_pc.account_id, param_pc.qze(), param_pc.qzm(), json);
+                        yield return GetInstance().start_stage_battle_req(rec.ref_id, 1, param_pc.account_id, param_pc.GetAccountType(), param_pc.GetUserUid(), json);
                     }
 
                     if (json.GetString("result") != "ok")
                     {
                         TelteLor.InputModule.LayerDown();
-                        // This failure uses a common alert rather than kyf.
+                        // This failure uses a common alert rather than ReportError.
                         GarriNex.Popup.UI_Popup.Spawn_CommonAlert(json.GetString("result"));
                         yield break;
                     }
                     else
                     {
                         MainQuestGoal pc_info;
-                        MainQuest pc_list = MainQuests.sgz().tlp((byte)1);
-                        // Entries are read from index 1 until rao returns null, so a gap ends the
+                        MainQuest pc_list = MainQuests.GetUserQuests().FindQuest((byte)1);
+                        // Entries are read from index 1 until GetGoal returns null, so a gap ends the
                         // loop and index 0 is never read.
-                        for (int i = 1; pc_list.rao(i) != null; i++)
+                        for (int i = 1; pc_list.GetGoal(i) != null; i++)
                         {
-                            pc_info = pc_list.rao(i);
-                            MainQuests.sgz(100, rec.ref_id, pc_info.rbp.target_ref_id);
-                            MainQuests.sgz(102, rec.ref_id, pc_info.rbp.target_ref_id);
-                            MainQuests.sgz(103, rec.ref_id, pc_info.rbp.target_ref_id);
+                            pc_info = pc_list.GetGoal(i);
+                            MainQuests.CountMissionEvent(100, rec.ref_id, pc_info.goal_record.target_ref_id);
+                            MainQuests.CountMissionEvent(102, rec.ref_id, pc_info.goal_record.target_ref_id);
+                            MainQuests.CountMissionEvent(103, rec.ref_id, pc_info.goal_record.target_ref_id);
                         }
 
                         // 서브 퀘스트 클리어 체크
                         if (VersionConfig.IsPatchApplied("sub_quest_v2"))
                         {
-                            axq sqm2 = GetInstance().GetSession().suu();
+                            axq sqm2 = GetInstance().GetSession().GetSubMissionQuest();
                             foreach (KeyValuePair<short, SubMissionQuest> kvp in sqm2.slb)
                             {
                                 sqm2.sld(rec.ref_id, kvp.Value.target_ref_id);
@@ -212,18 +212,18 @@ namespace A
                         }
                         else
                         {
-                            SubQuestMissionProgress flowQuestManager = GetInstance().GetSession().sus();
+                            SubQuestMissionProgress flowQuestManager = GetInstance().GetSession().GetSubQuestMission();
                             foreach (KeyValuePair<short, SubQuestMission> kvp in flowQuestManager.slot)
                             {
-                                flowQuestManager.slu(rec.ref_id, kvp.Value.target_ref_id);
+                                flowQuestManager.CountBattleResult(rec.ref_id, kvp.Value.target_ref_id);
                             }
                         }
 
-                        // The shop's open state is read before the kzo request, so only a shop
+                        // The shop's open state is read before the StageBattleWon request, so only a shop
                         // that opens because of this result is announced as RareShop. A shop that
                         // was already open is not announced again.
                         bool cur_goblinshop_opened = false;
-                        GoblinShop a2_GoblinShop = mvp.tgy().qvo();
+                        GoblinShop a2_GoblinShop = mvp.GetGoblinShops().GetRareShop();
                         if (a2_GoblinShop != null)
                         {
                             if (a2_GoblinShop.isOpend())
@@ -233,14 +233,14 @@ namespace A
                         }
 
                         // Read only for map types 2 and 3 when looking up the trophy record.
-                        StageProgress.avn map_progress = GetInstance().GetSession().sui().rrp(rec.ref_id);
+                        StageProgress.MapProgress map_progress = GetInstance().GetSession().GetStageProgress().GetMapProgress(rec.ref_id);
 
                         // Stays 100 for map types other than 2 and 3, and when no trophy record
                         // matches the current progress.
                         int trophy_turn_value = 100;
                         if (rec.map_type == 2 || rec.map_type == 3)
                         {
-                            GarriNex.SandBox.RefStageTrophy.RefStageTrophy_Record trophyInfo = GarriNex.SandBox.RefStageTrophy.GetInstance().GetTrophyInfo(rec.ref_id, map_progress.rrx);
+                            GarriNex.SandBox.RefStageTrophy.RefStageTrophy_Record trophyInfo = GarriNex.SandBox.RefStageTrophy.GetInstance().GetTrophyInfo(rec.ref_id, map_progress.trophy_count);
                             if (trophyInfo != null)
                             {
                                 trophy_turn_value = trophyInfo.condition_turn;
@@ -248,7 +248,7 @@ namespace A
                         }
 
                         json.Clear();
-                        yield return GetInstance().kzo(trophy_turn_value, 1, json);
+                        yield return GetInstance().StageBattleWon(trophy_turn_value, 1, json);
                         if (json.GetString("result") == "ok")
                         {
                             // 0 marks success for the deck select UI. The failure branch sets -1.
@@ -256,7 +256,7 @@ namespace A
 
                             if (cur_goblinshop_opened == false)
                             {
-                                a2_GoblinShop = mvp.tgy().qvo();
+                                a2_GoblinShop = mvp.GetGoblinShops().GetRareShop();
                                 if (a2_GoblinShop != null)
                                 {
                                     if (a2_GoblinShop.isOpend())
@@ -277,12 +277,12 @@ namespace A
                             int intru_res = json.GetInt("intruded");
                             if (intru_res == 1)
                             {
-                                StageIntruder intrude_info = GetInstance().GetSession().stw();
-                                if (intrude_info.sjb != null)
+                                StageIntruder intrude_info = GetInstance().GetSession().GetStageIntruder();
+                                if (intrude_info.intruder != null)
                                 {
                                     UI_Popup_FindFeature.instance.AddFeature(UI_Popup_FindFeature.FeatureType.UniqueMonster,
-                                        (int)intrude_info.sjb.rkm,
-                                        intrude_info.sjb.rkn);
+                                        (int)intrude_info.intruder.monster_ref_id,
+                                        intrude_info.intruder.name);
                                 }
                             }
                             TelteLor.InputModule.LayerDown();
@@ -299,16 +299,16 @@ namespace A
         }
         public IEnumerator EnterChallenge()
         {
-            GetInstance().GetSession().kcr(null);
-            BattleGuardians.rxb.rxc((FriendGuardians.FriendGuardian)null);
+            GetInstance().GetSession().SetUserGame(null);
+            BattleGuardians.rxb.SetFriendGuardian((FriendGuardians.FriendGuardian)null);
             string stage_ctrl_key = null;
             TelteLor.InputModule.LayerUp();
             TelteLor.MiniJSON.JsonDic json = new TelteLor.MiniJSON.JsonDic();
-            ChallengeMode challenge = GetInstance().GetSession().suf();
+            ChallengeMode challenge = GetInstance().GetSession().GetChallengeMode();
             // The scene key is taken before the request and is used to spawn the field once the
             // server accepts.
-            stage_ctrl_key = challenge.ryw().res_obj;
-            yield return GetInstance().kyq(challenge.ryw(), json);
+            stage_ctrl_key = challenge.GetMap().res_obj;
+            yield return GetInstance().EnterChallengeMap(challenge.GetMap(), json);
 
             if (json.GetString("result") != "ok")
             {
@@ -316,7 +316,7 @@ namespace A
                 // Challenge info is reloaded after a failure so the challenge UI reflects the
                 // server's state.
                 GarriNex.MainUI.UI_NewChallenge.instance.LoadChallengeModInfo();
-                kyf(json.GetString("result"));
+                ReportError(json.GetString("result"));
                 yield break;
             }
             else

@@ -6,7 +6,7 @@ using UnityEngine;
 namespace A {
 	public sealed partial class GameServerClient : MonoBehaviour {
 		// 원정 정보 갱신
-		public IEnumerator tak(JsonDic arg_recv_info)
+		public IEnumerator load_user_expedition_req(JsonDic arg_recv_info)
 		{
 			yield return this.ExpeditionRequest("load_user_expedition_req", new JsonDic(), arg_recv_info);
 		}
@@ -67,19 +67,19 @@ namespace A {
 		{
 			JsonDic recv_info = new JsonDic();
 
-			yield return this.kye(req_name, send_msg, recv_info);
+			yield return this.SendRequest(req_name, send_msg, recv_info);
 
 			if ("ok" == recv_info.GetString("result"))
 			{
 				this.session.GetExpedition().Parse(recv_info.GetDic("_user_expedition"));
-				this.session.kcr(recv_info.GetDic("_user_game"));
+				this.session.SetUserGame(recv_info.GetDic("_user_game"));
 				if (recv_info.ContainsKey("_guardians"))
 				{
 					this.session.guardians = recv_info.GetArray("_guardians");
 				}
 				if (this.session.GetCurrentCharacter() != null)
 				{
-					this.session.GetCurrentCharacter().raj(recv_info.GetArray("reward_items"));
+					this.session.GetCurrentCharacter().AddRewardItems(recv_info.GetArray("reward_items"));
 				}
 			}
 

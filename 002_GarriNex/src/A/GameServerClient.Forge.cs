@@ -41,7 +41,7 @@ namespace A {
 
 			if ("ok" == arg_recv_info.GetString("result"))
 			{
-				this.session.kdf(arg_recv_info.GetDic("challenge_info"));
+				this.session.SetChallengeInfo(arg_recv_info.GetDic("challenge_info"));
 			}
 		}
 
@@ -53,7 +53,7 @@ namespace A {
 		{
 			JsonDic send_msg = new JsonDic();
 			send_msg.Add("item_ref_id", item_ref_id);
-			yield return this.kye("get_item_from_where_req", send_msg, arg_recv_info);
+			yield return this.SendRequest("get_item_from_where_req", send_msg, arg_recv_info);
 		}
 	}
 }

@@ -9,7 +9,7 @@ namespace A {
 	public sealed partial class GameServerClient : MonoBehaviour {
 		/// <summary>
 		/// This is a coroutine, so it must be started or yielded. recv_info holds the response only
-		/// after kye has finished.
+		/// after SendRequest has finished.
 		/// </summary>
 		public IEnumerator reset_ingame_friend_cool_time_req(string arg_friend_account_id, string arg_friend_account_type, JsonDic arg_recv_info) {
 			JsonDic send_msg = new JsonDic();
@@ -18,12 +18,12 @@ namespace A {
 			send_msg.Add ("friend_account_id", arg_friend_account_id);
 			send_msg.Add ("friend_account_type", arg_friend_account_type);
 			
-			yield return this.kye ("reset_ingame_friend_cool_time_req", send_msg, recv_info);
+			yield return this.SendRequest ("reset_ingame_friend_cool_time_req", send_msg, recv_info);
 			
 			if ("ok" == recv_info.GetString ("result")) {
 				// The balance comes from the server's "cash" field and is not computed locally
 				// from the price.
-				this.session.kbu (recv_info.GetLong ("cash"));
+				this.session.SetCash (recv_info.GetLong ("cash"));
 
 				object user_uid_or_zero;
 				// If the key is absent, TryGetValue leaves null, and that null is what gets stored
@@ -43,9 +43,9 @@ namespace A {
 					
 				an_array_friend_info.Add (a_friend_info);
 					
-				// kcx receives a list, so the single updated friend is wrapped in a one-element
+				// SetFriendCoolTimes receives a list, so the single updated friend is wrapped in a one-element
 				// list.
-				this.session.kcx (an_array_friend_info);
+				this.session.SetFriendCoolTimes (an_array_friend_info);
 			}
 			
 			// This copy runs on failure too, so the caller always sees the server's result code.
@@ -58,13 +58,13 @@ namespace A {
 			JsonDic send_msg = new JsonDic();
 			JsonDic recv_info = new JsonDic();
 			
-			yield return this.kye ("extend_slot_of_user_ingame_friend_req", send_msg, recv_info);
+			yield return this.SendRequest ("extend_slot_of_user_ingame_friend_req", send_msg, recv_info);
 			
 			if ("ok" == recv_info.GetString ("result")) {
-				this.session.kbu (recv_info.GetLong ("cash"));
+				this.session.SetCash (recv_info.GetLong ("cash"));
 				// The slot count is taken from the server's max_friend_count rather than
 				// incremented locally.
-				this.session.GetFriendLists().jsn(recv_info.GetInt("max_friend_count"));
+				this.session.GetFriendLists().SetMaxFriendCount(recv_info.GetInt("max_friend_count"));
 			}
 			
 			arg_recv_info.CopyFrom (recv_info);
@@ -77,17 +77,17 @@ namespace A {
 			send_msg.Add ("friend_account_id", arg_friend_account_id);
 			send_msg.Add ("friend_account_type", arg_friend_account_type);
 			
-			yield return this.kye ("get_last_stage_info_of_ingame_friend_req", send_msg, recv_info);
+			yield return this.SendRequest ("get_last_stage_info_of_ingame_friend_req", send_msg, recv_info);
 			
 			if ("ok" == recv_info.GetString ("result")) {
 				// The key has the form "id:type", e.g. "abc" and "1" give "abc:1". This is the
 				// same form that load_existing_friend_info_once_req splits apart.
 				string an_id = string.Format ("{0}:{1}", arg_friend_account_id, arg_friend_account_type);
 				
-				PlayerCharacter friend_last_stage_info = this.kxn.ssr (an_id);
+				PlayerCharacter friend_last_stage_info = this.friend_store.GetFirstCharacter (an_id);
 				
-				friend_last_stage_info.qzf (recv_info.GetInt ("last_map_ref_id_normal"));
-				friend_last_stage_info.qzh (recv_info.GetInt ("last_map_ref_id_train"));
+				friend_last_stage_info.SetLastMapRefIdNormal (recv_info.GetInt ("last_map_ref_id_normal"));
+				friend_last_stage_info.SetLastMapRefIdTrain (recv_info.GetInt ("last_map_ref_id_train"));
 			}
 			
 			arg_recv_info.CopyFrom (recv_info);
@@ -101,7 +101,7 @@ namespace A {
 			send_msg ["friend_account_id"] = account_id;
 			send_msg ["friend_account_type"] = account_type;
 			
-			yield return this.kye ("accept_friend_invitation_event_req", send_msg, recv_info);
+			yield return this.SendRequest ("accept_friend_invitation_event_req", send_msg, recv_info);
 			
 			arg_recv_info.CopyFrom (recv_info);
 		}
@@ -110,13 +110,13 @@ namespace A {
 			JsonDic send_msg = new JsonDic();
 			JsonDic recv_info = new JsonDic();
 			
-			yield return this.kye ("load_dormancy_friend_invitation_list_req", send_msg, recv_info);
+			yield return this.SendRequest ("load_dormancy_friend_invitation_list_req", send_msg, recv_info);
 			
 			if (recv_info.GetString("result") == "ok") {
-				// The list is handed to kdr as received, without checking its entries here.
+				// The list is handed to SetDormancyInvitations as received, without checking its entries here.
 				List<object> invitation_list = recv_info.GetArray("_user_dormancy_friend_invitation");
 				
-				this.session.kdr(invitation_list);
+				this.session.SetDormancyInvitations(invitation_list);
 			}
 			
 			arg_recv_info.CopyFrom(recv_info);
@@ -130,7 +130,7 @@ namespace A {
 			send_msg["friend_account_id"] = account_id;
 			send_msg["friend_account_type"] = account_type;
 			
-			yield return this.kye("invite_dormancy_friend_req", send_msg, recv_info);
+			yield return this.SendRequest("invite_dormancy_friend_req", send_msg, recv_info);
 			
 			arg_recv_info.CopyFrom(recv_info);
 		}
@@ -143,10 +143,10 @@ namespace A {
 			send_msg ["friend_account_id"] = account_id;
 			send_msg ["friend_account_type"] = account_type;
 			
-			yield return this.kye ("get_dormancy_friend_invitation_event_send_reward_req", send_msg, recv_info);
+			yield return this.SendRequest ("get_dormancy_friend_invitation_event_send_reward_req", send_msg, recv_info);
 			
 			if (recv_info.GetString("result") == "ok") {
-				this.session.kbu(recv_info.GetLong("cash"));
+				this.session.SetCash(recv_info.GetLong("cash"));
 			}
 			
 			arg_recv_info.CopyFrom(recv_info);
@@ -157,7 +157,7 @@ namespace A {
 			JsonDic send_msg = new JsonDic();
 			JsonDic recv_info = new JsonDic();
 			
-			yield return this.kye ("accept_dormancy_friend_invitation_event_req", send_msg, recv_info);
+			yield return this.SendRequest ("accept_dormancy_friend_invitation_event_req", send_msg, recv_info);
 			
 			arg_recv_info.CopyFrom(recv_info);
 		}
@@ -204,12 +204,12 @@ namespace A {
 				send_msg.Add("account_list", send_account_list);
 				send_msg.Add("friend_type", friend_type);
 			} else {
-				// Because this exits before kye, load_existing_friend_info_once_req never calls
+				// Because this exits before SendRequest, load_existing_friend_info_once_req never calls
 				// the server for an empty list.
 				yield break;
 			}
 			
-			yield return this.kye ("load_existing_friend_info_once_req", send_msg, recv_info);
+			yield return this.SendRequest ("load_existing_friend_info_once_req", send_msg, recv_info);
 			
 			if ("ok" == recv_info.GetString ("result")) {
 				List<object> an_array_friend_info = recv_info.GetArray ("array_friend_info");
@@ -231,11 +231,11 @@ namespace A {
 					friend_account_type = a_account_info.GetString ("account_type");
 					friend_user_uid = a_account_info.GetInt ("user_uid");
 					
-					// The two jrh overloads store different data: this one stores characters and
+					// SetCharacters and SetGuardians store different data: the one stores characters and
 					// the next one stores guardians, both keyed by account id and type.
-					this.kxn.jrh (pc_info, friend_account_id, friend_account_type);
-					this.kxn.jrh (friend_account_id, friend_account_type, friend_user_uid, guardians_info);
-					this.kxn.jrj (friend_account_id, friend_account_type, additional_info);
+					this.friend_store.SetCharacters (pc_info, friend_account_id, friend_account_type);
+					this.friend_store.SetGuardians (friend_account_id, friend_account_type, friend_user_uid, guardians_info);
+					this.friend_store.SetAdditionalInfo (friend_account_id, friend_account_type, additional_info);
 				}
 			}
 			
@@ -249,16 +249,16 @@ namespace A {
 			send_msg.Add ("friend_account_id", friend_account_id);
 			send_msg.Add ("friend_account_type", friend_account_type);
 			
-			yield return this.kye ("load_friend_info_player_characters_req", send_msg, recv_info);
+			yield return this.SendRequest ("load_friend_info_player_characters_req", send_msg, recv_info);
 			
 			if ("ok" == recv_info.GetString ("result")) {
 				JsonDic friend_info = recv_info.GetDic ("friend_info");
 				List<object> pc_info = friend_info.GetArray ("_pc");
 				JsonDic additional_info = friend_info.GetDic ("additional_info");
 				
-				this.kxn.jrh (pc_info, friend_account_id, friend_account_type);
+				this.friend_store.SetCharacters (pc_info, friend_account_id, friend_account_type);
 				
-				this.kxn.jrj (friend_account_id, friend_account_type, additional_info);
+				this.friend_store.SetAdditionalInfo (friend_account_id, friend_account_type, additional_info);
 			}
 			
 			arg_recv_info.CopyFrom (recv_info);
@@ -272,13 +272,13 @@ namespace A {
 			send_msg.Add ("friend_account_type", friend_account_type);
 			send_msg.Add ("friend_pc_uid", friend_pc_uid);
 			
-			yield return this.kye ("load_friend_info_equip_req", send_msg, recv_info);
+			yield return this.SendRequest ("load_friend_info_equip_req", send_msg, recv_info);
 			
 			if ("ok" == recv_info.GetString ("result")) {
 				List<object> pc_equipslot_array = recv_info.GetArray ("_pc_equipslot");
 				List<object> items_array = recv_info.GetArray ("_items");
 				
-				this.kxn.jrh (friend_account_id, friend_account_type, friend_pc_uid, pc_equipslot_array, items_array);
+				this.friend_store.SetCharacterEquipment (friend_account_id, friend_account_type, friend_pc_uid, pc_equipslot_array, items_array);
 			}
 			
 			arg_recv_info.CopyFrom (recv_info);
@@ -292,13 +292,13 @@ namespace A {
 			send_msg.Add ("friend_account_type", friend_account_type);
 			send_msg.Add ("friend_pc_uid", friend_pc_uid);
 			
-			yield return this.kye ("load_friend_info_skill_active_req", send_msg, recv_info);
+			yield return this.SendRequest ("load_friend_info_skill_active_req", send_msg, recv_info);
 			
 			if ("ok" == recv_info.GetString ("result")) {
 				List<object> pc_skill_active = recv_info.GetArray ("_pc_skill_active");
 				List<object> pc_skill_selected = recv_info.GetArray ("_pc_skill_selected");
 				
-				this.kxn.jrj (friend_account_id, friend_account_type, friend_pc_uid, pc_skill_active, pc_skill_selected);
+				this.friend_store.SetCharacterSkills (friend_account_id, friend_account_type, friend_pc_uid, pc_skill_active, pc_skill_selected);
 			}
 			
 			arg_recv_info.CopyFrom (recv_info);
@@ -311,7 +311,7 @@ namespace A {
 			send_msg.Add ("friend_account_id", friend_account_id);
 			send_msg.Add ("friend_account_type", friend_account_type);
 			
-			yield return this.kye ("load_friend_info_guardian_leader_req", send_msg, recv_info);
+			yield return this.SendRequest ("load_friend_info_guardian_leader_req", send_msg, recv_info);
 			
 			if ("ok" == recv_info.GetString ("result")) {
 				List<object> guardians_info = recv_info.GetArray ("_guardians");
@@ -326,7 +326,7 @@ namespace A {
 				
 				// Only guardians are stored here; characters and additional_info are loaded by the
 				// other requests.
-				this.kxn.jrh (account_id, friend_account_type, user_uid, guardians_info);
+				this.friend_store.SetGuardians (account_id, friend_account_type, user_uid, guardians_info);
 			}
 			
 			arg_recv_info.CopyFrom (recv_info);

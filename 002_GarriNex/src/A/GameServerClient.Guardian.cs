@@ -43,7 +43,7 @@ namespace A
 		/// <summary>
 		/// The guardians, the money (gold, supply points) and the character's items the answer of a guardian request holds.
 		/// </summary>
-		private void ktg(JsonDic recv_info)
+		private void ApplyGuardianResponse(JsonDic recv_info)
 		{
 			if (recv_info.ContainsKey("_guardians"))
 			{
@@ -51,7 +51,7 @@ namespace A
 			}
 			if (recv_info.ContainsKey("_user_game"))
 			{
-				this.session.kcr(recv_info.GetDic("_user_game"));
+				this.session.SetUserGame(recv_info.GetDic("_user_game"));
 			}
 			if (recv_info.ContainsKey("guardian_point"))
 			{
@@ -63,18 +63,18 @@ namespace A
 			}
 		}
 
-		private IEnumerator kth(string req_name, JsonDic send_msg, JsonDic arg_recv_info)
+		private IEnumerator GuardianRequest(string req_name, JsonDic send_msg, JsonDic arg_recv_info)
 		{
 			JsonDic recv_info = new JsonDic();
-			yield return this.kye(req_name, send_msg, recv_info);
+			yield return this.SendRequest(req_name, send_msg, recv_info);
 			if ("ok" == recv_info.GetString("result"))
 			{
-				this.ktg(recv_info);
+				this.ApplyGuardianResponse(recv_info);
 			}
 			arg_recv_info.CopyFrom(recv_info);
 		}
 
-		private static List<object> kti<T>(List<T> values)
+		private static List<object> ToObjectList<T>(List<T> values)
 		{
 			List<object> list = new List<object>();
 			foreach (T v in values)
@@ -88,23 +88,23 @@ namespace A
 		{
 			JsonDic send_msg = new JsonDic();
 			send_msg.Add("guardian_uid", guardian_uid);
-			send_msg.Add("material_guardian_uids", kti(material_guardian_uids));
-			send_msg.Add("material_item_uids", kti(material_item_uids));
-			return this.kth("enchant_guardian_req", send_msg, arg_recv_info);
+			send_msg.Add("material_guardian_uids", ToObjectList(material_guardian_uids));
+			send_msg.Add("material_item_uids", ToObjectList(material_item_uids));
+			return this.GuardianRequest("enchant_guardian_req", send_msg, arg_recv_info);
 		}
 
 		public IEnumerator change_guardian_point_req(long guardian_uid, JsonDic arg_recv_info)
 		{
 			JsonDic send_msg = new JsonDic();
 			send_msg.Add("guardian_uid", guardian_uid);
-			return this.kth("change_guardian_point_req", send_msg, arg_recv_info);
+			return this.GuardianRequest("change_guardian_point_req", send_msg, arg_recv_info);
 		}
 
 		public IEnumerator buy_guardian_point_shop_req(short slot_id, JsonDic arg_recv_info)
 		{
 			JsonDic send_msg = new JsonDic();
 			send_msg.Add("slot_id", slot_id);
-			return this.kth("buy_guardian_point_shop_req", send_msg, arg_recv_info);
+			return this.GuardianRequest("buy_guardian_point_shop_req", send_msg, arg_recv_info);
 		}
 
 		public IEnumerator rename_guardian_req(long guardian_uid, string name, JsonDic arg_recv_info)
@@ -112,15 +112,15 @@ namespace A
 			JsonDic send_msg = new JsonDic();
 			send_msg.Add("guardian_uid", guardian_uid);
 			send_msg.Add("name", name);
-			return this.kth("rename_guardian_req", send_msg, arg_recv_info);
+			return this.GuardianRequest("rename_guardian_req", send_msg, arg_recv_info);
 		}
 
 		public IEnumerator evolve_guardian_req(long guardian_uid, List<long> material_guardian_uids, JsonDic arg_recv_info)
 		{
 			JsonDic send_msg = new JsonDic();
 			send_msg.Add("guardian_uid", guardian_uid);
-			send_msg.Add("material_guardian_uids", kti(material_guardian_uids));
-			return this.kth("evolve_guardian_req", send_msg, arg_recv_info);
+			send_msg.Add("material_guardian_uids", ToObjectList(material_guardian_uids));
+			return this.GuardianRequest("evolve_guardian_req", send_msg, arg_recv_info);
 		}
 
 		public IEnumerator learn_guardian_skill_req(long guardian_uid, int skill_slot, JsonDic arg_recv_info)
@@ -128,7 +128,7 @@ namespace A
 			JsonDic send_msg = new JsonDic();
 			send_msg.Add("guardian_uid", guardian_uid);
 			send_msg.Add("skill_slot", skill_slot);
-			return this.kth("learn_guardian_skill_req", send_msg, arg_recv_info);
+			return this.GuardianRequest("learn_guardian_skill_req", send_msg, arg_recv_info);
 		}
 
 		/// <summary>
@@ -141,7 +141,7 @@ namespace A
 			send_msg.Add("lang", lang);
 			send_msg.Add("page", page);
 			send_msg.Add("sort", sort);
-			return this.kth("load_guardian_comment_req", send_msg, arg_recv_info);
+			return this.GuardianRequest("load_guardian_comment_req", send_msg, arg_recv_info);
 		}
 
 		public IEnumerator post_guardian_comment_req(int guardian_ref_id, string lang, long guardian_uid, string message, JsonDic arg_recv_info)
@@ -151,7 +151,7 @@ namespace A
 			send_msg.Add("lang", lang);
 			send_msg.Add("guardian_uid", guardian_uid);
 			send_msg.Add("message", message);
-			return this.kth("post_guardian_comment_req", send_msg, arg_recv_info);
+			return this.GuardianRequest("post_guardian_comment_req", send_msg, arg_recv_info);
 		}
 
 		public IEnumerator like_guardian_comment_req(int writer_uid, long comment_uid, JsonDic arg_recv_info)
@@ -159,14 +159,14 @@ namespace A
 			JsonDic send_msg = new JsonDic();
 			send_msg.Add("writer_uid", writer_uid);
 			send_msg.Add("comment_uid", comment_uid);
-			return this.kth("like_guardian_comment_req", send_msg, arg_recv_info);
+			return this.GuardianRequest("like_guardian_comment_req", send_msg, arg_recv_info);
 		}
 
 		public IEnumerator delete_guardian_comment_req(long comment_uid, JsonDic arg_recv_info)
 		{
 			JsonDic send_msg = new JsonDic();
 			send_msg.Add("comment_uid", comment_uid);
-			return this.kth("delete_guardian_comment_req", send_msg, arg_recv_info);
+			return this.GuardianRequest("delete_guardian_comment_req", send_msg, arg_recv_info);
 		}
 
 		/// <summary>
@@ -176,7 +176,7 @@ namespace A
 		{
 			JsonDic send_msg = new JsonDic();
 			send_msg.Add("guardian_ref_id", guardian_ref_id);
-			return this.kth("load_guardian_summoned_users_req", send_msg, arg_recv_info);
+			return this.GuardianRequest("load_guardian_summoned_users_req", send_msg, arg_recv_info);
 		}
 
 		/// <summary>
@@ -184,8 +184,8 @@ namespace A
 		/// </summary>
 		public IEnumerator KR_GetVoteableOverPowerGuardianCount(JsonDic arg_recv_info)
 		{
-			yield return this.kth("load_op_guardian_vote_count_req", new JsonDic(), arg_recv_info);
-			this.ktj(arg_recv_info);
+			yield return this.GuardianRequest("load_op_guardian_vote_count_req", new JsonDic(), arg_recv_info);
+			this.ApplyOverPowerVoteInfo(arg_recv_info);
 		}
 
 		/// <summary>
@@ -194,12 +194,12 @@ namespace A
 		public IEnumerator KR_VoteOverPowerGuardian(List<int> voted_evolutions, JsonDic arg_recv_info)
 		{
 			JsonDic send_msg = new JsonDic();
-			send_msg.Add("evolution_ids", kti(voted_evolutions));
-			yield return this.kth("vote_op_guardian_req", send_msg, arg_recv_info);
-			this.ktj(arg_recv_info);
+			send_msg.Add("evolution_ids", ToObjectList(voted_evolutions));
+			yield return this.GuardianRequest("vote_op_guardian_req", send_msg, arg_recv_info);
+			this.ApplyOverPowerVoteInfo(arg_recv_info);
 		}
 
-		private void ktj(JsonDic recv_info)
+		private void ApplyOverPowerVoteInfo(JsonDic recv_info)
 		{
 			if ("ok" != recv_info.GetString("result"))
 			{

@@ -17,7 +17,7 @@ namespace A
 			yield return this.ItemRequest("make_guardian_req", send_msg, arg_recv_info);
 			if ("ok" == arg_recv_info.GetString("result"))
 			{
-				this.ktg(arg_recv_info);
+				this.ApplyGuardianResponse(arg_recv_info);
 			}
 		}
 	}

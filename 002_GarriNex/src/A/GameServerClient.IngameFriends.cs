@@ -20,7 +20,7 @@ namespace A
 			JsonDic response = new JsonDic();
 			request.Add("friend_account_id", friendAccountId);
 			request.Add("friend_account_type", friendAccountType);
-			yield return kye("load_ingame_friend_once_req", request, response);
+			yield return SendRequest("load_ingame_friend_once_req", request, response);
 			// Any result other than "ok" skips every local update, but the response is still
 			// copied into result below.
 			if ("ok" == response.GetString("result"))
@@ -40,25 +40,25 @@ namespace A
 					string accountType = accountInfo.GetString("account_type");
 					int userUid = accountInfo.GetInt("user_uid");
 					// Character, guardian and additional data are stored under the id and type
-					// from account_info before jse registers the pair.
-					kxn.jrh(characters, accountId, accountType);
-					kxn.jrh(accountId, accountType, userUid, guardians);
-					kxn.jrj(accountId, accountType, additionalInfo);
-					GetInstance().GetSession().GetFriendLists().jss().jse(accountId, accountType);
+					// from account_info before AddAccount registers the pair.
+					friend_store.SetCharacters(characters, accountId, accountType);
+					friend_store.SetGuardians(accountId, accountType, userUid, guardians);
+					friend_store.SetAdditionalInfo(accountId, accountType, additionalInfo);
+					GetInstance().GetSession().GetFriendLists().GetFriends().AddAccount(accountId, accountType);
 				}
-				// Pairs left in jsa are each passed to tbg one at a time, and each call is awaited
-				// before the next starts. jsa is cleared only after all of them have run.
-				if (GetInstance().GetSession().GetFriendLists().jss().jsa.Count > 0)
+				// Pairs left in unloaded_accounts are each passed to LoadFriendCharacters one at a time, and each call is awaited
+				// before the next starts. unloaded_accounts is cleared only after all of them have run.
+				if (GetInstance().GetSession().GetFriendLists().GetFriends().unloaded_accounts.Count > 0)
 				{
 					JsonDic pendingResult = new JsonDic();
-					foreach (KeyValuePair<string, string> pending in GetInstance().GetSession().GetFriendLists().jss().jsa)
+					foreach (KeyValuePair<string, string> pending in GetInstance().GetSession().GetFriendLists().GetFriends().unloaded_accounts)
 					{
 						// One dictionary is reused for every call, so it is emptied first and its
 						// contents are never read.
 						pendingResult.Clear();
-						yield return StartCoroutine(tbg(pending.Key, pending.Value, pendingResult));
+						yield return StartCoroutine(LoadFriendCharacters(pending.Key, pending.Value, pendingResult));
 					}
-					GetInstance().GetSession().GetFriendLists().jss().jsa.Clear();
+					GetInstance().GetSession().GetFriendLists().GetFriends().unloaded_accounts.Clear();
 				}
 			}
 			// Callers read the server's result code from here, including on failure.
@@ -69,22 +69,22 @@ namespace A
 		{
 			JsonDic request = new JsonDic();
 			JsonDic response = new JsonDic();
-			yield return kye("load_ingame_friend_list_req", request, response);
+			yield return SendRequest("load_ingame_friend_list_req", request, response);
 			if ("ok" == response.GetString("result"))
 			{
-				GetInstance().GetSession().GetFriendLists().jss().jsc();
-				// Unlike the Once variant, the whole account_list goes to jsd instead of being
+				GetInstance().GetSession().GetFriendLists().GetFriends().Clear();
+				// Unlike the Once variant, the whole account_list goes to AddAccounts instead of being
 				// parsed entry by entry here.
-				GetInstance().GetSession().GetFriendLists().jss().jsd(response.GetArray("account_list"));
-				if (GetInstance().GetSession().GetFriendLists().jss().jsa.Count > 0)
+				GetInstance().GetSession().GetFriendLists().GetFriends().AddAccounts(response.GetArray("account_list"));
+				if (GetInstance().GetSession().GetFriendLists().GetFriends().unloaded_accounts.Count > 0)
 				{
 					JsonDic pendingResult = new JsonDic();
-					foreach (KeyValuePair<string, string> pending in GetInstance().GetSession().GetFriendLists().jss().jsa)
+					foreach (KeyValuePair<string, string> pending in GetInstance().GetSession().GetFriendLists().GetFriends().unloaded_accounts)
 					{
 						pendingResult.Clear();
-						yield return StartCoroutine(tbg(pending.Key, pending.Value, pendingResult));
+						yield return StartCoroutine(LoadFriendCharacters(pending.Key, pending.Value, pendingResult));
 					}
-					GetInstance().GetSession().GetFriendLists().jss().jsa.Clear();
+					GetInstance().GetSession().GetFriendLists().GetFriends().unloaded_accounts.Clear();
 				}
 			}
 			result.CopyFrom(response);
@@ -94,9 +94,9 @@ namespace A
 		{
 			JsonDic request = new JsonDic();
 			JsonDic response = new JsonDic();
-			// The request carries the current player's qza value under "level".
-			request.Add("level", GetInstance().GetSession().GetCurrentCharacter().qza());
-			yield return kye("get_recommend_friend_list_once_req", request, response);
+			// The request carries the current player's GetLevel value under "level".
+			request.Add("level", GetInstance().GetSession().GetCurrentCharacter().GetLevel());
+			yield return SendRequest("get_recommend_friend_list_once_req", request, response);
 			if ("ok" == response.GetString("result"))
 			{
 				List<object> friendList = response.GetArray("friend_list");
@@ -104,29 +104,29 @@ namespace A
 				{
 					Debug.LogError("friend_list is null!!");
 				}
-				GetInstance().GetSession().GetFriendLists().jso().jsc();
+				GetInstance().GetSession().GetFriendLists().GetRecommended().Clear();
 				foreach (JsonDic friend in friendList)
 				{
 					JsonDic accountInfo = friend.GetDic("account_info");
 					string accountId = accountInfo.GetString("account_id");
 					string accountType = accountInfo.GetString("account_type");
 					// Accounts that SNSFriends already returns as app friends are skipped, so they
-					// are never stored or registered in jso.
+					// are never stored or registered in GetRecommended.
 					if (SNSFriends.GetAppFriend(accountId) == null)
 					{
 						JsonDic additionalInfo = friend.GetDic("additional_info");
 						List<object> characters = friend.GetArray("_pc");
 						List<object> guardians = friend.GetArray("_guardians");
 						int userUid = accountInfo.GetInt("user_uid");
-						kxn.jrh(characters, accountId, accountType);
-						kxn.jrh(accountId, accountType, userUid, guardians);
-						kxn.jrj(accountId, accountType, additionalInfo);
-						GetInstance().GetSession().GetFriendLists().jso().jse(accountId, accountType);
+						friend_store.SetCharacters(characters, accountId, accountType);
+						friend_store.SetGuardians(accountId, accountType, userUid, guardians);
+						friend_store.SetAdditionalInfo(accountId, accountType, additionalInfo);
+						GetInstance().GetSession().GetFriendLists().GetRecommended().AddAccount(accountId, accountType);
 					}
 				}
-				if (GetInstance().GetSession().GetFriendLists().jso().jsa.Count > 0)
+				if (GetInstance().GetSession().GetFriendLists().GetRecommended().unloaded_accounts.Count > 0)
 				{
-					GetInstance().GetSession().GetFriendLists().jso().jsa.Clear();
+					GetInstance().GetSession().GetFriendLists().GetRecommended().unloaded_accounts.Clear();
 				}
 			}
 			result.CopyFrom(response);
@@ -136,15 +136,15 @@ namespace A
 		{
 			JsonDic request = new JsonDic();
 			JsonDic response = new JsonDic();
-			request.Add("level", GetInstance().GetSession().GetCurrentCharacter().qza());
-			yield return kye("get_recommend_friend_list_req", request, response);
+			request.Add("level", GetInstance().GetSession().GetCurrentCharacter().GetLevel());
+			yield return SendRequest("get_recommend_friend_list_req", request, response);
 			if ("ok" == response.GetString("result"))
 			{
-				GetInstance().GetSession().GetFriendLists().jso().jsc();
-				GetInstance().GetSession().GetFriendLists().jso().jsd(response.GetArray("account_list"));
-				if (GetInstance().GetSession().GetFriendLists().jso().jsa.Count > 0)
+				GetInstance().GetSession().GetFriendLists().GetRecommended().Clear();
+				GetInstance().GetSession().GetFriendLists().GetRecommended().AddAccounts(response.GetArray("account_list"));
+				if (GetInstance().GetSession().GetFriendLists().GetRecommended().unloaded_accounts.Count > 0)
 				{
-					GetInstance().GetSession().GetFriendLists().jso().jsa.Clear();
+					GetInstance().GetSession().GetFriendLists().GetRecommended().unloaded_accounts.Clear();
 				}
 			}
 			result.CopyFrom(response);
@@ -154,7 +154,7 @@ namespace A
 		{
 			JsonDic request = new JsonDic();
 			JsonDic response = new JsonDic();
-			yield return kye("load_ingame_friend_invitation_list_once_req", request, response);
+			yield return SendRequest("load_ingame_friend_invitation_list_once_req", request, response);
 			if ("ok" == response.GetString("result"))
 			{
 				List<object> friendList = response.GetArray("friend_list");
@@ -162,10 +162,10 @@ namespace A
 				{
 					Debug.LogError("friend_list is null!!");
 				}
-				GetInstance().GetSession().GetFriendLists().jsq().jsc();
-				// jsp gets the entry count before the loop. The list variant calls it only after
+				GetInstance().GetSession().GetFriendLists().GetInvitations().Clear();
+				// SetInvitationCount gets the entry count before the loop. The list variant calls it only after
 				// its pending calls finish.
-				GetInstance().GetSession().GetFriendLists().jsp(friendList.Count);
+				GetInstance().GetSession().GetFriendLists().SetInvitationCount(friendList.Count);
 				foreach (JsonDic friend in friendList)
 				{
 					JsonDic accountInfo = friend.GetDic("account_info");
@@ -175,24 +175,24 @@ namespace A
 					string accountId = accountInfo.GetString("account_id");
 					string accountType = accountInfo.GetString("account_type");
 					int userUid = accountInfo.GetInt("user_uid");
-					kxn.jrh(characters, accountId, accountType);
-					kxn.jrh(accountId, accountType, userUid, guardians);
-					kxn.jrj(accountId, accountType, additionalInfo);
-					GetInstance().GetSession().GetFriendLists().jsq().jse(accountId, accountType);
+					friend_store.SetCharacters(characters, accountId, accountType);
+					friend_store.SetGuardians(accountId, accountType, userUid, guardians);
+					friend_store.SetAdditionalInfo(accountId, accountType, additionalInfo);
+					GetInstance().GetSession().GetFriendLists().GetInvitations().AddAccount(accountId, accountType);
 				}
-				if (GetInstance().GetSession().GetFriendLists().jsq().jsa.Count > 0)
+				if (GetInstance().GetSession().GetFriendLists().GetInvitations().unloaded_accounts.Count > 0)
 				{
 					JsonDic pendingResult = new JsonDic();
-					foreach (KeyValuePair<string, string> pending in GetInstance().GetSession().GetFriendLists().jsq().jsa)
+					foreach (KeyValuePair<string, string> pending in GetInstance().GetSession().GetFriendLists().GetInvitations().unloaded_accounts)
 					{
 						pendingResult.Clear();
-						// Invitations use tbf per pending pair, then tbc once with an emptied
-						// dictionary after jsa is cleared.
-						yield return StartCoroutine(tbf(pending.Key, pending.Value, pendingResult));
+						// Invitations use LoadFriendLeaderGuardian per pending pair, then LoadDormancyFriendInvitations once with an emptied
+						// dictionary after unloaded_accounts is cleared.
+						yield return StartCoroutine(LoadFriendLeaderGuardian(pending.Key, pending.Value, pendingResult));
 					}
-					GetInstance().GetSession().GetFriendLists().jsq().jsa.Clear();
+					GetInstance().GetSession().GetFriendLists().GetInvitations().unloaded_accounts.Clear();
 					pendingResult.Clear();
-					yield return StartCoroutine(tbc(pendingResult));
+					yield return StartCoroutine(LoadDormancyFriendInvitations(pendingResult));
 				}
 			}
 			result.CopyFrom(response);
@@ -202,25 +202,25 @@ namespace A
 		{
 			JsonDic request = new JsonDic();
 			JsonDic response = new JsonDic();
-			yield return kye("load_ingame_friend_invitation_list_req", request, response);
+			yield return SendRequest("load_ingame_friend_invitation_list_req", request, response);
 			if ("ok" == response.GetString("result"))
 			{
-				GetInstance().GetSession().GetFriendLists().jsq().jsc();
-				GetInstance().GetSession().GetFriendLists().jsq().jsd(response.GetArray("account_list"));
-				if (GetInstance().GetSession().GetFriendLists().jsq().jsa.Count > 0)
+				GetInstance().GetSession().GetFriendLists().GetInvitations().Clear();
+				GetInstance().GetSession().GetFriendLists().GetInvitations().AddAccounts(response.GetArray("account_list"));
+				if (GetInstance().GetSession().GetFriendLists().GetInvitations().unloaded_accounts.Count > 0)
 				{
 					JsonDic pendingResult = new JsonDic();
-					foreach (KeyValuePair<string, string> pending in GetInstance().GetSession().GetFriendLists().jsq().jsa)
+					foreach (KeyValuePair<string, string> pending in GetInstance().GetSession().GetFriendLists().GetInvitations().unloaded_accounts)
 					{
 						pendingResult.Clear();
-						yield return StartCoroutine(tbf(pending.Key, pending.Value, pendingResult));
+						yield return StartCoroutine(LoadFriendLeaderGuardian(pending.Key, pending.Value, pendingResult));
 					}
-					GetInstance().GetSession().GetFriendLists().jsq().jsa.Clear();
+					GetInstance().GetSession().GetFriendLists().GetInvitations().unloaded_accounts.Clear();
 					pendingResult.Clear();
-					yield return StartCoroutine(tbc(pendingResult));
+					yield return StartCoroutine(LoadDormancyFriendInvitations(pendingResult));
 				}
 				// This runs even when no pairs were pending.
-				GetInstance().GetSession().GetFriendLists().jsp(response.GetArray("account_list").Count);
+				GetInstance().GetSession().GetFriendLists().SetInvitationCount(response.GetArray("account_list").Count);
 			}
 			result.CopyFrom(response);
 		}
@@ -231,14 +231,14 @@ namespace A
 			JsonDic response = new JsonDic();
 			request.Add("friend_account_id", friendAccountId);
 			request.Add("friend_account_type", friendAccountType);
-			yield return kye("invite_ingame_friend_req", request, response);
+			yield return SendRequest("invite_ingame_friend_req", request, response);
 			if ("ok" == response.GetString("result"))
 			{
-				// On success the pair is registered in jsr, and jso's jsf is called with the same
+				// On success the pair is registered in GetSentInvitations, and GetRecommended's RemoveAccount is called with the same
 				// id and type.
-				GetInstance().GetSession().GetFriendLists().jsr().jse(friendAccountId, friendAccountType);
-				GetInstance().GetSession().GetFriendLists().jso().jsf(friendAccountId, friendAccountType);
-				if (GetInstance().GetSession().GetFriendLists().jsr().jsa.Count > 0)
+				GetInstance().GetSession().GetFriendLists().GetSentInvitations().AddAccount(friendAccountId, friendAccountType);
+				GetInstance().GetSession().GetFriendLists().GetRecommended().RemoveAccount(friendAccountId, friendAccountType);
+				if (GetInstance().GetSession().GetFriendLists().GetSentInvitations().unloaded_accounts.Count > 0)
 				{
 					// This branch only logs and changes no state.
 					Debug.Log("Ignore State!!");
@@ -253,14 +253,14 @@ namespace A
 			JsonDic response = new JsonDic();
 			request.Add("friend_account_id", friendAccountId);
 			request.Add("friend_account_type", friendAccountType);
-			yield return kye("accept_ingame_friend_invitation_req", request, response);
+			yield return SendRequest("accept_ingame_friend_invitation_req", request, response);
 			if ("ok" == response.GetString("result"))
 			{
-				// Accepting calls jsf on the invitation store and then registers the pair in jss,
+				// Accepting calls RemoveAccount on the invitation store and then registers the pair in GetFriends,
 				// in that order.
-				GetInstance().GetSession().GetFriendLists().jsq().jsf(friendAccountId, friendAccountType);
-				GetInstance().GetSession().GetFriendLists().jss().jse(friendAccountId, friendAccountType);
-				if (GetInstance().GetSession().GetFriendLists().jss().jsa.Count > 0)
+				GetInstance().GetSession().GetFriendLists().GetInvitations().RemoveAccount(friendAccountId, friendAccountType);
+				GetInstance().GetSession().GetFriendLists().GetFriends().AddAccount(friendAccountId, friendAccountType);
+				if (GetInstance().GetSession().GetFriendLists().GetFriends().unloaded_accounts.Count > 0)
 				{
 					Debug.Log("Ignore State!!");
 				}
@@ -274,10 +274,10 @@ namespace A
 			JsonDic response = new JsonDic();
 			request.Add("friend_account_id", friendAccountId);
 			request.Add("friend_account_type", friendAccountType);
-			yield return kye("reject_ingame_friend_invitation_req", request, response);
+			yield return SendRequest("reject_ingame_friend_invitation_req", request, response);
 			if ("ok" == response.GetString("result"))
 			{
-				GetInstance().GetSession().GetFriendLists().jsq().jsf(friendAccountId, friendAccountType);
+				GetInstance().GetSession().GetFriendLists().GetInvitations().RemoveAccount(friendAccountId, friendAccountType);
 			}
 			result.CopyFrom(response);
 		}
@@ -288,10 +288,10 @@ namespace A
 			JsonDic response = new JsonDic();
 			request.Add("friend_account_id", friendAccountId);
 			request.Add("friend_account_type", friendAccountType);
-			yield return kye("delete_ingame_friend_req", request, response);
+			yield return SendRequest("delete_ingame_friend_req", request, response);
 			if ("ok" == response.GetString("result"))
 			{
-				GetInstance().GetSession().GetFriendLists().jss().jsf(friendAccountId, friendAccountType);
+				GetInstance().GetSession().GetFriendLists().GetFriends().RemoveAccount(friendAccountId, friendAccountType);
 			}
 			result.CopyFrom(response);
 		}
@@ -308,26 +308,26 @@ namespace A
 			}
 			else
 			{
-				request.Add("name", character.qza());
+				request.Add("name", character.GetLevel());
 				request.Add("friend_account_id", friendAccountId);
 				request.Add("friend_account_type", friendAccountType);
-				yield return kye("send_energy_to_ingame_friend_req", request, response);
+				yield return SendRequest("send_energy_to_ingame_friend_req", request, response);
 				if ("ok" == response.GetString("result"))
 				{
 					// The key joins id and type with a colon. For example, "abc" and "x" give
 					// "abc:x".
 					string friendKey = string.Format("{0}:{1}", friendAccountId, friendAccountType);
-					PlayerCharacter friend = kxn.ssr(friendKey);
-					friend.qzb(false);
+					PlayerCharacter friend = friend_store.GetFirstCharacter(friendKey);
+					friend.SetEnergySendable(false);
 					// DateTime.Parse throws on text it cannot read as a date. That ends the
 					// coroutine before achievements are applied and before result is copied.
-					friend.qzb(DateTime.Parse(response.GetString("last_energy_sent_time")));
-					session.kdd(response.GetArray("_user_achievement"));
+					friend.SetLastEnergySentTime(DateTime.Parse(response.GetString("last_energy_sent_time")));
+					session.UpdateAchievements(response.GetArray("_user_achievement"));
 					// Sub train quest data is applied only when the "sub_quest_v2" patch is
 					// active.
 					if (VersionConfig.IsPatchApplied("sub_quest_v2"))
 					{
-						session.sut().sml(response.GetArray("_user_sub_train_quest"));
+						session.GetSubQuestTrain().ParseTrainQuests(response.GetArray("_user_sub_train_quest"));
 					}
 				}
 				result.CopyFrom(response);

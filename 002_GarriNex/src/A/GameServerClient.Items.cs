@@ -7,7 +7,7 @@ namespace A {
 		/// Wears the current character's item; on "ok" the character's items and equip slots are
 		/// the server's.
 		/// </summary>
-		public IEnumerator kye(long item_uid, JsonDic arg_recv_info)
+		public IEnumerator EquipItem(long item_uid, JsonDic arg_recv_info)
 		{
 			yield return this.ItemRequest("equip_item_req", this.ItemMsg(item_uid), arg_recv_info);
 		}
@@ -15,13 +15,13 @@ namespace A {
 		/// <summary>
 		/// Takes the current character's item off, back into the bag.
 		/// </summary>
-		public IEnumerator kyk(long item_uid, JsonDic arg_recv_info)
+		public IEnumerator UnequipItem(long item_uid, JsonDic arg_recv_info)
 		{
 			yield return this.ItemRequest("unequip_item_req", this.ItemMsg(item_uid), arg_recv_info);
 		}
 
 		// 사용 (물약 등)
-		public IEnumerator kym(long item_uid, JsonDic arg_recv_info)
+		public IEnumerator UseItem(long item_uid, JsonDic arg_recv_info)
 		{
 			yield return this.ItemRequest("use_item_req", this.ItemMsg(item_uid), arg_recv_info);
 		}
@@ -29,31 +29,31 @@ namespace A {
 		/// <summary>
 		/// Uses a potion of a charge (hp, or a battle-finish charge counted on the VIP record).
 		/// </summary>
-		public IEnumerator tbr(long item_uid, JsonDic arg_recv_info)
+		public IEnumerator UseChargeItem(long item_uid, JsonDic arg_recv_info)
 		{
 			yield return this.ItemRequest("use_charge_item_req", this.ItemMsg(item_uid), arg_recv_info);
 		}
 
 		// 사용 (돈 주머니, 경험치, 우정 포인트: 물약의 효과대로)
-		public IEnumerator kyh(long item_uid, JsonDic arg_recv_info)
+		public IEnumerator UseMoneyPotion(long item_uid, JsonDic arg_recv_info)
 		{
 			yield return this.ItemRequest("use_item_req", this.ItemMsg(item_uid), arg_recv_info);
 		}
 
-		public IEnumerator kyf(long item_uid, JsonDic arg_recv_info)
+		public IEnumerator UseExpPotion(long item_uid, JsonDic arg_recv_info)
 		{
-			yield return this.kyh(item_uid, arg_recv_info);
+			yield return this.UseMoneyPotion(item_uid, arg_recv_info);
 		}
 
-		public IEnumerator kyg(long item_uid, JsonDic arg_recv_info)
+		public IEnumerator UseFriendshipPotion(long item_uid, JsonDic arg_recv_info)
 		{
-			yield return this.kyh(item_uid, arg_recv_info);
+			yield return this.UseMoneyPotion(item_uid, arg_recv_info);
 		}
 
 		/// <summary>
 		/// Makes the piece's item of enough pieces; "result_item" is the new item, in the bag.
 		/// </summary>
-		public IEnumerator kzd(int item_uid, JsonDic arg_recv_info)
+		public IEnumerator CombineItem(int item_uid, JsonDic arg_recv_info)
 		{
 			yield return this.ItemRequest("combine_item_req", this.ItemMsg(item_uid), arg_recv_info);
 		}
@@ -61,7 +61,7 @@ namespace A {
 		/// <summary>
 		/// Opens a chest; "item_count" lists the items it gave (uid and count), already in the bag.
 		/// </summary>
-		public IEnumerator kzc(long item_uid, long arena_retry, JsonDic arg_recv_info)
+		public IEnumerator OpenChest(long item_uid, long arena_retry, JsonDic arg_recv_info)
 		{
 			yield return this.ItemRequest("open_chest_req", this.ItemMsg(item_uid), arg_recv_info);
 		}
@@ -83,7 +83,7 @@ namespace A {
 		/// <summary>
 		/// Starts breaking the item down into the count's result (the decomposition slot chosen).
 		/// </summary>
-		public IEnumerator kyi(JsonDic arg_recv_info, long item_uid, int count)
+		public IEnumerator StartDecompose(JsonDic arg_recv_info, long item_uid, int count)
 		{
 			JsonDic send_msg = this.ItemMsg(item_uid);
 			send_msg.Add("count", count);
@@ -93,7 +93,7 @@ namespace A {
 		/// <summary>
 		/// Takes the finished decomposition's result into the bag.
 		/// </summary>
-		public IEnumerator kzd(JsonDic arg_recv_info, long item_uid)
+		public IEnumerator TakeDecomposeResult(JsonDic arg_recv_info, long item_uid)
 		{
 			yield return this.ItemRequest("decompose_take_req", this.ItemMsg(item_uid), arg_recv_info);
 		}
@@ -171,7 +171,7 @@ namespace A {
 		{
 			JsonDic recv_info = new JsonDic();
 
-			yield return this.kye(req_name, send_msg, recv_info);
+			yield return this.SendRequest(req_name, send_msg, recv_info);
 
 			if ("ok" == recv_info.GetString("result"))
 			{
@@ -190,17 +190,17 @@ namespace A {
 				}
 				if (recv_info.ContainsKey("_decompose"))
 				{
-					pc.tgw().Parse(recv_info.GetDic("_decompose"));
+					pc.GetDecomposition().Parse(recv_info.GetDic("_decompose"));
 				}
 				if (recv_info.ContainsKey("_goblin_shop"))
 				{
-					pc.tgy().Parse(recv_info.GetDic("_goblin_shop"));
+					pc.GetGoblinShops().Parse(recv_info.GetDic("_goblin_shop"));
 				}
 				if (recv_info.ContainsKey("user_vip"))
 				{
-					this.session.kdl(recv_info.GetDic("user_vip"));
+					this.session.SetVip(recv_info.GetDic("user_vip"));
 				}
-				this.session.kcr(recv_info.GetDic("_user_game"));
+				this.session.SetUserGame(recv_info.GetDic("_user_game"));
 			}
 
 			arg_recv_info.CopyFrom(recv_info);

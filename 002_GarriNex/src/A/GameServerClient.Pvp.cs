@@ -12,20 +12,20 @@ namespace A
 	/// </summary>
 	public sealed partial class GameServerClient
 	{
-		public IEnumerator lct(string opponent_account_id, string opponent_account_type, JsonDic result)
+		public IEnumerator StartPvpBattle(string opponent_account_id, string opponent_account_type, JsonDic result)
 		{
 			JsonDic request = new JsonDic();
-			request.Add("pc_uid", session.GetCurrentCharacter().qzo());
+			request.Add("pc_uid", session.GetCurrentCharacter().GetPcUid());
 			request.Add("opponent_account_id", opponent_account_id);
 			request.Add("opponent_account_type", opponent_account_type);
 			JsonDic response = new JsonDic();
-			yield return kye("start_pvp_battle_req", request, response);
+			yield return SendRequest("start_pvp_battle_req", request, response);
 			if (response.GetString("result") == "ok")
 			{
 				JsonDic rpInfo = response.GetDic("rp_info");
 				PlayerCharacter character = session.GetCurrentCharacter();
-				character.qzv(rpInfo.GetInt("rp"));
-				character.qzf(DateTime.Parse(rpInfo.GetString("last_rp_charged_time")));
+				character.SetRp(rpInfo.GetInt("rp"));
+				character.SetLastRpChargedTime(DateTime.Parse(rpInfo.GetString("last_rp_charged_time")));
 				DS.GameServer.GetInstance().GetMyInfo().GetArena().battle_count = response.GetInt("battle_count");
 			}
 			result.CopyFrom(response);
@@ -38,10 +38,10 @@ namespace A
 		public IEnumerator EndPvpBattle(bool won, JsonDic result)
 		{
 			JsonDic request = new JsonDic();
-			request.Add("opponent_account_id", session.kcs().jod.jne);
-			request.Add("opponent_account_type", session.kcs().jod.jnf);
+			request.Add("opponent_account_id", session.GetBattleContext().battle_entry.account_id);
+			request.Add("opponent_account_type", session.GetBattleContext().battle_entry.account_type);
 			request.Add("won", won ? 1 : 0);
-			yield return kye("end_pvp_battle_req", request, result);
+			yield return SendRequest("end_pvp_battle_req", request, result);
 			if (result.GetString("result") == "ok")
 			{
 				DS.GameServer.GetInstance().GetMyInfo().GetArena().Parse(result.GetDic("arena"));
@@ -51,23 +51,23 @@ namespace A
 		/// <summary>
 		/// Enters the arena's map against the opponent matched (gateway) with the character and
 		/// the deck: the battle's sides, the opponent's character, guardians and defence, then the
-		/// field (scene 2). The battle starts on the server once the field is ready (lct).
+		/// field (scene 2). The battle starts on the server once the field is ready (StartPvpBattle).
 		/// </summary>
 		public void EnterPvp(GarriNex.Field.AVA_PVPGateway gateway, List<Guardian> deck, GarriNex.SandBox.RefMap.RefMap_Record map)
 		{
 			session.raid_context = null;
-			BattleGuardians.rxb.rxc((FriendGuardians.FriendGuardian)null);
-			BattleContext context = session.kcs();
-			context.jnk = aga.PVP;
-			context.jnn = map;
-			context.jno = null;
-			context.jnt = gateway.pc;
-			context.jnu = gateway.guardians.ToArray();
-			context.jnv = deck.ToArray();
-			context.jod.jnj(map.ref_id, 0, gateway.account_id, gateway.account_type, gateway.pc_uid);
-			context.jod.jnh = gateway.GetDefenseTeam();
-			context.jod.jni = null;
-			context.jpd.Begin(new BattleSide(session.GetCurrentCharacter(), deck), new BattleSide(gateway.pc, gateway.guardians));
+			BattleGuardians.rxb.SetFriendGuardian((FriendGuardians.FriendGuardian)null);
+			BattleContext context = session.GetBattleContext();
+			context.game_mode = aga.PVP;
+			context.map = map;
+			context.friend_character = null;
+			context.opponent_character = gateway.pc;
+			context.pvp_opponent_guardians = gateway.guardians.ToArray();
+			context.deck_guardians = deck.ToArray();
+			context.battle_entry.Set(map.ref_id, 0, gateway.account_id, gateway.account_type, gateway.pc_uid);
+			context.battle_entry.defense_team = gateway.GetDefenseTeam();
+			context.battle_entry.opponent_team = null;
+			context.battle_record.Begin(new BattleSide(session.GetCurrentCharacter(), deck), new BattleSide(gateway.pc, gateway.guardians));
 
 			UnityEngine.GameObject[] first_pass_release_objects = null;
 			if (GarriNex.MainUI.MainControl.instance != null)

@@ -10,7 +10,7 @@ namespace A {
 			JsonDic send_msg = new JsonDic();
 			JsonDic recv_info = new JsonDic();
 
-			yield return this.kye("load_user_quest_main_req", send_msg, recv_info);
+			yield return this.SendRequest("load_user_quest_main_req", send_msg, recv_info);
 
 			if ("ok" == recv_info.GetString("result"))
 			{
@@ -21,14 +21,14 @@ namespace A {
 		}
 
 		// 메인 퀘스트 수락
-		public IEnumerator kyf(int quest_ref_id, JsonDic arg_recv_info)
+		public IEnumerator AcceptMainQuest(int quest_ref_id, JsonDic arg_recv_info)
 		{
 			JsonDic send_msg = new JsonDic();
 			JsonDic recv_info = new JsonDic();
 
 			send_msg.Add("quest_ref_id", quest_ref_id);
 
-			yield return this.kye("accept_quest_main_req", send_msg, recv_info);
+			yield return this.SendRequest("accept_quest_main_req", send_msg, recv_info);
 
 			if ("ok" == recv_info.GetString("result"))
 			{
@@ -43,7 +43,7 @@ namespace A {
 		/// chosen by reward_selected_ref_id where the quest makes the user choose) and opens the
 		/// next quest.
 		/// </summary>
-		public IEnumerator kzb(int quest_ref_id, int reward_selected_ref_id, JsonDic arg_recv_info)
+		public IEnumerator ClearMainQuest(int quest_ref_id, int reward_selected_ref_id, JsonDic arg_recv_info)
 		{
 			JsonDic send_msg = new JsonDic();
 			JsonDic recv_info = new JsonDic();
@@ -51,12 +51,12 @@ namespace A {
 			send_msg.Add("quest_ref_id", quest_ref_id);
 			send_msg.Add("reward_selected_ref_id", reward_selected_ref_id);
 
-			yield return this.kye("clear_quest_main_req", send_msg, recv_info);
+			yield return this.SendRequest("clear_quest_main_req", send_msg, recv_info);
 
 			if ("ok" == recv_info.GetString("result"))
 			{
-				this.session.kcr(recv_info.GetDic("_user_game"));
-				this.session.GetCurrentCharacter().raj(recv_info.GetArray("reward_items"));
+				this.session.SetUserGame(recv_info.GetDic("_user_game"));
+				this.session.GetCurrentCharacter().AddRewardItems(recv_info.GetArray("reward_items"));
 				this.session.GetQuestMain().Parse(recv_info.GetArray("_user_quest_main"));
 			}
 
@@ -64,18 +64,18 @@ namespace A {
 		}
 
 		// 서브 퀘스트 미션 수락
-		public IEnumerator kyk(short slot_index, JsonDic arg_recv_info)
+		public IEnumerator AcceptSubQuestMission(short slot_index, JsonDic arg_recv_info)
 		{
 			JsonDic send_msg = new JsonDic();
 			JsonDic recv_info = new JsonDic();
 
 			send_msg.Add("slot_index", slot_index);
 
-			yield return this.kye("accept_sub_quest_mission_req", send_msg, recv_info);
+			yield return this.SendRequest("accept_sub_quest_mission_req", send_msg, recv_info);
 
 			if ("ok" == recv_info.GetString("result"))
 			{
-				this.session.sus().slv(recv_info.GetArray("_user_sub_quest_mission"));
+				this.session.GetSubQuestMission().ParseMissions(recv_info.GetArray("_user_sub_quest_mission"));
 			}
 
 			arg_recv_info.CopyFrom(recv_info);
@@ -84,21 +84,21 @@ namespace A {
 		/// <summary>
 		/// The slot's reward once its goal is reached; the slot is then marked received.
 		/// </summary>
-		public IEnumerator kyl(short slot_index, JsonDic arg_recv_info)
+		public IEnumerator GetSubQuestMissionReward(short slot_index, JsonDic arg_recv_info)
 		{
 			JsonDic send_msg = new JsonDic();
 			JsonDic recv_info = new JsonDic();
 
 			send_msg.Add("slot_index", slot_index);
 
-			yield return this.kye("get_sub_quest_mission_reward_req", send_msg, recv_info);
+			yield return this.SendRequest("get_sub_quest_mission_reward_req", send_msg, recv_info);
 
 			if ("ok" == recv_info.GetString("result"))
 			{
-				this.session.kcr(recv_info.GetDic("_user_game"));
-				this.session.GetCurrentCharacter().raj(recv_info.GetArray("reward_items"));
-				this.session.sus().slv(recv_info.GetArray("_user_sub_quest_mission"));
-				this.session.sus().ParseComplete(recv_info.GetDic("_user_sub_quest_mission_complete"));
+				this.session.SetUserGame(recv_info.GetDic("_user_game"));
+				this.session.GetCurrentCharacter().AddRewardItems(recv_info.GetArray("reward_items"));
+				this.session.GetSubQuestMission().ParseMissions(recv_info.GetArray("_user_sub_quest_mission"));
+				this.session.GetSubQuestMission().ParseComplete(recv_info.GetDic("_user_sub_quest_mission_complete"));
 			}
 
 			arg_recv_info.CopyFrom(recv_info);
@@ -107,39 +107,39 @@ namespace A {
 		/// <summary>
 		/// The reward for rewarding enough sub quest missions, once they are.
 		/// </summary>
-		public IEnumerator tcp(JsonDic arg_recv_info)
+		public IEnumerator GetSubQuestMissionCompleteReward(JsonDic arg_recv_info)
 		{
 			JsonDic send_msg = new JsonDic();
 			JsonDic recv_info = new JsonDic();
 
-			yield return this.kye("get_sub_quest_mission_complete_reward_req", send_msg, recv_info);
+			yield return this.SendRequest("get_sub_quest_mission_complete_reward_req", send_msg, recv_info);
 
 			if ("ok" == recv_info.GetString("result"))
 			{
-				this.session.kcr(recv_info.GetDic("_user_game"));
-				this.session.GetCurrentCharacter().raj(recv_info.GetArray("reward_items"));
-				this.session.sus().ParseComplete(recv_info.GetDic("_user_sub_quest_mission_complete"));
+				this.session.SetUserGame(recv_info.GetDic("_user_game"));
+				this.session.GetCurrentCharacter().AddRewardItems(recv_info.GetArray("reward_items"));
+				this.session.GetSubQuestMission().ParseComplete(recv_info.GetDic("_user_sub_quest_mission_complete"));
 			}
 
 			arg_recv_info.CopyFrom(recv_info);
 		}
 
 		// 서브 미션 퀘스트 완료 보상 (SubMissionQuest)
-		public IEnumerator lde(JsonDic arg_recv_info)
+		public IEnumerator GetSubMissionQuestCompleteReward(JsonDic arg_recv_info)
 		{
-			yield return this.tcp(arg_recv_info);
+			yield return this.GetSubQuestMissionCompleteReward(arg_recv_info);
 		}
 
 		// 서브 퀘스트 미션 수락 (SubMissionQuest)
-		public IEnumerator kyg(short slot_index, JsonDic arg_recv_info)
+		public IEnumerator AcceptSubMissionQuest(short slot_index, JsonDic arg_recv_info)
 		{
-			yield return this.kyk(slot_index, arg_recv_info);
+			yield return this.AcceptSubQuestMission(slot_index, arg_recv_info);
 		}
 
 		// 서브 퀘스트 미션 보상 (SubMissionQuest)
-		public IEnumerator kyh(short slot_index, JsonDic arg_recv_info)
+		public IEnumerator GetSubMissionQuestReward(short slot_index, JsonDic arg_recv_info)
 		{
-			yield return this.kyl(slot_index, arg_recv_info);
+			yield return this.GetSubQuestMissionReward(slot_index, arg_recv_info);
 		}
 
 		/// <summary>
@@ -153,14 +153,14 @@ namespace A {
 
 			send_msg.Add("slot_index", slot_index);
 
-			yield return this.kye("get_sub_train_quest_reward_req", send_msg, recv_info);
+			yield return this.SendRequest("get_sub_train_quest_reward_req", send_msg, recv_info);
 
 			if ("ok" == recv_info.GetString("result"))
 			{
-				this.session.kcr(recv_info.GetDic("_user_game"));
-				this.session.GetCurrentCharacter().raj(recv_info.GetArray("reward_items"));
-				this.session.sut().sml(recv_info.GetArray("_user_sub_train_quest"));
-				this.session.sut().ParseDaily(recv_info.GetDic("_user_sub_train_quest_daily"));
+				this.session.SetUserGame(recv_info.GetDic("_user_game"));
+				this.session.GetCurrentCharacter().AddRewardItems(recv_info.GetArray("reward_items"));
+				this.session.GetSubQuestTrain().ParseTrainQuests(recv_info.GetArray("_user_sub_train_quest"));
+				this.session.GetSubQuestTrain().ParseDaily(recv_info.GetDic("_user_sub_train_quest_daily"));
 			}
 
 			arg_recv_info.CopyFrom(recv_info);
@@ -169,7 +169,7 @@ namespace A {
 		// 일일 퀘스트 (DSAPI.user_quest().daily_quest_info)
 		public SubQuestTrainProgress daily_quest_info
 		{
-			get { return this.session.sut(); }
+			get { return this.session.GetSubQuestTrain(); }
 		}
 	}
 }

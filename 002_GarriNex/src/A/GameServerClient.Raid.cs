@@ -13,7 +13,7 @@ namespace A
 		public IEnumerator LoadRaidInfo(JsonDic result)
 		{
 			JsonDic response = new JsonDic();
-			yield return kye("load_raid_info_req", new JsonDic(), response);
+			yield return SendRequest("load_raid_info_req", new JsonDic(), response);
 			result.CopyFrom(response);
 		}
 
@@ -26,7 +26,7 @@ namespace A
 			request.Add("hp_diff", new List<object> { hp_diff[0], hp_diff[1], hp_diff[2] });
 			request.Add("fever_diff", new List<object> { fever_diff[0], fever_diff[1], fever_diff[2] });
 			JsonDic response = new JsonDic();
-			yield return kye("end_raid_deal_damage_req", request, response);
+			yield return SendRequest("end_raid_deal_damage_req", request, response);
 			result.CopyFrom(response);
 		}
 	}

@@ -5,9 +5,9 @@ namespace A {
 	public sealed partial class GameServerClient {
 		/// <summary>
 		/// Loads the current character's goblin shop (drawn again once its refresh time passed)
-		/// into tgy().
+		/// into GetGoblinShops().
 		/// </summary>
-		public IEnumerator tcz(JsonDic arg_recv_info)
+		public IEnumerator LoadGoblinShop(JsonDic arg_recv_info)
 		{
 			yield return this.ItemRequest("load_goblin_shop_req", new JsonDic(), arg_recv_info);
 		}
@@ -47,7 +47,7 @@ namespace A {
 		public IEnumerator LoadUserProducts(JsonDic arg_recv_info)
 		{
 			JsonDic recv_info = new JsonDic();
-			yield return this.kye("load_user_products_req", new JsonDic(), recv_info);
+			yield return this.SendRequest("load_user_products_req", new JsonDic(), recv_info);
 			if ("ok" == recv_info.GetString("result"))
 			{
 				this.session.GetShopInfo().ParseUserProducts(recv_info.GetArray("user_products"));
@@ -76,10 +76,10 @@ namespace A {
 		/// Loads the events the server controls (the event shop's event among them) into the
 		/// session.
 		/// </summary>
-		public IEnumerator laj(JsonDic arg_recv_info)
+		public IEnumerator LoadControlledEvents(JsonDic arg_recv_info)
 		{
 			JsonDic recv_info = new JsonDic();
-			yield return this.kye("load_controlled_event_req", new JsonDic(), recv_info);
+			yield return this.SendRequest("load_controlled_event_req", new JsonDic(), recv_info);
 			if ("ok" == recv_info.GetString("result"))
 			{
 				this.session.SetControlledEvents(recv_info.GetArray("events"));

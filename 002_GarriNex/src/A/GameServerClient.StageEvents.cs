@@ -16,12 +16,12 @@ namespace A
 			JsonDic request = new JsonDic();
 			JsonDic response = new JsonDic();
 			request.Add("achievement_ref_id", achievement_ref_id);
-			yield return kye("get_stage_achievement_reward_req", request, response);
+			yield return SendRequest("get_stage_achievement_reward_req", request, response);
 			if ("ok" == response.GetString("result"))
 			{
-				session.kcr(response.GetDic("_user_game"));
-				session.GetCurrentCharacter().raj(response.GetArray("reward_items"));
-				session.kdd(response.GetArray("_user_achievement"));
+				session.SetUserGame(response.GetDic("_user_game"));
+				session.GetCurrentCharacter().AddRewardItems(response.GetArray("reward_items"));
+				session.UpdateAchievements(response.GetArray("_user_achievement"));
 			}
 			result.CopyFrom(response);
 		}

@@ -16,7 +16,7 @@ namespace A {
 			send_msg.Add("pc_uid", pc_uid);
 			send_msg.Add("skill_ref_id", skill_ref_id);
 
-			yield return this.kye("learn_skill_active_req", send_msg, recv_info);
+			yield return this.SendRequest("learn_skill_active_req", send_msg, recv_info);
 
 			if ("ok" == recv_info.GetString("result"))
 			{
@@ -36,11 +36,11 @@ namespace A {
 
 			send_msg.Add("pc_uid", pc_uid);
 
-			yield return this.kye("reset_skill_active_req", send_msg, recv_info);
+			yield return this.SendRequest("reset_skill_active_req", send_msg, recv_info);
 
 			if ("ok" == recv_info.GetString("result"))
 			{
-				this.session.kbu(recv_info.GetLong("cash"));
+				this.session.SetCash(recv_info.GetLong("cash"));
 				this.ApplyPcSkills(pc_uid, recv_info);
 			}
 
@@ -58,11 +58,11 @@ namespace A {
 
 			send_msg.Add("pc_uid", pc_uid);
 
-			yield return this.kye("reset_passive_skill_req", send_msg, recv_info);
+			yield return this.SendRequest("reset_passive_skill_req", send_msg, recv_info);
 
 			if ("ok" == recv_info.GetString("result"))
 			{
-				this.session.kbu(recv_info.GetLong("cash"));
+				this.session.SetCash(recv_info.GetLong("cash"));
 				this.ApplyPcSkills(pc_uid, recv_info);
 			}
 
@@ -86,7 +86,7 @@ namespace A {
 			this.last_player_sync = Time.time;
 
 			JsonDic recv_info = new JsonDic();
-			yield return this.kye("load_user_pc_req", new JsonDic(), recv_info);
+			yield return this.SendRequest("load_user_pc_req", new JsonDic(), recv_info);
 
 			if ("ok" == recv_info.GetString("result"))
 			{
@@ -94,7 +94,7 @@ namespace A {
 				{
 					foreach (PlayerCharacter pc in user_data.pcs)
 					{
-						if (pc.qzo() == data.GetInt("pc_uid"))
+						if (pc.GetPcUid() == data.GetInt("pc_uid"))
 						{
 							pc.Parse(data);
 							pc.GetSkillPointInfo();
@@ -113,10 +113,10 @@ namespace A {
 		{
 			foreach (PlayerCharacter pc in this.session.pcs)
 			{
-				if (pc.qzo() == pc_uid)
+				if (pc.GetPcUid() == pc_uid)
 				{
 					pc.ParseActiveSkills(recv_info.GetArray("_pc_skill_active"));
-					pc.qzr(recv_info.GetInt("passive_skill_point"));
+					pc.SetPassiveSkillPoint(recv_info.GetInt("passive_skill_point"));
 					pc.GetSkillPointInfo();
 				}
 			}

@@ -22,10 +22,10 @@ namespace A {
 		public GameSession session = new GameSession();
 
 		// 친구 정보
-		public IngameFriendStore kxn = new IngameFriendStore();
+		public IngameFriendStore friend_store = new IngameFriendStore();
 
 		/// <summary>
-		/// "host:port" of the game server, set by kya.
+		/// "host:port" of the game server, set by SetServerAddress.
 		/// </summary>
 		private string server_address;
 
@@ -55,7 +55,7 @@ namespace A {
 		}
 
 		// 서버 주소 (host:port)
-		public void kya(string address)
+		public void SetServerAddress(string address)
 		{
 			this.server_address = address;
 		}
@@ -65,7 +65,7 @@ namespace A {
 		/// routine resumes, has copied the answer into recv. A call that fails puts the error in
 		/// "result".
 		/// </summary>
-		public IEnumerator kye(string req_name, JsonDic send, JsonDic recv)
+		public IEnumerator SendRequest(string req_name, JsonDic send, JsonDic recv)
 		{
 			Dictionary<string, string> headers = new Dictionary<string, string>();
 			headers["Content-Type"] = "application/json";
@@ -90,7 +90,7 @@ namespace A {
 		}
 
 		// 에러 보고
-		public void kyf(string result)
+		public void ReportError(string result)
 		{
 			Debug.LogError("game server : " + result);
 			GarriNex.Popup.UI_Popup.Spawn_CommonSendReqError(result);
@@ -99,7 +99,7 @@ namespace A {
 		/// <summary>
 		/// Logs in as the account (id and type); later requests act for it.
 		/// </summary>
-		public IEnumerator kye(string account_id, string account_type, string id_type, int market_type, JsonDic arg_recv_info)
+		public IEnumerator login_req(string account_id, string account_type, string id_type, int market_type, JsonDic arg_recv_info)
 		{
 			JsonDic send_msg = new JsonDic();
 			JsonDic recv_info = new JsonDic();
@@ -110,7 +110,7 @@ namespace A {
 			send_msg.Add("market_type", market_type);
 
 			this.session_key = null;
-			yield return this.kye("login_req", send_msg, recv_info);
+			yield return this.SendRequest("login_req", send_msg, recv_info);
 
 			if ("ok" == recv_info.GetString("result"))
 			{
@@ -125,7 +125,7 @@ namespace A {
 		/// <summary>
 		/// Server time and the patches applied on the server.
 		/// </summary>
-		public IEnumerator kye(JsonDic arg_recv_info, ResponseCallback arg_callback, bool arg_reconnect, bool arg_background)
+		public IEnumerator load_server_info_req(JsonDic arg_recv_info, ResponseCallback arg_callback, bool arg_reconnect, bool arg_background)
 		{
 			JsonDic send_msg = new JsonDic();
 			JsonDic recv_info = new JsonDic();
@@ -133,7 +133,7 @@ namespace A {
 			send_msg.Add("reconnect", arg_reconnect);
 			send_msg.Add("background", arg_background);
 
-			yield return this.kye("load_server_info_req", send_msg, recv_info);
+			yield return this.SendRequest("load_server_info_req", send_msg, recv_info);
 
 			if ("ok" == recv_info.GetString("result"))
 			{
@@ -152,12 +152,12 @@ namespace A {
 		/// The user's account and totals, the rival sponsor and the PvP settings; "created" when the
 		/// server made the user just now.
 		/// </summary>
-		public IEnumerator kym(JsonDic arg_recv_info)
+		public IEnumerator load_user_req(JsonDic arg_recv_info)
 		{
 			JsonDic send_msg = new JsonDic();
 			JsonDic recv_info = new JsonDic();
 
-			yield return this.kye("load_user_req", send_msg, recv_info);
+			yield return this.SendRequest("load_user_req", send_msg, recv_info);
 
 			string result = recv_info.GetString("result");
 			if ("ok" == result || "created" == result)
@@ -165,20 +165,20 @@ namespace A {
 				JsonDic user = recv_info.GetDic("_user");
 				this.session.user_uid = user.GetInt("user_uid");
 				this.session.nickname = user.GetString("nickname");
-				this.session.kcr(recv_info.GetDic("_user_game"));
+				this.session.SetUserGame(recv_info.GetDic("_user_game"));
 				this.session.mercenary.Parse(recv_info.GetDic("mercenary"));
 				DS.GameConfig.GetInstance().Set(recv_info.GetDic("game_config"));
 				foreach (JsonDic boost_info in recv_info.GetArray("_user_boost"))
 				{
 					RewardBoost boost = new RewardBoost();
-					boost.smo = boost_info.GetDouble("ratio");
+					boost.ratio = boost_info.GetDouble("ratio");
 					if ("exp" == boost_info.GetString("type"))
 					{
-						this.session.sum().exp_boost = boost;
+						this.session.GetBoostInfo().exp_boost = boost;
 					}
 					else if ("gold" == boost_info.GetString("type"))
 					{
-						this.session.sum().gold_boost = boost;
+						this.session.GetBoostInfo().gold_boost = boost;
 					}
 				}
 			}
@@ -187,32 +187,32 @@ namespace A {
 		}
 
 		// 업적
-		public IEnumerator kyg(JsonDic arg_recv_info)
+		public IEnumerator load_user_achievement_req(JsonDic arg_recv_info)
 		{
 			JsonDic send_msg = new JsonDic();
 			JsonDic recv_info = new JsonDic();
 
-			yield return this.kye("load_user_achievement_req", send_msg, recv_info);
+			yield return this.SendRequest("load_user_achievement_req", send_msg, recv_info);
 
 			if ("ok" == recv_info.GetString("result"))
 			{
-				this.session.kdd(recv_info.GetArray("_user_achievement"));
+				this.session.UpdateAchievements(recv_info.GetArray("_user_achievement"));
 			}
 
 			arg_recv_info.CopyFrom(recv_info);
 		}
 
 		// 챌린지 모드 정보
-		public IEnumerator kyq(JsonDic arg_recv_info)
+		public IEnumerator load_user_new_challenge_mode_req(JsonDic arg_recv_info)
 		{
 			JsonDic send_msg = new JsonDic();
 			JsonDic recv_info = new JsonDic();
 
-			yield return this.kye("load_user_new_challenge_mode_req", send_msg, recv_info);
+			yield return this.SendRequest("load_user_new_challenge_mode_req", send_msg, recv_info);
 
 			if ("ok" == recv_info.GetString("result"))
 			{
-				this.session.kcs(recv_info.GetDic("_user_new_challenge_mode"), recv_info.GetDic("challenge_info"));
+				this.session.SetChallengeMode(recv_info.GetDic("_user_new_challenge_mode"), recv_info.GetDic("challenge_info"));
 			}
 
 			arg_recv_info.CopyFrom(recv_info);
@@ -222,18 +222,18 @@ namespace A {
 		/// The user's in-game friend slots and invitation count; "created" when the server set
 		/// them up just now.
 		/// </summary>
-		public IEnumerator szh(JsonDic arg_recv_info)
+		public IEnumerator load_user_ingame_friend_req(JsonDic arg_recv_info)
 		{
 			JsonDic send_msg = new JsonDic();
 			JsonDic recv_info = new JsonDic();
 
-			yield return this.kye("load_user_ingame_friend_req", send_msg, recv_info);
+			yield return this.SendRequest("load_user_ingame_friend_req", send_msg, recv_info);
 
 			string result = recv_info.GetString("result");
 			if ("ok" == result || "created" == result)
 			{
-				this.session.GetFriendLists().jsn(recv_info.GetInt("max_friend_count"));
-				this.session.GetFriendLists().jsp(recv_info.GetInt("invitation_count"));
+				this.session.GetFriendLists().SetMaxFriendCount(recv_info.GetInt("max_friend_count"));
+				this.session.GetFriendLists().SetInvitationCount(recv_info.GetInt("invitation_count"));
 			}
 
 			arg_recv_info.CopyFrom(recv_info);
@@ -242,36 +242,36 @@ namespace A {
 		/// <summary>
 		/// The user's VIP record; "no data" when the user has none.
 		/// </summary>
-		public IEnumerator lbv(JsonDic arg_recv_info)
+		public IEnumerator load_user_vip_req(JsonDic arg_recv_info)
 		{
 			JsonDic send_msg = new JsonDic();
 			JsonDic recv_info = new JsonDic();
 
-			yield return this.kye("load_user_vip_req", send_msg, recv_info);
+			yield return this.SendRequest("load_user_vip_req", send_msg, recv_info);
 
 			if ("ok" == recv_info.GetString("result"))
 			{
-				this.session.kdl(recv_info.GetDic("user_vip"));
+				this.session.SetVip(recv_info.GetDic("user_vip"));
 			}
 
 			arg_recv_info.CopyFrom(recv_info);
 		}
 
 		// 서브 퀘스트
-		public IEnumerator kzn(JsonDic arg_recv_info)
+		public IEnumerator load_user_sub_quest_req(JsonDic arg_recv_info)
 		{
 			JsonDic send_msg = new JsonDic();
 			JsonDic recv_info = new JsonDic();
 
-			yield return this.kye("load_user_sub_quest_req", send_msg, recv_info);
+			yield return this.SendRequest("load_user_sub_quest_req", send_msg, recv_info);
 
 			if ("ok" == recv_info.GetString("result"))
 			{
-				this.session.sus().slv(recv_info.GetArray("_user_sub_quest_mission"));
-				this.session.sut().sml(recv_info.GetArray("_user_sub_train_quest"));
-				this.session.sut().sub_quest_train_midnight = DateTime.Parse(recv_info.GetString("sub_quest_train_midnight"));
-				this.session.sut().ParseDaily(recv_info.GetDic("_user_sub_train_quest_daily"));
-				this.session.sus().ParseComplete(recv_info.GetDic("_user_sub_quest_mission_complete"));
+				this.session.GetSubQuestMission().ParseMissions(recv_info.GetArray("_user_sub_quest_mission"));
+				this.session.GetSubQuestTrain().ParseTrainQuests(recv_info.GetArray("_user_sub_train_quest"));
+				this.session.GetSubQuestTrain().sub_quest_train_midnight = DateTime.Parse(recv_info.GetString("sub_quest_train_midnight"));
+				this.session.GetSubQuestTrain().ParseDaily(recv_info.GetDic("_user_sub_train_quest_daily"));
+				this.session.GetSubQuestMission().ParseComplete(recv_info.GetDic("_user_sub_quest_mission_complete"));
 			}
 
 			arg_recv_info.CopyFrom(recv_info);
@@ -280,19 +280,19 @@ namespace A {
 		/// <summary>
 		/// The sub quest mission progress and the missions of that mission type.
 		/// </summary>
-		public IEnumerator kyn(int type, JsonDic arg_recv_info)
+		public IEnumerator load_user_sub_quest_mission_progress_req(int type, JsonDic arg_recv_info)
 		{
 			JsonDic send_msg = new JsonDic();
 			JsonDic recv_info = new JsonDic();
 
 			send_msg.Add("type", type);
 
-			yield return this.kye("load_user_sub_quest_mission_progress_req", send_msg, recv_info);
+			yield return this.SendRequest("load_user_sub_quest_mission_progress_req", send_msg, recv_info);
 
 			if ("ok" == recv_info.GetString("result"))
 			{
-				this.session.sus().Parse(recv_info.GetDic("_user_sub_quest_mission_progress"));
-				this.session.sus().slv(recv_info.GetArray("_user_sub_quest_mission"));
+				this.session.GetSubQuestMission().Parse(recv_info.GetDic("_user_sub_quest_mission_progress"));
+				this.session.GetSubQuestMission().ParseMissions(recv_info.GetArray("_user_sub_quest_mission"));
 			}
 
 			arg_recv_info.CopyFrom(recv_info);
@@ -301,12 +301,12 @@ namespace A {
 		/// <summary>
 		/// The user's characters; "created" when the server made the first one just now.
 		/// </summary>
-		public IEnumerator lby(JsonDic arg_recv_info)
+		public IEnumerator load_user_pc_req(JsonDic arg_recv_info)
 		{
 			JsonDic send_msg = new JsonDic();
 			JsonDic recv_info = new JsonDic();
 
-			yield return this.kye("load_user_pc_req", send_msg, recv_info);
+			yield return this.SendRequest("load_user_pc_req", send_msg, recv_info);
 
 			string result = recv_info.GetString("result");
 			if ("ok" == result || "created" == result)
@@ -322,12 +322,12 @@ namespace A {
 		}
 
 		// 가디언
-		public IEnumerator kyk(JsonDic arg_recv_info, ResponseCallback arg_callback)
+		public IEnumerator load_user_guardian_req(JsonDic arg_recv_info, ResponseCallback arg_callback)
 		{
 			JsonDic send_msg = new JsonDic();
 			JsonDic recv_info = new JsonDic();
 
-			yield return this.kye("load_user_guardian_req", send_msg, recv_info);
+			yield return this.SendRequest("load_user_guardian_req", send_msg, recv_info);
 
 			if ("ok" == recv_info.GetString("result"))
 			{
@@ -343,7 +343,7 @@ namespace A {
 		}
 
 		// 마지막으로 플레이한 캐릭터
-		public IEnumerator kzp(JsonDic result)
+		public IEnumerator load_user_last_pc_req(JsonDic result)
 		{
 			alm routine = new alm();
 			routine.owner = this;
@@ -373,7 +373,7 @@ namespace A {
 		}
 
 		// 챌린지 전투 시작
-		public IEnumerator lab(JsonDic result)
+		public IEnumerator StartChallengeStep2V1(JsonDic result)
 		{
 			StartChallengeStep2V1Routine routine = new StartChallengeStep2V1Routine();
 			routine.owner = this;
@@ -488,19 +488,19 @@ namespace A {
 		}
 
 		// 친구 캐릭터 정보
-		public IEnumerator tbg(string friend_account_id, string friend_account_type, JsonDic result)
+		public IEnumerator LoadFriendCharacters(string friend_account_id, string friend_account_type, JsonDic result)
 		{
 			return this.load_friend_info_player_characters_req(friend_account_id, friend_account_type, result);
 		}
 
 		// 초대한 친구의 리더 가디언
-		public IEnumerator tbf(string friend_account_id, string friend_account_type, JsonDic result)
+		public IEnumerator LoadFriendLeaderGuardian(string friend_account_id, string friend_account_type, JsonDic result)
 		{
 			return this.load_friend_info_guardian_leader_req(friend_account_id, friend_account_type, result);
 		}
 
 		// 휴면 친구 초대 목록
-		public IEnumerator tbc(JsonDic result)
+		public IEnumerator LoadDormancyFriendInvitations(JsonDic result)
 		{
 			return this.load_dormancy_friend_invitation_list_req(result);
 		}
@@ -568,7 +568,7 @@ namespace A {
 					this.mxh.Add("challenge_mode_ref_id", this.mxj);
 					// The yielded object becomes Current. Case 1 reads mxi as soon as the routine
 					// resumes, so whatever runs the yielded object has to have filled it by then.
-					this.mxn = this.mxq.kye("start_new_challenge_mode_battle_step1_v1_req", this.mxh, this.mxi);
+					this.mxn = this.mxq.SendRequest("start_new_challenge_mode_battle_step1_v1_req", this.mxh, this.mxi);
 					this.mxm = 1;
 					result = true;
 					return result;
@@ -578,7 +578,7 @@ namespace A {
 						this.mxk = this.mxi.GetDic("challenge_info");
 						// Challenge info is applied only on an "ok" result. Any other result
 						// leaves local state as it was.
-						this.mxq.session.kdf(this.mxk);
+						this.mxq.session.SetChallengeInfo(this.mxk);
 					}
 					// The whole response is copied out whether or not it succeeded, so the caller
 					// checks "result" itself.
@@ -668,8 +668,8 @@ namespace A {
 					}
 					else
 					{
-						this.request.Add("pc_uid", this.character.qzo());
-						this.current = this.owner.kye("start_new_challenge_mode_battle_step2_req", this.request, this.response);
+						this.request.Add("pc_uid", this.character.GetPcUid());
+						this.current = this.owner.SendRequest("start_new_challenge_mode_battle_step2_req", this.request, this.response);
 						this.state = 1;
 						result = true;
 						return result;
@@ -678,16 +678,16 @@ namespace A {
 				case 1u:
 					if ("ok" == this.response.GetString("result"))
 					{
-						this.owner.session.kdd(this.response.GetArray("_user_achievement"));
+						this.owner.session.UpdateAchievements(this.response.GetArray("_user_achievement"));
 						// Only one of the two quest lists is read, chosen by the patch flag. The
 						// other key in the response is ignored.
 						if (VersionConfig.IsPatchApplied("sub_quest_v2"))
 						{
-							this.owner.session.sut().sml(this.response.GetArray("_user_sub_train_quest"));
+							this.owner.session.GetSubQuestTrain().ParseTrainQuests(this.response.GetArray("_user_sub_train_quest"));
 						}
 						else
 						{
-							this.owner.session.sus().slv(this.response.GetArray("_user_sub_quest_mission"));
+							this.owner.session.GetSubQuestMission().ParseMissions(this.response.GetArray("_user_sub_quest_mission"));
 						}
 					}
 					this.result.CopyFrom(this.response);
@@ -764,21 +764,21 @@ namespace A {
 				case 0u:
 					this.request = new JsonDic();
 					this.response = new JsonDic();
-					this.current = this.owner.kye("start_new_challenge_mode_battle_step2_v1_req", this.request, this.response);
+					this.current = this.owner.SendRequest("start_new_challenge_mode_battle_step2_v1_req", this.request, this.response);
 					this.state = 1;
 					result = true;
 					return result;
 				case 1u:
 					if (this.response.GetString("result") == "ok")
 					{
-						this.owner.session.kdd(this.response.GetArray("user_achievement"));
+						this.owner.session.UpdateAchievements(this.response.GetArray("user_achievement"));
 						if (VersionConfig.IsPatchApplied("sub_quest_v2"))
 						{
-							this.owner.session.sut().sml(this.response.GetArray("_user_sub_train_quest"));
+							this.owner.session.GetSubQuestTrain().ParseTrainQuests(this.response.GetArray("_user_sub_train_quest"));
 						}
 						else
 						{
-							this.owner.session.sus().slv(this.response.GetArray("_user_sub_quest_mission"));
+							this.owner.session.GetSubQuestMission().ParseMissions(this.response.GetArray("_user_sub_quest_mission"));
 						}
 					}
 					this.result.CopyFrom(this.response);
@@ -891,9 +891,9 @@ namespace A {
 						// always sends it.
 						if (VersionConfig.IsPatchApplied("challenge_mode_battle_record"))
 						{
-							this.request.Add("battle_record", this.owner.session.kcs().jpd.ifq());
+							this.request.Add("battle_record", this.owner.session.GetBattleContext().battle_record.GetEntries());
 						}
-						this.current = this.owner.kye("new_challenge_mode_battle_finished_req", this.request, this.response);
+						this.current = this.owner.SendRequest("new_challenge_mode_battle_finished_req", this.request, this.response);
 						this.state = 1;
 						result = true;
 						return result;
@@ -915,16 +915,16 @@ namespace A {
 							this.bestScoreCash = this.response.GetInt("cash_to_best_score");
 							this.bestScoreFriendshipPoint = this.response.GetInt("friendship_point_to_best_score");
 							this.owner.session.SetGold(this.owner.session.GetGold() + this.bestScoreGold);
-							this.owner.session.kbu(this.owner.session.cash + this.bestScoreCash);
+							this.owner.session.SetCash(this.owner.session.cash + this.bestScoreCash);
 							this.owner.session.friendship_point += this.bestScoreFriendshipPoint;
 							this.bestScoreRewardItems = this.response.GetArray("reward_items_to_best_score");
-							this.character.raj(this.bestScoreRewardItems);
+							this.character.AddRewardItems(this.bestScoreRewardItems);
 						}
 						// VIP data is applied on every "ok" result, whether or not the grade
 						// changed.
-						this.owner.session.kdl(this.response.GetDic("user_vip"));
+						this.owner.session.SetVip(this.response.GetDic("user_vip"));
 						// The challenge info after the finish (best score, rank), as the lobby shows it.
-						this.owner.session.kdf(this.response.GetDic("challenge_info"));
+						this.owner.session.SetChallengeInfo(this.response.GetDic("challenge_info"));
 					}
 					this.result.CopyFrom(this.response);
 					this.state = -1;
@@ -1031,8 +1031,8 @@ namespace A {
 					{
 						this.request.Add("battle_score", this.battleScore);
 						this.request.Add("boss_level", this.bossLevel);
-						this.request.Add("battle_record", this.owner.session.kcs().jpd.ifq());
-						this.current = this.owner.kye("new_challenge_mode_battle_finished_v1_req", this.request, this.response);
+						this.request.Add("battle_record", this.owner.session.GetBattleContext().battle_record.GetEntries());
+						this.current = this.owner.SendRequest("new_challenge_mode_battle_finished_v1_req", this.request, this.response);
 						this.state = 1;
 						result = true;
 						return result;
@@ -1050,12 +1050,12 @@ namespace A {
 							this.bestScoreCash = this.response.GetInt("cash_to_best_score");
 							this.bestScoreFriendshipPoint = this.response.GetInt("friendship_point_to_best_score");
 							this.owner.session.SetGold(this.owner.session.GetGold() + this.bestScoreGold);
-							this.owner.session.kbu(this.owner.session.cash + this.bestScoreCash);
+							this.owner.session.SetCash(this.owner.session.cash + this.bestScoreCash);
 							this.owner.session.friendship_point += this.bestScoreFriendshipPoint;
 							this.bestScoreRewardItems = this.response.GetArray("reward_items_to_best_score");
-							this.character.raj(this.bestScoreRewardItems);
+							this.character.AddRewardItems(this.bestScoreRewardItems);
 						}
-						this.owner.session.kdl(this.response.GetDic("user_vip"));
+						this.owner.session.SetVip(this.response.GetDic("user_vip"));
 					}
 					this.result.CopyFrom(this.response);
 					this.state = -1;
@@ -1133,7 +1133,7 @@ namespace A {
 				case 0u:
 					this.request = new JsonDic();
 					this.response = new JsonDic();
-					this.current = this.owner.kye("recharge_new_challenge_mode_count_req", this.request, this.response);
+					this.current = this.owner.SendRequest("recharge_new_challenge_mode_count_req", this.request, this.response);
 					this.state = 1;
 					result = true;
 					return result;
@@ -1141,8 +1141,8 @@ namespace A {
 					if ("ok" == this.response.GetString("result"))
 					{
 						this.challengeMode = this.response.GetDic("_user_new_challenge_mode");
-						this.owner.session.kcs(this.challengeMode, null);
-						this.owner.session.kcr(this.response.GetDic("_user_game"));
+						this.owner.session.SetChallengeMode(this.challengeMode, null);
+						this.owner.session.SetUserGame(this.response.GetDic("_user_game"));
 					}
 					this.result.CopyFrom(this.response);
 					this.state = -1;
@@ -1216,7 +1216,7 @@ namespace A {
 				case 0u:
 					this.request = new JsonDic();
 					this.response = new JsonDic();
-					this.current = this.owner.kye("recharge_new_challenge_mode_count_v1_req", this.request, this.response);
+					this.current = this.owner.SendRequest("recharge_new_challenge_mode_count_v1_req", this.request, this.response);
 					this.state = 1;
 					result = true;
 					return result;
@@ -1224,8 +1224,8 @@ namespace A {
 					if (this.response.GetString("result") == "ok")
 					{
 						this.challengeMode = this.response.GetDic("_user_new_challenge_mode");
-						this.owner.session.kcs(this.challengeMode, null);
-						this.owner.session.kcr(this.response.GetDic("_user_game"));
+						this.owner.session.SetChallengeMode(this.challengeMode, null);
+						this.owner.session.SetUserGame(this.response.GetDic("_user_game"));
 					}
 					this.result.CopyFrom(this.response);
 					this.state = -1;
@@ -1312,17 +1312,17 @@ namespace A {
 					// copies.
 					this.request.Add("challenge_mode_ref_id", this.challengeModeRefId);
 					this.request.Add("page", this.page);
-					this.current = this.owner.kye("get_new_challenge_mode_ranking_req", this.request, this.response);
+					this.current = this.owner.SendRequest("get_new_challenge_mode_ranking_req", this.request, this.response);
 					this.state = 1;
 					result = true;
 					return result;
 				case 1u:
 					if (this.response.GetString("result") == "ok")
 					{
-						this.owner.session.kdg(this.response.GetDic("rankers"));
+						this.owner.session.SetRankers(this.response.GetDic("rankers"));
 						// The page is stored only after an "ok" result, so a failed fetch keeps
 						// the page held before.
-						this.owner.session.sug().saj(this.page);
+						this.owner.session.GetChallengeRanking().SetPage(this.page);
 					}
 					this.result.CopyFrom(this.response);
 					this.state = -1;
@@ -1398,7 +1398,7 @@ namespace A {
 				case 0u:
 					this.request = new JsonDic();
 					this.response = new JsonDic();
-					this.current = this.owner.kye("check_new_challenge_mode_weekly_reward_req", this.request, this.response);
+					this.current = this.owner.SendRequest("check_new_challenge_mode_weekly_reward_req", this.request, this.response);
 					this.state = 1;
 					result = true;
 					return result;
@@ -1473,7 +1473,7 @@ namespace A {
 				case 0u:
 					this.request = new JsonDic();
 					this.response = new JsonDic();
-					this.current = this.owner.kye("get_new_challenge_mode_weekly_reward_req", this.request, this.response);
+					this.current = this.owner.SendRequest("get_new_challenge_mode_weekly_reward_req", this.request, this.response);
 					this.state = 1;
 					result = true;
 					return result;
@@ -1482,7 +1482,7 @@ namespace A {
 					{
 						// Cash is set to the returned value, not added to it, unlike the challenge
 						// finish rewards.
-						this.owner.session.kbu(this.response.GetLong("cash"));
+						this.owner.session.SetCash(this.response.GetLong("cash"));
 					}
 					this.result.CopyFrom(this.response);
 					this.state = -1;
@@ -1601,13 +1601,13 @@ namespace A {
 					}
 					else
 					{
-						this.request.Add("pc_uid", this.character.qzo());
+						this.request.Add("pc_uid", this.character.GetPcUid());
 						this.request.Add("map_ref_id", this.mapRefId);
 						this.request.Add("team_type", this.teamType);
 						this.request.Add("team_member_account_id", this.teamMemberAccountId);
 						this.request.Add("team_member_account_type", this.teamMemberAccountType);
 						this.request.Add("team_member_uid", this.teamMemberUid);
-						this.current = this.owner.kye("start_event_battle_req", this.request, this.response);
+						this.current = this.owner.SendRequest("start_event_battle_req", this.request, this.response);
 						this.state = 1;
 						result = true;
 						return result;
@@ -1624,16 +1624,16 @@ namespace A {
 						// Friendship points are written through the shared GameServerClient instance from GetInstance
 						// rather than through owner.session.
 						GameServerClient.GetInstance().GetSession().friendship_point = this.response.GetInt("friendship_point");
-						this.character.qzt(this.energyInfo.GetInt("energy"));
+						this.character.SetEnergy(this.energyInfo.GetInt("energy"));
 						// DateTime.Parse throws on a missing or malformed time string, which would
 						// end the routine before result is copied.
-						this.character.qzd(DateTime.Parse(this.energyInfo.GetString("last_energy_charged_time")));
-						this.character.qzv(this.rpInfo.GetInt("rp"));
-						this.character.qzf(DateTime.Parse(this.rpInfo.GetString("last_rp_charged_time")));
-						this.owner.session.kcx(this.fieldBattleInfo, this.fieldMonsterInfo, this.teamInfo);
+						this.character.SetLastEnergyChargedTime(DateTime.Parse(this.energyInfo.GetString("last_energy_charged_time")));
+						this.character.SetRp(this.rpInfo.GetInt("rp"));
+						this.character.SetLastRpChargedTime(DateTime.Parse(this.rpInfo.GetString("last_rp_charged_time")));
+						this.owner.session.SetFieldInfo(this.fieldBattleInfo, this.fieldMonsterInfo, this.teamInfo);
 						// teamData comes from the caller, not from the response.
-						this.owner.session.kcs().jnk = this.teamData;
-						this.owner.session.kdd(this.response.GetArray("_user_achievement"));
+						this.owner.session.GetBattleContext().game_mode = this.teamData;
+						this.owner.session.UpdateAchievements(this.response.GetArray("_user_achievement"));
 					}
 					else if ("not enough energy" == this.response.GetString("result"))
 					{
@@ -1664,7 +1664,7 @@ namespace A {
 
 		/// <summary>
 		/// Finishes an event battle. It overwrites the character and totals with the server's
-		/// values and hands before/after pairs to kcr for the result display.
+		/// values and hands before/after pairs to SetUserGame for the result display.
 		/// </summary>
 		private sealed class FinishEventBattleRoutine : IEnumerator, IDisposable, IEnumerator<object>
 		{
@@ -1754,8 +1754,8 @@ namespace A {
 					}
 					else
 					{
-						this.request.Add("pc_uid", this.character.qzo());
-						this.current = this.owner.kye("event_battle_finished_req", this.request, this.response);
+						this.request.Add("pc_uid", this.character.GetPcUid());
+						this.current = this.owner.SendRequest("event_battle_finished_req", this.request, this.response);
 						this.state = 1;
 						result = true;
 						return result;
@@ -1768,47 +1768,47 @@ namespace A {
 						this.droppedItems = this.response.GetArray("dropped_item_list");
 						this.guardianSlots = this.response.GetArray("_user_guardian_slot");
 						this.guardians = this.response.GetArray("_guardians");
-						// Snapshots are taken before the server values overwrite them, and kcr
+						// Snapshots are taken before the server values overwrite them, and SetUserGame
 						// gets each before/after pair. With 1000 gold held and user_gold 1300, the
 						// gold delta passed is 300.
 						this.previousGold = this.owner.session.GetGold();
-						this.previousExp = this.character.qzc();
-						this.previousLevel = this.character.qza();
-						this.previousStat1 = this.character.tgn().rmt;
-						this.previousStat2 = this.character.tgn().rmh;
-						this.previousStat3 = this.character.tgn().rmi;
-						this.previousStat4 = this.character.tgn().rmn;
+						this.previousExp = this.character.GetExp();
+						this.previousLevel = this.character.GetLevel();
+						this.previousStat1 = this.character.GetStats().attack;
+						this.previousStat2 = this.character.GetStats().defense;
+						this.previousStat3 = this.character.GetStats().max_hp;
+						this.previousStat4 = this.character.GetStats().critical;
 						this.previousCash = this.owner.session.cash;
 						// This is read at the same point as previousGold, so both gold deltas
-						// passed to kcr are equal here.
+						// passed to SetUserGame are equal here.
 						this.goldAtStart = this.owner.session.GetGold();
 						this.owner.session.SetGold(this.response.GetLong("user_gold"));
-						this.character.qzd(this.response.GetLong("pc_exp"));
+						this.character.SetExp(this.response.GetLong("pc_exp"));
 						// The level is cast to short, so a value outside the short range wraps.
-						this.character.qzb((short)this.response.GetInt("pc_level"));
-						this.character.ibe(this.response.GetInt("pc_hp"));
-						this.character.qzt(this.response.GetInt("pc_energy"));
-						this.character.qzr(this.response.GetInt("pc_passive_skill_point"));
-						this.expBoost = this.owner.session.sum().tlw();
+						this.character.SetLevel((short)this.response.GetInt("pc_level"));
+						this.character.SetHp(this.response.GetInt("pc_hp"));
+						this.character.SetEnergy(this.response.GetInt("pc_energy"));
+						this.character.SetPassiveSkillPoint(this.response.GetInt("pc_passive_skill_point"));
+						this.expBoost = this.owner.session.GetBoostInfo().GetExpBoost();
 						// Boost ratios are written only when the boost object exists. Otherwise
 						// the returned ratio is dropped.
 						if (this.expBoost != null)
 						{
-							this.expBoost.smo = this.response.GetDouble("exp_ratio");
+							this.expBoost.ratio = this.response.GetDouble("exp_ratio");
 						}
-						this.goldBoost = this.owner.session.sum().smz();
+						this.goldBoost = this.owner.session.GetBoostInfo().GetGoldBoost();
 						if (this.goldBoost != null)
 						{
-							this.goldBoost.smo = this.response.GetDouble("gold_ratio");
+							this.goldBoost.ratio = this.response.GetDouble("gold_ratio");
 						}
 						// Cash is written back to the value captured before the update, not read
 						// from the response.
-						this.owner.session.kbu(this.previousCash);
+						this.owner.session.SetCash(this.previousCash);
 						// This has to run after the writes above, since the "after" values and
 						// deltas are read back from the character and totals here.
-						this.owner.session.kcr(this.clearedBattles, this.droppedItems, null, this.owner.session.GetGold() - this.previousGold, this.previousExp, this.character.qzc(), this.previousLevel, this.character.qza(), this.previousStat1, this.character.tgn().rmt, this.previousStat2, this.character.tgn().rmh, this.previousStat3, this.character.tgn().rmi, this.previousStat4, this.character.tgn().rmn, this.previousCash, this.owner.session.GetGold() - this.goldAtStart, this.guardianSlots, this.guardians);
-						this.character.raf(this.droppedItems);
-						this.owner.session.kdd(this.response.GetArray("_user_achievement"));
+						this.owner.session.SetBattleResult(this.clearedBattles, this.droppedItems, null, this.owner.session.GetGold() - this.previousGold, this.previousExp, this.character.GetExp(), this.previousLevel, this.character.GetLevel(), this.previousStat1, this.character.GetStats().attack, this.previousStat2, this.character.GetStats().defense, this.previousStat3, this.character.GetStats().max_hp, this.previousStat4, this.character.GetStats().critical, this.previousCash, this.owner.session.GetGold() - this.goldAtStart, this.guardianSlots, this.guardians);
+						this.character.AddDroppedItems(this.droppedItems);
+						this.owner.session.UpdateAchievements(this.response.GetArray("_user_achievement"));
 					}
 					this.result.CopyFrom(this.response);
 					this.state = -1;
@@ -1883,7 +1883,7 @@ namespace A {
 				case 0u:
 					this.request = new JsonDic();
 					this.response = new JsonDic();
-					this.current = this.owner.kye("load_user_last_pc_req", this.request, this.response);
+					this.current = this.owner.SendRequest("load_user_last_pc_req", this.request, this.response);
 					this.state = 1;
 					result = true;
 					return result;

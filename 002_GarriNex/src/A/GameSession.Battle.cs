@@ -11,7 +11,7 @@ namespace A
 		StageProgress stage_progress = new StageProgress();
 
 		// 스테이지 진행 (맵별 트로피)
-		public StageProgress sui()
+		public StageProgress GetStageProgress()
 		{
 			return stage_progress;
 		}

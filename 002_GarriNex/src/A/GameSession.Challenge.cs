@@ -1,14 +1,14 @@
 namespace A
 {
 	/// <summary>
-	/// The user's challenge mode, from the challenge info the server last gave (kdf), under each
+	/// The user's challenge mode, from the challenge info the server last gave (SetChallengeInfo), under each
 	/// name its callers use.
 	/// </summary>
 	public sealed partial class GameSession
 	{
 		private ChallengeMode challenge;
 
-		public ChallengeMode suf()
+		public ChallengeMode GetChallengeMode()
 		{
 			if (this.challenge == null)
 			{
@@ -19,12 +19,12 @@ namespace A
 
 		public ChallengeMode GetChallengeData()
 		{
-			return this.suf();
+			return this.GetChallengeMode();
 		}
 
 		public ChallengeMode GetCampaignData()
 		{
-			return this.suf();
+			return this.GetChallengeMode();
 		}
 	}
 }

@@ -1,13 +1,13 @@
 namespace A
 {
 	/// <summary>
-	/// The session's guardians as the expedition reads them (suc(): their owner).
+	/// The session's guardians as the expedition reads them (GetBattleGuardians(): their owner).
 	/// </summary>
 	public sealed partial class GameSession
 	{
 		private BattleGuardians guardian_owner = new BattleGuardians();
 
-		public BattleGuardians suc()
+		public BattleGuardians GetBattleGuardians()
 		{
 			return this.guardian_owner;
 		}

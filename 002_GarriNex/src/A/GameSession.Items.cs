@@ -15,15 +15,15 @@ namespace A
 		public int revision;
 
 		// VIP
-		public VipRecord suy()
+		public VipRecord GetVipRecord()
 		{
 			return new VipRecord(this.vip);
 		}
 
 		// PvP 기록 (리그)
-		public DS.UserArenaInfo suz()
+		public DS.UserArenaInfo GetPvpRecord()
 		{
-			return this.sun();
+			return this.GetArenaInfo();
 		}
 	}
 }

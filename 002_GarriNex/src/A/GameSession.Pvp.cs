@@ -1,12 +1,12 @@
 namespace A
 {
 	/// <summary>
-	/// The user's PvP record of the season (sun(): sgb, who attacks first), as the PvP client
+	/// The user's PvP record of the season (GetArenaInfo(): sgb, who attacks first), as the PvP client
 	/// holds it.
 	/// </summary>
 	public sealed partial class GameSession
 	{
-		public DS.UserArenaInfo sun()
+		public DS.UserArenaInfo GetArenaInfo()
 		{
 			return DS.GameServer.GetInstance().GetMyInfo().GetArena();
 		}

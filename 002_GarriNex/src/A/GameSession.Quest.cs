@@ -9,27 +9,27 @@ namespace A
 	/// </summary>
 	public sealed partial class GameSession
 	{
-		// 서브 퀘스트 미션 (sus(), suu()와 같은 진행)
+		// 서브 퀘스트 미션 (GetSubQuestMission(), GetSubMissionQuest()와 같은 진행)
 		public SubQuestMissionProgress sub_quest
 		{
-			get { return this.sus(); }
+			get { return this.GetSubQuestMission(); }
 		}
 
 		public SubQuestMissionProgress sub_mission_quest
 		{
-			get { return this.sus(); }
+			get { return this.GetSubQuestMission(); }
 		}
 
 		// 필드의 이름 (MissionData)
 		public SubQuestMissionProgress GetMissionData()
 		{
-			return this.sus();
+			return this.GetSubQuestMission();
 		}
 
 		// 일일 퀘스트 (서브 트레인 퀘스트)
 		public SubQuestTrainProgress sub_train_quest
 		{
-			get { return this.sut(); }
+			get { return this.GetSubQuestTrain(); }
 		}
 
 		/// <summary>
@@ -52,7 +52,7 @@ namespace A
 
 		public void ForceSetProcessType(GarriNex.SandBox.UIProcessTip tip)
 		{
-			this.kbu(tip);
+			this.ChangeProcessTip(tip);
 		}
 	}
 }

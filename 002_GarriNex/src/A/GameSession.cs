@@ -37,7 +37,7 @@ namespace A
 		public DateTime server_time;
 
 		/// <summary>
-		/// Achievements by ref_id; kdd replaces the entries it is given and keeps the others.
+		/// Achievements by ref_id; UpdateAchievements replaces the entries it is given and keeps the others.
 		/// </summary>
 		public Dictionary<int, JsonDic> achievements = new Dictionary<int, JsonDic>();
 
@@ -61,7 +61,7 @@ namespace A
 		public List<object> cleared_battles;
 
 		/// <summary>
-		/// The last battle's before and after values, as kcr got them, for the result screen.
+		/// The last battle's before and after values, as SetUserGame got them, for the result screen.
 		/// </summary>
 		public JsonDic battle_result;
 
@@ -84,7 +84,7 @@ namespace A
 			return this.friends;
 		}
 
-		public void kbu(long cash)
+		public void SetCash(long cash)
 		{
 			this.cash = cash;
 		}
@@ -100,7 +100,7 @@ namespace A
 		}
 
 		// 전투 정보
-		public BattleContext kcs()
+		public BattleContext GetBattleContext()
 		{
 			return this.battle_context;
 		}
@@ -108,19 +108,19 @@ namespace A
 		/// <summary>
 		/// Challenge mode counts; challenge info too when it is given.
 		/// </summary>
-		public void kcs(JsonDic user_new_challenge_mode, JsonDic challenge_info)
+		public void SetChallengeMode(JsonDic user_new_challenge_mode, JsonDic challenge_info)
 		{
 			this.challenge_mode = user_new_challenge_mode;
 			if (challenge_info != null)
 			{
-				this.kdf(challenge_info);
+				this.SetChallengeInfo(challenge_info);
 			}
 		}
 
 		/// <summary>
 		/// The account's totals from a _user_game record. Null leaves them as they are.
 		/// </summary>
-		public void kcr(JsonDic user_game)
+		public void SetUserGame(JsonDic user_game)
 		{
 			if (user_game == null)
 			{
@@ -146,14 +146,14 @@ namespace A
 		/// </summary>
 		public int GetDecomposeSlotCount()
 		{
-			return GameConstants.rei().thr("decompose_slot_count") + this.extra_decompose_slot_count;
+			return GameConstants.GetInstance().GetInt("decompose_slot_count") + this.extra_decompose_slot_count;
 		}
 
 		/// <summary>
 		/// A finished battle: keeps the cleared battles and guardians the server sent, and the
 		/// before and after values for the result screen.
 		/// </summary>
-		public void kcr(List<object> cleared_battles, List<object> dropped_items, List<object> reward_items, long gold_gained, long exp_before, long exp_after, short level_before, short level_after, int stat1_before, int stat1_after, int stat2_before, int stat2_after, int stat3_before, int stat3_after, int stat4_before, int stat4_after, long cash_before, long gold_gained_in_battle, List<object> guardian_slots, List<object> guardians)
+		public void SetBattleResult(List<object> cleared_battles, List<object> dropped_items, List<object> reward_items, long gold_gained, long exp_before, long exp_after, short level_before, short level_after, int stat1_before, int stat1_after, int stat2_before, int stat2_after, int stat3_before, int stat3_after, int stat4_before, int stat4_after, long cash_before, long gold_gained_in_battle, List<object> guardian_slots, List<object> guardians)
 		{
 			this.cleared_battles = cleared_battles;
 			if (guardian_slots != null)
@@ -184,7 +184,7 @@ namespace A
 		/// Friends' energy cool times: entries of friend_account_id, friend_account_type,
 		/// friend_user_uid and cooltime_until.
 		/// </summary>
-		public void kcx(List<object> friend_infos)
+		public void SetFriendCoolTimes(List<object> friend_infos)
 		{
 			foreach (JsonDic info in friend_infos)
 			{
@@ -193,7 +193,7 @@ namespace A
 			}
 		}
 
-		public void kcx(List<object> field_battle_info, List<object> field_monster_info, JsonDic team_info)
+		public void SetFieldInfo(List<object> field_battle_info, List<object> field_monster_info, JsonDic team_info)
 		{
 			this.field_battle_info = field_battle_info;
 			this.field_monster_info = field_monster_info;
@@ -201,7 +201,7 @@ namespace A
 		}
 
 		// 업적
-		public void kdd(List<object> user_achievements)
+		public void UpdateAchievements(List<object> user_achievements)
 		{
 			if (user_achievements == null)
 			{
@@ -213,50 +213,50 @@ namespace A
 			}
 		}
 
-		public void kdf(JsonDic challenge_info)
+		public void SetChallengeInfo(JsonDic challenge_info)
 		{
 			this.challenge_info = challenge_info;
 		}
 
-		public void kdg(JsonDic rankers)
+		public void SetRankers(JsonDic rankers)
 		{
 			this.rankers = rankers;
-			this.challenge_ranking.sal(rankers);
+			this.challenge_ranking.ParseRankers(rankers);
 		}
 
-		public void kdl(JsonDic user_vip)
+		public void SetVip(JsonDic user_vip)
 		{
 			this.vip = user_vip;
 		}
 
 		// 휴면 친구 초대 목록
-		public void kdr(List<object> invitation_list)
+		public void SetDormancyInvitations(List<object> invitation_list)
 		{
 			this.dormancy_invitations = invitation_list;
 		}
 
-		public SubQuestMissionProgress sus()
+		public SubQuestMissionProgress GetSubQuestMission()
 		{
 			return this.sub_quest_mission;
 		}
 
-		// 서브 미션 퀘스트 (sus()와 같은 진행)
-		public SubQuestMissionProgress suu()
+		// 서브 미션 퀘스트 (GetSubQuestMission()와 같은 진행)
+		public SubQuestMissionProgress GetSubMissionQuest()
 		{
 			return this.sub_quest_mission;
 		}
 
-		public SubQuestTrainProgress sut()
+		public SubQuestTrainProgress GetSubQuestTrain()
 		{
 			return this.sub_quest_train;
 		}
 
-		public ChallengeRanking sug()
+		public ChallengeRanking GetChallengeRanking()
 		{
 			return this.challenge_ranking;
 		}
 
-		public BoostInfo sum()
+		public BoostInfo GetBoostInfo()
 		{
 			return this.boost;
 		}
@@ -266,7 +266,7 @@ namespace A
 		/// </summary>
 		public BattleContext raid_context;
 
-		public BattleContext stv()
+		public BattleContext GetRaidContext()
 		{
 			return this.raid_context;
 		}
@@ -287,7 +287,7 @@ namespace A
 		// 지금 보고 있는 화면 (팁)
 		private GarriNex.SandBox.UIProcessTip process_tip = GarriNex.SandBox.UIProcessTip.nothing;
 
-		public void kbu(GarriNex.SandBox.UIProcessTip tip)
+		public void ChangeProcessTip(GarriNex.SandBox.UIProcessTip tip)
 		{
 			this.process_tip = tip;
 		}
@@ -334,7 +334,7 @@ namespace A
 		public static bool IsOpenMoonSlot(MoonSlot slot)
 		{
 			PlayerCharacter pc = GameServerClient.GetInstance().GetSession().GetCurrentCharacter();
-			return pc != null && pc.qza() >= moon_slot_levels[slot];
+			return pc != null && pc.GetLevel() >= moon_slot_levels[slot];
 		}
 
 		// 수호영웅 원정

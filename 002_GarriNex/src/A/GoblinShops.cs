@@ -21,39 +21,39 @@ namespace A
 		}
 
 		// 종류별 (1 일반 2 희귀 3 PvP 4 이벤트)
-		public GoblinShop qvn(byte shop_type)
+		public GoblinShop GetShop(byte shop_type)
 		{
 			return this.shops[shop_type - 1];
 		}
 
 		// 일반 상점
-		public GoblinShop tfb()
+		public GoblinShop GetNormalShop()
 		{
-			return this.qvn(1);
+			return this.GetShop(1);
 		}
 
 		// 희귀 상점
-		public GoblinShop qvo()
+		public GoblinShop GetRareShop()
 		{
-			return this.qvn(2);
+			return this.GetShop(2);
 		}
 
 		// 전투 뒤에 새로 열리는 상점 (희귀 상점)
 		public GoblinShop GetNewShop()
 		{
-			return this.qvo();
+			return this.GetRareShop();
 		}
 
 		// 이벤트 상점
-		public GoblinShop qvp()
+		public GoblinShop GetEventShop()
 		{
-			return this.qvn(4);
+			return this.GetShop(4);
 		}
 
 		// PvP 상점
-		public GoblinShop qvq()
+		public GoblinShop GetPvpShop()
 		{
-			return this.qvn(3);
+			return this.GetShop(3);
 		}
 	}
 }

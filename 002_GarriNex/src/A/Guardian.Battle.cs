@@ -40,12 +40,12 @@ namespace A
 			get { return ref_id; }
 		}
 
-		public long kfc()
+		public long GetGuardianUid()
 		{
 			return guardian_uid;
 		}
 
-		public void kfr(int ref_id, int level, int enchant)
+		public void SetRefLevelEnchant(int ref_id, int level, int enchant)
 		{
 			this.ref_id = ref_id;
 			this.level = level;
@@ -79,7 +79,7 @@ namespace A
 		/// <summary>
 		/// The team the guardian fights in.
 		/// </summary>
-		public void kfq(List<Guardian> team)
+		public void SetTeam(List<Guardian> team)
 		{
 			this.team = team;
 		}
@@ -87,7 +87,7 @@ namespace A
 		/// <summary>
 		/// The character it fights beside.
 		/// </summary>
-		public void kfq(PlayerCharacter pc)
+		public void SetOwnerCharacter(PlayerCharacter pc)
 		{
 			this.owner_pc = pc;
 		}
@@ -95,7 +95,7 @@ namespace A
 		/// <summary>
 		/// The field object that shows it.
 		/// </summary>
-		public void kfq(GarriNex.Field.FieldGuardian g)
+		public void SetFieldView(GarriNex.Field.FieldGuardian g)
 		{
 			view = g;
 			g.SetGuardianInfo(this);
@@ -104,7 +104,7 @@ namespace A
 		/// <summary>
 		/// The effect and marker of the status effects its attacks put on.
 		/// </summary>
-		public string[] kfq()
+		public string[] GetStatusEffectNames()
 		{
 			return new string[] { "eff_status_guardian", "marker_status_guardian" };
 		}

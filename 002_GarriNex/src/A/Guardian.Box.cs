@@ -133,12 +133,12 @@ namespace A
 
 		public static string GetGuardianTypeFrameResourcePath(int guardian_group)
 		{
-			return swn(guardian_group);
+			return GetTypeFramePath(guardian_group);
 		}
 
 		public static string GetGuardianClassFrameResourcePath(int guardian_class)
 		{
-			return kgh(guardian_class);
+			return GetClassFramePath(guardian_class);
 		}
 
 		public static string GetLockReasonIconPath(int reason)
@@ -149,22 +149,22 @@ namespace A
 		/// <summary>
 		/// The class, grade, table id and level as the expedition's sorts read them.
 		/// </summary>
-		public int kfx()
+		public int GetClass()
 		{
 			return GetRefRecord().Class;
 		}
 
-		public int kfy()
+		public int GetRecordGrade()
 		{
 			return GetRefRecord().grade;
 		}
 
-		public int kfw()
+		public int GetTableId()
 		{
 			return this.ref_id;
 		}
 
-		public int kfn()
+		public int GetCurrentLevel()
 		{
 			return this.level;
 		}

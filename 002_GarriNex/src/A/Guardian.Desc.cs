@@ -10,22 +10,22 @@ namespace A
 	{
 		public int GetBaseAttack()
 		{
-			return smz();
+			return GetAttackWithoutEnchant();
 		}
 
 		public int GetEnchantAttack()
 		{
-			return kgd();
+			return GetAttackFromEnchant();
 		}
 
 		public int GetBaseShield()
 		{
-			return svv();
+			return GetShieldWithoutEnchant();
 		}
 
 		public int GetEnchantShield()
 		{
-			return kgf();
+			return GetShieldFromEnchant();
 		}
 
 		public float GetCriticalRate()
@@ -40,7 +40,7 @@ namespace A
 
 		public int GetEvolutionGroup()
 		{
-			return kga();
+			return GetEvolutionGroupId();
 		}
 
 		/// <summary>

@@ -6,6 +6,6 @@ namespace A
 	/// </summary>
 	public sealed partial class Guardian
 	{
-		public void method_27(int ref_id, int level, int enchant) { this.kfr(ref_id, level, enchant); }
+		public void method_27(int ref_id, int level, int enchant) { this.SetRefLevelEnchant(ref_id, level, enchant); }
 	}
 }

@@ -3,8 +3,8 @@ using TelteLor.MiniJSON;
 namespace A
 {
 	/// <summary>
-	/// The guardian as the expedition names it: a copy from its record (jyd), the exp ratio within
-	/// its level (svk), and the notice for a guardian busy with a job.
+	/// The guardian as the expedition names it: a copy from its record (ToRecord), the exp ratio within
+	/// its level (GetExpProgress), and the notice for a guardian busy with a job.
 	/// </summary>
 	public sealed partial class Guardian
 	{
@@ -20,7 +20,7 @@ namespace A
 		/// <summary>
 		/// The guardian's record, as a _guardians record gives it (numbers as the JSON reader keeps them).
 		/// </summary>
-		public JsonDic jyd()
+		public JsonDic ToRecord()
 		{
 			JsonDic record = new JsonDic();
 			record.Add("guardian_uid", (double)this.guardian_uid);
@@ -31,15 +31,15 @@ namespace A
 			return record;
 		}
 
-		public float svk()
+		public float GetExpProgress()
 		{
 			return GetExpRatio();
 		}
 
 		/// <summary>
-		/// The notice for a guardian out on a job (GuardianJobs.rws).
+		/// The notice for a guardian out on a job (GuardianJobs.FindJob).
 		/// </summary>
-		public static string kfq(GuardianJobs.awc job)
+		public static string GetOnJobNotice(GuardianJobs.GuardianJob job)
 		{
 			return TelteLor.UI.MultiLangTable.GetString("WARNING_GUARDIAN_ON_EXPEDITION");
 		}

@@ -67,14 +67,14 @@ namespace A
 			{
 				guardian = g;
 				grades.Clear();
-				for (int grade = g.kfy() + 1; ; ++grade)
+				for (int grade = g.GetRecordGrade() + 1; ; ++grade)
 				{
-					GuardianTableModel.aui evolved = GuardianTableModel.GetInstance().GetGuardianByEvolutionGroup(g.kga(), grade);
+					GuardianTableModel.GuardianRow evolved = GuardianTableModel.GetInstance().GetGuardianByEvolutionGroup(g.GetEvolutionGroupId(), grade);
 					if (evolved == null)
 					{
 						break;
 					}
-					grades.Add(new KeyValuePair<int, int[]>(grade, new int[] { evolved.rhe, evolved.rhf, evolved.rhg }));
+					grades.Add(new KeyValuePair<int, int[]>(grade, new int[] { evolved.skill_ref_1, evolved.skill_ref_2, evolved.skill_ref_3 }));
 				}
 			}
 
@@ -91,7 +91,7 @@ namespace A
 						continue;
 					}
 					next_skill = new Skill(guardian);
-					next_skill.roj(g.Value[slot - 1], 1);
+					next_skill.SetRefIdAndLevel(g.Value[slot - 1], 1);
 					next_open_grade = g.Key;
 					return true;
 				}

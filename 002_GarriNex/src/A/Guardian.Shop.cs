@@ -13,7 +13,7 @@ namespace A
 
 		public void set_fresh(int ref_id, int level, int enchant)
 		{
-			kfr(ref_id, level, enchant);
+			SetRefLevelEnchant(ref_id, level, enchant);
 			++this.revision;
 		}
 

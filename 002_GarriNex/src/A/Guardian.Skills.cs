@@ -64,13 +64,13 @@ namespace A
 			return GetSkill(1);
 		}
 
-		public Skill kfq(int j)
+		public Skill GetSkillAt(int j)
 		{
 			return GetSkill(j);
 		}
 
 		// 이름
-		public string svw()
+		public string GetDisplayName()
 		{
 			return GetName();
 		}

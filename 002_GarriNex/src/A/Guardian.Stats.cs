@@ -7,33 +7,33 @@ namespace A
 	public sealed partial class Guardian
 	{
 		// 덱 코스트
-		public int kfz()
+		public int GetDeckCost()
 		{
 			return GetRefRecord().cost;
 		}
 
 		// 강화 없는 공격력
-		public int smz()
+		public int GetAttackWithoutEnchant()
 		{
-			return GetAttack() - kgd();
+			return GetAttack() - GetAttackFromEnchant();
 		}
 
 		// 강화로 더한 공격력
-		public int kgd()
+		public int GetAttackFromEnchant()
 		{
 			return GetAttack() - (8 + 4 * level);
 		}
 
 		// 강화 없는 실드 (RefreshBattleStats: 최대 HP의 절반)
-		public int svv()
+		public int GetShieldWithoutEnchant()
 		{
 			return (50 + 20 * level) / 2;
 		}
 
 		// 강화로 더한 실드
-		public int kgf()
+		public int GetShieldFromEnchant()
 		{
-			return (50 + 20 * level + 30 * enchant) / 2 - svv();
+			return (50 + 20 * level + 30 * enchant) / 2 - GetShieldWithoutEnchant();
 		}
 
 		/// <summary>
@@ -53,7 +53,7 @@ namespace A
 		}
 
 		// 진화 그룹
-		public int kga()
+		public int GetEvolutionGroupId()
 		{
 			return GetEvolveGroup();
 		}

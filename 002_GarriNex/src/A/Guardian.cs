@@ -50,7 +50,7 @@ namespace A
 		/// <summary>
 		/// The frame of a guardian type (its type group).
 		/// </summary>
-		public static string swn(int guardian_group)
+		public static string GetTypeFramePath(int guardian_group)
 		{
 			return "ui/guardian/frame_type_" + guardian_group;
 		}
@@ -58,7 +58,7 @@ namespace A
 		/// <summary>
 		/// The frame of a guardian class.
 		/// </summary>
-		public static string kgh(int guardian_class)
+		public static string GetClassFramePath(int guardian_class)
 		{
 			return "ui/guardian/frame_class_" + guardian_class;
 		}

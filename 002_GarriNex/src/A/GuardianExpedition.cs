@@ -11,7 +11,7 @@ namespace A
 	/// </summary>
 	public sealed class GuardianExpedition : ModelData
 	{
-		public sealed class avx
+		public sealed class ExpeditionMission
 		{
 			public enum State
 			{
@@ -21,20 +21,20 @@ namespace A
 				occupied = 4,
 			}
 
-			public int rvz;			// mission ref id
-			public int rvx;			// region index
-			public int rwx;			// occupation ref id
-			public int rwa;			// State
-			public string rwb;		// 끝나는 시간 (utc)
+			public int mission_ref_id;			// mission ref id
+			public int region_index;			// region index
+			public int occupation_ref_id;			// occupation ref id
+			public int state;			// State
+			public string end_time;		// 끝나는 시간 (utc)
 			public List<long> guardian_uids = new List<long>();
 
 			public void Parse(JsonDic data)
 			{
-				this.rvz = data.GetInt("mission_ref_id");
-				this.rvx = data.GetInt("region_index");
-				this.rwx = data.GetInt("occupation_ref_id");
-				this.rwa = data.GetInt("state");
-				this.rwb = data.GetString("end_time");
+				this.mission_ref_id = data.GetInt("mission_ref_id");
+				this.region_index = data.GetInt("region_index");
+				this.occupation_ref_id = data.GetInt("occupation_ref_id");
+				this.state = data.GetInt("state");
+				this.end_time = data.GetString("end_time");
 				this.guardian_uids.Clear();
 				foreach (object uid in data.GetArray("guardian_uids"))
 				{
@@ -46,36 +46,36 @@ namespace A
 		/// <summary>
 		/// A guardian of the user out on a mission, and when it is free again.
 		/// </summary>
-		public sealed class avz
+		public sealed class GuardianOnMission
 		{
 			public long guardian_uid;
 			public int mission_ref_id;
-			public string rwl;
+			public string end_time;
 		}
 
 		/// <summary>
 		/// A friend's guardian out on a mission of the user, and when it is back.
 		/// </summary>
-		public sealed class avy
+		public sealed class FriendGuardianOnMission
 		{
 			public string account_id;
 			public string account_type;
-			public string rwi;
+			public string end_time;
 
 			/// <summary>
 			/// Back from the mission by the server's clock: the team pick may take it again.
 			/// </summary>
 			public bool canBeUse
 			{
-				get { return DateTime.Parse(this.rwi) <= GameServerClient.GetInstance().ServerTime; }
+				get { return DateTime.Parse(this.end_time) <= GameServerClient.GetInstance().ServerTime; }
 			}
 		}
 
 		private int opened_region;
-		private List<avy> friend_guardians = new List<avy>();
+		private List<FriendGuardianOnMission> friend_guardians = new List<FriendGuardianOnMission>();
 		private int openable_region;
-		private List<avx> missions = new List<avx>();
-		private Dictionary<long, avz> guardians = new Dictionary<long, avz>();
+		private List<ExpeditionMission> missions = new List<ExpeditionMission>();
+		private Dictionary<long, GuardianOnMission> guardians = new Dictionary<long, GuardianOnMission>();
 
 		/// <summary>
 		/// A _user_expedition record.
@@ -88,44 +88,44 @@ namespace A
 			this.guardians.Clear();
 			foreach (JsonDic m in data.GetArray("missions"))
 			{
-				avx mission = new avx();
+				ExpeditionMission mission = new ExpeditionMission();
 				mission.Parse(m);
 				this.missions.Add(mission);
 				foreach (long uid in mission.guardian_uids)
 				{
-					avz g = new avz();
+					GuardianOnMission g = new GuardianOnMission();
 					g.guardian_uid = uid;
-					g.mission_ref_id = mission.rvz;
-					g.rwl = mission.rwb;
+					g.mission_ref_id = mission.mission_ref_id;
+					g.end_time = mission.end_time;
 					this.guardians[uid] = g;
 				}
 			}
 			this.friend_guardians.Clear();
 			foreach (JsonDic f in data.GetArray("friend_guardians"))
 			{
-				avy fg = new avy();
+				FriendGuardianOnMission fg = new FriendGuardianOnMission();
 				fg.account_id = f.GetString("account_id");
 				fg.account_type = f.GetString("account_type");
-				fg.rwi = f.GetString("end_time");
+				fg.end_time = f.GetString("end_time");
 				this.friend_guardians.Add(fg);
 			}
-			GuardianJobs.rwr().Setup(this.missions);
+			GuardianJobs.GetInstance().Setup(this.missions);
 			this.revision += 1;
 		}
 
 		// 열린 지역 (마지막 인덱스)
-		public int rvo()
+		public int GetOpenedRegion()
 		{
 			return this.opened_region;
 		}
 
 		// 열 수 있는 지역 (마지막 인덱스)
-		public int rvp()
+		public int GetOpenableRegion()
 		{
 			return this.openable_region;
 		}
 
-		public List<avx> tkh()
+		public List<ExpeditionMission> GetMissions()
 		{
 			return this.missions;
 		}
@@ -133,9 +133,9 @@ namespace A
 		/// <summary>
 		/// The guardian's mission, null when it is not out.
 		/// </summary>
-		public avz rvr(long guardian_uid)
+		public GuardianOnMission FindGuardianOnMission(long guardian_uid)
 		{
-			avz g = null;
+			GuardianOnMission g = null;
 			this.guardians.TryGetValue(guardian_uid, out g);
 			return g;
 		}
@@ -143,14 +143,14 @@ namespace A
 		/// <summary>
 		/// The friend's guardian on a mission of the user, null when none is.
 		/// </summary>
-		public avy rvr(string account_id, string account_type)
+		public FriendGuardianOnMission FindFriendGuardianOnMission(string account_id, string account_type)
 		{
 			return this.friend_guardians.Find(f => f.account_id == account_id && f.account_type == account_type);
 		}
 
-		public avx FindMission(int mission_ref_id)
+		public ExpeditionMission FindMission(int mission_ref_id)
 		{
-			return this.missions.Find(m => m.rvz == mission_ref_id);
+			return this.missions.Find(m => m.mission_ref_id == mission_ref_id);
 		}
 	}
 }

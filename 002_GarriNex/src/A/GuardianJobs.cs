@@ -8,31 +8,31 @@ namespace A
 	/// </summary>
 	public sealed class GuardianJobs
 	{
-		public sealed class awc
+		public sealed class GuardianJob
 		{
-			public long rwu;		// guardian uid
+			public long guardian_uid;		// guardian uid
 			public int sip;
 			public int ref_id;
 		}
 
-		private List<awc> jobs = new List<awc>();
+		private List<GuardianJob> jobs = new List<GuardianJob>();
 
-		public static GuardianJobs rwr()
+		public static GuardianJobs GetInstance()
 		{
 			return GameServerClient.GetInstance().GetSession().GetGuardianJobs();
 		}
 
-		public void Setup(List<GuardianExpedition.avx> missions)
+		public void Setup(List<GuardianExpedition.ExpeditionMission> missions)
 		{
 			this.jobs.Clear();
-			foreach (GuardianExpedition.avx mission in missions)
+			foreach (GuardianExpedition.ExpeditionMission mission in missions)
 			{
 				foreach (long uid in mission.guardian_uids)
 				{
-					awc job = new awc();
-					job.rwu = uid;
+					GuardianJob job = new GuardianJob();
+					job.guardian_uid = uid;
 					job.sip = (int)PlayerCharacter.EnumTrainingSip.EXPEDITION;
-					job.ref_id = mission.rvz;
+					job.ref_id = mission.mission_ref_id;
 					this.jobs.Add(job);
 				}
 			}
@@ -41,12 +41,12 @@ namespace A
 		/// <summary>
 		/// The guardian's job, null when it has none.
 		/// </summary>
-		public awc rws(long guardian_uid)
+		public GuardianJob FindJob(long guardian_uid)
 		{
-			return this.jobs.Find(j => j.rwu == guardian_uid);
+			return this.jobs.Find(j => j.guardian_uid == guardian_uid);
 		}
 
-		public List<awc> rws(int sip, int ref_id)
+		public List<GuardianJob> FindJobs(int sip, int ref_id)
 		{
 			return this.jobs.FindAll(j => j.sip == sip && j.ref_id == ref_id);
 		}

@@ -5,14 +5,14 @@ namespace A
 {
 	/// <summary>
 	/// One list of in-game friend accounts (friends, recommended, invitations), each an id and
-	/// type pair. Pairs that came without their data wait in jsa until it is loaded.
+	/// type pair. Pairs that came without their data wait in unloaded_accounts until it is loaded.
 	/// </summary>
 	public sealed class IngameFriendList
 	{
 		/// <summary>
 		/// Pairs whose data is still to load: account id to account type.
 		/// </summary>
-		public Dictionary<string, string> jsa = new Dictionary<string, string>();
+		public Dictionary<string, string> unloaded_accounts = new Dictionary<string, string>();
 
 		public List<KeyValuePair<string, string>> accounts = new List<KeyValuePair<string, string>>();
 
@@ -28,7 +28,7 @@ namespace A
 		}
 
 		// 추가
-		public void jse(string account_id, string account_type)
+		public void AddAccount(string account_id, string account_type)
 		{
 			KeyValuePair<string, string> pair = new KeyValuePair<string, string>(account_id, account_type);
 			if (this.accounts.Contains(pair) == false)
@@ -38,30 +38,30 @@ namespace A
 		}
 
 		// 삭제
-		public void jsf(string account_id, string account_type)
+		public void RemoveAccount(string account_id, string account_type)
 		{
 			this.accounts.Remove(new KeyValuePair<string, string>(account_id, account_type));
-			this.jsa.Remove(account_id);
+			this.unloaded_accounts.Remove(account_id);
 		}
 
-		public void jsc()
+		public void Clear()
 		{
 			this.accounts.Clear();
-			this.jsa.Clear();
+			this.unloaded_accounts.Clear();
 		}
 
 		/// <summary>
 		/// Adds every account of an account_list (account_id, account_type) and marks its data as
 		/// still to load.
 		/// </summary>
-		public void jsd(List<object> account_list)
+		public void AddAccounts(List<object> account_list)
 		{
 			foreach (JsonDic account in account_list)
 			{
 				string account_id = account.GetString("account_id");
 				string account_type = account.GetString("account_type");
-				this.jse(account_id, account_type);
-				this.jsa[account_id] = account_type;
+				this.AddAccount(account_id, account_type);
+				this.unloaded_accounts[account_id] = account_type;
 			}
 		}
 	}

@@ -14,25 +14,25 @@ namespace A
 		public int max_friend_count;
 
 		// 친구
-		public IngameFriendList jss()
+		public IngameFriendList GetFriends()
 		{
 			return this.friends;
 		}
 
 		// 추천 친구
-		public IngameFriendList jso()
+		public IngameFriendList GetRecommended()
 		{
 			return this.recommended;
 		}
 
 		// 받은 초대
-		public IngameFriendList jsq()
+		public IngameFriendList GetInvitations()
 		{
 			return this.invitations;
 		}
 
 		// 보낸 초대
-		public IngameFriendList jsr()
+		public IngameFriendList GetSentInvitations()
 		{
 			return this.sent_invitations;
 		}
@@ -43,12 +43,12 @@ namespace A
 			return this.friends;
 		}
 
-		public void jsp(int invitation_count)
+		public void SetInvitationCount(int invitation_count)
 		{
 			this.invitation_count = invitation_count;
 		}
 
-		public void jsn(int max_friend_count)
+		public void SetMaxFriendCount(int max_friend_count)
 		{
 			this.max_friend_count = max_friend_count;
 		}

@@ -4,7 +4,7 @@ using TelteLor.MiniJSON;
 namespace A
 {
 	/// <summary>
-	/// Other accounts' data as the friend requests load it (GameServerClient.kxn), keyed by "id:type".
+	/// Other accounts' data as the friend requests load it (GameServerClient.friend_store), keyed by "id:type".
 	/// </summary>
 	public sealed class IngameFriendStore
 	{
@@ -19,7 +19,7 @@ namespace A
 		}
 
 		// 친구 캐릭터
-		public void jrh(List<object> pc_list, string account_id, string account_type)
+		public void SetCharacters(List<object> pc_list, string account_id, string account_type)
 		{
 			List<PlayerCharacter> list = new List<PlayerCharacter>();
 			foreach (JsonDic pc in pc_list)
@@ -30,27 +30,27 @@ namespace A
 		}
 
 		// 친구 가디언
-		public void jrh(string account_id, string account_type, int user_uid, List<object> guardian_list)
+		public void SetGuardians(string account_id, string account_type, int user_uid, List<object> guardian_list)
 		{
 			this.user_uids[Key(account_id, account_type)] = user_uid;
 			this.guardians[Key(account_id, account_type)] = guardian_list;
 		}
 
 		// 친구 캐릭터 장비
-		public void jrh(string account_id, string account_type, int pc_uid, List<object> equip_slots, List<object> items)
+		public void SetCharacterEquipment(string account_id, string account_type, int pc_uid, List<object> equip_slots, List<object> items)
 		{
 			PlayerCharacter pc = this.FindPC(account_id, account_type, pc_uid);
 			pc.equip_slots = equip_slots;
 			pc.items = items;
 		}
 
-		public void jrj(string account_id, string account_type, JsonDic additional_info)
+		public void SetAdditionalInfo(string account_id, string account_type, JsonDic additional_info)
 		{
 			this.additional_info[Key(account_id, account_type)] = additional_info;
 		}
 
 		// 친구 캐릭터 스킬
-		public void jrj(string account_id, string account_type, int pc_uid, List<object> skill_active, List<object> skill_selected)
+		public void SetCharacterSkills(string account_id, string account_type, int pc_uid, List<object> skill_active, List<object> skill_selected)
 		{
 			PlayerCharacter pc = this.FindPC(account_id, account_type, pc_uid);
 			pc.skill_active = skill_active;
@@ -60,7 +60,7 @@ namespace A
 		/// <summary>
 		/// The friend's first character, by "id:type"; null when none is loaded.
 		/// </summary>
-		public PlayerCharacter ssr(string key)
+		public PlayerCharacter GetFirstCharacter(string key)
 		{
 			List<PlayerCharacter> list;
 			if (this.pcs.TryGetValue(key, out list) == false || list.Count == 0)

@@ -20,7 +20,7 @@ namespace A
 
 		public GItem[] getGItems(short stock_type)
 		{
-			GameItem[] items = bag.qvz(stock_type);
+			GameItem[] items = bag.GetItemsOfStockType(stock_type);
 			GItem[] list = new GItem[items.Length];
 			for (int i = 0; i < items.Length; i++)
 				list[i] = new GItem(items[i]);

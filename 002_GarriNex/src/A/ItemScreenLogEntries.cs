@@ -5,12 +5,12 @@ namespace A
 	/// </summary>
 	public static class ItemScreenLogEntries
 	{
-		public static BattleLogEntry jaj()
+		public static BattleLogEntry InventoryOpened()
 		{
 			return new BattleLogEntry("inventory_opened");
 		}
 
-		public static BattleLogEntry jad()
+		public static BattleLogEntry ShopOpened()
 		{
 			return new BattleLogEntry("shop_opened");
 		}

@@ -11,14 +11,14 @@ namespace A
 	/// </summary>
 	public sealed class MainQuest : ModelData
 	{
-		public RefQuestMain.RefQuestMain_Record ram;
+		public RefQuestMain.RefQuestMain_Record quest_record;
 		public bool accepted;
 		public bool cleared;
 		public int[] sub_counts = new int[0];
 
 		public MainQuest(RefQuestMain.RefQuestMain_Record record)
 		{
-			this.ram = record;
+			this.quest_record = record;
 		}
 
 		/// <summary>
@@ -38,31 +38,31 @@ namespace A
 		}
 
 		// 수락했나
-		public bool rao()
+		public bool IsAccepted()
 		{
 			return this.accepted;
 		}
 
 		// 목표 (없으면 null)
-		public MainQuestGoal rao(int index)
+		public MainQuestGoal GetGoal(int index)
 		{
-			if (index < 0 || index >= this.ram._sub_list.Length)
+			if (index < 0 || index >= this.quest_record._sub_list.Length)
 			{
 				return null;
 			}
-			return new MainQuestGoal(this.ram._sub_list[index], index < this.sub_counts.Length ? this.sub_counts[index] : 0);
+			return new MainQuestGoal(this.quest_record._sub_list[index], index < this.sub_counts.Length ? this.sub_counts[index] : 0);
 		}
 
 		// 모든 목표 달성 (보상 받을 수 있음)
-		public bool rap()
+		public bool AreGoalsReached()
 		{
 			if (!this.accepted)
 			{
 				return false;
 			}
-			for (int i = 0; i < this.ram._sub_list.Length; ++i)
+			for (int i = 0; i < this.quest_record._sub_list.Length; ++i)
 			{
-				if (i >= this.sub_counts.Length || this.sub_counts[i] < this.ram._sub_list[i].goal_count)
+				if (i >= this.sub_counts.Length || this.sub_counts[i] < this.quest_record._sub_list[i].goal_count)
 				{
 					return false;
 				}
@@ -73,24 +73,24 @@ namespace A
 		// 설명
 		public TextLabel.TextBlock[] the()
 		{
-			return TextLabel.MakeTextBlocks(RefGameText.GetDesc(this.ram.desc_text_id), false);
+			return TextLabel.MakeTextBlocks(RefGameText.GetDesc(this.quest_record.desc_text_id), false);
 		}
 
 		// 이름
-		public string thh()
+		public string GetName()
 		{
-			return RefGameText.GetName(this.ram.name_text_id);
+			return RefGameText.GetName(this.quest_record.name_text_id);
 		}
 
-		public string thi()
+		public string GetRefIdString()
 		{
-			return this.ram.quest_ref_id.ToString();
+			return this.quest_record.quest_ref_id.ToString();
 		}
 
 		// The field's older names (ABR_QuestData, QuestInfo) for the same quest.
 		public RefQuestMain.RefQuestMain_Record quest_ref_data
 		{
-			get { return this.ram; }
+			get { return this.quest_record; }
 		}
 
 		/// <summary>
@@ -98,7 +98,7 @@ namespace A
 		/// </summary>
 		public bool isQuestScriptStarted()
 		{
-			return this.rao();
+			return this.IsAccepted();
 		}
 
 		/// <summary>
@@ -106,13 +106,13 @@ namespace A
 		/// </summary>
 		public bool isEnd()
 		{
-			return this.cleared || this.rap();
+			return this.cleared || this.AreGoalsReached();
 		}
 
 		// 보상 받을 수 있음
 		public bool IsReady()
 		{
-			return this.rap();
+			return this.AreGoalsReached();
 		}
 
 		/// <summary>
@@ -126,14 +126,14 @@ namespace A
 			{
 				return null;
 			}
-			RefMap.RefMap_Record map = GameServerClient.GetInstance().GetSession().kcs().jnn;
+			RefMap.RefMap_Record map = GameServerClient.GetInstance().GetSession().GetBattleContext().map;
 			short mission_type = MainQuests.GetMissionType(kind);
-			for (int i = 0; i < this.ram._sub_list.Length; ++i)
+			for (int i = 0; i < this.quest_record._sub_list.Length; ++i)
 			{
-				RefQuestSub.RefQuestSub_Record goal = this.ram._sub_list[i];
+				RefQuestSub.RefQuestSub_Record goal = this.quest_record._sub_list[i];
 				if (goal.mission_type == mission_type && goal.target_ref_id == target_ref_id && (goal.assoc_map_ref_id == 0 || (map != null && goal.assoc_map_ref_id == map.ref_id)))
 				{
-					return this.rao(i);
+					return this.GetGoal(i);
 				}
 			}
 			return null;

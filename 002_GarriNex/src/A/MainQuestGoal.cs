@@ -3,16 +3,16 @@ using GarriNex.SandBox;
 namespace A
 {
 	/// <summary>
-	/// A goal of a main quest (MainQuest.rao): its table record and how far the user is.
+	/// A goal of a main quest (MainQuest.GetGoal): its table record and how far the user is.
 	/// </summary>
 	public sealed class MainQuestGoal
 	{
-		public RefQuestSub.RefQuestSub_Record rbp;
+		public RefQuestSub.RefQuestSub_Record goal_record;
 		public int count;
 
 		public MainQuestGoal(RefQuestSub.RefQuestSub_Record record, int count)
 		{
-			this.rbp = record;
+			this.goal_record = record;
 			this.count = count;
 		}
 
@@ -21,11 +21,11 @@ namespace A
 		/// </summary>
 		public string[] GetTalk(int step)
 		{
-			if (this.rbp.talk_text_id == 0)
+			if (this.goal_record.talk_text_id == 0)
 			{
 				return null;
 			}
-			return RefGameText.GetDescLines(this.rbp.talk_text_id + step);
+			return RefGameText.GetDescLines(this.goal_record.talk_text_id + step);
 		}
 	}
 }

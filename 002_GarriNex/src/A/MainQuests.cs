@@ -12,7 +12,7 @@ namespace A
 	{
 		public Dictionary<int, MainQuest> quests = new Dictionary<int, MainQuest>();
 
-		public static MainQuests sgz()
+		public static MainQuests GetUserQuests()
 		{
 			return GameServerClient.GetInstance().GetSession().GetQuestMain();
 		}
@@ -21,18 +21,18 @@ namespace A
 		/// An event of the game (mission type, map, target) counts the goals of the accepted,
 		/// uncleared quests it matches, up to their goal; a goal with no map or target takes any.
 		/// </summary>
-		public static void sgz(int mission_type, int map_ref_id, int target_ref_id)
+		public static void CountMissionEvent(int mission_type, int map_ref_id, int target_ref_id)
 		{
-			MainQuests quest_main = MainQuests.sgz();
+			MainQuests quest_main = MainQuests.GetUserQuests();
 			foreach (MainQuest quest in quest_main.quests.Values)
 			{
 				if (!quest.accepted || quest.cleared)
 				{
 					continue;
 				}
-				for (int i = 0; i < quest.ram._sub_list.Length && i < quest.sub_counts.Length; ++i)
+				for (int i = 0; i < quest.quest_record._sub_list.Length && i < quest.sub_counts.Length; ++i)
 				{
-					RefQuestSub.RefQuestSub_Record goal = quest.ram._sub_list[i];
+					RefQuestSub.RefQuestSub_Record goal = quest.quest_record._sub_list[i];
 					if (goal.mission_type == mission_type && (goal.assoc_map_ref_id == 0 || goal.assoc_map_ref_id == map_ref_id) && (goal.target_ref_id == 0 || goal.target_ref_id == target_ref_id) && quest.sub_counts[i] < goal.goal_count)
 					{
 						quest.sub_counts[i] += 1;
@@ -62,7 +62,7 @@ namespace A
 		// The field's older names (QuestDataManager, Main_GameEvent) for the same quests.
 		public static MainQuests GetInstance()
 		{
-			return MainQuests.sgz();
+			return MainQuests.GetUserQuests();
 		}
 
 		/// <summary>
@@ -71,8 +71,8 @@ namespace A
 		/// </summary>
 		public static void ResultStage(int kind, long gold, int target_ref_id)
 		{
-			RefMap.RefMap_Record map = GameServerClient.GetInstance().GetSession().kcs().jnn;
-			MainQuests.sgz(MainQuests.GetMissionType(kind), map != null ? map.ref_id : 0, target_ref_id);
+			RefMap.RefMap_Record map = GameServerClient.GetInstance().GetSession().GetBattleContext().map;
+			MainQuests.CountMissionEvent(MainQuests.GetMissionType(kind), map != null ? map.ref_id : 0, target_ref_id);
 		}
 
 		/// <summary>
@@ -88,7 +88,7 @@ namespace A
 			MainQuest current = null;
 			foreach (MainQuest quest in this.quests.Values)
 			{
-				if (!quest.cleared && (current == null || quest.ram.quest_order < current.ram.quest_order))
+				if (!quest.cleared && (current == null || quest.quest_record.quest_order < current.quest_record.quest_order))
 				{
 					current = quest;
 				}
@@ -104,7 +104,7 @@ namespace A
 		/// <summary>
 		/// Null for a quest the user does not have.
 		/// </summary>
-		public MainQuest tlp(int quest_ref_id)
+		public MainQuest FindQuest(int quest_ref_id)
 		{
 			MainQuest quest = null;
 			this.quests.TryGetValue(quest_ref_id, out quest);
@@ -123,7 +123,7 @@ namespace A
 			foreach (JsonDic data in user_quest_main)
 			{
 				int quest_ref_id = data.GetInt("quest_ref_id");
-				MainQuest quest = this.tlp(quest_ref_id);
+				MainQuest quest = this.FindQuest(quest_ref_id);
 				if (quest == null)
 				{
 					RefQuestMain.RefQuestMain_Record record = RefQuestMain.GetInstance().Get(quest_ref_id);

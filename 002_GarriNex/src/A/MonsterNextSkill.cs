@@ -1,20 +1,20 @@
 namespace A
 {
 	/// <summary>
-	/// The skill a monster attacks with next (hxt).
+	/// The skill a monster attacks with next (skill).
 	/// </summary>
 	public sealed class MonsterNextSkill
 	{
-		public Skill hxt;
+		public Skill skill;
 
 		public MonsterNextSkill(Skill skill)
 		{
-			this.hxt = skill;
+			this.skill = skill;
 		}
 
 		public Skill GetRef()
 		{
-			return hxt;
+			return skill;
 		}
 	}
 }

@@ -1,20 +1,20 @@
 namespace A
 {
 	/// <summary>
-	/// A recorded monster resurrection: the skill it came back with (igc) and its turns (ige()).
+	/// A recorded monster resurrection: the skill it came back with (skill_ref_id) and its turns (GetTurns()).
 	/// </summary>
 	public sealed class MonsterResurrection
 	{
-		public int igc;
+		public int skill_ref_id;
 		public int turns;
 
 		public MonsterResurrection(int skill_ref_id, int turns)
 		{
-			this.igc = skill_ref_id;
+			this.skill_ref_id = skill_ref_id;
 			this.turns = turns;
 		}
 
-		public int ige()
+		public int GetTurns()
 		{
 			return turns;
 		}

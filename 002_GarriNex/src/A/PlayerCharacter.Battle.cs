@@ -33,23 +33,23 @@ namespace A
 		/// </summary>
 		public override void RefreshBattleStats()
 		{
-			max_hp = stats.rmi > 0 ? stats.rmi : hp;
+			max_hp = stats.max_hp > 0 ? stats.max_hp : hp;
 			max_shield = max_hp / 2;
 		}
 
 		public override int GetAttack()
 		{
-			return stats.rmt;
+			return stats.attack;
 		}
 
 		public override int GetDefense()
 		{
-			return stats.rmh;
+			return stats.defense;
 		}
 
 		public override int GetCritical()
 		{
-			return stats.rmn;
+			return stats.critical;
 		}
 
 		public override Element GetElement()
@@ -63,12 +63,12 @@ namespace A
 			return partner != null ? partner.GetElement() : GetElement();
 		}
 
-		public string qze()
+		public string GetAccountType()
 		{
 			return account_type;
 		}
 
-		public int qzm()
+		public int GetUserUid()
 		{
 			return user_uid;
 		}
@@ -110,7 +110,7 @@ namespace A
 		/// <summary>
 		/// The slot sets: the selected skills and the session's guardian slots.
 		/// </summary>
-		public SkillSlotData tgx()
+		public SkillSlotData GetSlotSets()
 		{
 			if (slot_sets == null)
 			{
@@ -123,12 +123,12 @@ namespace A
 
 		public SkillSlotData GetSkillSelectInfo()
 		{
-			return tgx();
+			return GetSlotSets();
 		}
 
 		public long[] GetGuardianSlotIds()
 		{
-			return tgx().qxf().ToArray();
+			return GetSlotSets().GetCurrentGuardianSlot().ToArray();
 		}
 
 		/// <summary>
@@ -165,7 +165,7 @@ namespace A
 		public Skill[] __n2f0fd1e89b8de1d57292742e()
 		{
 			List<Skill> list = new List<Skill>();
-			foreach (long id in tgx().GetCurrentPcSkillSlot())
+			foreach (long id in GetSlotSets().GetCurrentPcSkillSlot())
 			{
 				Skill s = GetSkills().Get((int)id);
 				if (s != null)
@@ -179,13 +179,13 @@ namespace A
 		/// <summary>
 		/// The slot set the battle uses, with the guardians of the set as partners.
 		/// </summary>
-		public void qzk(int slot_set_id, Guardian[] guardians)
+		public void UseSlotSet(int slot_set_id, Guardian[] guardians)
 		{
-			tgx().current_slot_set_id = slot_set_id;
-			qzk(guardians);
+			GetSlotSets().current_slot_set_id = slot_set_id;
+			SetPartnerGuardians(guardians);
 		}
 
-		public void qzk(Guardian[] guardians)
+		public void SetPartnerGuardians(Guardian[] guardians)
 		{
 			partner_guardians = guardians != null ? guardians : new Guardian[0];
 		}
@@ -193,7 +193,7 @@ namespace A
 		/// <summary>
 		/// The field object that shows the character.
 		/// </summary>
-		public void qzk(GarriNex.Field.FieldPC pc)
+		public void AttachFieldPC(GarriNex.Field.FieldPC pc)
 		{
 			view = pc;
 			pc.char_data = this;
@@ -205,12 +205,12 @@ namespace A
 		/// </summary>
 		public void __n1f18d650d205d71d934c3646()
 		{
-			__n1f18d650d205d71d934c3646(tgx().GetCurrentSlotSetId());
+			__n1f18d650d205d71d934c3646(GetSlotSets().GetCurrentSlotSetId());
 		}
 
 		public void __n1f18d650d205d71d934c3646(int slot_set_id)
 		{
-			tgx().current_slot_set_id = slot_set_id;
+			GetSlotSets().current_slot_set_id = slot_set_id;
 			__n7cb7c4547cf2653590d7a9ac();
 		}
 
@@ -240,19 +240,19 @@ namespace A
 
 		public void SetData(int slot_set_id, Guardian[] guardians)
 		{
-			qzk(slot_set_id, guardians);
+			UseSlotSet(slot_set_id, guardians);
 		}
 
 		public void SetFieldPC(GarriNex.Field.FieldPC pc)
 		{
-			qzk(pc);
+			AttachFieldPC(pc);
 		}
 
 		/// <summary>
 		/// Texts of the status effects the character's attacks put on: the effect and its marker;
 		/// those of the attack expression playing when it replaces them.
 		/// </summary>
-		public string[] tgl()
+		public string[] GetStatusEffectNames()
 		{
 			GarriNex.Field.FieldPC fpc = view as GarriNex.Field.FieldPC;
 			string[] replace = fpc != null ? fpc.GetCurAttackExpressReplaceEff() : null;

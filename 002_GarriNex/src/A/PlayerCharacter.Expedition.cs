@@ -3,25 +3,25 @@ using System.Collections.Generic;
 namespace A
 {
 	/// <summary>
-	/// The character's guardians by uid, as the expedition's pick list reads them (rub).
+	/// The character's guardians by uid, as the expedition's pick list reads them (guardians_by_uid).
 	/// </summary>
 	public sealed partial class PlayerCharacter
 	{
-		public sealed class ruc
+		public sealed class GuardianEntry
 		{
 			public Guardian guardian;
 		}
 
-		public Dictionary<long, ruc> rub
+		public Dictionary<long, GuardianEntry> guardians_by_uid
 		{
 			get
 			{
-				Dictionary<long, ruc> all = new Dictionary<long, ruc>();
+				Dictionary<long, GuardianEntry> all = new Dictionary<long, GuardianEntry>();
 				foreach (Guardian g in GarriNex.GuardianManager.instance.GetGuardians())
 				{
-					ruc r = new ruc();
+					GuardianEntry r = new GuardianEntry();
 					r.guardian = g;
-					all[g.kfc()] = r;
+					all[g.GetGuardianUid()] = r;
 				}
 				return all;
 			}

@@ -13,7 +13,7 @@ namespace A
 
 		public AtcGuardianData GetGuardian()
 		{
-			return new AtcGuardianData(this.tgo());
+			return new AtcGuardianData(this.GetBag());
 		}
 	}
 }

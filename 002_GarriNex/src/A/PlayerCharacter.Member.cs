@@ -20,7 +20,7 @@ namespace A
 
 		public SkillSlotData stt_skill_groups()
 		{
-			return tgx();
+			return GetSlotSets();
 		}
 
 		public SkillDataContainer stt_skill()

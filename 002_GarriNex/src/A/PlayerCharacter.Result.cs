@@ -15,7 +15,7 @@ namespace A
 		{
 			get
 			{
-				if (this.level >= GameConstants.rei().thr("pc_max_level"))
+				if (this.level >= GameConstants.GetInstance().GetInt("pc_max_level"))
 					return 1f;
 				return (float)this.exp / (this.level * (long)RefConstant.GetInstance().GetDouble("pc_exp_per_level"));
 			}
@@ -23,7 +23,7 @@ namespace A
 
 		public SkillSlotData guardian
 		{
-			get { return tgx(); }
+			get { return GetSlotSets(); }
 		}
 
 		public GarriNex.GuardianManager guard

@@ -73,10 +73,10 @@ namespace A
 			{
 				this.last_rp_charged_time = DateTime.Parse(time);
 			}
-			this.stats.rmt = pc.GetInt("attack");
-			this.stats.rmh = pc.GetInt("defense");
-			this.stats.rmi = pc.GetInt("max_hp");
-			this.stats.rmn = pc.GetInt("critical");
+			this.stats.attack = pc.GetInt("attack");
+			this.stats.defense = pc.GetInt("defense");
+			this.stats.max_hp = pc.GetInt("max_hp");
+			this.stats.critical = pc.GetInt("critical");
 			// 스킬 목록이 온 기록만
 			if (pc.ContainsKey("skill_active"))
 			{
@@ -90,83 +90,83 @@ namespace A
 			this.decompose.Parse(pc.GetDic("decompose"));
 		}
 
-		public int qzo()
+		public int GetPcUid()
 		{
 			return this.pc_uid;
 		}
 
-		public short qza()
+		public short GetLevel()
 		{
 			return this.level;
 		}
 
-		public void qzb(short level)
+		public void SetLevel(short level)
 		{
 			this.level = level;
 		}
 
-		public void qzb(bool energy_sendable)
+		public void SetEnergySendable(bool energy_sendable)
 		{
 			this.energy_sendable = energy_sendable;
 		}
 
-		public void qzb(DateTime last_energy_sent_time)
+		public void SetLastEnergySentTime(DateTime last_energy_sent_time)
 		{
 			this.last_energy_sent_time = last_energy_sent_time;
 		}
 
-		public long qzc()
+		public long GetExp()
 		{
 			return this.exp;
 		}
 
-		public void qzd(long exp)
+		public void SetExp(long exp)
 		{
 			this.exp = exp;
 		}
 
-		public void qzd(DateTime last_energy_charged_time)
+		public void SetLastEnergyChargedTime(DateTime last_energy_charged_time)
 		{
 			this.last_energy_charged_time = last_energy_charged_time;
 		}
 
-		public void qzt(int energy)
+		public void SetEnergy(int energy)
 		{
 			this.energy = energy;
 		}
 
-		public void qzv(int rp)
+		public void SetRp(int rp)
 		{
 			this.rp = rp;
 		}
 
-		public void qzf(DateTime last_rp_charged_time)
+		public void SetLastRpChargedTime(DateTime last_rp_charged_time)
 		{
 			this.last_rp_charged_time = last_rp_charged_time;
 		}
 
-		public void qzf(int last_map_ref_id_normal)
+		public void SetLastMapRefIdNormal(int last_map_ref_id_normal)
 		{
 			this.last_map_ref_id_normal = last_map_ref_id_normal;
 		}
 
-		public void qzh(int last_map_ref_id_train)
+		public void SetLastMapRefIdTrain(int last_map_ref_id_train)
 		{
 			this.last_map_ref_id_train = last_map_ref_id_train;
 		}
 
-		public void qzr(int passive_skill_point)
+		public void SetPassiveSkillPoint(int passive_skill_point)
 		{
 			this.passive_skill_point = passive_skill_point;
 		}
 
-		public void ibe(int hp)
+		public void SetHp(int hp)
 		{
 			this.hp = hp;
 		}
 
 		// 보상 아이템
-		public void raj(List<object> reward_items)
+		public void AddRewardItems(List<object> reward_items)
 		{
 			if (reward_items != null)
 			{
@@ -176,7 +176,7 @@ namespace A
 		}
 
 		// 드랍 아이템
-		public void raf(List<object> dropped_items)
+		public void AddDroppedItems(List<object> dropped_items)
 		{
 			if (dropped_items != null)
 			{
@@ -185,7 +185,7 @@ namespace A
 			}
 		}
 
-		public PcStats tgn()
+		public PcStats GetStats()
 		{
 			return this.stats;
 		}
@@ -199,13 +199,13 @@ namespace A
 		}
 
 		// 인벤토리
-		public CharacterItems tgo()
+		public CharacterItems GetBag()
 		{
 			return this.inventory;
 		}
 
 		// 분해
-		public Decomposition tgw()
+		public Decomposition GetDecomposition()
 		{
 			return this.decompose;
 		}
@@ -340,7 +340,7 @@ namespace A
 			return this.inventory;
 		}
 
-		public CharacterItems tgp()
+		public CharacterItems GetEquippedItems()
 		{
 			return this.inventory;
 		}

@@ -1,14 +1,14 @@
 namespace A
 {
 	/// <summary>
-	/// The PvP season the user plays in (scx()): its number (sbw), from the arena record the
+	/// The PvP season the user plays in (GetInstance()): its number (season), from the arena record the
 	/// server gave last.
 	/// </summary>
 	public sealed class PvpSeason
 	{
 		private static PvpSeason instance;
 
-		public static PvpSeason scx()
+		public static PvpSeason GetInstance()
 		{
 			if (instance == null)
 			{
@@ -17,7 +17,7 @@ namespace A
 			return instance;
 		}
 
-		public long sbw
+		public long season
 		{
 			get { return DS.GameServer.GetInstance().GetMyInfo().GetArena().season; }
 		}

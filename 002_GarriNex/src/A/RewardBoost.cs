@@ -5,6 +5,6 @@ namespace A
 	/// </summary>
 	public sealed class RewardBoost
 	{
-		public double smo;
+		public double ratio;
 	}
 }

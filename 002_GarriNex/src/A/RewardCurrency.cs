@@ -5,7 +5,7 @@ namespace A
 	/// </summary>
 	public sealed class RewardCurrency
 	{
-		public enum aip
+		public enum CurrencyType
 		{
 			currency_coin = 1,
 			currency_cash = 2,

@@ -1,7 +1,7 @@
 namespace A
 {
 	/// <summary>
-	/// An item's stock kind (GameItem.ssy(): the item table's item_type).
+	/// An item's stock kind (GameItem.GetStockType(): the item table's item_type).
 	/// </summary>
 	public enum STOCK_TYPE
 	{

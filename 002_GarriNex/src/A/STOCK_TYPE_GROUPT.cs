@@ -1,7 +1,7 @@
 namespace A
 {
 	/// <summary>
-	/// What a stock kind is used for (GameItem.ste): enchanted at the forge, summoned with, or other.
+	/// What a stock kind is used for (GameItem.GetStockTypeGroup): enchanted at the forge, summoned with, or other.
 	/// </summary>
 	public enum STOCK_TYPE_GROUPT
 	{

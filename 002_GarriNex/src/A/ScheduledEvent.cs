@@ -5,24 +5,24 @@ namespace A
 {
 	/// <summary>
 	/// A scheduled event the server runs: its ref id and when it starts and ends (server time);
-	/// an event of the event goblin shop also has its shop part (jkz).
+	/// an event of the event goblin shop also has its shop part (shop_event).
 	/// </summary>
 	public sealed class ScheduledEvent
 	{
 		/// <summary>
-		/// The event shop's part: where its pay item drops (jmq, RefGoblinShopEventDrop's group)
-		/// and the pay item (jmr).
+		/// The event shop's part: where its pay item drops (drop_ref_id, RefGoblinShopEventDrop's group)
+		/// and the pay item (pay_item).
 		/// </summary>
 		public sealed class ShopEvent
 		{
-			public int jmq;
-			public long jmr;
+			public int drop_ref_id;
+			public long pay_item;
 		}
 
 		public int event_ref_id_;
 		public DateTime start_date_;
 		public DateTime end_date_;
-		public ShopEvent jkz;
+		public ShopEvent shop_event;
 
 		public void Parse(JsonDic info)
 		{
@@ -32,9 +32,9 @@ namespace A
 			JsonDic shop = info.GetDic("shop_event");
 			if (shop != null)
 			{
-				this.jkz = new ShopEvent();
-				this.jkz.jmq = shop.GetInt("drop_ref_id");
-				this.jkz.jmr = shop.GetLong("pay_item");
+				this.shop_event = new ShopEvent();
+				this.shop_event.drop_ref_id = shop.GetInt("drop_ref_id");
+				this.shop_event.pay_item = shop.GetLong("pay_item");
 			}
 		}
 
@@ -54,7 +54,7 @@ namespace A
 			return string.Format("{0:D2}:{1:D2}:{2:D2}", (int)ts.TotalHours, ts.Minutes, ts.Seconds);
 		}
 
-		public static string jld(TimeSpan ts)
+		public static string FormatRemainTime(TimeSpan ts)
 		{
 			return GetRemainTime(ts);
 		}

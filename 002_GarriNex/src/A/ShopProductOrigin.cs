@@ -17,7 +17,7 @@ namespace A
 		}
 
 		// 묶음 상품의 것 (쓸 때와 보상을 받을 때 확인 창이 뜬다)
-		public bool stu()
+		public bool IsBundleProduct()
 		{
 			return RefShopBundleProductGroup.GetInstance().GetByProductGroupId(this.product_group_id) != null;
 		}

@@ -43,7 +43,7 @@ namespace A
 			return owner_object;
 		}
 
-		public BattleObject thv()
+		public BattleObject GetOwnerObject()
 		{
 			return owner_object;
 		}
@@ -131,7 +131,7 @@ namespace A
 		/// <summary>
 		/// Reserved for the opponent's or friend's next turn.
 		/// </summary>
-		public void roj(bool reserved)
+		public void SetReserved(bool reserved)
 		{
 			this.reserved = reserved;
 		}

@@ -11,17 +11,17 @@ namespace A
 	{
 		public string GetName()
 		{
-			return tif();
+			return GetSkillName();
 		}
 
 		public int GetLevel()
 		{
-			return tim();
+			return GetSkillLevel();
 		}
 
 		public void Init(int ref_id, int level)
 		{
-			roj(ref_id, level);
+			SetRefIdAndLevel(ref_id, level);
 		}
 
 		/// <summary>

@@ -8,24 +8,24 @@ namespace A
 	/// </summary>
 	public sealed partial class Skill
 	{
-		public void roj(int ref_id, int level)
+		public void SetRefIdAndLevel(int ref_id, int level)
 		{
 			this.ref_id = ref_id;
 			this.level = level;
 		}
 
 		// 이름
-		public string tif()
+		public string GetSkillName()
 		{
 			return RefGameText.GetName(ref_id);
 		}
 
-		public int tim()
+		public int GetSkillLevel()
 		{
 			return level;
 		}
 
-		public bool tii()
+		public bool IsPassiveSkill()
 		{
 			return IsPassive();
 		}

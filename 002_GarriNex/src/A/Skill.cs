@@ -21,7 +21,7 @@ namespace A
 		/// <summary>
 		/// The skill's description from the game texts with its figures, as text blocks for a label.
 		/// </summary>
-		public TelteLor.UI.TextLabel.TextBlock[] tik()
+		public TelteLor.UI.TextLabel.TextBlock[] GetDescriptionBlocks()
 		{
 			return new TelteLor.UI.TextLabel.TextBlock[] { new TelteLor.UI.TextLabel.TextBlock(UnityEngine.Color.white, GarriNex.SandBox.RefGameText.GetDesc(ref_id, tib())) };
 		}
@@ -58,7 +58,7 @@ namespace A
 		/// </summary>
 		public TelteLor.UI.TextLabel.TextBlock[] GetDescription(string value_tag, string icon_tag)
 		{
-			return tik();
+			return GetDescriptionBlocks();
 		}
 
 		/// <summary>

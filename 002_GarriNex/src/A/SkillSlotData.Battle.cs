@@ -62,7 +62,7 @@ namespace A
 		/// <summary>
 		/// The friend guardian's slot (slot 4) of the set in use, or null when it is empty.
 		/// </summary>
-		public JsonDic tfs()
+		public JsonDic GetFriendGuardianSlot()
 		{
 			return FindGuardianSlot(current_slot_set_id, FRIEND_GUARDIAN_SLOT);
 		}
@@ -70,7 +70,7 @@ namespace A
 		/// <summary>
 		/// Puts the guardian in the slot of the set in use.
 		/// </summary>
-		public void qxc(int slot, long guardian_uid)
+		public void SetSlotGuardian(int slot, long guardian_uid)
 		{
 			if (guardian_slots == null)
 			{
@@ -92,7 +92,7 @@ namespace A
 		/// </summary>
 		public Guardian GetSlotGuardian(int index)
 		{
-			List<long> uids = qxf();
+			List<long> uids = GetCurrentGuardianSlot();
 			if (index >= uids.Count)
 			{
 				return null;
@@ -100,12 +100,12 @@ namespace A
 			return GarriNex.GuardianManager.instance.GetGuardian(uids[index]);
 		}
 
-		public Guardian tfv()
+		public Guardian GetSecondSlotGuardian()
 		{
 			return GetSlotGuardian(1);
 		}
 
-		public Guardian tga()
+		public Guardian GetThirdSlotGuardian()
 		{
 			return GetSlotGuardian(2);
 		}
@@ -127,7 +127,7 @@ namespace A
 			return null;
 		}
 
-		public List<long> qxf()
+		public List<long> GetCurrentGuardianSlot()
 		{
 			return GetGuardianSlot(current_slot_set_id);
 		}

@@ -8,28 +8,28 @@ namespace A
 	/// </summary>
 	public sealed class StageProgress : ModelData
 	{
-		public sealed class avn
+		public sealed class MapProgress
 		{
 			public int map_ref_id;
 			// 획득한 트로피 수
-			public int rrx;
+			public int trophy_count;
 		}
 
-		Dictionary<int, avn> maps = new Dictionary<int, avn>();
+		Dictionary<int, MapProgress> maps = new Dictionary<int, MapProgress>();
 
 		// 세션의 스테이지 진행 (StageData.instance)
 		public static StageProgress instance
 		{
-			get { return GameServerClient.GetInstance().GetSession().sui(); }
+			get { return GameServerClient.GetInstance().GetSession().GetStageProgress(); }
 		}
 
 		// 맵 진행 (처음 보는 맵은 트로피 0)
-		public avn rrp(int map_ref_id)
+		public MapProgress GetMapProgress(int map_ref_id)
 		{
-			avn progress;
+			MapProgress progress;
 			if (!this.maps.TryGetValue(map_ref_id, out progress))
 			{
-				progress = new avn();
+				progress = new MapProgress();
 				progress.map_ref_id = map_ref_id;
 				this.maps[map_ref_id] = progress;
 			}
@@ -38,37 +38,37 @@ namespace A
 
 		// 맵 오픈: a map won, or the next in play order (season, floor, stage) after one of its
 		// type won; the first of a type is open from the start
-		public bool tjt(int map_ref_id)
+		public bool IsMapOpen(int map_ref_id)
 		{
 			GarriNex.SandBox.RefMap.RefMap_Record map = GarriNex.SandBox.RefMap.GetInstance().GetMap(map_ref_id);
 			if (map == null)
 			{
 				return false;
 			}
-			if (this.rrp(map_ref_id).rrx > 0)
+			if (this.GetMapProgress(map_ref_id).trophy_count > 0)
 			{
 				return true;
 			}
 			GarriNex.SandBox.RefMap.RefMap_Record prev = null;
 			foreach (GarriNex.SandBox.RefMap.RefMap_Record r in GarriNex.SandBox.RefMap.GetInstance()._table_data.Values)
 			{
-				if (r.map_type == map.map_type && tju(r, map) < 0 && (prev == null || tju(r, prev) > 0))
+				if (r.map_type == map.map_type && CompareMapOrder(r, map) < 0 && (prev == null || CompareMapOrder(r, prev) > 0))
 				{
 					prev = r;
 				}
 			}
-			return prev == null || this.rrp(prev.ref_id).rrx > 0;
+			return prev == null || this.GetMapProgress(prev.ref_id).trophy_count > 0;
 		}
 
 		// 맵 순서: season, floor, stage
-		public static int tju(GarriNex.SandBox.RefMap.RefMap_Record a, GarriNex.SandBox.RefMap.RefMap_Record b)
+		public static int CompareMapOrder(GarriNex.SandBox.RefMap.RefMap_Record a, GarriNex.SandBox.RefMap.RefMap_Record b)
 		{
 			return a.season_id != b.season_id ? a.season_id.CompareTo(b.season_id) : a.floor != b.floor ? a.floor.CompareTo(b.floor) : a.stage.CompareTo(b.stage);
 		}
 
-		public void rrq(int map_ref_id, int trophy_count)
+		public void SetTrophyCount(int map_ref_id, int trophy_count)
 		{
-			this.rrp(map_ref_id).rrx = trophy_count;
+			this.GetMapProgress(map_ref_id).trophy_count = trophy_count;
 			this.revision += 1;
 		}
 	}

@@ -19,12 +19,12 @@ namespace A
 			this.remain_turn = remain_turn;
 		}
 
-		public int ima()
+		public int GetEffectType()
 		{
 			return type;
 		}
 
-		public int ils()
+		public int GetRefId()
 		{
 			return ref_id;
 		}
@@ -32,7 +32,7 @@ namespace A
 		/// <summary>
 		/// The turns left.
 		/// </summary>
-		public int ime()
+		public int GetRemainTurn()
 		{
 			return remain_turn;
 		}
@@ -40,7 +40,7 @@ namespace A
 		/// <summary>
 		/// How strong it is.
 		/// </summary>
-		public int imu()
+		public int GetValue()
 		{
 			return value;
 		}
@@ -48,7 +48,7 @@ namespace A
 		/// <summary>
 		/// How many times it is stacked.
 		/// </summary>
-		public int imw()
+		public int GetStack()
 		{
 			return stack;
 		}

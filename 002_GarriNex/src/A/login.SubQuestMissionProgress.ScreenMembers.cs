@@ -61,7 +61,7 @@ namespace A
         public Dictionary<short, GarriNex.SandBox.SubMissionQuest> slb { get { return this.quests; } }
 
         // 전투 결과: 맵과 대상이 맞는 수락한 미션의 수를 목표까지 올린다
-        public void slu(int map_ref_id, int target_ref_id)
+        public void CountBattleResult(int map_ref_id, int target_ref_id)
         {
             foreach (GarriNex.SandBox.SubQuestMission mission in this.slot.Values)
             {
@@ -75,7 +75,7 @@ namespace A
 
         public void sld(int map_ref_id, int target_ref_id)
         {
-            this.slu(map_ref_id, target_ref_id);
+            this.CountBattleResult(map_ref_id, target_ref_id);
         }
 
         public int complete_count { get { return this.sll; } }

@@ -36,7 +36,7 @@ namespace A
         /// <summary>
         /// Replaces the slots the server sent; a null list changes nothing.
         /// </summary>
-        public void slv(List<object> user_sub_quest_mission)
+        public void ParseMissions(List<object> user_sub_quest_mission)
         {
             if (user_sub_quest_mission == null)
             {
@@ -58,8 +58,8 @@ namespace A
         private IEnumerator<object> loop(int _type)
         {
             TelteLor.MiniJSON.JsonDic _data = new TelteLor.MiniJSON.JsonDic();
-            // The single value from kyn is yielded, and then the iterator ends.
-            yield return GameServerClient.GetInstance().kyn(_type, _data);
+            // The single value from load_user_sub_quest_mission_progress_req is yielded, and then the iterator ends.
+            yield return GameServerClient.GetInstance().load_user_sub_quest_mission_progress_req(_type, _data);
         }
     } // end of class SubQuestMissionProgress
 

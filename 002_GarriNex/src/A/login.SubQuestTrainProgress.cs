@@ -26,7 +26,7 @@ namespace A
         /// Updates the slots the server sent in place (their revision moves, so their rows redraw);
         /// a null list changes nothing.
         /// </summary>
-        public void sml(List<object> user_sub_train_quest)
+        public void ParseTrainQuests(List<object> user_sub_train_quest)
         {
             if (user_sub_train_quest == null)
             {

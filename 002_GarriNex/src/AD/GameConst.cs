@@ -12,7 +12,7 @@ namespace AD
 			ITEM = 1,
 		}
 
-		// 아이템 종류 (GameItem.jwj)
+		// 아이템 종류 (GameItem.GetCategory)
 		public enum ENUM_ITEM_TYPE_ID
 		{
 			CHEST = 0,

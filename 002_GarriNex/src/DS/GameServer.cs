@@ -41,7 +41,7 @@ namespace DS
 		/// </summary>
 		public IEnumerator d_pvp_info(JsonDic result)
 		{
-			yield return A.GameServerClient.GetInstance().kye("get_pvp_info_req", new JsonDic(), result);
+			yield return A.GameServerClient.GetInstance().SendRequest("get_pvp_info_req", new JsonDic(), result);
 			if (result.GetString("result") == "ok")
 			{
 				my_info.GetArena().Parse(result.GetDic("arena"));
@@ -55,7 +55,7 @@ namespace DS
 		/// </summary>
 		public IEnumerator d_pvp_change_first_attack(JsonDic result)
 		{
-			yield return A.GameServerClient.GetInstance().kye("change_pvp_first_attack_req", new JsonDic(), result);
+			yield return A.GameServerClient.GetInstance().SendRequest("change_pvp_first_attack_req", new JsonDic(), result);
 			if (result.GetString("result") == "ok")
 			{
 				my_info.GetArena().first_attack_change = result.GetInt("first_attack_change");
@@ -72,7 +72,7 @@ namespace DS
 			JsonDic request = new JsonDic();
 			request.Add("opponent_account_id", opponent_account_id);
 			request.Add("opponent_account_type", opponent_account_type);
-			yield return A.GameServerClient.GetInstance().kye("match_pvp_opponent_req", request, result);
+			yield return A.GameServerClient.GetInstance().SendRequest("match_pvp_opponent_req", request, result);
 		}
 
 		/// <summary>
@@ -80,7 +80,7 @@ namespace DS
 		/// </summary>
 		public IEnumerator d_pvp_revenge_list(JsonDic result)
 		{
-			yield return A.GameServerClient.GetInstance().kye("get_pvp_revenge_list_req", new JsonDic(), result);
+			yield return A.GameServerClient.GetInstance().SendRequest("get_pvp_revenge_list_req", new JsonDic(), result);
 		}
 
 		/// <summary>
@@ -92,7 +92,7 @@ namespace DS
 			request.Add("account_id", account_id);
 			request.Add("account_type", account_type);
 			request.Add("pc_uid", pc_uid);
-			yield return A.GameServerClient.GetInstance().kye("get_user_deck_req", request, result);
+			yield return A.GameServerClient.GetInstance().SendRequest("get_user_deck_req", request, result);
 		}
 
 		/// <summary>

@@ -30,7 +30,7 @@ namespace GarriNex
 		/// </summary>
 		public IEnumerator LoadInviteReward(JsonDic result)
 		{
-			yield return A.GameServerClient.GetInstance().kye("load_friend_invite_reward_req", new JsonDic(), result);
+			yield return A.GameServerClient.GetInstance().SendRequest("load_friend_invite_reward_req", new JsonDic(), result);
 			if (result.GetString("result") == "ok")
 				Apply(result);
 		}
@@ -39,10 +39,10 @@ namespace GarriNex
 		{
 			JsonDic send = new JsonDic();
 			send.Add("invite_count", invite_count);
-			yield return A.GameServerClient.GetInstance().kye("claim_friend_invite_reward_req", send, result);
+			yield return A.GameServerClient.GetInstance().SendRequest("claim_friend_invite_reward_req", send, result);
 			if (result.GetString("result") == "ok")
 			{
-				A.GameServerClient.GetInstance().GetSession().kcr(result.GetDic("_user_game"));
+				A.GameServerClient.GetInstance().GetSession().SetUserGame(result.GetDic("_user_game"));
 				Apply(result);
 			}
 		}

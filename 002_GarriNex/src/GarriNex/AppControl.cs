@@ -111,18 +111,18 @@ namespace GarriNex
 		{
 			server_login_result = false;
 			A.GameServerClient server = A.GameServerClient.GetInstance();
-			server.kya(RENRELIACore.GetInstance().GetServiceProperties().GetServerAddress(RENRELIAServiceProperties.RENRELIAServerName.RENRELIA_SERVERNAME_GAMESVR));
+			server.SetServerAddress(RENRELIACore.GetInstance().GetServiceProperties().GetServerAddress(RENRELIAServiceProperties.RENRELIAServerName.RENRELIA_SERVERNAME_GAMESVR));
 
 			JsonDic result = new JsonDic();
-			yield return server.kye(RENRELIACore.GetInstance().GetMemberNo().ToString(), "android", "RENRELIA_UID", 0, result);
+			yield return server.login_req(RENRELIACore.GetInstance().GetMemberNo().ToString(), "android", "RENRELIA_UID", 0, result);
 			if (result.GetString("result") != "ok")
 			{
-				server.kyf(result.GetString("result"));
+				server.ReportError(result.GetString("result"));
 				yield break;
 			}
 
 			// Each step's accepted answers are those the dev login accepts.
-			IEnumerator[] steps = { server.kye(result, null, false, false), server.kym(result), server.kyg(result), server.kyq(result), server.szh(result), server.lbv(result), server.kzn(result), server.lby(result), server.load_user_quest_main_req(result), server.load_user_stage_req(result) };
+			IEnumerator[] steps = { server.load_server_info_req(result, null, false, false), server.load_user_req(result), server.load_user_achievement_req(result), server.load_user_new_challenge_mode_req(result), server.load_user_ingame_friend_req(result), server.load_user_vip_req(result), server.load_user_sub_quest_req(result), server.load_user_pc_req(result), server.load_user_quest_main_req(result), server.load_user_stage_req(result) };
 			string[][] accepted = { new[] { "ok" }, new[] { "ok", "created" }, new[] { "ok" }, null, new[] { "ok", "created" }, new[] { "ok", "no data" }, new[] { "ok" }, new[] { "ok", "created" }, new[] { "ok" }, new[] { "ok" } };
 			for (int i = 0; i < steps.Length; i++)
 			{
@@ -130,7 +130,7 @@ namespace GarriNex
 				yield return steps[i];
 				if (accepted[i] != null && System.Array.IndexOf(accepted[i], result.GetString("result")) < 0)
 				{
-					server.kyf(result.GetString("result"));
+					server.ReportError(result.GetString("result"));
 					yield break;
 				}
 			}
@@ -141,13 +141,13 @@ namespace GarriNex
 			if (user_data.pcs.Count > 0)
 			{
 				result.Clear();
-				yield return server.kyk(result, null);
+				yield return server.load_user_guardian_req(result, null);
 
 				result.Clear();
-				yield return server.kzp(result);
+				yield return server.load_user_last_pc_req(result);
 				if (result.GetString("result") != "ok")
 				{
-					server.kyf(result.GetString("result"));
+					server.ReportError(result.GetString("result"));
 					yield break;
 				}
 
@@ -159,7 +159,7 @@ namespace GarriNex
 			server_login_result = true;
 			ADX_Control.instance.WriteEvent_Login();
 			GoogleGame_Achievements.Process_Achievements();
-			Debug.Log("Game server login : account " + user_data.account_id + ":" + user_data.account_type + " (user " + user_data.user_uid + "), " + (user_data.GetCurrentCharacter() != null ? "character " + user_data.GetCurrentCharacter().qzo() + " level " + user_data.GetCurrentCharacter().qza() : "no character"));
+			Debug.Log("Game server login : account " + user_data.account_id + ":" + user_data.account_type + " (user " + user_data.user_uid + "), " + (user_data.GetCurrentCharacter() != null ? "character " + user_data.GetCurrentCharacter().GetPcUid() + " level " + user_data.GetCurrentCharacter().GetLevel() : "no character"));
 			EnterToMain.Spawn(null, 0, SceneChangeHint.MoveToMain_Login);
 		}
 

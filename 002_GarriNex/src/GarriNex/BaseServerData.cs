@@ -17,7 +17,7 @@ namespace GarriNex
 			send.Add("grade", grade);
 			send.Add("name", name);
 			send.Add("permission", permission);
-			yield return A.GameServerClient.GetInstance().kye("update_guild_grade_req", send, result);
+			yield return A.GameServerClient.GetInstance().SendRequest("update_guild_grade_req", send, result);
 			if (result.GetString("result") == "ok")
 			{
 				GuildData_Manager.instance.guild.ParsePermissions(result.GetArray("permission_list"));

@@ -10,9 +10,9 @@ namespace GarriNex
 	{
 		public static class ContentType
 		{
-			public const ContentsOpen.avs EVENT_DROPGOLD = ContentsOpen.avs.EVENT_DROPGOLD;
-			public const ContentsOpen.avs EVENT_POWER_OF_GALAXY = ContentsOpen.avs.EVENT_POWER_OF_GALAXY;
-			public const ContentsOpen.avs EVENT_ESCAPE = ContentsOpen.avs.EVENT_ESCAPE;
+			public const ContentsOpen.Contents EVENT_DROPGOLD = ContentsOpen.Contents.EVENT_DROPGOLD;
+			public const ContentsOpen.Contents EVENT_POWER_OF_GALAXY = ContentsOpen.Contents.EVENT_POWER_OF_GALAXY;
+			public const ContentsOpen.Contents EVENT_ESCAPE = ContentsOpen.Contents.EVENT_ESCAPE;
 		}
 
 		static ContentOpenManager _instance;
@@ -28,9 +28,9 @@ namespace GarriNex
 			}
 		}
 
-		public bool IsContentOpened(ContentsOpen.avs content)
+		public bool IsContentOpened(ContentsOpen.Contents content)
 		{
-			return ContentsOpen.rtd().rte(content);
+			return ContentsOpen.GetInstance().IsOpen(content);
 		}
 	}
 }

@@ -43,7 +43,7 @@ namespace GarriNex
 		public IEnumerator LoadEventSchedules(JsonDic result)
 		{
 			JsonDic response = new JsonDic();
-			yield return A.GameServerClient.GetInstance().kye("get_event_schedule_req", new JsonDic(), response);
+			yield return A.GameServerClient.GetInstance().SendRequest("get_event_schedule_req", new JsonDic(), response);
 			if (response.GetString("result") == "ok")
 			{
 				events.Clear();

@@ -87,7 +87,7 @@ namespace Field
 			
 			foreach(StatusEffect at in effects) {
 				// Removing and then adding means a later duplicate key replaces an earlier one.
-				string key = string.Format("{0}:{1}", at.ima(), at.ils());
+				string key = string.Format("{0}:{1}", at.GetEffectType(), at.GetRefId());
 				new_dic.Remove(key);
 				new_dic.Add(key, at);
 			}
@@ -166,8 +166,8 @@ namespace Field
 		public virtual BuffEffect FindBuffEffect(StatusEffect ser)
 		{
 			BuffEffect be = null;
-			if(dic_custom_effects.TryGetValue(string.Format("{0}:{1}", ser.ima(), ser.ils()), out be)) {
-				if(be.type == ser.ima()) {
+			if(dic_custom_effects.TryGetValue(string.Format("{0}:{1}", ser.GetEffectType(), ser.GetRefId()), out be)) {
+				if(be.type == ser.GetEffectType()) {
 					if(be.path.Length>0) {
 						return be;
 					}
@@ -176,7 +176,7 @@ namespace Field
 			
 			BuffEffect[] effects = buff_effects;
 			foreach(BuffEffect itr in effects) {
-				if(itr.type == ser.ima()) {
+				if(itr.type == ser.GetEffectType()) {
 					// The first matching row decides. An empty path returns null rather than
 					// checking later rows.
 					if(itr.path.Length<=0) {
@@ -239,8 +239,8 @@ namespace Field
 						bool effect_playing = false;
 						StatusEffect ser_if = kp.Value;
 
-						if(dic_custom_effects.TryGetValue(string.Format("{0}:{1}", ser_if.ima(), ser_if.ils()), out att)) {
-							if(att.type == ser_if.ima()) {
+						if(dic_custom_effects.TryGetValue(string.Format("{0}:{1}", ser_if.GetEffectType(), ser_if.GetRefId()), out att)) {
+							if(att.type == ser_if.GetEffectType()) {
 								if(att.path.Length>0) {
 									var ar = new AssetLoadResult();
 									yield return StartCoroutine(FieldStatusEffect.Spawn("effect/status/" + att.path, transform, status_head_dummy, ar));
@@ -259,7 +259,7 @@ namespace Field
 						if(!effect_playing) {
 							BuffEffect[] effects2 = buff_effects;
 							foreach(BuffEffect ser in effects2) {
-								if(ser.type == ser_if.ima()) {
+								if(ser.type == ser_if.GetEffectType()) {
 									if(ser.path.Length>0) {
 										var ar = new AssetLoadResult();
 										yield return StartCoroutine(FieldStatusEffect.Spawn("effect/status/" + ser.path, transform, status_head_dummy, ar));

@@ -23,7 +23,7 @@ namespace Field
 			
 			// Starting at the current revision means effects that already exist are not shown
 			// until the revision changes.
-			revision_id = monster_info.iaz().revision;
+			revision_id = monster_info.GetBattleStatus().revision;
 		}
 	
 		public override void Update()
@@ -36,8 +36,8 @@ namespace Field
 			if(refreshing_effects==false) {
 				// A refresh starts only when the revision differs and none is running. A change
 				// made during a refresh is caught on a later frame.
-				if(revision_id != monster_info.iaz().revision) {
-					Coroutine ro = StartCoroutine(RefreshStatusEffects(monster_info.iaz().iof(), monster_info.iaz().revision));
+				if(revision_id != monster_info.GetBattleStatus().revision) {
+					Coroutine ro = StartCoroutine(RefreshStatusEffects(monster_info.GetBattleStatus().GetEffects(), monster_info.GetBattleStatus().revision));
 				}
 			}
 		}

@@ -37,8 +37,8 @@ namespace Field
 			if(refreshing_effects==false) {
 				// The revision is polled every frame, and a new refresh starts only after the
 				// previous one has finished.
-				if(revision_id != pc_data.iaz().revision) {
-					Coroutine ro = StartCoroutine(RefreshStatusEffects(pc_data.iaz().iof(), pc_data.iaz().revision));
+				if(revision_id != pc_data.GetBattleStatus().revision) {
+					Coroutine ro = StartCoroutine(RefreshStatusEffects(pc_data.GetBattleStatus().GetEffects(), pc_data.GetBattleStatus().revision));
 				}
 			}
 		}

@@ -1,7 +1,7 @@
 namespace GarriNex
 {
 	/// <summary>
-	/// The friends the friend requests loaded (GameServerClient.kxn), by the friend's account id.
+	/// The friends the friend requests loaded (GameServerClient.friend_store), by the friend's account id.
 	/// </summary>
 	public class FriendUserTable
 	{
@@ -17,7 +17,7 @@ namespace GarriNex
 		/// </summary>
 		public FriendUserInfo GetTableData(string account_id)
 		{
-			foreach (var pair in A.GameServerClient.GetInstance().kxn.additional_info)
+			foreach (var pair in A.GameServerClient.GetInstance().friend_store.additional_info)
 			{
 				if (pair.Key.StartsWith(account_id + ":"))
 					return new FriendUserInfo(pair.Value);

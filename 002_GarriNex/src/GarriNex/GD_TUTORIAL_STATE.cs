@@ -10,9 +10,9 @@ namespace GarriNex
 	{
 		public static class TUTORIAL_STEP_PART2_DUNGEON
 		{
-			public const ContentsOpen.avs INTERNAL_BUILDING = ContentsOpen.avs.INTERNAL_BUILDING;
-			public const ContentsOpen.avs RIVAL_BUCKETS = ContentsOpen.avs.RIVAL_BUCKETS;
-			public const ContentsOpen.avs STAGE_PVP = ContentsOpen.avs.STAGE_PVP;
+			public const ContentsOpen.Contents INTERNAL_BUILDING = ContentsOpen.Contents.INTERNAL_BUILDING;
+			public const ContentsOpen.Contents RIVAL_BUCKETS = ContentsOpen.Contents.RIVAL_BUCKETS;
+			public const ContentsOpen.Contents STAGE_PVP = ContentsOpen.Contents.STAGE_PVP;
 		}
 
 		static GD_TUTORIAL_STATE _instance;
@@ -28,9 +28,9 @@ namespace GarriNex
 			}
 		}
 
-		public bool IsCompleted_Part2_Dungeon(ContentsOpen.avs step)
+		public bool IsCompleted_Part2_Dungeon(ContentsOpen.Contents step)
 		{
-			return ContentsOpen.rtd().rte(step);
+			return ContentsOpen.GetInstance().IsOpen(step);
 		}
 	}
 }

@@ -29,22 +29,22 @@ namespace GarriNex
 
 		public IEnumerator ItemEquip(long serial, JsonDic result)
 		{
-			return A.GameServerClient.GetInstance().kye(serial, result);
+			return A.GameServerClient.GetInstance().EquipItem(serial, result);
 		}
 
 		public IEnumerator ItemStorage(long serial, JsonDic result)
 		{
-			return A.GameServerClient.GetInstance().kyk(serial, result);
+			return A.GameServerClient.GetInstance().UnequipItem(serial, result);
 		}
 
 		public IEnumerator ItemUseConsumables(long serial, JsonDic result)
 		{
-			return A.GameServerClient.GetInstance().kym(serial, result);
+			return A.GameServerClient.GetInstance().UseItem(serial, result);
 		}
 
 		public IEnumerator ChestOpen(long serial, long empty_serial, JsonDic result)
 		{
-			return A.GameServerClient.GetInstance().kzc(serial, empty_serial, result);
+			return A.GameServerClient.GetInstance().OpenChest(serial, empty_serial, result);
 		}
 	}
 }

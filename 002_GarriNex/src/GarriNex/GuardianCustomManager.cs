@@ -4,7 +4,7 @@ namespace GarriNex
 {
 	/// <summary>
 	/// Where a friend's guardian is taken for the user (the team pick's friend board): out on one
-	/// of the user's expedition missions (GuardianExpedition.avy, canBeUse once it is back), by the guardian's
+	/// of the user's expedition missions (GuardianExpedition.FriendGuardianOnMission, canBeUse once it is back), by the guardian's
 	/// friend or by the friend's character; null when it is not out.
 	/// </summary>
 	public class GuardianCustomManager
@@ -16,14 +16,14 @@ namespace GarriNex
 			get { return _instance; }
 		}
 
-		public GuardianExpedition.avy GetGuardianCustom(FriendGuardians.FriendGuardian guardian)
+		public GuardianExpedition.FriendGuardianOnMission GetGuardianCustom(FriendGuardians.FriendGuardian guardian)
 		{
-			return GameServerClient.GetInstance().GetSession().GetExpedition().rvr(guardian.account_id, guardian.account_type);
+			return GameServerClient.GetInstance().GetSession().GetExpedition().FindFriendGuardianOnMission(guardian.account_id, guardian.account_type);
 		}
 
-		public GuardianExpedition.avy GetNPCGuardianCustom(PlayerCharacter pc)
+		public GuardianExpedition.FriendGuardianOnMission GetNPCGuardianCustom(PlayerCharacter pc)
 		{
-			return GameServerClient.GetInstance().GetSession().GetExpedition().rvr(pc.account_id, pc.qze());
+			return GameServerClient.GetInstance().GetSession().GetExpedition().FindFriendGuardianOnMission(pc.account_id, pc.GetAccountType());
 		}
 	}
 }

@@ -107,7 +107,7 @@ namespace GarriNex
 		/// </summary>
 		public ErrorInfo CheckUsable(long uid)
 		{
-			GuardianJobs.awc job = GuardianJobs.rwr().rws(uid);
+			GuardianJobs.GuardianJob job = GuardianJobs.GetInstance().FindJob(uid);
 			if (job == null)
 				return null;
 

@@ -92,7 +92,7 @@ namespace GarriNex
 		IEnumerator Send(string req_name, JsonDic send, JsonDic result, System.Action<JsonDic> on_ok)
 		{
 			JsonDic recv = new JsonDic();
-			yield return A.GameServerClient.GetInstance().kye(req_name, send, recv);
+			yield return A.GameServerClient.GetInstance().SendRequest(req_name, send, recv);
 			if (recv.GetString("result") == "ok")
 			{
 				on_ok(recv);

@@ -68,7 +68,7 @@ namespace GarriNex
 		/// </summary>
 		public IEnumerator SendReq<T>(GA_Request request, JsonDic result) where T : GA_Response, new()
 		{
-			yield return A.GameServerClient.GetInstance().kye(request.ReqName, request.MakeSend(), result);
+			yield return A.GameServerClient.GetInstance().SendRequest(request.ReqName, request.MakeSend(), result);
 			if (result.GetString("result") != "ok")
 			{
 				yield break;

@@ -27,8 +27,8 @@ namespace GarriNex
 		/// </summary>
 		public IEnumerator UnequipItemReq(short slot, JsonDic result)
 		{
-			Dictionary<short, A.GameItem> equips = A.GameServerClient.GetInstance().GetSession().GetCurrentCharacter().tgo().tes();
-			return A.GameServerClient.GetInstance().kyk(equips.ContainsKey(slot) ? equips[slot].juj() : 0, result);
+			Dictionary<short, A.GameItem> equips = A.GameServerClient.GetInstance().GetSession().GetCurrentCharacter().GetBag().GetEquippedBySlot();
+			return A.GameServerClient.GetInstance().UnequipItem(equips.ContainsKey(slot) ? equips[slot].GetItemUid() : 0, result);
 		}
 	}
 }

@@ -18,7 +18,7 @@ namespace GarriNex
 		{
 			PCModel model = new GameObject("pc_" + pc.class_type).AddComponent<PCModel>();
 			model.char_data = pc;
-			foreach (A.GameItem item in pc.GetEquipments().tes().Values)
+			foreach (A.GameItem item in pc.GetEquipments().GetEquippedBySlot().Values)
 			{
 				yield return model.StartCoroutine(model.EquipItem(item));
 			}

@@ -34,7 +34,7 @@ namespace GarriNex
 		{
 			JsonDic send = new JsonDic();
 			send.Add("page", page);
-			yield return A.GameServerClient.GetInstance().kye("get_pvp_ranking_req", send, result);
+			yield return A.GameServerClient.GetInstance().SendRequest("get_pvp_ranking_req", send, result);
 			if (result.GetString("result") == "ok")
 			{
 				PvpRanking.GetInstance().Parse(page, result.GetDic("rank_info"));

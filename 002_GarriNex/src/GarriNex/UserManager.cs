@@ -20,7 +20,7 @@ namespace GarriNex
 		/// </summary>
 		public PlayerCharacter GetFriend(string key)
 		{
-			return GameServerClient.GetInstance().kxn.ssr(key);
+			return GameServerClient.GetInstance().friend_store.GetFirstCharacter(key);
 		}
 
 		/// <summary>

@@ -10,10 +10,10 @@ namespace GarriNex
 	{
 		public static class OPEN_MOVIE_TYPE
 		{
-			public const ContentsOpen.avs ALL_DUNGEON = ContentsOpen.avs.ALL_DUNGEON;
-			public const ContentsOpen.avs LAND_SILENCE = ContentsOpen.avs.LAND_SILENCE;
-			public const ContentsOpen.avs LAND_SHADOW = ContentsOpen.avs.LAND_SHADOW;
-			public const ContentsOpen.avs LAND_SHADOW_PREVIEW = ContentsOpen.avs.LAND_SHADOW_PREVIEW;
+			public const ContentsOpen.Contents ALL_DUNGEON = ContentsOpen.Contents.ALL_DUNGEON;
+			public const ContentsOpen.Contents LAND_SILENCE = ContentsOpen.Contents.LAND_SILENCE;
+			public const ContentsOpen.Contents LAND_SHADOW = ContentsOpen.Contents.LAND_SHADOW;
+			public const ContentsOpen.Contents LAND_SHADOW_PREVIEW = ContentsOpen.Contents.LAND_SHADOW_PREVIEW;
 		}
 
 		/// <summary>
@@ -21,10 +21,10 @@ namespace GarriNex
 		/// </summary>
 		public static class CheckPoints
 		{
-			public const ContentsOpen.avs GET_THE_SCRET_KEY = ContentsOpen.avs.ALL_DUNGEON;
-			public const ContentsOpen.avs LEARN_HOW_START_DUNGEON = ContentsOpen.avs.LAND_SILENCE;
-			public const ContentsOpen.avs GET_LEGENDARY_HERO = ContentsOpen.avs.LAND_SHADOW;
-			public const ContentsOpen.avs HOW_TO_DESTROY_INVASION = ContentsOpen.avs.LAND_SHADOW_PREVIEW;
+			public const ContentsOpen.Contents GET_THE_SCRET_KEY = ContentsOpen.Contents.ALL_DUNGEON;
+			public const ContentsOpen.Contents LEARN_HOW_START_DUNGEON = ContentsOpen.Contents.LAND_SILENCE;
+			public const ContentsOpen.Contents GET_LEGENDARY_HERO = ContentsOpen.Contents.LAND_SHADOW;
+			public const ContentsOpen.Contents HOW_TO_DESTROY_INVASION = ContentsOpen.Contents.LAND_SHADOW_PREVIEW;
 		}
 
 		static UserRecord _instance;
@@ -45,14 +45,14 @@ namespace GarriNex
 			return instance;
 		}
 
-		public bool Cons_Unlock(ContentsOpen.avs check_point)
+		public bool Cons_Unlock(ContentsOpen.Contents check_point)
 		{
 			return IsOpenMovieCondition(check_point);
 		}
 
-		public bool IsOpenMovieCondition(ContentsOpen.avs movie_type)
+		public bool IsOpenMovieCondition(ContentsOpen.Contents movie_type)
 		{
-			return ContentsOpen.rtd().rte(movie_type);
+			return ContentsOpen.GetInstance().IsOpen(movie_type);
 		}
 	}
 }

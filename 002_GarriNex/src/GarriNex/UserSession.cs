@@ -39,7 +39,7 @@ namespace GarriNex
 		/// </summary>
 		public IEnumerator RequestMessageList(JsonDic result)
 		{
-			yield return A.GameServerClient.GetInstance().kye("load_message_list_req", new JsonDic(), result);
+			yield return A.GameServerClient.GetInstance().SendRequest("load_message_list_req", new JsonDic(), result);
 			if (result.GetString("result") == "ok")
 			{
 				A.GameServerClient.GetInstance().GetSession().message_db.Parse(result.GetArray("message_list"));
@@ -54,11 +54,11 @@ namespace GarriNex
 		{
 			JsonDic send = new JsonDic();
 			send.Add("message_id", message_id);
-			yield return A.GameServerClient.GetInstance().kye("open_message_req", send, result);
+			yield return A.GameServerClient.GetInstance().SendRequest("open_message_req", send, result);
 			if (result.GetString("result") == "ok")
 			{
 				A.GameSession user = A.GameServerClient.GetInstance().GetSession();
-				user.kcr(result.GetDic("_user_game"));
+				user.SetUserGame(result.GetDic("_user_game"));
 				user.GetCurrentCharacter().ParseItems(result.GetArray("equip_slots"), result.GetArray("items"));
 				user.message_db.Update(result.GetDic("message"));
 			}
@@ -71,7 +71,7 @@ namespace GarriNex
 		{
 			JsonDic send = new JsonDic();
 			send.Add("message_id", message_id);
-			yield return A.GameServerClient.GetInstance().kye("delete_message_req", send, result);
+			yield return A.GameServerClient.GetInstance().SendRequest("delete_message_req", send, result);
 			if (result.GetString("result") == "ok")
 			{
 				A.GameServerClient.GetInstance().GetSession().message_db.Remove(message_id);
@@ -86,11 +86,11 @@ namespace GarriNex
 		{
 			JsonDic send = new JsonDic();
 			send.Add("message_id", message_id);
-			yield return A.GameServerClient.GetInstance().kye("buy_call_sales_req", send, result);
+			yield return A.GameServerClient.GetInstance().SendRequest("buy_call_sales_req", send, result);
 			if (result.GetString("result") == "ok")
 			{
 				A.GameSession user = A.GameServerClient.GetInstance().GetSession();
-				user.kcr(result.GetDic("_user_game"));
+				user.SetUserGame(result.GetDic("_user_game"));
 				user.GetCurrentCharacter().ParseItems(result.GetArray("equip_slots"), result.GetArray("items"));
 				user.message_db.Update(result.GetDic("message"));
 			}

@@ -10,8 +10,8 @@ namespace GarriNex.Daily
 	{
 		public static class Step
 		{
-			public const ContentsOpen.avs forge_reforge = ContentsOpen.avs.REFORGE_SELECTION;
-			public const ContentsOpen.avs forge_decompose = ContentsOpen.avs.FORGE_DECOMPOSE;
+			public const ContentsOpen.Contents forge_reforge = ContentsOpen.Contents.REFORGE_SELECTION;
+			public const ContentsOpen.Contents forge_decompose = ContentsOpen.Contents.FORGE_DECOMPOSE;
 		}
 
 		static Tutorial _instance;
@@ -27,9 +27,9 @@ namespace GarriNex.Daily
 			}
 		}
 
-		public bool IsOpened(ContentsOpen.avs step)
+		public bool IsOpened(ContentsOpen.Contents step)
 		{
-			return ContentsOpen.rtd().rte(step);
+			return ContentsOpen.GetInstance().IsOpen(step);
 		}
 	}
 }

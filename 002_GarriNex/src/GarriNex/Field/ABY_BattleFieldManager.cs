@@ -4,7 +4,7 @@ using A;
 namespace GarriNex.Field
 {
 	/// <summary>
-	/// The battle objects on the field by key (BattleObject.ibb()): the characters, guardians and
+	/// The battle objects on the field by key (BattleObject.GetKey()): the characters, guardians and
 	/// monsters, registered as the field sets them up.
 	/// </summary>
 	public class ABY_BattleFieldManager

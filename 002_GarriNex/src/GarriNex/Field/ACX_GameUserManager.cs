@@ -33,8 +33,8 @@ namespace GarriNex.Field
 		/// </summary>
 		public static string GetAssetTag()
 		{
-			BattleContext context = GameServerClient.GetInstance().GetSession().kcs();
-			return context.jnn != null ? context.jnn.res_obj : null;
+			BattleContext context = GameServerClient.GetInstance().GetSession().GetBattleContext();
+			return context.map != null ? context.map.res_obj : null;
 		}
 	}
 }

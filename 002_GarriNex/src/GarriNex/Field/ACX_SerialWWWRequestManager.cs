@@ -29,7 +29,7 @@ namespace GarriNex.Field
 			request.Add("account_id", user.account_id);
 			request.Add("map_ref_id", s.map_ref_id);
 			request.Add("sequence", s.sequence);
-			return GameServerClient.GetInstance().StartCoroutine(GameServerClient.GetInstance().kye("send_pve_status_req", request, new JsonDic()));
+			return GameServerClient.GetInstance().StartCoroutine(GameServerClient.GetInstance().SendRequest("send_pve_status_req", request, new JsonDic()));
 		}
 	}
 }

@@ -40,7 +40,7 @@ namespace GarriNex.Field
 
 			// A character of class 2 (the wizard) deals spirit damage; everyone else physical.
 			PlayerCharacter pc = attacker as PlayerCharacter;
-			hit.hue = pc == null || pc.class_type != 2;
+			hit.physical = pc == null || pc.class_type != 2;
 
 			foreach (RefSkillActiveSub.RefSkillActiveSub_Record r in skill.GetActiveSubRecords())
 			{
@@ -53,7 +53,7 @@ namespace GarriNex.Field
 				{
 					StatusEffect e = new StatusEffect(r.effect_type, skill.ref_id, r.effect_turn);
 					e.value = (int)r.attr_param1;
-					hit.hvb.Add(e);
+					hit.status_effects.Add(e);
 				}
 			}
 

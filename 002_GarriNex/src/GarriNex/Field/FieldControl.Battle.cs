@@ -487,7 +487,7 @@ namespace GarriNex.Field
             }
             foreach (BattleObject obj in field_battle_object_manager.GetObjects())
             {
-                obj.iaz().PassTurn();
+                obj.GetBattleStatus().PassTurn();
             }
         }
         #endregion
@@ -664,7 +664,7 @@ namespace GarriNex.Field
         /// <summary>
         /// The same battle again: the map is entered anew (a challenge takes a new try). An entry
         /// taken releases this field, which ends this; a refused one shows the server's alert
-        /// (GameServerClient.kyf): the result's retry keeps the result, the dead screen's replay (gone) leaves
+        /// (GameServerClient.ReportError): the result's retry keeps the result, the dead screen's replay (gone) leaves
         /// by the field's exit once the alert is closed.
         /// </summary>
         protected IEnumerator _StartReplay()
@@ -675,7 +675,7 @@ namespace GarriNex.Field
             }
             else
             {
-                yield return StartCoroutine(GameServerClient.GetInstance().EnterStage(null, game_user.kcs().jnp, ref_map_data, false));
+                yield return StartCoroutine(GameServerClient.GetInstance().EnterStage(null, game_user.GetBattleContext().user_character, ref_map_data, false));
             }
             if (step != Step.PCDead) { yield break; }
             while (UI_Popup.instance.gameObject.activeSelf) { yield return null; }
@@ -768,7 +768,7 @@ namespace GarriNex.Field
             SetEndBattleView(true);
 
             JsonDic result = new JsonDic();
-            if (battle_context.jod.mercenary_opponent != null)
+            if (battle_context.battle_entry.mercenary_opponent != null)
             {
                 yield return GameServerClient.GetInstance().EndRivalBattle(battle_won, result);
             }
@@ -782,7 +782,7 @@ namespace GarriNex.Field
                 yield break;
             }
 
-            if (battle_context.jod.mercenary_opponent != null)
+            if (battle_context.battle_entry.mercenary_opponent != null)
             {
                 UI_BattleResult.instance.ShowRival();
             }
@@ -829,10 +829,10 @@ namespace GarriNex.Field
                     yield return StartCoroutine(FieldMonster.CreateMonster(info, load_result));
                     FieldMonster m = ((GameObject)load_result.obj_result).GetComponent<FieldMonster>();
                     m.Setup(info, i + 1);
-                    info.iba("B");
-                    info.iba(3);
-                    info.ibc(serial++);
-                    field_battle_object_manager.ibr(info.ibb(), info);
+                    info.SetSide("B");
+                    info.SetGroup(3);
+                    info.SetSerial(serial++);
+                    field_battle_object_manager.ibr(info.GetKey(), info);
                     m.gameObject.SetActive(false);
                     list.Add(m);
                 }
@@ -857,11 +857,11 @@ namespace GarriNex.Field
         /// </summary>
         private IEnumerator SetupOpponent_PC(string text_id)
         {
-            if (battle_context.jnt != null)
+            if (battle_context.opponent_character != null)
             {
                 yield return StartCoroutine(SetupPVPFriendPC(text_id));
                 battle_context.BeginPvpRecords();
-                PlayerCharacter opponent = battle_context.jnt;
+                PlayerCharacter opponent = battle_context.opponent_character;
                 cur_attack_opponent_skill = opponent.GetSkills().Get(GarriNex.SandBox.SkillConst.GetDefaultSkills()[opponent.GetPCType() - 1]);
             }
             else

@@ -13,12 +13,12 @@ namespace GarriNex.Field {
 	        A.PlayerCharacter pc_data = A.GameServerClient.GetInstance().GetSession().GetCurrentCharacter();
 	        if (pc_data != null) {
 		        int slot_set_id = 1;
-		        // PVP and FriendBattle use slot set 5. The same id goes to both qzk and
+		        // PVP and FriendBattle use slot set 5. The same id goes to both UseSlotSet and
 		        // CreateModel, so change them together. RefreshCharacterData passes 5 again for
 		        // PVP.
 		        if (this.GetBattleMode() == aga.PVP || this.GetBattleMode() == aga.FriendBattle) {
 			        slot_set_id = 5;
-			        pc_data.qzk(5, this.battle_context.jnv);
+			        pc_data.UseSlotSet(5, this.battle_context.deck_guardians);
 		        } else {
 			        pc_data.__n7cb7c4547cf2653590d7a9ac();
 		        }
@@ -32,21 +32,21 @@ namespace GarriNex.Field {
 			        pc_obj = (GameObject)load_result.obj_result;
 			        this.cur_pc = pc_obj.GetComponent<FieldPC>();
 			        this.main_pc = this.cur_pc;
-			        pc_data.qzk(this.cur_pc);
+			        pc_data.AttachFieldPC(this.cur_pc);
 			        FieldCamera.instance.SetPC(this.cur_pc);
-			        pc_data.iba("A");
-			        pc_data.iba(1);
-			        pc_data.ibc(1);
-			        // The player unit is registered under side "A" with ibc 1. The friend unit
+			        pc_data.SetSide("A");
+			        pc_data.SetGroup(1);
+			        pc_data.SetSerial(1);
+			        // The player unit is registered under side "A" with SetSerial 1. The friend unit
 			        // uses 2 and the PVP friend unit uses 3 on side "B".
-			        this.field_battle_object_manager.ibr(pc_data.ibb(), pc_data);
+			        this.field_battle_object_manager.ibr(pc_data.GetKey(), pc_data);
 			        yield return null;
 		        }
 	        }
         }
 
         private IEnumerator SetupFriend(string text_id) {
-	        A.PlayerCharacter friend_data = this.battle_context.jno;
+	        A.PlayerCharacter friend_data = this.battle_context.friend_character;
 	        if (friend_data != null) {
 		        if (EnterToField.instance != null) {
 			        EnterToField.instance.SetText(MultiLangTable.GetString(text_id));
@@ -59,25 +59,25 @@ namespace GarriNex.Field {
 			        GameObject friend_obj;
 			        friend_obj = (GameObject)load_result.obj_result;
 			        this.friend_pc = friend_obj.GetComponent<FieldPC>();
-			        friend_data.qzk(this.friend_pc);
-			        friend_data.iba("A");
-			        friend_data.iba(1);
-			        friend_data.ibc(2);
-			        this.field_battle_object_manager.ibr(friend_data.ibb(), friend_data);
+			        friend_data.AttachFieldPC(this.friend_pc);
+			        friend_data.SetSide("A");
+			        friend_data.SetGroup(1);
+			        friend_data.SetSerial(2);
+			        this.field_battle_object_manager.ibr(friend_data.GetKey(), friend_data);
 			        yield return null;
 		        }
 	        }
         }
 
         private IEnumerator SetupPVPOpponentPC(string text_id) {
-	        A.BattleSide opponent = this.battle_context.jpd.igy();
-	        A.PlayerCharacter opponent_data = this.battle_context.jpd.igy().pc;
+	        A.BattleSide opponent = this.battle_context.battle_record.GetOpponentSide();
+	        A.PlayerCharacter opponent_data = this.battle_context.battle_record.GetOpponentSide().pc;
 	        if (EnterToField.instance != null) {
 		        EnterToField.instance.SetText(MultiLangTable.GetString(text_id));
 	        }
-	        // Unlike the other unit setups, this one does not call iba, ibc or ibr on the
+	        // Unlike the other unit setups, this one does not call SetSide, SetGroup, SetSerial or ibr on the
 	        // opponent.
-	        opponent_data.qzk(1, opponent.igg().ToArray());
+	        opponent_data.UseSlotSet(1, opponent.GetGuardians().ToArray());
 	        AssetLoadResult load_result;
 	        load_result = new AssetLoadResult();
 	        yield return StartCoroutine(FieldPC.CreateModel(opponent_data, this.pc_pos_for_pvp_opponent, Vector3.zero, load_result, 1));
@@ -89,27 +89,27 @@ namespace GarriNex.Field {
 		        // Negating the x scale mirrors the model horizontally for the opposing side.
 		        opponent_obj.transform.localScale = new Vector3(-scale.x, scale.y, scale.z);
 		        this.pvp_opponent_pc = opponent_obj.GetComponent<FieldPC>();
-		        opponent_data.qzk(this.pvp_opponent_pc);
+		        opponent_data.AttachFieldPC(this.pvp_opponent_pc);
 		        yield return null;
 	        }
         }
 
         private IEnumerator SetupPVPFriendPC(string text_id) {
-	        A.PlayerCharacter pvp_friend_data = this.battle_context.jnt;
+	        A.PlayerCharacter pvp_friend_data = this.battle_context.opponent_character;
 	        if (pvp_friend_data != null) {
 		        if (EnterToField.instance != null) {
 			        EnterToField.instance.SetText(MultiLangTable.GetString(text_id));
 		        }
 		        int slot_set_id = 1;
-		        // The PVP friend's slot set comes from jnh's defense slot set if present, else
+		        // The PVP friend's slot set comes from defense_team's defense slot set if present, else
 		        // from tfp(), else it defaults to 1. RefreshCharacterData repeats this choice and
 		        // must stay in step.
-		        if (this.battle_context.jod.jnh != null) {
-			        slot_set_id = (int)this.battle_context.jod.jnh.cur_defense_slot_set_id;
-		        } else if (this.battle_context.jod.jni != null) {
-			        slot_set_id = pvp_friend_data.tgx().tfp();
+		        if (this.battle_context.battle_entry.defense_team != null) {
+			        slot_set_id = (int)this.battle_context.battle_entry.defense_team.cur_defense_slot_set_id;
+		        } else if (this.battle_context.battle_entry.opponent_team != null) {
+			        slot_set_id = pvp_friend_data.GetSlotSets().tfp();
 		        }
-		        pvp_friend_data.qzk(slot_set_id, this.battle_context.jnu);
+		        pvp_friend_data.UseSlotSet(slot_set_id, this.battle_context.pvp_opponent_guardians);
 		        AssetLoadResult load_result;
 		        load_result = new AssetLoadResult();
 		        yield return StartCoroutine(FieldPC.CreateModel(pvp_friend_data, this.pc_pos_for_pvp_opponent, Vector3.zero, load_result, slot_set_id));
@@ -122,19 +122,19 @@ namespace GarriNex.Field {
 			        // This overwrites the same pvp_opponent_pc field that SetupPVPOpponentPC sets,
 			        // so whichever runs last owns it.
 			        this.pvp_opponent_pc = pvp_friend_obj.GetComponent<FieldPC>();
-			        pvp_friend_data.qzk(this.pvp_opponent_pc);
-			        pvp_friend_data.iba("B");
-			        pvp_friend_data.iba(1);
-			        pvp_friend_data.ibc(3);
-			        this.field_battle_object_manager.ibr(pvp_friend_data.ibb(), pvp_friend_data);
+			        pvp_friend_data.AttachFieldPC(this.pvp_opponent_pc);
+			        pvp_friend_data.SetSide("B");
+			        pvp_friend_data.SetGroup(1);
+			        pvp_friend_data.SetSerial(3);
+			        this.field_battle_object_manager.ibr(pvp_friend_data.GetKey(), pvp_friend_data);
 			        yield return null;
 		        }
 	        }
         }
 
         private IEnumerator SetupGuardians(string text_id) {
-	        A.BattleSide player = this.battle_context.jpd.igx();
-	        A.Guardian[] deck_guardians = player.igg().ToArray();
+	        A.BattleSide player = this.battle_context.battle_record.GetPlayerSide();
+	        A.Guardian[] deck_guardians = player.GetGuardians().ToArray();
 	        // This keeps the full deck array, nulls and entries past the third included, not just
 	        // the guardians that loaded.
 	        this.current_deck_guardians = deck_guardians;
@@ -151,7 +151,7 @@ namespace GarriNex.Field {
 			        A.Guardian guardian_data;
 			        guardian_data = deck_guardians[i];
 			        guardian_data.__n7cb7c4547cf2653590d7a9ac();
-			        guardian_data.kfq(player.igg());
+			        guardian_data.SetTeam(player.GetGuardians());
 			        AssetLoadResult load_result;
 			        load_result = new AssetLoadResult();
 			        yield return StartCoroutine(FieldGuardian.CreateGuardian(guardian_data, load_result));
@@ -161,7 +161,7 @@ namespace GarriNex.Field {
 				        guardian.diff_from_pc = this.guardian_diff_poses[i];
 				        guardian.Spawn(this.pc_pos.position + Vector3.zero + guardian.diff_from_pc, i);
 				        guardian_list.Add(guardian);
-				        guardian_data.kfq(guardian);
+				        guardian_data.SetFieldView(guardian);
 			        }
 		        }
 	        }
@@ -184,13 +184,13 @@ namespace GarriNex.Field {
 	        if (this.GetBattleMode() == aga.PVP) {
 		        // This uses main_pc, so SetupPC must have finished with a loaded model first. PVP
 		        // reads slot set 5, matching the slot set SetupPC used in PVP.
-		        deck_guardians = A.BattleGuardians.rxb.rxc(this.main_pc.char_data.tgx().qxd(5).ToArray());
+		        deck_guardians = A.BattleGuardians.rxb.GetDeckGuardians(this.main_pc.char_data.GetSlotSets().qxd(5).ToArray());
 		    } else if (this.GetBattleMode() == aga.FriendBattle) {
-		        deck_guardians = A.BattleGuardians.rxb.rxc(this.main_pc.char_data.tgx().qxf().ToArray());
+		        deck_guardians = A.BattleGuardians.rxb.GetDeckGuardians(this.main_pc.char_data.GetSlotSets().GetCurrentGuardianSlot().ToArray());
 		    } else {
-		        deck_guardians = A.BattleGuardians.rxb.rxc(this.main_pc.char_data.tgx().qxf().ToArray());
+		        deck_guardians = A.BattleGuardians.rxb.GetDeckGuardians(this.main_pc.char_data.GetSlotSets().GetCurrentGuardianSlot().ToArray());
     	    }
-    	    // Serials start at 4 because ibc ids 1 to 3 already belong to the player, the friend
+    	    // Serials start at 4 because SetSerial ids 1 to 3 already belong to the player, the friend
     	    // and the PVP friend units.
     	    int object_serial = 4;
     	    this.current_deck_guardians = deck_guardians;
@@ -200,7 +200,7 @@ namespace GarriNex.Field {
     			        EnterToField.instance.SetText(MultiLangTable.GetString(text_id, new object [] {(index + 1), deck_guardians.Length}));
     		        }
     		        guardian_data.__n7cb7c4547cf2653590d7a9ac();
-    		        guardian_data.kfq(A.GameServerClient.GetInstance().GetSession().GetCurrentCharacter());
+    		        guardian_data.SetOwnerCharacter(A.GameServerClient.GetInstance().GetSession().GetCurrentCharacter());
     		        AssetLoadResult load_result;
     		        load_result = new AssetLoadResult();
     		        yield return StartCoroutine(FieldGuardian.CreateGuardian(guardian_data, load_result));
@@ -213,32 +213,32 @@ namespace GarriNex.Field {
     			        guardian.diff_from_pc = this.guardian_diff_poses[index];
     			        guardian.Spawn(this.pc_pos.position + Vector3.zero + guardian.diff_from_pc, index);
     			        guardian_list.Add(guardian);
-    			        guardian_data.kfq(guardian);
-    			        guardian_data.iba("A");
-    			        guardian_data.iba(1);
+    			        guardian_data.SetFieldView(guardian);
+    			        guardian_data.SetSide("A");
+    			        guardian_data.SetGroup(1);
     			        // Serials count only guardians that loaded, so the registered ids stay
     			        // consecutive (104, 105, 106) even if a slot is null or fails to load. The
     			        // offset index still advances for every slot.
-    			        guardian_data.ibc(100 + object_serial++);
-    			        this.field_battle_object_manager.ibr(guardian_data.ibb(), guardian_data);
+    			        guardian_data.SetSerial(100 + object_serial++);
+    			        this.field_battle_object_manager.ibr(guardian_data.GetKey(), guardian_data);
     		        }
     	        }
     	        index++;
     	    }
     	    this.friend_guardian = null;
     	    A.Guardian friend_guardian_data;
-    	    friend_guardian_data = A.BattleGuardians.rxb.rxd();
+    	    friend_guardian_data = A.BattleGuardians.rxb.GetFriendGuardianAsGuardian();
     	    if (friend_guardian_data != null) {
-    		    // jnp is given the friend guardian only when jno is null. Otherwise jnp is used as
+    		    // user_character is given the friend guardian only when friend_character is null. Otherwise user_character is used as
     		    // it stands.
-    		    if (this.battle_context.jno == null) {
-    			    if (this.battle_context.jnp.tgx().tfs() == null) {
-    				    this.battle_context.jnp.tgx().qxc(4, friend_guardian_data.kfc());
+    		    if (this.battle_context.friend_character == null) {
+    			    if (this.battle_context.user_character.GetSlotSets().GetFriendGuardianSlot() == null) {
+    				    this.battle_context.user_character.GetSlotSets().SetSlotGuardian(4, friend_guardian_data.GetGuardianUid());
     			    }
-    			    this.battle_context.jnp.qzk(new A.Guardian[]{friend_guardian_data});
+    			    this.battle_context.user_character.SetPartnerGuardians(new A.Guardian[]{friend_guardian_data});
     		    }
     		    friend_guardian_data.__n7cb7c4547cf2653590d7a9ac();
-    		    friend_guardian_data.kfq(this.battle_context.jnp);
+    		    friend_guardian_data.SetOwnerCharacter(this.battle_context.user_character);
     		    AssetLoadResult friend_load_result;
     		    friend_load_result = new AssetLoadResult();
     		    yield return StartCoroutine(FieldGuardian.CreateGuardian(friend_guardian_data, friend_load_result));
@@ -250,13 +250,13 @@ namespace GarriNex.Field {
     			    guardian.diff_from_pc = this.guardian_diff_poses[3];
     			    guardian.Spawn(this.pc_pos.position + Vector3.zero + guardian.diff_from_pc, 0);
     			    guardian_list.Add(guardian);
-    			    friend_guardian_data.kfq(guardian);
-    			    friend_guardian_data.iba("A");
-    			    friend_guardian_data.iba(1);
+    			    friend_guardian_data.SetFieldView(guardian);
+    			    friend_guardian_data.SetSide("A");
+    			    friend_guardian_data.SetGroup(1);
     			    // The friend guardian always gets 207 (200 + 7). The serial is reset to 7 just
     			    // before this, so it never follows on from the deck guardians.
-    			    friend_guardian_data.ibc(200 + object_serial++);
-    			    this.field_battle_object_manager.ibr(friend_guardian_data.ibb(), friend_guardian_data);
+    			    friend_guardian_data.SetSerial(200 + object_serial++);
+    			    this.field_battle_object_manager.ibr(friend_guardian_data.GetKey(), friend_guardian_data);
     			    this.friend_guardian = guardian;
     		    }
     	    }
@@ -273,9 +273,9 @@ namespace GarriNex.Field {
         }
 
 	    private IEnumerator SetupPVPOpponentGuardians(string text_id) {
-		    A.BattleSide opponent = this.battle_context.jpd.igy();
+		    A.BattleSide opponent = this.battle_context.battle_record.GetOpponentSide();
             List<FieldGuardian> guardian_list = new List<FieldGuardian>();
-            A.Guardian[] deck_guardians = opponent.igg().ToArray();
+            A.Guardian[] deck_guardians = opponent.GetGuardians().ToArray();
 		    for (int i = 0; i < 3; i++) {
 			    if (i < deck_guardians.Length && deck_guardians[i] != null) {
 				    if (EnterToField.instance != null) {
@@ -284,7 +284,7 @@ namespace GarriNex.Field {
 				    A.Guardian guardian_data;
 				    guardian_data = deck_guardians[i];
 				    guardian_data.__n7cb7c4547cf2653590d7a9ac();
-				    guardian_data.kfq(opponent.igg());
+				    guardian_data.SetTeam(opponent.GetGuardians());
 				    AssetLoadResult load_result;
 				    load_result = new AssetLoadResult();
 				    yield return StartCoroutine(FieldGuardian.CreateGuardian(guardian_data, load_result));
@@ -300,7 +300,7 @@ namespace GarriNex.Field {
 					    scale = guardian.transform.localScale;
 					    guardian.transform.localScale = new Vector3(-scale.x, scale.y, scale.z);
 					    guardian_list.Add(guardian);
-					    guardian_data.kfq(guardian);
+					    guardian_data.SetFieldView(guardian);
 				    }
 			    }
 		    }
@@ -316,8 +316,8 @@ namespace GarriNex.Field {
 
 	    private IEnumerator SetupPVPFriendGuardians(string text_id) {
             List<FieldGuardian> guardian_list = new List<FieldGuardian>();
-		    A.Guardian[] deck_guardians = this.battle_context.jnu;
-   	        // A null jnu loads nothing and leaves pvp_opponent_guardians empty.
+		    A.Guardian[] deck_guardians = this.battle_context.pvp_opponent_guardians;
+   	        // A null pvp_opponent_guardians loads nothing and leaves pvp_opponent_guardians empty.
    	        if (deck_guardians != null) {
    	            int object_serial = 4;
    	            int index = 0;
@@ -329,8 +329,8 @@ namespace GarriNex.Field {
 				        guardian_data.__n7cb7c4547cf2653590d7a9ac();
 				        // This reads pvp_opponent_pc, so SetupPVPFriendPC must have run and loaded
 				        // its model first. Otherwise this dereferences null.
-				        guardian_data.kfq(this.pvp_opponent_pc.char_data);
-				        Debug.LogWarning("SetupGuardians() - guardian_uid : " + guardian_data.kfc());
+				        guardian_data.SetOwnerCharacter(this.pvp_opponent_pc.char_data);
+				        Debug.LogWarning("SetupGuardians() - guardian_uid : " + guardian_data.GetGuardianUid());
 				        AssetLoadResult load_result;
 				        load_result = new AssetLoadResult();
 				        yield return StartCoroutine(FieldGuardian.CreateGuardian(guardian_data, load_result));
@@ -344,15 +344,15 @@ namespace GarriNex.Field {
 					        scale = guardian.transform.localScale;
 					        guardian.transform.localScale = new Vector3(-scale.x, scale.y, scale.z);
 					        guardian_list.Add(guardian);
-					        guardian_data.kfq(guardian);
-					        guardian_data.iba("B");
-					        guardian_data.iba(1);
+					        guardian_data.SetFieldView(guardian);
+					        guardian_data.SetSide("B");
+					        guardian_data.SetGroup(1);
 					        // Opponent-side guardians are numbered 304, 305, ... in load order.
 					        // The player's guardians use 104+, the friend guardian uses 207, and
-					        // the units use 1, 2 and 3, so every number passed to ibc stays
+					        // the units use 1, 2 and 3, so every number passed to SetSerial stays
 					        // distinct.
-					        guardian_data.ibc(300 + object_serial++);
-					        this.field_battle_object_manager.ibr(guardian_data.ibb(), guardian_data);
+					        guardian_data.SetSerial(300 + object_serial++);
+					        this.field_battle_object_manager.ibr(guardian_data.GetKey(), guardian_data);
 				        }
 			        }
 			        index++;
@@ -369,17 +369,17 @@ namespace GarriNex.Field {
 	    }
 
         /// <summary>
-        /// Each mode refreshes only the units it uses. Replays read both sides from jpd, and every
+        /// Each mode refreshes only the units it uses. Replays read both sides from battle_record, and every
         /// other mode null-checks its data before refreshing.
         /// </summary>
         private IEnumerator RefreshCharacterData() {
 	        if (this.GetBattleMode() == aga.Replay_PVP) {
-		        A.PlayerCharacter player_data = this.battle_context.jpd.igx().pc;
-		        A.PlayerCharacter opponent_data = this.battle_context.jpd.igy().pc;
+		        A.PlayerCharacter player_data = this.battle_context.battle_record.GetPlayerSide().pc;
+		        A.PlayerCharacter opponent_data = this.battle_context.battle_record.GetOpponentSide().pc;
 		        player_data.__n1f18d650d205d71d934c3646();
 		        opponent_data.__n1f18d650d205d71d934c3646();
 	        } else if (this.GetBattleMode() == aga.Replay_Challenge) {
-		        A.PlayerCharacter player_data = this.battle_context.jpd.igx().pc;
+		        A.PlayerCharacter player_data = this.battle_context.battle_record.GetPlayerSide().pc;
 		        player_data.__n1f18d650d205d71d934c3646();
 	        } else if (this.GetBattleMode() == aga.PVP) {
 		        A.PlayerCharacter pc_data = A.GameServerClient.GetInstance().GetSession().GetCurrentCharacter();
@@ -387,12 +387,12 @@ namespace GarriNex.Field {
 			        // This slot set must match the 5 that SetupPC uses in PVP.
 			        pc_data.__n1f18d650d205d71d934c3646(5);
 		        }
-		        A.PlayerCharacter pvp_friend_data = this.battle_context.jnt;
+		        A.PlayerCharacter pvp_friend_data = this.battle_context.opponent_character;
 		        if (pvp_friend_data != null) {
-			        if (this.battle_context.jod.jnh != null) {
-				        pvp_friend_data.__n1f18d650d205d71d934c3646((int)this.battle_context.jod.jnh.cur_defense_slot_set_id);
-			        } else if (this.battle_context.jod.jni != null) {
-				        pvp_friend_data.__n1f18d650d205d71d934c3646(pvp_friend_data.tgx().tfp());
+			        if (this.battle_context.battle_entry.defense_team != null) {
+				        pvp_friend_data.__n1f18d650d205d71d934c3646((int)this.battle_context.battle_entry.defense_team.cur_defense_slot_set_id);
+			        } else if (this.battle_context.battle_entry.opponent_team != null) {
+				        pvp_friend_data.__n1f18d650d205d71d934c3646(pvp_friend_data.GetSlotSets().tfp());
 			        }
 		        }
 	        } else if (this.GetBattleMode() == aga.FriendBattle) {
@@ -400,7 +400,7 @@ namespace GarriNex.Field {
 		        if (pc_data != null) {
 			        pc_data.__n1f18d650d205d71d934c3646();
 		        }
-		        A.PlayerCharacter pvp_friend_data = this.battle_context.jnt;
+		        A.PlayerCharacter pvp_friend_data = this.battle_context.opponent_character;
 		        if (pvp_friend_data != null) {
 			        pvp_friend_data.__n1f18d650d205d71d934c3646();
 		        }
@@ -409,11 +409,11 @@ namespace GarriNex.Field {
 		        if (pc_data != null) {
 			        pc_data.__n1f18d650d205d71d934c3646();
 		        }
-		        A.PlayerCharacter friend_data = this.battle_context.jno;
+		        A.PlayerCharacter friend_data = this.battle_context.friend_character;
 		        if (friend_data != null) {
 			        friend_data.__n1f18d650d205d71d934c3646();
 		        }
-		        A.PlayerCharacter pvp_friend_data = this.battle_context.jnt;
+		        A.PlayerCharacter pvp_friend_data = this.battle_context.opponent_character;
 		        if (pvp_friend_data != null) {
 			        pvp_friend_data.__n1f18d650d205d71d934c3646();
 		        }

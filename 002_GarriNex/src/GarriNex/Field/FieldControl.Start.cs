@@ -28,7 +28,7 @@ namespace GarriNex.Field
             ACO_BattleSettings.inst.friend_attack_type.ReloadLocalStorage();
             friend_attack_type = ACO_BattleSettings.inst.friend_attack_type.Value;
 
-            A.GameServerClient.GetInstance().GetSession().kbu(UIProcessTip.nothing);
+            A.GameServerClient.GetInstance().GetSession().ChangeProcessTip(UIProcessTip.nothing);
 
             // Only in the editor, and only when GetCurrentCharacter() returns null, a dev login runs first so the
             // field can start without the normal game flow.
@@ -48,9 +48,9 @@ namespace GarriNex.Field
                 }
             }
 
-            // stv() is tried first; a non-null result makes this a raid battle, otherwise kcs()
+            // GetRaidContext() is tried first; a non-null result makes this a raid battle, otherwise GetBattleContext()
             // supplies the context below.
-            this.battle_context = this.game_user.stv();
+            this.battle_context = this.game_user.GetRaidContext();
 
             this.send_ready_raid_monster = false;
             // First moment a ready signal may be sent, e.g. Time.time 3 with an interval of 10
@@ -61,28 +61,28 @@ namespace GarriNex.Field
             {
 				this.raid_monster = true;
 
-				// Copies three slots: slot n of htt and htu takes its values from jpl(1, n + 1). A
-				// slot whose jpl result is null keeps its previous values.
+				// Copies three slots: slot n of htt and htu takes its values from GetRaidSlot(1, n + 1). A
+				// slot whose GetRaidSlot result is null keeps its previous values.
 				for (int setter = 0; setter < 3; ++setter)
 				{
-                    if (this.battle_context.jpl(1, (setter + 1)) != null && this.battle_context.jpl(1, (setter + 1)) != null)
+                    if (this.battle_context.GetRaidSlot(1, (setter + 1)) != null && this.battle_context.GetRaidSlot(1, (setter + 1)) != null)
                     {
-                        this.bd.htt[setter] = (sec_int)this.battle_context.jpl(1, (setter + 1)).ibd();
-                        this.bd.htu[setter] = (sec_int)this.battle_context.jpl(1, (setter + 1)).get___n4a64a107f0cb32536e5bce6c();
+                        this.bd.htt[setter] = (sec_int)this.battle_context.GetRaidSlot(1, (setter + 1)).GetCurHp();
+                        this.bd.htu[setter] = (sec_int)this.battle_context.GetRaidSlot(1, (setter + 1)).get___n4a64a107f0cb32536e5bce6c();
 
 					}
 				}
 
 
-				// The mode is forced to Raid here so later checks on jnk, such as in
+				// The mode is forced to Raid here so later checks on game_mode, such as in
 				// SendBattleStart, take the raid path.
-				this.battle_context.jnk = aga.Raid;
+				this.battle_context.game_mode = aga.Raid;
 				this.raid_sended_deal_damage = false;
             }
             else
             {
                 this.raid_monster = false;
-                this.battle_context = this.game_user.kcs();
+                this.battle_context = this.game_user.GetBattleContext();
             }
 
             // Neither source gave a context, so nothing is set up.
@@ -93,18 +93,18 @@ namespace GarriNex.Field
 
 
             // Only PVP, Replay_PVP and FriendBattle may run without map data; any other mode with
-            // a null jnn stops here.
-            if (this.battle_context.jnk != aga.PVP
-                && this.battle_context.jnk != aga.Replay_PVP
-                && this.battle_context.jnk != aga.FriendBattle
-                && this.battle_context.jnn == null)
+            // a null map stops here.
+            if (this.battle_context.game_mode != aga.PVP
+                && this.battle_context.game_mode != aga.Replay_PVP
+                && this.battle_context.game_mode != aga.FriendBattle
+                && this.battle_context.map == null)
             {
                 yield break;
             }
 
             // ref_map_data can be null for the three PVP-style modes.
-            this.ref_map_data = this.battle_context.jnn;
-            this.battle_context.jqf(0);
+            this.ref_map_data = this.battle_context.map;
+            this.battle_context.StartFromSequence(0);
 
             // battle_mode_index is 3 for raid, 1 for challenge or its replay, and 0 for everything
             // else.
@@ -112,8 +112,8 @@ namespace GarriNex.Field
             {
                 this.battle_mode_index = 3;
             }
-            else if (this.battle_context.jnk == aga.Challenge ||
-                this.battle_context.jnk == aga.Replay_Challenge)
+            else if (this.battle_context.game_mode == aga.Challenge ||
+                this.battle_context.game_mode == aga.Replay_Challenge)
             {
                 this.battle_mode_index = 1;
             }
@@ -139,23 +139,23 @@ namespace GarriNex.Field
         IEnumerator SendBattleStart()
         {
             JsonDic result = new JsonDic();
-            // battle_info always comes from kcs(), even in a raid where battle_context came from
-            // stv().
-            A.BattleEntry battle_info = this.game_user.kcs().jod;
+            // battle_info always comes from GetBattleContext(), even in a raid where battle_context came from
+            // GetRaidContext().
+            A.BattleEntry battle_info = this.game_user.GetBattleContext().battle_entry;
 
             // Each mode uses its own server call, but every call writes its outcome into result
             // under "result".
-            switch (this.battle_context.jnk)
+            switch (this.battle_context.game_mode)
             {
                 case aga.Challenge:
-                    yield return A.GameServerClient.GetInstance().lab(result);
-                    A.MainQuests.sgz(600, 0, 0);
+                    yield return A.GameServerClient.GetInstance().StartChallengeStep2V1(result);
+                    A.MainQuests.CountMissionEvent(600, 0, 0);
                     break;
                 case aga.Raid:
-                    yield return A.GameServerClient.GetInstance().kyl(aga.Raid, battle_info.jnd, battle_info.jne, battle_info.jnf, battle_info.jng, result);
+                    yield return A.GameServerClient.GetInstance().start_raid_battle_req(aga.Raid, battle_info.team_type, battle_info.account_id, battle_info.account_type, battle_info.pc_uid, result);
                     break;
                 default:
-                    yield return A.GameServerClient.GetInstance().kyi(battle_info.jnc, battle_info.jnd, battle_info.jne, battle_info.jnf, battle_info.jng, result);
+                    yield return A.GameServerClient.GetInstance().start_stage_battle_req(battle_info.map_ref_id, battle_info.team_type, battle_info.account_id, battle_info.account_type, battle_info.pc_uid, result);
                     break;
             }
 
@@ -172,7 +172,7 @@ namespace GarriNex.Field
             FieldCamera.instance.SetScrollEnable(true);
 
             // PVP goes straight into a round for cur_pc; other modes move on to the next sequence.
-            if (this.battle_context.jnk == aga.PVP)
+            if (this.battle_context.game_mode == aga.PVP)
             {
                 UI_FieldCondition_OpponentPC.instance_opponent_pc.Show();
                 this.Start_RoundBegin(this.cur_pc);
@@ -195,16 +195,16 @@ namespace GarriNex.Field
                 }
             }
 
-            // Six slots filled from qvf with 1, 2, 3, 5, 8 and 9, in that order; the record gets
+            // Six slots filled from GetEquippedInSlot with 1, 2, 3, 5, 8 and 9, in that order; the record gets
             // them in this order.
             A.GameItem[] islands = new A.GameItem[6];
             A.PlayerCharacter user = A.GameServerClient.GetInstance().GetSession().GetCurrentCharacter();
-            islands[0] = user.tgp().qvf(1);
-            islands[1] = user.tgp().qvf(2);
-            islands[2] = user.tgp().qvf(3);
-            islands[3] = user.tgp().qvf(5);
-            islands[4] = user.tgp().qvf(8);
-            islands[5] = user.tgp().qvf(9);
+            islands[0] = user.GetEquippedItems().GetEquippedInSlot(1);
+            islands[1] = user.GetEquippedItems().GetEquippedInSlot(2);
+            islands[2] = user.GetEquippedItems().GetEquippedInSlot(3);
+            islands[3] = user.GetEquippedItems().GetEquippedInSlot(5);
+            islands[4] = user.GetEquippedItems().GetEquippedInSlot(8);
+            islands[5] = user.GetEquippedItems().GetEquippedInSlot(9);
 
             // Two slots; a slot with no equipped skill stays null.
             A.Skill[] active_skills = new A.Skill[2];
@@ -215,27 +215,27 @@ namespace GarriNex.Field
             }
 
             // One entry per monster across every squad, in the order the dictionary yields them.
-            List<A.BattleLogRecords.auq> monster_infos = new List<A.BattleLogRecords.auq>();
+            List<A.BattleLogRecords.MonsterRecord> monster_infos = new List<A.BattleLogRecords.MonsterRecord>();
             foreach (Squad squad in this.monsters.Values)
             {
                 foreach (FieldMonster monster in squad.monsters)
                 {
-                    monster_infos.Add(monster.GetBattleMonsterInfo().sqf());
+                    monster_infos.Add(monster.GetBattleMonsterInfo().GetLogRecord());
                 }
             }
 
-            // Challenge records use challenge.ryw() in place of the map and carry no monster list;
+            // Challenge records use challenge.GetMap() in place of the map and carry no monster list;
             // other modes pass GetRefMap() and monster_infos.
-            if (this.battle_context.jnk == aga.Challenge)
+            if (this.battle_context.game_mode == aga.Challenge)
             {
-                A.ChallengeMode challenge = A.GameServerClient.GetInstance().GetSession().suf();
-                A.BattleLogEntry record = A.BattleLogEntries.iyd(challenge.ryw(), guardian_infos, islands, active_skills);
-                A.BattleLogSender.srp().jiw(this.game_user, record);
+                A.ChallengeMode challenge = A.GameServerClient.GetInstance().GetSession().GetChallengeMode();
+                A.BattleLogEntry record = A.BattleLogEntries.BattleStarted(challenge.GetMap(), guardian_infos, islands, active_skills);
+                A.BattleLogSender.GetInstance().Send(this.game_user, record);
             }
             else
             {
-                A.BattleLogEntry record = A.BattleLogEntries.iyd(this.GetRefMap(), guardian_infos, islands, active_skills, monster_infos);
-                A.BattleLogSender.srp().jiw(this.game_user, record);
+                A.BattleLogEntry record = A.BattleLogEntries.BattleStartedWithMonsters(this.GetRefMap(), guardian_infos, islands, active_skills, monster_infos);
+                A.BattleLogSender.GetInstance().Send(this.game_user, record);
             }
         }
 
@@ -246,8 +246,8 @@ namespace GarriNex.Field
         IEnumerator Start_PresentPVP()
         {
             JsonDic result = new JsonDic();
-            A.BattleEntry battle_info = this.game_user.kcs().jod;
-            aga mode = this.battle_context.jnk;
+            A.BattleEntry battle_info = this.game_user.GetBattleContext().battle_entry;
+            aga mode = this.battle_context.game_mode;
 
             // Only PVP talks to the server, and FriendBattle writes its own "ok". Any other mode
             // never sets result.
@@ -264,12 +264,12 @@ namespace GarriNex.Field
 
                 A.GameItem[] islands = new A.GameItem[6];
                 A.PlayerCharacter user = A.GameServerClient.GetInstance().GetSession().GetCurrentCharacter();
-                islands[0] = user.tgp().qvf(1);
-                islands[1] = user.tgp().qvf(2);
-                islands[2] = user.tgp().qvf(3);
-                islands[3] = user.tgp().qvf(5);
-                islands[4] = user.tgp().qvf(8);
-                islands[5] = user.tgp().qvf(9);
+                islands[0] = user.GetEquippedItems().GetEquippedInSlot(1);
+                islands[1] = user.GetEquippedItems().GetEquippedInSlot(2);
+                islands[2] = user.GetEquippedItems().GetEquippedInSlot(3);
+                islands[3] = user.GetEquippedItems().GetEquippedInSlot(5);
+                islands[4] = user.GetEquippedItems().GetEquippedInSlot(8);
+                islands[5] = user.GetEquippedItems().GetEquippedInSlot(9);
 
                 A.Skill[] active_skills = new A.Skill[2];
                 A.Skill[] equipped_skills = user.__n2f0fd1e89b8de1d57292742e();
@@ -278,25 +278,25 @@ namespace GarriNex.Field
                     active_skills[i] = equipped_skills[i];
                 }
 
-                yield return A.GameServerClient.GetInstance().lct(battle_info.jne, battle_info.jnf, result);
+                yield return A.GameServerClient.GetInstance().StartPvpBattle(battle_info.account_id, battle_info.account_type, result);
 
-                // jnh is used when present; jni only when jnh is null. If both are null no record
+                // defense_team is used when present; opponent_team only when defense_team is null. If both are null no record
                 // is written.
-                if (battle_info.jnh != null)
+                if (battle_info.defense_team != null)
                 {
-                    A.BattleLogEntry record = A.BattleLogEntries.iye(guardian_infos, islands, active_skills, battle_info.jnh.list_guardian.ToArray());
-                    A.BattleLogSender.srp().jiw(this.game_user, record);
+                    A.BattleLogEntry record = A.BattleLogEntries.PvpStarted(guardian_infos, islands, active_skills, battle_info.defense_team.list_guardian.ToArray());
+                    A.BattleLogSender.GetInstance().Send(this.game_user, record);
                 }
-                else if (battle_info.jni != null)
+                else if (battle_info.opponent_team != null)
                 {
-                    A.BattleLogEntry record = A.BattleLogEntries.iye(guardian_infos, islands, active_skills, battle_info.jni.sec.ToArray());
-                    A.BattleLogSender.srp().jiw(this.game_user, record);
+                    A.BattleLogEntry record = A.BattleLogEntries.PvpStarted(guardian_infos, islands, active_skills, battle_info.opponent_team.sec.ToArray());
+                    A.BattleLogSender.GetInstance().Send(this.game_user, record);
                 }
 
-                // These events fire before the result check below, whatever lct reported.
-                GarriNexEvent.OnPvpStarted_GuardianUsage((int)(A.PvpSeason.scx().sbw), guardian_infos);
-                GarriNexEvent.OnPvpStarted_ActiveSkillUsage((int)(A.PvpSeason.scx().sbw), active_skills);
-                A.MainQuests.sgz(700, 0, 0);
+                // These events fire before the result check below, whatever StartPvpBattle reported.
+                GarriNexEvent.OnPvpStarted_GuardianUsage((int)(A.PvpSeason.GetInstance().season), guardian_infos);
+                GarriNexEvent.OnPvpStarted_ActiveSkillUsage((int)(A.PvpSeason.GetInstance().season), active_skills);
+                A.MainQuests.CountMissionEvent(700, 0, 0);
             }
             else if (mode == aga.FriendBattle)
             {
@@ -326,7 +326,7 @@ namespace GarriNex.Field
 
             if (UnityEngine.Application.isEditor == true)
             {
-                A.GameServerClient.GetInstance().kya("10.0.1.51:8080");
+                A.GameServerClient.GetInstance().SetServerAddress("10.0.1.51:8080");
             }
 
             // The uid is built from the device identifier, so each editor machine logs in as its
@@ -334,7 +334,7 @@ namespace GarriNex.Field
             string uid = "UnityEditor:" + SystemInfo.deviceUniqueIdentifier;
             string platform = "unityeditor";
 
-            yield return A.GameServerClient.GetInstance().kye(uid, platform, "RENRELIA_UID", 0, result);
+            yield return A.GameServerClient.GetInstance().login_req(uid, platform, "RENRELIA_UID", 0, result);
             if (result.GetString("result") != "ok")
             {
                 yield break;
@@ -345,14 +345,14 @@ namespace GarriNex.Field
             // result is shared between calls; clearing it keeps an earlier "ok" from passing for a
             // reply that set nothing.
             result.Clear();
-            yield return A.GameServerClient.GetInstance().kye(result, no_callback, false, false);
+            yield return A.GameServerClient.GetInstance().load_server_info_req(result, no_callback, false, false);
             if (result.GetString("result") != "ok")
             {
                 yield break;
             }
 
             result.Clear();
-            yield return A.GameServerClient.GetInstance().kym(result);
+            yield return A.GameServerClient.GetInstance().load_user_req(result);
             // Besides "ok", "created" also counts as success here.
             if (result.GetString("result") != "ok" && result.GetString("result") != "created")
             {
@@ -360,25 +360,25 @@ namespace GarriNex.Field
             }
 
             result.Clear();
-            yield return A.GameServerClient.GetInstance().kyg(result);
+            yield return A.GameServerClient.GetInstance().load_user_achievement_req(result);
             if (result.GetString("result") != "ok")
             {
                 yield break;
             }
 
             result.Clear();
-            // The reply of kyq is not checked.
-            yield return A.GameServerClient.GetInstance().kyq(result);
+            // The reply of load_user_new_challenge_mode_req is not checked.
+            yield return A.GameServerClient.GetInstance().load_user_new_challenge_mode_req(result);
 
             result.Clear();
-            yield return A.GameServerClient.GetInstance().szh(result);
+            yield return A.GameServerClient.GetInstance().load_user_ingame_friend_req(result);
             if (result.GetString("result") != "ok" && result.GetString("result") != "created")
             {
                 yield break;
             }
 
             result.Clear();
-            yield return A.GameServerClient.GetInstance().lbv(result);
+            yield return A.GameServerClient.GetInstance().load_user_vip_req(result);
             // "no data" also counts as success here.
             if (result.GetString("result") != "ok" && result.GetString("result") != "no data")
             {
@@ -386,14 +386,14 @@ namespace GarriNex.Field
             }
 
             result.Clear();
-            yield return A.GameServerClient.GetInstance().kzn(result);
+            yield return A.GameServerClient.GetInstance().load_user_sub_quest_req(result);
             if (result.GetString("result") != "ok")
             {
                 yield break;
             }
 
             result.Clear();
-            yield return A.GameServerClient.GetInstance().lby(result);
+            yield return A.GameServerClient.GetInstance().load_user_pc_req(result);
             if (result.GetString("result") != "ok" && result.GetString("result") != "created")
             {
                 yield break;
@@ -408,17 +408,17 @@ namespace GarriNex.Field
             }
 
             result.Clear();
-            // The reply of kyk is not checked.
-            yield return A.GameServerClient.GetInstance().kyk(result, no_callback);
+            // The reply of load_user_guardian_req is not checked.
+            yield return A.GameServerClient.GetInstance().load_user_guardian_req(result, no_callback);
 
             result.Clear();
-            yield return A.GameServerClient.GetInstance().kzp(result);
+            yield return A.GameServerClient.GetInstance().load_user_last_pc_req(result);
 
             // The guardian is built from guardian_level and guardian_enchanted_level and
-            // registered before kzp's reply is checked, so it stays even if that reply fails.
+            // registered before load_user_last_pc_req's reply is checked, so it stays even if that reply fails.
             A.FriendGuardians.FriendGuardian guardian = new A.FriendGuardians.FriendGuardian();
-            guardian.kfr(800001, this.guardian_level, this.guardian_enchanted_level);
-            A.BattleGuardians.rxb.rxc(guardian);
+            guardian.SetRefLevelEnchant(800001, this.guardian_level, this.guardian_enchanted_level);
+            A.BattleGuardians.rxb.SetFriendGuardian(guardian);
 
             if (result.GetString("result") != "ok")
             {
@@ -437,17 +437,17 @@ namespace GarriNex.Field
         {
             this.field_battle_object_manager.ibr();
 
-            this.game_user.GetChallengeData().ift();
+            this.game_user.GetChallengeData().BeginBattle();
 
             //スクロールの初期位置を一つ前の地点に
-            if (this.battle_context.jnk == aga.Replay_PVP || this.battle_context.jnk == aga.Replay_Challenge)
+            if (this.battle_context.game_mode == aga.Replay_PVP || this.battle_context.game_mode == aga.Replay_Challenge)
             {
                 // Replays swap in the object manager stored in the context, after ibr() has
                 // already run on the current one.
-                this.field_battle_object_manager = this.battle_context.jpe;
+                this.field_battle_object_manager = this.battle_context.battle_object_manager;
             }
 
-            if (this.battle_context.jnk == aga.PVP || this.battle_context.jnk == aga.Replay_PVP || this.battle_context.jnk == aga.FriendBattle)
+            if (this.battle_context.game_mode == aga.PVP || this.battle_context.game_mode == aga.Replay_PVP || this.battle_context.game_mode == aga.FriendBattle)
             {
                 this.InitPVPData();
             }
@@ -500,12 +500,12 @@ namespace GarriNex.Field
 
             if (this.friend_pc != null || this.friend_guardian != null)
             {
-                A.MainQuests.sgz(802, 0, 0);
+                A.MainQuests.CountMissionEvent(802, 0, 0);
             }
 
             // PVP-style modes move on at once; others wait for the time Start_Open returns, or 0.1
             // s without an EnterToField.
-            if (this.battle_context.jnk == aga.PVP || this.battle_context.jnk == aga.Replay_PVP || this.battle_context.jnk == aga.FriendBattle)
+            if (this.battle_context.game_mode == aga.PVP || this.battle_context.game_mode == aga.Replay_PVP || this.battle_context.game_mode == aga.FriendBattle)
             {
                 this.step_end_time = Time.time;
             }
@@ -537,7 +537,7 @@ namespace GarriNex.Field
         {
             this.cur_pc.Start_SpawnGuardian();
 
-            switch (battle_context.jnk)
+            switch (battle_context.game_mode)
             {
                 case aga.PVP:
                 case aga.Replay_PVP:
@@ -625,10 +625,10 @@ namespace GarriNex.Field
                 item.Start_Attack(this.cur_pc, battle_turn_count);
                 if (UI_BattleSkillInfo.IsCreated())
                 {
-                    // Skill info is shown only when sqh() is non-null.
-                    if (item.GetBattleMonsterInfo().sqh() != null)
+                    // Skill info is shown only when GetNextSkill() is non-null.
+                    if (item.GetBattleMonsterInfo().GetNextSkill() != null)
                     {
-                        UI_BattleSkillInfo.instance.ShowMonsterSkillInfo(item, FieldControl.instance.GetPC(), item.GetBattleMonsterInfo().sqh().hxt, item.GetCurrentAttackResult());
+                        UI_BattleSkillInfo.instance.ShowMonsterSkillInfo(item, FieldControl.instance.GetPC(), item.GetBattleMonsterInfo().GetNextSkill().skill, item.GetCurrentAttackResult());
                     }
                 }
 

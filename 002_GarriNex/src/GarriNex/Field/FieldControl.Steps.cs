@@ -25,7 +25,7 @@ namespace GarriNex.Field
             {
             UI_FieldCondition.instance.Hide();
             UI_SelectSkill.instance.Hide();
-            if(battle_context.jnk == aga.PVP || battle_context.jnk == aga.FriendBattle)
+            if(battle_context.game_mode == aga.PVP || battle_context.game_mode == aga.FriendBattle)
                 UI_FieldCondition_OpponentPC.instance_opponent_pc.Hide();
 
             appear_effect_monster.gameObject.SetActive(true);
@@ -44,7 +44,7 @@ namespace GarriNex.Field
 
                 UI_SelectSkill.instance.Show(false);
                 UI_FieldCondition.instance.Show();
-                if(battle_context.jnk == aga.PVP || battle_context.jnk == aga.FriendBattle)
+                if(battle_context.game_mode == aga.PVP || battle_context.game_mode == aga.FriendBattle)
                     UI_FieldCondition_OpponentPC.instance_opponent_pc.Show();
                 else
                     {
@@ -61,47 +61,47 @@ namespace GarriNex.Field
         #region Attack Common Bullshit
 
         /// <summary>
-        /// For each key both lists are applied, hwb first, then hwa.
+        /// For each key both lists are applied, hit first, then effect.
         /// </summary>
         public void bzq(int start_time, int max_time, float rate, AttackResult result)
             {
-            foreach(KeyValuePair<string, AttackOnTarget> kv in result.hwd)
+            foreach(KeyValuePair<string, AttackOnTarget> kv in result.target_results)
                 {
-                AttackOnTarget r = result.hwl(kv.Key);
-                if(r.hwb != null)
-                    ApplyAttackEvent(start_time, max_time, rate, r.hwb, result.hwc);
-                if(r.hwa != null)
-                    ApplyAttackEvent(start_time, max_time, rate, r.hwa, result.hwc);
+                AttackOnTarget r = result.GetTargetResult(kv.Key);
+                if(r.hit != null)
+                    ApplyAttackEvent(start_time, max_time, rate, r.hit, result.attacker);
+                if(r.effect != null)
+                    ApplyAttackEvent(start_time, max_time, rate, r.effect, result.attacker);
                 }
 
             // wait_friend_attack is set in Start_FriendAttack. It is cleared only on the final
             // tick when the attacker tag is "p" or "g".
             if(start_time >= max_time)
-                if(result.hwc.get___n4bf5122f344554c53bde2ebb() == "p" || result.hwc.get___n4bf5122f344554c53bde2ebb() == "g")
+                if(result.attacker.get___n4bf5122f344554c53bde2ebb() == "p" || result.attacker.get___n4bf5122f344554c53bde2ebb() == "g")
                     wait_friend_attack = false;
             }
 
         /// <summary>
-        /// Applies one attack event for one tick. hug sets double_turned before either early
+        /// Applies one attack event for one tick. double_turn sets double_turned before either early
         /// return, so a double turn is still recorded for a missed or short-circuited event.
         /// </summary>
         void ApplyAttackEvent(int start_time, int max_time, float rate, AttackHit attack_event, BattleObject attacker_data)
             {
-            if(attack_event.hug == true)
+            if(attack_event.double_turn == true)
                 {
                 double_turned = true;
                 }
             // A miss applies nothing and only shows the miss text on the first tick (start_time 0
             // or 1), so a multi-tick attack spawns it once.
-            if(attack_event.hud == true)
+            if(attack_event.missed == true)
                 {
                 if(start_time <= 1)
-                    UI_Damage.Spawn_Miss(attack_event.hvh.__n01ba4719c80b6fe911b091a7());
+                    UI_Damage.Spawn_Miss(attack_event.target.__n01ba4719c80b6fe911b091a7());
                 return;
                 }
-            if(attack_event.huc == true)
+            if(attack_event.blocked == true)
                 {
-                attack_event.hvh.__nd4ea3fc5537ce615543ea44f();
+                attack_event.target.__nd4ea3fc5537ce615543ea44f();
                 return;
                 }
 
@@ -109,33 +109,33 @@ namespace GarriNex.Field
             // attack.
             if(start_time == 1)
                 {
-                attack_event.hvh.__n68aa2e2ee5dff96e3355e6c7(attack_event);
+                attack_event.target.__n68aa2e2ee5dff96e3355e6c7(attack_event);
 
                 // 패시브 스킬 마크 처리
                 if(UI_SelectSkill.instance != null)
-                    UI_SelectSkill.instance.SpawnEffect_AffectedPassiveSkills(attack_event.hvc);
+                    UI_SelectSkill.instance.SpawnEffect_AffectedPassiveSkills(attack_event.affected_passive_skills);
                 }
-            if(attack_event.hui == true)
+            if(attack_event.block_pierced == true)
                 {
-                attack_event.hvh.__nd4ea3fc5537ce615543ea44f();
+                attack_event.target.__nd4ea3fc5537ce615543ea44f();
                 }
 
             // 전체 데미지 계산
-            int total_damage = (int)Mathf.Floor(attack_event.hvp() * rate);
+            int total_damage = (int)Mathf.Floor(attack_event.GetDamage() * rate);
             // Crit damage and crit absorb round up while plain damage and absorb round down. With
             // rate 0.5 a value of 7 becomes 3 through Floor but 4 through Ceil.
-            int total_crit_damage = (int)Mathf.Ceil(attack_event.hvr() * rate);
-            int total_absorb = (int)Mathf.Floor(attack_event.hvt() * rate);
-            int total_crit_absorb = (int)Mathf.Ceil(attack_event.hvv() * rate);
+            int total_crit_damage = (int)Mathf.Ceil(attack_event.GetCritDamage() * rate);
+            int total_absorb = (int)Mathf.Floor(attack_event.GetAbsorb() * rate);
+            int total_crit_absorb = (int)Mathf.Ceil(attack_event.GetCritAbsorb() * rate);
 
             // 치명타가 발생하고 HP가 없으면 치명타 데미지는 처리하지 않음
-            if(attack_event.hvr() > 0 && attack_event.hvh.get___n4a64a107f0cb32536e5bce6c() == 0)
+            if(attack_event.GetCritDamage() > 0 && attack_event.target.get___n4a64a107f0cb32536e5bce6c() == 0)
                 total_crit_damage = 0;
 
             // 스탯 이미지 추가해주기
-            foreach(StatusEffect stat in attack_event.hvb)
+            foreach(StatusEffect stat in attack_event.status_effects)
                 {
-                if(stat.ime() <= 0 && stat.imu() <= 0 && stat.imw() <= 0)
+                if(stat.GetRemainTurn() <= 0 && stat.GetValue() <= 0 && stat.GetStack() <= 0)
                     continue;
 
                 // The array comes from the attacker's tag, and each cast expects the matching
@@ -144,45 +144,45 @@ namespace GarriNex.Field
                 string[] re = null;
                 if(attacker_data.get___n4bf5122f344554c53bde2ebb() == "p") // 파티원
                     {
-                    re = ((PlayerCharacter)attacker_data).tgl();
+                    re = ((PlayerCharacter)attacker_data).GetStatusEffectNames();
                     }
                 else if(attacker_data.get___n4bf5122f344554c53bde2ebb() == "g") // 파트너
                     {
-                    re = ((Guardian)attacker_data).kfq();
+                    re = ((Guardian)attacker_data).GetStatusEffectNames();
                     }
                 else if(attacker_data.get___n4bf5122f344554c53bde2ebb() == "m") // 몬스터
                     {
-                    re = ((BattleMonster)attacker_data).hzk();
+                    re = ((BattleMonster)attacker_data).GetStatusEffectNames();
                     }
                 if(re != null)
-                    attack_event.hvh.__nc555eab45d08845ae9f10d45().AddCustomEffect(attacker_data.__ndc0e9c3658a1a3ed1ec94274(), stat.ima(), re[0], re[1]);
+                    attack_event.target.__nc555eab45d08845ae9f10d45().AddCustomEffect(attacker_data.__ndc0e9c3658a1a3ed1ec94274(), stat.GetEffectType(), re[0], re[1]);
                 }
 
             // The last argument is true only on the final tick.
-            attack_event.hvh.__n58f7b0780592032e4d8602a3(total_damage, total_crit_damage, attack_event, start_time >= max_time);
+            attack_event.target.__n58f7b0780592032e4d8602a3(total_damage, total_crit_damage, attack_event, start_time >= max_time);
 
             //------------------------------------
             // Monster Dying
-            if(attack_event.hvh.get___n4bf5122f344554c53bde2ebb() == "m")
+            if(attack_event.target.get___n4bf5122f344554c53bde2ebb() == "m")
                 {
                 // Checked after damage is applied, so a monster that entered Dying on this tick is
                 // reported. This happens only while UI_SelectBattleEnv exists, and the returned
                 // coroutine is not kept.
-                if(((BattleMonster)attack_event.hvh).hyy().GetStep() == FieldMonster.Step.Dying)
+                if(((BattleMonster)attack_event.target).GetFieldMonster().GetStep() == FieldMonster.Step.Dying)
                     {
                     if(UI_SelectBattleEnv.IsCreated())
                         {
-                        BattleLogEntry result = BattleLogEntries.iyd(GetRefMap(),
-                            cur_sequence_index, ((BattleMonster)attack_event.hvh).sqf(), UI_SelectBattleEnv.instance.IsAutoSelect);
-                        Coroutine nothing = BattleLogSender.srp().jiw(
+                        BattleLogEntry result = BattleLogEntries.MonsterKilled(GetRefMap(),
+                            cur_sequence_index, ((BattleMonster)attack_event.target).GetLogRecord(), UI_SelectBattleEnv.instance.IsAutoSelect);
+                        Coroutine nothing = BattleLogSender.GetInstance().Send(
                             GameServerClient.GetInstance().GetSession(), result);
                         }
                     }
                 }
             // Monster Dying
             //------------------------------------
-            if(attack_event.hvr() > 0 && total_crit_damage == 0)
-                attack_event.hvh.__n50cff72c8e550546d661ec23();
+            if(attack_event.GetCritDamage() > 0 && total_crit_damage == 0)
+                attack_event.target.__n50cff72c8e550546d661ec23();
 
             // Damage UI
             if(total_damage + total_crit_damage > 0)
@@ -201,33 +201,33 @@ namespace GarriNex.Field
 
                 // Inside this branch the total is above zero, so "<= 1" means exactly 1. In that
                 // case the same call used for zero damage replaces a damage number.
-                if(attack_event.huy == true && total_damage + total_crit_damage <= 1)
-                    attack_event.hvh.__nf94d7226f46fe9ddfec9f135();
-                else if(attack_event.hue == true) // 물리 데미지
-                    attack_event.hvh.__n7c2f2290b282a9630f38a244(total_damage + total_crit_damage, start_time, max_time, type);
+                if(attack_event.no_damage == true && total_damage + total_crit_damage <= 1)
+                    attack_event.target.__nf94d7226f46fe9ddfec9f135();
+                else if(attack_event.physical == true) // 물리 데미지
+                    attack_event.target.__n7c2f2290b282a9630f38a244(total_damage + total_crit_damage, start_time, max_time, type);
                 else // 기력 데미지
-                    attack_event.hvh.__nb7586d310e5efb1b7d10a917(total_damage + total_crit_damage, start_time, max_time, type);
+                    attack_event.target.__nb7586d310e5efb1b7d10a917(total_damage + total_crit_damage, start_time, max_time, type);
                 }
             else
                 {
-                if(attack_event.huy == true)
-                    attack_event.hvh.__nf94d7226f46fe9ddfec9f135();
+                if(attack_event.no_damage == true)
+                    attack_event.target.__nf94d7226f46fe9ddfec9f135();
                 }
             }
 
         /// <summary>
-        /// Only hwb's hvp() is compared against ibd(), so effects in hwa never predict death. Equal
-        /// values count as dead; a missing entry or missing hwb gives false.
+        /// Only hit's GetDamage() is compared against GetCurHp(), so effects in effect never predict death. Equal
+        /// values count as dead; a missing entry or missing hit gives false.
         /// </summary>
         public bool Test_MonsterWillDead(AttackResult attack_result, FieldMonster m)
             {
             BattleMonster monster = m.GetBattleMonsterInfo();
-            AttackOnTarget effect_list = attack_result.hwl(monster.ibb());
+            AttackOnTarget effect_list = attack_result.GetTargetResult(monster.GetKey());
             if(effect_list == null)
                 return false;
-            if(effect_list.hwb == null)
+            if(effect_list.hit == null)
                 return false;
-            return effect_list.hwb.hvp() >= monster.ibd();
+            return effect_list.hit.GetDamage() >= monster.GetCurHp();
             }
 
         #endregion
@@ -242,25 +242,25 @@ namespace GarriNex.Field
         public IEnumerator Start_FriendAttack(AttackResult attack_result)
             {
             // 아군 공격 타입 정립.
-            if(attack_result.hwa.ContainsKey(battle_context.hxz()) == true
-                || attack_result.hwb.ContainsKey(battle_context.hxz()) == true)  // PC
+            if(attack_result.effects.ContainsKey(battle_context.GetFriendCharacterKey()) == true
+                || attack_result.hits.ContainsKey(battle_context.GetFriendCharacterKey()) == true)  // PC
                 friend_attack_type = 0;
-            else if(attack_result.hwa.ContainsKey(battle_context.hya()) == true
-                || attack_result.hwb.ContainsKey(battle_context.hya()) == true) // Guardian
+            else if(attack_result.effects.ContainsKey(battle_context.GetFriendGuardianKey()) == true
+                || attack_result.hits.ContainsKey(battle_context.GetFriendGuardianKey()) == true) // Guardian
                 friend_attack_type = 1;
             else
                 friend_attack_type = -1;
 
             if(friend_attack_type == 0)
                 {
-                UI_SelectSkill.instance.UpdateFriendSkillTurn(attack_result.hwi);
-                Affinity_Result affinityResult = attack_result.hwh.get_affinity_result();
+                UI_SelectSkill.instance.UpdateFriendSkillTurn(attack_result.friend_character_skill);
+                Affinity_Result affinityResult = attack_result.affinity.get_affinity_result();
 
                 if (affinityResult != null)
                 {
                     bool bFriendHp = affinityResult.check_friend_hp;
-                    int friend_hp_damage = attack_result.hwf;
-                    System.String partner_type = attack_result.hwh.get_partner_type();
+                    int friend_hp_damage = attack_result.friend_damage;
+                    System.String partner_type = attack_result.affinity.get_partner_type();
 
                     this.friend_pc.play_affinity_result(friend_hp_damage, partner_type, bFriendHp);
                     this.cur_pc.play_affinity_result(!bFriendHp, friend_hp_damage, partner_type, cur_pc != null, friend_pc != null);
@@ -278,7 +278,7 @@ namespace GarriNex.Field
                 }
             else if(friend_attack_type == 1)
                 {
-                UI_SelectSkill.instance.UpdateFriendSkillTurn(attack_result.hwj);
+                UI_SelectSkill.instance.UpdateFriendSkillTurn(attack_result.friend_guardian_skill);
                 // 간격을 몇 프레임 띄워줘야 일반공격 (ML)무시 문제가 해결됩니다.
                 for(int i = 0; i < 3; ++i)
                     {
@@ -393,19 +393,19 @@ namespace GarriNex.Field
 
                 // The turn counters restart for the resurrected fight.
                 battle_turn_count = 0;
-                remain_event_turn = game_user.suf().rzc();
+                remain_event_turn = game_user.GetChallengeMode().GetTurns();
 
                 // Re-spawned monster
                 if(GetBattleMode() == aga.Replay_Challenge)
                     {
                     // A null next record means the recording has run out, so the replay ends.
-                    MonsterResurrection r = battle_context.jpd.igz(field_battle_object_manager);
+                    MonsterResurrection r = battle_context.battle_record.NextResurrection(field_battle_object_manager);
                     if(r == null)
                         {
                         Quit_Replay();
                         return;
                         }
-                    resurrect_monster.GetBattleMonsterInfo().hzk(r.igc, r.ige());
+                    resurrect_monster.GetBattleMonsterInfo().SetNextSkill(r.skill_ref_id, r.GetTurns());
                     }
                 else
                     {
@@ -415,8 +415,8 @@ namespace GarriNex.Field
                         {
                         if (VersionConfig.IsPatchApplied("challenge_mode_ranking"))
                             {
-                            MonsterNextSkill skill_info = resurrect_monster.GetBattleMonsterInfo().sqh();
-                            GameServerClient.GetInstance().GetSession().GetChallengeData().ift(((BattleObject)resurrect_monster.GetBattleMonsterInfo()).ibb(), skill_info.hxt.thw(), resurrect_monster.GetBattleMonsterInfo().hzg());
+                            MonsterNextSkill skill_info = resurrect_monster.GetBattleMonsterInfo().GetNextSkill();
+                            GameServerClient.GetInstance().GetSession().GetChallengeData().RecordResurrection(((BattleObject)resurrect_monster.GetBattleMonsterInfo()).GetKey(), skill_info.skill.thw(), resurrect_monster.GetBattleMonsterInfo().GetLevel());
                             }
                         }
                     }
@@ -475,7 +475,7 @@ namespace GarriNex.Field
 
             // When this flag is set the opponent's turn is skipped: the turn advances and the
             // player selects again.
-            if (((BattleObject)this.pvp_opponent_pc.char_data).iaz().iog())
+            if (((BattleObject)this.pvp_opponent_pc.char_data).GetBattleStatus().IsFrozen())
             {
                 UpdateTurn();
                 Start_SelectSkill();
@@ -500,7 +500,7 @@ namespace GarriNex.Field
         public virtual void End_WaitOppoentSelect(Skill op_skill)
             {
             cur_attack_opponent_skill = op_skill;
-            if(op_skill.thv() is Guardian)
+            if(op_skill.GetOwnerObject() is Guardian)
                 Start_AttackOpponentGuardian(op_skill);
             else
                 Start_AttackOpponentPC(op_skill);
@@ -509,15 +509,15 @@ namespace GarriNex.Field
         public virtual void Start_AttackOpponentPC(Skill op_skill)
             {
             // In replay the result comes from the recording. The double turn flag is read from the
-            // opponent's own hwb entry.
+            // opponent's own hit entry.
             if(GetBattleMode() == aga.Replay_PVP)
                 {
                 AttackResult attack_result = current_replay_attack_data.ify;
 
                 AttackOnTarget effect_list = null;
                 double_turned = false;
-                effect_list = attack_result.hwl(((BattleObject)this.pvp_opponent_pc.char_data).ibb());
-                if(effect_list != null && effect_list.hwb != null && effect_list.hwb.hug == true)
+                effect_list = attack_result.GetTargetResult(((BattleObject)this.pvp_opponent_pc.char_data).GetKey());
+                if(effect_list != null && effect_list.hit != null && effect_list.hit.double_turn == true)
                 {
                 double_turned = true;
                 }
@@ -535,8 +535,8 @@ namespace GarriNex.Field
                 // The lookup happens only in PVP and FriendBattle. In other modes effect_list
                 // stays null and double_turned stays false.
                 if(GetBattleMode() == aga.PVP || GetBattleMode() == aga.FriendBattle)
-                    effect_list = attack_result.hwl(((BattleObject)this.pvp_opponent_pc.char_data).ibb());
-                if(effect_list != null && effect_list.hwb != null && effect_list.hwb.hug == true)
+                    effect_list = attack_result.GetTargetResult(((BattleObject)this.pvp_opponent_pc.char_data).GetKey());
+                if(effect_list != null && effect_list.hit != null && effect_list.hit.double_turn == true)
                     {
                     double_turned = true;
                     }
@@ -557,7 +557,7 @@ namespace GarriNex.Field
             }
 
         /// <summary>
-        /// op_skill.thv() must match one of pvp_opponent_guardians. If none matches, the field
+        /// op_skill.GetOwnerObject() must match one of pvp_opponent_guardians. If none matches, the field
         /// stays null and is dereferenced below.
         /// </summary>
         public virtual void Start_AttackOpponentGuardian(Skill op_skill)
@@ -566,7 +566,7 @@ namespace GarriNex.Field
             cur_attack_opponent_guardian = null;
             foreach(FieldGuardian g in this.pvp_opponent_guardians)
                 {
-                if(g.GetGuardianInfo() == op_skill.thv())
+                if(g.GetGuardianInfo() == op_skill.GetOwnerObject())
                     {
                     cur_attack_opponent_guardian = g;
                     break;
@@ -604,7 +604,7 @@ namespace GarriNex.Field
         public virtual void End_OpponentAttack()
             {
             UI_SelectSkill.instance.UpdateOpponentSkillTurn(cur_attack_opponent_skill);
-            cur_attack_opponent_skill.roj(false);
+            cur_attack_opponent_skill.SetReserved(false);
 
             UpdateTurn();
 
@@ -789,7 +789,7 @@ namespace GarriNex.Field
                     FieldCamera.instance.SetScrollEnable(true);
                     UI_FieldCondition_OpponentPC.instance_opponent_pc.Show();
                     // Same test as IsPvPFirstAttack: 1 means the player attacks first.
-                    if(GameServerClient.GetInstance().GetSession().sun().sgb == 1)
+                    if(GameServerClient.GetInstance().GetSession().GetArenaInfo().sgb == 1)
                         Start_RoundBegin(cur_pc);
                     else
                         Start_RoundBegin(pvp_opponent_pc);
@@ -799,7 +799,7 @@ namespace GarriNex.Field
 
         public bool IsPvPFirstAttack()
             {
-            return GameServerClient.GetInstance().GetSession().sun().sgb == 1;
+            return GameServerClient.GetInstance().GetSession().GetArenaInfo().sgb == 1;
             }
         #endregion PVP
 
@@ -825,25 +825,25 @@ namespace GarriNex.Field
         #region Events
 
         /// <summary>
-        /// A null record means the recording is exhausted, so the replay quits. When iga is set the
+        /// A null record means the recording is exhausted, so the replay quits. When skipped_turn is set the
         /// method returns with the step unchanged. The recorded attacker must be a monster in
         /// cur_squad, or the replay quits.
         /// </summary>
         public void PerformEventSkill_Replay()
             {
-            AttackRecord event_attack_data = battle_context.jpd.src(field_battle_object_manager);
+            AttackRecord event_attack_data = battle_context.battle_record.src(field_battle_object_manager);
             if(event_attack_data == null)
                 {
                 Quit_Replay();
                 return;
                 }
 
-            if(event_attack_data.iga)
+            if(event_attack_data.skipped_turn)
                 {
                 return;
                 }
 
-            BattleMonster r = event_attack_data.ifv as BattleMonster;
+            BattleMonster r = event_attack_data.actor as BattleMonster;
             if(r == null)
                 {
                 Debug.LogError("replayer is not monster");
@@ -891,7 +891,7 @@ namespace GarriNex.Field
 
         public virtual void Start_ReplaySelectSkill()
             {
-            AttackRecord enemy_attack_data = battle_context.jpd.src(field_battle_object_manager);
+            AttackRecord enemy_attack_data = battle_context.battle_record.src(field_battle_object_manager);
             if(enemy_attack_data == null)
                 {
                 Quit_Replay();
@@ -905,7 +905,7 @@ namespace GarriNex.Field
                 {
                 // True means the recorded action belongs to the player side, so it runs through
                 // the skill UI as a normal selection.
-                if(battle_context.jpd.igz(enemy_attack_data.ifv) == true)
+                if(battle_context.battle_record.IsPlayerSide(enemy_attack_data.actor) == true)
                     {
                     UI_SelectSkill.instance.SetReplaySkill(enemy_attack_data.ifx);
 
@@ -927,7 +927,7 @@ namespace GarriNex.Field
                 else
                     {
                     cur_attack_opponent_skill = enemy_attack_data.ifx;
-                    if(cur_attack_opponent_skill.thv() is Guardian)
+                    if(cur_attack_opponent_skill.GetOwnerObject() is Guardian)
                         {
                         Start_AttackOpponentGuardian(enemy_attack_data.ifx);
                         }
@@ -939,7 +939,7 @@ namespace GarriNex.Field
                 }
             else if(GetBattleMode() == aga.Replay_Challenge)
                 {
-                if(battle_context.jpd.igz(enemy_attack_data.ifv) == true)
+                if(battle_context.battle_record.IsPlayerSide(enemy_attack_data.actor) == true)
                     {
                     UI_SelectSkill.instance.SetReplaySkill(enemy_attack_data.ifx);
 

@@ -14,13 +14,13 @@ namespace GarriNex.Field
 		/// </summary>
 		public void Start_Attack(FieldPC pc, int turn)
 		{
-			MonsterNextSkill next = monster_info.sqh();
+			MonsterNextSkill next = monster_info.GetNextSkill();
 			if (next == null || IsDead())
 			{
 				return;
 			}
 			int seq = FieldControl.instance.GetCurSequenceIndex();
-			attack_result = BattleCalculator.CalcDamage(monster_info, FieldControl.instance.GetBattleObjMgr().GetSequenceData(seq), pc.char_data, next.hxt, turn, seq, true);
+			attack_result = BattleCalculator.CalcDamage(monster_info, FieldControl.instance.GetBattleObjMgr().GetSequenceData(seq), pc.char_data, next.skill, turn, seq, true);
 			step = Step.Attack;
 			hit_done = false;
 			hit_time = Time.time + HIT_TIME;

@@ -29,7 +29,7 @@ namespace GarriNex.Field
 			/// </summary>
 			public IEnumerator CsStageWin(int turns, int quick, JsonDic result)
 			{
-				return GameServerClient.GetInstance().kzo(turns, quick, result);
+				return GameServerClient.GetInstance().StageBattleWon(turns, quick, result);
 			}
 
 			/// <summary>
@@ -50,7 +50,7 @@ namespace GarriNex.Field
 			/// </summary>
 			public IEnumerator ScStageRewardByMission(JsonDic result)
 			{
-				return GameServerClient.GetInstance().kyn(1, result);
+				return GameServerClient.GetInstance().load_user_sub_quest_mission_progress_req(1, result);
 			}
 
 			/// <summary>
@@ -58,7 +58,7 @@ namespace GarriNex.Field
 			/// </summary>
 			public IEnumerator ScPVPSendBattleResult(JsonDic result)
 			{
-				return GameServerClient.GetInstance().kye("pvp_battle_given_up_req", new JsonDic(), result);
+				return GameServerClient.GetInstance().SendRequest("pvp_battle_given_up_req", new JsonDic(), result);
 			}
 
 			/// <summary>

@@ -11,7 +11,7 @@ namespace GarriNex.Field
 		public static void OnStageFinished(OfflineGameMode mode, RefMap.RefMap_Record map, string result)
 		{
 			PlayerCharacter pc = GameServerClient.GetInstance().GetSession().GetCurrentCharacter();
-			GA_GarriNexEvent.WriteEvent_StageFinished(ToBattleType(mode), map.season_id, map.floor, map.stage, pc != null ? pc.qza() : 0, result);
+			GA_GarriNexEvent.WriteEvent_StageFinished(ToBattleType(mode), map.season_id, map.floor, map.stage, pc != null ? pc.GetLevel() : 0, result);
 		}
 
 		/// <summary>

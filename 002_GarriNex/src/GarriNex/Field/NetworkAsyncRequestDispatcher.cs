@@ -28,7 +28,7 @@ namespace GarriNex.Field
 			JsonDic request = new JsonDic();
 			request.Add("account_id", user.account_id);
 			request.Add("record", table.data);
-			return GameServerClient.GetInstance().StartCoroutine(GameServerClient.GetInstance().kye("update_battle_record_req", request, new JsonDic()));
+			return GameServerClient.GetInstance().StartCoroutine(GameServerClient.GetInstance().SendRequest("update_battle_record_req", request, new JsonDic()));
 		}
 	}
 }

@@ -22,7 +22,7 @@ namespace GarriNex.Field
 
 		public List<Guardian> GetGuardians()
 		{
-			return side.igg();
+			return side.GetGuardians();
 		}
 	}
 }

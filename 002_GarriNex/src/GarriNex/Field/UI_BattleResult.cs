@@ -82,7 +82,7 @@ namespace GarriNex.Field
 			txt_title.SetText(MultiLangTable.GetString(FieldControl.instance.GetBattleContext().bool_1 ? "BATTLE_RESULT_WIN" : "BATTLE_RESULT_LOSE"));
 			result_normal.Setup(GameServerClient.GetInstance().GetSession().battle_result);
 			// A challenge shows its own result (result_challenge.SetRewardInfo) in place of the stage's.
-			bool challenge = GameServerClient.GetInstance().GetSession().kcs().jnk == OfflineGameMode.Challenge;
+			bool challenge = GameServerClient.GetInstance().GetSession().GetBattleContext().game_mode == OfflineGameMode.Challenge;
 			result_normal.gameObject.SetActive(!challenge);
 			result_challenge.gameObject.SetActive(challenge);
 			result_rival.gameObject.SetActive(false);

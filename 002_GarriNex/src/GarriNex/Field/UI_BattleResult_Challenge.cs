@@ -84,7 +84,7 @@ namespace GarriNex.Field
 				go.transform.localPosition = item_source.transform.localPosition + new Vector3(items.Count * item_source.width, 0f, 0f);
 				go.SetActive(true);
 				UI_BattleResult_Item it = go.GetComponent<UI_BattleResult_Item>();
-				it.Setup(item.item_ref_id, item.jul());
+				it.Setup(item.item_ref_id, item.GetCount());
 				items.Add(it);
 			}
 		}

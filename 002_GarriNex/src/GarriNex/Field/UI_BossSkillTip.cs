@@ -14,7 +14,7 @@ namespace GarriNex.Field
 		public void Show(Skill skill)
 		{
 			tip_name.gameObject.SetActive(false);
-			tip_desc.SetTextBlocks(skill.tik());
+			tip_desc.SetTextBlocks(skill.GetDescriptionBlocks());
 
 			gameObject.SetActive(true);
 			// Resetting to faded out first makes every Show replay the full fade-in.

@@ -76,7 +76,7 @@ namespace GarriNex.Field
 				return;
 			}
 			PlayerCharacter data = pc.char_data;
-			hp_value_new_2.SetText(string.Format("{0}/{1}", data.ibd(), data.max_hp));
+			hp_value_new_2.SetText(string.Format("{0}/{1}", data.GetCurHp(), data.max_hp));
 			shield_value_new_2.SetText(string.Format("{0}/{1}", data.get___n4a64a107f0cb32536e5bce6c(), data.max_shield));
 		}
 

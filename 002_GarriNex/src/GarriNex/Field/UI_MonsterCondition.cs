@@ -51,7 +51,7 @@ namespace GarriNex.Field
 			}
 			BattleMonster m = FieldControl.instance.GetTargetMonster().GetBattleMonsterInfo();
 			monster_name.SetText(string.Format("Lv.{0} {1}", m.level, GarriNex.SandBox.RefGameText.GetName(m.ref_id)));
-			hp_value.SetText(string.Format("{0}/{1}", m.ibd(), m.max_hp));
+			hp_value.SetText(string.Format("{0}/{1}", m.GetCurHp(), m.max_hp));
 		}
 
 		void Update()

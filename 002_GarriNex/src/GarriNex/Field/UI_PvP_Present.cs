@@ -53,7 +53,7 @@ namespace GarriNex.Field
 		{
 			PlayerCharacter character = GetCharacter();
 			txt_name.SetText(GetName());
-			txt_level.SetText(MultiLangTable.GetString("PVP_PRESENT_LEVEL", character.qza()));
+			txt_level.SetText(MultiLangTable.GetString("PVP_PRESENT_LEVEL", character.GetLevel()));
 			gameObject.SetActive(true);
 			CancelInvoke("Hide");
 			Invoke("Hide", show_time);

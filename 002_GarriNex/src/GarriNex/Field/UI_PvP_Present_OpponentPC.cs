@@ -3,7 +3,7 @@ using A;
 namespace GarriNex.Field
 {
 	/// <summary>
-	/// The PVP presentation's name tag of the opponent's character (the battle's jnt, whose record carries its name).
+	/// The PVP presentation's name tag of the opponent's character (the battle's opponent_character, whose record carries its name).
 	/// </summary>
 	public class UI_PvP_Present_OpponentPC : UI_PvP_Present
 	{
@@ -23,7 +23,7 @@ namespace GarriNex.Field
 
 		protected override PlayerCharacter GetCharacter()
 		{
-			return GameServerClient.GetInstance().GetSession().kcs().jnt;
+			return GameServerClient.GetInstance().GetSession().GetBattleContext().opponent_character;
 		}
 
 		protected override string GetName()

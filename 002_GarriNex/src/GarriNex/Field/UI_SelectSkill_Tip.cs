@@ -16,7 +16,7 @@ namespace GarriNex.Field
 			if (skill_icon == null || skill_icon.pc_skill == null) { return; }
 			gameObject.SetActive(true);
 			tip_name.SetText(GarriNex.SandBox.RefGameText.GetName(skill_icon.pc_skill.ref_id));
-			tip_desc.SetTextBlocks(skill_icon.pc_skill.tik());
+			tip_desc.SetTextBlocks(skill_icon.pc_skill.GetDescriptionBlocks());
 			transform.position = skill_icon.transform.position;
 		}
 

@@ -27,7 +27,7 @@ namespace GarriNex.Field
 				return;
 			}
 			BattleMonster info = monster.GetBattleMonsterInfo();
-			hp_gauge.SetText(string.Format("{0}/{1}", info.ibd(), info.max_hp));
+			hp_gauge.SetText(string.Format("{0}/{1}", info.GetCurHp(), info.max_hp));
 			remain_turn.SetText(info.IsAttackTurn() ? string.Empty : "1");
 			transform.position = monster.transform.position + Vector3.up * 2f;
 			gameObject.SetActive(monster.IsDead() == false);

@@ -22,13 +22,13 @@ namespace GarriNex.GameLogic
 					maps.Add(map);
 				}
 			}
-			maps.Sort(A.StageProgress.tju);
+			maps.Sort(A.StageProgress.CompareMapOrder);
 			return maps;
 		}
 
 		public static bool IsCleared(RefMap.RefMap_Record map)
 		{
-			return A.GameServerClient.GetInstance().GetSession().sui().rrp(map.ref_id).rrx > 0;
+			return A.GameServerClient.GetInstance().GetSession().GetStageProgress().GetMapProgress(map.ref_id).trophy_count > 0;
 		}
 
 		/// <summary>

@@ -98,7 +98,7 @@ namespace GarriNex.MainUI
 			int count = 0;
 			if (pc == null)
 				return 0;
-			foreach (GameItem item in pc.GetInventory().tes().Values)
+			foreach (GameItem item in pc.GetInventory().GetEquippedBySlot().Values)
 			{
 				if (equipable_item.CanEnchant(item))
 					count++;
@@ -148,17 +148,17 @@ namespace GarriNex.MainUI
 					return false;
 
 				revision = pc.GetInventory().revision;
-				level = pc.qza();
+				level = pc.GetLevel();
 				worn_grade.Clear();
 				best_grade.Clear();
 				has_enchant_material = false;
 				unworn_count.Clear();
 
-				Dictionary<short, GameItem> equips = pc.GetInventory().tes();
+				Dictionary<short, GameItem> equips = pc.GetInventory().GetEquippedBySlot();
 				foreach (GameItem item in equips.Values)
 					worn_grade[item.item_type] = item.grade;
 
-				foreach (GameItem item in pc.GetInventory().tfc())
+				foreach (GameItem item in pc.GetInventory().GetAllItems())
 				{
 					if (item.IsEnhanceConsumeItem())
 						has_enchant_material = true;
@@ -212,7 +212,7 @@ namespace GarriNex.MainUI
 			// 강화 재료 (강화석, 아니면 입지 않은 같은 종류의 다른 장비) 가 있고 최대 강화가 아닌 장비
 			public bool CanEnchant(GameItem item)
 			{
-				int others = UnwornCount(item.item_type) - (GetCharacter().GetInventory().GetEquipItemFromUniqID(item.juj()) == null ? 1 : 0);
+				int others = UnwornCount(item.item_type) - (GetCharacter().GetInventory().GetEquipItemFromUniqID(item.GetItemUid()) == null ? 1 : 0);
 				return (has_enchant_material || others > 0) && item.IsEquipment() && item.enchant_level < item.max_enchant_level;
 			}
 		}
@@ -248,11 +248,11 @@ namespace GarriNex.MainUI
 				inventory_revision = inventory.revision;
 				++revision;
 				counts.Clear();
-				foreach (GameItem item in pc.GetInventory().tfc())
+				foreach (GameItem item in pc.GetInventory().GetAllItems())
 				{
 					int n;
 					counts.TryGetValue(item.item_ref_id, out n);
-					counts[item.item_ref_id] = n + item.jul();
+					counts[item.item_ref_id] = n + item.GetCount();
 				}
 				return true;
 			}
@@ -292,7 +292,7 @@ namespace GarriNex.MainUI
 			public class RecipeBuildInfo
 			{
 				public RefGuardianRecipe.RefGuardianRecipe_Record recipe;
-				public GuardianTableModel.aui target_guardian;
+				public GuardianTableModel.GuardianRow target_guardian;
 				public bool buildable;
 				public int piece_count;
 			}
@@ -300,7 +300,7 @@ namespace GarriNex.MainUI
 			// 만드는 가디언이 가디언 표에 없는 레시피는 null
 			public RecipeBuildInfo GetRecipeBuildInfo(RefGuardianRecipe.RefGuardianRecipe_Record recipe)
 			{
-				GuardianTableModel.aui target = GuardianTableModel.GetGuardian(recipe.target_guardian_ref_id);
+				GuardianTableModel.GuardianRow target = GuardianTableModel.GetGuardian(recipe.target_guardian_ref_id);
 				if (target == null)
 					return null;
 

@@ -24,7 +24,7 @@ namespace GarriNex.MainUI
 
 		public bool IsOpened(ContentType type)
 		{
-			return GameServerClient.GetInstance().GetSession().GetCurrentCharacter().qza() >= GameConstants.rei().thr("content_open_level_" + type.ToString().ToLower());
+			return GameServerClient.GetInstance().GetSession().GetCurrentCharacter().GetLevel() >= GameConstants.GetInstance().GetInt("content_open_level_" + type.ToString().ToLower());
 		}
 	}
 }

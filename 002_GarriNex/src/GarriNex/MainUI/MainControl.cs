@@ -114,7 +114,7 @@ namespace GarriNex.MainUI
 			// 맵으로 돌아옴: 방금 싸운 맵의 스테이지 맵
 			if (hint == SceneChangeHint.MoveToMain_Map)
 			{
-				GarriNex.SandBox.RefMap.RefMap_Record map = A.GameServerClient.GetInstance().GetSession().kcs().jnn;
+				GarriNex.SandBox.RefMap.RefMap_Record map = A.GameServerClient.GetInstance().GetSession().GetBattleContext().map;
 				UI_Stage_Normal.instance.Show(false);
 				UI_Stage_Normal.instance.SetShowMap(map.season_id, map.floor);
 			}
@@ -129,7 +129,7 @@ namespace GarriNex.MainUI
 			// 펍의 대전에서 돌아옴: 그 대전의 화면 (라이벌, 또는 PvP 로비)
 			if (hint == SceneChangeHint.MoveToMain_Pub)
 			{
-				UI_SelectPubBattle.instance.SetRedirection(A.GameServerClient.GetInstance().GetSession().kcs().jod.mercenary_opponent != null ? UI_SelectPubBattle.Redirect_Mercenary : UI_SelectPubBattle.Redirect_Pvp);
+				UI_SelectPubBattle.instance.SetRedirection(A.GameServerClient.GetInstance().GetSession().GetBattleContext().battle_entry.mercenary_opponent != null ? UI_SelectPubBattle.Redirect_Mercenary : UI_SelectPubBattle.Redirect_Pvp);
 				UI_SelectPubBattle.instance.Show();
 			}
 

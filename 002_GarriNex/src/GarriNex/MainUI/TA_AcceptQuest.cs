@@ -27,7 +27,7 @@ namespace GarriNex.MainUI
 			base.Start();
 			// Ends at once unless the quest feature check passes and the background is on the
 			// Swipe or Quest step.
-			if (!ContentsOpen.rtd().rte(ContentsOpen.avs.m3_quest))
+			if (!ContentsOpen.GetInstance().IsOpen(ContentsOpen.Contents.m3_quest))
 			{
 				this.EndActor();
 				return;
@@ -37,7 +37,7 @@ namespace GarriNex.MainUI
 				this.EndActor();
 				return;
 			}
-			this.quest_data = MainQuests.sgz().tlp(1);
+			this.quest_data = MainQuests.GetUserQuests().FindQuest(1);
 			if (this.quest_data == null)
 			{
 				Debug.LogError("can't find quest main data : " + 1);
@@ -45,7 +45,7 @@ namespace GarriNex.MainUI
 				return;
 			}
 			this.revision_id = this.quest_data.revision;
-			if (this.quest_data.rao())
+			if (this.quest_data.IsAccepted())
 			{
 				Debug.Log("already performing quest : " + 1);
 				this.EndActor();
@@ -102,7 +102,7 @@ namespace GarriNex.MainUI
 			}
 			else if (this.step == 2 && this.revision_id != this.quest_data.revision)
 			{
-				if (this.quest_data.rao())
+				if (this.quest_data.IsAccepted())
 				{
 					base.HideTipGuide();
 					this.EndActor();

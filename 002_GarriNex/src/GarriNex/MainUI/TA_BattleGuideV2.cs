@@ -145,7 +145,7 @@ namespace GarriNex.MainUI
 		{
 			base.Start();
 			PlayerCharacter skillSet = GameServerClient.GetInstance().GetSession().GetCurrentCharacter();
-			this.skill_selected = skillSet.tgx();
+			this.skill_selected = skillSet.GetSlotSets();
 			this.step = 0;
 			switch (this.desc_type)
 			{
@@ -180,7 +180,7 @@ namespace GarriNex.MainUI
 					this.EndActor();
 					return;
 				}
-				Skill skillData = skill.kfq(2);
+				Skill skillData = skill.GetSkillAt(2);
 				if (skillData == null)
 				{
 					this.EndActor();
@@ -194,7 +194,7 @@ namespace GarriNex.MainUI
 				}
 				base.ShowTipGuide(RefGameText.GetDesc(this.desc_msg + 4, new object[]
 				{
-					skill.svw()
+					skill.GetDisplayName()
 				}), skillIcon.icon.transform);
 			}
 			else
@@ -262,7 +262,7 @@ namespace GarriNex.MainUI
 					this.EndActor();
 					return;
 				}
-				Skill skillData = skill.kfq(2);
+				Skill skillData = skill.GetSkillAt(2);
 				if (skillData == null)
 				{
 					this.EndActor();
@@ -309,8 +309,8 @@ namespace GarriNex.MainUI
 					break;
 				}
 				// Steps 7 and later point at other skills of the set than step 3 does.
-				Guardian skill = this.skill_selected.tfv();
-				Skill skillData = skill.kfq(2);
+				Guardian skill = this.skill_selected.GetSecondSlotGuardian();
+				Skill skillData = skill.GetSkillAt(2);
 				if (skillData == null)
 				{
 					this.EndActor();
@@ -332,8 +332,8 @@ namespace GarriNex.MainUI
 			case 9:
 			{
 				// Step 9 needs no tap: it follows as soon as the callback leaves step 8.
-				Guardian skill = this.skill_selected.tga();
-				Skill skillData = skill.kfq(2);
+				Guardian skill = this.skill_selected.GetThirdSlotGuardian();
+				Skill skillData = skill.GetSkillAt(2);
 				if (skillData == null)
 				{
 					this.EndActor();
@@ -355,8 +355,8 @@ namespace GarriNex.MainUI
 				{
 					break;
 				}
-				Guardian skill = this.skill_selected.tga();
-				Skill skillData = skill.kfq(2);
+				Guardian skill = this.skill_selected.GetThirdSlotGuardian();
+				Skill skillData = skill.GetSkillAt(2);
 				if (skillData == null)
 				{
 					this.EndActor();
@@ -386,8 +386,8 @@ namespace GarriNex.MainUI
 				{
 					break;
 				}
-				Guardian skill = this.skill_selected.tga();
-				Skill skillData = skill.kfq(2);
+				Guardian skill = this.skill_selected.GetThirdSlotGuardian();
+				Skill skillData = skill.GetSkillAt(2);
 				if (skillData == null)
 				{
 					this.EndActor();

@@ -16,9 +16,9 @@ namespace GarriNex.MainUI
 		public override void Start()
 		{
 			base.Start();
-			// Same preconditions as accepting the quest. The quest must also report rap() true, or
+			// Same preconditions as accepting the quest. The quest must also report AreGoalsReached() true, or
 			// the actor ends with an error.
-			if (!ContentsOpen.rtd().rte(ContentsOpen.avs.m3_quest))
+			if (!ContentsOpen.GetInstance().IsOpen(ContentsOpen.Contents.m3_quest))
 			{
 				this.EndActor();
 				return;
@@ -28,14 +28,14 @@ namespace GarriNex.MainUI
 				this.EndActor();
 				return;
 			}
-			this.quest_data = MainQuests.sgz().tlp(1);
+			this.quest_data = MainQuests.GetUserQuests().FindQuest(1);
 			if (this.quest_data == null)
 			{
 				Debug.LogError("can't find quest : " + 1);
 				this.EndActor();
 				return;
 			}
-			if (!this.quest_data.rap())
+			if (!this.quest_data.AreGoalsReached())
 			{
 				Debug.LogError("quest is not completed");
 				this.EndActor();

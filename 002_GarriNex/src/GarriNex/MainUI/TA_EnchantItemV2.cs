@@ -61,29 +61,29 @@ namespace GarriNex.MainUI
 				this.EndActor();
 				return;
 			}
-			this.inventory = player_data.tgo(); // 창고
-			this.equip_slot = player_data.tgp(); // 장착에 있는 슬롯이지만, 1개만 표현됨
+			this.inventory = player_data.GetBag(); // 창고
+			this.equip_slot = player_data.GetEquippedItems(); // 장착에 있는 슬롯이지만, 1개만 표현됨
 
-			GameItem[] such_all_items = this.inventory.qvz( (short)this.item_type );
+			GameItem[] such_all_items = this.inventory.GetItemsOfStockType( (short)this.item_type );
 
 			if (this.enchant_type == EventType.Decomposit) {
 
 				// 착용중인 장비와 강화하기로 선택한된 장비 찾기
-				this.target_item = this.equip_slot.qvf ( (short)this.item_type );
-				// Starts from the equipped item's jwf() value. An inventory item replaces the
-				// target only if its value is strictly higher and stj(qza()) passes, so on a tie
+				this.target_item = this.equip_slot.GetEquippedInSlot ( (short)this.item_type );
+				// Starts from the equipped item's GetItemGrade() value. An inventory item replaces the
+				// target only if its value is strictly higher and CanEquipAtLevel(GetLevel()) passes, so on a tie
 				// the earlier item stays. Example: equipped 3, inventory 2, 5, 5 gives the first
 				// 5.
 				int material_rate=0;
 				if(target_item!=null){
-					material_rate = this.target_item.jwf ();
+					material_rate = this.target_item.GetItemGrade ();
 				}
 				foreach( var item in such_all_items ){
-					if(material_rate < item.jwf() ){
+					if(material_rate < item.GetItemGrade() ){
 						// 꿰맨 경우에는 null 처리
-						if(item.stj((int)player_data.qza())){
+						if(item.CanEquipAtLevel((int)player_data.GetLevel())){
 							this.target_item = item;
-							material_rate = item.jwf();
+							material_rate = item.GetItemGrade();
 						}
 					}
 				}
@@ -96,12 +96,12 @@ namespace GarriNex.MainUI
 				}
 				this.material_item = null;
 				foreach( var item in such_all_items ){
-					if(item.juj()==this.target_item.juj()){
+					if(item.GetItemUid()==this.target_item.GetItemUid()){
 						continue;
 					}
 					// 현재 장착되어있는 아이템이 아니면서
 					// 장착하기에 요구레벨보다 낮은 레벨인 경우
-					if(item.jwf()>1){
+					if(item.GetItemGrade()>1){
 						this.material_item=item;
 						break;
 					}
@@ -113,18 +113,18 @@ namespace GarriNex.MainUI
 					return;
 				}
 			}else{
-				this.target_item = this.equip_slot.qvf ( (short)this.item_type );
+				this.target_item = this.equip_slot.GetEquippedInSlot ( (short)this.item_type );
 				int level = 0;
 				if(target_item!=null)
-					level = this.target_item.jwf ();
+					level = this.target_item.GetItemGrade ();
 				foreach( var item in such_all_items ){
 					// 더 높은 강화치를 갖은 아이템이면서, 사용가능한 레벨을 만족하는 경우
-					if( level < item.jwf() ){
+					if( level < item.GetItemGrade() ){
 						// 꿰맨 경우에는 null 처리
-						if( item.stj( (int)player_data.qza() ) )
+						if( item.CanEquipAtLevel( (int)player_data.GetLevel() ) )
 						{
 							this.target_item = item;
-							level = item.jwf();
+							level = item.GetItemGrade();
 						}
 					}
 				}
@@ -142,12 +142,12 @@ namespace GarriNex.MainUI
 				}
 
 				this.material_item = null;
-				// Takes the first inventory item whose juj() differs from the target's. No level
+				// Takes the first inventory item whose GetItemUid() differs from the target's. No level
 				// check is applied.
 				foreach( var item in such_all_items ){
 					// 현재 장착되어있는 아이템이 아니면서
 					// 장착하기에 요구레벨보다 낮은 레벨인 경우
-					if (item.juj () != this.target_item.juj()) {
+					if (item.GetItemUid () != this.target_item.GetItemUid()) {
                         {
 							this.material_item = item;
 							break;
@@ -324,11 +324,11 @@ namespace GarriNex.MainUI
 					// actor.
 					this.step = (int)Step.SelectTarget_Dec2;
 					// 파괴 슬롯에는 첫 재료 아이템으로 표시
-					target_item_slot = UI_ForgeItemBox.instance.FindItem( this.material_item.juj() );
+					target_item_slot = UI_ForgeItemBox.instance.FindItem( this.material_item.GetItemUid() );
 					UI_ForgeItemBox.instance.SetItemScrollToTop( target_item_slot );
 					if(target_item_slot == null){
 						// 이런 경우에는 들어 올 수 없지만.. 혹시 넘어 갈수도 있으니까
-						Debug.LogError( "can't find item slot : " + target_item.stl() );
+						Debug.LogError( "can't find item slot : " + target_item.GetItemName() );
 						this.EndActor();
 						return;
 					}
@@ -365,7 +365,7 @@ namespace GarriNex.MainUI
 					if( result_slot.gameObject.activeSelf )
 					{
 						// 만약에, 각각다른 아이템업그레이드 재료되는 2개의 결과가 나타난다면 어떻게 할것??
-						if( result_slot.game_item.ssy() == (int)DecompositionSouls.SOUL_ENUM.SOUL_50_Item_Up_Mat )
+						if( result_slot.game_item.GetStockType() == (int)DecompositionSouls.SOUL_ENUM.SOUL_50_Item_Up_Mat )
 						{
 							material_item = result_slot.game_item;
 							rent_slot_ref = result_slot;
@@ -398,10 +398,10 @@ namespace GarriNex.MainUI
 			case (int)Step.Touch_popup_Result:
 				if( UI_Popup_Decompose.instance.gameObject.activeSelf == false )
 				{
-					target_item_slot = UI_ForgeItemBox.instance.FindItem( this.target_item.juj() );
+					target_item_slot = UI_ForgeItemBox.instance.FindItem( this.target_item.GetItemUid() );
 					UI_ForgeItemBox.instance.SetItemScrollToTop( target_item_slot );
 					if( target_item_slot == null ){
-						Debug.LogError( "can't find item slot : " + target_item.stl() );
+						Debug.LogError( "can't find item slot : " + target_item.GetItemName() );
 						this.EndActor();
 						return;
 					}
@@ -420,7 +420,7 @@ namespace GarriNex.MainUI
 			case (int)Step.Touch_SocketManage:
 				if( IsPopupPanel_Opened( UI_SocketWork.instance ))
 				{
-					target_item_slot = UI_ForgeItemBox.instance.FindItem( this.material_item.juj() );
+					target_item_slot = UI_ForgeItemBox.instance.FindItem( this.material_item.GetItemUid() );
 					UI_ForgeItemBox.instance.SetItemScrollToTop( target_item_slot );
 					// 친절한 기사단
 					ShowTipGuide( target_item_slot.col );
@@ -430,7 +430,7 @@ namespace GarriNex.MainUI
 			case (int)Step.TouchChageState_Btn:
 				if( UI_ForgeItemBox.instance.GetSelectedItemSlot() != null )
 				{
-					if( UI_ForgeItemBox.instance.GetSelectedItemSlot().game_item.juj() == material_item.juj() )
+					if( UI_ForgeItemBox.instance.GetSelectedItemSlot().game_item.GetItemUid() == material_item.GetItemUid() )
 					{
 						// 친절한 기사단
 						ShowTipGuide( UI_ForgeItemBox.instance.desc_socket.op_btns[0].col );

@@ -72,14 +72,14 @@ namespace GarriNex.MainUI
 		public void Setup(A.GameItem gi)
 		{
 			reward_type = (int)PayType.Item;
-			reward_value = gi.jul();
+			reward_value = gi.GetCount();
 			item = gi;
 
 			overlap_frame.gameObject.SetActive(true);
-			if (gi.jul() > 1)
+			if (gi.GetCount() > 1)
 			{
 				stock_count.gameObject.SetActive(true);
-				stock_count.SetText(gi.jul().ToString());
+				stock_count.SetText(gi.GetCount().ToString());
 			}
 			else
 			{

@@ -58,7 +58,7 @@ namespace GarriNex.MainUI
 		public void Setup(GameItem item)
 		{
 			game_item = item;
-			board.SetTexture(GameItem.GetBoardTexture(item.jwf()), AssetType.UI);
+			board.SetTexture(GameItem.GetBoardTexture(item.GetItemGrade()), AssetType.UI);
 			icon.gameObject.SetActive(true);
 			icon.SetTexture(GameItem.GetIconResourcePath(item.GetItemData()), AssetType.UI);
 			single_star.gameObject.SetActive(false);

@@ -99,7 +99,7 @@ namespace GarriNex.MainUI
 
 			deck = new AVA_PVPGateway( jd.GetDic( "deck" ) );
 			txt_name.SetText( deck.nickname );
-			txt_level.SetText( MultiLangTable.GetString( "PVP_PRESENT_LEVEL", deck.pc.qza() ) );
+			txt_level.SetText( MultiLangTable.GetString( "PVP_PRESENT_LEVEL", deck.pc.GetLevel() ) );
 			txt_score.gameObject.SetActive( show_type == ShowType.PvP );
 			txt_score.SetText( deck.point.ToString( "N0" ) );
 			for( int i = 0; i < txt_guardians.Length; i++ )

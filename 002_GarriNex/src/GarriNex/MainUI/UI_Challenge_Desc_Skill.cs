@@ -22,7 +22,7 @@ namespace GarriNex.MainUI
 			Skill shown = skill != null ? skill : next_skill;
 			txt_name.SetText(GarriNex.SandBox.RefGameText.GetName(shown.ref_id));
 			txt_cool.SetText(shown.GetCoolTurn().ToString());
-			txt_desc.SetTextBlocks(shown.tik());
+			txt_desc.SetTextBlocks(shown.GetDescriptionBlocks());
 			txt_open_grade.gameObject.SetActive(next_skill != null);
 			if (next_skill != null)
 			{

@@ -61,7 +61,7 @@ namespace GarriNex.MainUI
 			RefNewChallengeModeWeeklyReward.RefNewChallengeModeWeeklyReward_Record band = null;
 			if (type == RewardType.Challenge)
 			{
-				band = RefNewChallengeModeWeeklyReward.GetInstance().GetRankReward(A.GameServerClient.GetInstance().GetSession().GetChallengeData().rzb());
+				band = RefNewChallengeModeWeeklyReward.GetInstance().GetRankReward(A.GameServerClient.GetInstance().GetSession().GetChallengeData().GetRank());
 			}
 			my_challenge_reward.gameObject.SetActive(band != null);
 			if (band != null)

@@ -40,7 +40,7 @@ namespace GarriNex.MainUI
 			{
 				update_locked = value;
 				A.PlayerCharacter pc = A.GameServerClient.GetInstance().GetSession().GetCurrentCharacter();
-				locked_revision = pc != null ? pc.tgo().revision : 0;
+				locked_revision = pc != null ? pc.GetBag().revision : 0;
 			}
 		}
 
@@ -53,15 +53,15 @@ namespace GarriNex.MainUI
 			}
 			if (update_locked)
 			{
-				if (pc.tgo().revision == locked_revision)
+				if (pc.GetBag().revision == locked_revision)
 				{
 					return;
 				}
 				update_locked = false;
 			}
-			txt_level.SetText(pc.qza().ToString());
+			txt_level.SetText(pc.GetLevel().ToString());
 			txt_hp.SetText(pc.hp.ToString());
-			txt_exp.SetText(pc.qzc().ToString());
+			txt_exp.SetText(pc.GetExp().ToString());
 		}
 	}
 }

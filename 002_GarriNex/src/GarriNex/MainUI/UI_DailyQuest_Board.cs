@@ -42,14 +42,14 @@ namespace GarriNex.MainUI
 			HideItem( item_source.transform );
 			RemoveAllItems();
 
-			List<short> slots = new List<short>( A.GameServerClient.GetInstance().GetSession().sut().train_quest.Keys );
+			List<short> slots = new List<short>( A.GameServerClient.GetInstance().GetSession().GetSubQuestTrain().train_quest.Keys );
 			slots.Sort();
 
 			List<UI_DailyQuest_Item> rows = new List<UI_DailyQuest_Item>();
 			foreach( short slot in slots )
 			{
 				UI_DailyQuest_Item row = MakeNewItem();
-				row.Setup( A.GameServerClient.GetInstance().GetSession().sut().train_quest[slot] );
+				row.Setup( A.GameServerClient.GetInstance().GetSession().GetSubQuestTrain().train_quest[slot] );
 				rows.Add( row );
 			}
 

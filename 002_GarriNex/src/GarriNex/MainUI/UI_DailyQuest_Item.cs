@@ -81,7 +81,7 @@ namespace GarriNex.MainUI
                 break;
 			case (int)PayType.Item:
 				A.GameItem itemInfo = new A.GameItem ();
-				itemInfo.jwa(reward_ref_id, reward_value);
+				itemInfo.SetRefIdAndCount(reward_ref_id, reward_value);
 				reward_slot.Setup(itemInfo);
 				break;
 			}

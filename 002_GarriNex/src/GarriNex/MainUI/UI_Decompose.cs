@@ -135,7 +135,7 @@ namespace GarriNex.MainUI
             // The ruby price is computed at press time from the remaining time, so it shrinks the
             // longer the player waits.
             dic["ruby"] = GetNowCompleteCash();
-            dic["item_uid"] = cur_decompose.tep().juj();
+            dic["item_uid"] = cur_decompose.GetItem().GetItemUid();
 
             UI_Popup_Buy.Spawn_BuyNowComplete(UI_Popup_Buy.MsgBoxType.Decompose, dic);
         }
@@ -145,7 +145,7 @@ namespace GarriNex.MainUI
             // Input stays locked for the whole request; both paths reach LayerDown.
             InputModule.LayerUp();
             JsonDic jdic = new JsonDic();
-            yield return GameServerClient.GetInstance().kzd(jdic, cur_decompose.tep().juj());
+            yield return GameServerClient.GetInstance().TakeDecomposeResult(jdic, cur_decompose.GetItem().GetItemUid());
             // Only an "ok" reply leaves the result page; otherwise it stays shown.
             if (jdic.GetString("result") == "ok")
             {
@@ -157,7 +157,7 @@ namespace GarriNex.MainUI
 
         /// <summary>
         /// result_item_count is the 1-based slot number. The pressed button gets tex_frame[2] and
-        /// the rest tex_frame[1]. The table key is "jwy:jwf:skill:count", e.g. ending ":0:3" for
+        /// the rest tex_frame[1]. The table key is "GetEnchantLevel:GetItemGrade:skill:count", e.g. ending ":0:3" for
         /// the third slot on a non-skill item. A missing key throws KeyNotFoundException.
         /// </summary>
         void ProcessPreDecompose(ButtonControl b)
@@ -174,10 +174,10 @@ namespace GarriNex.MainUI
             }
             
             byte is_skill = 0;
-            if (decompose_slot.game_item.stk())
+            if (decompose_slot.game_item.HasSkill())
                 is_skill = 1;
 
-            string info_key = String.Format("{0}:{1}:{2}:{3}", decompose_slot.game_item.jwy(), decompose_slot.game_item.jwf().ToString(), is_skill, result_item_count);
+            string info_key = String.Format("{0}:{1}:{2}:{3}", decompose_slot.game_item.GetEnchantLevel(), decompose_slot.game_item.GetItemGrade().ToString(), is_skill, result_item_count);
             decompose_info = GarriNex.SandBox.RefDecomposition.GetInstance()._table_data[info_key];
 
             total_cost = decompose_info.required_gold;
@@ -220,11 +220,11 @@ namespace GarriNex.MainUI
                 JsonDic mjd = new JsonDic();
                 if (decompose_slot.game_item != null)
                 {
-                    yield return GameServerClient.GetInstance().kyi(mjd, decompose_slot.game_item.juj(), result_item_count);
+                    yield return GameServerClient.GetInstance().StartDecompose(mjd, decompose_slot.game_item.GetItemUid(), result_item_count);
                     if (mjd.GetString("result") == "ok")
                     {
                         time_update = true;
-                        MainQuests.sgz(434, 0, 0);
+                        MainQuests.CountMissionEvent(434, 0, 0);
 
                         Effect_BasicParam.AsyncSpawnResult ar = new Effect_BasicParam.AsyncSpawnResult();
                         yield return Effect_BasicParam.Spawn("ui_blacksmith_decompose", AssetType.UI, decompose_slot.transform, decompose_slot.transform, ar);
@@ -234,11 +234,11 @@ namespace GarriNex.MainUI
                         // pages after 1.4 s.
                         yield return new WaitForSeconds(edp.animation_length - .6f);
 
-                        // Completion is the quc() time plus qug() minutes, e.g. 10:00 plus 30
+                        // Completion is the GetStartTime() time plus GetMinutes() minutes, e.g. 10:00 plus 30
                         // gives 10:30. It is later compared with DateTime.UtcNow, so the parsed
                         // time is taken as UTC.
-                        complete_time = DateTime.Parse(cur_decompose.quc());
-                        complete_time = complete_time.AddMinutes(cur_decompose.qug());
+                        complete_time = DateTime.Parse(cur_decompose.GetStartTime());
+                        complete_time = complete_time.AddMinutes(cur_decompose.GetMinutes());
                         decompose_state = Decompose_State.WaitingState;
                         ShowDecomposeState();
                     }
@@ -286,7 +286,7 @@ namespace GarriNex.MainUI
                 // Forces the full rebuild below for the new character.
                 revision_id = -1;
                 cur_character = pc_data;
-                cur_decompose = cur_character.tgw();
+                cur_decompose = cur_character.GetDecomposition();
             }
             else if (time_update && decompose_state == Decompose_State.WaitingState)
 			{
@@ -301,11 +301,11 @@ namespace GarriNex.MainUI
 
 			// Server-side data overrides the local state, so a breakdown in progress is restored
 			// after reopening.
-			if(cur_decompose.que()){
+			if(cur_decompose.IsDecomposing()){
 				decompose_state = Decompose_State.WaitingState;
 				time_update = true;
-                complete_time = DateTime.Parse(cur_decompose.quc());
-                complete_time = complete_time.AddMinutes(cur_decompose.qug());
+                complete_time = DateTime.Parse(cur_decompose.GetStartTime());
+                complete_time = complete_time.AddMinutes(cur_decompose.GetMinutes());
 			}
 			
 			// Outside WaitingState IsCompleted is false, so this only refreshes the timer and ruby
@@ -347,7 +347,7 @@ namespace GarriNex.MainUI
                     // the wait.
                     decompose_slot.MakeEmpty();
                     var gi = new GameItem();
-                    gi.jwa(cur_decompose.quf(), cur_decompose.teq());
+                    gi.SetRefIdAndCount(cur_decompose.GetResultItemRefId(), cur_decompose.GetResultCount());
                     decompose_slot.Setup(gi);
                     decompose_slot.btn_cancel.gameObject.SetActive(false);
                     page[0].gameObject.SetActive(false);
@@ -359,7 +359,7 @@ namespace GarriNex.MainUI
                     if (decompose_slot.game_item == null)
                     {
                         gi = new GameItem();
-                        gi.jwa(cur_decompose.quf(), cur_decompose.teq());
+                        gi.SetRefIdAndCount(cur_decompose.GetResultItemRefId(), cur_decompose.GetResultCount());
                         decompose_slot.Setup(gi);
                     }
                     decompose_slot.btn_cancel.gameObject.SetActive(false);
@@ -388,9 +388,9 @@ namespace GarriNex.MainUI
                 for (int i = 0; i < btn_decompose.Length; i++)
                 {
                     byte is_skill = 0;
-                    if (game_item.stk())
+                    if (game_item.HasSkill())
                         is_skill = 1;
-                    string info_key = String.Format("{0}:{1}:{2}:{3}", decompose_slot.game_item.jwy(), decompose_slot.game_item.jwf().ToString(), is_skill, i + 1);
+                    string info_key = String.Format("{0}:{1}:{2}:{3}", decompose_slot.game_item.GetEnchantLevel(), decompose_slot.game_item.GetItemGrade().ToString(), is_skill, i + 1);
                     decompose_info = GarriNex.SandBox.RefDecomposition.GetInstance()._table_data[info_key];
 
                     // Seconds as mm:ss, e.g. 125 gives "02:05". Minutes are not capped, so 6000
@@ -438,7 +438,7 @@ namespace GarriNex.MainUI
                     btn_decompose[i].text_btn.SetText(string.Format(MultiLangTable.GetString("SMITH_DECOMPOSE_USE_MAGIC_STONE_ACTIVATE"), i + 1));
                     // The price grows with the slot number, e.g. a fee of 50 for the fourth slot
                     // (i = 3) gives 200.
-                    var price = GameConstants.rei().thr("increasing_fee_of_max_decomposing_slot_count") * (i + 1);
+                    var price = GameConstants.GetInstance().GetInt("increasing_fee_of_max_decomposing_slot_count") * (i + 1);
                     btn_decompose[i].ruby_count.SetText(price.ToString());
                 }
                 else
@@ -508,7 +508,7 @@ namespace GarriNex.MainUI
         {
             TimeSpan delt = complete_time - DateTime.UtcNow;
 
-            float cash_charge_minute = (float)GameConstants.rei().ths("min_per_cash");
+            float cash_charge_minute = (float)GameConstants.GetInstance().GetDouble("min_per_cash");
             int cash = Mathf.CeilToInt((float)delt.TotalMinutes / cash_charge_minute);
             return cash;
         }
@@ -533,16 +533,16 @@ namespace GarriNex.MainUI
             {
                 revision_id = -1;
                 cur_character = pc_data;
-                cur_decompose = cur_character.tgw();
+                cur_decompose = cur_character.GetDecomposition();
                 SetInputState();
             }
 
 
-            if (cur_decompose.que())
+            if (cur_decompose.IsDecomposing())
             {
                 decompose_state = Decompose_State.WaitingState;
-                complete_time = DateTime.Parse(cur_decompose.quc());
-                complete_time = complete_time.AddMinutes(cur_decompose.qug());
+                complete_time = DateTime.Parse(cur_decompose.GetStartTime());
+                complete_time = complete_time.AddMinutes(cur_decompose.GetMinutes());
             }
 
         }

@@ -82,7 +82,7 @@ public class UI_Enchant_MatSlot : UI_ItemSlot
 	{
 		if( game_item != null )
 		{
-			UI_ForgeItemBox.instance.DelSelectedItem(game_item.juj());
+			UI_ForgeItemBox.instance.DelSelectedItem(game_item.GetItemUid());
 			
 			if( parent_forge_type == Parent_Type.Enchant) 
 			{

@@ -182,18 +182,18 @@ namespace GarriNex.MainUI
 		}
 
 		/// <summary>
-		/// Acts only on region rvo() + 1. That region becomes can_open when its index is ≤ rvp(),
+		/// Acts only on region GetOpenedRegion() + 1. That region becomes can_open when its index is ≤ GetOpenableRegion(),
 		/// otherwise unlockable.
 		/// </summary>
 		public void ChangeOpenState(int region_index)
 		{
-			int	max_open_index = _user_expedition.rvo() + 1;
+			int	max_open_index = _user_expedition.GetOpenedRegion() + 1;
 
 			foreach (UI_Expedition_Area	area in common_regions)
 			{
 				if (area.region_index == max_open_index)
 				{
-					if (max_open_index <= _user_expedition.rvp())
+					if (max_open_index <= _user_expedition.GetOpenableRegion())
 					{
 						area.Setup(UI_Expedition_Area.RegionState.can_open);
 					}
@@ -220,12 +220,12 @@ namespace GarriNex.MainUI
 		}
 
 		/// <summary>
-		/// Only caches rvo(). The region loop in LoadUserGuardianExpedition marks regions up to
+		/// Only caches GetOpenedRegion(). The region loop in LoadUserGuardianExpedition marks regions up to
 		/// this value as opened.
 		/// </summary>
 		public	void	RefreshWorldMap(int opened_index)
 		{
-			last_opened = _user_expedition.rvo();
+			last_opened = _user_expedition.GetOpenedRegion();
 		}
 
 		public void	Show()
@@ -411,7 +411,7 @@ namespace GarriNex.MainUI
 			if (selected.MissionRef.type == (int)GarriNex.SandBox.RefGuardianExpeditionMission.Type.occupy)
 			{
 				//	쟁탈전이며 보상까지 받지 않았을 경우 바로 보상팝업
-				if (selected.UserMission.rwa == (int)A.GuardianExpedition.avx.State.occupied)
+				if (selected.UserMission.state == (int)A.GuardianExpedition.ExpeditionMission.State.occupied)
 				{
 					// An occupied mission whose first_charged_time has passed in server time skips
 					// the select popup and claims at once.
@@ -627,15 +627,15 @@ namespace GarriNex.MainUI
 				}
 			}
 
-			if (_user_expedition.rvo() != last_opened)
+			if (_user_expedition.GetOpenedRegion() != last_opened)
 			{
-				RefreshWorldMap(_user_expedition.rvo());
+				RefreshWorldMap(_user_expedition.GetOpenedRegion());
 			}
 
 			// 지역 상태 확인
 			if ((revision == 0) || (revision != cur_revision))
 			{
-				int		max_open_index = _user_expedition.rvo() + 1;
+				int		max_open_index = _user_expedition.GetOpenedRegion() + 1;
 				foreach (UI_Expedition_Area	area in common_regions)
 				{
 					if (area.region_index <= last_opened)
@@ -644,14 +644,14 @@ namespace GarriNex.MainUI
 					}
 					else
 					{
-						if (area.region_index <= _user_expedition.rvp())
+						if (area.region_index <= _user_expedition.GetOpenableRegion())
 						{
 							area.Setup(UI_Expedition_Area.RegionState.can_open);
 							break;
 						}
 						else if (max_open_index == area.region_index)
 						{
-							if (max_open_index == _user_expedition.rvp())
+							if (max_open_index == _user_expedition.GetOpenableRegion())
 							{
 								area.Setup(UI_Expedition_Area.RegionState.can_open);
 							}
@@ -671,16 +671,16 @@ namespace GarriNex.MainUI
 				revision = cur_revision;
 			}
 
-			List<A.GuardianExpedition.avx>	list = _user_expedition.tkh();
-			foreach (A.GuardianExpedition.avx mission in list)
+			List<A.GuardianExpedition.ExpeditionMission>	list = _user_expedition.GetMissions();
+			foreach (A.GuardianExpedition.ExpeditionMission mission in list)
 			{
-				GarriNex.SandBox.RefGuardianExpeditionMission.RefGuardianExpeditionMission_Record	record = GarriNex.SandBox.RefGuardianExpeditionMission.GetInstance().Get(mission.rvz);
+				GarriNex.SandBox.RefGuardianExpeditionMission.RefGuardianExpeditionMission_Record	record = GarriNex.SandBox.RefGuardianExpeditionMission.GetInstance().Get(mission.mission_ref_id);
 				GarriNex.SandBox.RefGuardianExpeditionRegionSlot.RefGuardianExpeditionRegionSlot_Record	slot = GarriNex.SandBox.RefGuardianExpeditionRegionSlot.GetInstance().Get(record.slot_ref_id);
 
-				// Missions are matched to areas by rvx against region_index.
+				// Missions are matched to areas by region_index against region_index.
 				foreach (UI_Expedition_Area	area in common_regions)
 				{
-					if (area.region_index == mission.rvx)
+					if (area.region_index == mission.region_index)
 					{
 						area.ForceUpdateMission(slot, mission);
 					}
@@ -724,12 +724,12 @@ namespace GarriNex.MainUI
 			revision = viewer_revision;
 
 			//	정보 갱신
-			List<A.GuardianExpedition.avx>	list = _user_expedition.tkh();
-			foreach (A.GuardianExpedition.avx mission in list)
+			List<A.GuardianExpedition.ExpeditionMission>	list = _user_expedition.GetMissions();
+			foreach (A.GuardianExpedition.ExpeditionMission mission in list)
 			{
 				foreach (UI_Expedition_Area	area in common_regions)
 				{
-					if (area.region_index == mission.rvx)
+					if (area.region_index == mission.region_index)
 					{
 						area.SetMission(mission, false);
 					}
@@ -860,22 +860,22 @@ namespace GarriNex.MainUI
 			move_param_gold.obj_base = mission_item.mark.icon;
 			move_param_gold.apply_render_queue = UI_MoneyInfo.instance.icon_coin.render_queue_offset + 1;
 			GarriNex.SandBox.RefGuardianExpeditionMissionOccupation.RefGuardianExpeditionMissionOccupation_Record
-					occupation_record = GarriNex.SandBox.RefGuardianExpeditionMissionOccupation.instance.Get(mission_item.UserMission.rwx);
+					occupation_record = GarriNex.SandBox.RefGuardianExpeditionMissionOccupation.instance.Get(mission_item.UserMission.occupation_ref_id);
 			// The matching counter is locked here. On failure it is unlocked below, and in the
 			// loop it is unlocked for each icon that could not be created.
 			switch (occupation_record.reward_type)
 			{
-			case A.RewardCurrency.aip.currency_coin:
+			case A.RewardCurrency.CurrencyType.currency_coin:
 				move_param_gold.callback_obj = UI_MoneyInfo.instance.coin.gameObject;
 				move_param_gold.dest_tr = UI_MoneyInfo.instance.icon_coin.transform;
 				UI_MoneyInfo.instance.coin.Lock();
 				break;
-			case A.RewardCurrency.aip.currency_cash:
+			case A.RewardCurrency.CurrencyType.currency_cash:
 				move_param_gold.callback_obj = UI_MoneyInfo.instance.cash.gameObject;
 				move_param_gold.dest_tr = UI_MoneyInfo.instance.icon_cash.transform;
 				UI_MoneyInfo.instance.cash.Lock();
 				break;
-			case A.RewardCurrency.aip.currency_friendship_point:
+			case A.RewardCurrency.CurrencyType.currency_friendship_point:
 				move_param_gold.callback_obj = UI_MoneyInfo.instance.friendship_point.gameObject;
 				move_param_gold.dest_tr = UI_MoneyInfo.instance.icon_friendship.transform;
 				UI_MoneyInfo.instance.friendship_point.Lock();
@@ -920,7 +920,7 @@ namespace GarriNex.MainUI
 						//	매번
 						switch (occupation_record.reward_type)
 						{
-						case A.RewardCurrency.aip.currency_coin:
+						case A.RewardCurrency.CurrencyType.currency_coin:
 							// When the coin counter has an effect_pivot child, the mover is
 							// attached to a spawned effect instead of being built from the mark
 							// icon.
@@ -951,7 +951,7 @@ namespace GarriNex.MainUI
 								}
 							}
 							break;
-						case A.RewardCurrency.aip.currency_cash:
+						case A.RewardCurrency.CurrencyType.currency_cash:
 							//	일단 무조건 생성이며, 날아가며 카운팅
 							move_param_gold.obj_base = mission_item.mark.icon;
 							move_param_gold.block_scaleing = false;
@@ -964,7 +964,7 @@ namespace GarriNex.MainUI
 								yield return GarriNex.Effect.Effect_BasicParam.Spawn("UI_Expedition_rewars_movedeco", TelteLor.Scene.AssetType.Prefab, effect_pivot, effect_pivot, async_result);
 							}
 							break;
-						case A.RewardCurrency.aip.currency_friendship_point:
+						case A.RewardCurrency.CurrencyType.currency_friendship_point:
 							//	일단 무조건 생성이며, 날아가며 카운팅
 							move_param_gold.obj_base = mission_item.mark.icon;
 							move_param_gold.block_scaleing = false;
@@ -987,13 +987,13 @@ namespace GarriNex.MainUI
 						{
 							switch (occupation_record.reward_type)
 							{
-							case A.RewardCurrency.aip.currency_coin:
+							case A.RewardCurrency.CurrencyType.currency_coin:
 								UI_MoneyInfo.instance.coin.Unlock();
 								break;
-							case A.RewardCurrency.aip.currency_cash:
+							case A.RewardCurrency.CurrencyType.currency_cash:
 								UI_MoneyInfo.instance.cash.Unlock();
 								break;
-							case A.RewardCurrency.aip.currency_friendship_point:
+							case A.RewardCurrency.CurrencyType.currency_friendship_point:
 								UI_MoneyInfo.instance.friendship_point.Unlock();
 								break;
 							}
@@ -1013,13 +1013,13 @@ namespace GarriNex.MainUI
 				{
 					switch (occupation_record.reward_type)
 					{
-					case A.RewardCurrency.aip.currency_coin:
+					case A.RewardCurrency.CurrencyType.currency_coin:
 						UI_MoneyInfo.instance.coin.Unlock();
 						break;
-					case A.RewardCurrency.aip.currency_cash:
+					case A.RewardCurrency.CurrencyType.currency_cash:
 						UI_MoneyInfo.instance.cash.Unlock();
 						break;
-					case A.RewardCurrency.aip.currency_friendship_point:
+					case A.RewardCurrency.CurrencyType.currency_friendship_point:
 						UI_MoneyInfo.instance.friendship_point.Unlock();
 						break;
 					}
@@ -1035,21 +1035,21 @@ namespace GarriNex.MainUI
 		}
 
 		/// <summary>
-		/// Returns the first region with rvo() &lt; index ≤ rvp(), or null when rvp() is not above
-		/// rvo().
+		/// Returns the first region with GetOpenedRegion() &lt; index ≤ GetOpenableRegion(), or null when GetOpenableRegion() is not above
+		/// GetOpenedRegion().
 		/// </summary>
 		public UI_Expedition_Area	GetOpenableRegion()
 		{
 			//	최대 갯수가 아니며
-			if (_user_expedition.rvp() > _user_expedition.rvo())
+			if (_user_expedition.GetOpenableRegion() > _user_expedition.GetOpenedRegion())
 			{
 				//	최대로 열린 지역보다 큰 무리
 				foreach (UI_Expedition_Area	region in common_regions)
 				{
-					if (region.region_index > _user_expedition.rvo())
+					if (region.region_index > _user_expedition.GetOpenedRegion())
 					{
 						//	최대 오픈카운트 이하에서
-						if (_user_expedition.rvp() >= region.region_index)
+						if (_user_expedition.GetOpenableRegion() >= region.region_index)
 						{
 							return	region;
 						}
@@ -1077,13 +1077,13 @@ namespace GarriNex.MainUI
 		}
 
 		/// <summary>
-		/// Returns the region right after rvo(), or null if no region has that index.
+		/// Returns the region right after GetOpenedRegion(), or null if no region has that index.
 		/// </summary>
 		public	UI_Expedition_Area	GetLockedMenuRegion()
 		{
 			foreach (UI_Expedition_Area	region in common_regions)
 			{
-				if (region.region_index == (_user_expedition.rvo() + 1))
+				if (region.region_index == (_user_expedition.GetOpenedRegion() + 1))
 				{
 					return	region;
 				}

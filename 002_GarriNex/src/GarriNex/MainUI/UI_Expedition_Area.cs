@@ -146,9 +146,9 @@ namespace GarriNex.MainUI
             return item;
         }
 
-        public void ForceUpdateMission(RefGuardianExpeditionRegionSlot.RefGuardianExpeditionRegionSlot_Record slot, A.GuardianExpedition.avx mission)
+        public void ForceUpdateMission(RefGuardianExpeditionRegionSlot.RefGuardianExpeditionRegionSlot_Record slot, A.GuardianExpedition.ExpeditionMission mission)
         {
-            RefGuardianExpeditionMission.RefGuardianExpeditionMission_Record record = RefGuardianExpeditionMission.GetInstance().Get(mission.rvz);
+            RefGuardianExpeditionMission.RefGuardianExpeditionMission_Record record = RefGuardianExpeditionMission.GetInstance().Get(mission.mission_ref_id);
 
             UI_Expedition_Item item = FindItem(slot.ref_id);
             if (item == null)
@@ -162,9 +162,9 @@ namespace GarriNex.MainUI
         /// <summary>
         /// force: a mission whose slot has no place yet gets one.
         /// </summary>
-        public void SetMission(A.GuardianExpedition.avx mission, bool force)
+        public void SetMission(A.GuardianExpedition.ExpeditionMission mission, bool force)
         {
-            RefGuardianExpeditionMission.RefGuardianExpeditionMission_Record record = RefGuardianExpeditionMission.GetInstance().Get(mission.rvz);
+            RefGuardianExpeditionMission.RefGuardianExpeditionMission_Record record = RefGuardianExpeditionMission.GetInstance().Get(mission.mission_ref_id);
             if (record == null)
                 return;
 

@@ -41,7 +41,7 @@ namespace GarriNex.MainUI
             }
 
             public MissionInfo mission_info = new MissionInfo();
-            public A.GuardianExpedition.avx user_misson;
+            public A.GuardianExpedition.ExpeditionMission user_misson;
             public ProcessType process;
             public List<long> guardian_uids = new List<long>();
 
@@ -99,13 +99,13 @@ namespace GarriNex.MainUI
             // 진행 중인 임무: 보낸 수호영웅들
             if (item.IsRunning)
             {
-                A.BattleGuardians owner = A.GameServerClient.GetInstance().GetSession().suc();
+                A.BattleGuardians owner = A.GameServerClient.GetInstance().GetSession().GetBattleGuardians();
                 int i = 0;
                 foreach (long uid in item.UserMission.guardian_uids)
                 {
-                    foreach (Guardian g in owner.tkn())
+                    foreach (Guardian g in owner.GetUserGuardians())
                     {
-                        if (g.kfc() == uid && i < placed.Length)
+                        if (g.GetGuardianUid() == uid && i < placed.Length)
                         {
                             placed[i++] = g;
                         }
@@ -133,7 +133,7 @@ namespace GarriNex.MainUI
         {
             if (mission_item.MissionRef == null)
                 return;
-            txt_duration.SetText(A.ScheduledEvent.jld(new System.TimeSpan(0, mission_item.MissionRef.mission_time, 0)));
+            txt_duration.SetText(A.ScheduledEvent.FormatRemainTime(new System.TimeSpan(0, mission_item.MissionRef.mission_time, 0)));
         }
 
         void SelectNextPlace()
@@ -197,7 +197,7 @@ namespace GarriNex.MainUI
         {
             foreach (Guardian p in placed)
             {
-                if (p != null && p.kfc() == g.kfc())
+                if (p != null && p.GetGuardianUid() == g.GetGuardianUid())
                     return true;
             }
             return false;
@@ -221,7 +221,7 @@ namespace GarriNex.MainUI
                 g = (Guardian)slot.friends;
             placed[place] = g;
 
-            UI_Expedition_Select.instance.SetSelectState(g.kfc(), true);
+            UI_Expedition_Select.instance.SetSelectState(g.GetGuardianUid(), true);
 
             SelectNextPlace();
             RefreshPlaces();
@@ -253,7 +253,7 @@ namespace GarriNex.MainUI
             MissionOpInfo op = MakeOp(MissionOpInfo.ProcessType.send);
             foreach (Guardian g in placed)
             {
-                op.guardian_uids.Add(g.kfc());
+                op.guardian_uids.Add(g.GetGuardianUid());
             }
             StartCoroutine(_Process(op));
         }

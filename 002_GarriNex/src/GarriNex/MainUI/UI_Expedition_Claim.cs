@@ -248,23 +248,23 @@ namespace GarriNex.MainUI
 
             List<OldGuardianPreInfo> infos = new List<OldGuardianPreInfo>();
 
-            BattleGuardians guardian_owner = GameServerClient.GetInstance().GetSession().suc();
-            Guardian[] member_guardians_onslot = guardian_owner.tkn().ToArray();
+            BattleGuardians guardian_owner = GameServerClient.GetInstance().GetSession().GetBattleGuardians();
+            Guardian[] member_guardians_onslot = guardian_owner.GetUserGuardians().ToArray();
 
-            // Pairs each guardian that joined this mission with the on-slot guardian whose kfc()
-            // equals its rwu, and keeps that guardian's level and exp ratio as the before values.
-            List<GuardianJobs.awc> joinguardians = GuardianJobs.rwr().rws((int)PlayerCharacter.EnumTrainingSip.EXPEDITION, cur_selected_expedition.UserMission.rvz);
+            // Pairs each guardian that joined this mission with the on-slot guardian whose GetGuardianUid()
+            // equals its guardian_uid, and keeps that guardian's level and exp ratio as the before values.
+            List<GuardianJobs.GuardianJob> joinguardians = GuardianJobs.GetInstance().FindJobs((int)PlayerCharacter.EnumTrainingSip.EXPEDITION, cur_selected_expedition.UserMission.mission_ref_id);
 
             foreach (var m in joinguardians)
             {
                 foreach (var g in member_guardians_onslot)
                 {
-                    if (g.kfc() == m.rwu)
+                    if (g.GetGuardianUid() == m.guardian_uid)
                     {
                         OldGuardianPreInfo i = new OldGuardianPreInfo();
                         i.member_guardian= g;
-                        i.level = g.kfn();
-                        i.pre_exp_ratio = g.svk();
+                        i.level = g.GetCurrentLevel();
+                        i.pre_exp_ratio = g.GetExpProgress();
 
                         infos.Add(i);
                     }
@@ -283,8 +283,8 @@ namespace GarriNex.MainUI
                 guardian_slots[idx].gauge_eff.gameObject.SetActive(false);
                 guardian_slots[idx].root_lvup.gameObject.SetActive(false);
                 guardian_slots[idx].slots.Setup(i.member_guardian);
-                guardian_slots[idx].gauge.SetGaugeNow(i.member_guardian.svk());
-                guardian_slots[idx].gauge_eff.SetGaugeNow(i.member_guardian.svk());
+                guardian_slots[idx].gauge.SetGaugeNow(i.member_guardian.GetExpProgress());
+                guardian_slots[idx].gauge_eff.SetGaugeNow(i.member_guardian.GetExpProgress());
                     
                 idx++;
             }
@@ -298,7 +298,7 @@ namespace GarriNex.MainUI
             }
             // mission_time is read as minutes.
             TimeSpan ts = new TimeSpan(0, cur_selected_expedition.MissionRef.mission_time, 0);
-            txt_duration.SetText(ScheduledEvent.jld(ts));
+            txt_duration.SetText(ScheduledEvent.FormatRemainTime(ts));
 
             for (int i = 0; i < rewards.Length; i++)
                 rewards[i].gameObject.SetActive(false);
@@ -455,8 +455,8 @@ namespace GarriNex.MainUI
                     if(item_instance == null)
                     {
                         item_instance = new GameItem();
-                        item_instance.jwa(ref_id, (int)amount);
-                        item_instance.jum(true);
+                        item_instance.SetRefIdAndCount(ref_id, (int)amount);
+                        item_instance.SetConfirmed(true);
                     }
                     rewards[idx].Setup(item_instance);
                     
@@ -665,10 +665,10 @@ namespace GarriNex.MainUI
                     // The item is looked up by uid in the player's inventory, so it must already
                     // be there when the reply is handled. Its ref id and count then form the match
                     // key.
-                    GameItem item_instance = GetPCData().tgo().qvz(item_uniqkey);
+                    GameItem item_instance = GetPCData().GetBag().FindItemByIntUid(item_uniqkey);
 
                     RewardInfo c = new RewardInfo();
-                    c.ref_id = item_instance.item_ref_id;      // juj() is the item's uid
+                    c.ref_id = item_instance.item_ref_id;      // GetItemUid() is the item's uid
                     c.type = (int)PlayerCharacter.EnumRewardType.REWARD_TYPE_ITEM;
                     c.amount = amount;
                     c.game_item = item_instance;
@@ -777,7 +777,7 @@ namespace GarriNex.MainUI
             InputModule.LayerUp();
             JsonDic result = new JsonDic();
             
-            yield return GameServerClient.GetInstance().tak(result);
+            yield return GameServerClient.GetInstance().load_user_expedition_req(result);
 
             if (result.GetString("result") == "ok")
             {
@@ -953,7 +953,7 @@ namespace GarriNex.MainUI
                     // text from RewardInfo.desc.
                     if (down.game_item != null)
                     {
-                        selected_desc = FindDesc(down.game_item.jwj());
+                        selected_desc = FindDesc(down.game_item.GetCategory());
                         selected_desc.Setup(down);
                     }
                     else
@@ -1034,10 +1034,10 @@ namespace GarriNex.MainUI
             // needexp is the number of levels gained. For example, a guardian that was level 5 at
             // ratio 0.4 and is now level 7 at ratio 0.25 gives needexp 2. It then fills segments
             // of 1, 1 and 0.25, and its level text moves to 6 and then 7.
-            float needexp = info.member_guardian.kfn() - info.level;
+            float needexp = info.member_guardian.GetCurrentLevel() - info.level;
             // The speed grows with the distance to cover. In the example this is 2 + 0.25 - 0.4 =
             // 1.85, so the speed is 18.5.
-            float acq_ratio = needexp + info.member_guardian.svk() - guardian_slots[slot_index].gauge_eff.cur_gauge;
+            float acq_ratio = needexp + info.member_guardian.GetExpProgress() - guardian_slots[slot_index].gauge_eff.cur_gauge;
             guardian_slots[slot_index].gauge_eff.gameObject.SetActive(true);
             guardian_slots[slot_index].gauge_eff.gameObject.SetActive(true);
             guardian_slots[slot_index].gauge_eff.update_type = SpriteGauge.UpdateType.Linear;
@@ -1047,7 +1047,7 @@ namespace GarriNex.MainUI
             // one.
             if (needexp < 1)
             {
-                guardian_slots[slot_index].gauge_eff.SetGauge(info.member_guardian.svk());
+                guardian_slots[slot_index].gauge_eff.SetGauge(info.member_guardian.GetExpProgress());
                 while (guardian_slots[slot_index].gauge_eff.cur_gauge != guardian_slots[slot_index].gauge_eff.target_gauge)
                 {
                     yield return 0;
@@ -1056,7 +1056,7 @@ namespace GarriNex.MainUI
             else
             {
                 int lv = info.level;
-                acq_ratio = needexp + info.member_guardian.svk();
+                acq_ratio = needexp + info.member_guardian.GetExpProgress();
                 while (acq_ratio != 0f) 
                 {
                     // Each pass fills at most one full gauge. The remainder is carried in
@@ -1085,7 +1085,7 @@ namespace GarriNex.MainUI
                         guardian_slots[slot_index].slots.txt_level.SetText(MultiLangTable.GetString("GUARDIAN_DESC_ICON_LEVEL", lv));
                     }
 
-                    if (lv == info.member_guardian.kfc() || acq_ratio <= 0f)
+                    if (lv == info.member_guardian.GetGuardianUid() || acq_ratio <= 0f)
                         break;
 
                     //전진할게 있다면 게이지 한번 비워주고

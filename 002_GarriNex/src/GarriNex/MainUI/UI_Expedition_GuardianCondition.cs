@@ -52,15 +52,15 @@ namespace GarriNex.MainUI
                 switch ((Kind)kv.Key)
                 {
                     case Kind.guardian_class:
-                        if (g.kfx() != kv.Value)
+                        if (g.GetClass() != kv.Value)
                             return false;
                         break;
                     case Kind.min_grade:
-                        if (g.kfy() < kv.Value)
+                        if (g.GetRecordGrade() < kv.Value)
                             return false;
                         break;
                     case Kind.min_level:
-                        if (g.kfn() < kv.Value)
+                        if (g.GetCurrentLevel() < kv.Value)
                             return false;
                         break;
                 }

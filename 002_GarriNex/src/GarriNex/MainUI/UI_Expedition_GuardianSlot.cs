@@ -167,7 +167,7 @@ namespace GarriNex.MainUI
             }
 
             if (txt_time != null)
-                txt_time.SetText(A.ScheduledEvent.jld(left));
+                txt_time.SetText(A.ScheduledEvent.FormatRemainTime(left));
             next_time_update = Time.time + 1f;
         }
 

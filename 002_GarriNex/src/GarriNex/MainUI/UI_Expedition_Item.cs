@@ -34,7 +34,7 @@ namespace GarriNex.MainUI
 
         RefGuardianExpeditionRegionSlot.RefGuardianExpeditionRegionSlot_Record slot_ref;
         RefGuardianExpeditionMission.RefGuardianExpeditionMission_Record mission_ref;
-        A.GuardianExpedition.avx user_mission;
+        A.GuardianExpedition.ExpeditionMission user_mission;
 
         bool confirmed = false;
         float next_time_update = 0f;
@@ -52,7 +52,7 @@ namespace GarriNex.MainUI
             get { return mission_ref; }
         }
 
-        public A.GuardianExpedition.avx UserMission
+        public A.GuardianExpedition.ExpeditionMission UserMission
         {
             get { return user_mission; }
         }
@@ -74,12 +74,12 @@ namespace GarriNex.MainUI
 
         public bool IsOpened
         {
-            get { return !IsEmpty && user_mission.rwa == (int)A.GuardianExpedition.avx.State.ready; }
+            get { return !IsEmpty && user_mission.state == (int)A.GuardianExpedition.ExpeditionMission.State.ready; }
         }
 
         public bool IsRunning
         {
-            get { return !IsEmpty && user_mission.rwa == (int)A.GuardianExpedition.avx.State.running; }
+            get { return !IsEmpty && user_mission.state == (int)A.GuardianExpedition.ExpeditionMission.State.running; }
         }
 
         /// <summary>
@@ -89,9 +89,9 @@ namespace GarriNex.MainUI
         {
             get
             {
-                if (IsEmpty || string.IsNullOrEmpty(user_mission.rwb))
+                if (IsEmpty || string.IsNullOrEmpty(user_mission.end_time))
                     return System.DateTime.MaxValue;
-                return System.DateTime.Parse(user_mission.rwb);
+                return System.DateTime.Parse(user_mission.end_time);
             }
         }
 
@@ -107,9 +107,9 @@ namespace GarriNex.MainUI
             A.GuardianExpedition info = UI_Expedition.instance.GetUserGuardianExpeditionInfo();
             if (info != null)
             {
-                foreach (A.GuardianExpedition.avx m in info.tkh())
+                foreach (A.GuardianExpedition.ExpeditionMission m in info.GetMissions())
                 {
-                    RefGuardianExpeditionMission.RefGuardianExpeditionMission_Record r = RefGuardianExpeditionMission.GetInstance().Get(m.rvz);
+                    RefGuardianExpeditionMission.RefGuardianExpeditionMission_Record r = RefGuardianExpeditionMission.GetInstance().Get(m.mission_ref_id);
                     if (r != null && r.slot_ref_id == slot.ref_id)
                     {
                         SetMission(m);
@@ -121,10 +121,10 @@ namespace GarriNex.MainUI
             RefreshData();
         }
 
-        public void SetMission(A.GuardianExpedition.avx mission)
+        public void SetMission(A.GuardianExpedition.ExpeditionMission mission)
         {
             user_mission = mission;
-            mission_ref = RefGuardianExpeditionMission.GetInstance().Get(mission.rvz);
+            mission_ref = RefGuardianExpeditionMission.GetInstance().Get(mission.mission_ref_id);
             RefreshData();
         }
 
@@ -146,7 +146,7 @@ namespace GarriNex.MainUI
             txt_type.SetText(UI_Expedition.GetExpeditionTypeString(mission_ref.type));
 
             // 보상이 있는 임무: 끝났거나 점령한 것
-            mark.SetActive(user_mission.rwa == (int)A.GuardianExpedition.avx.State.completed || user_mission.rwa == (int)A.GuardianExpedition.avx.State.occupied);
+            mark.SetActive(user_mission.state == (int)A.GuardianExpedition.ExpeditionMission.State.completed || user_mission.state == (int)A.GuardianExpedition.ExpeditionMission.State.occupied);
 
             if (ms_new != null)
                 ms_new.gameObject.SetActive(IsOpened && !confirmed);
@@ -171,7 +171,7 @@ namespace GarriNex.MainUI
                 return;
             }
 
-            txt_time.SetText(A.ScheduledEvent.jld(left));
+            txt_time.SetText(A.ScheduledEvent.FormatRemainTime(left));
             next_time_update = Time.time + 1f;
         }
 

@@ -41,37 +41,37 @@ namespace GarriNex.MainUI
         {
             public int Compare(A.Guardian a, A.Guardian b)
             {
-                // A guardian that rws finds a record for gets -1 and one without gets 0. Returning
+                // A guardian that FindJob finds a record for gets -1 and one without gets 0. Returning
                 // b minus a then puts the -1 guardians after the 0 ones. For example, a=-1 and b=0
                 // gives 1, so a sorts after b.
-                int history_sort_order_a = ((A.GuardianJobs.rwr().rws(a.kfc()) != null) ? -1 : 0);
-                int history_sort_order_b = ((A.GuardianJobs.rwr().rws(b.kfc()) != null) ? -1 : 0);
+                int history_sort_order_a = ((A.GuardianJobs.GetInstance().FindJob(a.GetGuardianUid()) != null) ? -1 : 0);
+                int history_sort_order_b = ((A.GuardianJobs.GetInstance().FindJob(b.GetGuardianUid()) != null) ? -1 : 0);
 
                 if (history_sort_order_a != history_sort_order_b)
                 {
                     return (history_sort_order_b - history_sort_order_a);
                 }
 
-                // Ties are then broken by kfx descending, kfy descending, kfw ascending and kfn
+                // Ties are then broken by GetClass descending, GetRecordGrade descending, GetTableId ascending and GetCurrentLevel
                 // descending. Zero means equal on every key.
-                if ((b.kfx() - a.kfx()) != 0)
+                if ((b.GetClass() - a.GetClass()) != 0)
                 {
-                    return (b.kfx() - a.kfx());
+                    return (b.GetClass() - a.GetClass());
                 }
 
-                if ((b.kfy() - a.kfy()) != 0)
+                if ((b.GetRecordGrade() - a.GetRecordGrade()) != 0)
                 {
-                    return (b.kfy() - a.kfy());
+                    return (b.GetRecordGrade() - a.GetRecordGrade());
                 }
 
-                if ((a.kfw() - b.kfw()) != 0)
+                if ((a.GetTableId() - b.GetTableId()) != 0)
                 {
-                    return (a.kfw() - b.kfw());
+                    return (a.GetTableId() - b.GetTableId());
                 }
 
-                if ((b.kfn() - a.kfn()) != 0)
+                if ((b.GetCurrentLevel() - a.GetCurrentLevel()) != 0)
                 {
-                    return (b.kfn() - a.kfn());
+                    return (b.GetCurrentLevel() - a.GetCurrentLevel());
                 }
 
                 return 0;
@@ -89,8 +89,8 @@ namespace GarriNex.MainUI
 
             public int Compare(A.Guardian a, A.Guardian b)
             {
-                int history_sort_order_a = ((A.GuardianJobs.rwr().rws(a.kfc()) != null) ? -1 : 0);
-                int history_sort_order_b = ((A.GuardianJobs.rwr().rws(b.kfc()) != null) ? -1 : 0);
+                int history_sort_order_a = ((A.GuardianJobs.GetInstance().FindJob(a.GetGuardianUid()) != null) ? -1 : 0);
+                int history_sort_order_b = ((A.GuardianJobs.GetInstance().FindJob(b.GetGuardianUid()) != null) ? -1 : 0);
 
                 if (history_sort_order_a != history_sort_order_b)
                 {
@@ -107,24 +107,24 @@ namespace GarriNex.MainUI
                     return (matched_order_a - matched_order_b);
                 }
 
-                if ((b.kfx() - a.kfx()) != 0)
+                if ((b.GetClass() - a.GetClass()) != 0)
                 {
-                    return (b.kfx() - a.kfx());
+                    return (b.GetClass() - a.GetClass());
                 }
 
-                if ((b.kfy() - a.kfy()) != 0)
+                if ((b.GetRecordGrade() - a.GetRecordGrade()) != 0)
                 {
-                    return (b.kfy() - a.kfy());
+                    return (b.GetRecordGrade() - a.GetRecordGrade());
                 }
 
-                if ((a.kfw() - b.kfw()) != 0)
+                if ((a.GetTableId() - b.GetTableId()) != 0)
                 {
-                    return (a.kfw() - b.kfw());
+                    return (a.GetTableId() - b.GetTableId());
                 }
 
-                if ((b.kfn() - a.kfn()) != 0)
+                if ((b.GetCurrentLevel() - a.GetCurrentLevel()) != 0)
                 {
-                    return (b.kfn() - a.kfn());
+                    return (b.GetCurrentLevel() - a.GetCurrentLevel());
                 }
 
                 return 0;
@@ -132,7 +132,7 @@ namespace GarriNex.MainUI
         }
 
         /// <summary>
-        /// Orders friend guardians using the user's expedition records, looked up by jro and jrq.
+        /// Orders friend guardians using the user's expedition records, looked up by GetAccountId and GetAccountType.
         /// </summary>
         private sealed class Compare_ExpeditionForFriendGuardians : IComparer<A.FriendGuardians.FriendGuardian>
         {
@@ -145,38 +145,38 @@ namespace GarriNex.MainUI
 
             public int Compare(A.FriendGuardians.FriendGuardian a, A.FriendGuardians.FriendGuardian b)
             {
-                A.GuardianExpedition.avy exp_a = user_expedition_info.rvr(a.jro(), a.jrq());
-                A.GuardianExpedition.avy exp_b = user_expedition_info.rvr(b.jro(), b.jrq());
+                A.GuardianExpedition.FriendGuardianOnMission exp_a = user_expedition_info.FindFriendGuardianOnMission(a.GetAccountId(), a.GetAccountType());
+                A.GuardianExpedition.FriendGuardianOnMission exp_b = user_expedition_info.FindFriendGuardianOnMission(b.GetAccountId(), b.GetAccountType());
 
-                // A friend whose record rwi is later than server time gets 0 and sorts after
-                // friends with no record or an expired one. rwi must be parseable by
+                // A friend whose record end_time is later than server time gets 0 and sorts after
+                // friends with no record or an expired one. end_time must be parseable by
                 // DateTime.Parse, or it throws FormatException during the sort.
-                int history_sort_order_a = ((exp_a != null && System.DateTime.Parse(exp_a.rwi) > UI_Expedition.GetServedUtcTime()) ? 0 : 1);
-                int history_sort_order_b = ((exp_b != null && System.DateTime.Parse(exp_b.rwi) > UI_Expedition.GetServedUtcTime()) ? 0 : 1);
+                int history_sort_order_a = ((exp_a != null && System.DateTime.Parse(exp_a.end_time) > UI_Expedition.GetServedUtcTime()) ? 0 : 1);
+                int history_sort_order_b = ((exp_b != null && System.DateTime.Parse(exp_b.end_time) > UI_Expedition.GetServedUtcTime()) ? 0 : 1);
 
                 if (history_sort_order_a != history_sort_order_b)
                 {
                     return (history_sort_order_b - history_sort_order_a);
                 }
 
-                if ((b.kfx() - a.kfx()) != 0)
+                if ((b.GetClass() - a.GetClass()) != 0)
                 {
-                    return (b.kfx() - a.kfx());
+                    return (b.GetClass() - a.GetClass());
                 }
 
-                if ((b.kfy() - a.kfy()) != 0)
+                if ((b.GetRecordGrade() - a.GetRecordGrade()) != 0)
                 {
-                    return (b.kfy() - a.kfy());
+                    return (b.GetRecordGrade() - a.GetRecordGrade());
                 }
 
-                if ((a.kfw() - b.kfw()) != 0)
+                if ((a.GetTableId() - b.GetTableId()) != 0)
                 {
-                    return (a.kfw() - b.kfw());
+                    return (a.GetTableId() - b.GetTableId());
                 }
 
-                if ((b.kfn() - a.kfn()) != 0)
+                if ((b.GetCurrentLevel() - a.GetCurrentLevel()) != 0)
                 {
-                    return (b.kfn() - a.kfn());
+                    return (b.GetCurrentLevel() - a.GetCurrentLevel());
                 }
 
                 return 0;
@@ -196,11 +196,11 @@ namespace GarriNex.MainUI
 
             public int Compare(A.FriendGuardians.FriendGuardian a, A.FriendGuardians.FriendGuardian b)
             {
-                A.GuardianExpedition.avy exp_a = user_expedition_info.rvr(a.jro(), a.jrq());
-                A.GuardianExpedition.avy exp_b = user_expedition_info.rvr(b.jro(), b.jrq());
+                A.GuardianExpedition.FriendGuardianOnMission exp_a = user_expedition_info.FindFriendGuardianOnMission(a.GetAccountId(), a.GetAccountType());
+                A.GuardianExpedition.FriendGuardianOnMission exp_b = user_expedition_info.FindFriendGuardianOnMission(b.GetAccountId(), b.GetAccountType());
 
-                int history_sort_order_a = ((exp_a != null && System.DateTime.Parse(exp_a.rwi) > UI_Expedition.GetServedUtcTime()) ? 0 : 1);
-                int history_sort_order_b = ((exp_b != null && System.DateTime.Parse(exp_b.rwi) > UI_Expedition.GetServedUtcTime()) ? 0 : 1);
+                int history_sort_order_a = ((exp_a != null && System.DateTime.Parse(exp_a.end_time) > UI_Expedition.GetServedUtcTime()) ? 0 : 1);
+                int history_sort_order_b = ((exp_b != null && System.DateTime.Parse(exp_b.end_time) > UI_Expedition.GetServedUtcTime()) ? 0 : 1);
 
                 if (history_sort_order_a != history_sort_order_b)
                 {
@@ -215,24 +215,24 @@ namespace GarriNex.MainUI
                     return (matched_order_a - matched_order_b);
                 }
 
-                if ((b.kfx() - a.kfx()) != 0)
+                if ((b.GetClass() - a.GetClass()) != 0)
                 {
-                    return (b.kfx() - a.kfx());
+                    return (b.GetClass() - a.GetClass());
                 }
 
-                if ((b.kfy() - a.kfy()) != 0)
+                if ((b.GetRecordGrade() - a.GetRecordGrade()) != 0)
                 {
-                    return (b.kfy() - a.kfy());
+                    return (b.GetRecordGrade() - a.GetRecordGrade());
                 }
 
-                if ((a.kfw() - b.kfw()) != 0)
+                if ((a.GetTableId() - b.GetTableId()) != 0)
                 {
-                    return (a.kfw() - b.kfw());
+                    return (a.GetTableId() - b.GetTableId());
                 }
 
-                if ((b.kfn() - a.kfn()) != 0)
+                if ((b.GetCurrentLevel() - a.GetCurrentLevel()) != 0)
                 {
-                    return (b.kfn() - a.kfn());
+                    return (b.GetCurrentLevel() - a.GetCurrentLevel());
                 }
 
                 return 0;
@@ -330,7 +330,7 @@ namespace GarriNex.MainUI
                 return;
             }
 
-            if(null == this.selected_mission_item.UserMission || this.selected_mission_item.UserMission.rwa != 2)			  //2:진행중
+            if(null == this.selected_mission_item.UserMission || this.selected_mission_item.UserMission.state != 2)			  //2:진행중
             {
                 this._next_update_time = 0;
                 txt_subtitle.gameObject.SetActive(false);
@@ -338,9 +338,9 @@ namespace GarriNex.MainUI
             }
 
             System.DateTime now_utc_time = UI_Expedition.GetServedUtcTime();
-            System.DateTime end_utc_time = System.DateTime.Parse(this.selected_mission_item.UserMission.rwb);
+            System.DateTime end_utc_time = System.DateTime.Parse(this.selected_mission_item.UserMission.end_time);
 
-            // Once the server time passes rwb, the screen closes itself instead of showing a
+            // Once the server time passes end_time, the screen closes itself instead of showing a
             // negative time.
             if (now_utc_time > end_utc_time)
             {
@@ -349,17 +349,17 @@ namespace GarriNex.MainUI
             }
             else
             {
-                // For example, a server time of 11:58:30 and an rwb of 12:00:00 give t = 00:01:30,
+                // For example, a server time of 11:58:30 and an end_time of 12:00:00 give t = 00:01:30,
                 // and the text is refreshed again one second later.
                 System.TimeSpan t = end_utc_time - now_utc_time;
 
                 if (this.selected_mission_item.MissionRef.type == 2)
                 {
-                    this.txt_subtitle.SetText(TelteLor.UI.MultiLangTable.GetString("EXPEITION_MISSION_RESET_TIME_DISCOVERY", A.ScheduledEvent.jld(t)));
+                    this.txt_subtitle.SetText(TelteLor.UI.MultiLangTable.GetString("EXPEITION_MISSION_RESET_TIME_DISCOVERY", A.ScheduledEvent.FormatRemainTime(t)));
                 }
                 else if (this.selected_mission_item.MissionRef.type == 1)
                 {
-                    this.txt_subtitle.SetText(TelteLor.UI.MultiLangTable.GetString("EXPEITION_MISSION_RESET_TIME", A.ScheduledEvent.jld(t)));
+                    this.txt_subtitle.SetText(TelteLor.UI.MultiLangTable.GetString("EXPEITION_MISSION_RESET_TIME", A.ScheduledEvent.FormatRemainTime(t)));
                 }
                 else
                 {
@@ -544,7 +544,7 @@ namespace GarriNex.MainUI
 
         IEnumerator RefreshGuardians()
         {
-            A.GuardianJobs mst = A.GuardianJobs.rwr();
+            A.GuardianJobs mst = A.GuardianJobs.GetInstance();
             A.PlayerCharacter pcdata = UI_Stage_Deck_Select.GetPCData();
 
             A.GuardianExpedition expedition_info = UI_Expedition.instance.GetUserGuardianExpeditionInfo();
@@ -555,7 +555,7 @@ namespace GarriNex.MainUI
 
             System.DateTime ServedUtcTime = UI_Expedition.GetServedUtcTime();
 
-            foreach (var item in pcdata.rub)
+            foreach (var item in pcdata.guardians_by_uid)
             {
 
                 // The owned list is capped at stringdata.PCDATA.rua entries. Guardians past the
@@ -569,21 +569,21 @@ namespace GarriNex.MainUI
                     continue;
                 }
 
-                // A guardian is left out only when all three hold: rws has a record for it, kfx is
-                // positive, and its expedition rwl time is still later than the server time
+                // A guardian is left out only when all three hold: FindJob has a record for it, GetClass is
+                // positive, and its expedition end_time time is still later than the server time
                 // captured once above.
-                if (null != mst.rws(guardian.kfc()) && guardian.kfx()>0)
+                if (null != mst.FindJob(guardian.GetGuardianUid()) && guardian.GetClass()>0)
                 {
-                    A.GuardianExpedition.avz guardianExp=expedition_info.rvr(guardian.kfc());
+                    A.GuardianExpedition.GuardianOnMission guardianExp=expedition_info.FindGuardianOnMission(guardian.GetGuardianUid());
                     if (null != guardianExp){
-                        if(System.DateTime.Parse(guardianExp.rwl) > ServedUtcTime)
+                        if(System.DateTime.Parse(guardianExp.end_time) > ServedUtcTime)
                         {
                             continue;
                         }
                     }
                 }
 
-                guardians.Add(new A.Guardian(guardian.jyd()));
+                guardians.Add(new A.Guardian(guardian.ToRecord()));
             }
 
             Debug.Log("<color=magenta>GUARDIAN COUNT::::: </color><color=red>" + guardians.Count + "</color>");
@@ -594,10 +594,10 @@ namespace GarriNex.MainUI
 
             if (null != assist_guardians)
             {
-                for (int i = 0; i < assist_guardians.jql; ++i)
+                for (int i = 0; i < assist_guardians.count; ++i)
                 {
 
-                    A.FriendGuardians.FriendGuardian friend_list = assist_guardians.jqk(i);
+                    A.FriendGuardians.FriendGuardian friend_list = assist_guardians.GetGuardian(i);
 
                     if (null == friend_list)
                         continue;
@@ -665,15 +665,15 @@ namespace GarriNex.MainUI
             List<long> deck_seq = new List<long>();
 
             A.PlayerCharacter pcdata = UI_Stage_Deck_Select.GetPCData();
-            A.SkillSlotData deckdata = pcdata.tgx();
+            A.SkillSlotData deckdata = pcdata.GetSlotSets();
 
-            List<long> _dk = deckdata.qxc(deck_group_id);
+            List<long> _dk = deckdata.GetExpeditionDeck(deck_group_id);
 
             if (null != _dk)
             {
                 // The entries are added to a new list, so removing the first four leaves the deck
                 // data's own list untouched.
-                deck_seq.AddRange(deckdata.qxc(deck_group_id).ToArray());       //array instance create
+                deck_seq.AddRange(deckdata.GetExpeditionDeck(deck_group_id).ToArray());       //array instance create
                 // The first four entries of the group's list are dropped before membership checks,
                 // so only the rest count as deck members. List.RemoveRange throws
                 // ArgumentException if the list holds fewer than four entries.
@@ -740,7 +740,7 @@ namespace GarriNex.MainUI
 
                     cur_row.slots[count].Setup(g);
 
-                    if (deck_seq.Contains(g.kfc()))
+                    if (deck_seq.Contains(g.GetGuardianUid()))
                     {
                         // The deck tag is set only when ms_leaved is not already active, so
                         // whatever Setup already showed there is kept.
@@ -757,17 +757,17 @@ namespace GarriNex.MainUI
                     // condition check.
                     if (cur_row.slots[count].State != UI_Expedition_GuardianSlot.SlotState.Locked)
                     {
-                        A.GuardianExpedition.avz guardianExp = info.rvr(g.kfc());
+                        A.GuardianExpedition.GuardianOnMission guardianExp = info.FindGuardianOnMission(g.GetGuardianUid());
                         if (bundle.IsRegister(g))
                         {
                             cur_row.slots[count].State = UI_Expedition_GuardianSlot.SlotState.Selected;
                         }
                         else
                         {
-                            if (guardianExp != null && System.DateTime.Parse(guardianExp.rwl) > UI_Expedition.GetServedUtcTime())
+                            if (guardianExp != null && System.DateTime.Parse(guardianExp.end_time) > UI_Expedition.GetServedUtcTime())
                             {
                                 cur_row.slots[count].State = UI_Expedition_GuardianSlot.SlotState.Maintenance;
-                                System.DateTime maintenance_time = System.DateTime.Parse(guardianExp.rwl);
+                                System.DateTime maintenance_time = System.DateTime.Parse(guardianExp.end_time);
                                 // The state passed with the maintenance time follows the condition
                                 // match, so an unmatched guardian gets UnMatched and a matched one
                                 // gets Common.
@@ -835,9 +835,9 @@ namespace GarriNex.MainUI
 
                     cur_row.slots[count].SetupFriend(g);
 
-                    A.GuardianExpedition.avy expData = info.rvr(g.jro(), g.jrq());
+                    A.GuardianExpedition.FriendGuardianOnMission expData = info.FindFriendGuardianOnMission(g.GetAccountId(), g.GetAccountType());
                     
-                    // Any expedition record for the friend locks the slot, whether or not its rwi
+                    // Any expedition record for the friend locks the slot, whether or not its end_time
                     // time has passed. Only friends with no record are tested against the
                     // condition.
                     if(expData ==null)
@@ -857,11 +857,11 @@ namespace GarriNex.MainUI
 
                         if (con != null && !con.IsConditionMatchedCase((A.Guardian)g))
                         {
-                            cur_row.slots[count].SetupTimeToCommon(System.DateTime.Parse(expData.rwi), UI_Expedition_GuardianSlot.SlotState.UnMatched);
+                            cur_row.slots[count].SetupTimeToCommon(System.DateTime.Parse(expData.end_time), UI_Expedition_GuardianSlot.SlotState.UnMatched);
                         }
                         else
                         {
-                            cur_row.slots[count].SetupTimeToCommon(System.DateTime.Parse(expData.rwi), UI_Expedition_GuardianSlot.SlotState.Common);
+                            cur_row.slots[count].SetupTimeToCommon(System.DateTime.Parse(expData.end_time), UI_Expedition_GuardianSlot.SlotState.Common);
                         }
                     }
 
@@ -963,7 +963,7 @@ namespace GarriNex.MainUI
                                 if (!r2.IsFriendGuardian)
                                 {
                                     GarriNex.Popup.UI_Popup_Warning_Notice.instance.PushNotice(
-                                        A.Guardian.kfq(A.GuardianJobs.rwr().rws(r2.guardian.kfc())));
+                                        A.Guardian.GetOnJobNotice(A.GuardianJobs.GetInstance().FindJob(r2.guardian.GetGuardianUid())));
                                 }
                                 else
                                 {
@@ -1058,7 +1058,7 @@ namespace GarriNex.MainUI
             if (g == null)
                 return null;
 
-            return FindGuardianSlot(g.kfc());
+            return FindGuardianSlot(g.GetGuardianUid());
         }
 
         UI_Expedition_GuardianSlot FindGuardianSlot(long uid)
@@ -1075,17 +1075,17 @@ namespace GarriNex.MainUI
                         {
                             if (_v.guardian != null)
                             {
-                                if (_v.guardian.kfc() == uid)
+                                if (_v.guardian.GetGuardianUid() == uid)
                                 {
                                     return _v;
                                 }
                             }
 
-                            // Friend slots are matched by the kfc of the friend entry cast to
+                            // Friend slots are matched by the GetGuardianUid of the friend entry cast to
                             // A.Guardian. The first slot found is returned.
                             if (_v.friends != null)
                             {
-                                if (((A.Guardian)_v.friends).kfc() == uid)
+                                if (((A.Guardian)_v.friends).GetGuardianUid() == uid)
                                 {
                                     return _v;
                                 }
@@ -1124,7 +1124,7 @@ namespace GarriNex.MainUI
                 // the confirmation.
                 if (!this.cur_selected_slot.IsFriendGuardian)
                 {
-                    if (deck_seq.Contains(this.cur_selected_slot.guardian.kfc()))
+                    if (deck_seq.Contains(this.cur_selected_slot.guardian.GetGuardianUid()))
                     {
                         // The callback is found by the method name "PostSelect", so renaming that
                         // method breaks the confirmation.
@@ -1156,7 +1156,7 @@ namespace GarriNex.MainUI
 
                 // The guardian replaced in the bundle slot, if any, is set back to Common.
                 if (past != null)
-                    SetSelectState(past.kfc(), false);
+                    SetSelectState(past.GetGuardianUid(), false);
 
                 OnSameSlotClicked();
             }
@@ -1185,7 +1185,7 @@ namespace GarriNex.MainUI
 
         /// <summary>
         /// Picks an own guardian that is outside the default deck, in Common state, and has the
-        /// lowest kfy. On ties the first one found is kept. Slots with a null guardian are skipped,
+        /// lowest GetRecordGrade. On ties the first one found is kept. Slots with a null guardian are skipped,
         /// and null is returned if none qualify.
         /// </summary>
         public UI_Expedition_GuardianSlot GetMaterializableGuardian()
@@ -1204,11 +1204,11 @@ namespace GarriNex.MainUI
                         {
                             if (s.guardian != null)
                             {
-                                if (!deck_seq.Contains(s.guardian.kfc()))
+                                if (!deck_seq.Contains(s.guardian.GetGuardianUid()))
                                 {
                                     if (s.State == UI_Expedition_GuardianSlot.SlotState.Common)
                                     {
-                                        if (select == null || select.guardian.kfy() > s.guardian.kfy())
+                                        if (select == null || select.guardian.GetRecordGrade() > s.guardian.GetRecordGrade())
                                             select = s;
                                     }
                                 }

@@ -117,7 +117,7 @@ namespace GarriNex.MainUI
 			JsonDic send = new JsonDic();
 			send.Add("name", name);
 			JsonDic result = new JsonDic();
-			yield return A.GameServerClient.GetInstance().kye("search_user_by_name_req", send, result);
+			yield return A.GameServerClient.GetInstance().SendRequest("search_user_by_name_req", send, result);
 			if (result.GetString("result") != "ok")
 			{
 				UI_Popup.Spawn_CommonSendReqError(result.GetString("result"));

@@ -162,24 +162,24 @@ namespace GarriNex.MainUI
 			// 일단 계약소지 갯수 반영해주는 유일하게 한구역 찍어서 하는 함수.
 			RefreshTrigger();
 			
-			Coroutine		promotion = A.BattleLogSender.srp().jiw( 
+			Coroutine		promotion = A.BattleLogSender.GetInstance().Send( 
 					A.GameServerClient.GetInstance().GetSession(),
-					A.ItemScreenLogEntries.jaj()
+					A.ItemScreenLogEntries.InventoryOpened()
 			);
 		}
 		
 		/// <summary>
-		/// Marks with jum(true) only items whose jul() is 1, but hides the new icon on every slot.
+		/// Marks with SetConfirmed(true) only items whose GetCount() is 1, but hides the new icon on every slot.
 		/// </summary>
 		void ClearAllNew()
 		{
-			A.GameItem[] items = cur_inventory.tfc();
+			A.GameItem[] items = cur_inventory.GetAllItems();
 			foreach( A.GameItem item in items )
 			{
 				// 구매로 생성된 세로운 템에 대해서 확인을 한다.
-				if( item.jul() == 1 )
+				if( item.GetCount() == 1 )
 				{
-					item.jum( true );
+					item.SetConfirmed( true );
 				}
 			}
 			
@@ -269,7 +269,7 @@ namespace GarriNex.MainUI
 		}
 		
 		/// <summary>
-		/// Guardian pieces are checked by ria 50, which is a different field from the jwj() codes
+		/// Guardian pieces are checked by ria 50, which is a different field from the GetCategory() codes
 		/// in GetDesc. Their check icon follows whether the recipe can be built, and stays
 		/// unchanged when no recipe is found. All other items follow IsUpperGradeEquip.
 		/// </summary>
@@ -287,14 +287,14 @@ namespace GarriNex.MainUI
 				{
 					if( s.game_item != null )
 					{
-						int item_type = s.game_item.jwb().ria;
+						int item_type = s.game_item.GetTableRecord().ria;
 						const int ITEM_TYPE_GUARDIAN_PIECE = 50;
 						// 레시피 리피스터리를 참조하여 체크를 할 ...
 						if( item_type == ITEM_TYPE_GUARDIAN_PIECE )
 						{
 							RefGuardianRecipe.RefGuardianRecipe_Record
 							recipe = AffordanceChecker.recipe_ref_cash
-									.GetRecipeRefByPiece( s.game_item.juj() );
+									.GetRecipeRefByPiece( s.game_item.GetItemUid() );
 								
 							if( recipe != null )
 							{
@@ -344,7 +344,7 @@ namespace GarriNex.MainUI
 		/// </summary>
 		private void OnBtnManageSocket( TelteLor.UI.ButtonControl b )
 		{
-			if( selected_item_slot.game_item.std( 
+			if( selected_item_slot.game_item.GetPartItem( 
 									(short)A.GameItem.PartOffset.SOCKET ) == null )
 			{
 				TelteLor.UI.AlphaFader.SceneChangeBackButtonLock = true;
@@ -355,7 +355,7 @@ namespace GarriNex.MainUI
 				
 				// Recorded before closing so OnFadeEnd moves to the enchant view after the
 				// fade-out.
-				selected_socket_stone_uid = selected_item_slot.game_item.juj();
+				selected_socket_stone_uid = selected_item_slot.game_item.GetItemUid();
 				
 				instance.OnBtnClose( null );
 			}
@@ -368,11 +368,11 @@ namespace GarriNex.MainUI
 		
 		public void OnBtnSocketStone( TelteLor.UI.ButtonControl b )
 		{
-			// Blocked when jur() is at or below jun(), for example both 5. This is the same limit
-			// the Enchant case tests with jun() >= jur().
-			if( selected_item_slot.game_item.jur() 
+			// Blocked when GetEnchantLimit() is at or below GetEnchantCount(), for example both 5. This is the same limit
+			// the Enchant case tests with GetEnchantCount() >= GetEnchantLimit().
+			if( selected_item_slot.game_item.GetEnchantLimit() 
 					<= 
-				selected_item_slot.game_item.jun() )
+				selected_item_slot.game_item.GetEnchantCount() )
 			{
 				UI_Popup_Warning_Notice.instance.PushNotice( 
 						TelteLor.UI.MultiLangTable.GetString( 
@@ -384,16 +384,16 @@ namespace GarriNex.MainUI
 			
 			BgManager.instance.ForceSwipe( SectionPos.Blacksmith );
 			
-			selected_socket_stone_uid = selected_item_slot.game_item.juj();
-			selected_guardian_stone_type = selected_item_slot.game_item.ssy();
+			selected_socket_stone_uid = selected_item_slot.game_item.GetItemUid();
+			selected_guardian_stone_type = selected_item_slot.game_item.GetStockType();
 			
 			OnBtnClose( null );
 		}
 		
 		public void OnBtnSellSocketStone( TelteLor.UI.ButtonControl b )
 		{
-			// jwk() false uses the single-item sell popup, and true uses the count picker.
-			if( ! selected_item_slot.game_item.jwk() )
+			// CanStack() false uses the single-item sell popup, and true uses the count picker.
+			if( ! selected_item_slot.game_item.CanStack() )
 			{
 				// 이렬게 수량이 없는 템들.. 일단은 맥락상 없는거 뿐...
 				GarriNex.Popup.UI_Popup_Buy.Spawn_SellEquipItem( 
@@ -415,21 +415,21 @@ namespace GarriNex.MainUI
 			slot_count.gameObject.SetActive( true );
 			// Red when items exceed capacity, for example "42/40". Exactly full, such as "40/40",
 			// keeps the normal color.
-			if( cur_inventory.tfc().Length > inventory_size )
+			if( cur_inventory.GetAllItems().Length > inventory_size )
 				slot_count.SetColor( Color.red );
 			else
 				slot_count.SetColor( new Color( 0.83f, 0.78f, 0.78f, 1.0f ) );
 			slot_count.SetText( string.Format( "{0}/{1}", 
-										cur_inventory.tfc().Length, inventory_size ) );
+										cur_inventory.GetAllItems().Length, inventory_size ) );
 		}
 		
 		/// <summary>
-		/// Chooses the desc panel from jwj() and sets its buttons. Values 0 to 8 are handled, and
+		/// Chooses the desc panel from GetCategory() and sets its buttons. Values 0 to 8 are handled, and
 		/// any other value returns null.
 		/// </summary>
 		public override UI_ItemGrid_Desc_Base GetDesc( UI_ItemSlot item )
 		{
-			int item_type = item.game_item.jwj();
+			int item_type = item.game_item.GetCategory();
 			
 			const int ITEM_TYPE_CHEST = 0;
 			const int ITEM_TYPE_EQUIP = 1;
@@ -453,7 +453,7 @@ namespace GarriNex.MainUI
 				ret = desc_equip_new;
 				
 				// 이 갑옷을 판매할 수 있는가.
-				if( item.game_item.stj( (int)this.GetPCData().qza() ) == true )
+				if( item.game_item.CanEquipAtLevel( (int)this.GetPCData().GetLevel() ) == true )
 				{
 					ret.SetButtons( new string[]{ "Enchant", "Equip", 
 											"Sell", "Decompose" }, false );
@@ -468,19 +468,19 @@ namespace GarriNex.MainUI
 				ret = desc_potion;
 				
 				// 출전팩일 경우 사용시 혹은 보상 획득 후에 확인창을 띄우므로. 판매버튼 만.
-				A.ShopProductOrigin		product_item = item.game_item.sta();
+				A.ShopProductOrigin		product_item = item.game_item.GetProductOrigin();
 				
-				// The checks run in order and the first match wins. Only jwu items that matched
+				// The checks run in order and the first match wins. Only IsExpPotion items that matched
 				// nothing earlier get both Sell and Use.
-				if( product_item != null && product_item.stu() )
+				if( product_item != null && product_item.IsBundleProduct() )
 				{
 					ret.SetButtons( new string[]{ "Sell" }, false );
 				}
-				else if( item.game_item.jwo() || item.game_item.jwl() )
+				else if( item.game_item.IsBattlePackPotion() || item.game_item.IsRevivePotion() )
 				{
 					ret.SetButtons( new string[]{ "Sell" }, false );
 				}
-				else if( item.game_item.jwu() )
+				else if( item.game_item.IsExpPotion() )
 				{
 					ret.SetButtons( new string[]{ "Sell", "Use" }, false );
 				}
@@ -493,23 +493,23 @@ namespace GarriNex.MainUI
 			case ITEM_TYPE_ETC:
 				ret = desc_etc;
 				
-				if( item.game_item.jwb().ria == 10 )
+				if( item.game_item.GetTableRecord().ria == 10 )
 				{
 					ret.SetButtons( new string[]{ "Open", "Sell" }, false );
 				}
-				else if( item.game_item.jwb().ria == 60 )
+				else if( item.game_item.GetTableRecord().ria == 60 )
 				{
 					// 경매장 입장권.
 					ret = desc_etc;
 					
 					A.PlayerCharacter		 pc = GetPCData();
-					A.GoblinShops		 park = pc.tgy();
+					A.GoblinShops		 park = pc.GetGoblinShops();
 					GoblinShop	 shop = null;
 					A.ScheduledEvent		 shop_event = null;
 					
 					if( park != null )
 					{
-						shop = park.qvp();
+						shop = park.GetEventShop();
 					}
 					
 					if( shop != null )
@@ -517,8 +517,8 @@ namespace GarriNex.MainUI
 						shop_event = shop.FindShopEvent();
 					}
 					
-					if( shop_event != null && shop_event.jkz != null
-							&& shop_event.jkz.jmr == item.game_item.juj() )
+					if( shop_event != null && shop_event.shop_event != null
+							&& shop_event.shop_event.pay_item == item.game_item.GetItemUid() )
 					{
 						ret.SetButtons( new string[] { "Use", "Sell" }, false );
 					}
@@ -547,7 +547,7 @@ namespace GarriNex.MainUI
 				
 				// Only change-option stones unlock the button. Other stones keep whatever state
 				// the enchant screen left.
-				if( item.game_item.ssy() == (int)STOCK_TYPE.STOCK_CHANGE_OPTION )
+				if( item.game_item.GetStockType() == (int)STOCK_TYPE.STOCK_CHANGE_OPTION )
 				{
 					// 잠금을 풀어준다. 이전에 강화UI가 나왔을 수도 있으므로 잠궈둔 상태일 수 있음.
 					btn_stone_change_op.btn_enable = true;
@@ -565,7 +565,7 @@ namespace GarriNex.MainUI
 				// 정령갑옷 파편.
 				RefGuardianRecipe.RefGuardianRecipe_Record		recipe = 
 					AffordanceChecker.recipe_ref_cash.GetRecipeRefByPiece( 
-											item.game_item.juj() );
+											item.game_item.GetItemUid() );
 				
 				// Sell plus CombinePiece when the recipe can be built now, otherwise Sell plus
 				// FromPiece.
@@ -640,7 +640,7 @@ namespace GarriNex.MainUI
 				this.revision_id = -1;
 				
 				cur_character = char_data;
-				cur_inventory = cur_character.tgo();
+				cur_inventory = cur_character.GetBag();
 			}
 			
 			// The lock is tested only after the character swap, so cur_character and cur_inventory
@@ -693,7 +693,7 @@ namespace GarriNex.MainUI
 			System.Collections.Generic.List<UI_ItemSlot>		itemslots
 									= new System.Collections.Generic.List<UI_ItemSlot>();
 			
-			A.GameItem[]		items = cur_inventory.tfc();
+			A.GameItem[]		items = cur_inventory.GetAllItems();
 			int			item_num = items.Length;
 			
 			// 한 줄에 4칸. 인벤토리 크기와 아이템 개수 중 큰 쪽으로 줄 수를 정한다.
@@ -720,7 +720,7 @@ namespace GarriNex.MainUI
 			
 			UI_ItemSlot[]	usable_items = itemslots.ToArray();
 			
-			// Slot i shows items[i] in tfc() order, and slots past the item count are emptied.
+			// Slot i shows items[i] in GetAllItems() order, and slots past the item count are emptied.
 			for( int i = 0; i < usable_items.Length; ++i )
 			{
 				if( i >= items.Length )
@@ -731,12 +731,12 @@ namespace GarriNex.MainUI
 				
 				usable_items[i].Setup( items[i] );
 				
-				// If qzk fails the slot is marked NOT_FOR_CLASS. If qzk passes but stf fails for
-				// the current qza() it is marked LOW_GRADE. Only when both pass is it shown as
+				// If CanUseItem fails the slot is marked NOT_FOR_CLASS. If CanUseItem passes but CanUseAtLevel fails for
+				// the current GetLevel() it is marked LOW_GRADE. Only when both pass is it shown as
 				// usable.
-				if( this.cur_character.qzk( items[i] ) )
+				if( this.cur_character.CanUseItem( items[i] ) )
 				{
-					if( items[i].stf( (int)cur_character.qza() ) )
+					if( items[i].CanUseAtLevel( (int)cur_character.GetLevel() ) )
 					{
 						usable_items[i].SetNotMyItem( false );
 					}
@@ -764,17 +764,17 @@ namespace GarriNex.MainUI
 			
 			// slot 갯수 출력--------------------
 			this.slot_count.gameObject.SetActive(true);
-			if( cur_inventory.tfc().Length > inventory_size )
+			if( cur_inventory.GetAllItems().Length > inventory_size )
 				this.slot_count.SetColor(Color.red);
 			else
 				this.slot_count.SetColor( new Color(0.83f, 0.78f, 0.78f, 1.0f) );
 			
 			this.slot_count.SetText( string.Format( "{0}/{1}", 
-										cur_inventory.tfc().Length, inventory_size ) );
+										cur_inventory.GetAllItems().Length, inventory_size ) );
 		}
 		
 		/// <summary>
-		/// Unlike ClearAllNew, this marks every item regardless of jul().
+		/// Unlike ClearAllNew, this marks every item regardless of GetCount().
 		/// </summary>
 		public void ConfirmInventoryItems()
 		{
@@ -782,14 +782,14 @@ namespace GarriNex.MainUI
 			if( char_data == null )
 				return;
 			
-			A.CharacterItems		inventory_data = char_data.tgo();
+			A.CharacterItems		inventory_data = char_data.GetBag();
 			
-			A.GameItem[]		items = inventory_data.tfc();
+			A.GameItem[]		items = inventory_data.GetAllItems();
 			
 			foreach( A.GameItem item in items )
 			{
 				// 구매로 생성된 세로운 템에 대해서 확인을 한다.
-				item.jum( true );
+				item.SetConfirmed( true );
 			}
 		}
 		
@@ -822,16 +822,16 @@ namespace GarriNex.MainUI
 			TelteLor.MiniJSON.JsonDic		result;
 			
 			// 서버에 USE 요청을 한다.
-			if( target_item.jwp() )
+			if( target_item.IsHpPotion() )
 			{
 				// 체력 포션
 				result = new JsonDic();
-				yield return A.GameServerClient.GetInstance().tbr( target_item.juj(), result );
+				yield return A.GameServerClient.GetInstance().UseChargeItem( target_item.GetItemUid(), result );
 			}
 			else
 			{
 				result = new JsonDic();
-				yield return A.GameServerClient.GetInstance().kym( target_item.juj(), result );
+				yield return A.GameServerClient.GetInstance().UseItem( target_item.GetItemUid(), result );
 			}
 			
 			// The money panel is locked only after the request returns, and both the ok and
@@ -841,9 +841,9 @@ namespace GarriNex.MainUI
 			if( result.GetString( "result" ) == "ok" )
 			{
 				// 이펙트를 변경하자...
-				if( target_item.jwm()
-					|| target_item.jwp()
-					|| target_item.jwn() )
+				if( target_item.IsEnergyPotion()
+					|| target_item.IsHpPotion()
+					|| target_item.IsRpPotion() )
 				{
 					// 백~
 					GarriNex.Effect.Effect_BasicParam.AsyncSpawnResult
@@ -862,7 +862,7 @@ namespace GarriNex.MainUI
 					
 					effect_result.transform.localPosition = Vector3.zero;
 					
-					if( target_item.jwm() || target_item.jwp() )
+					if( target_item.IsEnergyPotion() || target_item.IsHpPotion() )
 					{
 						TelteLor.Scene.GravityEffect[] effect_comps
 										= effect_result.gravity_effect;
@@ -878,7 +878,7 @@ namespace GarriNex.MainUI
 						UI_MoneyInfo.instance.ShowEnergyEffect( 
 									(int)UI_MoneyInfo.EnergyType.COMMON );
 					}
-					else if( target_item.jwn() )
+					else if( target_item.IsRpPotion() )
 					{
 						TelteLor.Scene.GravityEffect[] effect_comps
 										= effect_result.gravity_effect;
@@ -897,22 +897,22 @@ namespace GarriNex.MainUI
 				}
 				
 				// The item is looked up again by uid after the server reply. A null result means
-				// the stack is gone and the slot is emptied in place. A jul() of 1 hides the stack
+				// the stack is gone and the slot is emptied in place. A GetCount() of 1 hides the stack
 				// label, and any other value is written into it.
-				A.GameItem			item = cur_character.tgo().qvz( target_item.juj() );
+				A.GameItem			item = cur_character.GetBag().FindItem( target_item.GetItemUid() );
 				if( item == null )
 				{
 					item_slot.MakeEmpty();
 				}
 				else
 				{
-					if( item.jul() == 1 )
+					if( item.GetCount() == 1 )
 					{
 						item_slot.stock_count.gameObject.SetActive( false );
 					}
 					else
 					{
-						item_slot.stock_count.SetText( item.jul().ToString() );
+						item_slot.stock_count.SetText( item.GetCount().ToString() );
 					}
 				}
 
@@ -962,7 +962,7 @@ namespace GarriNex.MainUI
 				{
 					// 이미 같은 종류의 것을 장비하고 있진 않다.
 					System.Collections.Generic.Dictionary<short, A.GameItem> 
-						equips = this.GetPCData().tgp().tes();
+						equips = this.GetPCData().GetEquippedItems().GetEquippedBySlot();
 					
 					// Equipped items are refused before any request is sent.
 					if( equips.ContainsValue( item ) == true )
@@ -974,15 +974,15 @@ namespace GarriNex.MainUI
 						break;
 					}
 					
-					if( this.cur_character.qzk( item ) == false )
+					if( this.cur_character.CanUseItem( item ) == false )
 					{
 						UI_Popup_Warning_Notice.instance.PushNotice( 
 									TelteLor.UI.MultiLangTable.GetString( 
 							            "POPUP_ITEM_EQUIP_FAIL_CLASS" ) );
 						break;
 					}
-					// Blocked when the character's qza() is below the item's rig.
-					if( this.cur_character.qza() < item.jwb().rig )
+					// Blocked when the character's GetLevel() is below the item's rig.
+					if( this.cur_character.GetLevel() < item.GetTableRecord().rig )
 					{
 						UI_Popup_Warning_Notice.instance.PushNotice( 
 									TelteLor.UI.MultiLangTable.GetString( 
@@ -996,15 +996,15 @@ namespace GarriNex.MainUI
 					// 서버에 장착 요청을 한다.
 					TelteLor.MiniJSON.JsonDic		result = new JsonDic();
 					
-					yield return A.GameServerClient.GetInstance().kye( item.juj(), result );
+					yield return A.GameServerClient.GetInstance().EquipItem( item.GetItemUid(), result );
 					if( result.GetString( "result" ) == "ok" )
 					{
-						A.MainQuests.sgz( 400, 0, 0 );
+						A.MainQuests.CountMissionEvent( 400, 0, 0 );
 						
 						yield return this.GetPCModel().EquipItem(item);
 						
-						// stk() chooses the weapon-change animation over the equip-change one.
-						if( item.stk() && MainControl.instance != null )
+						// HasSkill() chooses the weapon-change animation over the equip-change one.
+						if( item.HasSkill() && MainControl.instance != null )
 						{
 							MainControl.instance.GetCharModel().Start_WeaponChange();
 						}
@@ -1014,16 +1014,16 @@ namespace GarriNex.MainUI
 						}
 						
 						// 등급 2 장비 장착시 부위별 이벤트.
-						if( item.jwf() == 2 )
+						if( item.GetItemGrade() == 2 )
 						{
-							if( item.ssy() == 5 )
-								A.MainQuests.sgz( 470, 0, 0 );
-							else if( item.ssy() == 2 )
-								A.MainQuests.sgz( 471, 0, 0 );
-							else if( item.ssy() == 3 )
-								A.MainQuests.sgz( 472, 0, 0 );
-							else if( item.ssy() == 1 )
-								A.MainQuests.sgz( 473, 0, 0 );
+							if( item.GetStockType() == 5 )
+								A.MainQuests.CountMissionEvent( 470, 0, 0 );
+							else if( item.GetStockType() == 2 )
+								A.MainQuests.CountMissionEvent( 471, 0, 0 );
+							else if( item.GetStockType() == 3 )
+								A.MainQuests.CountMissionEvent( 472, 0, 0 );
+							else if( item.GetStockType() == 1 )
+								A.MainQuests.CountMissionEvent( 473, 0, 0 );
 						}
 						
 						TelteLor.InputModule.LayerDown();
@@ -1046,7 +1046,7 @@ namespace GarriNex.MainUI
 				{
 					// 장착 장비는 판매가 불가능
 					System.Collections.Generic.Dictionary<short, A.GameItem> 
-						equips = this.GetPCData().tgp().tes();
+						equips = this.GetPCData().GetEquippedItems().GetEquippedBySlot();
 					
 					if( equips.ContainsValue( item ) == true )
 					{
@@ -1057,9 +1057,9 @@ namespace GarriNex.MainUI
 						break;
 					}
 					
-					if( ! item.jwk() )
+					if( ! item.CanStack() )
 					{
-						if( item.ssy() == (int)STOCK_TYPE.STOCK_RUNE )
+						if( item.GetStockType() == (int)STOCK_TYPE.STOCK_RUNE )
 						{
 							UI_Popup_Buy.Spawn_SellRuneItem( item );
 						}
@@ -1082,14 +1082,14 @@ namespace GarriNex.MainUI
 				{
 					// 창고에 보관.
 					TelteLor.MiniJSON.JsonDic result = new JsonDic();
-					yield return A.GameServerClient.GetInstance().kyk(item.juj(), result);
+					yield return A.GameServerClient.GetInstance().UnequipItem(item.GetItemUid(), result);
 				}
 				break;
 				
 				case UI_ItemGrid_Desc_Button.ButtonType.Use:
 				{
 					// This check comes before LayerUp, so leaving here needs no LayerDown.
-					if( item.ssy() == 60 )
+					if( item.GetStockType() == 60 )
 					{
 						// 상점 입장권.
 						UI_AffordanceNotification.instance.SetReservedMove(
@@ -1106,13 +1106,13 @@ namespace GarriNex.MainUI
 					
 					// The uid is captured before the request so the inventory can be queried after
 					// the server has changed it.
-					long use_item_uid = item.juj();
+					long use_item_uid = item.GetItemUid();
 					
-					if( item.jwr() )
+					if( item.IsMoneyPotion() )
 					{
 						SetUpdateLock( true );
 						
-						yield return A.GameServerClient.GetInstance().kyh( item.juj(), result );
+						yield return A.GameServerClient.GetInstance().UseMoneyPotion( item.GetItemUid(), result );
 						if( result.GetString( "result" ) == "ok" )
 						{
 							UI_MoneyInfo.instance.ResetRevision();
@@ -1124,7 +1124,7 @@ namespace GarriNex.MainUI
 											this.selected_item_slot.board.transform,
 											this.selected_item_slot.board.transform );
 							
-							if( cur_character.tgo().qvz( use_item_uid ) == null )
+							if( cur_character.GetBag().FindItem( use_item_uid ) == null )
 							{
 								selected_item_slot.MakeEmpty( );
 							}
@@ -1148,18 +1148,18 @@ namespace GarriNex.MainUI
 					}
 					
 					// The layer is lowered at once because the rename popup takes over input.
-					if( item.jws() )
+					if( item.IsRenamePotion() )
 					{
 						// 이름 변경.
 						TelteLor.InputModule.LayerDown();
-						UI_Popup_CreateChar.instance.ShowForRename( item.juj(), cur_character.qza() );
+						UI_Popup_CreateChar.instance.ShowForRename( item.GetItemUid(), cur_character.GetLevel() );
 						break;
 					}
 					
-					if( item.jwu() )
+					if( item.IsExpPotion() )
 					{
-						// Blocked before the request when thd() is true.
-						if( cur_character.thd() )
+						// Blocked before the request when IsMaxLevel() is true.
+						if( cur_character.IsMaxLevel() )
 						{
 							TelteLor.InputModule.LayerDown();
 							UI_Popup_Warning_Notice.instance.PushNotice( 
@@ -1176,7 +1176,7 @@ namespace GarriNex.MainUI
 						UI_Popup_GarriNex.instance.SetPreLevelData( cur_character );
 						UI_Condition.instance.UpdateLocked = true;
 						
-						yield return A.GameServerClient.GetInstance().kyf( item.juj(), result );
+						yield return A.GameServerClient.GetInstance().UseExpPotion( item.GetItemUid(), result );
 						if( result.GetString( "result" ) != "ok" )
 						{
 							UI_Condition.instance.UpdateLocked = false;
@@ -1197,7 +1197,7 @@ namespace GarriNex.MainUI
 											this.selected_item_slot.transform,
 											use_effect_result );
 						
-						if( cur_character.tgo().qvz( use_item_uid ) == null )
+						if( cur_character.GetBag().FindItem( use_item_uid ) == null )
 						{
 							selected_item_slot.MakeEmpty( );
 						}
@@ -1223,18 +1223,18 @@ namespace GarriNex.MainUI
 						break;
 					}
 					
-					if( item.jwv() )
+					if( item.IsStageTryPotion() )
 					{
 						TelteLor.InputModule.LayerDown();
 						UI_Popup_ExtendStageTryCount.instance.Show( item );
 						break;
 					}
 					
-					if( item.jwt() )
+					if( item.IsFriendshipPotion() )
 					{
 						SetUpdateLock( true );
 						
-						yield return A.GameServerClient.GetInstance().kyg( item.juj(), result );
+						yield return A.GameServerClient.GetInstance().UseFriendshipPotion( item.GetItemUid(), result );
 						if( result.GetString( "result" ) != "ok" )
 						{
 							SetUpdateLock( false );
@@ -1250,7 +1250,7 @@ namespace GarriNex.MainUI
 										this.selected_item_slot.board.transform,
 										this.selected_item_slot.board.transform );
 						
-						if( cur_character.tgo().qvz( use_item_uid ) == null )
+						if( cur_character.GetBag().FindItem( use_item_uid ) == null )
 						{
 							selected_item_slot.MakeEmpty( );
 						}
@@ -1263,16 +1263,16 @@ namespace GarriNex.MainUI
 						break;
 					}
 					
-					if( item.jww() )
+					if( item.IsBattleChargePotion() )
 					{
 						// VIP 혜택에 따른 충전 한도 검사.
-						A.VipRecord		vip_info = A.GameServerClient.GetInstance().GetSession().suy();
+						A.VipRecord		vip_info = A.GameServerClient.GetInstance().GetSession().GetVipRecord();
 						int			charge_limit = RefVipBenefit.GetInstance()
-										.GetVipBenefit( vip_info.sng(), 11 ).benefit_value;
+										.GetVipBenefit( vip_info.GetVipLevel(), 11 ).benefit_value;
 						
-						// Use is blocked only when sni() has reached the limit and jwi() is 0. The
-						// limit comes from the VIP benefit table for the current sng().
-						if( vip_info.sni() >= charge_limit && item.jwi() == 0 )
+						// Use is blocked only when GetChargeCount() has reached the limit and GetEffectAmount() is 0. The
+						// limit comes from the VIP benefit table for the current GetVipLevel().
+						if( vip_info.GetChargeCount() >= charge_limit && item.GetEffectAmount() == 0 )
 						{
 							TelteLor.InputModule.LayerDown();
 							UI_Popup.Spawn_CommonConfirm( 
@@ -1281,7 +1281,7 @@ namespace GarriNex.MainUI
 							break;
 						}
 						
-						yield return A.GameServerClient.GetInstance().tbr( item.juj(), result );
+						yield return A.GameServerClient.GetInstance().UseChargeItem( item.GetItemUid(), result );
 						if( result.GetString( "result" ) != "ok" )
 						{
 							TelteLor.InputModule.LayerDown();
@@ -1299,7 +1299,7 @@ namespace GarriNex.MainUI
 
 					A.PlayerCharacter pc = this.GetPCData();
 
-					int item_type = item.jwh();
+					int item_type = item.GetPotionType();
 
 					switch (item_type)
 					{
@@ -1316,7 +1316,7 @@ namespace GarriNex.MainUI
 							{
 								// 에너지 포션.
 								// 빈 자리 체크, 없으면 팝업
-								if (pc.qzs() + item.jwi() > pc.qzx())
+								if (pc.GetEnergy() + item.GetEffectAmount() > pc.GetMaxEnergy())
 								{
 									SetUpdateLock( false );
 									UI_MoneyInfo.instance.SetUpdateLock( false );
@@ -1324,8 +1324,8 @@ namespace GarriNex.MainUI
 									TelteLor.InputModule.LayerDown();
 
 									A.PlayerCharacter pc_data = this.GetPCData();
-									int free_space = pc_data.qzx() - pc_data.qzs();
-									int need_item_count = item.jwi();
+									int free_space = pc_data.GetMaxEnergy() - pc_data.GetEnergy();
+									int need_item_count = item.GetEffectAmount();
 									int min_use_count = UnityEngine.Mathf.Min(free_space, need_item_count);
 
 									if (min_use_count == 0)
@@ -1346,7 +1346,7 @@ namespace GarriNex.MainUI
 						case 4:
 							{
 								// 스태미나 포션.
-								if (pc.qzu() + item.jwi() > pc.qzw())
+								if (pc.GetRp() + item.GetEffectAmount() > pc.GetMaxRp())
 								{
 									SetUpdateLock(false);
 									UI_MoneyInfo.instance.SetUpdateLock(false);
@@ -1354,8 +1354,8 @@ namespace GarriNex.MainUI
 									TelteLor.InputModule.LayerDown();
 
 									A.PlayerCharacter pc_data = this.GetPCData();
-									int free_space = pc_data.qzw() - pc_data.qzu();
-									int need_item_count = item.jwi();
+									int free_space = pc_data.GetMaxRp() - pc_data.GetRp();
+									int need_item_count = item.GetEffectAmount();
 									int min_use_count = UnityEngine.Mathf.Min(free_space, need_item_count);
 
 									if (min_use_count == 0)
@@ -1375,7 +1375,7 @@ namespace GarriNex.MainUI
 					}
 
 					// 서버에 사용 요청을 한다.
-					yield return A.GameServerClient.GetInstance().kym( item.juj(), result );
+					yield return A.GameServerClient.GetInstance().UseItem( item.GetItemUid(), result );
 					
 					UI_MoneyInfo.instance.SetUpdateLock( true );
 					
@@ -1390,8 +1390,8 @@ namespace GarriNex.MainUI
 					}
 					
 					// 이펙트를 변경하자...
-					if( item.jwm()
-						|| item.jwn() )
+					if( item.IsEnergyPotion()
+						|| item.IsRpPotion() )
 					{
 						GarriNex.Effect.Effect_BasicParam.AsyncSpawnResult spawn_effect_result = new GarriNex.Effect.Effect_BasicParam.AsyncSpawnResult();
 						
@@ -1407,7 +1407,7 @@ namespace GarriNex.MainUI
 						
 						effect_result.transform.localPosition = Vector3.zero;
 						
-						if( item.jwm() )
+						if( item.IsEnergyPotion() )
 						{
 							TelteLor.Scene.GravityEffect[] effect_comps
 											= effect_result.gravity_effect;
@@ -1423,7 +1423,7 @@ namespace GarriNex.MainUI
 							UI_MoneyInfo.instance.ShowEnergyEffect( 
 										(int)UI_MoneyInfo.EnergyType.COMMON );
 						}
-						else if( item.jwn() )
+						else if( item.IsRpPotion() )
 						{
 							TelteLor.Scene.GravityEffect[] effect_comps
 											= effect_result.gravity_effect;
@@ -1440,20 +1440,20 @@ namespace GarriNex.MainUI
 										(int)UI_MoneyInfo.EnergyType.RP );
 						}
 						
-						A.GameItem	item_res =  cur_character.tgo().qvz( item.juj() );
+						A.GameItem	item_res =  cur_character.GetBag().FindItem( item.GetItemUid() );
 						if( item_res == null )
 						{
 							selected_item_slot.MakeEmpty( );
 						}
 						else
 						{
-							if( item_res.jul() == 1 )
+							if( item_res.GetCount() == 1 )
 							{
 								this.selected_item_slot.stock_count.gameObject.SetActive( false );
 							}
 							else
 							{
-								this.selected_item_slot.stock_count.SetText( item_res.jul().ToString() );
+								this.selected_item_slot.stock_count.SetText( item_res.GetCount().ToString() );
 							}
 						}
 						
@@ -1477,7 +1477,7 @@ namespace GarriNex.MainUI
 					
 					TelteLor.MiniJSON.JsonDic		result = new JsonDic();
 					
-					if( item.ssy() == (int)STOCK_TYPE.STOCK_CHEST )
+					if( item.GetStockType() == (int)STOCK_TYPE.STOCK_CHEST )
 					{
 						// The three currency labels are locked before the request. After an ok
 						// reply, each one is unlocked only when its reward is 0; otherwise it
@@ -1491,24 +1491,24 @@ namespace GarriNex.MainUI
 						UI_Inventory.instance.SetUpdateLock( true );
 
 						// Before_count is a snapshot taken before the request. After an ok reply
-						// it is subtracted from the new snh() to get arena_release.
+						// it is subtracted from the new GetArenaCountLeft() to get arena_release.
 						long arena_retry = -1;
-						int before_count = A.GameServerClient.GetInstance().GetSession().suy().snh();
+						int before_count = A.GameServerClient.GetInstance().GetSession().GetVipRecord().GetArenaCountLeft();
 
 						// 상자일 경우는 서버에서 처리 후 결과를 받아서 결과창 출력
-						yield return A.GameServerClient.GetInstance().kzc(item.juj(), arena_retry, result );
+						yield return A.GameServerClient.GetInstance().OpenChest(item.GetItemUid(), arena_retry, result );
 
 						if (result.GetString("result") == "ok")
 						{
 							this.SetUpdateLock( true );
 
-							UI_OpenChest.instance.Show((int)item.jwb().rib);
+							UI_OpenChest.instance.Show((int)item.GetTableRecord().rib);
 
 							System.Collections.Generic.List
 										<A.GameItem> item_list = new System.Collections.Generic.List<A.GameItem>();
 							
 							// 내부 상자 보상 아이템 추출...
-							A.CharacterItems container = this.GetPCData().tgo();
+							A.CharacterItems container = this.GetPCData().GetBag();
 							if( container != null )
 							{
 								System.Collections.Generic.List<object>			items
@@ -1521,7 +1521,7 @@ namespace GarriNex.MainUI
 									
 									long		uid = item_desc.GetInt( "item_uid" );
 									
-									A.GameItem		gitem = container.qvz( uid );
+									A.GameItem		gitem = container.FindItem( uid );
 									
 									// Reward entries whose uid is not in the inventory are logged
 									// and left out of the result list.
@@ -1534,10 +1534,10 @@ namespace GarriNex.MainUI
 									int			count = item_desc.GetInt( "count" );
 									
 									// A separate A.GameItem is built for each reward entry with
-									// jwa(gitem, count), rather than passing the inventory's own
+									// SetFromItem(gitem, count), rather than passing the inventory's own
 									// object to the result window.
 									A.GameItem		new_item = new A.GameItem();
-									new_item.jwa( gitem, count );
+									new_item.SetFromItem( gitem, count );
 									
 									item_list.Add( new_item );
 								}
@@ -1554,7 +1554,7 @@ namespace GarriNex.MainUI
 							int friendship_point = result.GetInt("friendship_point");
 
 							// 아레나 잔여 횟수의 변경이 없을 경우 Lock 해제
-							int arena_release = A.GameServerClient.GetInstance().GetSession().suy().snh() - before_count;
+							int arena_release = A.GameServerClient.GetInstance().GetSession().GetVipRecord().GetArenaCountLeft() - before_count;
 
 							if (gold == 0)
 								UI_MoneyInfo.instance.coin.Unlock();
@@ -1602,12 +1602,12 @@ namespace GarriNex.MainUI
 				case UI_ItemGrid_Desc_Button.ButtonType.Summon:
 				case UI_ItemGrid_Desc_Button.ButtonType.Enchant:
 				{
-					if( A.GameItem.ste( this.selected_item_slot.game_item.ssy() )
+					if( A.GameItem.GetStockTypeGroup( this.selected_item_slot.game_item.GetStockType() )
 								== (int)STOCK_TYPE_GROUPT.STOCK_ENCHANT )
 					{
 						// 강화한도에 도달한 경우 경고 띄우기
-						if(this.selected_item_slot.game_item.jun() 
-								>= this.selected_item_slot.game_item.jur())
+						if(this.selected_item_slot.game_item.GetEnchantCount() 
+								>= this.selected_item_slot.game_item.GetEnchantLimit())
 						{
 							UI_Popup_Warning_Notice.instance.PushNotice( 
 								TelteLor.UI.MultiLangTable.GetString( 
@@ -1625,9 +1625,9 @@ namespace GarriNex.MainUI
 						BgManager.instance.ForceSwipe( SectionPos.Blacksmith );
 						
 						this.selected_socket_stone_uid 
-								= this.selected_item_slot.game_item.juj();
+								= this.selected_item_slot.game_item.GetItemUid();
 					}
-					else if( A.GameItem.ste( this.selected_item_slot.game_item.ssy() )
+					else if( A.GameItem.GetStockTypeGroup( this.selected_item_slot.game_item.GetStockType() )
 								== (int)STOCK_TYPE_GROUPT.STOCK_SUMMON_STONE )
 					{
 						// 스왑 잠금을 풀고, 변경 명령.
@@ -1636,9 +1636,9 @@ namespace GarriNex.MainUI
 						BgManager.instance.ForceSwipe( SectionPos.Dock );
 						
 						this.selected_guardian_stone_uid 
-								= this.selected_item_slot.game_item.juj();
+								= this.selected_item_slot.game_item.GetItemUid();
 						this.selected_guardian_stone_type
-								= this.selected_item_slot.game_item.ssy();
+								= this.selected_item_slot.game_item.GetStockType();
 					}
 
 					OnBtnClose( null );
@@ -1650,7 +1650,7 @@ namespace GarriNex.MainUI
 				{
 					// When REFORGE_SELECTION is not unlocked, the unlock condition is shown
 					// instead.
-					if( A.ContentsOpen.rtd().rte( A.ContentsOpen.avs.REFORGE_SELECTION ) )
+					if( A.ContentsOpen.GetInstance().IsOpen( A.ContentsOpen.Contents.REFORGE_SELECTION ) )
 					{
 						TelteLor.UI.AlphaFader.SceneChangeBackButtonLock = true;
 					
@@ -1660,9 +1660,9 @@ namespace GarriNex.MainUI
 						BgManager.instance.ForceSwipe( SectionPos.Blacksmith );
 						
 						this.selected_socket_stone_uid 
-									= this.selected_item_slot.game_item.juj();
+									= this.selected_item_slot.game_item.GetItemUid();
 						this.selected_guardian_stone_type
-									= this.selected_item_slot.game_item.ssy();
+									= this.selected_item_slot.game_item.GetStockType();
 						
 						OnBtnClose( null );
 					}
@@ -1670,7 +1670,7 @@ namespace GarriNex.MainUI
 					{
 						UI_Popup_Warning_Notice.instance.PushNotice( 
 								UI_Tutorial.GetUnlockStageCondition( 
-								A.ContentsOpen.avs.REFORGE_SELECTION ) );
+								A.ContentsOpen.Contents.REFORGE_SELECTION ) );
 					}
 					break;
 				}
@@ -1681,9 +1681,9 @@ namespace GarriNex.MainUI
 					
 					BgManager.instance.ForceSwipe( SectionPos.Blacksmith );
 					
-					this.selected_socket_stone_uid = this.selected_item_slot.game_item.juj();
+					this.selected_socket_stone_uid = this.selected_item_slot.game_item.GetItemUid();
 					this.selected_guardian_stone_type
-								= this.selected_item_slot.game_item.ssy();
+								= this.selected_item_slot.game_item.GetStockType();
 					
 					OnBtnClose( null );
 					
@@ -1694,7 +1694,7 @@ namespace GarriNex.MainUI
 				{
 					// 장착 장비는 분해가 불가능
 					System.Collections.Generic.Dictionary<short, A.GameItem> 
-						equips = this.GetPCData().tgp().tes();
+						equips = this.GetPCData().GetEquippedItems().GetEquippedBySlot();
 					
 					if( equips.ContainsValue( this.selected_item_slot.game_item ) == true )
 					{
@@ -1707,7 +1707,7 @@ namespace GarriNex.MainUI
 					
 					
 					// normal grade item 은 분해 금지.
-					if( this.selected_item_slot.game_item.jwf() <= 1 )
+					if( this.selected_item_slot.game_item.GetItemGrade() <= 1 )
 					{
 						UI_Popup_Warning_Notice.instance.PushNotice( 
 							TelteLor.UI.MultiLangTable.GetString( 
@@ -1722,7 +1722,7 @@ namespace GarriNex.MainUI
 					BgManager.instance.ForceSwipe( SectionPos.Blacksmith );
 					
 					this.selected_socket_stone_uid 
-						= this.selected_item_slot.game_item.juj();
+						= this.selected_item_slot.game_item.GetItemUid();
 					
 					OnBtnClose( null );
 					break;
@@ -1730,7 +1730,7 @@ namespace GarriNex.MainUI
 				
 				case UI_ItemGrid_Desc_Button.ButtonType.CombinePiece:
 				{
-					int		item_type = this.selected_item_slot.game_item.ssy();
+					int		item_type = this.selected_item_slot.game_item.GetStockType();
 					// Need-garrinex and essence items move to the dock and call MoveToGuardianDelay
 					// directly, not through OnFadeEnd. Equipment pieces combine in the bag; other
 					// types open the guardian forge.
@@ -1747,7 +1747,7 @@ namespace GarriNex.MainUI
 							// 레벨업 시켜줘야되는 정령 갑옷.
 							BgManager.instance.ForceSwipe(SectionPos.Dock);
 							BgManager.instance.MoveToGuardianDelay( 
-									this.selected_item_slot.game_item.juj(),
+									this.selected_item_slot.game_item.GetItemUid(),
 									item_type );
 							
 							UI_Inventory.instance.OnBtnClose( null );
@@ -1769,7 +1769,7 @@ namespace GarriNex.MainUI
 				
 				case UI_ItemGrid_Desc_Button.ButtonType.FromPiece:
 				{
-					int		item_type = this.selected_item_slot.game_item.ssy();
+					int		item_type = this.selected_item_slot.game_item.GetStockType();
 					switch( item_type )
 					{
 						case (int)STOCK_TYPE.STOCK_GUARDIAN_PIECE:
@@ -1815,16 +1815,16 @@ namespace GarriNex.MainUI
 			if( char_data == null )
 				return;
 			
-			A.CharacterItems		inventory_data = char_data.tgo();
+			A.CharacterItems		inventory_data = char_data.GetBag();
 			
-			A.GameItem[]		items = inventory_data.tfc();
+			A.GameItem[]		items = inventory_data.GetAllItems();
 			
 			foreach( A.GameItem item in items )
 			{
 				// 구매로 생성된 세로운 템에 대해서 확인을 한다.
-				if( this.confirm_item_list.Contains( item.juj() ) == true )
+				if( this.confirm_item_list.Contains( item.GetItemUid() ) == true )
 				{
-					item.jum( true );
+					item.SetConfirmed( true );
 				}
 			}
 			
@@ -1877,7 +1877,7 @@ namespace GarriNex.MainUI
 		{
 			// No free slot left, for example 40 items with inventory_size 40, so the expand-purchase popup
 			// is shown and no request is sent.
-			if( cur_inventory.tfc().Length >= cur_character.inventory_size )
+			if( cur_inventory.GetAllItems().Length >= cur_character.inventory_size )
 			{
 				// 인벤토리 자리가 없는 경우. 결제 요청을 한다.
 				UI_Popup_Buy.Spawn_ExpandInventory();
@@ -1888,19 +1888,19 @@ namespace GarriNex.MainUI
 			TelteLor.InputModule.LayerUp();
 				
 			TelteLor.MiniJSON.JsonDic		result = new JsonDic();
-			yield return A.GameServerClient.GetInstance().kzd( 
-				(int)gi.juj(), result );
+			yield return A.GameServerClient.GetInstance().CombineItem( 
+				(int)gi.GetItemUid(), result );
 
 			if( result.GetString( "result" ) == "ok" )
 			{
 				// 2. 해당 아이템 1개를 추가해준다.
 				A.GameItem		new_one = new A.GameItem();
-				new_one.jwa( result.GetDic( "result_item" ) );
+				new_one.SetFromRecord( result.GetDic( "result_item" ) );
 				
-				long			uid = new_one.juj();
+				long			uid = new_one.GetItemUid();
 				// The slot gets the inventory's own object for the returned uid, not the parsed
 				// new_one.
-				A.GameItem			modified = cur_inventory.qvz( uid );
+				A.GameItem			modified = cur_inventory.FindItem( uid );
 				InsertItemLastSlot( modified );
 				
 				this.ForceRevisionUpdate();

@@ -39,21 +39,21 @@ public class UI_Isabel_board : ScrollBoardControl
 				UI_GuardianBoxV2.instance.equip_manager.ClearSelection();
 			}
 			
-			txt_name.SetText(g.svw());
-			ms_star.SetRepeatCount(g.kfy());
+			txt_name.SetText(g.GetDisplayName());
+			ms_star.SetRepeatCount(g.GetRecordGrade());
 			// Class indexes of 4 and above share texture 4.
-			if (g.kfx() < 4)
-				ms_class.SetTexture(UI_Guardian_Desc_Isabel.texture_class[g.kfx()], AssetType.TEX_DATA);
+			if (g.GetClass() < 4)
+				ms_class.SetTexture(UI_Guardian_Desc_Isabel.texture_class[g.GetClass()], AssetType.TEX_DATA);
 			else
 				ms_class.SetTexture(UI_Guardian_Desc_Isabel.texture_class[4], AssetType.TEX_DATA);
 			
-			txt_class.SetText(UI_Guardian_Desc_Isabel.class_name[g.kfx()]);
-			txt_level.SetText(MultiLangTable.GetString("GUARDIAN_DESC_ICON_LEVEL_MAX_V2", g.GetMaxLevel())); // kfc() is the guardian's uid: the max level is meant
-			txt_cost.SetText(g.kfz().ToString("N0"));
-			txt_basic_attack.SetText(g.smz().ToString("N0"));
-			txt_enchant_attack.SetText(g.kgd().ToString("N0"));
-			txt_basic_shield.SetText(g.svv().ToString("N0"));
-			txt_enchant_shield.SetText(g.kgf().ToString("N0"));
+			txt_class.SetText(UI_Guardian_Desc_Isabel.class_name[g.GetClass()]);
+			txt_level.SetText(MultiLangTable.GetString("GUARDIAN_DESC_ICON_LEVEL_MAX_V2", g.GetMaxLevel())); // GetGuardianUid() is the guardian's uid: the max level is meant
+			txt_cost.SetText(g.GetDeckCost().ToString("N0"));
+			txt_basic_attack.SetText(g.GetAttackWithoutEnchant().ToString("N0"));
+			txt_enchant_attack.SetText(g.GetAttackFromEnchant().ToString("N0"));
+			txt_basic_shield.SetText(g.GetShieldWithoutEnchant().ToString("N0"));
+			txt_enchant_shield.SetText(g.GetShieldFromEnchant().ToString("N0"));
 			txt_critical_rate.SetText(string.Format("{0}%", g.__n70e34c863b2cd26829ca7eaf().ToString("F2")));
 			txt_critical_damage.SetText(string.Format("{0}%",g.__n7a53cc5deb60512f3dacacc7().ToString("F2")));
 		}
@@ -108,7 +108,7 @@ public class UI_Isabel_board : ScrollBoardControl
 
 				grade = skillset.grade;
 				next_skill = new Skill(g);
-				next_skill.roj(skillset.skill_ref[slotid - 1], 1);
+				next_skill.SetRefIdAndLevel(skillset.skill_ref[slotid - 1], 1);
 				return true;
 			}
 
@@ -125,18 +125,18 @@ public class UI_Isabel_board : ScrollBoardControl
 			// grade has no entry. For example, at star 3 with grades 4 and 5 defined and 6
 			// missing, this adds two entries. Each key is a new grade, so Add never sees a
 			// duplicate.
-			int next_evolve_grade = g.kfy() + 1;
+			int next_evolve_grade = g.GetRecordGrade() + 1;
 			for (; ; )
 			{
-				GuardianTableModel.aui evolveinfo = GuardianTableModel.GetInstance().GetGuardianByEvolutionGroup( g.kga(), next_evolve_grade);
+				GuardianTableModel.GuardianRow evolveinfo = GuardianTableModel.GetInstance().GetGuardianByEvolutionGroup( g.GetEvolutionGroupId(), next_evolve_grade);
 				
 				if (evolveinfo == null) break;
 				
 				EvolveSkill k = new EvolveSkill();
 				k.grade = next_evolve_grade;
-				k.skill_ref[0] = (int)evolveinfo.rhe;
-				k.skill_ref[1] = (int)evolveinfo.rhf;
-				k.skill_ref[2] = (int)evolveinfo.rhg;
+				k.skill_ref[0] = (int)evolveinfo.skill_ref_1;
+				k.skill_ref[1] = (int)evolveinfo.skill_ref_2;
+				k.skill_ref[2] = (int)evolveinfo.skill_ref_3;
 				
 				evolvable_akills.Add(next_evolve_grade, k);
 				
@@ -155,7 +155,7 @@ public class UI_Isabel_board : ScrollBoardControl
 			{
 				Skill evolve_skill = null;
 				
-				Skill cur_skill = g.kfq(slot_idx);
+				Skill cur_skill = g.GetSkillAt(slot_idx);
 				long cur_skill_ref = 0;
 				bool b_activate = false;
 				
@@ -218,11 +218,11 @@ public class UI_Isabel_board : ScrollBoardControl
 
 			if (skill_active != null)
 			{
-				txt_skill_name.SetText(skill_active.tif());
+				txt_skill_name.SetText(skill_active.GetSkillName());
 				
-				if (skill_active.tii()) txt_skill_cool.SetText(MultiLangTable.GetString("INVENTORY_ITEM_INFO_SKILL_PASSIVE"));
+				if (skill_active.IsPassiveSkill()) txt_skill_cool.SetText(MultiLangTable.GetString("INVENTORY_ITEM_INFO_SKILL_PASSIVE"));
 				else txt_skill_cool.SetText(MultiLangTable.GetString("INVENTORY_ITEM_INFO_COOLTURN", skill_active.ron()));
-				TextLabel.TextBlock[] desc_blocks = skill_active.tik();
+				TextLabel.TextBlock[] desc_blocks = skill_active.GetDescriptionBlocks();
 
 				if (skill_next != null)
 				{
@@ -235,14 +235,14 @@ public class UI_Isabel_board : ScrollBoardControl
 			}
 			else if (skill_next != null)
 			{
-				txt_skill_name.SetText(skill_next.tif());
+				txt_skill_name.SetText(skill_next.GetSkillName());
 
-				if (skill_next.tii()) txt_skill_cool.SetText(MultiLangTable.GetString("INVENTORY_ITEM_INFO_SKILL_PASSIVE"));
+				if (skill_next.IsPassiveSkill()) txt_skill_cool.SetText(MultiLangTable.GetString("INVENTORY_ITEM_INFO_SKILL_PASSIVE"));
 				else txt_skill_cool.SetText(MultiLangTable.GetString("INVENTORY_ITEM_INFO_COOLTURN", skill_next.ron()));
 
 				// The slot has no current skill, so the description is built from the later
 				// skill's own data, and a red line names the evolution grade it needs.
-				TextLabel.TextBlock[] desc_blocks = RefGameText.GetDesc_TextBlock( skill_next.thw(), skill_next.tim(), "^E", "^F", skill_next.tib() );
+				TextLabel.TextBlock[] desc_blocks = RefGameText.GetDesc_TextBlock( skill_next.thw(), skill_next.GetSkillLevel(), "^E", "^F", skill_next.tib() );
 
 				string txt = string.Format("\n{0}", MultiLangTable.GetString("NEED_EVOLUTION_SKILL", skillslot.GetNextOpenGrade()));
 				desc_blocks = TextLabel.AddTail(desc_blocks, txt, Color.red);
@@ -310,16 +310,16 @@ public class UI_Isabel_board : ScrollBoardControl
 	{
 		public int Compare(RefGuardianRecipe.RefGuardianRecipe_Record a, RefGuardianRecipe.RefGuardianRecipe_Record b)
 		{
-			GuardianTableModel.aui gi_a = GuardianTableModel.GetGuardian((int)a.target_guardian_ref_id);
-			GuardianTableModel.aui gi_b = GuardianTableModel.GetGuardian((int)b.target_guardian_ref_id);
-			// Orders by rgr, then rgt, then rgv, each descending, and finally by name ascending.
-			if( gi_a.rgr != gi_b.rgr )
-				return (int)gi_b.rgr - (int)gi_a.rgr;
-			if( gi_a.rgt != gi_b.rgt )
-				return gi_b.rgt - gi_a.rgt;
-			if( gi_a.rgv != gi_b.rgv )
-				return gi_b.rgv - gi_a.rgv;
-			return string.Compare(RefGameText.GetName((int)gi_a.rgo), RefGameText.GetName((int)gi_b.rgo));
+			GuardianTableModel.GuardianRow gi_a = GuardianTableModel.GetGuardian((int)a.target_guardian_ref_id);
+			GuardianTableModel.GuardianRow gi_b = GuardianTableModel.GetGuardian((int)b.target_guardian_ref_id);
+			// Orders by grade, then guardian_group, then guardian_class, each descending, and finally by name ascending.
+			if( gi_a.grade != gi_b.grade )
+				return (int)gi_b.grade - (int)gi_a.grade;
+			if( gi_a.guardian_group != gi_b.guardian_group )
+				return gi_b.guardian_group - gi_a.guardian_group;
+			if( gi_a.guardian_class != gi_b.guardian_class )
+				return gi_b.guardian_class - gi_a.guardian_class;
+			return string.Compare(RefGameText.GetName((int)gi_a.ref_id), RefGameText.GetName((int)gi_b.ref_id));
 		}
 	}
 
@@ -327,19 +327,19 @@ public class UI_Isabel_board : ScrollBoardControl
 	{
 		public int Compare(AffordanceChecker.cache_essence_count.RecipeBuildInfo a, AffordanceChecker.cache_essence_count.RecipeBuildInfo b)
 		{
-			// Buildable recipes come first, then those with held pieces. After that come rgr, rgt,
-			// rgv and rgo, each descending.
+			// Buildable recipes come first, then those with held pieces. After that come grade, guardian_group,
+			// guardian_class and ref_id, each descending.
 			if( a.buildable != b.buildable )
 				return a.buildable ? -1 : 1;
 			if( !a.piece_count.Equals(0) != !b.piece_count.Equals(0) )
 				return !a.piece_count.Equals(0) ? -1 : 1;
-			if( a.target_guardian.rgr != b.target_guardian.rgr )
-				return (int)b.target_guardian.rgr - (int)a.target_guardian.rgr;
-			if( a.target_guardian.rgt != b.target_guardian.rgt )
-				return b.target_guardian.rgt - a.target_guardian.rgt;
-			if( a.target_guardian.rgv != b.target_guardian.rgv )
-				return b.target_guardian.rgv - a.target_guardian.rgv;
-			return (int)b.target_guardian.rgo - (int)a.target_guardian.rgo;
+			if( a.target_guardian.grade != b.target_guardian.grade )
+				return (int)b.target_guardian.grade - (int)a.target_guardian.grade;
+			if( a.target_guardian.guardian_group != b.target_guardian.guardian_group )
+				return b.target_guardian.guardian_group - a.target_guardian.guardian_group;
+			if( a.target_guardian.guardian_class != b.target_guardian.guardian_class )
+				return b.target_guardian.guardian_class - a.target_guardian.guardian_class;
+			return (int)b.target_guardian.ref_id - (int)a.target_guardian.ref_id;
 		}
 	}
 
@@ -616,7 +616,7 @@ public class UI_Isabel_board : ScrollBoardControl
 		List<UI_Guardian_Item> maked_rows = null;
 
 		PlayerCharacter v = MainControl.instance.GetCharModel().char_data;
-		CharacterItems cglist = v.tgo();
+		CharacterItems cglist = v.GetBag();
 
         if (VersionConfig.IsPatchApplied("combine_essence"))
         {
@@ -627,9 +627,9 @@ public class UI_Isabel_board : ScrollBoardControl
             {
                 for (int i = 1; i < 4; ++i)
                 {
-                    var item = EssenceTable.rhv(i, ix);
+                    var item = EssenceTable.GetEssenceItem(i, ix);
                     GameItem item_instance = new GameItem();
-                    item_instance.jwa(item.rhw, AffordanceChecker.instance.GetEssenceCount(i, ix));
+                    item_instance.SetRefIdAndCount(item.rhw, AffordanceChecker.instance.GetEssenceCount(i, ix));
 
                     maked_rows[essence_idx].gameObject.SetActive(true);
                     maked_rows[essence_idx].Init();
@@ -783,7 +783,7 @@ public class UI_Isabel_board : ScrollBoardControl
 		{
 			foreach (var slot in row.slots)
 			{
-				if (slot.RefItem.rhw == piece.juj())
+				if (slot.RefItem.rhw == piece.GetItemUid())
 					return slot;
 			}
 		}

@@ -85,7 +85,7 @@ namespace GarriNex.MainUI
 			{
 				foreach (UI_ItemSlot slot in ((UI_ItemGrid_Row)_row).items)
 				{
-					if (slot.game_item != null && slot.game_item.juj() == item.juj())
+					if (slot.game_item != null && slot.game_item.GetItemUid() == item.GetItemUid())
 						return slot;
 				}
 			}
@@ -101,7 +101,7 @@ namespace GarriNex.MainUI
 			{
 				foreach (UI_ItemSlot slot in ((UI_ItemGrid_Row)_row).items)
 				{
-					if (slot.game_item != null && slot.game_item.juj() == item_uid)
+					if (slot.game_item != null && slot.game_item.GetItemUid() == item_uid)
 						return slot;
 				}
 			}

@@ -70,10 +70,10 @@ namespace GarriNex.MainUI
 			item_name.gameObject.SetActive(true);
 			item_name.SetText(gi.GetName());
 
-			if (gi.jul() > 1)
+			if (gi.GetCount() > 1)
 			{
 				stock_count.gameObject.SetActive(true);
-				stock_count.SetText(gi.jul().ToString());
+				stock_count.SetText(gi.GetCount().ToString());
 			}
 			else
 			{

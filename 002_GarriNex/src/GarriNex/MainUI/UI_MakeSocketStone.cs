@@ -133,7 +133,7 @@ namespace GarriNex.MainUI
 
 			InputModule.LayerUp();
 
-			long mat_uid = mat_slot.game_item.juj();
+			long mat_uid = mat_slot.game_item.GetItemUid();
 			JsonDic result = new JsonDic();
 			yield return GameServerClient.GetInstance().MakeSocketStone(mat_uid, result);
 
@@ -145,13 +145,13 @@ namespace GarriNex.MainUI
 				yield break;
 			}
 
-			CharacterItems inventory = GameServerClient.GetInstance().GetSession().GetCurrentCharacter().tgo();
-			AgqItem stone = inventory.qvz(result.GetLong("item_uid"));
+			CharacterItems inventory = GameServerClient.GetInstance().GetSession().GetCurrentCharacter().GetBag();
+			AgqItem stone = inventory.FindItem(result.GetLong("item_uid"));
 			result_slot.Setup(stone);
 			txt_result_name.SetText(stone.GetName());
 
 			// 남은 재료 (다 썼으면 빈 칸)
-			AgqItem left = inventory.qvz(mat_uid);
+			AgqItem left = inventory.FindItem(mat_uid);
 			if (left != null)
 			{
 				mat_slot.Setup(left);

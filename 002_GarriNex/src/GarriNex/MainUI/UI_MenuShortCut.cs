@@ -69,7 +69,7 @@ namespace GarriNex.MainUI
 		IEnumerator OnBtnNotice(ButtonControl b)
 		{
 			JsonDic result = new JsonDic();
-			yield return A.GameServerClient.GetInstance().kye("get_notice_list_req", new JsonDic(), result);
+			yield return A.GameServerClient.GetInstance().SendRequest("get_notice_list_req", new JsonDic(), result);
 			if (result.GetString("result") != "ok")
 			{
 				GarriNex.Popup.UI_Popup.Spawn_CommonSendReqError(result.GetString("result"));

@@ -51,7 +51,7 @@ namespace GarriNex.MainUI
 		/// </summary>
 		public int GetCurChallengeID()
 		{
-			return A.GameServerClient.GetInstance().GetSession().suf().ryx();
+			return A.GameServerClient.GetInstance().GetSession().GetChallengeMode().GetChallengeModeRefId();
 		}
 
 		/// <summary>
@@ -91,7 +91,7 @@ namespace GarriNex.MainUI
 		{
 			boss_info.SetLoading(true);
 			JsonDic recv = new JsonDic();
-			yield return A.GameServerClient.GetInstance().kyq(recv);
+			yield return A.GameServerClient.GetInstance().load_user_new_challenge_mode_req(recv);
 			boss_info.SetLoading(false);
 			if (recv.GetString("result") != "ok")
 			{

@@ -33,7 +33,7 @@ namespace GarriNex.MainUI
 			{
 				JsonDic first = (JsonDic)rewards[0];
 				A.GameItem item = new A.GameItem();
-				item.jwa(first.GetInt("item_ref_id"), first.GetInt("count"));
+				item.SetRefIdAndCount(first.GetInt("item_ref_id"), first.GetInt("count"));
 				item.confirmed = true;
 				source_slot.Setup(item);
 			}

@@ -55,7 +55,7 @@ namespace GarriNex.MainUI
 		RankType rank_type = RankType.None;
 
 		/// <summary>
-		/// Cache of one fetched page. Entries are keyed by saa(), which is the value GetRanker is
+		/// Cache of one fetched page. Entries are keyed by GetRank(), which is the value GetRanker is
 		/// looked up by. Dictionary.Add throws if two rankers in one response share that key.
 		/// </summary>
 		public class RankInfo
@@ -72,7 +72,7 @@ namespace GarriNex.MainUI
 				this.cur_page = page;
 				foreach (A.ChallengeRanker ranker in arr_ranker)
 				{
-					dic_user.Add(ranker.saa(), ranker);
+					dic_user.Add(ranker.GetRank(), ranker);
 				}
 
 				last_update_time = A.GameServerClient.GetInstance().ServerTime;
@@ -370,28 +370,28 @@ namespace GarriNex.MainUI
 
 			if (selected_tab_index == 1)
 			{
-				A.ChallengeMode.awm grp_ranking = A.GameServerClient.GetInstance().GetSession().suf().rzd(UI_NewChallenge.instance.GetCurChallengeID());
+				A.ChallengeMode.RankRecord grp_ranking = A.GameServerClient.GetInstance().GetSession().GetChallengeMode().GetRankRecord(UI_NewChallenge.instance.GetCurChallengeID());
 
 				// 점수가 없을때, 처리..
-				if (grp_ranking.rzh == 0 || grp_ranking.rzn == 0)
+				if (grp_ranking.best_score == 0 || grp_ranking.rank == 0)
 				{
 					txt_rank.SetText("-");
 					txt_top_rate.SetText(MultiLangTable.GetString("CHALLENGE_REWARD_REWARD_TOPRATE_1", " - "));
 					txt_rank.transform.localScale = rank_size[0];
-					txt_score.SetText(grp_ranking.rzh.ToString("N0"));
+					txt_score.SetText(grp_ranking.best_score.ToString("N0"));
 				}
 				else
 				{
-					txt_score.SetText(grp_ranking.rzh.ToString("N0"));
-					txt_top_rate.SetText(MultiLangTable.GetString("CHALLENGE_REWARD_REWARD_TOPRATE_1", grp_ranking.rzo.ToString("N0")));
-					txt_rank.SetText(grp_ranking.rzn.ToString("N0"));
+					txt_score.SetText(grp_ranking.best_score.ToString("N0"));
+					txt_top_rate.SetText(MultiLangTable.GetString("CHALLENGE_REWARD_REWARD_TOPRATE_1", grp_ranking.top_rate.ToString("N0")));
+					txt_rank.SetText(grp_ranking.rank.ToString("N0"));
 					// Rank labels shrink as digits grow. 999 and below use rank_size[0],
 					// 1,000–99,999 use rank_size[1], and 100,000 and above use rank_size[2].
-					if (grp_ranking.rzn > 99999)
+					if (grp_ranking.rank > 99999)
 					{
 						txt_rank.transform.localScale = rank_size[2];
 					}
-					else if (grp_ranking.rzn > 999)
+					else if (grp_ranking.rank > 999)
 					{
 						txt_rank.transform.localScale = rank_size[1];
 					}
@@ -403,9 +403,9 @@ namespace GarriNex.MainUI
 			}
 			else        // 나의 순위 
 			{
-				long score = A.GameServerClient.GetInstance().GetSession().suf().rza();
-				int rank = A.GameServerClient.GetInstance().GetSession().suf().rzb();
-				double rank_percentage = A.GameServerClient.GetInstance().GetSession().suf().GetTopRate();
+				long score = A.GameServerClient.GetInstance().GetSession().GetChallengeMode().GetBestScore();
+				int rank = A.GameServerClient.GetInstance().GetSession().GetChallengeMode().GetRank();
+				double rank_percentage = A.GameServerClient.GetInstance().GetSession().GetChallengeMode().GetTopRate();
 
 				// 점수가 없을때, 처리..
 				if (score == 0 || rank == 0)
@@ -437,7 +437,7 @@ namespace GarriNex.MainUI
 			}
 			// Keeps the shared page record so a failed or empty request can restore or store the
 			// page number.
-			A.ChallengeRanking aMemoryInfo = A.GameServerClient.GetInstance().GetSession().sug();
+			A.ChallengeRanking aMemoryInfo = A.GameServerClient.GetInstance().GetSession().GetChallengeRanking();
 
 			loading.gameObject.SetActive(true);
 			InputModule.LayerUp();
@@ -447,7 +447,7 @@ namespace GarriNex.MainUI
 				if (cache_ranker[0].IsLoadReady(current_ranking_page))
 				{
 					var job = new TelteLor.MiniJSON.JsonDic();
-					yield return A.GameServerClient.GetInstance().lae(0, current_ranking_page, job);
+					yield return A.GameServerClient.GetInstance().GetChallengeRankingPage(0, current_ranking_page, job);
 
 					if (job.GetString("result") == "ok")
 					{
@@ -455,9 +455,9 @@ namespace GarriNex.MainUI
 						//2016-05-01  수정사항 : 현재도전 기존과 같이 리시트가 0개일경우 팅기게 수정
 						//                                              일반도전중 한명도 아직 0이상의 점수를 달성한 사람이 없을경우 발생 혹은 기타 문제로 No Row 가 나왔을경우 
 						//                                               재도전에서는 기존대로 정상 출력되게 수정.
-						if (A.GameServerClient.GetInstance().GetSession().sug().sak().Count > 0)
+						if (A.GameServerClient.GetInstance().GetSession().GetChallengeRanking().GetRankers().Count > 0)
 						{
-							cache_ranker[0].Setup(current_ranking_page, A.GameServerClient.GetInstance().GetSession().sug().sak().ToArray());
+							cache_ranker[0].Setup(current_ranking_page, A.GameServerClient.GetInstance().GetSession().GetChallengeRanking().GetRankers().ToArray());
 							is_last_page = false;
 						}
 						else
@@ -476,7 +476,7 @@ namespace GarriNex.MainUI
 									current_ranking_page = 1;
 								}
 
-								aMemoryInfo.saj(current_ranking_page);
+								aMemoryInfo.SetPage(current_ranking_page);
 								updating_ranks = false;
 								InputModule.LayerDown();
 								yield break;
@@ -505,7 +505,7 @@ namespace GarriNex.MainUI
 					cache_ranker[cur_char_index].IsLoadReady(current_ranking_page))
 				{
 					var job = new TelteLor.MiniJSON.JsonDic();
-					yield return A.GameServerClient.GetInstance().lae(UI_NewChallenge.instance.GetCurChallengeID(), current_ranking_page, job);
+					yield return A.GameServerClient.GetInstance().GetChallengeRankingPage(UI_NewChallenge.instance.GetCurChallengeID(), current_ranking_page, job);
 
 					if (job.GetString("result") == "ok")
 					{
@@ -513,9 +513,9 @@ namespace GarriNex.MainUI
 						//2016-05-01  수정사항 : 현재도전 기존과 같이 리시트가 0개일경우 팅기게 수정
 						//                                              일반도전중 한명도 아직 0이상의 점수를 달성한 사람이 없을경우 발생 혹은 기타 문제로 No Row 가 나왔을경우 
 						//                                               재도전에서는 기존대로 정상 출력되게 수정.
-						if (A.GameServerClient.GetInstance().GetSession().sug().sak().Count > 0)
+						if (A.GameServerClient.GetInstance().GetSession().GetChallengeRanking().GetRankers().Count > 0)
 						{
-							cache_ranker[cur_char_index].Setup(current_ranking_page, A.GameServerClient.GetInstance().GetSession().sug().sak().ToArray());
+							cache_ranker[cur_char_index].Setup(current_ranking_page, A.GameServerClient.GetInstance().GetSession().GetChallengeRanking().GetRankers().ToArray());
 							is_last_page = false;
 						}
 						else
@@ -530,7 +530,7 @@ namespace GarriNex.MainUI
 									current_ranking_page = 1;
 								}
 
-								aMemoryInfo.saj(current_ranking_page);
+								aMemoryInfo.SetPage(current_ranking_page);
 								updating_ranks = false;
 								InputModule.LayerDown();
 								yield break;
@@ -563,8 +563,8 @@ namespace GarriNex.MainUI
 					A.ChallengeRanker ranker = cache_ranker[0].GetRanker(start_item_num + i);
 					if (ranker != null)
 					{
-						// Rankers with an sab() of 0 or less are not listed.
-						if (ranker.sab() > 0)
+						// Rankers with an GetBestScore() of 0 or less are not listed.
+						if (ranker.GetBestScore() > 0)
 						{
 							instance.Add(ranker);
 						}
@@ -581,7 +581,7 @@ namespace GarriNex.MainUI
 						A.ChallengeRanker ranker = cache_ranker[cur_char_index].GetRanker(start_item_num + i);
 						if (ranker != null)
 						{
-							if (ranker.sab() > 0)
+							if (ranker.GetBestScore() > 0)
 							{
 								instance.Add(ranker);
 							}
@@ -689,8 +689,8 @@ namespace GarriNex.MainUI
 
 		public void RefershResetTime()
 		{
-			int reset_weekday = A.GameConstants.rei().thr("new_challenge_mode_weekly_reward_day");
-			int reset_hour = A.GameConstants.rei().thr("new_challenge_mode_reset_time");
+			int reset_weekday = A.GameConstants.GetInstance().GetInt("new_challenge_mode_weekly_reward_day");
+			int reset_hour = A.GameConstants.GetInstance().GetInt("new_challenge_mode_reset_time");
 
 			// Maps DayOfWeek Sunday=0..Saturday=6 to 1..7 to match the configured reset day.
 			int cur_weekday = (((int)(A.GameServerClient.GetInstance().ServerTime.DayOfWeek) % 7) + 1);
@@ -706,7 +706,7 @@ namespace GarriNex.MainUI
 			DateTime final_time = new DateTime(diff_daytime.Year, diff_daytime.Month, diff_daytime.Day).AddHours(reset_hour);
 			TimeSpan wait_time = final_time - A.GameServerClient.GetInstance().ServerTime;
 
-			string reset_time_str = A.ScheduledEvent.jld(wait_time);
+			string reset_time_str = A.ScheduledEvent.FormatRemainTime(wait_time);
 			txt_reset_time.SetText(MultiLangTable.GetString("COMMON_REMAIN_TIME_CALC_RANK", reset_time_str));
 
 			// Marks the next countdown text refresh one second ahead.

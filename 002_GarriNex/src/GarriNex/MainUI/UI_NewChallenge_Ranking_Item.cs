@@ -47,7 +47,7 @@ namespace GarriNex.MainUI
 
 		void OnBtnReplay(ButtonControl b)
 		{
-			Coroutine r = A.GameServerClient.GetInstance().StartCoroutine(A.GameServerClient.GetInstance().LoadChallengeReplay(this.rank_data.sae(), new TelteLor.MiniJSON.JsonDic()));
+			Coroutine r = A.GameServerClient.GetInstance().StartCoroutine(A.GameServerClient.GetInstance().LoadChallengeReplay(this.rank_data.GetReplayUid(), new TelteLor.MiniJSON.JsonDic()));
 		}
 
 		public override void Update()
@@ -58,14 +58,14 @@ namespace GarriNex.MainUI
 		{
 			this.rank_data = ranker;
 
-			score.SetText(rank_data.sab().ToString("N0"));
-			ranking.SetText(rank_data.saa().ToString("N0"));
+			score.SetText(rank_data.GetBestScore().ToString("N0"));
+			ranking.SetText(rank_data.GetRank().ToString("N0"));
 
-			if (rank_data.saa() > 99999)
+			if (rank_data.GetRank() > 99999)
 			{
 				ranking.transform.localScale = UI_NewChallenge.instance.challenge_ranking.rank_size[2];
 			}
-			else if (rank_data.saa() > 999)
+			else if (rank_data.GetRank() > 999)
 			{
 				ranking.transform.localScale = UI_NewChallenge.instance.challenge_ranking.rank_size[1];
 			}
@@ -78,10 +78,10 @@ namespace GarriNex.MainUI
 			// always used.
 			if (Application.isEditor)
 			{
-				// sad() is treated as 1-based. It must be between 1 and tex_char.Length, or the
+				// GetClassType() is treated as 1-based. It must be between 1 and tex_char.Length, or the
 				// index throws.
-				icon_char.SetTexture(UI_NewChallenge.instance.challenge_ranking.tex_char[rank_data.sad() - 1]);
-				user_name.SetTextBlocks(TextLabel.MakeTextBlocks(rank_data.sac(), false));
+				icon_char.SetTexture(UI_NewChallenge.instance.challenge_ranking.tex_char[rank_data.GetClassType() - 1]);
+				user_name.SetTextBlocks(TextLabel.MakeTextBlocks(rank_data.GetNickname(), false));
 				user_name.MakeLetters();
 				user_name.SetTextEllipsis();
 			}
@@ -99,7 +99,7 @@ namespace GarriNex.MainUI
 				{
 					// 탈퇴하거나, 로컬유저인 경우
 					if (GarriNex.SNS.SNSLocalUser.IsValid() &&
-						ranker.GetPcUid() == MainControl.instance.GetCharModel().char_data.qzo())
+						ranker.GetPcUid() == MainControl.instance.GetCharModel().char_data.GetPcUid())
 					{
 						picture.Setup(GarriNex.SNS.SNSLocalUser.GetProfileImageUrl(), GarriNex.SNS.SNSLocalUser.GetProfileImageFilePath());
 						user_name.SetTextBlocks(TextLabel.MakeTextBlocks(GarriNex.SNS.SNSLocalUser.GetNickname(), false));
@@ -108,22 +108,22 @@ namespace GarriNex.MainUI
 					}
 					else
 					{
-						icon_char.SetTexture(UI_NewChallenge.instance.challenge_ranking.tex_char[rank_data.sad() - 1]);
-						user_name.SetTextBlocks(TextLabel.MakeTextBlocks(rank_data.sac(), false));
+						icon_char.SetTexture(UI_NewChallenge.instance.challenge_ranking.tex_char[rank_data.GetClassType() - 1]);
+						user_name.SetTextBlocks(TextLabel.MakeTextBlocks(rank_data.GetNickname(), false));
 						user_name.MakeLetters();
 						user_name.SetTextEllipsis();
 					}
 				}
 			}
 
-			// Replays are offered only on the boss tab, and only when A.ChallengeReplays.igz accepts sae().
+			// Replays are offered only on the boss tab, and only when A.ChallengeReplays.HasReplay accepts GetReplayUid().
 			if (UI_NewChallenge.instance.challenge_ranking.GetCurTab() == 0)
 			{
 				btn_replay.gameObject.SetActive(false);
 			}
 			else
 			{
-				if (A.ChallengeReplays.igz(rank_data.sae()) == true)
+				if (A.ChallengeReplays.HasReplay(rank_data.GetReplayUid()) == true)
 				{
 					btn_replay.gameObject.SetActive(true);
 				}

@@ -101,7 +101,7 @@ namespace GarriNex.MainUI {
 
 		void ProcessDipTouch(UI_OpGuardianVote_Item item) {
 			UI_OtherUserInfo.instance.Show ();
-			UI_OtherUserInfo.instance.LoadUserGuardianSummoned (item.ref_rep_guardian.rgo);
+			UI_OtherUserInfo.instance.LoadUserGuardianSummoned (item.ref_rep_guardian.ref_id);
 		}
 
 		void ProcessInput() {
@@ -465,7 +465,7 @@ namespace GarriNex.MainUI {
 		[HideInInspector]
 		public int ref_evolve_id;
 		[HideInInspector]
-		public A.GuardianTableModel.aui ref_rep_guardian;
+		public A.GuardianTableModel.GuardianRow ref_rep_guardian;
 
 		public virtual void Setup(int evolve_group_id) {
 			ref_evolve_id = evolve_group_id;
@@ -477,9 +477,9 @@ namespace GarriNex.MainUI {
 				gameObject.SetActive(false);
 				return;
 			}
-			guardian_icon.SetTexture (ref_rep_guardian.rhi, TelteLor.Scene.AssetType.Resources);
-			guardian_type.SetTexture(A.Guardian.swn((int)ref_rep_guardian.rgt), TelteLor.Scene.AssetType.Resources);
-			guardian_class.SetTexture(A.Guardian.kgh((int)ref_rep_guardian.rgv), TelteLor.Scene.AssetType.Resources);
+			guardian_icon.SetTexture (ref_rep_guardian.icon_asset, TelteLor.Scene.AssetType.Resources);
+			guardian_type.SetTexture(A.Guardian.GetTypeFramePath((int)ref_rep_guardian.guardian_group), TelteLor.Scene.AssetType.Resources);
+			guardian_class.SetTexture(A.Guardian.GetClassFramePath((int)ref_rep_guardian.guardian_class), TelteLor.Scene.AssetType.Resources);
 		}
 	} // end of UI_OpGuardian_Item
 

@@ -67,7 +67,7 @@ namespace GarriNex.MainUI
 		public IEnumerator Show()
 		{
 			JsonDic result = new JsonDic();
-			yield return A.GameServerClient.GetInstance().lbv(result);
+			yield return A.GameServerClient.GetInstance().load_user_vip_req(result);
 			if (result.GetString("result") != "ok" && result.GetString("result") != "no data")
 			{
 				GarriNex.Popup.UI_Popup.Spawn_CommonSendReqError(result.GetString("result"));

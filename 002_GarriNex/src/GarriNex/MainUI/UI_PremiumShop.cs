@@ -306,7 +306,7 @@ namespace GarriNex.MainUI
 			JsonDic send = new JsonDic();
 			send.Add("product_ref_id", product.product_ref_id);
 			JsonDic result = new JsonDic();
-			yield return A.GameServerClient.GetInstance().kye("purchase_cash_product_req", send, result);
+			yield return A.GameServerClient.GetInstance().SendRequest("purchase_cash_product_req", send, result);
 			InputModule.LayerDown();
 			if (result.GetString("result") != "ok")
 			{
@@ -314,8 +314,8 @@ namespace GarriNex.MainUI
 				yield break;
 			}
 			A.GameSession user = A.GameServerClient.GetInstance().GetSession();
-			user.kcr(result.GetDic("_user_game"));
-			user.kdl(result.GetDic("user_vip"));
+			user.SetUserGame(result.GetDic("_user_game"));
+			user.SetVip(result.GetDic("user_vip"));
 			user.GetShopInfo().ParseUserProducts(result.GetArray("user_products"));
 			// a package's items come in the character's bag
 			user.GetCurrentCharacter().ParseItems(result.GetArray("equip_slots"), result.GetArray("items"));

@@ -36,7 +36,7 @@ namespace GarriNex.MainUI
 			Guardian leader = null;
 			if (is_mine)
 			{
-				Guardian[] deck = GuardianManager.instance.GetGuardiansBySlot(pc.tgx().GetGuardianSlot(1).ToArray());
+				Guardian[] deck = GuardianManager.instance.GetGuardiansBySlot(pc.GetSlotSets().GetGuardianSlot(1).ToArray());
 				leader = deck.Length > 0 ? deck[0] : null;
 			}
 			else if (UI_PvP.instance.GetNextGateway() != null && UI_PvP.instance.GetNextGateway().guardians.Count > 0)

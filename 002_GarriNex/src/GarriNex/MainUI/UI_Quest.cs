@@ -59,11 +59,11 @@ namespace GarriNex.MainUI
 		{
 			A.MainQuest qmd = icon.qmd;
 			from_sub_quest = false;
-			txt_title.SetText(qmd.thh());
-			desc.Setup(qmd.ram, qmd);
-			control.Setup(qmd.ram, qmd);
+			txt_title.SetText(qmd.GetName());
+			desc.Setup(qmd.quest_record, qmd);
+			control.Setup(qmd.quest_record, qmd);
 
-			RefQuestReward.RefQuestReward_Record[] rewards = RefQuestReward.GetRewards(qmd.ram.quest_ref_id);
+			RefQuestReward.RefQuestReward_Record[] rewards = RefQuestReward.GetRewards(qmd.quest_record.quest_ref_id);
 			for (int i = 0; i < reward_slots.Length; ++i)
 			{
 				if (i < rewards.Length)

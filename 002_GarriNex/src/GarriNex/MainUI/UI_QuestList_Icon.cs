@@ -20,7 +20,7 @@ namespace GarriNex.MainUI
 		public override void Update()
 		{
 			base.Update();
-			A.MainQuests quests = A.MainQuests.sgz();
+			A.MainQuests quests = A.MainQuests.GetUserQuests();
 			if (revision_id == quests.revision)
 			{
 				return;
@@ -30,7 +30,7 @@ namespace GarriNex.MainUI
 			qmd = null;
 			foreach (A.MainQuest quest in quests.quests.Values)
 			{
-				if (!quest.cleared && (qmd == null || quest.ram.quest_order < qmd.ram.quest_order))
+				if (!quest.cleared && (qmd == null || quest.quest_record.quest_order < qmd.quest_record.quest_order))
 				{
 					qmd = quest;
 				}
@@ -38,7 +38,7 @@ namespace GarriNex.MainUI
 			gameObject.SetActive(qmd != null);
 			if (qmd != null)
 			{
-				title.SetText(qmd.thh());
+				title.SetText(qmd.GetName());
 			}
 		}
 	}

@@ -48,7 +48,7 @@ namespace GarriNex.MainUI
 		void Update()
 		{
 			A.GameSession user = A.GameServerClient.GetInstance().GetSession();
-			if (quest_revision != user.GetQuestMain().revision || mission_revision != user.sus().revision)
+			if (quest_revision != user.GetQuestMain().revision || mission_revision != user.GetSubQuestMission().revision)
 			{
 				Check_n_Show();
 			}
@@ -61,23 +61,23 @@ namespace GarriNex.MainUI
 		{
 			A.GameSession user = A.GameServerClient.GetInstance().GetSession();
 			quest_revision = user.GetQuestMain().revision;
-			mission_revision = user.sus().revision;
+			mission_revision = user.GetSubQuestMission().revision;
 
 			StringBuilder lines = new StringBuilder();
 			foreach (A.MainQuest quest in user.GetQuestMain().quests.Values)
 			{
-				if (!quest.rao() || quest.cleared)
+				if (!quest.IsAccepted() || quest.cleared)
 				{
 					continue;
 				}
-				RefQuestSub.RefQuestSub_Record[] subs = quest.ram._sub_list;
+				RefQuestSub.RefQuestSub_Record[] subs = quest.quest_record._sub_list;
 				for (int i = 0; i < subs.Length; ++i)
 				{
 					int count = i < quest.sub_counts.Length ? quest.sub_counts[i] : 0;
-					AddLine(lines, quest.thh(), subs[i].ToString(), count, subs[i].goal_count);
+					AddLine(lines, quest.GetName(), subs[i].ToString(), count, subs[i].goal_count);
 				}
 			}
-			foreach (SubQuestMission mission in user.sus().slot.Values)
+			foreach (SubQuestMission mission in user.GetSubQuestMission().slot.Values)
 			{
 				if (mission.accepted == 1 && mission.recieved_reward == 0)
 				{

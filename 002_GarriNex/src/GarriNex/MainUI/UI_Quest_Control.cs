@@ -25,7 +25,7 @@ namespace GarriNex.MainUI
 		}
 
 		/// <summary>
-		/// The label is picked from three states: rao() false gives accept, rap() true gives
+		/// The label is picked from three states: IsAccepted() false gives accept, AreGoalsReached() true gives
 		/// reward, and anything else gives go-to-target with the icon hidden. It returns true
 		/// whatever the base setup returned.
 		/// </summary>
@@ -36,19 +36,19 @@ namespace GarriNex.MainUI
 			// The icon is re-enabled on every setup because the go-to-target state hides it.
 			quest_icon.gameObject.SetActive(true);
 
-			if(!quest_data.rao())
+			if(!quest_data.IsAccepted())
 			{
 				btn.gameObject.SetActive(true);
 				btn_text.SetText(TelteLor.UI.MultiLangTable.GetString("TOWN_QUEST_ACCEPT"));
 			}
-			else if(quest_data.rap())
+			else if(quest_data.AreGoalsReached())
 			{
 				btn.gameObject.SetActive(true);
 				btn_text.SetText(TelteLor.UI.MultiLangTable.GetString("TOWN_QUEST_REWARD"));
 			}
 			else
 			{
-				if(quest_data.rao() && !quest_data.rap())
+				if(quest_data.IsAccepted() && !quest_data.AreGoalsReached())
 				{
 					btn.gameObject.SetActive(true);
 					quest_icon.gameObject.SetActive(false);
@@ -154,12 +154,12 @@ namespace GarriNex.MainUI
 						string complete_kind_id = string.Format("{0}:{1}:{2}", sqm.mission_type, sqm.map_ref_id, sqm.target_ref_id);
 
 						TelteLor.MiniJSON.JsonDic api_sub_reward_result = new TelteLor.MiniJSON.JsonDic();
-						yield return A.GameServerClient.GetInstance().kyl(sqm.slot_index, api_sub_reward_result);
+						yield return A.GameServerClient.GetInstance().GetSubQuestMissionReward(sqm.slot_index, api_sub_reward_result);
 						bool new_potion = false;
 						if(api_sub_reward_result.GetString("result") == "ok")
 						{
 							UI_QuestProcess.instance.DeleteConfirm(complete_kind_id);
-							A.SubQuestMissionProgress sssr = A.GameServerClient.GetInstance().GetSession().sus();
+							A.SubQuestMissionProgress sssr = A.GameServerClient.GetInstance().GetSession().GetSubQuestMission();
 							// The second reward request runs only when sln is 0 and sll has
 							// reached slm. Otherwise only the first request's result applies and
 							// no popup is shown.
@@ -180,7 +180,7 @@ namespace GarriNex.MainUI
 								api_sub_reward_result.Clear();
 								// The dictionary is cleared before reuse, so the first call's "ok"
 								// cannot be read as this call's result.
-								yield return A.GameServerClient.GetInstance().tcp(api_sub_reward_result);
+								yield return A.GameServerClient.GetInstance().GetSubQuestMissionCompleteReward(api_sub_reward_result);
 								// 자동 보상이 로드까지 끝난 시점에서 계산해서 팝업표시 리스트에 넣어야 한다.
 
 								if(api_sub_reward_result.GetString("result") == "ok")
@@ -205,7 +205,7 @@ namespace GarriNex.MainUI
 										break;
 									case 50:	// 포션
 										A.GameItem new_potion_data = new A.GameItem();
-										new_potion_data.jwa(sssr.slp, sssr.slq);
+										new_potion_data.SetRefIdAndCount(sssr.slp, sssr.slq);
 										GarriNex.Popup.UI_Popup_CommonReward.instance.AddReward(new_potion_data);
 										break;
 									}
@@ -257,40 +257,40 @@ namespace GarriNex.MainUI
 						// 처음에 목표로 이동하도록 콘텐츠 오픈을 시킨다.
 						switch(sqm.mission_type)
 						{
-						// The first switch only opens content through kbu. The move itself happens
+						// The first switch only opens content through ChangeProcessTip. The move itself happens
 						// in the second switch, after Hide. Mission types 1 to 3 open the map, and
 						// type 21 chooses by target_ref_id 1 to 8. Other values open nothing.
 						case 1:
 						case 2:
 						case 3:
-							A.GameServerClient.GetInstance().GetSession().kbu(GarriNex.SandBox.UIProcessTip.open_map);
+							A.GameServerClient.GetInstance().GetSession().ChangeProcessTip(GarriNex.SandBox.UIProcessTip.open_map);
 							break;
 						case 21:
 							switch(sqm.target_ref_id)
 							{
 							case 1:
-								A.GameServerClient.GetInstance().GetSession().kbu(GarriNex.SandBox.UIProcessTip.open_enchant);
+								A.GameServerClient.GetInstance().GetSession().ChangeProcessTip(GarriNex.SandBox.UIProcessTip.open_enchant);
 								break;
 							case 2:
-								A.GameServerClient.GetInstance().GetSession().kbu(GarriNex.SandBox.UIProcessTip.open_guardian);
+								A.GameServerClient.GetInstance().GetSession().ChangeProcessTip(GarriNex.SandBox.UIProcessTip.open_guardian);
 								break;
 							case 3:
-								A.GameServerClient.GetInstance().GetSession().kbu(GarriNex.SandBox.UIProcessTip.open_challenge);
+								A.GameServerClient.GetInstance().GetSession().ChangeProcessTip(GarriNex.SandBox.UIProcessTip.open_challenge);
 								break;
 							case 4:
-								A.GameServerClient.GetInstance().GetSession().kbu(GarriNex.SandBox.UIProcessTip.open_pvp);
+								A.GameServerClient.GetInstance().GetSession().ChangeProcessTip(GarriNex.SandBox.UIProcessTip.open_pvp);
 								break;
 							case 5:
-								A.GameServerClient.GetInstance().GetSession().kbu(GarriNex.SandBox.UIProcessTip.open_expedition);
+								A.GameServerClient.GetInstance().GetSession().ChangeProcessTip(GarriNex.SandBox.UIProcessTip.open_expedition);
 								break;
 							case 6:
-								A.GameServerClient.GetInstance().GetSession().kbu(GarriNex.SandBox.UIProcessTip.open_map);
+								A.GameServerClient.GetInstance().GetSession().ChangeProcessTip(GarriNex.SandBox.UIProcessTip.open_map);
 								break;
 							case 7:
-								A.GameServerClient.GetInstance().GetSession().kbu(GarriNex.SandBox.UIProcessTip.open_guardian);
+								A.GameServerClient.GetInstance().GetSession().ChangeProcessTip(GarriNex.SandBox.UIProcessTip.open_guardian);
 								break;
 							case 8:
-								A.GameServerClient.GetInstance().GetSession().kbu(GarriNex.SandBox.UIProcessTip.open_guardian);
+								A.GameServerClient.GetInstance().GetSession().ChangeProcessTip(GarriNex.SandBox.UIProcessTip.open_guardian);
 								break;
 							}
 							break;
@@ -307,10 +307,10 @@ namespace GarriNex.MainUI
 						case 3: // 탐험
 							UI_Stage_Normal.instance.Show(false);
 							// The map's season and floor are always shown. Deck selection opens
-							// directly only when tjt(ref_id) is true for that map.
+							// directly only when IsMapOpen(ref_id) is true for that map.
 							GarriNex.SandBox.RefMap.RefMap_Record stg_map = SandBox.RefMap.GetInstance().GetMap(sqm.map_ref_id);
 							UI_Stage_Normal.instance.SetShowMap(stg_map.season_id, stg_map.floor);
-							if(A.GameServerClient.GetInstance().GetSession().sui().tjt(stg_map.ref_id))
+							if(A.GameServerClient.GetInstance().GetSession().GetStageProgress().IsMapOpen(stg_map.ref_id))
 							{
 								// 바로 출격!
 								UI_Stage_Deck_Select.instance.Show(stg_map, A.OfflineGameMode.Normal);
@@ -360,7 +360,7 @@ namespace GarriNex.MainUI
 					TelteLor.MiniJSON.JsonDic api_sub_result = new TelteLor.MiniJSON.JsonDic();
 					// This is the accept request. The panel is hidden whatever the result, and the
 					// error popup appears only when the result is not "ok".
-					yield return A.GameServerClient.GetInstance().kyk(sqm.slot_index, api_sub_result);
+					yield return A.GameServerClient.GetInstance().AcceptSubQuestMission(sqm.slot_index, api_sub_result);
 					
 					TelteLor.InputModule.LayerDown();
 					UI_Quest.instance.Hide();
@@ -374,7 +374,7 @@ namespace GarriNex.MainUI
 			}
 			else if(sub_mission_quest != null)
 			{
-				// Same flow as the sqm branch, using kyh, lde and kyg as the requests.
+				// Same flow as the sqm branch, using GetSubMissionQuestReward, GetSubMissionQuestCompleteReward and AcceptSubMissionQuest as the requests.
 				if(sub_mission_quest.accepted == 1)
 				{
 					if(sub_mission_quest.current_count >= sub_mission_quest.goal_count)
@@ -384,12 +384,12 @@ namespace GarriNex.MainUI
 						string complete_kind_id = string.Format("{0}:{1}:{2}", sub_mission_quest.mission_type, sub_mission_quest.map_ref_id, sub_mission_quest.target_ref_id);
 
 						TelteLor.MiniJSON.JsonDic api_sub_reward_result = new TelteLor.MiniJSON.JsonDic();
-						yield return A.GameServerClient.GetInstance().kyh(sub_mission_quest.slot_index, api_sub_reward_result);
+						yield return A.GameServerClient.GetInstance().GetSubMissionQuestReward(sub_mission_quest.slot_index, api_sub_reward_result);
 						bool new_potion = false;
 						if(api_sub_reward_result.GetString("result") == "ok")
 						{
 							UI_QuestProcess.instance.DeleteConfirm(complete_kind_id);
-							A.SubQuestMissionProgress smsr = A.GameServerClient.GetInstance().GetSession().suu();
+							A.SubQuestMissionProgress smsr = A.GameServerClient.GetInstance().GetSession().GetSubMissionQuest();
 							if(smsr.skw == 0 && smsr.sku >= smsr.skv)
 							{
 								UI_MoneyInfo.instance.coin.Lock();
@@ -408,7 +408,7 @@ namespace GarriNex.MainUI
 
 								// 보상 받는 api 호출
 								api_sub_reward_result.Clear();
-								yield return A.GameServerClient.GetInstance().lde(api_sub_reward_result);
+								yield return A.GameServerClient.GetInstance().GetSubMissionQuestCompleteReward(api_sub_reward_result);
 								// 자동 보상이 로드까지 끝난 시점에서 계산해서 팝업표시 리스트에 넣어야 한다.
 								if(api_sub_reward_result.GetString("result") == "ok")
 								{
@@ -430,7 +430,7 @@ namespace GarriNex.MainUI
 										break;
 									case 50:	// 포션
 										A.GameItem new_potion_data = new A.GameItem();
-										new_potion_data.jwa(potion_ref_id, potion_count);
+										new_potion_data.SetRefIdAndCount(potion_ref_id, potion_count);
 										GarriNex.Popup.UI_Popup_CommonReward.instance.AddReward(new_potion_data);
 										break;
 									}
@@ -479,34 +479,34 @@ namespace GarriNex.MainUI
 						case 1:
 						case 2:
 						case 3:
-							A.GameServerClient.GetInstance().GetSession().kbu(GarriNex.SandBox.UIProcessTip.open_map);
+							A.GameServerClient.GetInstance().GetSession().ChangeProcessTip(GarriNex.SandBox.UIProcessTip.open_map);
 							break;
 						case 21:
 							switch(sub_mission_quest.target_ref_id)
 							{
 							case 1:
-								A.GameServerClient.GetInstance().GetSession().kbu(GarriNex.SandBox.UIProcessTip.open_enchant);
+								A.GameServerClient.GetInstance().GetSession().ChangeProcessTip(GarriNex.SandBox.UIProcessTip.open_enchant);
 								break;
 							case 2:
-								A.GameServerClient.GetInstance().GetSession().kbu(GarriNex.SandBox.UIProcessTip.open_guardian);
+								A.GameServerClient.GetInstance().GetSession().ChangeProcessTip(GarriNex.SandBox.UIProcessTip.open_guardian);
 								break;
 							case 3:
-								A.GameServerClient.GetInstance().GetSession().kbu(GarriNex.SandBox.UIProcessTip.open_challenge);
+								A.GameServerClient.GetInstance().GetSession().ChangeProcessTip(GarriNex.SandBox.UIProcessTip.open_challenge);
 								break;
 							case 4:
-								A.GameServerClient.GetInstance().GetSession().kbu(GarriNex.SandBox.UIProcessTip.open_pvp);
+								A.GameServerClient.GetInstance().GetSession().ChangeProcessTip(GarriNex.SandBox.UIProcessTip.open_pvp);
 								break;
 							case 5:
-								A.GameServerClient.GetInstance().GetSession().kbu(GarriNex.SandBox.UIProcessTip.open_expedition);
+								A.GameServerClient.GetInstance().GetSession().ChangeProcessTip(GarriNex.SandBox.UIProcessTip.open_expedition);
 								break;
 							case 6:
-								A.GameServerClient.GetInstance().GetSession().kbu(GarriNex.SandBox.UIProcessTip.open_map);
+								A.GameServerClient.GetInstance().GetSession().ChangeProcessTip(GarriNex.SandBox.UIProcessTip.open_map);
 								break;
 							case 7:
-								A.GameServerClient.GetInstance().GetSession().kbu(GarriNex.SandBox.UIProcessTip.open_guardian);
+								A.GameServerClient.GetInstance().GetSession().ChangeProcessTip(GarriNex.SandBox.UIProcessTip.open_guardian);
 								break;
 							case 8:
-								A.GameServerClient.GetInstance().GetSession().kbu(GarriNex.SandBox.UIProcessTip.open_guardian);
+								A.GameServerClient.GetInstance().GetSession().ChangeProcessTip(GarriNex.SandBox.UIProcessTip.open_guardian);
 								break;
 							}
 							break;
@@ -522,7 +522,7 @@ namespace GarriNex.MainUI
 							UI_Stage_Normal.instance.Show(false);
 							GarriNex.SandBox.RefMap.RefMap_Record stg_map = SandBox.RefMap.GetInstance().GetMap(sub_mission_quest.map_ref_id);
 							UI_Stage_Normal.instance.SetShowMap(stg_map.season_id, stg_map.floor);
-							if(A.GameServerClient.GetInstance().GetSession().sui().tjt(stg_map.ref_id))
+							if(A.GameServerClient.GetInstance().GetSession().GetStageProgress().IsMapOpen(stg_map.ref_id))
 							{
 								// 바로 출격!
 								UI_Stage_Deck_Select.instance.Show(stg_map, A.OfflineGameMode.Normal);
@@ -568,7 +568,7 @@ namespace GarriNex.MainUI
 				{
 					TelteLor.InputModule.LayerUp();
 					TelteLor.MiniJSON.JsonDic api_sub_result = new TelteLor.MiniJSON.JsonDic();
-					yield return A.GameServerClient.GetInstance().kyg(sub_mission_quest.slot_index, api_sub_result);
+					yield return A.GameServerClient.GetInstance().AcceptSubMissionQuest(sub_mission_quest.slot_index, api_sub_result);
 					
 					TelteLor.InputModule.LayerDown();
 					UI_Quest.instance.Hide();
@@ -583,11 +583,11 @@ namespace GarriNex.MainUI
 			else
 			{
 				// 메인 퀘스트
-				if(qmd.rao() == false)
+				if(qmd.IsAccepted() == false)
 				{
 					TelteLor.InputModule.LayerUp();
 					TelteLor.MiniJSON.JsonDic api_set_acceptance_result = new TelteLor.MiniJSON.JsonDic();
-					yield return A.GameServerClient.GetInstance().kyf(qmd.ram.quest_ref_id, api_set_acceptance_result);
+					yield return A.GameServerClient.GetInstance().AcceptMainQuest(qmd.quest_record.quest_ref_id, api_set_acceptance_result);
 					
 					TelteLor.InputModule.LayerDown();
 					
@@ -602,13 +602,13 @@ namespace GarriNex.MainUI
 						UI_Quest.instance.Hide();
 					}
 				}
-				else if(qmd.rao() == true && qmd.rap() == false)
+				else if(qmd.IsAccepted() == true && qmd.AreGoalsReached() == false)
 				{
 					// 목표로 이동시킨다.
 					// 처음에 목표로 이동하도록 콘텐츠 오픈을 시킨다.
-					A.GameServerClient.GetInstance().GetSession().kbu(GarriNex.SandBox.UIProcessTip.open_map);
+					A.GameServerClient.GetInstance().GetSession().ChangeProcessTip(GarriNex.SandBox.UIProcessTip.open_map);
 
-					GarriNex.SandBox.RefQuestMain.RefQuestMain_Record ref_quest_main = qmd.ram;
+					GarriNex.SandBox.RefQuestMain.RefQuestMain_Record ref_quest_main = qmd.quest_record;
 					// Only the first sub entry's map is used, so _sub_list needs at least one
 					// entry.
 					GarriNex.SandBox.RefMap.RefMap_Record stg_map = GarriNex.SandBox.RefMap.GetInstance().GetMap(ref_quest_main._sub_list[0].assoc_map_ref_id);
@@ -620,7 +620,7 @@ namespace GarriNex.MainUI
 					{
 						UI_Stage_Normal.instance.Show(false);
 						UI_Stage_Normal.instance.SetShowMap(stg_map.season_id, stg_map.floor);
-						if(A.GameServerClient.GetInstance().GetSession().sui().tjt(stg_map.ref_id))
+						if(A.GameServerClient.GetInstance().GetSession().GetStageProgress().IsMapOpen(stg_map.ref_id))
 						{
 							// 바로 출격!
 							UI_Stage_Deck_Select.instance.Show(stg_map, A.OfflineGameMode.Normal);
@@ -630,7 +630,7 @@ namespace GarriNex.MainUI
 					{
 						// When the map lookup returns null, no stage view opens. Only this tip is
 						// set.
-						A.GameServerClient.GetInstance().GetSession().kbu(GarriNex.SandBox.UIProcessTip.nothing);
+						A.GameServerClient.GetInstance().GetSession().ChangeProcessTip(GarriNex.SandBox.UIProcessTip.nothing);
 					}
 				}
 				else
@@ -658,14 +658,14 @@ namespace GarriNex.MainUI
 
 
 					// 보상을 받기전에 먼저 받을 퀘스트 정보를 백업해놓는다.
-					int receive_quest_ref_id = qmd.ram.quest_ref_id;
+					int receive_quest_ref_id = qmd.quest_record.quest_ref_id;
 
 
 					// The quest id is saved before the clear request. Confirm mode below compares
 					// it with the first list icon to see when the list has moved on.
 					TelteLor.InputModule.LayerUp();
 					TelteLor.MiniJSON.JsonDic api_clear_result = new TelteLor.MiniJSON.JsonDic();
-					yield return A.GameServerClient.GetInstance().kzb(qmd.ram.quest_ref_id, reward_selected_ref_id, api_clear_result);
+					yield return A.GameServerClient.GetInstance().ClearMainQuest(qmd.quest_record.quest_ref_id, reward_selected_ref_id, api_clear_result);
 
 
 					// On failure there is no reward popup or event, and the flow goes straight to
@@ -673,7 +673,7 @@ namespace GarriNex.MainUI
 					if(api_clear_result.GetString("result") == "ok")
 					{
 						// 받은 보상 퀘스트에 달려있던 서브퀘스트를 지워준다.
-						GarriNex.SandBox.RefQuestSub.RefQuestSub_Record[] main_subs = qmd.ram._sub_list;
+						GarriNex.SandBox.RefQuestSub.RefQuestSub_Record[] main_subs = qmd.quest_record._sub_list;
 						// Each sub entry's ToString() is the kind_id removed from the confirm
 						// list.
 						for(int i=0; i<main_subs.Length; ++i)
@@ -685,17 +685,17 @@ namespace GarriNex.MainUI
 
 						// Rewards come from the reference table by quest id, not from the server
 						// result. Gold and gem also raise change events, and type 50 potions are
-						// built with jum(true).
-						GarriNex.SandBox.RefQuestReward.RefQuestReward_Record[] reward_list = GarriNex.SandBox.RefQuestReward.GetRewards(qmd.ram.quest_ref_id);
+						// built with SetConfirmed(true).
+						GarriNex.SandBox.RefQuestReward.RefQuestReward_Record[] reward_list = GarriNex.SandBox.RefQuestReward.GetRewards(qmd.quest_record.quest_ref_id);
 						foreach(GarriNex.SandBox.RefQuestReward.RefQuestReward_Record reward in reward_list)
 						{
 							switch(reward.reward_type)
 							{
 							case 10: // 골드
-								GarriNexEvent.OnGoldChanged(ContentsType.Quest, qmd.thi(), reward.reward_count);
+								GarriNexEvent.OnGoldChanged(ContentsType.Quest, qmd.GetRefIdString(), reward.reward_count);
 								break;
 							case 30: // 보석
-								GarriNexEvent.OnRubyChanged(ContentsType.Quest, qmd.thi(), reward.reward_count);
+								GarriNexEvent.OnRubyChanged(ContentsType.Quest, qmd.GetRefIdString(), reward.reward_count);
 								break;
 							default:
 								break;
@@ -704,8 +704,8 @@ namespace GarriNex.MainUI
 							if(reward.reward_type == 50) // 물약
 							{
 								A.GameItem potion_data = new A.GameItem();
-								potion_data.jwa(reward.reward_ref_id, reward.reward_count);
-								potion_data.jum(true);
+								potion_data.SetRefIdAndCount(reward.reward_ref_id, reward.reward_count);
+								potion_data.SetConfirmed(true);
 								GarriNex.Popup.UI_Popup_CommonReward.instance.AddReward(potion_data);
 							}
 							else
@@ -727,7 +727,7 @@ namespace GarriNex.MainUI
 								yield return 0;
 							}
 						}
-						GA_GarriNexEvent.WriteEvent_CompleteContent(1, qmd.thh());
+						GA_GarriNexEvent.WriteEvent_CompleteContent(1, qmd.GetName());
 					}
 
 					// Input stays blocked while icons[0] is polled every 0.1 s until its quest id
@@ -738,7 +738,7 @@ namespace GarriNex.MainUI
 						// 퀘스트 리스트를 갱신해서 해당 퀘스트 정보를 갱신해서 보여주는 것이 목표이다.
 						float timeout = Time.time + 8.0f; // 8초 동안은 리스트 갱신을 동작 시도시켜본다.
 						bool timeout_occur = false;
-						while(UI_QuestList.instance.icons[0].qmd.ram.quest_ref_id == receive_quest_ref_id)
+						while(UI_QuestList.instance.icons[0].qmd.quest_record.quest_ref_id == receive_quest_ref_id)
 						{
 							// 타임아웃이면 갱신만 시켜준다.
 						    if (Time.time > timeout)

@@ -55,7 +55,7 @@ namespace GarriNex.MainUI
 			case 2: // 아이템 획득
 				desc_string = string.Format(TelteLor.UI.MultiLangTable.GetString("SUB_QUEST_MISSION_TYPE_DESC_2"),
 				                              GarriNex.SandBox.RefGameText.GetName(sqm.target_ref_id),
-				                              A.GameServerClient.GetInstance().GetSession().GetCurrentCharacter().qza());
+				                              A.GameServerClient.GetInstance().GetSession().GetCurrentCharacter().GetLevel());
 				break;
 			case 3: // 탐험
 				desc_string = TelteLor.UI.MultiLangTable.GetString("SUB_QUEST_MISSION_TYPE_DESC_3");
@@ -108,7 +108,7 @@ namespace GarriNex.MainUI
 			case 2: // 아이템 획득
 				desc_string = string.Format(TelteLor.UI.MultiLangTable.GetString("SUB_QUEST_MISSION_TYPE_DESC_2"),
 				                              GarriNex.SandBox.RefGameText.GetName(sub_mission_quest.target_ref_id),
-				                              A.GameServerClient.GetInstance().GetSession().GetCurrentCharacter().qza());
+				                              A.GameServerClient.GetInstance().GetSession().GetCurrentCharacter().GetLevel());
 				break;
 			case 3: // 탐험
 				desc_string = TelteLor.UI.MultiLangTable.GetString("SUB_QUEST_MISSION_TYPE_DESC_3");

@@ -48,7 +48,7 @@ namespace GarriNex.MainUI
 
 				Color saved = txt_desc.color;
 				List<TextLabel.TextBlock> tbs = new List<TextLabel.TextBlock> ();
-				tbs.AddRange(TextLabel.MakeTextBlocks (gi.stn()));
+				tbs.AddRange(TextLabel.MakeTextBlocks (gi.GetDescription()));
 
 				var dropTypeList = RefGoblinShopEventDrop.GetInstance().GetDropList(drop_ref_id);
 				if (dropTypeList != null) {
@@ -101,8 +101,8 @@ namespace GarriNex.MainUI
 
 			public void Setup(GameItem gi,ScheduledEvent shop_event)
 			{
-				txt_name.SetText (gi.stl());
-				txt_desc.SetTextBlocks (BuildFromWhere(gi,shop_event.jkz.jmq));
+				txt_name.SetText (gi.GetItemName());
+				txt_desc.SetTextBlocks (BuildFromWhere(gi,shop_event.shop_event.drop_ref_id));
 
 				SetActive (true);
 			}
@@ -295,19 +295,19 @@ namespace GarriNex.MainUI
 			HideSourceItem ();
 			StartCoroutine (_Show ());
 
-			GameServerClient.GetInstance().GetSession().kbu(UIProcessTip.nothing);
+			GameServerClient.GetInstance().GetSession().ChangeProcessTip(UIProcessTip.nothing);
 		}
 
 		IEnumerator _Show()
 		{
 			JsonDic reqCommon = new JsonDic ();
-			yield return GameServerClient.GetInstance ().tcz (reqCommon);
+			yield return GameServerClient.GetInstance ().LoadGoblinShop (reqCommon);
 			if (reqCommon.GetString ("result") == "ok") {
 				GoblinShop gf;
 				ScheduledEvent ev;
 				cur_character = GameServerClient.GetInstance ().GetSession().GetCurrentCharacter();
-				cur_goblin_shop = cur_character.tgy ();
-				if (cur_goblin_shop.qvo ().isOpend ()) {
+				cur_goblin_shop = cur_character.GetGoblinShops ();
+				if (cur_goblin_shop.GetRareShop ().isOpend ()) {
 					// The nested rare and event shops share this shop's character and shop data,
 					// which are handed over before they are activated.
 					root_rare_shop.cur_goblin_shop = cur_goblin_shop;
@@ -316,7 +316,7 @@ namespace GarriNex.MainUI
 					root_rare_shop.HideSourceItem ();
 				}
 				if (VersionConfig.IsPatchApplied ("event_goblin_shop")) {
-					gf = cur_goblin_shop.qvp ();
+					gf = cur_goblin_shop.GetEventShop ();
 					if (gf != null) {
 						if (gf.isOpend ()) {
 							root_event_shop.cur_goblin_shop = cur_goblin_shop;
@@ -328,7 +328,7 @@ namespace GarriNex.MainUI
 							// reload is only logged and the shop still opens.
 							if (ev == null) {
 								reqCommon.Clear ();
-								yield return GameServerClient.GetInstance ().laj (reqCommon);
+								yield return GameServerClient.GetInstance ().LoadControlledEvents (reqCommon);
 								if (reqCommon.GetString ("result") != "ok") {
 									Debug.LogError (
 										string.Format ("EventShop Opened > reload conroled event > result : {0}",
@@ -361,7 +361,7 @@ namespace GarriNex.MainUI
 				UI_Popup.Spawn_CommonSendReqError (reqCommon.GetString ("result"));
 			}
 			AlphaFader.SceneChangeBackButtonLock = false;
-			BattleLogSender.srp().jiw (GameServerClient.GetInstance().GetSession(), ItemScreenLogEntries.jad());
+			BattleLogSender.GetInstance().Send (GameServerClient.GetInstance().GetSession(), ItemScreenLogEntries.ShopOpened());
 		}
 
 		public void Hide()
@@ -394,12 +394,12 @@ namespace GarriNex.MainUI
 			// count, the quota is used up and the time left until reserved_refresh_time is shown
 			// instead. The other shops open the refresh dialog directly.
 			if (shop_type == ShopType.NormalShop) {
-				int next_count = GameServerClient.GetInstance().GetSession().GetCurrentCharacter().tgy().tfb().refresh_count + 1;
+				int next_count = GameServerClient.GetInstance().GetSession().GetCurrentCharacter().GetGoblinShops().GetNormalShop().refresh_count + 1;
 				RefGoblinShopRefresh.RefGoblinShopRefresh_Record re_ref = RefGoblinShopRefresh.GetInstance ().GetRefData ((byte)shop_type, next_count);
 				if (re_ref == null) {
-					TimeSpan remain_time = cur_goblin_shop.tfb ().reserved_refresh_time - GameServerClient.GetInstance().ServerTime;
+					TimeSpan remain_time = cur_goblin_shop.GetNormalShop ().reserved_refresh_time - GameServerClient.GetInstance().ServerTime;
 					string base_txt = MultiLangTable.GetString ("POPUP_GOBLIN_SHOP_COMPLETE_REFRESH");
-					string total_msg = string.Format (base_txt, ScheduledEvent.jld (remain_time));
+					string total_msg = string.Format (base_txt, ScheduledEvent.FormatRemainTime (remain_time));
 					UI_Popup.Spawn_CommonConfirm (total_msg);
 					return;
 				}
@@ -410,7 +410,7 @@ namespace GarriNex.MainUI
 
 		public override UI_ItemGrid_Desc_Base GetDesc(UI_ItemSlot item)
 		{
-			int type = item.game_item.jwj();
+			int type = item.game_item.GetCategory();
 			UI_ItemGrid_Desc_Base re_item = null;
 			// Types 3 and 8 share desc_etc. Any other type returns null and sets no price.
 			switch (type) {
@@ -478,11 +478,11 @@ namespace GarriNex.MainUI
 									break;
 								}
 							}
-							UI_Popup_Buy.Spawn_GoblinShopOpenSlot((byte)shop_type,slot,cur_goblin_shop.qvn((byte)shop_type).shop_group_id);
+							UI_Popup_Buy.Spawn_GoblinShopOpenSlot((byte)shop_type,slot,cur_goblin_shop.GetShop((byte)shop_type).shop_group_id);
 						} else {
 							// A product whose id and group also appear in the PvP shop is bought
 							// through the PvP shop; 3 is the value of ShopType.PvPShop.
-							GarriNex.SandBox.GoblinShopProduct[] products = this.cur_goblin_shop.qvn ((byte)ShopType.PvPShop).GetProductArray ();
+							GarriNex.SandBox.GoblinShopProduct[] products = this.cur_goblin_shop.GetShop ((byte)ShopType.PvPShop).GetProductArray ();
 							foreach (var product in products) {
 								if (product.product_id != gi.GetShopProduct().product_id) {
 									continue;
@@ -524,22 +524,22 @@ namespace GarriNex.MainUI
 		{
 			DateTime create_dt = GameServerClient.GetInstance().ServerTime;
 			if (shop_type == ShopType.NormalShop) {
-				TimeSpan remain_time = cur_goblin_shop.tfb ().reserved_refresh_time - create_dt;
-				next_refresh_time.SetText (MultiLangTable.GetString ("GOBLIN_SHOP_NEXT_REFRESH",ScheduledEvent.jld(remain_time)));
+				TimeSpan remain_time = cur_goblin_shop.GetNormalShop ().reserved_refresh_time - create_dt;
+				next_refresh_time.SetText (MultiLangTable.GetString ("GOBLIN_SHOP_NEXT_REFRESH",ScheduledEvent.FormatRemainTime(remain_time)));
 
 				if (remain_time.TotalSeconds < 0) {
 					return false;
 				}
 			} else if (shop_type == ShopType.RareShop) {
-				TimeSpan remain_time = cur_goblin_shop.qvo ().reserved_refresh_time - create_dt;
-				next_refresh_time.SetText (MultiLangTable.GetString ("GOBLIN_SHOP_END_TIME",ScheduledEvent.jld(remain_time)));
+				TimeSpan remain_time = cur_goblin_shop.GetRareShop ().reserved_refresh_time - create_dt;
+				next_refresh_time.SetText (MultiLangTable.GetString ("GOBLIN_SHOP_END_TIME",ScheduledEvent.FormatRemainTime(remain_time)));
 
 				if (remain_time.TotalSeconds < 0) {
 					return false;
 				}
 			} else if (shop_type == ShopType.EventShop) {
-				TimeSpan remain_time = cur_goblin_shop.qvp ().reserved_refresh_time - create_dt;
-				next_refresh_time.SetText (MultiLangTable.GetString ("PREMIUM_SHOP_SPECIAL_ABLE_PERIOD",ScheduledEvent.jld(remain_time)));
+				TimeSpan remain_time = cur_goblin_shop.GetEventShop ().reserved_refresh_time - create_dt;
+				next_refresh_time.SetText (MultiLangTable.GetString ("PREMIUM_SHOP_SPECIAL_ABLE_PERIOD",ScheduledEvent.FormatRemainTime(remain_time)));
 
 				if (remain_time.TotalSeconds < 0) {
 					return false;
@@ -625,7 +625,7 @@ namespace GarriNex.MainUI
 			if (pay_item_slot.gameObject.activeSelf) {
 				PlayerCharacter pc = GetPCData();
 				// The count falls to 0 when no character data is found.
-				int count = pc == null ? 0 : pc.tgo().tfh (pay_item_slot.game_item.item_ref_id);
+				int count = pc == null ? 0 : pc.GetBag().CountByRefId (pay_item_slot.game_item.item_ref_id);
 				pay_item_slot.stock_count.SetText (count.ToString());
 				pay_item_slot.stock_count.gameObject.SetActive (true);
 			}
@@ -638,7 +638,7 @@ namespace GarriNex.MainUI
 				// slot.
 				if ((int)product.coin_type == 50) {
 					GameItem item = new GameItem ();
-					item.jwa((int)product.coin_ref_id, 1);
+					item.SetRefIdAndCount((int)product.coin_ref_id, 1);
 
 					pay_item_slot.gameObject.SetActive (true);
 					pay_item_slot.Setup (item);
@@ -654,10 +654,10 @@ namespace GarriNex.MainUI
 			GoblinShop gs = null;
 			switch (shop_type) {
 			case ShopType.RareShop:
-				gs = cur_goblin_shop.qvo ();
+				gs = cur_goblin_shop.GetRareShop ();
 				break;
 			case ShopType.EventShop:
-				gs = cur_goblin_shop.qvp ();
+				gs = cur_goblin_shop.GetEventShop ();
 				break;
 			}
 			int shopItemCount = gs.dic_product.Count;
@@ -677,16 +677,16 @@ namespace GarriNex.MainUI
 				if (product.product_type == AD.GameConst.ENUM_GOBLIN_SHOP_PRODUCT_TYPE.ITEM) {
 					ShopItemInfo info = new ShopItemInfo ();
 					info.item  = new GameItem ();
-					info.item.jwa ((int)product.product_id, (int)product.count);
-					info.item.jum (true);
-					info.item.juk (product);
+					info.item.SetRefIdAndCount ((int)product.product_id, (int)product.count);
+					info.item.SetConfirmed (true);
+					info.item.SetShopProduct (product);
 					info.group_id = (int)product.product_group_id;
 					info.view_slot_index = (short)product.actual_slot_index;
 					info.ref_slot_index = (short)product.ref_slot_index;
 					info.pvp_league_ref_id = 0;
 
-					if (info.item.jwj() == (int)AD.GameConst.ENUM_ITEM_TYPE_ID.EQUIP) {
-						info.item.jwb ((short)1, null);
+					if (info.item.GetCategory() == (int)AD.GameConst.ENUM_ITEM_TYPE_ID.EQUIP) {
+						info.item.SetSockets ((short)1, null);
 					}
 					item_infoes.Add(info);
 				}
@@ -716,31 +716,31 @@ namespace GarriNex.MainUI
 					case ShopType.RareShop:
 						// Bought state is looked up by 1-based grid position, so grid positions
 						// have to follow the shop's own slot order.
-						isBought = cur_goblin_shop.qvo ().IsBoughtItem ((short)(i + 1));
+						isBought = cur_goblin_shop.GetRareShop ().IsBoughtItem ((short)(i + 1));
 						break;
 					case ShopType.EventShop:
-						isBought = cur_goblin_shop.qvp ().IsBoughtItem ((short)(i + 1));
+						isBought = cur_goblin_shop.GetEventShop ().IsBoughtItem ((short)(i + 1));
 						break;
 					}
 					if (isBought) {
 						item_slots [i].MakeEmpty ();
 						item_slots [i].sold_out.gameObject.SetActive (true);
 					} else {
-						item_infoes_arr[i].item.jwb(item_infoes_arr[i].group_id, item_infoes_arr[i].ref_slot_index);
+						item_infoes_arr[i].item.SetProductOrigin(item_infoes_arr[i].group_id, item_infoes_arr[i].ref_slot_index);
 						item_slots [i].Setup (item_infoes_arr[i].item);
 						item_slots [i].sold_out.gameObject.SetActive (false);
-						if (item_infoes_arr [i].item.jwk () == true) {
-							if (item_infoes_arr [i].item.jul () <= 1) {
+						if (item_infoes_arr [i].item.CanStack () == true) {
+							if (item_infoes_arr [i].item.GetCount () <= 1) {
 								item_slots [i].stock_count.gameObject.SetActive (false);
 							} else {
 								item_slots [i].stock_count.gameObject.SetActive (true);
 							}
 						}
 
-						// Three cases are marked: usable when both qzk and stf pass, code 2 when
-						// qzk passes but stf fails, and code 1 when qzk fails.
-						if (cur_character.qzk (item_infoes_arr [i].item) == true) {
-							if (item_infoes_arr [i].item.stf ((int)cur_character.qza ()) == true) {
+						// Three cases are marked: usable when both CanUseItem and CanUseAtLevel pass, code 2 when
+						// CanUseItem passes but CanUseAtLevel fails, and code 1 when CanUseItem fails.
+						if (cur_character.CanUseItem (item_infoes_arr [i].item) == true) {
+							if (item_infoes_arr [i].item.CanUseAtLevel ((int)cur_character.GetLevel ()) == true) {
 								item_slots [i].SetNotMyItem (false, 0);
 							} else {
 								item_slots [i].SetNotMyItem (true,2);
@@ -748,7 +748,7 @@ namespace GarriNex.MainUI
 						} else {
 							item_slots [i].SetNotMyItem (true, 1);
 						}
-						if(item_infoes_arr [i].item.jwm() == true || item_infoes_arr [i].item.jwp() == true) {
+						if(item_infoes_arr [i].item.IsEnergyPotion() == true || item_infoes_arr [i].item.IsHpPotion() == true) {
 							item_slots[i].glass.gameObject.SetActive(true);
 						} else {
 							item_slots[i].glass.gameObject.SetActive(false);
@@ -763,9 +763,9 @@ namespace GarriNex.MainUI
 		}
 		void BuildNormalShop()
 		{
-			short opend_max_slot_index = cur_goblin_shop.tfb ().opened_slot_index;
-			int shopItemCount = cur_goblin_shop.tfb ().dic_product.Count;
-			GoblinShopProduct[] shopItems = cur_goblin_shop.tfb ().GetProductArray ();
+			short opend_max_slot_index = cur_goblin_shop.GetNormalShop ().opened_slot_index;
+			int shopItemCount = cur_goblin_shop.GetNormalShop ().dic_product.Count;
+			GoblinShopProduct[] shopItems = cur_goblin_shop.GetNormalShop ().GetProductArray ();
 			int max_slot_count = RefVipBenefit.GetInstance ().GetMaxGoblinShopOpenSlot ();
 			Dictionary<int, int> dic_need_club = new Dictionary<int, int> ();
 
@@ -793,16 +793,16 @@ namespace GarriNex.MainUI
 				if (product.product_type == AD.GameConst.ENUM_GOBLIN_SHOP_PRODUCT_TYPE.ITEM) {
 					ShopItemInfo info = new ShopItemInfo ();
 					info.item  = new GameItem ();
-					info.item.jwa ((int)product.product_id, (int)product.count);
-					info.item.jum (true);
-					info.item.juk (product);
+					info.item.SetRefIdAndCount ((int)product.product_id, (int)product.count);
+					info.item.SetConfirmed (true);
+					info.item.SetShopProduct (product);
 					info.group_id = (int)product.product_group_id;
 					info.view_slot_index = (short)product.actual_slot_index;
 					info.ref_slot_index = (short)product.ref_slot_index;
 					info.pvp_league_ref_id = 0;
 
-					if (info.item.jwj() == (int)AD.GameConst.ENUM_ITEM_TYPE_ID.EQUIP) {
-						info.item.jwb ((short)1, null);
+					if (info.item.GetCategory() == (int)AD.GameConst.ENUM_ITEM_TYPE_ID.EQUIP) {
+						info.item.SetSockets ((short)1, null);
 					}
 					item_infoes.Add(info);
 				}
@@ -840,23 +840,23 @@ namespace GarriNex.MainUI
 						// on_pvp_item_idx is 0-based within the PvP list, while the PvP shop's
 						// bought flags are 1-based.
 						int on_pvp_item_idx = (i- item_infoes_arr.Length);
-						if (cur_goblin_shop.qvq ().IsBoughtItem ((short)(on_pvp_item_idx + 1))) {
+						if (cur_goblin_shop.GetPvpShop ().IsBoughtItem ((short)(on_pvp_item_idx + 1))) {
 							item_slots [i].MakeEmpty ();
 							item_slots [i].sold_out.gameObject.SetActive (true);
 						} else {
-							pvp_items_arr[on_pvp_item_idx].item.jwb(pvp_items_arr[on_pvp_item_idx].group_id, pvp_items_arr[on_pvp_item_idx].ref_slot_index);
+							pvp_items_arr[on_pvp_item_idx].item.SetProductOrigin(pvp_items_arr[on_pvp_item_idx].group_id, pvp_items_arr[on_pvp_item_idx].ref_slot_index);
 							item_slots [i].Setup (pvp_items_arr[on_pvp_item_idx].item);
 							item_slots [i].sold_out.gameObject.SetActive (false);
-							if (pvp_items_arr [on_pvp_item_idx].item.jwk () == true) {
-								if (pvp_items_arr [on_pvp_item_idx].item.jul () <= 1) {
+							if (pvp_items_arr [on_pvp_item_idx].item.CanStack () == true) {
+								if (pvp_items_arr [on_pvp_item_idx].item.GetCount () <= 1) {
 									item_slots [i].stock_count.gameObject.SetActive (false);
 								} else {
 									item_slots [i].stock_count.gameObject.SetActive (true);
 								}
 							}
 
-							if (cur_character.qzk (pvp_items_arr [on_pvp_item_idx].item) == true) {
-								if (pvp_items_arr [on_pvp_item_idx].item.stf ((int)cur_character.qza ()) == true) {
+							if (cur_character.CanUseItem (pvp_items_arr [on_pvp_item_idx].item) == true) {
+								if (pvp_items_arr [on_pvp_item_idx].item.CanUseAtLevel ((int)cur_character.GetLevel ()) == true) {
 									item_slots [i].SetNotMyItem (false, 0);
 								} else {
 									item_slots [i].SetNotMyItem (true,2);
@@ -865,7 +865,7 @@ namespace GarriNex.MainUI
 								item_slots [i].SetNotMyItem (true, 1);
 							}
 
-							if(pvp_items_arr [on_pvp_item_idx].item.jwm() == true || pvp_items_arr [on_pvp_item_idx].item.jwp() == true) {
+							if(pvp_items_arr [on_pvp_item_idx].item.IsEnergyPotion() == true || pvp_items_arr [on_pvp_item_idx].item.IsHpPotion() == true) {
 								item_slots[i].glass.gameObject.SetActive(true);
 							} else {
 								item_slots[i].glass.gameObject.SetActive(false);
@@ -873,7 +873,7 @@ namespace GarriNex.MainUI
 
 							// A PvP product is locked while its required league ref id is above
 							// the player's current one.
-							if (pvp_items_arr [on_pvp_item_idx].pvp_league_ref_id <= (int)GameServerClient.GetInstance().GetSession().suz().scj) {
+							if (pvp_items_arr [on_pvp_item_idx].pvp_league_ref_id <= (int)GameServerClient.GetInstance().GetSession().GetPvpRecord().scj) {
 								item_slots[i].new_item.gameObject.SetActive (false);
 							}else{
 								item_slots[i].SetLockType();
@@ -900,35 +900,35 @@ namespace GarriNex.MainUI
 					item_slots [i].new_item.SetTexture (instance.frame_buy [0]);
 					item_slots [i].op_value.gameObject.SetActive (true);
 					item_slots [i].op_value.SetText (dic_need_club[i+1].ToString());
-					if (item_infoes_arr [i].item.jwk () == true) {
-						if (item_infoes_arr [i].item.jul () <= 1) {
+					if (item_infoes_arr [i].item.CanStack () == true) {
+						if (item_infoes_arr [i].item.GetCount () <= 1) {
 							item_slots [i].stock_count.gameObject.SetActive (false);
 						} else {
 							item_slots [i].stock_count.gameObject.SetActive (true);
 						}
 					}
-					if(item_infoes_arr [i].item.jwm() == true || item_infoes_arr [i].item.jwp() == true) {
+					if(item_infoes_arr [i].item.IsEnergyPotion() == true || item_infoes_arr [i].item.IsHpPotion() == true) {
 						item_slots[i].glass.gameObject.SetActive(true);
 					} else {
 						item_slots[i].glass.gameObject.SetActive(false);
 					}
-				} else if (cur_goblin_shop.tfb ().IsBoughtItem ((short)(i + 1))) {
+				} else if (cur_goblin_shop.GetNormalShop ().IsBoughtItem ((short)(i + 1))) {
 					item_slots [i].MakeEmpty ();
 					item_slots [i].sold_out.gameObject.SetActive (true);
 				} else {
-					item_infoes_arr[i].item.jwb(item_infoes_arr[i].group_id, item_infoes_arr[i].ref_slot_index);
+					item_infoes_arr[i].item.SetProductOrigin(item_infoes_arr[i].group_id, item_infoes_arr[i].ref_slot_index);
 					item_slots [i].Setup (item_infoes_arr[i].item);
 					item_slots [i].sold_out.gameObject.SetActive (false);
-					if (item_infoes_arr [i].item.jwk () == true) {
-						if (item_infoes_arr [i].item.jul () <= 1) {
+					if (item_infoes_arr [i].item.CanStack () == true) {
+						if (item_infoes_arr [i].item.GetCount () <= 1) {
 							item_slots [i].stock_count.gameObject.SetActive (false);
 						} else {
 							item_slots [i].stock_count.gameObject.SetActive (true);
 						}
 					}
 
-					if (cur_character.qzk (item_infoes_arr [i].item) == true) {
-						if (item_infoes_arr [i].item.stf ((int)cur_character.qza ()) == true) {
+					if (cur_character.CanUseItem (item_infoes_arr [i].item) == true) {
+						if (item_infoes_arr [i].item.CanUseAtLevel ((int)cur_character.GetLevel ()) == true) {
 							item_slots [i].SetNotMyItem (false, 0);
 						} else {
 							item_slots [i].SetNotMyItem (true,2);
@@ -936,7 +936,7 @@ namespace GarriNex.MainUI
 					} else {
 						item_slots [i].SetNotMyItem (true, 1);
 					}
-					if(item_infoes_arr [i].item.jwm() == true || item_infoes_arr [i].item.jwp() == true) {
+					if(item_infoes_arr [i].item.IsEnergyPotion() == true || item_infoes_arr [i].item.IsHpPotion() == true) {
 						item_slots[i].glass.gameObject.SetActive(true);
 					} else {
 						item_slots[i].glass.gameObject.SetActive(false);
@@ -969,8 +969,8 @@ namespace GarriNex.MainUI
 				new_items.Add(nu);
 			}
 
-			int my_premium_club = GameServerClient.GetInstance().GetSession().suy().sng();
-			int my_pvp_league = (int)GameServerClient.GetInstance().GetSession().suz().scj;
+			int my_premium_club = GameServerClient.GetInstance().GetSession().GetVipRecord().GetVipLevel();
+			int my_pvp_league = (int)GameServerClient.GetInstance().GetSession().GetPvpRecord().scj;
 
 			UI_ItemSlot[] item_slots = list_item_slots.ToArray ();
 
@@ -984,14 +984,14 @@ namespace GarriNex.MainUI
 			foreach (ShopItemInfo i_info in item_infoes) {
 				item_cnt++;
 				if (normal_capacity > item_cnt) {
-					if (cur_goblin_shop.tfb().IsBoughtItem((short)(item_cnt+1))) {
+					if (cur_goblin_shop.GetNormalShop().IsBoughtItem((short)(item_cnt+1))) {
 						item_slots[item_cnt].MakeEmpty ();
 						item_slots [item_cnt].sold_out.gameObject.SetActive (true);
 						continue;
 					}
 				} else {
 					short slot = (short)(item_cnt+1-normal_capacity);
-					if (cur_goblin_shop.qvq().IsBoughtItem((short)(slot))) {
+					if (cur_goblin_shop.GetPvpShop().IsBoughtItem((short)(slot))) {
 						item_slots [item_cnt].MakeEmpty ();
 						item_slots [item_cnt].sold_out.gameObject.SetActive (true);
 						continue;
@@ -999,18 +999,18 @@ namespace GarriNex.MainUI
 				}
 				GameItem item = i_info.item;
 				GoblinShopProduct product_base = item.GetShopProduct ();
-				item.jwb((int)product_base.product_group_id, (short)(product_base.ref_slot_index));
+				item.SetProductOrigin((int)product_base.product_group_id, (short)(product_base.ref_slot_index));
 				item_slots [item_cnt].sold_out.gameObject.SetActive (false);
 				item_slots[item_cnt].Setup (item);
-				if (item.jwk() == true) {
-					if (item.jul() <= 1) {
+				if (item.CanStack() == true) {
+					if (item.GetCount() <= 1) {
 						item_slots[item_cnt].stock_count.gameObject.SetActive (false);
 					} else {
 						item_slots [item_cnt].stock_count.gameObject.SetActive (true);
 					}
 				}
-				if (cur_character.qzk (item) == true) {
-					if (item.stf ((int)cur_character.qza()) == true) {
+				if (cur_character.CanUseItem (item) == true) {
+					if (item.CanUseAtLevel ((int)cur_character.GetLevel()) == true) {
 						item_slots[item_cnt].SetNotMyItem (false, 0);
 					} else {
 						item_slots [item_cnt].SetNotMyItem (true,2);
@@ -1018,7 +1018,7 @@ namespace GarriNex.MainUI
 				} else {
 					item_slots [item_cnt].SetNotMyItem (true, 1);
 				}
-				if (item.jwm () || item.jwp ()) {
+				if (item.IsEnergyPotion () || item.IsHpPotion ()) {
 					item_slots [item_cnt].glass.gameObject.SetActive (true);
 				} else {
 					item_slots [item_cnt].glass.gameObject.SetActive (false);
@@ -1073,21 +1073,21 @@ namespace GarriNex.MainUI
 		{
 			List<ShopItemInfo> item_infoes = new List<ShopItemInfo>();
 
-			var iterator = cur_goblin_shop.tfb().GetProductArray();
+			var iterator = cur_goblin_shop.GetNormalShop().GetProductArray();
 			foreach (var product in iterator) {
 				if (product.product_type == AD.GameConst.ENUM_GOBLIN_SHOP_PRODUCT_TYPE.ITEM) {
 					ShopItemInfo info = new ShopItemInfo ();
 					info.item  = new GameItem ();
-					info.item.jwa ((int)product.product_id, (int)product.count);
-					info.item.jum (true);
-					info.item.juk (product);
+					info.item.SetRefIdAndCount ((int)product.product_id, (int)product.count);
+					info.item.SetConfirmed (true);
+					info.item.SetShopProduct (product);
 					info.group_id = (int)product.product_group_id;
 					info.view_slot_index = (short)product.actual_slot_index;
 					info.ref_slot_index = (short)product.ref_slot_index;
 					info.pvp_league_ref_id = 0;
 
-					if (info.item.jwj() == (int)AD.GameConst.ENUM_ITEM_TYPE_ID.EQUIP) {
-						info.item.jwb ((short)1, null);
+					if (info.item.GetCategory() == (int)AD.GameConst.ENUM_ITEM_TYPE_ID.EQUIP) {
+						info.item.SetSockets ((short)1, null);
 					}
 					item_infoes.Add(info);
 				}
@@ -1100,21 +1100,21 @@ namespace GarriNex.MainUI
 			List<ShopItemInfo> item_infoes = new List<ShopItemInfo> ();
 			if (VersionConfig.IsPatchApplied ("new_pvp")) {
 				GoblinShopProduct[] shopItems = null;
-				shopItems = cur_goblin_shop.qvq ().GetProductArray ();
+				shopItems = cur_goblin_shop.GetPvpShop ().GetProductArray ();
 				foreach (GoblinShopProduct product in shopItems) {
 					if (product.product_type == AD.GameConst.ENUM_GOBLIN_SHOP_PRODUCT_TYPE.ITEM) {
 						ShopItemInfo info = new ShopItemInfo ();
 						info.item  = new GameItem ();
-						info.item.jwa ((int)product.product_id, (int)product.count);
-						info.item.jum (true);
-						info.item.juk (product);
+						info.item.SetRefIdAndCount ((int)product.product_id, (int)product.count);
+						info.item.SetConfirmed (true);
+						info.item.SetShopProduct (product);
 						info.group_id = (int)product.product_group_id;
 						info.view_slot_index = (short)product.actual_slot_index;
 						info.ref_slot_index = (short)product.ref_slot_index;
 						info.pvp_league_ref_id = (int)product.req_new_pvp_league_ref_id;
 
-						if (info.item.jwj() == (int)AD.GameConst.ENUM_ITEM_TYPE_ID.EQUIP) {
-							info.item.jwb ((short)1, null);
+						if (info.item.GetCategory() == (int)AD.GameConst.ENUM_ITEM_TYPE_ID.EQUIP) {
+							info.item.SetSockets ((short)1, null);
 						}
 
 						item_infoes.Add(info);
@@ -1166,7 +1166,7 @@ namespace GarriNex.MainUI
 					if (td != null) {
 						Collider hit_col = InputModule.HitCollider (td.pos);
 						if (pay_item_slot.col == hit_col) {
-							ScheduledEvent shop_event = cur_goblin_shop.qvp().FindShopEvent();
+							ScheduledEvent shop_event = cur_goblin_shop.GetEventShop().FindShopEvent();
 							if (shop_event != null) {
 								pay_item_tooltip.Setup (pay_item_slot.game_item,shop_event);
 							}

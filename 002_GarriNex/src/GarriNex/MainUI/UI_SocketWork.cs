@@ -186,9 +186,9 @@ namespace GarriNex.MainUI
 			is_processing = true;
 			InputModule.LayerUp();
 
-			long equip_uid = equip_slot.game_item.juj();
+			long equip_uid = equip_slot.game_item.GetItemUid();
 			JsonDic result = new JsonDic();
-			yield return GameServerClient.GetInstance().EquipSocketStone(equip_uid, stone.juj(), 1, result);
+			yield return GameServerClient.GetInstance().EquipSocketStone(equip_uid, stone.GetItemUid(), 1, result);
 
 			InputModule.LayerDown();
 
@@ -199,7 +199,7 @@ namespace GarriNex.MainUI
 				yield break;
 			}
 
-			SetEquipmentItem(GameServerClient.GetInstance().GetSession().GetCurrentCharacter().tgo().qvz(equip_uid));
+			SetEquipmentItem(GameServerClient.GetInstance().GetSession().GetCurrentCharacter().GetBag().FindItem(equip_uid));
 
 			yield return Effect_BasicParam.Spawn("ui_blacksmith_firework_final", AssetType.Assetbundle, effect_root, effect_root);
 			yield return new WaitForSeconds(1.0f);

@@ -113,7 +113,7 @@ namespace GarriNex.MainUI
 		{
 			deck.Clear();
 			GameSession session = GameServerClient.GetInstance().GetSession();
-			foreach (long uid in GetPCData().tgx().GetGuardianSlot(1))
+			foreach (long uid in GetPCData().GetSlotSets().GetGuardianSlot(1))
 			{
 				if (session.guardians == null)
 				{
@@ -145,7 +145,7 @@ namespace GarriNex.MainUI
 				txt_stage.SetText(string.Format("{0}-{1}", map.floor, map.stage));
 				txt_energy.SetText(string.Format("{0}/{1}", map.play_energy, pc.energy));
 			}
-			txt_pc.SetText(string.Format("Lv.{0}", pc.qza()));
+			txt_pc.SetText(string.Format("Lv.{0}", pc.GetLevel()));
 			for (int i = 0; i < txt_guardians.Length; ++i)
 			{
 				txt_guardians[i].SetText(i < deck.Count ? deck[i].GetName() : string.Empty);
@@ -196,7 +196,7 @@ namespace GarriNex.MainUI
 				return;
 			}
 			PlayerCharacter pc = GetPCData();
-			GameServerClient.GetInstance().GetSession().kcs().jpd.Begin(new BattleSide(pc, new List<Guardian>(deck)), null);
+			GameServerClient.GetInstance().GetSession().GetBattleContext().battle_record.Begin(new BattleSide(pc, new List<Guardian>(deck)), null);
 			Hide();
 			FriendGuardians.FriendGuardian friend = GetFriendGuardianInDeck();
 			GameServerClient.GetInstance().StartCoroutine(GameServerClient.GetInstance().EnterStage(friend, friend != null ? GarriNex.UserManager.Instance.GetFriend(friend.indigenous_character_id) : null, map, false));

@@ -387,7 +387,7 @@ namespace GarriNex.MainUI
 			{
 				return;
 			}
-			if (!event_mode && !A.GameServerClient.GetInstance().GetSession().sui().tjt(shown_maps[index].ref_id))
+			if (!event_mode && !A.GameServerClient.GetInstance().GetSession().GetStageProgress().IsMapOpen(shown_maps[index].ref_id))
 			{
 				return;
 			}

@@ -55,7 +55,7 @@ namespace GarriNex.MainUI
 		IEnumerator Learn()
 		{
 			JsonDic result = new JsonDic();
-			yield return A.GameServerClient.GetInstance().learn_skill_active_req(A.GameServerClient.GetInstance().GetSession().GetCurrentCharacter().qzo(), skill.GetSkillId(), result);
+			yield return A.GameServerClient.GetInstance().learn_skill_active_req(A.GameServerClient.GetInstance().GetSession().GetCurrentCharacter().GetPcUid(), skill.GetSkillId(), result);
 			if (result.GetString("result") != "ok")
 			{
 				GarriNex.Popup.UI_Popup.Spawn_CommonSendReqError(result.GetString("result"));

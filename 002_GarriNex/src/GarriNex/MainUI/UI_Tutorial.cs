@@ -189,13 +189,13 @@ namespace GarriNex.MainUI
 		/// <summary>
 		/// What opens the contents (the level it opens at); empty once they are open.
 		/// </summary>
-		public static string GetUnlockStageCondition(A.ContentsOpen.avs contents)
+		public static string GetUnlockStageCondition(A.ContentsOpen.Contents contents)
 		{
-			if (A.ContentsOpen.rtd().rte(contents))
+			if (A.ContentsOpen.GetInstance().IsOpen(contents))
 			{
 				return string.Empty;
 			}
-			return MultiLangTable.GetString("CONTENTS_OPEN_LEVEL", A.ContentsOpen.rtd().rtf(contents));
+			return MultiLangTable.GetString("CONTENTS_OPEN_LEVEL", A.ContentsOpen.GetInstance().GetOpenLevel(contents));
 		}
 
 		/// <summary>
@@ -204,7 +204,7 @@ namespace GarriNex.MainUI
 		/// </summary>
 		public void ProcessMsgTrigger(GarriNex.SandBox.UIProcessTip tip)
 		{
-			A.GameServerClient.GetInstance().GetSession().kbu(tip);
+			A.GameServerClient.GetInstance().GetSession().ChangeProcessTip(tip);
 			if (tip == GarriNex.SandBox.UIProcessTip.nothing)
 			{
 				HideTip();

@@ -26,7 +26,7 @@ namespace GarriNex.Net
 		{
 			JsonDic send = new JsonDic();
 			send.Add("settings", settings);
-			yield return A.GameServerClient.GetInstance().kye("set_user_settings_req", send, result);
+			yield return A.GameServerClient.GetInstance().SendRequest("set_user_settings_req", send, result);
 		}
 
 		public IEnumerator req_ReqWelcomePackageReward(JsonDic result)
@@ -46,11 +46,11 @@ namespace GarriNex.Net
 
 		IEnumerator Reward(string req_name, JsonDic result)
 		{
-			yield return A.GameServerClient.GetInstance().kye(req_name, new JsonDic(), result);
+			yield return A.GameServerClient.GetInstance().SendRequest(req_name, new JsonDic(), result);
 			if (result.GetString("result") == "ok")
 			{
 				A.GameSession user = A.GameServerClient.GetInstance().GetSession();
-				user.kcr(result.GetDic("_user_game"));
+				user.SetUserGame(result.GetDic("_user_game"));
 				// An event's day is the event's record, not the daily attendance's day.
 				if (result.ContainsKey("event_attendance"))
 				{

@@ -11,7 +11,7 @@ namespace GarriNex.Net
 			SetUserInfoPayload payload = new SetUserInfoPayload();
 			payload.nickname = user.nickname;
 			payload.class_type = user.GetCurrentCharacter().class_type;
-			payload.level = user.GetCurrentCharacter().qza();
+			payload.level = user.GetCurrentCharacter().GetLevel();
 			return payload;
 		}
 	}

@@ -51,7 +51,7 @@ namespace GarriNex.Net
 			send.Add("ks", ks);
 			send.Add("what", what);
 			send.Add("log", log);
-			yield return A.GameServerClient.GetInstance().kye("write_client_log_req", send, new JsonDic());
+			yield return A.GameServerClient.GetInstance().SendRequest("write_client_log_req", send, new JsonDic());
 		}
 
 		/// <summary>
@@ -65,7 +65,7 @@ namespace GarriNex.Net
 			send.Add("class_type", (int)class_type);
 			send.Add("guardian_ref_id", guardian_ref_id);
 			JsonDic recv = new JsonDic();
-			yield return A.GameServerClient.GetInstance().kye("create_pc_req", send, recv);
+			yield return A.GameServerClient.GetInstance().SendRequest("create_pc_req", send, recv);
 			if (recv.GetString("result") == "ok")
 			{
 				A.GameSession user = A.GameServerClient.GetInstance().GetSession();
@@ -86,7 +86,7 @@ namespace GarriNex.Net
 			send.Add("name", name);
 			send.Add("item_uid", item_uid);
 			JsonDic recv = new JsonDic();
-			yield return A.GameServerClient.GetInstance().kye("change_pc_name_req", send, recv);
+			yield return A.GameServerClient.GetInstance().SendRequest("change_pc_name_req", send, recv);
 			if (recv.GetString("result") == "ok")
 			{
 				A.GameServerClient.GetInstance().GetSession().nickname = recv.GetString("nickname");
@@ -100,19 +100,19 @@ namespace GarriNex.Net
 		public IEnumerator req_LoadCharacterData(JsonDic result)
 		{
 			A.GameServerClient server = A.GameServerClient.GetInstance();
-			yield return server.lby(result);
+			yield return server.load_user_pc_req(result);
 			if (result.GetString("result") != "ok")
 			{
 				yield break;
 			}
 			result.Clear();
-			yield return server.kyk(result, null);
+			yield return server.load_user_guardian_req(result, null);
 			if (result.GetString("result") != "ok")
 			{
 				yield break;
 			}
 			result.Clear();
-			yield return server.kzp(result);
+			yield return server.load_user_last_pc_req(result);
 		}
 
 		/// <summary>

@@ -232,7 +232,7 @@ namespace GarriNex.Popup
 		{
 			InputModule.LayerUp();
 			TelteLor.MiniJSON.JsonDic result = new TelteLor.MiniJSON.JsonDic();
-			yield return A.GameServerClient.GetInstance().BreakItem(item.juj(), count, result);
+			yield return A.GameServerClient.GetInstance().BreakItem(item.GetItemUid(), count, result);
 			InputModule.LayerDown();
 			if (result.GetString("result") != "ok")
 			{

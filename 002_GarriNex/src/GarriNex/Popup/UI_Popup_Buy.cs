@@ -126,10 +126,10 @@ namespace GarriNex.Popup
 				yield return GameServerClient.GetInstance().RefreshGoblinShop((byte)item_uid, result);
 				break;
 			case MsgBoxType.LearnActiveSkill:
-				yield return GameServerClient.GetInstance().learn_skill_active_req(GameServerClient.GetInstance().GetSession().GetCurrentCharacter().qzo(), learn_skill_ref_id, result);
+				yield return GameServerClient.GetInstance().learn_skill_active_req(GameServerClient.GetInstance().GetSession().GetCurrentCharacter().GetPcUid(), learn_skill_ref_id, result);
 				break;
 			case MsgBoxType.ResetPassiveSkills:
-				yield return GameServerClient.GetInstance().reset_passive_skill_req(GameServerClient.GetInstance().GetSession().GetCurrentCharacter().qzo(), result);
+				yield return GameServerClient.GetInstance().reset_passive_skill_req(GameServerClient.GetInstance().GetSession().GetCurrentCharacter().GetPcUid(), result);
 				break;
 			case MsgBoxType.GoblinShopOpenSlot:
 				yield return GameServerClient.GetInstance().OpenGoblinShopSlot((byte)item_uid, shop_slot, result);
@@ -148,7 +148,7 @@ namespace GarriNex.Popup
 		/// </summary>
 		public static void Spawn_SellEquipItem(GameItem item)
 		{
-			instance.Open(MsgBoxType.SellItem, item.juj(), MultiLangTable.GetString("POPUP_TITLE_SELL"), MultiLangTable.GetString("POPUP_SELL_ITEM", item.GetName()), item.GetItemData().sell_price);
+			instance.Open(MsgBoxType.SellItem, item.GetItemUid(), MultiLangTable.GetString("POPUP_TITLE_SELL"), MultiLangTable.GetString("POPUP_SELL_ITEM", item.GetName()), item.GetItemData().sell_price);
 		}
 
 		public static void Spawn_SellRuneItem(GameItem item)
@@ -159,7 +159,7 @@ namespace GarriNex.Popup
 		// 인벤토리 확장 (캐시)
 		public static void Spawn_ExpandInventory()
 		{
-			instance.Open(MsgBoxType.ExpandInventory, 0, MultiLangTable.GetString("POPUP_TITLE_BUY"), MultiLangTable.GetString("POPUP_EXPAND_INVENTORY", GameConstants.rei().thr("inventory_expand_step")), GameConstants.rei().thr("inventory_expand_cost"));
+			instance.Open(MsgBoxType.ExpandInventory, 0, MultiLangTable.GetString("POPUP_TITLE_BUY"), MultiLangTable.GetString("POPUP_EXPAND_INVENTORY", GameConstants.GetInstance().GetInt("inventory_expand_step")), GameConstants.GetInstance().GetInt("inventory_expand_cost"));
 		}
 
 		/// <summary>
@@ -174,13 +174,13 @@ namespace GarriNex.Popup
 		public static void Spawn_ExpandDecomposeBtn()
 		{
 			int next = GameServerClient.GetInstance().GetSession().GetDecomposeSlotCount() + 1;
-			instance.Open(MsgBoxType.ExpandDecompose, 0, MultiLangTable.GetString("POPUP_TITLE_BUY"), MultiLangTable.GetString("POPUP_EXPAND_DECOMPOSE_SLOT", next), GameConstants.rei().thr("increasing_fee_of_max_decomposing_slot_count") * next);
+			instance.Open(MsgBoxType.ExpandDecompose, 0, MultiLangTable.GetString("POPUP_TITLE_BUY"), MultiLangTable.GetString("POPUP_EXPAND_DECOMPOSE_SLOT", next), GameConstants.GetInstance().GetInt("increasing_fee_of_max_decomposing_slot_count") * next);
 		}
 
 		// 고블린 상점 새로 고침: 다음 횟수의 캐시
 		public static void Spawn_GoblinShopRefresh(byte shop_type)
 		{
-			int next = GameServerClient.GetInstance().GetSession().GetCurrentCharacter().tgy().qvn(shop_type).refresh_count + 1;
+			int next = GameServerClient.GetInstance().GetSession().GetCurrentCharacter().GetGoblinShops().GetShop(shop_type).refresh_count + 1;
 			SandBox.RefGoblinShopRefresh.RefGoblinShopRefresh_Record cost = SandBox.RefGoblinShopRefresh.GetInstance().GetRefData(shop_type, next);
 			instance.Open(MsgBoxType.GoblinShopRefresh, shop_type, MultiLangTable.GetString("POPUP_TITLE_BUY"), MultiLangTable.GetString("POPUP_GOBLIN_SHOP_REFRESH"), cost.price);
 		}
@@ -200,14 +200,14 @@ namespace GarriNex.Popup
 		// 특성(패시브 스킬) 포인트 초기화 (캐시)
 		public static void Spawn_ResetPassiveSkills()
 		{
-			instance.Open(MsgBoxType.ResetPassiveSkills, 0, MultiLangTable.GetString("POPUP_TITLE_BUY"), MultiLangTable.GetString("POPUP_RESET_PASSIVE_SKILLS"), GameConstants.rei().thr("passive_skill_reset_cash"));
+			instance.Open(MsgBoxType.ResetPassiveSkills, 0, MultiLangTable.GetString("POPUP_TITLE_BUY"), MultiLangTable.GetString("POPUP_RESET_PASSIVE_SKILLS"), GameConstants.GetInstance().GetInt("passive_skill_reset_cash"));
 		}
 
 		// 고블린 상점의 잠긴 슬롯 열기 (캐시)
 		public static void Spawn_GoblinShopOpenSlot(byte shop_type, short slot, int shop_group_id)
 		{
 			instance.shop_slot = slot;
-			instance.Open(MsgBoxType.GoblinShopOpenSlot, shop_type, MultiLangTable.GetString("POPUP_TITLE_BUY"), MultiLangTable.GetString("POPUP_GOBLIN_SHOP_OPEN_SLOT", slot), GameConstants.rei().thr("goblin_shop_open_slot_cost"));
+			instance.Open(MsgBoxType.GoblinShopOpenSlot, shop_type, MultiLangTable.GetString("POPUP_TITLE_BUY"), MultiLangTable.GetString("POPUP_GOBLIN_SHOP_OPEN_SLOT", slot), GameConstants.GetInstance().GetInt("goblin_shop_open_slot_cost"));
 		}
 	}
 }

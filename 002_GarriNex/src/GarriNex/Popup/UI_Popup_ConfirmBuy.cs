@@ -96,13 +96,13 @@ namespace GarriNex.Popup
 		/// </summary>
 		public static void Spawn_MaintenanceClear(Guardian g)
 		{
-			GuardianExpedition.avz job = MainUI.UI_Expedition.instance.GetUserGuardianExpeditionInfo().rvr(g.kfc());
+			GuardianExpedition.GuardianOnMission job = MainUI.UI_Expedition.instance.GetUserGuardianExpeditionInfo().FindGuardianOnMission(g.GetGuardianUid());
 			if (job == null)
 				return;
 
 			instance.mission_ref_id = job.mission_ref_id;
-			System.TimeSpan left = System.DateTime.Parse(job.rwl) - MainUI.UI_Expedition.GetServedUtcTime();
-			instance.Open(MultiLangTable.GetString("POPUP_TITLE_CONFIRM"), MultiLangTable.GetString("POPUP_EXPEDITION_MAINTENANCE_CLEAR", g.GetName(), ScheduledEvent.jld(left)));
+			System.TimeSpan left = System.DateTime.Parse(job.end_time) - MainUI.UI_Expedition.GetServedUtcTime();
+			instance.Open(MultiLangTable.GetString("POPUP_TITLE_CONFIRM"), MultiLangTable.GetString("POPUP_EXPEDITION_MAINTENANCE_CLEAR", g.GetName(), ScheduledEvent.FormatRemainTime(left)));
 		}
 	}
 }

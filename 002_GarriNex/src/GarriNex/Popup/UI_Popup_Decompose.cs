@@ -64,7 +64,7 @@ namespace GarriNex.Popup
 			item_slot.Setup(item);
 			txt_name.SetText(item.GetName());
 
-			string key = string.Format("{0}:{1}:{2}:{3}", item.jwy(), item.jwf(), item.stk() ? 1 : 0, 1);
+			string key = string.Format("{0}:{1}:{2}:{3}", item.GetEnchantLevel(), item.GetItemGrade(), item.HasSkill() ? 1 : 0, 1);
 			RefDecomposition.RefDecomposition_Record row;
 			if (RefDecomposition.GetInstance()._table_data.TryGetValue(key, out row))
 				txt_cost.SetText(row.required_gold.ToString("N0"));
@@ -118,7 +118,7 @@ namespace GarriNex.Popup
 		{
 			InputModule.LayerUp();
 			JsonDic result = new JsonDic();
-			yield return GameServerClient.GetInstance().DecomposeItem(item.juj(), result);
+			yield return GameServerClient.GetInstance().DecomposeItem(item.GetItemUid(), result);
 			InputModule.LayerDown();
 			if (result.GetString("result") != "ok")
 			{
@@ -127,16 +127,16 @@ namespace GarriNex.Popup
 				yield break;
 			}
 
-			CharacterItems bag = GameServerClient.GetInstance().GetSession().GetCurrentCharacter().tgo();
+			CharacterItems bag = GameServerClient.GetInstance().GetSession().GetCurrentCharacter().GetBag();
 			List<object> given = result.GetArray("result_items");
 			for (int i = 0; i < result_slot.Length; ++i)
 			{
-				GameItem got = i < given.Count ? bag.qvz(((JsonDic)given[i]).GetLong("item_uid")) : null;
+				GameItem got = i < given.Count ? bag.FindItem(((JsonDic)given[i]).GetLong("item_uid")) : null;
 				result_slot[i].gameObject.SetActive(got != null);
 				if (got != null)
 				{
 					GameItem gave = new GameItem();
-					gave.jwa(got, ((JsonDic)given[i]).GetInt("count"));
+					gave.SetFromItem(got, ((JsonDic)given[i]).GetInt("count"));
 					gave.item_uid = got.item_uid;
 					result_slot[i].Setup(gave);
 				}

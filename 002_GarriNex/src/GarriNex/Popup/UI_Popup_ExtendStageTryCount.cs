@@ -96,7 +96,7 @@ namespace GarriNex.Popup
 		{
 			InputModule.LayerUp();
 			JsonDic result = new JsonDic();
-			yield return GameServerClient.GetInstance().ExtendStageTryCount(item.juj(), result);
+			yield return GameServerClient.GetInstance().ExtendStageTryCount(item.GetItemUid(), result);
 			InputModule.LayerDown();
 			if (result.GetString("result") != "ok")
 			{
@@ -106,7 +106,7 @@ namespace GarriNex.Popup
 			}
 			RefreshCount();
 			// 다 쓰면 사용 버튼을 숨긴다
-			btn_use.gameObject.SetActive(GameServerClient.GetInstance().GetSession().GetCurrentCharacter().tgo().qvz(item.juj()) != null);
+			btn_use.gameObject.SetActive(GameServerClient.GetInstance().GetSession().GetCurrentCharacter().GetBag().FindItem(item.GetItemUid()) != null);
 		}
 	}
 }

@@ -41,7 +41,7 @@ namespace GarriNex.Popup
 
 		public void SetPreLevelData(A.PlayerCharacter pc)
 		{
-			pre_level = pc != null ? pc.qza() : 0;
+			pre_level = pc != null ? pc.GetLevel() : 0;
 		}
 
 		/// <summary>
@@ -49,11 +49,11 @@ namespace GarriNex.Popup
 		/// </summary>
 		public void Check_n_Show(A.PlayerCharacter pc)
 		{
-			if (pc == null || pc.qza() <= pre_level)
+			if (pc == null || pc.GetLevel() <= pre_level)
 			{
 				return;
 			}
-			pre_level = pc.qza();
+			pre_level = pc.GetLevel();
 			switch (pc.class_type)
 			{
 			case 1:

@@ -56,7 +56,7 @@ namespace GarriNex.Popup
 		{
 			Init();
 			reforge_slot.Setup(item);
-			txt_cost.SetText((GameConstants.rei().thr("reforge_cost_cash") * item.jwf()).ToString("N0"));
+			txt_cost.SetText((GameConstants.GetInstance().GetInt("reforge_cost_cash") * item.GetItemGrade()).ToString("N0"));
 			UI_ForgeItemBox.instance.SetItemForgeBoxType(3);
 			RefreshReforgeItem();
 
@@ -135,7 +135,7 @@ namespace GarriNex.Popup
 
 			InputModule.LayerUp();
 			JsonDic result = new JsonDic();
-			yield return GameServerClient.GetInstance().ReforgeItem(item.juj(), result);
+			yield return GameServerClient.GetInstance().ReforgeItem(item.GetItemUid(), result);
 			InputModule.LayerDown();
 			if (result.GetString("result") != "ok")
 			{
@@ -144,7 +144,7 @@ namespace GarriNex.Popup
 				yield break;
 			}
 
-			result_slot.Setup(GameServerClient.GetInstance().GetSession().GetCurrentCharacter().tgo().qvz(item.juj()));
+			result_slot.Setup(GameServerClient.GetInstance().GetSession().GetCurrentCharacter().GetBag().FindItem(item.GetItemUid()));
 			result_slot.gameObject.SetActive(true);
 			btn_confirm.gameObject.SetActive(false);
 			btn_cancel.gameObject.SetActive(false);

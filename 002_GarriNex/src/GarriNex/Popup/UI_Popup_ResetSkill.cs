@@ -72,7 +72,7 @@ namespace GarriNex.Popup
 		{
 			Close();
 			JsonDic result = new JsonDic();
-			yield return A.GameServerClient.GetInstance().reset_skill_active_req(A.GameServerClient.GetInstance().GetSession().GetCurrentCharacter().qzo(), result);
+			yield return A.GameServerClient.GetInstance().reset_skill_active_req(A.GameServerClient.GetInstance().GetSession().GetCurrentCharacter().GetPcUid(), result);
 			if (result.GetString("result") != "ok")
 			{
 				UI_Popup.Spawn_CommonSendReqError(result.GetString("result"));

@@ -113,14 +113,14 @@ namespace GarriNex.Popup
 		{
 			InputModule.LayerUp();
 			JsonDic result = new JsonDic();
-			yield return GameServerClient.GetInstance().UnequipSocketStone(item.juj(), selected + 1, result);
+			yield return GameServerClient.GetInstance().UnequipSocketStone(item.GetItemUid(), selected + 1, result);
 			InputModule.LayerDown();
 			if (result.GetString("result") != "ok")
 			{
 				UI_Popup.Spawn_CommonSendReqError(result.GetString("result"));
 				yield break;
 			}
-			item = GameServerClient.GetInstance().GetSession().GetCurrentCharacter().tgo().qvz(item.juj());
+			item = GameServerClient.GetInstance().GetSession().GetCurrentCharacter().GetBag().FindItem(item.GetItemUid());
 			Refresh();
 		}
 
@@ -130,7 +130,7 @@ namespace GarriNex.Popup
 			if (UI_Inventory.IsVisible())
 				UI_Inventory.instance.OnBtnClose(null);
 			UI_ForgeItemBox.instance.SetPresetPosetSelectJob(UI_ForgeItemBox.PostJobType.enchant_socketsotne);
-			BgManager.instance.MoveToEnchantDelay(item.juj());
+			BgManager.instance.MoveToEnchantDelay(item.GetItemUid());
 			Close();
 		}
 

@@ -65,7 +65,7 @@ namespace GarriNex.Popup
 
 		void SetCount(int c)
 		{
-			count = Mathf.Clamp(c, 1, item.jul());
+			count = Mathf.Clamp(c, 1, item.GetCount());
 			txt_count.SetText(count.ToString());
 			txt_price.SetText((count * item.GetItemData().sell_price).ToString("N0"));
 		}
@@ -88,14 +88,14 @@ namespace GarriNex.Popup
 
 		void OnBtnPlus(ButtonControl b) { SetCount(count + 1); }
 
-		void OnBtnMax(ButtonControl b) { SetCount(item.jul()); }
+		void OnBtnMax(ButtonControl b) { SetCount(item.GetCount()); }
 
 		void OnBtnClose(ButtonControl b) { Close(); }
 
 		IEnumerator OnBtnOK(ButtonControl b)
 		{
 			JsonDic result = new JsonDic();
-			yield return GameServerClient.GetInstance().SellItem(item.juj(), count, result);
+			yield return GameServerClient.GetInstance().SellItem(item.GetItemUid(), count, result);
 			Close();
 			if (result.GetString("result") != "ok")
 			{

@@ -58,7 +58,7 @@ namespace GarriNex.Popup
 			parent_uid = parent_equip_uid;
 			socket = slot;
 
-			GameItem stone = GameServerClient.GetInstance().GetSession().GetCurrentCharacter().tgo().qvz(parent_uid).GetSocket(slot);
+			GameItem stone = GameServerClient.GetInstance().GetSession().GetCurrentCharacter().GetBag().FindItem(parent_uid).GetSocket(slot);
 			stone_slot.Setup(stone);
 			txt_message.SetText(MultiLangTable.GetString("POPUP_UNEQUIP_SOCKET_STONE", stone.GetName()));
 

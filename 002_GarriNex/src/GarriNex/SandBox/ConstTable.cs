@@ -16,7 +16,7 @@ namespace GarriNex.SandBox
 
 		public double GetValue(string name)
 		{
-			return A.GameConstants.rei().ths(name);
+			return A.GameConstants.GetInstance().GetDouble(name);
 		}
 	}
 }

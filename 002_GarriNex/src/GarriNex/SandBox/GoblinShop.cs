@@ -69,7 +69,7 @@ namespace GarriNex.SandBox
 			DateTime now = A.GameServerClient.GetInstance().ServerTime;
 			foreach (A.ScheduledEvent ev in A.GameServerClient.GetInstance().GetSession().controlled_events)
 			{
-				if (ev.jkz != null && ev.IsRunning(now))
+				if (ev.shop_event != null && ev.IsRunning(now))
 					return ev;
 			}
 			return null;

@@ -4,7 +4,7 @@ using UnityEngine;
 namespace GarriNex.SandBox
 {
 	/// <summary>
-	/// The occupations of the expedition: what an occupied slot pays (reward_kind as A.RewardCurrency.aip:
+	/// The occupations of the expedition: what an occupied slot pays (reward_kind as A.RewardCurrency.CurrencyType:
 	/// coin, cash or friendship points) and how much per hour held.
 	/// </summary>
 	public class RefGuardianExpeditionMissionOccupation : RefDataTable
@@ -58,9 +58,9 @@ namespace GarriNex.SandBox
 			public int		reward_per_hour;
 
 			// 보상 종류 (reward_kind)
-			public A.RewardCurrency.aip reward_type
+			public A.RewardCurrency.CurrencyType reward_type
 			{
-				get { return (A.RewardCurrency.aip)reward_kind; }
+				get { return (A.RewardCurrency.CurrencyType)reward_kind; }
 			}
 		}
 	}

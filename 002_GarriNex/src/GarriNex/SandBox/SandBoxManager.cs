@@ -36,7 +36,7 @@ namespace GarriNex.SandBox
 		// 원정 정보 갱신
 		public IEnumerator RequestRefreshUserExpedition(JsonDic result)
 		{
-			return A.GameServerClient.GetInstance().tak(result);
+			return A.GameServerClient.GetInstance().load_user_expedition_req(result);
 		}
 
 		// 진행 중인 원정 보기

@@ -34,7 +34,7 @@ namespace GarriNex.SandBox
 		public A.GameItem GetItem()
 		{
 			A.GameItem item = new A.GameItem();
-			item.jwa(this.ref_id, this.amount);
+			item.SetRefIdAndCount(this.ref_id, this.amount);
 			return item;
 		}
 	}
