@@ -121,10 +121,8 @@ public class RENRELIAGameMail : System.IDisposable
         // The plugin returns a 14-digit timestamp, for example "20240131235959". ParseExact throws
         // FormatException on any other shape and ArgumentNullException on null.
         string tempDate = Util.GetSystemString(this.renreliaGetGameMailSentDate(this.gameMailNum));
-        DateTime date = new DateTime();
-        // The DateTime built on the line above is overwritten here; ParseExact alone sets the
-        // value. The invariant culture keeps the Gregorian calendar.
-        date = DateTime.ParseExact(tempDate, "yyyyMMddHHmmss", CultureInfo.InvariantCulture);
+        // The invariant culture keeps the Gregorian calendar.
+        DateTime date = DateTime.ParseExact(tempDate, "yyyyMMddHHmmss", CultureInfo.InvariantCulture);
 
         return date;
     }
@@ -137,8 +135,7 @@ public class RENRELIAGameMail : System.IDisposable
     {
         // Same 14-digit format as the sent date; any other shape throws.
         string tempDate = Util.GetSystemString(this.renreliaGetGameMailReceivedDate(this.gameMailNum));
-        DateTime date = new DateTime();
-        date = DateTime.ParseExact(tempDate, "yyyyMMddHHmmss", CultureInfo.InvariantCulture);
+        DateTime date = DateTime.ParseExact(tempDate, "yyyyMMddHHmmss", CultureInfo.InvariantCulture);
 
         return date;
     }

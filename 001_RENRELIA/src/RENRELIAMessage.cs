@@ -121,10 +121,9 @@ public class RENRELIAMessage : System.IDisposable
     {
         string sendDate = Util.GetSystemString(renreliaGetMessageSendedDate(messageNum));
 
-        DateTime date = new DateTime();
         // The invariant culture keeps the Gregorian calendar, so the result does not change with
         // the device culture.
-        date = DateTime.ParseExact(sendDate, "yyyyMMddHHmmss", System.Globalization.CultureInfo.InvariantCulture);
+        DateTime date = DateTime.ParseExact(sendDate, "yyyyMMddHHmmss", System.Globalization.CultureInfo.InvariantCulture);
 
         return date;
     }

@@ -88,11 +88,9 @@ public class RENRELIAProfile : IDisposable {
   public DateTime GetLastLoginDate() {
     string date = Util.GetSystemString(renreliaGetLastLoginDate(profileNum));
 
-    DateTime result = new DateTime();
-
     // Needs exactly 14 digits, for example 20240131235959; an empty, null or malformed value makes
     // this throw. Parsing uses the invariant culture and returns an unspecified-kind time.
-    result = DateTime.ParseExact(date, "yyyyMMddHHmmss", System.Globalization.CultureInfo.InvariantCulture);
+    DateTime result = DateTime.ParseExact(date, "yyyyMMddHHmmss", System.Globalization.CultureInfo.InvariantCulture);
 
     return result;
   }

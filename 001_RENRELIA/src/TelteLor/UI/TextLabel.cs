@@ -740,8 +740,7 @@ namespace TelteLor.UI
 
             }
 
-            Vector2 v = new Vector2();
-            v = Vector2.zero;
+            Vector2 v = Vector2.zero;
 
             total_begin = new Vector2(v.x / font_size, v.y / font_size);
             total_end = new Vector2(v.x / font_size, v.y / font_size);
