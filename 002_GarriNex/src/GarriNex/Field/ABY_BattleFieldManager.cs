@@ -14,12 +14,12 @@ namespace GarriNex.Field
 		/// <summary>
 		/// Forgets every object.
 		/// </summary>
-		public void ibr()
+		public void Clear()
 		{
 			objects.Clear();
 		}
 
-		public void ibr(string key, BattleObject obj)
+		public void Add(string key, BattleObject obj)
 		{
 			objects[key] = obj;
 		}

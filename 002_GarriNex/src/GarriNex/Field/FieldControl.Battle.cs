@@ -832,7 +832,7 @@ namespace GarriNex.Field
                     info.SetSide("B");
                     info.SetGroup(3);
                     info.SetSerial(serial++);
-                    field_battle_object_manager.ibr(info.GetKey(), info);
+                    field_battle_object_manager.Add(info.GetKey(), info);
                     m.gameObject.SetActive(false);
                     list.Add(m);
                 }

@@ -39,7 +39,7 @@ namespace GarriNex.Field {
 			        pc_data.SetSerial(1);
 			        // The player unit is registered under side "A" with SetSerial 1. The friend unit
 			        // uses 2 and the PVP friend unit uses 3 on side "B".
-			        this.field_battle_object_manager.ibr(pc_data.GetKey(), pc_data);
+			        this.field_battle_object_manager.Add(pc_data.GetKey(), pc_data);
 			        yield return null;
 		        }
 	        }
@@ -63,7 +63,7 @@ namespace GarriNex.Field {
 			        friend_data.SetSide("A");
 			        friend_data.SetGroup(1);
 			        friend_data.SetSerial(2);
-			        this.field_battle_object_manager.ibr(friend_data.GetKey(), friend_data);
+			        this.field_battle_object_manager.Add(friend_data.GetKey(), friend_data);
 			        yield return null;
 		        }
 	        }
@@ -75,7 +75,7 @@ namespace GarriNex.Field {
 	        if (EnterToField.instance != null) {
 		        EnterToField.instance.SetText(MultiLangTable.GetString(text_id));
 	        }
-	        // Unlike the other unit setups, this one does not call SetSide, SetGroup, SetSerial or ibr on the
+	        // Unlike the other unit setups, this one does not call SetSide, SetGroup, SetSerial or Add on the
 	        // opponent.
 	        opponent_data.UseSlotSet(1, opponent.GetGuardians().ToArray());
 	        AssetLoadResult load_result;
@@ -126,7 +126,7 @@ namespace GarriNex.Field {
 			        pvp_friend_data.SetSide("B");
 			        pvp_friend_data.SetGroup(1);
 			        pvp_friend_data.SetSerial(3);
-			        this.field_battle_object_manager.ibr(pvp_friend_data.GetKey(), pvp_friend_data);
+			        this.field_battle_object_manager.Add(pvp_friend_data.GetKey(), pvp_friend_data);
 			        yield return null;
 		        }
 	        }
@@ -220,7 +220,7 @@ namespace GarriNex.Field {
     			        // consecutive (104, 105, 106) even if a slot is null or fails to load. The
     			        // offset index still advances for every slot.
     			        guardian_data.SetSerial(100 + object_serial++);
-    			        this.field_battle_object_manager.ibr(guardian_data.GetKey(), guardian_data);
+    			        this.field_battle_object_manager.Add(guardian_data.GetKey(), guardian_data);
     		        }
     	        }
     	        index++;
@@ -256,7 +256,7 @@ namespace GarriNex.Field {
     			    // The friend guardian always gets 207 (200 + 7). The serial is reset to 7 just
     			    // before this, so it never follows on from the deck guardians.
     			    friend_guardian_data.SetSerial(200 + object_serial++);
-    			    this.field_battle_object_manager.ibr(friend_guardian_data.GetKey(), friend_guardian_data);
+    			    this.field_battle_object_manager.Add(friend_guardian_data.GetKey(), friend_guardian_data);
     			    this.friend_guardian = guardian;
     		    }
     	    }
@@ -352,7 +352,7 @@ namespace GarriNex.Field {
 					        // the units use 1, 2 and 3, so every number passed to SetSerial stays
 					        // distinct.
 					        guardian_data.SetSerial(300 + object_serial++);
-					        this.field_battle_object_manager.ibr(guardian_data.GetKey(), guardian_data);
+					        this.field_battle_object_manager.Add(guardian_data.GetKey(), guardian_data);
 				        }
 			        }
 			        index++;

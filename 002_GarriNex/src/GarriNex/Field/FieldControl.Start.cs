@@ -435,14 +435,14 @@ namespace GarriNex.Field
         //----------------------------------------------------------------------
         IEnumerator PrepareBattle()
         {
-            this.field_battle_object_manager.ibr();
+            this.field_battle_object_manager.Clear();
 
             this.game_user.GetChallengeData().BeginBattle();
 
             //スクロールの初期位置を一つ前の地点に
             if (this.battle_context.game_mode == aga.Replay_PVP || this.battle_context.game_mode == aga.Replay_Challenge)
             {
-                // Replays swap in the object manager stored in the context, after ibr() has
+                // Replays swap in the object manager stored in the context, after Clear() has
                 // already run on the current one.
                 this.field_battle_object_manager = this.battle_context.battle_object_manager;
             }

@@ -359,7 +359,7 @@ namespace GarriNex.Field
             bgm_boss = null;
             bgm_battle_win = null;
 
-            field_battle_object_manager.ibr();
+            field_battle_object_manager.Clear();
 
 
             // The statics keep the guardians and main PC alive past this instance, for
