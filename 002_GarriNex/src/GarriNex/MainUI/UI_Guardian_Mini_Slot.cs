@@ -66,10 +66,10 @@ namespace GarriNex.MainUI
 
         public void Setup(Guardian g)
         {
-            // The same Guardian with the same ref id skips the whole setup.
+            // The same Guardian skips the whole setup.
             if ( guardian != null )
             {
-                if ( guardian == g && guardian.GetRefId() == g.GetRefId() )
+                if ( guardian == g )
                     return;
             }
 

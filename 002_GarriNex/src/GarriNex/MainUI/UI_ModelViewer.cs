@@ -174,12 +174,8 @@ namespace GarriNex.MainUI
 				SetModelRenderQueueOffset(queue_script);
 
 				loaded_revision = rev;
-				LoadingModel = false;
 			}
-			else
-			{
-				LoadingModel = false;
-			}
+			LoadingModel = false;
 		}
 
 		IEnumerator LoadGuardianModel(Guardian guardian, int rev)
@@ -220,12 +216,8 @@ namespace GarriNex.MainUI
 				SetModelRenderQueueOffset(queue_script);
 
 				loaded_revision = rev;
-				LoadingModel = false;
 			}
-			else
-			{
-				LoadingModel = false;
-			}
+			LoadingModel = false;
 		}
 
 		void Process_RotateModel()
