@@ -70,6 +70,18 @@ namespace GarriNex.Tests
         }
 
         [Fact]
+        public void ATintedSpriteGivenItsTextureAfterItsFirstFrameIsDrawnWhole()
+        {
+            MeshSprite s = Ui.Add<MeshSprite>("sprite");
+            s.shader = Shader.Find("DSCommon/UI/Basic");
+            s.color = Color.red;
+            Engine.Step();
+            s.SetTexture(new Texture2D(64, 64));
+            Engine.Step();
+            Assert.Equal(new Vector3(-1, 1), s.GetComponent<MeshFilter>().sharedMesh.vertices[0]);
+        }
+
+        [Fact]
         public void SpriteAndBoardAreClippedByAClipperOrAParentClipper()
         {
             Clipper clip = Ui.Add<Clipper>("clip");
@@ -103,6 +115,11 @@ namespace GarriNex.Tests
             Vector3[] bv = b.GetComponent<MeshFilter>().sharedMesh.vertices;
             Assert.Equal(6 * 4, bv.Length);
             Assert.All(bv, x => Assert.InRange(x.x, 2f, 4f));
+
+            // a new UV size rebuilds the quad, which is clipped again though it did not move
+            s.SetUVSize(1, 1);
+            Engine.Step();
+            Assert.Equal(new Vector3(-0.5f, 1), s.GetComponent<MeshFilter>().sharedMesh.vertices[0]);
 
             s.transform.position = new Vector3(-3, 0, 0);
             Engine.Step();

@@ -100,8 +100,8 @@ namespace TelteLor.UI
 			if(rebuild_sprite)
 				MakeSprite();
 
-			// Clipping is recomputed only when the transform really moved. hasChanged is cleared
-			// only after a clip has run.
+			// Clipping is recomputed only when the transform moved, or a rebuilt quad or new texture
+			// marked it so. hasChanged is cleared only after a clip has run.
 			if(tr.hasChanged && last_pos != tr.position && clipper != null)
 			{
 				ClipSprite();
@@ -417,13 +417,13 @@ namespace TelteLor.UI
 		//set/create polygons
 		protected void MakeSprite()
 		{
-			rebuild_sprite = false;
-
 			if(shader == null)
 				return;
 			if(texture == null)
 				return;
 			
+			rebuild_sprite = false;
+
 			last_uv_pos = uv_pos;
 			last_uv_size = uv_size;
 			last_shader = shader;
@@ -489,6 +489,8 @@ namespace TelteLor.UI
 			
 			//trigger clip compute
 			last_pos = new Vector2(-1.111f, -1.12313f);
+			if(tr != null)
+				tr.hasChanged = true;
 			
 			// A fresh quad starts as a full, solid rectangle; clipping may later switch it to
 			// Clipped.
@@ -697,7 +699,7 @@ namespace TelteLor.UI
 					Mesh cm = cached_meshes[AlignIndex(align, align_v)];
 
 					//release mesh that in-use
-					if(cm != mf.mesh)
+					if(cm != mf.sharedMesh)
 					{
 						if(mf.sharedMesh != null)
 						if(mf.sharedMesh.hideFlags == HideFlags.HideAndDontSave)

@@ -389,7 +389,7 @@ namespace GarriNex.MainUI
                 {
                     MainControl.instance.GetCharModel().Start_WeaponChange();
                 }
-                else
+                else if (MainControl.instance != null)
                     MainControl.instance.GetCharModel().Start_EquipChange();
 
 
